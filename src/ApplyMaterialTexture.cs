@@ -1,0 +1,9 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Empty component with no behaviour.
+/// </summary>
+public class ApplyMaterialTexture : MonoBehaviour {
+
+}

@@ -1,0 +1,11 @@
+using System.Collections.Generic;
+using UnityEngine;
+using ZoneSystem.Spawn;
+
+/// <summary>
+/// Asset holding the chest spawn points of a level.
+/// </summary>
+public class ChestSpawnData : ScriptableObject
+{
+    public List<ZoneSystem.Spawn.ChestSpawnPoint> spawnPoints = new List<ZoneSystem.Spawn.ChestSpawnPoint>();
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public class DestroyAfterTime : MonoBehaviour {
+
+	public float lifetime;
+
+	void Start()
+	{
+		// The method is found by name, so renaming DestroyMe stops destruction. Lifetime is in
+		// scaled seconds.
+		Invoke("DestroyMe",lifetime);
+	}
+
+	void DestroyMe()
+	{
+		Destroy(gameObject);	
+	}
+
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+namespace DorteVan
+{
+    public class InteractSymbolSwapper : MonoBehaviour
+    {
+        public GameObject activeSymbol;
+        public GameObject inactiveSymbol;
+
+        bool _isActive;
+
+        // Use this for initialization
+        void Start()
+        {
+            // _isActive starts false, so at Start only the inactive symbol is shown.
+            if (inactiveSymbol != null)
+            {
+                inactiveSymbol.SetActive(!_isActive);
+            }
+
+            if (activeSymbol != null)
+            {
+                activeSymbol.SetActive(_isActive);
+            }
+        }
+
+        public void SetState(bool b)
+        {
+            // The symbols are toggled only when the state actually changes, so repeated calls with
+            // the same value do nothing.
+            if(_isActive != b)
+            {
+                if (inactiveSymbol != null)
+                {
+                    inactiveSymbol.SetActive(!b);
+                }
+
+                if (activeSymbol != null)
+                {
+                    activeSymbol.SetActive(b);
+                }
+            }
+			
+            _isActive = b;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty placeholder type with no members.
+/// </summary>
+public class LightmappingSettingsData
+{
+}

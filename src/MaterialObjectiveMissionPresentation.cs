@@ -1,0 +1,69 @@
+using System;
+using Seltalio.Common.Extensions;
+using Seltalio.data.strings;
+using Object = UnityEngine.Object;
+
+[Serializable]
+public class MaterialObjectiveMissionPresentation : MissionQuestObjectivePresentation
+{
+	protected override string GetComputedTitle()
+	{
+		MaterialQuestEventArgs obj = (MaterialQuestEventArgs)questObjective.questEventArgs[0];
+		switch (obj.materialType)
+		{
+			case Seltalio.data.MaterialReward.MaterialType.Titanite:
+				// A titanite action or spend source with no case here breaks out and ends at the
+				// debug-style fallback below.
+				switch (obj.materialQuestEventAction)
+				{
+					case MaterialQuestEventArgs.MaterialQuestEventAction.Collect:
+						return Strings.QuestObjective.LootObjective_CollectTitanite.Populate(obj.amount);
+					case MaterialQuestEventArgs.MaterialQuestEventAction.Spend:
+						switch (obj.materialQuestEventActionSource)
+						{
+							case MaterialQuestEventArgs.MaterialQuestEventActionSource.Any:
+								return Strings.QuestObjective.LootObjective_SpendTitanite.Populate(obj.amount);
+							case MaterialQuestEventArgs.MaterialQuestEventActionSource.ShardEvolving:
+								return Strings.QuestObjective.LootObjective_SpendTitaniteShardEvolving.Populate(obj.amount);
+							case MaterialQuestEventArgs.MaterialQuestEventActionSource.PotionBrewing:
+								return Strings.QuestObjective.LootObjective_SpendTitanitePotion.Populate(obj.amount);
+						}
+						break;
+				}
+				break;
+			case Seltalio.data.MaterialReward.MaterialType.BlackIron:
+				switch (obj.materialQuestEventAction)
+				{
+					case MaterialQuestEventArgs.MaterialQuestEventAction.Collect:
+						return Strings.QuestObjective.LootObjective_CollectBlackIron.Populate(obj.amount);
+					case MaterialQuestEventArgs.MaterialQuestEventAction.Spend:
+						return Strings.QuestObjective.LootObjective_SpendBlackIron.Populate(obj.amount);
+					// Black iron and dragon scale throw on an unlisted action, while titanite
+					// falls through to the fallback text.
+					default:
+						throw new ArgumentOutOfRangeException();
+				}
+			case Seltalio.data.MaterialReward.MaterialType.DragonScale:
+				switch (obj.materialQuestEventAction)
+				{
+					case MaterialQuestEventArgs.MaterialQuestEventAction.Collect:
+						return Strings.QuestObjective.LootObjective_DragonScale.Populate(obj.amount);
+					case MaterialQuestEventArgs.MaterialQuestEventAction.Spend:
+						return Strings.QuestObjective.LootObjective_SpendDragonScale.Populate(obj.amount);
+					default:
+						throw new ArgumentOutOfRangeException();
+				}
+			case Seltalio.data.MaterialReward.MaterialType.HardCurrency:
+				return "[No string defined]";
+			case Seltalio.data.MaterialReward.MaterialType.Experience:
+				return "[No string defined]";
+			case Seltalio.data.MaterialReward.MaterialType.Any:
+				return "[No string defined]";
+		}
+
+
+		// Shows the material type and amount so an unhandled material type can still be identified
+		// on screen.
+		return "[Material reward] " + ((MaterialQuestEventArgs)questObjective.questEventArgs[0]).materialType + "# amount:" + ((MaterialQuestEventArgs)questObjective.questEventArgs[0]).amount;
+	}
+}

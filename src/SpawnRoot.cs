@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds no logic.
+/// </summary>
+public class SpawnRoot : MonoBehaviour 
+{
+
+}
