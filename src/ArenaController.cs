@@ -1,8 +1,9 @@
 using DorteVan;
-using DorteVan.Intersection;
+using static DorteVan.Intersection;
 using System.Collections.Generic;
 using UnityEngine;
 using ZoneSystem;
+using Spawn = ZoneSystem.Spawn;
 using Seltalio.data;
 
 public class ArenaController : MonoBehaviour

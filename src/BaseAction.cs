@@ -523,7 +523,7 @@ public class BaseAction : MonoBehaviour
                     Singleton<SoundManager>.GetInstance.FadeOut(SoundType.COMBAT_AMBIENT_LARGE, fadeDuration, SoundCategory.CATEGORY_MUSIC);
                     ExploreState.musicFadeDelay = overlappingTime - fadeDuration;
 
-                    Singleton<SoundManager>.GetInstance.FadeInMusic(10f, isMainCharacterMusic: true);
+                    Singleton<SoundManager>.GetInstance.FadeInMusic(10f);
 
 					if(laneAnimator.Exists("death")) {
 						laneAnimator["death"].speed = 1;
@@ -581,7 +581,7 @@ public class BaseAction : MonoBehaviour
                         Singleton<SoundManager>.GetInstance.FadeOut(SoundType.COMBAT_AMBIENT, fadeDuration, SoundCategory.CATEGORY_MUSIC);
                         Singleton<SoundManager>.GetInstance.FadeOut(SoundType.COMBAT_AMBIENT_LARGE, fadeDuration, SoundCategory.CATEGORY_MUSIC);
 
-                        Singleton<SoundManager>.GetInstance.FadeInMusic(10f, isMainCharacterMusic: true);
+                        Singleton<SoundManager>.GetInstance.FadeInMusic(10f);
                         ExploreState.musicFadeDelay = overlappingTime - fadeDuration;
                     }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Seltalio.UI;
-using Analytics;
 
 public class BattleSurvey : UIPopupI
 {

@@ -1,7 +1,5 @@
 using Seltalio.Common.Extensions;
-using Seltalio.Common.Util;
 using Seltalio.data;
-using Seltalio.data.WitherHand;
 using NodeSys;
 using UnityEngine;
 using System.Collections.Generic;
@@ -969,7 +967,7 @@ public class BlockerOpponent : CombatOpponent
                     // The argument list read by EnemyKickbackDone is positional: the next attack
                     // node, its start frame, the blend speed, the negated blend mid-point offset,
                     // then the frame overshoot. Keep this order in both branches.
-                    LzAnimationEvent ev = new NodeSys.LzAnimationEvent(frameToDoParry, "FunctionWithArguments", "EnemyKickbackDone");
+                    LzAnimationEvent ev = new LzAnimationEvent(frameToDoParry, "FunctionWithArguments", "EnemyKickbackDone");
                     List<System.Object> objectList = new List<System.Object>();
 
                     objectList.Add(_EventStack.Peek().GetAnimNode());
@@ -1036,7 +1034,7 @@ public class BlockerOpponent : CombatOpponent
                     {
                         frameToDoParry = 1;
                     }
-                    LzAnimationEvent ev = new NodeSys.LzAnimationEvent(frameToDoParry, "FunctionWithArguments", "EnemyKickbackDone");
+                    LzAnimationEvent ev = new LzAnimationEvent(frameToDoParry, "FunctionWithArguments", "EnemyKickbackDone");
                     List<System.Object> objectList = new List<System.Object>();
 
                     objectList.Add(nodeToCheckForTran);

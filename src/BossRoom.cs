@@ -2,7 +2,6 @@ using UnityEngine;
 using Cinematics;
 
 using Seltalio.data;
-using Seltalio.Events;
 
 using ZoneSystem;
 

@@ -4,7 +4,7 @@ using DorteVan;
 using Seltalio.data;
 using System.Collections;
 using System.Collections.Generic;
-using Seltalio.data.DungeonData;
+using static Seltalio.data.DungeonData;
 
 /// <summary>
 /// Jumps straight into one configured dungeon for testing, and survives the scene load it starts so

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Seltalio.Character;
 using Seltalio.data;
 using Seltalio.Common.Extensions;
 using System.Collections.Generic;

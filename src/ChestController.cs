@@ -220,7 +220,7 @@ public class ChestController : MonoBehaviour, ICorrupted, IVisualCue
             // When no loot arrived through onLoot a single generic pickup is still spawned so
             // opening always shows something; the flag is cleared for the next open.
             if (!hasSpawnedLootEffect)
-                ItemPickup.SpawnPickups(RewardType.None, transform.position, amount: 1);
+                ItemPickup.SpawnPickups(RewardType.None, transform.position, 1, 1f);
 
             hasSpawnedLootEffect = false;
         }
@@ -402,7 +402,7 @@ public class ChestController : MonoBehaviour, ICorrupted, IVisualCue
         linkList[linkList.Count - 1].Owner = DisMesh.gameObject;
     }
 
-    public void EnableVisualCue(bool enable)
+    public void EnableVisualCue(bool enable = true)
     {
         showUIPanel = enable;
         if (_visualCueUIPanel != null && enable) 
@@ -447,7 +447,7 @@ public class ChestController : MonoBehaviour, ICorrupted, IVisualCue
         {
             // Prepare Effects
             for (int i = 0; i < lootItems.Count; i++)
-                ItemPickup.SpawnPickups(lootItems[i].reward.rewardType, transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.2f, 0.2f), Random.Range(-0.5f, 0.5f)), amount: 1);
+                ItemPickup.SpawnPickups(lootItems[i].reward.rewardType, transform.position + new Vector3(Random.Range(-0.5f, 0.5f), Random.Range(-0.2f, 0.2f), Random.Range(-0.5f, 0.5f)), 1, 1f);
 
             hasSpawnedLootEffect = true;
         }

@@ -1,6 +1,5 @@
 using System;
 using Seltalio.data.strings;
-using Seltalio.data.strings.tokens;
 
 [Serializable]
 public class ChestObjectiveMissionPresentation : MissionQuestObjectivePresentation

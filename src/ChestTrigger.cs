@@ -1,8 +1,6 @@
 using UnityEngine;
 using DorteVan;
 using Seltalio.data;
-using DorteVan.PlayerAbilities;
-using PlayerInteraction;
 
 /// <summary>
 /// Opening a chest by holding a touch works like this. A press on the trigger collider starts the

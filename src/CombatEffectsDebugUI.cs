@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Seltalio;
 using Seltalio.data;
 using ZoneSystem.Spawn;
-using UnityEngine.UI;
 
 using DorteVan.Utility;
 

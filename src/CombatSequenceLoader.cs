@@ -65,7 +65,7 @@ public class CombatSequenceLoader
 			if (readnodes[i].nodeName == "Sequence")
 			{
 				var tmpSeq = (AnimSequence)readnodes[i];
-				if (tmpSeq.SequenceType == AnimSequence.CommandType.PreLoaded)
+				if (tmpSeq.SequenceType == AnimSequence.SequenceTypeEnmu.ANIMATION_SEQUENCE)
 				{
 					AnimSeq.Add(tmpSeq);
 				}

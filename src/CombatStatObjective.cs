@@ -64,7 +64,7 @@ public class CombatStatObjective : QuestObjective<CombatStatQuestEventArgs>
 				if (combatStatQuestEventArgs.combatStatQuestEventAction == CombatStatQuestEventArgs.CombatStatQuestEventAction.Damage)
 				{
 					// A config action type of Any accepts Damage events of every action type.
-					if (combatStatQuestEventArgs.actionType == configQuestEvent.actionType || configQuestEvent.actionType == QuestEventArgs.ActionType.Any)
+					if (combatStatQuestEventArgs.actionType == configQuestEvent.actionType || configQuestEvent.actionType == CombatStatQuestEventArgs.DAMAGE_ANY)
 					{
 						HandleSuccessfulMatch(combatStatQuestEventArgs, configQuestEvent);
 					}
@@ -129,7 +129,7 @@ public class CombatStatObjective : QuestObjective<CombatStatQuestEventArgs>
 				case CombatStatQuestEventArgs.CombatStatQuestEventAction.Damage:
 					// Chaos damage needs the chaos shard feature. Every other damage type is
 					// always allowed.
-					if (configQuestEvent.actionType == QuestEventArgs.ActionType.Chaos)
+					if (configQuestEvent.actionType == CombatStatQuestEventArgs.DAMAGE_BONUS_CHAOSSHARD)
 					{
 						if (FeatureUnlockSystem.IsGameFeatureUnlocked("27362cd5-4638-4715-b4ec-adc25b81011e"))
 						{

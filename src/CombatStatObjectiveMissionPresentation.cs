@@ -1,7 +1,6 @@
 using System;
 using Seltalio.Common.Extensions;
 using Seltalio.data;
-using Seltalio.data.presentation;
 using Seltalio.data.strings;
 using UnityEngine;
 using Object = UnityEngine.Object;

@@ -1,8 +1,6 @@
-using Seltalio.Audio.Data;
 using Seltalio.data;
 using Seltalio.Controllers;
 using UnityEngine;
-using Seltalio.Localization;
 using ZoneSystem;
 
 using System;

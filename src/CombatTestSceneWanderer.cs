@@ -1,16 +1,13 @@
 using UnityEngine;
 
 using Seltalio.data;
-using DorteVan.Graphics;
 using DorteVan.Utility;
 
 using Seltalio;
 using DG.Tweening;
 
 using ZoneSystem.Spawn;
-using ZoneSystem.Interact;
 
-using Seltalio.AI.Behavior.Actions;
 
 using Seltalio.Common.Extensions;
 

@@ -1,4 +1,4 @@
-using DorteVan.Intersection;
+using static DorteVan.Intersection;
 using System.Collections.Generic;
 using UnityEngine;
 using Seltalio.data;

@@ -3,21 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using Seltalio;
 using DorteVan;
-using DorteVan.Invisibility;
 using Seltalio.data;
-using Seltalio.database;
-using Seltalio.gui;
 using Seltalio.Common;
-using Seltalio.Common.ModuleFlow;
 using Seltalio.Common.Timer;
 using UnityEngine;
 using Seltalio.data.strings;
-using Seltalio.Exploring.Spawning;
-using Seltalio.Exploring;
 using Seltalio.UI;
-using Seltalio.Exploring.Omnibarber;
-using DorteVan.Arcade;
-using Seltalio.Exploring.Combat;
 
 using DorteVan.Utility;
 
@@ -62,7 +53,7 @@ public class DebugTools : MonoBehaviour
         {
             if (Input.GetKeyDown(KeyCode.A))
             {
-                Seltalio.Exploring.Combat.CombatAction.GetInstance()._Hero.PushEvent(new ActionState(HeroController.STATE_HIT_RIGHT, true, new ActionStateParms(CombatOpponent.EVENT_DAMAGE_VALUE, 0f)));
+                CombatAction.GetInstance()._Hero.PushEvent(new ActionState(HeroController.STATE_HIT_RIGHT, true, new ActionStateParms(CombatOpponent.EVENT_DAMAGE_VALUE, 0f)));
             }
             else if (Input.GetKeyUp(KeyCode.B))
             {

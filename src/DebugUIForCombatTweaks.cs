@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using Seltalio.data;
-using DorteVan.Graphics;
 using DorteVan.Utility;
 
 
@@ -9,9 +8,7 @@ using Seltalio;
 using DG.Tweening;
 
 using ZoneSystem.Spawn;
-using ZoneSystem.Interact;
 
-using Seltalio.AI.Behavior.Actions;
 
 using Seltalio.Common.Extensions;
 

@@ -3,6 +3,7 @@ using UnityEngine;
 public class DestroyAfterTime : MonoBehaviour {
 
 	public float lifetime;
+	public bool isChest;
 
 	void Start()
 	{

@@ -154,7 +154,7 @@ public class DungeonLoader : MonoBehaviour {
     GameObject portal = GameObject.Find("EntranceExitPortal");
     if(portal != null) {
       // Themes other than Dungeon and Ruin keep the portal where it was.
-      if(theme == DungeonData.DungeonTheme.Dungeon) {
+      if(theme == DungeonData.DungeonTheme.Lava) {
         portal.transform.position = new Vector3(-1.309f, 1.958f, 14.152f);
       }
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Seltalio.Localization;
 using Seltalio.data;
 
 using System;
@@ -13,7 +12,7 @@ using Seltalio.Common.Extensions;
 public class DungeonQuestEventArgs : QuestEventArgs
 {
 	public DungeonLocation location;
-	public enum DungeonQuestEventAction {Clear}
+	public enum DungeonQuestEventAction {Clear, ClearArea}
 	public DungeonQuestEventAction dungeonQuestEventAction;
 
 	/// <summary>

@@ -16,6 +16,7 @@ public class DungeonTile : TilePiece {
     NotSet,
     Open,
     Closed,
-    Never
+    Never,
+    Missing
   }
 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using DG.Tweening;
 using Seltalio.data;
-using Logic.Combat.Tutorial;
-using Logic.Rift.scripts;
 using DorteVan.Utility;
 using UnityEngine;
 using Seltalio.Common.Extensions;
@@ -319,7 +317,7 @@ public class EnemyController : MonoBehaviour, ICorrupted
 
     }
 
-    public virtual void EnableFoundArrow(bool activate)
+    public virtual void EnableFoundArrow(bool activate = true)
     {
         if (_foundArrow != null)
         {
@@ -875,7 +873,7 @@ public class EnemyController : MonoBehaviour, ICorrupted
         ForceUpdateAggro();
     }
 
-    public void StartAttackSequence(CombatManager.DirectionEnum directionOfAttack, bool willBeStunned, bool startWithTaunt, bool parrySlowdown = false)
+    public void StartAttackSequence(CombatManager.DirectionEnum directionOfAttack, bool willBeStunned, bool startWithTaunt = false, bool parrySlowdown = false)
     {
         BlockerOpponent enemyBlocker = (BlockerOpponent)(CombatAction.GetInstance()._CurOpponent);
 

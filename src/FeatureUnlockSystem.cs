@@ -1,7 +1,5 @@
 using System;
-using AutoStrings;
 
-using Seltalio.Common.Calc;
 using Seltalio.Common.Extensions;
 using Seltalio.UI;
 using Seltalio.data.strings;
@@ -20,6 +18,19 @@ using UnityEngine;
 /// </summary>
 public static class FeatureUnlockSystem
 {
+    /// <summary>
+    /// Combat HUD names for ids of FeatureUnlockSystemRes.
+    /// </summary>
+    public static class Features
+    {
+        public const string UsePotion = FeatureUnlockSystemRes.CombatPotion;
+        public const string PlayerLifeBar = FeatureUnlockSystemRes.CombatHealthBars;
+        public const string PlayerWrathBar = FeatureUnlockSystemRes.CombatWrath;
+        public const string Wrath = FeatureUnlockSystemRes.CombatWrath;
+        public const string WrathOver = FeatureUnlockSystemRes.TutorialMessageWrath;
+        public const string NemesisEnded = FeatureUnlockSystemRes.Act1Complete;
+    }
+
     /// <summary>
     /// This is set only by LoadFromProfile. Nothing in this class resets it.
     /// </summary>

@@ -2,7 +2,6 @@ using DG.Tweening;
 
 using JetBrains.Annotations;
 
-using Seltalio.Assets.UI;
 using Seltalio.data;
 
 using UnityEngine;

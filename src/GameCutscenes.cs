@@ -65,7 +65,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 	  = Cutscene.CreateCutscenePlayer("Cutscenes/IntroToXarielBossFightCutScene");
-		co.sceneData 		  = new SceneData();
+		co.sceneData 		  = new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor   = co.transform;
 		co.transform.position = introToXarielLocator.transform.position;
@@ -102,7 +102,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 			 = Cutscene.CreateCutscenePlayer("Cutscenes/YouLoseYourFirstCombatToXariel_cutscene");
-		co.sceneData 		  	 	 = new SceneData();
+		co.sceneData 		  	 	 = new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	 = co.transform;
 		co.transform.position 	 	 = youLoseYourFirstCombatToXariel.transform.position;
@@ -138,7 +138,7 @@ public class GameCutscenes : MonoBehaviour
 		GameObject introToLastTimeFaceXariel = GameObject.Find("IntroToLastTimeFaceXariel");
 
 		CutsceneObject co 				= Cutscene.CreateCutscenePlayer("Cutscenes/IntroToLastTimeFaceXariel-cutscene");
-		co.sceneData 		  	 		= new SceneData();
+		co.sceneData 		  	 		= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        		= co.transform;
 		if (introToLastTimeFaceXariel != null)
@@ -174,7 +174,7 @@ public class GameCutscenes : MonoBehaviour
 		GameObject xarielDies = GameObject.Find("XarielDies");
 
 		CutsceneObject co 				= Cutscene.CreateCutscenePlayer("Cutscenes/xarielDies-cutscene");
-		co.sceneData 		  	 		= new SceneData();
+		co.sceneData 		  	 		= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        		= co.transform;
 		if (xarielDies != null)
@@ -214,7 +214,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/NPCTutorial-FirstDemon-MeetingAros");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("Fury Wanderer",demon);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
@@ -249,7 +249,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/NPCTurorial-YouSavedAros");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= NPCTutorialSavedAros.transform.position;
@@ -305,7 +305,7 @@ public class GameCutscenes : MonoBehaviour
 		
 		
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer(cutsceneName);
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("Demon",dailyDemon);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
@@ -366,7 +366,7 @@ public class GameCutscenes : MonoBehaviour
 			}
 			
 			CutsceneObject co 			= Cutscene.CreateCutscenePlayer(cutsceneName);
-			co.sceneData 		  	 	= new SceneData();
+			co.sceneData 		  	 	= new Cinematics.SceneData();
 			co.sceneData.SetGameObject("Demon",dailyDemon);
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			co.sceneData.anchor        	= co.transform;
@@ -408,7 +408,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/TutAreaCloses");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.SetGameObject("EarthQuake_Archway_B",largeRubble);
 		co.sceneData.anchor        	= co.transform;
@@ -472,7 +472,7 @@ public class GameCutscenes : MonoBehaviour
 			GameObject waypointsArrow = null;
 
 			CutsceneObject co 		= Cutscene.CreateCutscenePlayer("Cutscenes/FindWaypoints");
-			co.sceneData 		  	= new SceneData();
+			co.sceneData 		  	= new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			SetupGenericStuff(co, waypointsArrow, callbackOnCutsceneEnd, onDialogAdvance, category, dialogFinishAction, dialogKey, autoDialog, false, false);
 			co.placeCameraBehindHero = true;
@@ -500,7 +500,7 @@ public class GameCutscenes : MonoBehaviour
 			GameObject waypointsArrow = null;
 
 			CutsceneObject co 							= Cutscene.CreateCutscenePlayer("Cutscenes/Calamity");
-			co.sceneData 		  	 					= new SceneData();
+			co.sceneData 		  	 					= new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			
 			if(EnergyLinesController.instance != null)
@@ -678,7 +678,7 @@ public class GameCutscenes : MonoBehaviour
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/MeetAros");
 
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		SetupGenericStuff(co, innerSanctumMountainTopArrow, callbackOnCutsceneEnd, onDialogAdvance, category, dialogFinishAction, dialogKey, autoDialog, false, true);
 		return co;
@@ -694,7 +694,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 		  	= Cutscene.CreateCutscenePlayer("Cutscenes/IntroToRelicBoss");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("ShardKeeper",shardKeeper);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		SetupGenericStuff(co, relicBossIntroLocator, callbackOnCutsceneEnd, onDialogAdvance, category, dialogFinishAction, dialogKey, autoDialog, false, true);
@@ -711,7 +711,7 @@ public class GameCutscenes : MonoBehaviour
 			
 
 		CutsceneObject co 		  	= Cutscene.CreateCutscenePlayer("Cutscenes/urn");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("Kyoob",urn);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		SetupGenericStuff(co, relicBossIntroLocator, callbackOnCutsceneEnd, onDialogAdvance, category, dialogFinishAction, dialogKey, autoDialog, false, true);
@@ -733,7 +733,7 @@ public class GameCutscenes : MonoBehaviour
 		{
 			co 						= Cutscene.CreateCutscenePlayer("Cutscenes/DungeonEntranceOpens-Small");
 		}
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 
 		// The door's yaw gets -90 degrees added and the scene is lowered by one unit. Both must be
@@ -752,7 +752,7 @@ public class GameCutscenes : MonoBehaviour
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/IntroToBlocker");
 
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		if(demon != null)
 		{
 			co.sceneData.SetGameObject("Demon",demon);
@@ -777,7 +777,7 @@ public class GameCutscenes : MonoBehaviour
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/IntroToBlockerReaver"); //Unique case!
 
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		if(demon != null)
 		{
 			co.sceneData.SetGameObject("Demon",demon);
@@ -799,7 +799,7 @@ public class GameCutscenes : MonoBehaviour
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/IntroToBlocker");
 
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		if(demon != null)
 		{
 			co.sceneData.SetGameObject("Demon",demon);
@@ -822,7 +822,7 @@ public class GameCutscenes : MonoBehaviour
 			GameObject introToLastTimeFaceXariel = null;
 
 			CutsceneObject co 							= Cutscene.CreateCutscenePlayer("Cutscenes/ChestInOuterSanctum");
-			co.sceneData 		  	 					= new SceneData();
+			co.sceneData 		  	 					= new Cinematics.SceneData();
 			co.sceneData.SetGameObject("Kyoob",chest);
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 
@@ -840,7 +840,7 @@ public class GameCutscenes : MonoBehaviour
 			GameObject XarielTowerPortal = null;
 
 			CutsceneObject co 							= Cutscene.CreateCutscenePlayer("Cutscenes/XarielTowerPortal");
-			co.sceneData 		  	 					= new SceneData();
+			co.sceneData 		  	 					= new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 
 			SetupGenericStuff(co, XarielTowerPortal, 
@@ -891,7 +891,7 @@ public class GameCutscenes : MonoBehaviour
 		GameObject XarielTowerPortal = null;
 			
 		CutsceneObject co 							= Cutscene.CreateCutscenePlayer("Cutscenes/TowerPortalOpens");
-		co.sceneData 		  	 					= new SceneData();
+		co.sceneData 		  	 					= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("TowerPortal4000",portal);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 
@@ -929,7 +929,7 @@ public class GameCutscenes : MonoBehaviour
 		GameObject enterPortalToTowerYard = null;
 			
 		CutsceneObject co 							= Cutscene.CreateCutscenePlayer("Cutscenes/EnterPortalToTowerYard");
-		co.sceneData 		  	 					= new SceneData();
+		co.sceneData 		  	 					= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("TownPortal 1",portal);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 
@@ -965,7 +965,7 @@ public class GameCutscenes : MonoBehaviour
 			GameObject firstLairOpens = null;
 
 			CutsceneObject co 							= Cutscene.CreateCutscenePlayer("Cutscenes/1stLairOpens");
-			co.sceneData 		  	 					= new SceneData();
+			co.sceneData 		  	 					= new Cinematics.SceneData();
 			if(demon != null)
 			{
 				co.sceneData.SetGameObject("FuryBlocker",demon);
@@ -1008,7 +1008,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/TowerTutorial-FirstQuest");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= towerTutorialFirstQuest.transform.position;
@@ -1047,7 +1047,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/RelicIntro");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= relicIntro.transform.position;
@@ -1085,7 +1085,7 @@ public class GameCutscenes : MonoBehaviour
 		}
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/TowerTutorial-TowerIntro");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= relicIntro.transform.position;
@@ -1126,7 +1126,7 @@ public class GameCutscenes : MonoBehaviour
 		GameObject demon = GameObject.Find("CutSceneShardkeeperFury");
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/TowerTutorial-ReachingTheTower");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.SetGameObject("Rocks",rocks);
 		co.sceneData.SetGameObject("Demon",demon);
@@ -1170,7 +1170,7 @@ public class GameCutscenes : MonoBehaviour
 		// The scene is positioned on the enemy and given no rotation.
 		CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/RiftCutScene");
 		co.transform.position     = aEnemy.transform.position;
-		co.sceneData 		  	  = new SceneData();
+		co.sceneData 		  	  = new Cinematics.SceneData();
 		co.sceneData.anchor        	    = co.transform;
 		co.sceneData.SetGameObject("Demon",aEnemy);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
@@ -1201,7 +1201,7 @@ public class GameCutscenes : MonoBehaviour
 		
 		CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/RiftCutScene");
 		co.transform.position = aEnemy.transform.position;
-		co.sceneData = new SceneData();
+		co.sceneData = new Cinematics.SceneData();
 		co.sceneData.anchor = co.transform;
 		co.sceneData.SetGameObject("Demon", aEnemy);
 
@@ -1228,7 +1228,7 @@ public class GameCutscenes : MonoBehaviour
 	{
 		// No position is set, so the scene plays wherever the player object spawns.
 		CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/RiftCutSceneBetween");
-		co.sceneData = new SceneData();
+		co.sceneData = new Cinematics.SceneData();
 		co.sceneData.anchor = co.transform;
 		co.sceneData.SetGameObject("Demon", aEnemy);
 
@@ -1461,7 +1461,7 @@ public class GameCutscenes : MonoBehaviour
 		if(data.GameController.world.currentZone.currentDungeon != null)
 		{
 			//Hard coded because we can't use the same cutscene in Innersanctum as the rest of the dungeons
-			if(data.GameController.world.currentZone.currentDungeon.theme == DungeonData.DungeonTheme.InnerSanctum)
+			if(data.GameController.world.currentZone.zoneId == Zone.ZoneId.InnerSanctum)
 			{
 				if(cutsceneName.Contains("IntroToBossFightCutSceneFury"))
 				{
@@ -1487,7 +1487,7 @@ public class GameCutscenes : MonoBehaviour
 			}
 		}
 
-		co.sceneData 		  	 				= new SceneData();
+		co.sceneData 		  	 				= new Cinematics.SceneData();
 		co.sceneData.anchor        				= co.transform;
 		co.sceneData.SetGameObject("Demon",spawnPoint.enemy.enemyGo);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
@@ -1518,7 +1518,7 @@ public class GameCutscenes : MonoBehaviour
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/Xariel1-CorruptedArmor");
 		
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= xarielCorruptedArmor.transform.position;
@@ -1557,7 +1557,7 @@ public class GameCutscenes : MonoBehaviour
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/Xariel2-BigCorruptedArm");
 		
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= xarielCorruptedArmor.transform.position;
@@ -1597,7 +1597,7 @@ public class GameCutscenes : MonoBehaviour
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/Xariel3-FlameWings");
 		
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= xarielCorruptedArmor.transform.position;
@@ -1675,7 +1675,7 @@ public class GameCutscenes : MonoBehaviour
 				co = Cutscene.CreateCutscenePlayer("Cutscenes/XarielDefeated");
 			}
 
-			co.sceneData = new SceneData();
+			co.sceneData = new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			co.sceneData.anchor = co.transform;
 			co.transform.position = xarielCorruptedArmor.transform.position;
@@ -1738,7 +1738,7 @@ public class GameCutscenes : MonoBehaviour
 			co = Cutscene.CreateCutscenePlayer("Cutscenes/IntroToXarielBossFightCutSceneArmor");
 		}
 
-		co.sceneData 		  	= new SceneData();
+		co.sceneData 		  	= new Cinematics.SceneData();
 		co.sceneData.anchor        	= co.transform;
 		co.transform.position 	 	= xarielCorruptedArmor.transform.position;
 		co.transform.rotation 	 	= xarielCorruptedArmor.transform.rotation;
@@ -1774,7 +1774,7 @@ public class GameCutscenes : MonoBehaviour
 		FadeBeforeCutscene(delegate
 		{
 			CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/EndOfAct1Intro");
-			co.sceneData = new SceneData();
+			co.sceneData = new Cinematics.SceneData();
 			co.sceneData.anchor = co.transform;
 			co.Init();
 
@@ -1804,7 +1804,7 @@ public class GameCutscenes : MonoBehaviour
 		data.GameController.gameStateManager.TryCinematic(true);
 
 		CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/EndOfAct1");
-		co.sceneData = new SceneData();
+		co.sceneData = new Cinematics.SceneData();
 		co.sceneData.anchor = co.transform;
 		co.Init();
 
@@ -1868,7 +1868,7 @@ public class GameCutscenes : MonoBehaviour
 				co = Cutscene.CreateCutscenePlayer("Cutscenes/TowerCompletion1_cutscene");
 			}
 
-			co.sceneData = new SceneData();
+			co.sceneData = new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			co.sceneData.anchor = co.transform;
 			co.Init();
@@ -1904,7 +1904,7 @@ public class GameCutscenes : MonoBehaviour
 		{
 			CutsceneObject co = null;
 			co = Cutscene.CreateCutscenePlayer("Cutscenes/DestroyedTower");
-			co.sceneData = new SceneData();
+			co.sceneData = new Cinematics.SceneData();
 			co.sceneData.anchor = co.transform;
 			co.Init();
 
@@ -1938,7 +1938,7 @@ public class GameCutscenes : MonoBehaviour
 		data.GameController.gameStateManager.TryCinematic(true);
 
 		CutsceneObject co 			= Cutscene.CreateCutscenePlayer("Cutscenes/DialogType1");
-		co.sceneData 		  	 	= new SceneData();
+		co.sceneData 		  	 	= new Cinematics.SceneData();
 		co.sceneData.anchor        	= co.transform;
 		co.sceneData.SetGameObject("Other",otherCharacter);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
@@ -2197,7 +2197,7 @@ public class GameCutscenes : MonoBehaviour
 				rotation = rotation * Quaternion.Euler(new Vector3(0, -90, 0));
 
 				CutsceneObject co = Cutscene.CreateCutscenePlayer(cutsceneName);
-				co.sceneData 		  	 	= new SceneData();
+				co.sceneData 		  	 	= new Cinematics.SceneData();
 				co.sceneData.SetGameObject("RelicItem",relicItem);
 				co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 				co.sceneData.anchor        	= co.transform;
@@ -2300,7 +2300,7 @@ public class GameCutscenes : MonoBehaviour
 				rotation = rotation * Quaternion.Euler(new Vector3(0, -90, 0));
 
 				CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/RelicPlacement");
-				co.sceneData 		  	 	= new SceneData();
+				co.sceneData 		  	 	= new Cinematics.SceneData();
 				co.sceneData.SetGameObject("RelicItem",relicItem);
 				co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 				co.sceneData.anchor        	= co.transform;
@@ -2340,7 +2340,7 @@ public class GameCutscenes : MonoBehaviour
 		rotation = rotation * Quaternion.Euler(new Vector3(0, -270, 0));
 
 		CutsceneObject co 						= Cutscene.CreateCutscenePlayer("Cutscenes/RelicRoomCompleteCutScene");
-		co.sceneData 		  	 				= new SceneData();
+		co.sceneData 		  	 				= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        				= co.transform;
 		co.transform.position 	 				= position;
@@ -2377,7 +2377,7 @@ public class GameCutscenes : MonoBehaviour
 			rotation = rotation * Quaternion.Euler(new Vector3(0, -90, 0));
 
 			CutsceneObject co 						= Cutscene.CreateCutscenePlayer("Cutscenes/YouGetWings");
-			co.sceneData 		  	 				= new SceneData();
+			co.sceneData 		  	 				= new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			co.sceneData.anchor        				= co.transform;
 			co.transform.position 	 				= position;
@@ -2440,7 +2440,7 @@ public class GameCutscenes : MonoBehaviour
 		rotation 	 	= locator.transform.rotation;
 
 		CutsceneObject co 						= Cutscene.CreateCutscenePlayer("Cutscenes/EarthlordWingComplete_cutscene");
-		co.sceneData 		  	 				= new SceneData();
+		co.sceneData 		  	 				= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("RelicItem",relicItem);
 		co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 		co.sceneData.anchor        				= co.transform;
@@ -2476,7 +2476,7 @@ public class GameCutscenes : MonoBehaviour
 		{
 
 			CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/LootCorpseCutscene");
-			co.sceneData = new SceneData();
+			co.sceneData = new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			co.sceneData.anchor = anchor;
 
@@ -2510,7 +2510,7 @@ public class GameCutscenes : MonoBehaviour
 		{
 
 			CutsceneObject co = Cutscene.CreateCutscenePlayer("Cutscenes/OpenChestCutscene");
-			co.sceneData = new SceneData();
+			co.sceneData = new Cinematics.SceneData();
 			co.sceneData.SetGameObject("GameCamera", DorteVan.GameCamera.gameObject);
 			co.sceneData.SetGameObject("Chest", chest);
 			co.sceneData.anchor = anchor;
@@ -2660,7 +2660,7 @@ public class GameCutscenes : MonoBehaviour
 	{
 		data.GameController.gameStateManager.TryCinematic(true);
 		CutsceneObject co 						= Cutscene.CreateCutscenePlayer("Cutscenes/InnersanctumDoor");
-		co.sceneData 		  	 				= new SceneData();
+		co.sceneData 		  	 				= new Cinematics.SceneData();
 		co.sceneData.SetGameObject("DoorLeft",leftDoor);
 		co.sceneData.SetGameObject("DoorRight",rightDoor);
 		co.sceneData.anchor        				= anchor;
@@ -2689,7 +2689,7 @@ public class GameCutscenes : MonoBehaviour
 	{
 		data.GameController.gameStateManager.TryCinematic(true);
 		CutsceneObject co 						= Cutscene.CreateCutscenePlayer("Cutscenes/InnersanctumDoorCamera");
-		co.sceneData 		  	 				= new SceneData();
+		co.sceneData 		  	 				= new Cinematics.SceneData();
 		co.sceneData.anchor        				= anchor;
 		co.Init();
 		
@@ -2768,7 +2768,7 @@ public class GameCutscenes : MonoBehaviour
 		data.GameController.gameStateManager.TryCinematic(true);
 
 		CutsceneObject co 							= Cutscene.CreateCutscenePlayer(cutsceneLocation);
-		co.sceneData 		  	 					= new SceneData();
+		co.sceneData 		  	 					= new Cinematics.SceneData();
 		if (objects != null)
 		{
 			for (int i = 0; i < objects.Count; i++)

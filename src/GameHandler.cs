@@ -1,6 +1,5 @@
 using DorteVan;
 using DorteVan.Utility;
-using StateHashAnimation;
 using UnityEngine;
 
 public class GameHandler : MonoBehaviour 

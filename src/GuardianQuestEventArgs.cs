@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using Seltalio.Localization;
 using Seltalio.data;
 
 using System;

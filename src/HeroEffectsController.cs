@@ -1,5 +1,4 @@
 using UnityEngine;
-using Seltalio.Character;
 
 public class HeroEffectsController : MonoBehaviour {
 

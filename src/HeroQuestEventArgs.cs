@@ -1,4 +1,3 @@
-using ScriptableObjectSpace;
 
 using Seltalio.data;
 
@@ -7,7 +6,7 @@ using System;
 [Serializable]
 public class HeroQuestEventArgs : QuestEventArgs 
 {
-	public enum HeroQuestEventAction {LevelUp}
+	public enum HeroQuestEventAction {LevelUp, ReachLevel, GainLevel}
 
 	/// <summary>
 	/// LevelUp is the only action, so amount is always compared exactly.

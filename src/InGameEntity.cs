@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Seltalio.data;
-using Seltalio.data.Zone;
+using static Seltalio.data.Zone;
 
 /// <summary>
 /// Entities compare equal when their locations match and their corruption and visual cue states are

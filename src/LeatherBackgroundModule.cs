@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class LeatherBackgroundModule : Seltalio.UI.UIModule
+public partial class LeatherBackgroundModule : Seltalio.UI.UIModule
 {
     [SerializeField]
     private GameObject _closeButton;

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Seltalio.Common.Extensions;
-using Seltalio.data.Zone;
+using static Seltalio.data.Zone;
 
 /// <summary>
 /// Matching treats Anywhere zones and regions and empty spawn ids as wildcards, so equality is not

@@ -11,7 +11,7 @@ public class LocationQuestEventArgs : QuestEventArgs, IDeserializationCallback
 	/// Neither useFromLocation nor fromLocation takes part in the comparison below.
 	/// </summary>
 	public bool useFromLocation;
-	public enum LocationQuestEventAction {Travel}
+	public enum LocationQuestEventAction {Travel, LeaveArea}
 	public LocationQuestEventAction locationQuestEventAction;
 	/// <summary>
 	/// The default is anywhere. Whether anywhere matches other places depends on Location.Equals.

@@ -31,7 +31,7 @@ public class LootSpawn
         go.transform.rotation = spawnTransform.rotation;
         // The spawned loot removes itself after 60 seconds and is flagged as not being a chest.
         DestroyAfterTime script = go.AddComponent<DestroyAfterTime>();
-        script.TimeToDestroy = 60;
+        script.lifetime = 60;
         script.isChest = false;
     }
 }

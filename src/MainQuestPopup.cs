@@ -451,7 +451,7 @@ public class MainQuestPopup : UIPopupI
         if (relicObjective != null)
         {
             // Only the first event argument of the final relic objective is used for the name.
-            finalObjectiveTargetName = Relic.GetDisplayName(relicObjective.questEventArgs[0].relic.skeletonId, relicObjective.questEventArgs[0].relic.piece);
+            finalObjectiveTargetName = Relic.GetDisplayName(((RelicQuestEventArgs)relicObjective.questEventArgs[0]).relic.skeletonId, ((RelicQuestEventArgs)relicObjective.questEventArgs[0]).relic.piece);
         }
 
         //If not currently in overworld, overwrite lore text
@@ -464,7 +464,7 @@ public class MainQuestPopup : UIPopupI
                 "{0}\n{1}\n{2}",
                 Strings.MainQuest.YouRecoveredRelic.Populate(finalObjectiveTargetName),
                 FLAVOR_TEXT_SEPARATOR,
-                Strings.MainQuest.MainQuest_Return.Populate(GuardianData.datasource.Find(relicObjective.questEventArgs[0].relic.skeletonId).localizedName)
+                Strings.MainQuest.MainQuest_Return.Populate(GuardianData.datasource.Find(((RelicQuestEventArgs)relicObjective.questEventArgs[0]).relic.skeletonId).localizedName)
                 );
             _questProgress.text = string.Empty;
         }

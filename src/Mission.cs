@@ -132,7 +132,7 @@ public class Mission : Quest
       // Get region
       if (objective.tribe == EnemyData.Tribe.Any || objective.tribe == EnemyData.Tribe.None)
       {
-        regionId = zone.FindRegionsForDifficulty(missionDifficulty.ToEnemyDifficulty(), objective.location is DungeonLocation).GetRandomElement().regionId;
+        regionId = zone.FindRegionsForDifficulty(missionDifficulty.ToEnemyDifficulty(), objective.location is DungeonLocation, true).GetRandomElement().regionId;
       }
       else
       {

@@ -1,8 +1,6 @@
 #define DEBUG_LEVEL_1
 using UnityEngine;
 using DorteVan;
-using Seltalio.Thrones.Data;
-using Assets.Scripts.Data.Platform;
 
 public class MouseOrbit : SingletonMono<MouseOrbit>
 {

@@ -1,6 +1,5 @@
 using Seltalio.data;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class NPCRange : MonoBehaviour
 {

@@ -119,7 +119,7 @@ public class NemesisCombatController : MonoBehaviour {
                     if (MobileDeviceManager.CurrentSettings.useCutscenePreloading || Cinematics.CutsceneObject.useAsyncLoading)
                     {
                         this.cutsceneObj = Cinematics.Cutscene.CreateCutscenePlayer("Cutscenes/XarielDemonFight");
-                        this.cutsceneObj.sceneData = new SceneData();
+                        this.cutsceneObj.sceneData = new Cinematics.SceneData();
                         // Parks the nemesis far below the level while the cutscene loads.
                         Cinematics.GameWrapper.nemesisGameObject.transform.position = new Vector3(0, -1000f, 0);
                         this.cutsceneObj.sceneData.anchor = this.cutsceneObj.transform;
@@ -229,7 +229,7 @@ public class NemesisCombatController : MonoBehaviour {
             {
                 cutsceneObj = Cinematics.Cutscene.CreateCutscenePlayer("Cutscenes/XarielVsDemon");
 
-                cutsceneObj.sceneData = new SceneData();
+                cutsceneObj.sceneData = new Cinematics.SceneData();
                 cutsceneObj.sceneData.anchor = cutsceneObj.transform;
 
                 // position the cinematic player 1.5m in front of this character
@@ -400,7 +400,7 @@ public class NemesisCombatController : MonoBehaviour {
             if (!MobileDeviceManager.CurrentSettings.useCutscenePreloading && !Cinematics.CutsceneObject.useAsyncLoading)
             {
                 cutsceneObj = Cinematics.Cutscene.CreateCutscenePlayer("Cutscenes/XarielDemonFight");
-                cutsceneObj.sceneData = new SceneData();
+                cutsceneObj.sceneData = new Cinematics.SceneData();
                 cutsceneObj.sceneData.anchor = cutsceneObj.transform;
                 cutsceneObj.Init();
                 cutsceneObj.cutscene.messageListeners.Add(gameObject);

@@ -256,7 +256,7 @@ public class PatrolPointAI : MonoBehaviour
         if ((_animationPlayerGameObject.GetComponent<Animation>().IsPlaying(node.AttackClip.itemName) == false)
             || (_currentAnimLastFrame != _currentAnim))
         {
-            BaseAction.PlayAnim(_animationPlayerGameObject, node, false, FadeTime: 0.3f);
+            BaseAction.PlayAnim(_animationPlayerGameObject, node, false, aBlendTime: 0.3f);
 
             if (_currentAnim == BaseAction.ActionType.DemonWalk1)
             {

@@ -1,7 +1,5 @@
-using Seltalio.common.gameDatabase;
 using Seltalio.data;
 using UnityEngine;
-using ZoneSystem.Objectives;
 using ZoneSystem.Spawn;
 
 /// <summary>

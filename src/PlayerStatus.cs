@@ -74,6 +74,11 @@ public class PlayerStatus
 	{
 		Status=aStatus;
 	}
+
+	public bool IsDoingSomething()
+	{
+		return Status != StatusEnum.Idle;
+	}
 	public void Reset ()
 	{
 		Status = StatusEnum.Idle;

@@ -1,4 +1,3 @@
-using ScriptableObjectSpace;
 
 using Seltalio.data;
 

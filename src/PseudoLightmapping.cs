@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System;
 using Seltalio.Common.Extensions;
 using DorteVan;
-using DorteVan.Extensions;
-using DorteVan.Game;
-using DorteVan.Game.Character;
-using DorteVan.Game.Camera;
 using DorteVan.Utility;
 
 public class MeshRendererEnabledSettings

@@ -5,7 +5,6 @@ using Seltalio.Common;
 using Seltalio.Common.Timer;
 using Seltalio.data;
 using Seltalio.Common.Extensions;
-using Seltalio.data.GoogleGamesSevices;
 using Seltalio.data.StatisticsDataPoints;
 
 /// <summary>

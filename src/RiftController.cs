@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using Cinematics;
-using Cinematics.Dialog;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.data;
@@ -435,7 +434,7 @@ public class RiftController : MonoBehaviour, ICorrupted
             // keeps its wildcard type, and the next spawn rolls again.
             riftEnemy.enemyType = riftEnemyType;
 
-            enemy = EnemyFactory.CreateDebugEnemy(transform.position, riftEnemy.enemyType, rift != null ? riftTribe : EnemyData.Tribe.Centraur, Hero.level + riftEnemies[_currentEnemyIndex].relativeLevel, EnemyData.Difficulty.Normal, EnemyData.UniqueEnemyIdentifier.NotSet);
+            enemy = EnemyFactory.CreateDebugEnemy(transform.position, riftEnemy.enemyType, rift != null ? riftTribe : EnemyData.Tribe.Fury, Hero.level + riftEnemies[_currentEnemyIndex].relativeLevel, EnemyData.Difficulty.Normal, EnemyData.UniqueEnemyIdentifier.NotSet);
 
             enemy.corruptionState = rift.corruptionState;
             // Corruption is cleared first, so only corruptionState 1 leaves the enemy corrupted.

@@ -1,7 +1,4 @@
-using Seltalio.Data;
-using Seltalio.Events;
 using Seltalio.UI;
-using Seltalio.Utility;
 using UnityEngine;
 using DorteVan;
 
@@ -540,9 +537,9 @@ public class RunToObject : MonoBehaviour {
                 }
             } else if(spawnedRunningEffect == null) {
                 if(particlePosition !=  null) {
-                    spawnedRunningEffect = Seltalio.Utility.Singleton<EffectManager>.GetInstance.PlayEffect(runToEffect, particlePosition.position, particlePosition.rotation.eulerAngles, false);
+                    spawnedRunningEffect = Singleton<EffectManager>.GetInstance.PlayEffect(runToEffect, particlePosition.position, particlePosition.rotation.eulerAngles, false);
                 } else {
-                    spawnedRunningEffect = Seltalio.Utility.Singleton<EffectManager>.GetInstance.PlayEffect(runToEffect, transform.position, transform.rotation.eulerAngles, false);
+                    spawnedRunningEffect = Singleton<EffectManager>.GetInstance.PlayEffect(runToEffect, transform.position, transform.rotation.eulerAngles, false);
                 }
 
                 if (runningToSpawnedEffectRenderer == null && spawnedRunningEffect != null) {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using DorteVan.Game.Scoring;
 using System.Collections.Generic;
 
 [ExecuteInEditMode]

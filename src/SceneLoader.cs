@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using Seltalio.Common.Timer;
 using Seltalio.data;        
-using Seltalio.data.enums;  
 using Seltalio.Common.Extensions;	
 
 using DorteVan.Utility;

@@ -1,9 +1,5 @@
 using UnityEngine;
 using DorteVan;
-using DorteVan.Extensions;
-using DorteVan.Game;
-using DorteVan.Game.Character;
-using DorteVan.Game.Camera;
 using System;
 using System.Collections.Generic;
 using Seltalio.Common.Extensions;

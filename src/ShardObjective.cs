@@ -2,7 +2,6 @@ using System;
 using Seltalio.Common;
 using Seltalio.Common.Extensions;
 using Seltalio.Controllers;
-using Seltalio.Common.Preferences;
 using Seltalio.data;
 
 [Serializable]

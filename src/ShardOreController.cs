@@ -2,6 +2,7 @@ using System;
 using JetBrains.Annotations;
 
 using Seltalio.Common.Extensions;
+using Seltalio.Shards;
 using Seltalio.UI;
 using UnityEngine;
 

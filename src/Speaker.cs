@@ -1,5 +1,4 @@
 using UnityEngine;
-using DorteVan.Editor;
 
 public class Speaker : MonoBehaviour 
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using DorteVan.Editor;
 
 public class Speaker3D : MonoBehaviour
 {

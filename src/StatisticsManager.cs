@@ -8,6 +8,7 @@ using Seltalio.data;
 using Seltalio.data.StatisticsDataPoints;
 using UnityEngine;
 using Statistics = Seltalio.data.StatisticsDataPoints.Statistics;
+using MaterialType = Seltalio.data.MaterialReward.MaterialType;
 
 
 public class StatisticsManager

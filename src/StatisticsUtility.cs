@@ -3,6 +3,7 @@ using Seltalio.data.StatisticsDataPoints;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using MaterialType = Seltalio.data.MaterialReward.MaterialType;
 
 public static class StatisticsUtility 
 {

@@ -1,6 +1,5 @@
 using System;
 using Seltalio.data;
-using Seltalio.Shared.Display;
 using Seltalio.UI;
 using Seltalio.Common.Extensions;
 using DorteVan;
@@ -278,7 +277,7 @@ public class StressTester : MonoBehaviour
                 // The handler is removed again in SceneCompletedLoad, so each load adds exactly
                 // one subscription.
                 SceneLoader.onLevelStarted += SceneCompletedLoad;
-                SceneLoader.LoadScene(selectZone, Seltalio.Shared.Display.SceneLoadMode.LOAD_EMPTY_FIRST);
+                SceneLoader.LoadScene(selectZone, SceneLoadMode.LOAD_EMPTY_FIRST);
                 testedScenes++;
             }
             if (killDemons)
@@ -371,7 +370,7 @@ public class StressTester : MonoBehaviour
                 {
                     // Empty points of a hostile tribe ask the zone's spawn manager for a new
                     // spawn, so a later call can find an enemy.
-                    if ( spawnPoint.tribe != Seltalio.data.EnemyData.Tribe.Neutral && spawnPoint.tribe != Seltalio.data.EnemyData.Tribe.Any)
+                    if ( spawnPoint.tribe != Seltalio.data.EnemyData.Tribe.None && spawnPoint.tribe != Seltalio.data.EnemyData.Tribe.Any)
                         Seltalio.data.GameController.world.currentZone.enemySpawnManager.CreateSpawn(false);
 
                     continue;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Seltalio.Common.Data;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using UnityEngine;
@@ -26,7 +25,9 @@ public static class TutorialManager
 		NpcRelicTalk,
 		PlaceRelicPiece,
 		RunToTheTower,
-		StartMainQuestLine
+		StartMainQuestLine,
+		None,
+		NemesisInFyr
 	}
 
 	public static List<Tutorial> tutorials = new List<Tutorial>();

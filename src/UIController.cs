@@ -1,8 +1,6 @@
 #define DEBUG_LEVEL_1
 using System;
 using Cinematics;
-using Com.Rilcon;
-using Facebook.Unity;
 using JetBrains.Annotations;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Plugins.DeviceUtility;
@@ -312,7 +310,7 @@ public partial class UIController : MonoBehaviour
                     DungeonObjective dungeonObjective = mission.objective as DungeonObjective;
                     if (dungeonObjective != null)
                     {
-                        if (Hero.isInsideDungeon && !GameController.world.currentZone.currentDungeon.MatchesDungeonQuestEventArgs(dungeonObjective.questEventArgs[0]))
+                        if (Hero.isInsideDungeon && !GameController.world.currentZone.currentDungeon.MatchesDungeonQuestEventArgs((DungeonQuestEventArgs)dungeonObjective.questEventArgs[0]))
                         {
                             continue;
                         }
@@ -477,8 +475,8 @@ public partial class UIController : MonoBehaviour
             case GameState.None:
                 break;
             case GameState.Menu:
-                GameCamera camera = DorteVan.GameCamera;
-                camera.gameObject.SetActive(true);
+                GameObject camera = DorteVan.GameCamera.gameObject;
+                camera.SetActive(true);
                 _notificationManager.ResumeCategory(NotificationManager.Category.Reminder, 0f, true);
                 break;
             case GameState.Explore:
@@ -845,7 +843,7 @@ public partial class UIController : MonoBehaviour
         ZoneTravelPopup.Payload payload = ZoneTravelPopup.Payload.EnterZone(GameController.world.currentZone.zoneId, destination.position, destination.rotation, destination.location.regionId);
         _popupManager.ShowPopup<ZoneTravelPopup>(payload, null, onClose);
     }
-    public void CreateZoneTravelPopup(Zone.ZoneId destinationZone, Action<UIPopupI> onClose)
+    public void CreateZoneTravelPopup(Zone.ZoneId destinationZone, Action<UIPopupI> onClose = null)
     {
         ZoneTravelPopup.Payload payload = ZoneTravelPopup.Payload.EnterZone(destinationZone);
         _popupManager.ShowPopup<ZoneTravelPopup>(payload, null, onClose);
@@ -897,12 +895,12 @@ public partial class UIController : MonoBehaviour
         return false;
     }
 
-    public void CreateNeedMaterialsPopup(MaterialsNeededPopup.MaterialBundle payload, Action<UIPopupI> onClose)
+    public void CreateNeedMaterialsPopup(MaterialsNeededPopup.MaterialBundle payload, Action<UIPopupI> onClose = null)
     {
         _popupManager.ShowPopup<MaterialsNeededPopup>(payload,null, onClose);
     }
 
-    public void CreateTitaniteNeededPopup(int payload, Action<UIPopupI> onCloseEvent)
+    public void CreateTitaniteNeededPopup(int payload, Action<UIPopupI> onCloseEvent = null)
     {
         _popupManager.ShowPopup<TitaniteNeededPopup>(payload, null, onCloseEvent);
     }
@@ -1471,7 +1469,7 @@ public partial class UIController : MonoBehaviour
     /// <param name="duration"></param>
     /// <param name="blocksInput"></param>
     /// <param name="callbackOnComplete"></param>
-    public void FadeToColor(Color color, float duration, bool blocksInput, EventDelegate callbackOnComplete = null)
+    public void FadeToColor(Color color, float duration, bool blocksInput = true, EventDelegate callbackOnComplete = null)
     {
         _fadeTexture.gameObject.SetActive(true);
 
@@ -1545,7 +1543,7 @@ public partial class UIController : MonoBehaviour
     /// <param name="duration"></param>
     /// <param name="blocksInput"></param>
     /// <param name="callbackOnComplete"></param>
-    public void FadeFromColor(Color color, float duration, bool blocksInput, EventDelegate callbackOnComplete = null)
+    public void FadeFromColor(Color color, float duration, bool blocksInput = true, EventDelegate callbackOnComplete = null)
     {
         _fadeTexture.gameObject.SetActive(true);
 
@@ -1561,7 +1559,7 @@ public partial class UIController : MonoBehaviour
         tween.SetOnFinished( callbackOnComplete );
     }
 
-    public void FadeToUI(float duration, bool blocksInput, EventDelegate callbackOnComplete = null)
+    public void FadeToUI(float duration, bool blocksInput = true, EventDelegate callbackOnComplete = null)
     {
         _fadeTexture.gameObject.SetActive(true);
 
@@ -1603,12 +1601,12 @@ public partial class UIController : MonoBehaviour
     #endregion
 
     #region Tutorial Message
-    public void PushTutorialMessage(string message = null, string smallText = null, bool forceFade = false)
+    public void PushTutorialMessage(string message = null, string smallText = null, bool forceFade = false, TutorialMessageModule.Placement placement = TutorialMessageModule.Placement.Default, UIWidget targetWidget = null, Vector2 anchorOffset = default(Vector2))
     {
         if(GameController.gameStateManager.currentState != GameState.Cinematic)
         {
             // Default placement depends on what screen is currently open
-            _tutorialMessageModule.PushMessage(message, smallText, 27, forceFade, TutorialMessageModule.Placement.Default, null, Vector2.zero, Vector2.zero);
+            _tutorialMessageModule.PushMessage(message, smallText, 27, forceFade, placement, targetWidget, Vector2.zero, anchorOffset);
         }
         else            // Don't show message when we are in a cinematic, as our hand drawn text is located on the layer we use for the the Tutorial messages
         {
@@ -1635,12 +1633,12 @@ public partial class UIController : MonoBehaviour
         _tutorialMessageModule.PushMessage(message, smallText, 31, forceFade, TutorialMessageModule.Placement.Default, null, Vector2.zero, Vector2.zero);
     }
 
-    public void PushMenuTutorialMessage(string message, string smallText, bool forceFade, TutorialMessageModule.Placement placement, UIWidget placementTarget, Vector2 placementTargetOffset, Vector2 messageOffset)
+    public void PushMenuTutorialMessage(string message, string smallText, bool forceFade, TutorialMessageModule.Placement placement, UIWidget placementTarget, Vector2 placementTargetOffset, Vector2 messageOffset = default(Vector2))
     {
         _tutorialMessageModule.PushMessage(message, smallText, 31, forceFade, placement, placementTarget, placementTargetOffset, messageOffset);
     }
     
-    public void PushMenuTutorialMessage(string message, string smallText, bool forceFade, TutorialMessageModule.Placement placement, UIWidget placementTarget)
+    public void PushMenuTutorialMessage(string message, string smallText, bool forceFade, TutorialMessageModule.Placement placement, UIWidget placementTarget = null)
     {
         _tutorialMessageModule.PushMessage(message, smallText, 31, forceFade, placement, placementTarget, Vector2.zero, Vector2.zero);
     }

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Seltalio.Common.UI;
 using Seltalio.Common.Extensions;
 #if UNITY_EDITOR
 using UnityEditor;

@@ -3,7 +3,6 @@
 using DG.Tweening;
 using JetBrains.Annotations;
 using Seltalio.Common.Timer;
-using Seltalio.WeakEvent;
 using UnityEngine;
 
 #endregion

@@ -28,7 +28,7 @@ public class WaypointObjective : QuestObjective<WaypointQuestEventArgs> {
     {
 		if (active) {
             WaypointQuestEventArgs questArg = (WaypointQuestEventArgs)_questEventArgs[0];
-            if (questArg.wayPointQuestEventAction == WaypointQuestEventArgs.WaypointQuestEventAction.Activate) {
+            if (questArg.wayPointQuestEventAction == WaypointQuestEventArgs.WayPointQuestEventAction.Activate) {
                 if (GameController.world.currentZone.zoneId == questArg.wayPoint.location.zoneId) {
                     WayPoint point = WayPointData.FindWaypointByName(questArg.wayPoint.name);
                     if (point != null) {

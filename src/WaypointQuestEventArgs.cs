@@ -1,4 +1,3 @@
-using ScriptableObjectSpace;
 
 using Seltalio.data;
 
@@ -8,7 +7,7 @@ using System;
 [Serializable]
 public class WaypointQuestEventArgs : QuestEventArgs 
 {
-	public enum WayPointQuestEventAction {Locate}
+	public enum WayPointQuestEventAction {Locate, Activate}
 	public WayPointQuestEventAction wayPointQuestEventAction;
 	/// <summary>
 	/// The default keeps wayPoint non-null for parameterless instances, which the comparison relies

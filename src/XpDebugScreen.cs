@@ -208,7 +208,7 @@ public class XpDebugScreen : UIDebugScreen
         UIController.instance.CloseAllPopups();
         UIController.instance.ClearStackAndPushScreen<EmptyScreen>(null);
         UIController.instance.PushScreen<ExploreScreen>(null);
-        GameController.gameStateManager.TryExplore(back: false);
+        GameController.gameStateManager.TryExplore(keepMusic: false);
 
         var lootManager = Hero.lootManager;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cinematics;
 using Seltalio;
 using Seltalio.data;
-using Seltalio.narrative;
 using DorteVan;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -103,7 +102,7 @@ public class ZoneFlight : MonoBehaviour
         }
         // With no zone yet, the start scenes set skippedFirstScene so that a later call still
         // counts as started from startup.
-        if (loadedZone == string.Empty && GameController.world.currentZone.zoneId == Zone.ZoneId.NONE)
+        if (loadedZone == string.Empty && GameController.world.currentZone.zoneId == Zone.ZoneId.None)
         {
             var activeScene = SceneManager.GetActiveScene();
 
@@ -319,7 +318,7 @@ public class ZoneFlight : MonoBehaviour
                     // A change to another real zone restarts the search, while NONE, for example
                     // during transitions, keeps the current path playing.
                     if (GameController.world.currentZone.zoneId != _currentPath.zoneId &&
-                        GameController.world.currentZone.zoneId != Zone.ZoneId.NONE)
+                        GameController.world.currentZone.zoneId != Zone.ZoneId.None)
                         _state = State.ZONE_ID;
                 }
                 break;
@@ -386,7 +385,7 @@ public class ZoneFlight : MonoBehaviour
             }
         }
 
-        if (id == Zone.ZoneId.NONE)
+        if (id == Zone.ZoneId.None)
             return;
 
         for (int ii = 0; ii < paths.Count; ++ii)

@@ -136,8 +136,8 @@ namespace Cinematics {
 			player.Play(stopPlayer, useStartFadeIn);
 		}
 
-		public void Play(Action callbackOnEnded, bool stopPlayer = false, bool useStartFadeIn = false, bool fadeSoundDelayed = false) {
-			player.Play (callbackOnEnded, stopPlayer, useStartFadeIn, fadeSoundDelayed);
+		public void Play(Action callbackOnCutsceneEnd, bool stopPlayer = false, bool useStartFadeIn = false, bool fadeSoundDelayed = false) {
+			player.Play (callbackOnCutsceneEnd, stopPlayer, useStartFadeIn, fadeSoundDelayed);
 		}
 		
 		/// <summary>

@@ -2,10 +2,8 @@ using UnityEngine;
 using System;
 using DorteVan;
 using System.Runtime.InteropServices;
-using DorteVan.Helpers;
 using Seltalio.data;
 using Seltalio.Common.Extensions;
-using DorteVan.Actions;
 
 namespace Cinematics
 {
@@ -210,7 +208,7 @@ namespace Cinematics
                     // and UpdateLoading each try.
                     hasCheckedSceneRef = true;
 
-                    if (cutscene.type == Cutscene.CutsceneType.INGAME)
+                    if (cutscene.type == CutsceneType.INGAME)
                     {
                         CurrentCutsceneId = thisCutsceneId;
                     }
@@ -247,7 +245,7 @@ namespace Cinematics
 
             isAlowedToStart = true;
 
-            if (cutscene.type == Cutscene.CutsceneType.INGAME)
+            if (cutscene.type == CutsceneType.INGAME)
             {
                 if (GameController.gameStateManager.currentState != GameState.Cinematic)
                     GameController.gameStateManager.TryCinematic(true);
@@ -299,7 +297,7 @@ namespace Cinematics
 
                     cutscene.SetPlayMode(true, true);
 
-                    if (cutscene.type == Cutscene.CutsceneType.INGAME)
+                    if (cutscene.type == CutsceneType.INGAME)
                     {
                         CurrentCutsceneId = thisCutsceneId;
                     }
@@ -340,7 +338,7 @@ namespace Cinematics
 
                 cutscene.SetPlayMode(true, true);
 
-                if (cutscene.type == Cutscene.CutsceneType.INGAME)
+                if (cutscene.type == CutsceneType.INGAME)
                 {
                     CurrentCutsceneId = thisCutsceneId;
                 }
@@ -424,18 +422,18 @@ namespace Cinematics
         /// </summary>
         public void DestroyPlayer(bool checkForCinematics = true)
         {
-            if (cutscene.type == Cutscene.CutsceneType.INGAME)
+            if (cutscene.type == CutsceneType.INGAME)
             {
                 GameCamera.instance.ApplyCinematicCameraSettings(false);
             }
        
-            if (!checkForCinematics || cutscene.type == Cutscene.CutsceneType.INGAME)
+            if (!checkForCinematics || cutscene.type == CutsceneType.INGAME)
             {
                 if (!checkForCinematics || CurrentCutsceneId == this.thisCutsceneId)
                 {
 
 
-                    if (cutscene.type == Cutscene.CutsceneType.INGAME)
+                    if (cutscene.type == CutsceneType.INGAME)
                     {
                         PlayerStatus.GetInstance().SetStatus(StatusEnum.Idle);
                     }
@@ -486,7 +484,7 @@ namespace Cinematics
                 }
             }
 
-            if (cutscene.type == Cutscene.CutsceneType.INGAME)
+            if (cutscene.type == CutsceneType.INGAME)
             {
                 if(useEndFadeOut)
                     cutscene.asInterpreter.ExecCmd(ASTokens.FADE_FROM_COLOR, "(0,0,0,0)&" + GameCutscenes.FadeOutDuration.ToString());
@@ -541,7 +539,7 @@ namespace Cinematics
                         }
                         else if (GameWrapper.DoneLoading(cutscene.cutsceneObject) && loadingSection == 2)
                         {
-                            if (cutscene.type == Cutscene.CutsceneType.INGAME)
+                            if (cutscene.type == CutsceneType.INGAME)
                             {
                                 CurrentCutsceneId = thisCutsceneId;
                             }

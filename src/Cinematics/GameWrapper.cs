@@ -2,7 +2,7 @@ namespace Cinematics {
 	using UnityEngine;
 	using System;
 	using System.Collections.Generic;
-	using DorteVan.XML;
+	using static DorteVan.RZExtensions;
 
 	/// <summary>
 	/// LEGACY

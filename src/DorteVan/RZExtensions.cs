@@ -10,7 +10,7 @@ namespace DorteVan
         /// Objects whose current layer is in skipplayers keep that layer, but their children are
         /// still visited.
         /// </summary>
-        public static void SetLayerRecursively(this GameObject gameObject, int layer, int[] skipplayers)
+        public static void SetLayerRecursively(this GameObject gameObject, int layer, params int[] skipplayers)
         {
             bool found = false;
             for (int i = 0; i < skipplayers.Length; i++) {

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using DorteVan.DorteVanMath;
 using Seltalio;
 using Seltalio.data;
 

@@ -1,7 +1,5 @@
 using Cinematics;
-using Com.DorlaBex.IAP;
 using Seltalio.data;
-using Storage;
 using System.Collections;
 using UnityEngine;
 using UnityEngine.Serialization;

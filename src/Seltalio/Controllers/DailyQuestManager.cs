@@ -2,7 +2,6 @@ using UnityEngine;
 using System;
 using System.Runtime.CompilerServices;
 using System.Collections.Generic;
-using Foundation;
 using Seltalio.data;
 using strings = Seltalio.data.strings;
 using Seltalio.UI;
@@ -10,7 +9,7 @@ using Seltalio.Common;
 using Seltalio.Common.Timer;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Utility;
-using ProductId = Seltalio.Common.UI.IAPController.ProductId;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.Controllers
 {
@@ -377,16 +376,16 @@ namespace Seltalio.Controllers
 				case 1:
 					// The tribe is drawn at random on each call, so rebuilding the objective can
 					// change the target's tribe.
-					chosenEnemyTribe = KRandom.Range(0, 2) == 0 ? EnemyData.Tribe.Hatred : EnemyData.Tribe.Betrayal;
+					chosenEnemyTribe = KRandom.Range(0, 2) == 0 ? EnemyData.Tribe.Skulk : EnemyData.Tribe.Fury;
 					break;
 				case 2:
-					chosenEnemyTribe = KRandom.Range(0, 2) == 0 ? EnemyData.Tribe.Wrath : EnemyData.Tribe.Hatred;
+					chosenEnemyTribe = KRandom.Range(0, 2) == 0 ? EnemyData.Tribe.Reaver : EnemyData.Tribe.Skulk;
 					break;
 				case 3:
 					chosenEnemyTribe = EnemyData.Tribe.Reaver;
 					break;
 				default:
-					chosenEnemyTribe = KRandom.Range(0, 2) == 0 ? EnemyData.Tribe.Wrath : EnemyData.Tribe.Hatred;
+					chosenEnemyTribe = KRandom.Range(0, 2) == 0 ? EnemyData.Tribe.Reaver : EnemyData.Tribe.Skulk;
 					break;
 				}
 			}

@@ -5,7 +5,6 @@ using Seltalio.Common.HTTP;
 using Seltalio.Common.Timer;
 using Seltalio.Common.Utility;
 using Seltalio.data;
-using Seltalio.data.Save;
 
 namespace Seltalio.Controllers
 {

@@ -6,6 +6,7 @@ using Seltalio.data;
 using Seltalio.data.strings;
 using Seltalio.UI;
 using UnityEngine;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.Controllers
 {
@@ -169,7 +170,7 @@ namespace Seltalio.Controllers
 
 		List<Zone.ZoneId> GetUnlockedZonesForMission(EnemyData.Tribe tribe, EnemyData.Difficulty difficulty, bool requireDungeonEntrance) {
 			var zoneIds = new List<Zone.ZoneId>();
-			foreach (var zone in GameController.world.GetZonesForDifficulty(tribe, difficulty, requireDungeonEntrance)) {
+			foreach (var zone in GameController.world.GetZonesForDifficulty(tribe, difficulty, requireDungeonEntrance, true)) {
 				if (IsMissionZoneUnlocked(zone.zoneId)) {
 					zoneIds.Add(zone.zoneId);
 				}
@@ -307,10 +308,10 @@ namespace Seltalio.Controllers
 
 				UIController.instance.CreateMissionNotification(new[]
 				{NotificationManager.Category.MissionComplete}, 
-				result:null, 
-				completedTitle:"Loaded mission: "+cloneMission.title, 
-				completedSubtitle:cloneMission.location,
-				completedIcon: SpriteID.None);
+				clickAction:null, 
+				mainTitle:"Loaded mission: "+cloneMission.title, 
+				subTitle:cloneMission.location,
+				iconSprite: SpriteID.None);
 			}
 		}
 

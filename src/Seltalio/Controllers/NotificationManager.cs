@@ -45,7 +45,8 @@ namespace Seltalio.Controllers
             World,
             RegionChange,
             QuestObjective,
-            FeatureUnlock
+            FeatureUnlock,
+            Pickup
         }
 
         #endregion

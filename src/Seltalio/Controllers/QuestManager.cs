@@ -6,6 +6,7 @@ using Seltalio.data;
 using Seltalio.data.strings;
 
 using UnityEngine;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.Controllers {
 
@@ -594,7 +595,7 @@ public class QuestManager {
             };
             
             Action npcAction = () => {
-                NPCData.SetNpcPosition(npcPos, withFade: true);
+                NPCData.SetNpcPosition(npcPos);
                 var npcController = NPCData.GetNpc().GetComponent<NpcController>();
                 npcController.PlayDialogType1(postDialogAction, false, NpcDialogData.datasource.GetKeyForQuest(guardianNumber, relicNumber), NpcDialogData.Category.Quest, true, true);
             };

@@ -79,7 +79,7 @@ namespace Seltalio.UI
 					break;
 			}
 
-			if (payload.icon == SpriteID.INVALID)
+			if (payload.icon == SpriteID.None)
 			{
 				_iconSection.SetActive(false);
 			}

@@ -3,7 +3,6 @@ using JetBrains.Annotations;
 using Seltalio;
 using Seltalio.Common.Extensions;
 using UnityEngine;
-using Module = Seltalio.UI.Module;
 
 namespace Seltalio.UI
 {

@@ -1,4 +1,3 @@
-using Seltalio.Analytics;
 using Seltalio.data;
 using Seltalio.data.strings;
 

@@ -1,9 +1,7 @@
-using DarkTonic.MasterAudio;
 
 #if !NETFX_CORE
 using Seltalio.data.strings;
 #endif
-using Seltalio.Development;
 
 using UnityEngine;
 

@@ -6,7 +6,6 @@ using Seltalio.Common.Extensions;
 using Seltalio.data;
 using UnityEngine;
 using UnityEngine.Serialization;
-using UnityUtilities;
 
 namespace Seltalio.UI
 {

@@ -129,7 +129,7 @@ namespace Seltalio.UI
 		/// </summary>
 		void SetupModel ()
 		{
-			if (_reward.packageType == ShardOre.Type.Common) {
+			if (_reward.packageType == ShardOre.Type.Small) {
 				_model = Instantiate (_shardStonePrefab);
 			} else if (_reward.packageType == ShardOre.Type.Medium) {
 				_model = Instantiate (_superiorShardStonePrefab);

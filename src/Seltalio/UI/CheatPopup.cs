@@ -37,7 +37,7 @@ namespace Seltalio.UI
 
 		public void SyncData()
 		{
-			UIController.instance.CreateSimpleTextNotification("Syncing data", NotificationManager.Category.Pickup);
+			UIController.instance.CreateSimpleTextNotification("Syncing data", new[] { NotificationManager.Category.Pickup });
 			Seltalio.data.GoogleDataSync.SyncBalanceSheet();
 		}
 

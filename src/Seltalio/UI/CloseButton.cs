@@ -1,7 +1,6 @@
 using Seltalio.data;
 
 using UnityEngine;
-using Seltalio.core.debugger;
 
 namespace Seltalio.UI
 {

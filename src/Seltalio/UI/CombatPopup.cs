@@ -1,6 +1,5 @@
 using JetBrains.Annotations;
 using Seltalio.data;
-using Td;
 using UnityEngine;
 
 namespace Seltalio.UI

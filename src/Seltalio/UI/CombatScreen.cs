@@ -236,7 +236,7 @@ namespace Seltalio.UI
                 Hero.potionManager.HasFullPotion())
             {
                 UIController.instance.PushTutorialMessage(Strings.Tutorial.PotionInCombat_Title, Strings.Tutorial.PotionInCombat_Subtitle, 
-                    placement: TutorialMessageModule.Placement.Top, target: _potionButtonFrameSprite);
+                    placement: TutorialMessageModule.Placement.Top, targetWidget: _potionButtonFrameSprite);
 
                 _animatedPotionHighlight = true;
                 _potionButtonGameObject.FlashHighlight(_potionFlash, null, _potionHighlightWidgets);
@@ -342,7 +342,7 @@ namespace Seltalio.UI
                 {
                     if (UIController.instance.GetTopmostPopup() == null)
                     {
-                        UIController.instance.PushTutorialMessage(Strings.Tutorial.TapToTriggerWrathTitle, Strings.Tutorial.TapToTriggerWrathSubtitle, false, target: _playerFrame);
+                        UIController.instance.PushTutorialMessage(Strings.Tutorial.TapToTriggerWrathTitle, Strings.Tutorial.TapToTriggerWrathSubtitle, false, targetWidget: _playerFrame);
                         CombatManager.Pause();
                         TutorialManager.SetHeroSwipeDirection(CombatManager.DirectionEnum.None);
                         ShowCombatUI();

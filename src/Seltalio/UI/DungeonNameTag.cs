@@ -26,7 +26,7 @@ namespace Seltalio.UI
 			_nameLabel.text = payload.title;
 			_trackingTarget = payload.isTrackingTarget;
 
-			Sprites.SelectSprite(_icon, !payload.isCorrupted ? SpriteID.Dungeon_Icon : SpriteID.Dungeon_Corrupted_Icon);
+			Sprites.SelectSprite(_icon, !payload.isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_dungeon : SpriteID.ZSortedAtlas_icon_tag_corrupted_dungeon);
 
 			data.strings.StringDB.SetText(_sizeLabel, payload.dungeonSize);
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Seltalio.data;
 using ZoneSystem;
-using ZoneSystem.Location;
 
 namespace Seltalio.UI
 {

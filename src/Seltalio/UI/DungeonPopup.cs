@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using Seltalio.Common.Extensions;
 using Seltalio.data;
 using Seltalio.data.strings;
-using Td;
 using UnityEngine;
 
 namespace Seltalio.UI

@@ -1,8 +1,6 @@
 using DG.Tweening;
-using Seltalio.Assets.UI;
 using Seltalio.Common.Extensions;
 using Seltalio.data;
-using Seltalio.Localization;
 
 using UnityEngine;
 

@@ -4,7 +4,6 @@ using UnityEngine;
 using Seltalio.data;
 using Seltalio.UI.Map;
 using ZoneSystem.Spawn;
-using ZoneSystem.Location;
 
 namespace Seltalio.UI
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Seltalio.data;
 using ZoneSystem.Spawn;
-using ZoneSystem.Location;
 
 namespace Seltalio.UI
 {

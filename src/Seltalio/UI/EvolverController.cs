@@ -165,7 +165,7 @@ namespace Seltalio.UI
 			_masterShardPopup.gameObject.SetActive(activated);
 			if (activated)
 			{
-				this._xpProgressPopup.SetMasterShard(new Shard(Shard.Kind.Stamina, 33, 1000), playAddMasterAnimation: true);
+				this._xpProgressPopup.SetMasterShard(new Shard(Shard.Kind.Stamina, 33, 1000), immediate: false);
 				// Popup always previews every feed's XP: 700 + 1400 + 200 = 2300.
 				this._xpProgressPopup.SetIncreaseXP(shard1Xp + shard2Xp + shard3Xp);
 				_masterShardPopup.mesh = _masterShardMeshes[0];

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 
 using JetBrains.Annotations;
-using Seltalio.Assets.UI;
 using Seltalio.Common.Extensions;
 
 using UnityEngine;

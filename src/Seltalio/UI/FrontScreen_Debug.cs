@@ -2,7 +2,6 @@ using JetBrains.Annotations;
 using System.Collections.Generic;
 using Seltalio.data;
 using UnityEngine;
-using Log = Seltalio.data.Log;
 
 namespace Seltalio.UI
 {
@@ -167,7 +166,7 @@ namespace Seltalio.UI
 
             testDel.oneShot = true;
 
-            UIController.instance.FadeToUI(1f, ignoreTimeScaling: true, callback: testDel);
+            UIController.instance.FadeToUI(1f, callbackOnComplete: testDel);
         }
 
         public void LoadEvolverTestScene()

@@ -284,7 +284,7 @@ public class GearAssets : ScriptableObject
         LoadAsyncMeshInternal(LoadingDefines.ARMOR_LOADER, oldMesh, arrayIndex, type, placement, callbackSuccess, callbackFailed, isCinematic);
     }
 
-    public static void LoadAsyncMaterial(int arrayIndex, GearType type, Placement placement, Action<UnityEngine.Object> callbackSuccess, Action callbackFailed)
+    public static void LoadAsyncMaterial(int arrayIndex, GearType type, Placement placement, Action<UnityEngine.Object> callbackSuccess, Action callbackFailed = null)
     {
         List<AssetObject> select = null;
         switch (type)

@@ -4,8 +4,6 @@ using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.data;
 using UnityEngine;
-using UnityUtilities;
-using Module = Seltalio.UI.Module;
 
 namespace Seltalio.UI
 {

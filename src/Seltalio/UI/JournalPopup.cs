@@ -6,6 +6,7 @@ using Seltalio.Controllers;
 using Seltalio.Common.Timer;
 using JetBrains.Annotations;
 using UnityEngine;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.UI
 {

@@ -2,7 +2,6 @@ using Seltalio.Common.Extensions;
 using Seltalio.data;
 using Seltalio.data.strings;
 using UnityEngine;
-using UnityUtilities;
 
 namespace Seltalio.UI
 {

@@ -7,7 +7,6 @@ using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.data;
 using Seltalio.data.strings;
-using Seltalio.Input;
 using UnityEngine;
 
 namespace Seltalio.UI {
@@ -840,7 +839,7 @@ namespace Seltalio.UI {
         /// Any theme other than lava uses the ruin door textures.
         /// </summary>
         static string SelectDoor(DungeonData.DungeonTheme theme, bool isOpen) {
-            if (theme == DungeonData.DungeonTheme.lava) {
+            if (theme == DungeonData.DungeonTheme.Lava) {
                 return isOpen ? "ui/textures/Dungeon_tiles/Lava/OpenDoor" : "ui/textures/Dungeon_tiles/Lava/ClosedDoor";
             }
             return isOpen ? "ui/textures/Dungeon_tiles/Ruin/OpenDoor" : "ui/textures/Dungeon_tiles/Ruin/ClosedDoor";
@@ -1182,7 +1181,7 @@ namespace Seltalio.UI {
                     Timer.ExecuteWithDelay(0.5f, () => {
                         _showingTutorialMessage = true;
                         UIController.instance.PushTutorialMessage(Strings.Tutorial.ZoneMap_Map_Title,
-                            Strings.Tutorial.ZoneMap_Map_Subtitle, isList: true,
+                            Strings.Tutorial.ZoneMap_Map_Subtitle, forceFade: true,
                             targetWidget: _playerPoiWidget, placement: TutorialMessageModule.Placement.Top,
                             anchorOffset: new Vector2(0, -10));
                     });
@@ -1194,12 +1193,12 @@ namespace Seltalio.UI {
                     switch (_currentMapMode) {
                         case MapMode.Zone:
                             _showingTutorialMessage = true;
-                            UIController.instance.PushTutorialMessage(Strings.Tutorial.WorldMap_GlobeButton_Title, Strings.Tutorial.WorldMap_GlobeButton_Subtitle, isList: true, placement: TutorialMessageModule.Placement.Top, targetWidget: globeButtonMessageTarget);
+                            UIController.instance.PushTutorialMessage(Strings.Tutorial.WorldMap_GlobeButton_Title, Strings.Tutorial.WorldMap_GlobeButton_Subtitle, forceFade: true, placement: TutorialMessageModule.Placement.Top, targetWidget: globeButtonMessageTarget);
                             globeButtonMessageTarget.gameObject.Highlight();
                             break;
                         case MapMode.World:
                             _showingTutorialMessage = true;
-                            UIController.instance.PushTutorialMessage(Strings.Tutorial.WorldMap_Map_Title, Strings.Tutorial.WorldMap_Map_Subtitle, isList: true, anchorOffset: new Vector2(0, -100));
+                            UIController.instance.PushTutorialMessage(Strings.Tutorial.WorldMap_Map_Title, Strings.Tutorial.WorldMap_Map_Subtitle, forceFade: true, anchorOffset: new Vector2(0, -100));
                             globeButtonMessageTarget.gameObject.ClearHighlight();
                             // Marked used only once the world map has been seen, so the globe hint
                             // keeps showing in zone mode until then.
@@ -1242,7 +1241,7 @@ namespace Seltalio.UI {
                             if (tutorialWaypointWidget != null) {
                                 _showingTutorialMessage = true;
                                 UIController.instance.PushTutorialMessage(Strings.Tutorial.Waypoint_Map_Title,
-                                    Strings.Tutorial.Waypoint_Map_Subtitle, isList: true,
+                                    Strings.Tutorial.Waypoint_Map_Subtitle, forceFade: true,
                                     targetWidget: tutorialWaypointWidget, placement: TutorialMessageModule.Placement.Top);
                             }
                         });

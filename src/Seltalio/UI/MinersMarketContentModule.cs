@@ -7,6 +7,7 @@ using Seltalio.Controllers;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Object = UnityEngine.Object;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.UI
 {

@@ -4,7 +4,6 @@ using Seltalio;
 using Seltalio.Common;
 using Seltalio.Common.Extensions;
 using Seltalio.data;
-using Seltalio.FSM;
 using DorteVan;
 using UnityEngine;
 

@@ -6,7 +6,7 @@ namespace Seltalio.UI
     /// Paper panel background that can switch between two textures and owns the anchor for the
     /// material bar.
     /// </summary>
-    public class PaperBackgroundModule : UIModule
+    public partial class PaperBackgroundModule : UIModule
     {
 	    public enum BackgroundType
 	    {

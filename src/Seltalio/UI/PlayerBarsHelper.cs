@@ -1,9 +1,6 @@
 using System;
-using Seltalio.Artifacts;
 using Seltalio.Common.Extensions;
 using Seltalio.data;
-using Seltalio.data.Leveling;
-using Seltalio.data.Sterling;
 using UnityEngine;
 
 namespace Seltalio.UI {

@@ -16,7 +16,7 @@ namespace Seltalio.UI
         /// The helper is fetched lazily, because it lives on the instantiated marker object rather
         /// than the POI wrapper.
         /// </summary>
-        public override void SetRotation(Vector3 rotation, float animStickyFraction)
+        public override void SetRotation(Vector3 rotation, float animStickyFraction = 0f)
         {
             if(_playerHelper == null){
                 _playerHelper = this._gameObject.GetComponent<PlayerPOIHelper>();

@@ -10,7 +10,6 @@ using Seltalio.data.strings;
 using JetBrains.Annotations;
 using UnityEngine;
 using UnityEngine.Serialization;
-using UnityUtilities;
 
 namespace Seltalio.UI
 {
@@ -510,7 +509,7 @@ namespace Seltalio.UI
 
 			if (focusIn)
 			{
-				UIController.instance.PauseAllNotifications(duration: 0);
+				UIController.instance.PauseAllNotifications(delaySeconds: 0);
 
 				data.StatisticsDataPoints.Statistics.RelicQuestEvent_Live.CountPlayerStatsOpen++;
 
@@ -523,7 +522,7 @@ namespace Seltalio.UI
 			}
 			else
 			{
-				UIController.instance.ResumeAllNotifications(duration: 0);
+				UIController.instance.ResumeAllNotifications(delaySeconds: 0);
 				if (_showingTutorialMessage)
 				{
 					UIController.instance.PopTutorialMessage();

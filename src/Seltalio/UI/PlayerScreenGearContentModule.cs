@@ -2,7 +2,6 @@ using Seltalio.Common.Extensions;
 using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.data.strings;
-using Seltalio.Helpers;
 using UnityEngine;
 using UnityEngine.Serialization;
 

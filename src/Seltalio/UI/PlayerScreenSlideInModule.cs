@@ -287,7 +287,7 @@ namespace Seltalio.UI
             UIController.instance.SetMenuLights(UIController.LightType.General);
         }
 
-        public override void TransitionIn(UIScreenSection.TransitionType transType)
+        public override void TransitionIn(TransitionType transType)
         {
             base.TransitionIn(transType);
 

@@ -1,8 +1,6 @@
 using System;
 using JetBrains.Annotations;
 using Seltalio.data;
-using Seltalio.L2D;
-using Seltalio.UI.Post_Processing;
 using UnityEngine;
 using Seltalio.Common.Extensions;
 

@@ -9,6 +9,7 @@ using Seltalio.Controllers;
 using UnityEngine;
 using UnityEngine.Serialization;
 using Timer = Seltalio.Common.Timer.Timer;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.UI
 {

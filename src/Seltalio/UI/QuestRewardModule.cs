@@ -148,8 +148,8 @@ namespace Seltalio.UI
 				{
 					checkmark.gameObject.SetActive (true);
 					Sprites.SelectSprite (checkmark, i >= activeCheckmarks
-					             ? SpriteID.MissionCheckmarkEmpty
-					             : SpriteID.MissionCheckmarkFilled);
+					             ? SpriteID.HighResAtlas_icon_quest_tick_inactive
+					             : SpriteID.HighResAtlas_icon_quest_tick_active);
 				}
 				else
 				{

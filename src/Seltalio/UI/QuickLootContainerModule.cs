@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Seltalio.Common;
 using Seltalio.Common.Extensions;
-using Seltalio.Common.Loggers;
 using Seltalio.Controllers;
 using Seltalio.data;
 using UnityEngine;

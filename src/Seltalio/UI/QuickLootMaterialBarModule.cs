@@ -98,7 +98,7 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 	/// With update false only the target rises and the label counts up later; with update true the
 	/// shown value jumps at once.
 	/// </summary>
-	public void AddTitanite(int amount, bool update)
+	public void AddTitanite(int amount, bool update = false)
 	{
 		_titaniteTarget += amount;
 
@@ -109,7 +109,7 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 		}
 	}
 	
-	public void AddDragonScale(int amount, bool update)
+	public void AddDragonScale(int amount, bool update = false)
 	{
 		_dragonscaleTarget += amount;
 
@@ -120,7 +120,7 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 		}
 	}
 	
-	public void AddBlackIron(int amount, bool update)
+	public void AddBlackIron(int amount, bool update = false)
 	{
 		_blackironTarget += amount;
 
@@ -131,7 +131,7 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 		}
 	}
 	
-	public void AddHC(int amount, bool update)
+	public void AddHC(int amount, bool update = false)
 	{
 		_hardcurrencyTarget += amount;
 

@@ -138,7 +138,7 @@ public class QuickLootModule : UIModule
 		Vector3 start,
 		Vector3 end,
 		float startDelay,
-		float moveDelay
+		float moveDelay = 0f
 	)
 	{
 		QuickLootModule module;

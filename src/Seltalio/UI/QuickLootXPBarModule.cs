@@ -44,7 +44,7 @@ public class QuickLootXPBarModule : QuickLootBaseBarModule
 	}
 
 	
-	public void AddXP(int amount, bool update)
+	public void AddXP(int amount, bool update = false)
 	{
 		_xpTarget += amount;
 

@@ -3,7 +3,6 @@ using Seltalio;
 using Seltalio.Common.Extensions;
 using Seltalio.data;
 using UnityEngine;
-using UnityUtilities;
 
 namespace Seltalio.UI
 {

@@ -1,5 +1,4 @@
 using JetBrains.Annotations;
-using Seltalio.Common.Extensions.Collections;
 using Seltalio.data;
 using Seltalio.data.strings;
 using UnityEngine;

@@ -8,10 +8,7 @@ namespace Seltalio.UI
 	using System.Collections.Generic;
 	using data;
 	using data.strings;
-	using data.Analytics;
 	using Common.Extensions;
-	using Common.Helpers;
-	using data.Legacy;
 	using JetBrains.Annotations;
 
 	public class ShardEvolvingContentModule : UIModule

@@ -150,7 +150,7 @@ namespace Seltalio.UI
 			
 			// When the selection sprite shows, the model and shadow are hidden, so exactly one of
 			// the two presentations is visible.
-			bool showSelection = (shard.evolveSocket != Shard.ShardSocketType.None && _selectorType == ShardSelectorType.Evolver) || (shard.equippedInSocket && _selectorType == ShardSelectorType.Equipper);
+			bool showSelection = (shard.evolveSocket != Shard.EvolveSocket.None && _selectorType == ShardSelectorType.Evolver) || (shard.equippedInSocket && _selectorType == ShardSelectorType.Equipper);
 			ShowSelection(showSelection);
 			ShowShadow(!showSelection);
 			_shardModel.gameObject.SetActive(!showSelection);

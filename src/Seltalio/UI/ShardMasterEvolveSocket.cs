@@ -3,8 +3,6 @@ using JetBrains.Annotations;
 using DG.Tweening;
 using Seltalio.Common.Extensions;
 using Seltalio.data;
-using Seltalio.UnityUtilities.Timers;
-using Prime31;
 using UnityEngine;
 using UnityEngine.Serialization;
 

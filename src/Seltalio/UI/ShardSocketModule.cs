@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Seltalio.Common.Helper;
 using Seltalio.data;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -155,7 +155,7 @@ namespace Seltalio.UI
 			}
 		}
 		
-		public void Evolve(Action finishAction)
+		public void Evolve(Action finishAction = null)
 		{
 			if (_masterShard != null)
 			{

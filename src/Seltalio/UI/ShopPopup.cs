@@ -7,7 +7,6 @@ using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.data.strings;
 using UnityEngine;
-using InAppPurchase;
 
 // Disable warnings about obsolete functions being used, they're still the only way to go for some platforms.
 #pragma warning disable 0618

@@ -5,12 +5,9 @@ using System.IO;
 using System.Text;
 
 using Seltalio.Common;
-using Seltalio.Common.Analytics;
-using Seltalio.Common.Administration;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Facebook;
 using Seltalio.Common.Plugins.DeviceUtility;
-using Seltalio.Common.Serialization;
 using Seltalio.Common.Timer;
 using Seltalio.Common.Utility;
 

@@ -4,6 +4,8 @@ using Seltalio.data;
 using Seltalio.data.strings;
 using UnityEngine;
 using UnityEngine.Serialization;
+using MaterialType = Seltalio.data.MaterialReward.MaterialType;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.UI
 {

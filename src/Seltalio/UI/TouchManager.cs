@@ -1,7 +1,5 @@
 using UnityEngine;
-using Seltalio.Common.Algorithms;
 using Seltalio.Common.Extensions;
-using Seltalio.SocialFramework;
 using JetBrains.Annotations;
 
 namespace Seltalio.UI

@@ -145,7 +145,7 @@ public class TutorialMessageModule : UIModule
             _panel.alpha = 0;
             // The finish action still runs after the same 0.1 s delay as the tweened path, so
             // callers see the same timing either way.
-            Timer.Timer.ExecuteWithDelay(0.1f, finishAction);
+            Common.Timer.Timer.ExecuteWithDelay(0.1f, finishAction);
             return;
         }
 
@@ -154,7 +154,7 @@ public class TutorialMessageModule : UIModule
         _fader.method = UITweener.Method.EaseIn;
         _fader.SetOnFinished(() =>
             {
-                Timer.Timer.ExecuteWithDelay(0.1f, finishAction);
+                Common.Timer.Timer.ExecuteWithDelay(0.1f, finishAction);
             }
         );
     }

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Seltalio.Common;
-using Seltalio.data.Items;
 using UnityEngine;
 
 namespace Seltalio.UI

@@ -1,4 +1,3 @@
-using Seltalio.SocialFramework;
 using JetBrains.Annotations;
 using UnityEngine;
 

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Seltalio.data;
 using Seltalio.data.strings;
 using UnityEngine;
+using StatisticsDataPoints = Seltalio.data.StatisticsDataPoints;
 
 namespace Seltalio.UI
 {

@@ -6,7 +6,6 @@ using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.data.strings;
 using UnityEngine;
-using Seltalio.Utility.Bitmask;
 
 
 #if UNITY_WP8

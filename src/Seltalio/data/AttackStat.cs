@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using Seltalio.Common.Calc;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Utility;
 using Seltalio.Controllers;

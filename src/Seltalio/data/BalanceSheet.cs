@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Facebook;
-using Seltalio.Common.Utils;
 using Newtonsoft.Json;
 using UnityEngine;
-using MathfExtended = Seltalio.Common.Utils.MathfExtended;
 
 namespace Seltalio.data
 {

@@ -1,5 +1,6 @@
 using System;
 using Seltalio.data;
+using Seltalio.Common.Extensions;
 using Seltalio.data.StatisticsDataPoints;
 using Seltalio.Controllers;
 using UnityEngine;

@@ -28,6 +28,13 @@ namespace Seltalio.data
 			Tutorial,
 		}
 
+		public sealed class CorruptionState : Seltalio.Common.Enums.CorruptionState
+		{
+			private CorruptionState()
+			{
+			}
+		}
+
 		public Destructible.DestructibleType type = DestructibleType.Urn;
 
 		[NonSerialized]

@@ -6,8 +6,6 @@ using JetBrains.Annotations;
 using Seltalio.Common;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Utility;
-using Seltalio.Diagnostics;
-using Seltalio.Prefabs;
 using Seltalio.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -504,7 +504,7 @@ namespace Seltalio.data
 			
 				if (isNemesis)
 				{
-					return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_nemesis_corrupted : SpriteID.ZSortedAtlas_icon_tag_nemesis;
+					return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_corrupted_nemesis : SpriteID.ZSortedAtlas_icon_tag_nemesis;
 				}
 
 				// Boss types are checked before isRelicBoss; both give the boss icon, and
@@ -514,16 +514,16 @@ namespace Seltalio.data
 					case EnemyData.EnemyType.ShardKeeper:
 					case EnemyData.EnemyType.Primordial:
 					case EnemyData.EnemyType.DungeonBoss:
-						return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_boss_corrupted : SpriteID.ZSortedAtlas_icon_tag_boss;
+						return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_corrupted_boss : SpriteID.ZSortedAtlas_icon_tag_boss;
 				}
 
 				if(isRelicBoss)
 				{
-					return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_boss_corrupted : SpriteID.ZSortedAtlas_icon_tag_boss;
+					return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_corrupted_boss : SpriteID.ZSortedAtlas_icon_tag_boss;
 				}
 				else
 				{
-					return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_corrupted : SpriteID.ZSortedAtlas_icon_tag_connected;
+					return isCorrupted ? SpriteID.ZSortedAtlas_icon_tag_corrupted_minion : SpriteID.ZSortedAtlas_icon_tag_minion;
 				}
 			}
 		}

@@ -2,7 +2,6 @@ using System;
 using JetBrains.Annotations;
 using Seltalio.Common;
 using Seltalio.Common.Extensions;
-using Seltalio.Content.Scripts.data;
 using Seltalio.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -622,6 +621,13 @@ namespace Seltalio.data
             Skulk,
             Reaver,
             Any
+        }
+
+        public sealed class CorruptionState : Seltalio.Common.Enums.CorruptionState
+        {
+            private CorruptionState()
+            {
+            }
         }
 
         #endregion

@@ -1,4 +1,3 @@
-using PlayerProfileControllers;
 using Seltalio.UI;
 using UnityEngine;
 

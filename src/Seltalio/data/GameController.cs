@@ -2,7 +2,6 @@ using System;
 using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using Seltalio.Controllers;
-using Seltalio.data.Shops;
 using Seltalio.UI;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ namespace Seltalio.data
 {
     using System;
     using UnityEngine;
-    using Monetize;
 
     // Added to be able to specify exact positioning of health orbs spawned.
     [System.Serializable]

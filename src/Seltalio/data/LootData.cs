@@ -1,6 +1,7 @@
 using Seltalio.Common.Extensions;
 using Seltalio.UI;
 using UnityEngine;
+using MaterialType = Seltalio.data.MaterialReward.MaterialType;
 
 namespace Seltalio.data
 {

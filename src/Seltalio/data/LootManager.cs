@@ -18,7 +18,6 @@ using System.Linq;
 using Seltalio.Common.Enums;
 using Seltalio.Common.Utility;
 using Seltalio.data;
-using Seltalio.data.Notification;
 using Seltalio.data.strings;
 using Seltalio.data.StatisticsDataPoints;
 

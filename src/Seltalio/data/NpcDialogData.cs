@@ -21,7 +21,8 @@ namespace Seltalio.data
             Generic,
             Unique,
             Quest,
-            XarielQuest
+            XarielQuest,
+            OTHER
         }
 
         public const string QUEST_KEY_PREFIX            = "Quest";      //Quest00:00

@@ -3,7 +3,6 @@ using System.Collections;
 using Seltalio.Common.Backend;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Utility;
-using Seltalio.Debugging;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -79,7 +78,7 @@ namespace Seltalio.data
             }
             else
             {
-                Seltalio.Debugging.Log.Error("Already initialized");
+                Log.Error("Already initialized");
             }
         }
 

@@ -777,7 +777,22 @@ namespace Seltalio.data
 			}
 		}
 
-		public void SetHeroPlacement(Vector3 position, Quaternion rotation, Zone.ZoneId zoneId, bool insideDungeon)
+		/// <summary>
+		/// Reads back what SetHeroPlacement stored; flipped is set for a placement inside a dungeon.
+		/// False when no placement was ever stored (the zone is still filled in).
+		/// </summary>
+		public bool GetHeroPlacement(out Vector3 position, out Quaternion rotation, out Zone.ZoneId zoneId, out bool flipped)
+		{
+			HeroPlacement placement = dataStore.GetValue<HeroPlacement>(DataKey.HeroPlacement);
+			zoneId = dataStore.GetValue<Zone.ZoneId>(DataKey.HeroZone);
+			position = new Vector3(dataStore.GetArrayValue<float>(DataKey.HeroPosition, 0), dataStore.GetArrayValue<float>(DataKey.HeroPosition, 1), dataStore.GetArrayValue<float>(DataKey.HeroPosition, 2));
+			rotation = new Quaternion(dataStore.GetArrayValue<float>(DataKey.HeroRotation, 0), dataStore.GetArrayValue<float>(DataKey.HeroRotation, 1), dataStore.GetArrayValue<float>(DataKey.HeroRotation, 2), dataStore.GetArrayValue<float>(DataKey.HeroRotation, 3));
+			flipped = placement == HeroPlacement.Dungeon;
+			// The default rotation array is all zeros, which no saved rotation can be.
+			return placement != HeroPlacement.None && (rotation.x != 0f || rotation.y != 0f || rotation.z != 0f || rotation.w != 0f);
+		}
+
+		public void SetHeroPlacement(Vector3 position, Quaternion rotation, Zone.ZoneId zoneId, bool insideDungeon = false)
 		{
 			dataStore.SetValue<HeroPlacement>(DataKey.HeroPlacement, insideDungeon ? HeroPlacement.Dungeon : HeroPlacement.Zone);
 			dataStore.SetValue<Zone.ZoneId>(DataKey.HeroZone, zoneId);

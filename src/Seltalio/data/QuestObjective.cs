@@ -4,7 +4,6 @@ using System.Xml.Serialization;
 using Seltalio.Common;
 using Seltalio.Common.Extensions;
 using Seltalio.Controllers;
-using Seltalio.Serialization;
 using UnityEngine;
 
 namespace Seltalio.data
@@ -58,7 +57,7 @@ namespace Seltalio.data
 				{
 					if (endWithDelay)
 					{
-						Timer.Timer.ExecuteWithDelay(endDelay, () => MarkCompleted(true));
+						Common.Timer.Timer.ExecuteWithDelay(endDelay, () => MarkCompleted(true));
 					}
 					else
 					{

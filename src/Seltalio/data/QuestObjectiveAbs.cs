@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.Controllers;
-using Seltalio.Common.Preferences;
 using Seltalio.UI;
-using Seltalio.UI.WorldMap;
-using SmartLocalization;
 
 namespace Seltalio.data {
 

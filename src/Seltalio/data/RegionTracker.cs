@@ -2,7 +2,6 @@ using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.Controllers;
 using Seltalio.UI;
-using Seltalio.UI.WorldMap;
 using System;
 using UnityEngine;
 

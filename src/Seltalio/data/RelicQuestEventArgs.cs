@@ -7,7 +7,7 @@ namespace Seltalio.data
 	public class RelicQuestEventArgs : QuestEventArgs 
 	{
 		public Relic relic;
-		public enum RelicQuestEventAction {Deliver}
+		public enum RelicQuestEventAction {Deliver, RelicEquipped, TARGET}
 		public RelicQuestEventAction relicQuestEventAction;
 
 		public RelicQuestEventArgs(Relic relic, RelicQuestEventAction relicQuestEventAction)

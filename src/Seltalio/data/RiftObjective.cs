@@ -1,6 +1,5 @@
 using System;
 using Seltalio.Common.Extensions;
-using Seltalio.Common.Preferences;
 using Seltalio.Controllers;
 
 namespace Seltalio.data {

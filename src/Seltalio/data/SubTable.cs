@@ -102,7 +102,7 @@ namespace Seltalio.data
 
         private static char GetOffsetColumn(char currentChar, int offset)
         {
-			var curCharIdx = Newtonsoft.Json.Utilities.CollectionUtils.IndexOf(_alpha, currentChar);
+			var curCharIdx = System.Array.IndexOf(_alpha, currentChar);
             
 			// The result is clamped to A to Z, so offsets past Z keep returning Z and offsets
 			// before A keep returning A.

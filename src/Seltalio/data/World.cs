@@ -492,7 +492,7 @@ namespace Seltalio.data
         /// Returns Any when the location uses Anywhere or when no region with that id is found. If
         /// several regions share the id, the last one wins.
         /// </summary>
-        public static EnemyData.Tribe GetTribeFromLocation(Seltalio.data.Location location)
+        public static EnemyData.Tribe GetTribeFromLocation(Location location)
         {
             EnemyData.Tribe tribe = EnemyData.Tribe.Any;
             if (location.zoneId != Zone.ZoneId.Anywhere && location.regionId != Zone.RegionId.Anywhere)

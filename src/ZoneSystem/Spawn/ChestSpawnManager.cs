@@ -4,7 +4,7 @@ using System.Linq;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.data;
-using Seltalio.data.Zone;
+using static Seltalio.data.Zone;
 using SpawnData = Seltalio.data.SpawnData;
 using UnityEngine;
 using Zone = Seltalio.data.Zone;

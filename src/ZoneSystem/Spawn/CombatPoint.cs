@@ -1,5 +1,4 @@
 using UnityEngine;
-using Seltalio.Common.Events;
 using Seltalio.Common.Timer;
 using System;
 using Seltalio.Common.Extensions;

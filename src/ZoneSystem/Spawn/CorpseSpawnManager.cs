@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Seltalio.data;
-using Seltalio.data.Zone;
+using static Seltalio.data.Zone;
 using Destructible = Seltalio.data.Destructible;
 using SpawnData = Seltalio.data.SpawnData;
 

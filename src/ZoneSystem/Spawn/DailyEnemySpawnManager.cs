@@ -1,7 +1,7 @@
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.data;
-using Seltalio.data.Zone;
+using static Seltalio.data.Zone;
 using Seltalio.Controllers;
 using UnityEngine;
 

@@ -5,6 +5,7 @@ using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using Seltalio.data;
 using UnityEngine;
+using Seltalio.Common.Enums;
 
 namespace ZoneSystem.Spawn {
     public class DestructibleSpawnManager : SpawnManagerGeneric<DestructibleSpawnPoint> {

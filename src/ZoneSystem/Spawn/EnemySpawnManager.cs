@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using Seltalio.data;
-using Seltalio.data.Zone;
+using static Seltalio.data.Zone;
 using Seltalio.Common.Extensions;
 using Seltalio.Common.Timer;
 using UnityEngine;

@@ -1,9 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Seltalio.data;
-using Seltalio.data.Zone;
+using static Seltalio.data.Zone;
 using Seltalio.Common.Extensions;
-using ModularChar;
 using UnityEngine;
 using ZoneSystem.Spawn;
 

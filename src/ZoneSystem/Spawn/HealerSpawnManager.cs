@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Seltalio.data;
-using Seltalio.data.Destructible;
+using static Seltalio.data.Destructible;
 using UnityEngine;
 
 namespace ZoneSystem.Spawn

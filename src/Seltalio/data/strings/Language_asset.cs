@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Seltalio.Common.Extensions;
-using Seltalio.DataManagement.Statistics;
 using UnityEngine;
 
 namespace Seltalio.data.strings

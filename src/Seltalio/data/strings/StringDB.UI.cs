@@ -9,7 +9,7 @@ namespace Seltalio.data.strings
         /// so a returned string reflects the language active at that moment and should not be
         /// cached across a language change.
         /// </summary>
-        public static class UI
+        public static partial class UI
         {
             /// <summary>
             /// Property name and lookup key are kept identical so a key can be found by searching

@@ -1,6 +1,5 @@
 namespace Seltalio.data.strings
 {
-	using global::data.strings;
 
 	public static partial class Strings
 	{

@@ -1,0 +1,7 @@
+/// <summary>
+/// The collider a split submesh object gets.
+/// </summary>
+public enum ColliderDataType
+{
+	Mesh = 0
+}

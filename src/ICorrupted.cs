@@ -1,0 +1,8 @@
+/// <summary>
+/// A scene object that shows or hides its corrupted look.
+/// </summary>
+public interface ICorrupted
+{
+	void EnableCorruption();
+	void DisableCorruption();
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// Edge length in texels of a pseudo lightmap; the value is the size.
+/// </summary>
+public enum PseudoLightSize
+{
+	X32 = 32,
+	X64 = 64,
+	X128 = 128,
+	X256 = 256,
+	X512 = 512
+}

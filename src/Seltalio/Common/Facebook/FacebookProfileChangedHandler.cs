@@ -1,0 +1,4 @@
+namespace Seltalio.Common.Facebook
+{
+	public delegate void FacebookProfileChangedHandler(IFacebookProfile oldProfile, IFacebookProfile newProfile);
+}

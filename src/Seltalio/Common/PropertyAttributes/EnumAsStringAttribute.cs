@@ -1,0 +1,23 @@
+using System;
+using UnityEngine;
+
+namespace Seltalio.Common.PropertyAttributes
+{
+	/// <summary>
+	/// Marks a string field that holds the name of a member of enumType (so a renumbered enum
+	/// does not change what is stored); the editor offers the members as a list, sorted by name
+	/// when sorted is set.
+	/// </summary>
+	[AttributeUsage(AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
+	public class EnumAsStringAttribute : PropertyAttribute
+	{
+		public Type enumType;
+		public bool sorted;
+
+		public EnumAsStringAttribute(Type enumType, bool sorted = false)
+		{
+			this.enumType = enumType;
+			this.sorted = sorted;
+		}
+	}
+}

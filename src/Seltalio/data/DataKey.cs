@@ -1,0 +1,62 @@
+namespace Seltalio.data
+{
+	/// <summary>
+	/// Keys of the player profile's data store. The profile stores each key by its number, so
+	/// members are only ever appended: moving one would make saved values load under another key.
+	/// </summary>
+	public enum DataKey
+	{
+		NotSet,
+		Titanite,
+		HardCurrency,
+		BlackIron,
+		DragonScale,
+		PlayerLevel,
+		LastCollectedPlayerLevel,
+		WorldLevel,
+		SwordLevel,
+		HelmetLevel,
+		ArmorLevel,
+		SwordUpgradeEndUTC,
+		HelmetUpgradeEndUTC,
+		ArmorUpgradeEndUTC,
+		GearUpgradeState,
+		CurrentExp,
+		MaterialFirstTimeCelebration,
+		RelicSkeleton,
+		RelicPiece,
+		DailyQuestRewardTier,
+		DailyQuestCurrentSeqNum,
+		DailyQuestClaimedSeqNum,
+		DailyQuestDeadline,
+		DailyQuestServerTimeOffset,
+		MusicEnabled,
+		SoundEnabled,
+		PushNotificationsEnabled,
+		HeroHealth,
+		HeroPlacement,
+		HeroZone,
+		HeroPosition,
+		HeroRotation,
+		HeroWrathPoints,
+		CurrentTutorialId,
+		TutorialCompleted,
+		DeviceName,
+		PlayedTime,
+		HasInAppPurchases,
+		FacebookID,
+		LastSaveTimestampUTC,
+		LastNotificationReminder,
+		DailyQuestServerDeadline,
+		LoadTutorialFromSavedGame,
+		ShardOreEndUTC,
+		SuperiorShardOreEndUTC,
+		EarnRateEventCurrentGameTime,
+		StatisticsStorageData,
+		StatisticsPlayerId,
+		TotalAmountOfMainQuestObjCompleted,
+		DailyVideoLastPlayedUTC,
+		FirstStartGameDateTime,
+		LastShowedInterstitial
+	}
+}

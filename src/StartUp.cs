@@ -1,0 +1,36 @@
+using Seltalio.data;
+using UnityEngine;
+
+/// <summary>
+/// The game's start: boots GameController once and puts the per-frame GameHandler into the scene.
+/// Test scenes, the UI root and GameHandler call FakeStartUp themselves; every call after the first
+/// returns at once, including the ones made while the boot is still running.
+/// </summary>
+public class StartUp : MonoBehaviour
+{
+	private static bool _started;
+
+	void Awake()
+	{
+		FakeStartUp();
+	}
+
+	public static void FakeStartUp()
+	{
+		if (_started)
+		{
+			return;
+		}
+
+		_started = true;
+
+		GameController.Initialize();
+
+		if (FindObjectOfType<GameHandler>() == null)
+		{
+			GameObject handler = (GameObject) Instantiate(Resources.Load(GameHandler.SOURCE_PATH));
+			handler.name = "GameHandler";
+			handler.transform.parent = GameController.persistentRoot.transform;
+		}
+	}
+}

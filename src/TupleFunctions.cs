@@ -1,0 +1,34 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Helpers for a key list and a value list kept side by side (serialized dictionaries).
+/// </summary>
+public static class TupleFunctions<TKey, TValue>
+{
+	/// <summary>
+	/// Replaces the value of an existing key, or appends the pair.
+	/// </summary>
+	public static void Add(ref List<TKey> keys, ref List<TValue> values, TKey key, TValue value)
+	{
+		if (keys == null)
+		{
+			keys = new List<TKey>();
+		}
+		if (values == null)
+		{
+			values = new List<TValue>();
+		}
+		int index = keys.IndexOf(key);
+		if (index >= 0 && index < values.Count)
+		{
+			values[index] = value;
+			return;
+		}
+		if (index >= 0)
+		{
+			keys.RemoveAt(index);
+		}
+		keys.Add(key);
+		values.Add(value);
+	}
+}

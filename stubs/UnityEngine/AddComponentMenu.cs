@@ -1,0 +1,32 @@
+// Stand-in for the Unity engine's AddComponentMenu (UnityEngine): where the editor lists a component.
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class AddComponentMenu : Attribute
+	{
+		private readonly string m_AddComponentMenu;
+		private readonly int m_Ordering;
+
+		public AddComponentMenu(string menuName) : this(menuName, 0)
+		{
+		}
+
+		public AddComponentMenu(string menuName, int order)
+		{
+			m_AddComponentMenu = menuName;
+			m_Ordering = order;
+		}
+
+		public string componentMenu
+		{
+			get { return m_AddComponentMenu; }
+		}
+
+		public int componentOrder
+		{
+			get { return m_Ordering; }
+		}
+	}
+}

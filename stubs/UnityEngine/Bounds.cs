@@ -1,0 +1,162 @@
+// Stand-in for the Unity engine's Bounds (UnityEngine): an axis-aligned box given by centre and
+// extents (half the size), with growing, containment, overlap, ray and closest-point tests.
+using System;
+using Newtonsoft.Json;
+
+namespace UnityEngine
+{
+	[Serializable]
+	[JsonObject(MemberSerialization.OptIn)]
+	public struct Bounds : IEquatable<Bounds>
+	{
+		[JsonProperty("center")]
+		private Vector3 m_Center;
+		[JsonProperty("extents")]
+		private Vector3 m_Extents;
+
+		public Bounds(Vector3 center, Vector3 size)
+		{
+			m_Center = center;
+			m_Extents = size * 0.5f;
+		}
+
+		public Vector3 center
+		{
+			get => m_Center;
+			set => m_Center = value;
+		}
+
+		public Vector3 extents
+		{
+			get => m_Extents;
+			set => m_Extents = value;
+		}
+
+		public Vector3 size
+		{
+			get => m_Extents * 2f;
+			set => m_Extents = value * 0.5f;
+		}
+
+		public Vector3 min
+		{
+			get => m_Center - m_Extents;
+			set => SetMinMax(value, max);
+		}
+
+		public Vector3 max
+		{
+			get => m_Center + m_Extents;
+			set => SetMinMax(min, value);
+		}
+
+		public void SetMinMax(Vector3 min, Vector3 max)
+		{
+			m_Extents = (max - min) * 0.5f;
+			m_Center = min + m_Extents;
+		}
+
+		public void Encapsulate(Vector3 point)
+		{
+			SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
+		}
+
+		public void Encapsulate(Bounds bounds)
+		{
+			Encapsulate(bounds.m_Center - bounds.m_Extents);
+			Encapsulate(bounds.m_Center + bounds.m_Extents);
+		}
+
+		// Grows the size (not the extents) by amount on every axis.
+		public void Expand(float amount)
+		{
+			amount *= 0.5f;
+			m_Extents += new Vector3(amount, amount, amount);
+		}
+
+		public void Expand(Vector3 amount)
+		{
+			m_Extents += amount * 0.5f;
+		}
+
+		public bool Contains(Vector3 point)
+		{
+			Vector3 lo = min;
+			Vector3 hi = max;
+			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
+		}
+
+		public bool Intersects(Bounds bounds)
+		{
+			Vector3 lo = min;
+			Vector3 hi = max;
+			Vector3 oLo = bounds.min;
+			Vector3 oHi = bounds.max;
+			return lo.x <= oHi.x && hi.x >= oLo.x && lo.y <= oHi.y && hi.y >= oLo.y && lo.z <= oHi.z && hi.z >= oLo.z;
+		}
+
+		public bool IntersectRay(Ray ray)
+		{
+			return IntersectRay(ray, out float distance);
+		}
+
+		// Slab test; distance is where the ray enters the box (negative when the origin is inside).
+		public bool IntersectRay(Ray ray, out float distance)
+		{
+			float tMin = float.NegativeInfinity;
+			float tMax = float.PositiveInfinity;
+			Vector3 lo = min;
+			Vector3 hi = max;
+			for (int i = 0; i < 3; i++)
+			{
+				float o = ray.origin[i];
+				float d = ray.direction[i];
+				if (Math.Abs(d) < 1e-12f)
+				{
+					if (o < lo[i] || o > hi[i])
+					{
+						distance = 0f;
+						return false;
+					}
+					continue;
+				}
+				float t1 = (lo[i] - o) / d;
+				float t2 = (hi[i] - o) / d;
+				if (t1 > t2)
+				{
+					float t = t1;
+					t1 = t2;
+					t2 = t;
+				}
+				tMin = Math.Max(tMin, t1);
+				tMax = Math.Min(tMax, t2);
+			}
+			if (tMax < Math.Max(tMin, 0f))
+			{
+				distance = 0f;
+				return false;
+			}
+			distance = tMin;
+			return true;
+		}
+
+		public Vector3 ClosestPoint(Vector3 point)
+		{
+			return Vector3.Max(min, Vector3.Min(max, point));
+		}
+
+		public float SqrDistance(Vector3 point)
+		{
+			return (ClosestPoint(point) - point).sqrMagnitude;
+		}
+
+		public static bool operator ==(Bounds lhs, Bounds rhs) => lhs.center == rhs.center && lhs.extents == rhs.extents;
+		public static bool operator !=(Bounds lhs, Bounds rhs) => !(lhs == rhs);
+
+		public bool Equals(Bounds other) => m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents);
+		public override bool Equals(object other) => other is Bounds b && Equals(b);
+		public override int GetHashCode() => m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2);
+
+		public override string ToString() => "Center: " + m_Center.ToString() + ", Extents: " + m_Extents.ToString();
+	}
+}

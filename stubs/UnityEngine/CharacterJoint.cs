@@ -1,0 +1,13 @@
+// Stand-in for the Unity engine's CharacterJoint (UnityEngine): a ragdoll joint to a connected body; holds the
+// link, simulates nothing.
+namespace UnityEngine
+{
+	public class CharacterJoint : Component
+	{
+		public Rigidbody connectedBody { get; set; }
+
+		public Vector3 anchor { get; set; }
+
+		public Vector3 axis { get; set; }
+	}
+}

@@ -1,0 +1,25 @@
+// Stand-in for the Unity engine's CustomYieldInstruction (UnityEngine): a coroutine that yields it
+// waits, checked once a frame, while keepWaiting is true.
+using System.Collections;
+
+namespace UnityEngine
+{
+	public abstract class CustomYieldInstruction : IEnumerator
+	{
+		public abstract bool keepWaiting { get; }
+
+		public object Current
+		{
+			get { return null; }
+		}
+
+		public bool MoveNext()
+		{
+			return keepWaiting;
+		}
+
+		public virtual void Reset()
+		{
+		}
+	}
+}

@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine's GUILayoutOption (UnityEngine): one layout request (width, height, ...), held.
+namespace UnityEngine
+{
+	public sealed class GUILayoutOption
+	{
+		internal GUILayoutOption(string kind, object value)
+		{
+			this.kind = kind;
+			this.value = value;
+		}
+
+		internal string kind { get; private set; }
+
+		internal object value { get; private set; }
+	}
+}

@@ -1,0 +1,26 @@
+// Stand-in for the Unity engine's Light (UnityEngine): holds its colour, intensity, range and culling mask; lights
+// nothing.
+namespace UnityEngine
+{
+	public class Light : Behaviour
+	{
+		public Light()
+		{
+			color = Color.white;
+			intensity = 1f;
+			range = 10f;
+			spotAngle = 30f;
+			cullingMask = -1;
+		}
+
+		public Color color { get; set; }
+
+		public float intensity { get; set; }
+
+		public float range { get; set; }
+
+		public float spotAngle { get; set; }
+
+		public int cullingMask { get; set; }
+	}
+}

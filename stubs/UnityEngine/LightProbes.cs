@@ -1,0 +1,11 @@
+// Stand-in for the Unity engine's LightProbes (UnityEngine): a baked light-probe asset; holds no probe data.
+namespace UnityEngine
+{
+	public class LightProbes : Object
+	{
+		public int count
+		{
+			get { return 0; }
+		}
+	}
+}

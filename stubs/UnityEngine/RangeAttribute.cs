@@ -1,0 +1,19 @@
+// Stand-in for the Unity engine's RangeAttribute (UnityEngine): the editor's slider limits of a field
+// (not enforced at run time, as in the engine).
+using System;
+
+namespace UnityEngine
+{
+	[AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+	public sealed class RangeAttribute : PropertyAttribute
+	{
+		public readonly float min;
+		public readonly float max;
+
+		public RangeAttribute(float min, float max)
+		{
+			this.min = min;
+			this.max = max;
+		}
+	}
+}

@@ -1,0 +1,45 @@
+// Stand-in for the Unity engine's RectOffset (UnityEngine): left/right/top/bottom insets of a
+// rectangle, as GUIStyle margins and paddings use.
+using System;
+
+namespace UnityEngine
+{
+	[Serializable]
+	public class RectOffset
+	{
+		public int left;
+		public int right;
+		public int top;
+		public int bottom;
+
+		public RectOffset()
+		{
+		}
+
+		public RectOffset(int left, int right, int top, int bottom)
+		{
+			this.left = left;
+			this.right = right;
+			this.top = top;
+			this.bottom = bottom;
+		}
+
+		public int horizontal => left + right;
+		public int vertical => top + bottom;
+
+		public Rect Add(Rect rect)
+		{
+			return new Rect(rect.x - left, rect.y - top, rect.width + horizontal, rect.height + vertical);
+		}
+
+		public Rect Remove(Rect rect)
+		{
+			return new Rect(rect.x + left, rect.y + top, rect.width - horizontal, rect.height - vertical);
+		}
+
+		public override string ToString()
+		{
+			return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")";
+		}
+	}
+}

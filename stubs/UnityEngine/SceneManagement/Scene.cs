@@ -1,0 +1,111 @@
+// Stand-in for the Unity engine's Scene (UnityEngine.SceneManagement): a handle to a loaded (empty at
+// load) scene of the stand-in engine and the root objects placed in it since.
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+	public struct Scene
+	{
+		private readonly int m_Handle;
+
+		internal Scene(int handle)
+		{
+			m_Handle = handle;
+		}
+
+		internal SceneManager.SceneRecord Record
+		{
+			get { return SceneManager.RecordOf(m_Handle); }
+		}
+
+		public int handle
+		{
+			get { return m_Handle; }
+		}
+
+		public string name
+		{
+			get
+			{
+				SceneManager.SceneRecord r = Record;
+				return r != null ? r.name : null;
+			}
+		}
+
+		public string path
+		{
+			get
+			{
+				SceneManager.SceneRecord r = Record;
+				return r != null ? r.path : null;
+			}
+		}
+
+		public int buildIndex
+		{
+			get
+			{
+				SceneManager.SceneRecord r = Record;
+				return r != null ? r.buildIndex : -1;
+			}
+		}
+
+		public bool isLoaded
+		{
+			get
+			{
+				SceneManager.SceneRecord r = Record;
+				return r != null && r.isLoaded;
+			}
+		}
+
+		public bool IsValid()
+		{
+			return Record != null;
+		}
+
+		public GameObject[] GetRootGameObjects()
+		{
+			List<GameObject> list = new List<GameObject>();
+			GetRootGameObjects(list);
+			return list.ToArray();
+		}
+
+		public void GetRootGameObjects(List<GameObject> rootGameObjects)
+		{
+			rootGameObjects.Clear();
+			SceneManager.SceneRecord r = Record;
+			if (r == null)
+			{
+				return;
+			}
+			foreach (GameObject go in r.roots)
+			{
+				if (!go.m_Destroyed)
+				{
+					rootGameObjects.Add(go);
+				}
+			}
+		}
+
+		public static bool operator ==(Scene lhs, Scene rhs)
+		{
+			return lhs.m_Handle == rhs.m_Handle;
+		}
+
+		public static bool operator !=(Scene lhs, Scene rhs)
+		{
+			return lhs.m_Handle != rhs.m_Handle;
+		}
+
+		public override bool Equals(object other)
+		{
+			return other is Scene && ((Scene)other).m_Handle == m_Handle;
+		}
+
+		public override int GetHashCode()
+		{
+			return m_Handle;
+		}
+	}
+}
