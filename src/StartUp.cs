@@ -24,13 +24,14 @@ public class StartUp : MonoBehaviour
 
 		_started = true;
 
-		GameController.Initialize();
-
+		// GameHandler comes first: its Awake makes the GameCamera that the front screen places.
 		if (FindObjectOfType<GameHandler>() == null)
 		{
 			GameObject handler = (GameObject) Instantiate(Resources.Load(GameHandler.SOURCE_PATH));
 			handler.name = "GameHandler";
 			handler.transform.parent = GameController.persistentRoot.transform;
 		}
+
+		GameController.Initialize();
 	}
 }
