@@ -14,9 +14,12 @@ public static class Program
 		new GameObject("StartUp").AddComponent<StartUp>();
 		EngineHost.Run(frames);
 
+		Console.WriteLine("frames run: " + frames);
+		Console.WriteLine("booted: " + GameController.initialized);
 		Console.WriteLine("state: " + GameController.gameStateManager.currentState);
 		Console.WriteLine("screen: " + UIController.instance.GetTopScreenType());
 		Console.WriteLine("hero level: " + Hero.level);
+		Console.WriteLine("profile: " + Hero.playerProfile.GetSaveDataFullPath());
 		return 0;
 	}
 }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Component singleton. Subclasses usually assign _instance in Awake; GetInstance falls back to
-/// the first such component in the scene, and creates one on a new GameObject when none exists.
+/// the first such component in the scene, and is null when none exists (callers test for that).
 /// </summary>
 public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
 {
@@ -13,10 +13,6 @@ public class SingletonMono<T> : MonoBehaviour where T : MonoBehaviour
 		if (_instance == null)
 		{
 			_instance = FindObjectOfType<T>();
-			if (_instance == null)
-			{
-				_instance = new GameObject(typeof(T).Name).AddComponent<T>();
-			}
 		}
 		return _instance;
 	}
