@@ -7,11 +7,17 @@ public class BootTest
 	[Fact]
 	public void StartUpBootsIntoTheMenuWithTheFrontScreenAndAHeroProfile()
 	{
+		Isolated.Run(typeof(BootTest), nameof(Boot));
+	}
+
+	static void Boot()
+	{
 		Game.Boot();
 
-		Assert.Equal(GameState.Menu, Game.stateAfterBoot);
-		Assert.Equal(typeof(FrontScreen), Game.screenAfterBoot);
+		Assert.Equal(GameState.Menu, GameController.gameStateManager.currentState);
+		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
 		Assert.NotNull(Hero.playerProfile);
 		Assert.Equal(1, Hero.level);
 	}
+
 }

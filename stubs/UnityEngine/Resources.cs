@@ -65,7 +65,9 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Runtime.Loader;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine.Serialization;
@@ -1029,7 +1031,7 @@ namespace UnityEngine
 			{
 				return null;
 			}
-			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+			foreach (Assembly a in LoadedAssemblies())
 			{
 				Type t = a.GetType(name, false);
 				if (t != null)
@@ -1068,9 +1070,25 @@ namespace UnityEngine
 			return best;
 		}
 
+		// The engine's own load context first, so a host that loads a second copy of the game sees
+		// that copy's types; then any other assembly of a name not seen yet.
+		private static Assembly[] LoadedAssemblies()
+		{
+			var names = new HashSet<string>();
+			var result = new List<Assembly>();
+			foreach (Assembly a in AssemblyLoadContext.GetLoadContext(typeof(Object).Assembly).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()))
+			{
+				if (names.Add(a.GetName().Name))
+				{
+					result.Add(a);
+				}
+			}
+			return result.ToArray();
+		}
+
 		private static void IndexTypes()
 		{
-			Assembly[] all = AppDomain.CurrentDomain.GetAssemblies();
+			Assembly[] all = LoadedAssemblies();
 			if (s_TypesByName != null && s_IndexedAssemblies == all.Length)
 			{
 				return;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Runtime.Loader;
 using System.Text;
 
 namespace Seltalio.data
@@ -314,7 +316,8 @@ namespace Seltalio.data
 			{
 				return type;
 			}
-			foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+			// This assembly's own load context first, where a host runs a second copy of the game.
+			foreach (var assembly in AssemblyLoadContext.GetLoadContext(typeof(DataKey).Assembly).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()))
 			{
 				type = assembly.GetType(fullName);
 				if (type != null)
