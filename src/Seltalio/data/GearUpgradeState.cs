@@ -5,16 +5,16 @@ namespace Seltalio.data
 	/// </summary>
 	public enum GearUpgradeState
 	{
-		Idle,
+		/// <summary>
+		/// The piece waits for the next forging (Idle, a fresh profile's value, is the same state).
+		/// </summary>
+		Waiting,
+		Idle = Waiting,
 		Forging,
 		/// <summary>
 		/// Forging has finished and the result waits to be claimed.
 		/// </summary>
 		Claim,
-		Claiming,
-		/// <summary>
-		/// The piece has levelled up and waits for the next forging.
-		/// </summary>
-		Waiting
+		Claiming
 	}
 }
