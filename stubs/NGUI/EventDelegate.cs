@@ -1,5 +1,7 @@
 // Stand-in for NGUI's EventDelegate: a callback (a delegate, or a method name on a target) kept in
 // List<EventDelegate> lists that widgets and tweens execute; one-shot entries leave the list once run.
+// A target/method pair may carry serialized arguments (parameters): each is an object, or a field of
+// it; an object given as a GameObject reaches a Component-typed argument as that component.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -9,9 +11,45 @@ public class EventDelegate
 {
 	public delegate void Callback();
 
+	[Serializable]
+	public class Parameter
+	{
+		public UnityEngine.Object obj;
+		public string field;
+
+		public Parameter()
+		{
+		}
+
+		public Parameter(UnityEngine.Object obj, string field)
+		{
+			this.obj = obj;
+			this.field = field;
+		}
+
+		internal object ValueFor(Type expected)
+		{
+			object value = obj;
+			if (!string.IsNullOrEmpty(field) && obj != null)
+			{
+				const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+				FieldInfo f = obj.GetType().GetField(field, flags);
+				PropertyInfo p = f == null ? obj.GetType().GetProperty(field, flags) : null;
+				value = f != null ? f.GetValue(obj) : p != null ? p.GetValue(obj) : null;
+			}
+			if (value != null && !expected.IsInstanceOfType(value) && typeof(Component).IsAssignableFrom(expected))
+			{
+				GameObject go = value as GameObject ?? (value as Component)?.gameObject;
+				value = go != null ? go.GetComponent(expected) : null;
+			}
+			return value;
+		}
+	}
+
 	public MonoBehaviour target;
 	public string methodName;
 	public bool oneShot;
+	public Parameter[] parameters;
 
 	private Callback mCallback;
 
@@ -71,7 +109,7 @@ public class EventDelegate
 		mCallback = null;
 	}
 
-	/// <summary>Runs the callback; a target/method pair is looked up by name and called without arguments.</summary>
+	/// <summary>Runs the callback; a target/method pair is looked up by name and argument count and called with its parameters.</summary>
 	public bool Execute()
 	{
 		if (mCallback != null)
@@ -83,12 +121,26 @@ public class EventDelegate
 		{
 			return false;
 		}
+		int count = parameters != null ? parameters.Length : 0;
 		for (Type t = target.GetType(); t != null; t = t.BaseType)
 		{
-			MethodInfo m = t.GetMethod(methodName, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-			if (m != null)
+			foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 			{
-				m.Invoke(m.IsStatic ? null : target, null);
+				ParameterInfo[] infos = m.GetParameters();
+				if (m.Name != methodName || infos.Length != count)
+				{
+					continue;
+				}
+				object[] args = null;
+				if (count > 0)
+				{
+					args = new object[count];
+					for (int i = 0; i < count; i++)
+					{
+						args[i] = parameters[i] != null ? parameters[i].ValueFor(infos[i].ParameterType) : null;
+					}
+				}
+				m.Invoke(m.IsStatic ? null : target, args);
 				return true;
 			}
 		}
