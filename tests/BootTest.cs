@@ -19,5 +19,4 @@ public class BootTest
 		Assert.NotNull(Hero.playerProfile);
 		Assert.Equal(1, Hero.level);
 	}
-
 }
