@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using Seltalio.UI;
+using UnityEngine;
+
+/// <summary>
+/// Steps shared by the quest tests: the player's taps through loot celebrations, and the errors
+/// the game logs.
+/// </summary>
+public static class Story
+{
+	/// <summary>
+	/// Runs frames until the condition holds, tapping each loot item the celebration shows.
+	/// </summary>
+	public static bool TapThroughLoot(Func<bool> condition, int maxFrames = 1200)
+	{
+		return EngineHost.RunUntil(() =>
+		{
+			foreach (CelebrationItemModule module in UnityEngine.Object.FindObjectsOfType<CelebrationItemModule>())
+			{
+				Transform trap = module.transform.Find("InputTrap");
+				if (trap != null)
+				{
+					UICamera.SimulateClick(trap.gameObject);
+				}
+			}
+			return condition();
+		}, maxFrames);
+	}
+
+	public static List<string> CollectErrors()
+	{
+		var errors = new List<string>();
+		Application.logMessageReceived += (message, stack, type) =>
+		{
+			if (type == LogType.Error || type == LogType.Exception)
+			{
+				errors.Add(message);
+			}
+		};
+		return errors;
+	}
+}
