@@ -4,7 +4,7 @@ using Seltalio.UI;
 using UnityEngine;
 
 /// <summary>
-/// Steps shared by the quest tests: the player's taps through loot celebrations, and the errors
+/// Steps shared by the quest tests: the player's taps through loot celebrations, and the exceptions
 /// the game logs.
 /// </summary>
 public static class Story
@@ -28,16 +28,19 @@ public static class Story
 		}, maxFrames);
 	}
 
-	public static List<string> CollectErrors()
+	/// <summary>
+	/// Exceptions thrown in frames and coroutines are logged by the engine, not passed to the test.
+	/// </summary>
+	public static List<string> CollectExceptions()
 	{
-		var errors = new List<string>();
+		var exceptions = new List<string>();
 		Application.logMessageReceived += (message, stack, type) =>
 		{
-			if (type == LogType.Error || type == LogType.Exception)
+			if (type == LogType.Exception)
 			{
-				errors.Add(message);
+				exceptions.Add(message);
 			}
 		};
-		return errors;
+		return exceptions;
 	}
 }

@@ -149,7 +149,7 @@ static class Program
 	static MaterialObjective Collect(MaterialReward.MaterialType type, int amount, MaterialReward reward)
 	{
 		return Objective(new MaterialObjective(), new MaterialObjectiveMissionPresentation(),
-			new MaterialQuestEventArgs(type, 1, MaterialQuestEventArgs.MaterialQuestEventAction.Collect) { eventFireCount = amount }, reward);
+			new MaterialQuestEventArgs(type, amount, MaterialQuestEventArgs.MaterialQuestEventAction.Collect), reward);
 	}
 
 	static EnemyObjective Slay(int count, MaterialReward reward)
