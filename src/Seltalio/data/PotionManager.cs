@@ -3,8 +3,9 @@ using System.Collections.Generic;
 namespace Seltalio.data
 {
 	/// <summary>
-	/// The hero's potion bottles, kept in the player profile. A new profile gets one empty bottle
-	/// and two disabled ones that are unlocked later.
+	/// The hero's potion bottles, kept in the player profile. A new profile gets one empty bottle,
+	/// a locked one that hard currency unlocks, and a disabled one that is offered (locked) once
+	/// that lock is broken.
 	/// </summary>
 	public class PotionManager
 	{
@@ -21,7 +22,8 @@ namespace Seltalio.data
 			}
 			while (_profile.potions.Count < POTION_COUNT)
 			{
-				_profile.potions.Add(new Potion(_profile.potions.Count == 0 ? Potion.PotionState.Empty : Potion.PotionState.Disabled));
+				int index = _profile.potions.Count;
+				_profile.potions.Add(new Potion(index == 0 ? Potion.PotionState.Empty : index == 1 ? Potion.PotionState.Locked : Potion.PotionState.Disabled));
 			}
 
 			foreach (Potion potion in potions)
