@@ -165,12 +165,11 @@ public class ProgressTest
 
 		// Exploring puts the sword on the back, combat in the hand.
 		Hero.ingameController.SetSwordPositionHand(false);
-		EngineHost.Run(2);
 		Assert.Equal("SwordAnchorBack", Hero.sword.ingameModel.transform.parent.name);
 		Assert.False(Hero.ingameController.CheckSword());
 		Hero.ingameController.SetSwordPositionHand(true);
-		EngineHost.Run(2);
 		Assert.Equal("SwordAnchorHand", Hero.sword.ingameModel.transform.parent.name);
+		Assert.True(Hero.ingameController.CheckSword());
 
 		// Three armor levels share a mesh; the fourth brings the next tier on both models.
 		Hero.armor.LevelUp();
