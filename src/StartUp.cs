@@ -4,7 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The game's start: boots GameController once and puts the per-frame GameHandler into the scene.
 /// Test scenes, the UI root and GameHandler call FakeStartUp themselves; every call after the first
-/// returns at once, including the ones made while the boot is still running.
+/// returns at once, including the ones made while the boot is still running. Only the real start
+/// (this component) then restores the saved game: its zone loads behind the title screen.
 /// </summary>
 public class StartUp : MonoBehaviour
 {
@@ -13,6 +14,11 @@ public class StartUp : MonoBehaviour
 	void Awake()
 	{
 		FakeStartUp();
+	}
+
+	void Start()
+	{
+		Hero.Restore();
 	}
 
 	public static void FakeStartUp()
@@ -31,6 +37,11 @@ public class StartUp : MonoBehaviour
 			handler.name = "GameHandler";
 			handler.transform.parent = GameController.persistentRoot.transform;
 		}
+
+		// The online settings and the cloud come before the profile load, which may log out of the
+		// cloud.
+		OnlineData.Init();
+		Cloud.Init();
 
 		GameController.Initialize();
 	}
