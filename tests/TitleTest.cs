@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Seltalio.Common;
+using Seltalio.data;
+using Seltalio.data.strings;
+using Seltalio.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class TitleTest
+{
+	[Fact]
+	public void TheSavedZoneLoadsBehindTheTitleUnderALoadingScreenWithATip()
+	{
+		Isolated.Run(typeof(TitleTest), nameof(BootToTitle));
+	}
+
+	[Fact]
+	public void ANewerVersionOnlineIsAnnouncedOnTheTitle()
+	{
+		Isolated.Run(typeof(TitleTest), nameof(NewVersion));
+	}
+
+	[Fact]
+	public void TipsWaitForTheirFeatures()
+	{
+		Isolated.Run(typeof(TitleTest), nameof(LockedTips));
+	}
+
+	[Fact(Skip = "Begin runs TutorialManager.HandleStartGame, which needs the tutorial quests (Data/QuestLoadingSettings and its quest files) and Data/GuardianData; enable once they are in")]
+	public void BeginStartsPlayInTheSavedZone()
+	{
+		Isolated.Run(typeof(TitleTest), nameof(Begin));
+	}
+
+	static void BootToTitle()
+	{
+		Game.Boot();
+
+		// The first load showed the splash (no zone yet) and a tip of an unlocked feature, and
+		// went back to the title.
+		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
+		Transform loading = Array.Find(Resources.FindObjectsOfTypeAll<LoadingScreen>(), s => s.name == "_LoadingScreen").transform;
+		Assert.False(loading.gameObject.activeSelf);
+		Assert.True(loading.Find("Splash").gameObject.activeSelf);
+		string tip = loading.Find("Tip").GetComponent<UILabel>().text;
+		Assert.Contains(tip, new[] { StringDB.Translate("LoadingScreen_Tip1"), StringDB.Translate("LoadingScreen_Tip2"), StringDB.Translate("LoadingScreen_Tip3") });
+
+		Assert.Equal("MountainZone01", SceneManager.GetActiveScene().name);
+		Assert.Equal(new Vector3(120f, 18.5f, 64f), Hero.ingameModel.transform.position);
+		Assert.Equal(GameState.Menu, GameController.gameStateManager.currentState);
+
+		// Back on the title, the splash cross-fades into the title elements.
+		Assert.True(GameObject.Find("Prefade Elements") != null);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 90));
+		Assert.Null(GameObject.Find("Prefade Elements"));
+	}
+
+	static void NewVersion()
+	{
+		string address = "http://127.0.0.1:" + FreePort() + "/";
+		using (HttpListener server = new HttpListener())
+		{
+			server.Prefixes.Add(address);
+			server.Start();
+			AsyncCallback serve = null;
+			serve = ar =>
+			{
+				HttpListenerContext context;
+				try
+				{
+					context = server.EndGetContext(ar);
+					server.BeginGetContext(serve, null);
+				}
+				catch (Exception)
+				{
+					return;
+				}
+				string body = "{\"updateInfo\":{\"platforms\":{\"android\":{\"latestVersion\":\"1.1.0\",\"updateUrl\":\"https://store.example/app\",\"whatsNew\":\"New zones\"}}}}";
+				byte[] bytes = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/default/OnlineData.json" ? body : "{}");
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				context.Response.Close();
+			};
+			server.BeginGetContext(serve, null);
+
+			Config.webBaseAddress = address;
+			Application.platform = RuntimePlatform.Android;
+			Application.version = "1.0.0";
+			Game.Boot();
+			for (int i = 0; i < 40 && OnlineData.data.updateInfo[RuntimePlatform.Android] == null; i++)
+			{
+				Thread.Sleep(50);
+				EngineHost.Run(1);
+			}
+
+			Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is NewUpdatePopup, 120));
+			UIPopupI popup = UIController.instance.GetTopmostPopup();
+			Assert.Equal("New zones", popup.transform.Find("Message").GetComponent<UILabel>().text);
+
+			UICamera.SimulateClick(popup.transform.Find("UpdateButton").gameObject);
+			EngineHost.Run(30);
+			Assert.Equal(UIPopupI.Result.Accepted, popup.result);
+			Assert.Null(UIController.instance.GetTopmostPopup());
+		}
+	}
+
+	static int FreePort()
+	{
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint) probe.LocalEndpoint).Port;
+		probe.Stop();
+		return port;
+	}
+
+	static void LockedTips()
+	{
+		Game.Boot();
+		string compassTip = StringDB.Translate("LoadingScreen_Tip4");
+		HashSet<string> shown = new HashSet<string>();
+		for (int i = 0; i < 60; i++)
+		{
+			shown.Add(Tips.datasource.GetRandomTip());
+		}
+		Assert.Equal(3, shown.Count);
+		Assert.DoesNotContain(compassTip, shown);
+
+		FeatureUnlockSystem.UnlockFeature("987541f4-49bb-4fbd-9107-a404b098ef17");
+		for (int i = 0; i < 100; i++)
+		{
+			shown.Add(Tips.datasource.GetRandomTip());
+		}
+		Assert.Contains(compassTip, shown);
+	}
+
+	static void Begin()
+	{
+		Game.Boot();
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
+		EngineHost.Run(40);
+
+		UICamera.SimulateClick(GameObject.Find("BeginButton"));
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+
+		Assert.Equal(TutorialManager.tutorials.Find(t => t.isStartingQuest).tutorialId, Hero.playerProfile.currentTutorialId);
+		Assert.NotNull(TutorialManager.currentTutorial);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("4c51071c-7f68-4f57-8137-241dcbac92df"));
+		Assert.NotEqual(typeof(FrontScreen), UIController.instance.GetTopScreenType());
+	}
+}
