@@ -131,6 +131,7 @@ public class ScrollView : MonoBehaviour
 	/// </summary>
 	public void SetSelection(int index, ContainerPos pos = ContainerPos.Top)
 	{
+		MeasureIfCountChanged();
 		if (!IsValidIndex(index))
 		{
 			return;
@@ -162,6 +163,7 @@ public class ScrollView : MonoBehaviour
 	/// </summary>
 	public void SetSelectionFromTop(int index, float offset)
 	{
+		MeasureIfCountChanged();
 		if (!IsValidIndex(index))
 		{
 			return;
@@ -175,7 +177,21 @@ public class ScrollView : MonoBehaviour
 	{
 		if (_adapter != null)
 		{
+			MeasureIfCountChanged();
 			Refresh();
+		}
+	}
+
+	/// <summary>
+	/// Items added to or removed from the adapter's list without a data-set change notice are
+	/// picked up here.
+	/// </summary>
+	private void MeasureIfCountChanged()
+	{
+		if (_adapter != null && _adapter.GetCount() != _starts.Length)
+		{
+			RecycleAll();
+			MeasureItems();
 		}
 	}
 
