@@ -1,0 +1,167 @@
+using Seltalio.Common.Extensions;
+using Facebook.Unity;
+using GameBackend;
+using Seltalio.data;
+using Seltalio.data.strings;
+using Seltalio.UI;
+using UnityEngine;
+using Xunit;
+
+public class CloudTest
+{
+	private const string CLOUD_ITEM = "fantasyrpg_game_";
+
+	[Fact]
+	public void LoggingOnLinksTheGameToFacebookAndSyncUploadsIt()
+	{
+		Isolated.Run(typeof(CloudTest), nameof(LinkAndUpload));
+	}
+
+	[Fact]
+	public void ADifferentCloudGameIsOfferedWhenLoggingOnFromTheTitle()
+	{
+		Isolated.Run(typeof(CloudTest), nameof(ChooseCloudGame));
+	}
+
+	[Fact]
+	public void WithoutFacebookOnThePlatformLoggingOnFails()
+	{
+		Isolated.Run(typeof(CloudTest), nameof(UnsupportedPlatform));
+	}
+
+	[Fact]
+	public void AGameBoundToAnotherAccountIsNotLinked()
+	{
+		Isolated.Run(typeof(CloudTest), nameof(OtherAccount));
+	}
+
+	static void AcceptMessage()
+	{
+		UIPopupI popup = UIController.instance.GetTopmostPopup();
+		Assert.IsType<MessagePopup>(popup);
+		UICamera.SimulateClick(popup.transform.Find("_acceptButton").gameObject);
+		EngineHost.Run(2);
+	}
+
+	static string MessageText()
+	{
+		UIPopupI popup = UIController.instance.GetTopmostPopup();
+		Assert.IsType<MessagePopup>(popup);
+		return popup.transform.Find("_message").GetComponent<UILabel>().text;
+	}
+
+	static GameObject WaitForTitleButton(string name)
+	{
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(name) != null, 120));
+		EngineHost.Run(40);
+		return GameObject.Find(name);
+	}
+
+	static CloudSaveEntry CloudItem()
+	{
+		string player;
+		string session;
+		Assert.True(AuthService.SignIn("facebook", FacebookSdk.localUserId, "test-token", out player, out session));
+		CloudSaveEntry entry;
+		return CloudSaveService.Get(session, CLOUD_ITEM + FacebookSdk.localUserId, out entry) == CloudSaveResult.Ok ? entry : null;
+	}
+
+	static void LinkAndUpload()
+	{
+		Application.platform = RuntimePlatform.Android;
+		Game.Boot();
+		UIController.instance.CreatePopup<SettingsPopup>();
+		EngineHost.Run(2);
+		Transform settings = UIController.instance.GetTopmostPopup().transform;
+		UILabel buttonLabel = settings.Find("FacebookButton/Label").GetComponent<UILabel>();
+		Assert.Equal(Strings.UI.SettingsPopup_LogOn, buttonLabel.text);
+
+		UICamera.SimulateClick(settings.Find("FacebookButton").gameObject);
+		EngineHost.Run(5);
+		// Linking asks first whether to bind this game to the account.
+		Assert.Equal(Strings.UI.Prompt_BindGameToFacebook.Populate(FacebookSdk.localUserName), MessageText());
+		AcceptMessage();
+
+		Assert.True(EngineHost.RunUntil(() => Cloud.isAuthenticated, 60));
+		Assert.Equal(FacebookSdk.localUserId, Hero.playerProfile.facebookID);
+		Assert.True(EngineHost.RunUntil(() => buttonLabel.text == Strings.UI.SettingsPopup_LogOff, 30));
+		Assert.Null(CloudItem());
+
+		Hero.inventory.titanite += 9;
+		Hero.UpdateProfile();
+		bool synced = false;
+		Cloud.Sync(Hero.playerProfile, changed => synced = true, (error, updateNeeded) => Assert.Fail("sync failed: " + error));
+		Assert.True(EngineHost.RunUntil(() => synced, 120));
+
+		CloudSaveEntry uploaded = CloudItem();
+		Assert.NotNull(uploaded);
+		Assert.Equal(9, new PlayerProfile(uploaded.data).dataStore.GetValue<int>(DataKey.Titanite));
+
+		UICamera.SimulateClick(settings.Find("FacebookButton").gameObject);
+		EngineHost.Run(2);
+		Assert.False(Cloud.isAuthenticated);
+		Assert.Equal(Strings.UI.SettingsPopup_LogOn, buttonLabel.text);
+	}
+
+	static void ChooseCloudGame()
+	{
+		Application.platform = RuntimePlatform.Android;
+		Game.Boot();
+
+		// Another device saved a level 7 game for the same account.
+		PlayerProfile other = new PlayerProfile((string) null);
+		other.dataStore.SetValue(DataKey.PlayerLevel, 7);
+		other.dataStore.SetValue(DataKey.DeviceName, "Tablet");
+		other.dataStore.SetValue(DataKey.FacebookID, FacebookSdk.localUserId);
+		string player;
+		string session;
+		string revision;
+		AuthService.SignIn("facebook", FacebookSdk.localUserId, "other-device", out player, out session);
+		CloudSaveService.Put(session, CLOUD_ITEM + FacebookSdk.localUserId, other.GetProfileData(), 0, null, out revision);
+
+		UICamera.SimulateClick(WaitForTitleButton("FacebookButton"));
+		EngineHost.Run(5);
+		AcceptMessage();
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is SelectGamePopup, 120));
+
+		Transform choice = UIController.instance.GetTopmostPopup().transform;
+		Assert.Equal("1", choice.Find("Local Game/PlayerLevel").GetComponent<UILabel>().text);
+		Assert.Equal("7", choice.Find("Cloud Game/PlayerLevel").GetComponent<UILabel>().text);
+		Assert.Equal("Tablet", choice.Find("Cloud Game/DeviceName").GetComponent<UILabel>().text);
+
+		UICamera.SimulateClick(choice.Find("Cloud Game/CloudButton").gameObject);
+		EngineHost.Run(2);
+		Assert.Equal(Strings.UI.Prompt_OverwriteLocalGame, MessageText());
+		AcceptMessage();
+
+		Assert.True(EngineHost.RunUntil(() => Hero.level == 7, 60));
+		Assert.Equal(7, new PlayerProfile(PlayerProfile.LOCAL_SAVE_NAME).dataStore.GetValue<int>(DataKey.PlayerLevel));
+		Assert.True(Cloud.isAuthenticated);
+	}
+
+	static void UnsupportedPlatform()
+	{
+		Game.Boot();
+		UICamera.SimulateClick(WaitForTitleButton("FacebookButton"));
+		EngineHost.Run(2);
+
+		Assert.Equal(Strings.UI.CloudError_NoFacebookOnPlatform, MessageText());
+		Assert.False(Cloud.isAuthenticated);
+		Assert.Equal(Strings.UI.SettingsPopup_LogOn, GameObject.Find("FacebookButton/Label").GetComponent<UILabel>().text);
+	}
+
+	static void OtherAccount()
+	{
+		Application.platform = RuntimePlatform.Android;
+		Game.Boot();
+		Hero.playerProfile.BindToFacebookID("2000000000002");
+
+		UICamera.SimulateClick(WaitForTitleButton("FacebookButton"));
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is MessagePopup, 60));
+
+		Assert.Equal(Strings.UI.CloudError_GameBoundToOtherAccount, MessageText());
+		Assert.False(Cloud.isAuthenticated);
+		Assert.Equal("2000000000002", Hero.playerProfile.facebookID);
+		Assert.Null(CloudItem());
+	}
+}
