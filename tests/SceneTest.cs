@@ -18,7 +18,7 @@ public class SceneTest
 	static void LoadZone()
 	{
 		Game.Boot();
-		Assert.Equal("MountainZone01", SceneManager.GetActiveScene().name);
+		Assert.Equal("OuterSanctum", SceneManager.GetActiveScene().name);
 		int levelsStarted = 0;
 		SceneLoader.onLevelStarted += () => levelsStarted++;
 

@@ -32,8 +32,8 @@ public class TitleTest
 		Isolated.Run(typeof(TitleTest), nameof(LockedTips));
 	}
 
-	[Fact(Skip = "Begin runs TutorialManager.HandleStartGame, which needs the tutorial quests (Data/QuestLoadingSettings and its quest files) and Data/GuardianData; enable once they are in")]
-	public void BeginStartsPlayInTheSavedZone()
+	[Fact(Skip = "Begin runs TutorialManager.HandleStartGame, which needs the tutorial quests (a starting quest and the Destructible tutorial, from Data/QuestLoadingSettings and its quest files); enable once they are in")]
+	public void BeginContinuesASavedGamePastTheTutorial()
 	{
 		Isolated.Run(typeof(TitleTest), nameof(Begin));
 	}
@@ -51,8 +51,8 @@ public class TitleTest
 		string tip = loading.Find("Tip").GetComponent<UILabel>().text;
 		Assert.Contains(tip, new[] { StringDB.Translate("LoadingScreen_Tip1"), StringDB.Translate("LoadingScreen_Tip2"), StringDB.Translate("LoadingScreen_Tip3") });
 
-		Assert.Equal("MountainZone01", SceneManager.GetActiveScene().name);
-		Assert.Equal(new Vector3(120f, 18.5f, 64f), Hero.ingameModel.transform.position);
+		Assert.Equal("OuterSanctum", SceneManager.GetActiveScene().name);
+		Assert.Equal(new Vector3(94.5f, 3.7f, 164.5f), Hero.ingameModel.transform.position);
 		Assert.Equal(GameState.Menu, GameController.gameStateManager.currentState);
 
 		// Back on the title, the splash cross-fades into the title elements.
@@ -141,15 +141,19 @@ public class TitleTest
 	static void Begin()
 	{
 		Game.Boot();
+		// The game on this device is past the tutorial.
+		Hero.playerProfile.isTutorialOver = true;
+		Hero.playerProfile.shouldLoadFromSavedGame = true;
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
 		EngineHost.Run(40);
 
 		UICamera.SimulateClick(GameObject.Find("BeginButton"));
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
 
-		Assert.Equal(TutorialManager.tutorials.Find(t => t.isStartingQuest).tutorialId, Hero.playerProfile.currentTutorialId);
-		Assert.NotNull(TutorialManager.currentTutorial);
+		Assert.Null(TutorialManager.currentTutorial);
+		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+		Assert.Equal(Zone.ZoneId.OuterSanctum, GameController.world.currentZone.zoneId);
+		Assert.True(Hero.ingameModel.activeSelf);
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("4c51071c-7f68-4f57-8137-241dcbac92df"));
-		Assert.NotEqual(typeof(FrontScreen), UIController.instance.GetTopScreenType());
 	}
 }
