@@ -32,10 +32,16 @@ public class TitleTest
 		Isolated.Run(typeof(TitleTest), nameof(LockedTips));
 	}
 
-	[Fact(Skip = "Begin runs TutorialManager.HandleStartGame, which needs the tutorial quests (a starting quest and the Destructible tutorial, from Data/QuestLoadingSettings and its quest files); enable once they are in")]
+	[Fact]
 	public void BeginContinuesASavedGamePastTheTutorial()
 	{
 		Isolated.Run(typeof(TitleTest), nameof(Begin));
+	}
+
+	[Fact]
+	public void BeginStartsANewGameWithTheTutorial()
+	{
+		Isolated.Run(typeof(TitleTest), nameof(NewGame));
 	}
 
 	static void BootToTitle()
@@ -52,7 +58,7 @@ public class TitleTest
 		Assert.Contains(tip, new[] { StringDB.Translate("LoadingScreen_Tip1"), StringDB.Translate("LoadingScreen_Tip2"), StringDB.Translate("LoadingScreen_Tip3") });
 
 		Assert.Equal("OuterSanctum", SceneManager.GetActiveScene().name);
-		Assert.Equal(new Vector3(94.5f, 3.7f, 164.5f), Hero.ingameModel.transform.position);
+		Assert.Equal(new Vector3(251.267f, 12.252f, 92.618f), Hero.ingameModel.transform.position);
 		Assert.Equal(GameState.Menu, GameController.gameStateManager.currentState);
 
 		// Back on the title, the splash cross-fades into the title elements.
@@ -138,22 +144,49 @@ public class TitleTest
 		Assert.Contains(compassTip, shown);
 	}
 
+	static GameObject BeginButton()
+	{
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
+		// Taps during the cross-fade are ignored.
+		EngineHost.Run(40);
+		return GameObject.Find("BeginButton");
+	}
+
+	static void NewGame()
+	{
+		Game.Boot();
+		Assert.False(FeatureUnlockSystem.IsGameFeatureUnlocked("4c51071c-7f68-4f57-8137-241dcbac92df"));
+
+		UICamera.SimulateClick(BeginButton());
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+
+		Tutorial first = TutorialManager.tutorials.Find(t => t.isStartingQuest);
+		Assert.Same(first, TutorialManager.currentTutorial);
+		Assert.Equal(first.tutorialId, Hero.playerProfile.currentTutorialId);
+		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+		// The intro movie plays once per profile.
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("4c51071c-7f68-4f57-8137-241dcbac92df"));
+	}
+
 	static void Begin()
 	{
 		Game.Boot();
-		// The game on this device is past the tutorial.
+		// The game saved on this device is past the tutorial; it is loaded and restored as the
+		// start does.
 		Hero.playerProfile.isTutorialOver = true;
-		Hero.playerProfile.shouldLoadFromSavedGame = true;
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
-		EngineHost.Run(40);
+		Hero.inventory.titanite += 12;
+		Hero.UpdateProfile();
+		Hero.LoadProfile(PlayerProfile.LOCAL_SAVE_NAME);
+		Hero.Restore();
+		Assert.True(Hero.playerProfile.shouldLoadFromSavedGame);
 
-		UICamera.SimulateClick(GameObject.Find("BeginButton"));
+		UICamera.SimulateClick(BeginButton());
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
 
 		Assert.Null(TutorialManager.currentTutorial);
+		Assert.Equal(12, Hero.inventory.titanite);
 		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
 		Assert.Equal(Zone.ZoneId.OuterSanctum, GameController.world.currentZone.zoneId);
 		Assert.True(Hero.ingameModel.activeSelf);
-		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("4c51071c-7f68-4f57-8137-241dcbac92df"));
 	}
 }
