@@ -428,10 +428,10 @@ public class ProgressTest
 		Assert.Equal(guardian.localizedName, Label(summary, "Name"));
 		Assert.False(Hero.ingameModel.activeSelf);
 		Click(summary, "ContinueButton");
-		EngineHost.Run(30);
 		Assert.True(continued);
-		Assert.True(Hero.ingameModel.activeSelf);
 		Assert.Empty(errors);
+		EngineHost.Run(30);
+		Assert.True(Hero.ingameModel.activeSelf);
 	}
 
 	static void RelicRefused()
@@ -482,13 +482,13 @@ public class ProgressTest
 	// ---- helpers ----
 
 	/// <summary>
-	/// What starting play does for the hero: the in-game model shows, the interface follows the
-	/// hero's loot and the gear views attach. All three are no-ops when play has started already.
+	/// What starting play (Hero.Restore) does for the gear and the loot: the interface follows the
+	/// hero's loot and the gear views attach. Both are no-ops when play has started already. The
+	/// in-game model stays as the title screen left it (hidden).
 	/// </summary>
 	static GameObject StartPlay()
 	{
 		GameObject hero = Hero.ingameModel;
-		hero.SetActive(true);
 		UIController.instance.AttachToHero();
 		Hero.ingameController.AttachGearItems();
 		EngineHost.Run(5);
