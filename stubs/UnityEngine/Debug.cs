@@ -43,6 +43,12 @@ namespace UnityEngine
 
 		public static void LogException(Exception exception, Object context)
 		{
+			// Messages and event delegates are called through reflection; the engine reports the
+			// exception the game threw, not the reflection wrapper around it.
+			while (exception is System.Reflection.TargetInvocationException && exception.InnerException != null)
+			{
+				exception = exception.InnerException;
+			}
 			string text = exception == null ? "null exception" : exception.GetType().FullName + ": " + exception.Message;
 			Emit(LogType.Exception, text, exception != null ? exception.StackTrace ?? "" : "", exception != null ? exception.ToString() : text);
 		}
