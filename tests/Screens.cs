@@ -25,7 +25,7 @@ public static class Screens
 	}
 
 	/// <summary>
-	/// Errors and exceptions logged from now on whose text or stack names one of the given parts.
+	/// Exceptions (and errors) logged from now on whose text or stack names one of the given parts.
 	/// </summary>
 	public static List<string> ErrorsFrom(params string[] parts)
 	{

@@ -28,7 +28,7 @@ public class UiTest
 
 	static void Popups()
 	{
-		Screens.BootIntoExplore();
+		Screens.BootIntoExplore("49806987-7efc-4a00-ad8a-02b9f809dd2d");
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "Seltalio.Controllers", "UIController");
 		List<UIPopupI.Result> results = new List<UIPopupI.Result>();
 
@@ -40,15 +40,15 @@ public class UiTest
 		Assert.Equal(new[] { UIPopupI.Result.Accepted }, results);
 		Assert.Null(UIController.instance.GetTopmostPopup());
 
-		// Over the hero screen (menu state) the back key closes the popup, then the screen.
+		// Over the map (menu state) the back key closes the popup, then the screen.
 		Application.platform = RuntimePlatform.Android;
-		UIController.instance.PushScreen<PlayerScreen>();
+		UICamera.SimulateClick(GameObject.Find("MapButton"));
 		UIController.instance.CreateMessagePopup("Title", "Body", "Yes", "No", popup => results.Add(popup.result));
 		Input.FeedKeyTap(KeyCode.Escape);
 		EngineHost.Run(2);
 		Assert.Equal(new[] { UIPopupI.Result.Accepted, UIPopupI.Result.Dismissed }, results);
 		Assert.Null(UIController.instance.GetTopmostPopup());
-		Assert.Equal(typeof(PlayerScreen), UIController.instance.GetTopScreenType());
+		Assert.Equal(typeof(MapScreen), UIController.instance.GetTopScreenType());
 		Input.FeedKeyTap(KeyCode.Escape);
 		EngineHost.Run(2);
 		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());

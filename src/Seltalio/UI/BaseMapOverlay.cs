@@ -27,9 +27,24 @@ namespace Seltalio.UI
 			enabled = true;
 		}
 
+		/// <summary>
+		/// A disabled overlay keeps its markers but hides them, so they do not show on the map of
+		/// another mode.
+		/// </summary>
 		public void SetEnabled(bool isEnabled)
 		{
 			enabled = isEnabled;
+			foreach (MapPOI poi in _pois)
+			{
+				if (poi.gameObject != null)
+				{
+					poi.gameObject.SetActive(isEnabled);
+				}
+				if (poi.modelSticky != null)
+				{
+					poi.modelSticky.SetActive(isEnabled);
+				}
+			}
 		}
 
 		public virtual void Populate()
