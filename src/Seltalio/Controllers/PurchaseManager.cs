@@ -83,10 +83,11 @@ namespace Seltalio.Controllers
 			isBusy = true;
 			BillingStore.Purchase(productId, purchase =>
 			{
+				// No paid purchase came back: the purchase failed and nothing is granted.
 				if (purchase == null)
 				{
 					isBusy = false;
-					onFinish.SafeInvoke(PurchaseRequestResult.Cancelled, productId, null);
+					onFinish.SafeInvoke(PurchaseRequestResult.Failed, productId, null);
 					return;
 				}
 

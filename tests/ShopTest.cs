@@ -1,0 +1,93 @@
+using System.Collections.Generic;
+using System.Linq;
+using Billing;
+using Seltalio.Common;
+using Seltalio.Controllers;
+using Seltalio.data;
+using Seltalio.UI;
+using UnityEngine;
+using Xunit;
+
+public class ShopTest
+{
+	static readonly string[] ShopFeatures =
+	{
+		"36cceeb7-b199-44d8-88a2-369d71ae8118", "e62bd555-e04a-4c75-aa10-15d72acedb65",
+		"3d8a8641-a690-4df7-9ae6-7001c24da99e", "18322eac-2e50-4e27-a1a8-a92090bafb4f"
+	};
+
+	// One cash item in the store's catalogue: 2500 gold for money.
+	const string Catalogue = "[{\"in_app_purchase_id\": \"gold_hoard\", \"name_localization_key\": \"Shop_HC_Tier3\", " +
+		"\"icon_sprite_id\": \"Shop_icon_shop_crate_gold\", \"is_consumable\": 1, \"category\": 2, \"reward_amount\": 2500, " +
+		"\"reward_type\": 4, \"price_type\": 5, \"price\": 0, \"sort_index\": 0}]";
+
+	[Fact]
+	public void BuyingGoldGrantsNothingWhileBillingAnswersUnpaidAndTheGoldOncePaid()
+	{
+		Isolated.Run(typeof(ShopTest), nameof(BuyGold));
+	}
+
+	static void BuyGold()
+	{
+		using (LocalWeb web = new LocalWeb())
+		{
+			web.Answer("/api/v2/storeitems", Catalogue);
+			web.Answer("/api/v1/time/utcnow", "\"2026-12-13T12:00:00Z\"");
+			Config.webBaseAddress = web.address;
+			Screens.BootIntoExplore(ShopFeatures);
+			List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "Seltalio.Controllers", "UIController");
+			Assert.True(EngineHost.RunUntil(() => PurchaseManager.instance != null, 300));
+			Assert.NotNull(Shop.instance.FindIAP("gold_hoard"));
+			BillingStore.AddProduct("gold_hoard", "4.99 €");
+
+			// Materials first: 20 gold for titanite is more than the hero has.
+			Assert.True(UIController.instance.CreateShopPopup(DataKey.Titanite));
+			EngineHost.Run(10);
+			ShopItemModule titanite = Modules().First(module => Price(module) == "20");
+			UICamera.SimulateClick(titanite.transform.Find("BuyButton").gameObject);
+			Assert.Equal("Shop_Message_CantAffordItem", Message());
+			Assert.Equal(0, Hero.inventory.titanite);
+			CloseMessage();
+
+			// The cash tab lists the store's priced items; billing answers unpaid.
+			UICamera.SimulateClick(GameObject.Find("CashTab"));
+			EngineHost.Run(2);
+			ShopItemModule hoard = Modules().First(module => Price(module) == "4.99 €");
+			UICamera.SimulateClick(hoard.transform.Find("BuyButton").gameObject);
+			EngineHost.Run(2);
+			Assert.Equal("Shop_Message_PurchaseError", Message());
+			Assert.Equal(0, Hero.inventory.hardCurrency);
+			CloseMessage();
+
+			BillingStore.ApprovePurchases(true);
+			UICamera.SimulateClick(hoard.transform.Find("BuyButton").gameObject);
+			EngineHost.Run(2);
+			Assert.Equal(2500, Hero.inventory.hardCurrency);
+			Assert.IsType<ShopPopup>(UIController.instance.GetTopmostPopup());
+			Assert.Empty(errors);
+		}
+	}
+
+	static IEnumerable<ShopItemModule> Modules()
+	{
+		return Object.FindObjectsOfType<ShopItemModule>().Where(module => module.gameObject.activeInHierarchy);
+	}
+
+	static string Price(ShopItemModule module)
+	{
+		return module.transform.Find("Price/Layout/Amount").GetComponent<UILabel>().text;
+	}
+
+	static string Message()
+	{
+		UIPopupI popup = UIController.instance.GetTopmostPopup();
+		Assert.IsType<MessagePopup>(popup);
+		return popup.transform.Find("Message").GetComponent<UILabel>().text;
+	}
+
+	static void CloseMessage()
+	{
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().transform.Find("AcceptButton").gameObject);
+		EngineHost.Run(1);
+	}
+}
