@@ -10,12 +10,13 @@ using System.Threading;
 /// <summary>
 /// A small HTTP server on 127.0.0.1 for the game's web requests (the game sends every request to
 /// Seltalio.Common.Config.webBaseAddress): it answers the paths it was given and keeps the POSTed
-/// bodies. Other paths get 404.
+/// bodies. Other GETs get 404, other POSTs 200.
 /// </summary>
 public sealed class LocalWeb : IDisposable
 {
 	private readonly HttpListener _listener = new HttpListener();
 	private readonly ConcurrentDictionary<string, string> _answers = new ConcurrentDictionary<string, string>();
+	private readonly ConcurrentDictionary<string, int> _statuses = new ConcurrentDictionary<string, int>();
 	private readonly Thread _thread;
 
 	public readonly string address;
@@ -42,6 +43,14 @@ public sealed class LocalWeb : IDisposable
 		_answers[path] = body;
 	}
 
+	/// <summary>
+	/// Answers every request of the path with this status and no body (0 takes it back).
+	/// </summary>
+	public void Status(string path, int status)
+	{
+		_statuses[path] = status;
+	}
+
 	private void Serve()
 	{
 		while (_listener.IsListening)
@@ -63,8 +72,16 @@ public sealed class LocalWeb : IDisposable
 					posts.Enqueue(new KeyValuePair<string, string>(path, reader.ReadToEnd()));
 				}
 			}
-			string body;
-			context.Response.StatusCode = _answers.TryGetValue(path, out body) ? 200 : (context.Request.HttpMethod == "POST" ? 200 : 404);
+			string body = null;
+			int status;
+			if (_statuses.TryGetValue(path, out status) && status != 0)
+			{
+				context.Response.StatusCode = status;
+			}
+			else
+			{
+				context.Response.StatusCode = _answers.TryGetValue(path, out body) || context.Request.HttpMethod == "POST" ? 200 : 404;
+			}
 			byte[] bytes = Encoding.UTF8.GetBytes(body ?? string.Empty);
 			context.Response.ContentType = "application/json";
 			context.Response.OutputStream.Write(bytes, 0, bytes.Length);
