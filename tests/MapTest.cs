@@ -21,8 +21,7 @@ public class MapTest
 	{
 		Screens.BootIntoExplore(MapFeature, WorldMapFeature, ForestMapFeature);
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
-		// As the scene loader does once a zone's scene is in.
-		GameController.world.ZoneChange(Zone.GetZoneInternalName(Zone.ZoneId.OuterSanctum));
+		Assert.Equal(Zone.ZoneId.OuterSanctum, GameController.world.currentZone.zoneId);
 		Hero.questManager.ActivateNextMainQuest();
 		Assert.Equal(Zone.ZoneId.Forest1, Hero.questManager.mainQuest.currentObjective.location.zoneId);
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Seltalio.data;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Shared steps of the screen tests: a booted game taken past the tutorial into exploring, and the
@@ -9,19 +10,22 @@ using UnityEngine;
 public static class Screens
 {
 	/// <summary>
-	/// Boots, marks the tutorial done, unlocks the given features and restores the hero in place,
-	/// whose finish enters the Explore state (which pushes the explore screen).
+	/// Boots (the start restores the saved game and loads its zone), marks the tutorial done,
+	/// unlocks the given features and starts play as the title's Begin does, which enters the
+	/// Explore state and its screen.
 	/// </summary>
 	public static void BootIntoExplore(params string[] features)
 	{
 		Game.Boot();
+		Assert.True(EngineHost.RunUntil(() => GameController.world.currentZone.zoneId != Zone.ZoneId.None, 300));
 		Hero.playerProfile.isTutorialOver = true;
 		foreach (string feature in features)
 		{
 			FeatureUnlockSystem.UnlockFeature(feature);
 		}
-		Hero.Restore(false, () => GameController.gameStateManager.TryExplore());
+		GameInterface.StartGame();
 		EngineHost.Run(40);
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
 	}
 
 	/// <summary>

@@ -82,12 +82,12 @@ public class ShopTest
 	{
 		UIPopupI popup = UIController.instance.GetTopmostPopup();
 		Assert.IsType<MessagePopup>(popup);
-		return popup.transform.Find("Message").GetComponent<UILabel>().text;
+		return popup.transform.Find("_message").GetComponent<UILabel>().text;
 	}
 
 	static void CloseMessage()
 	{
-		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().transform.Find("AcceptButton").gameObject);
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().transform.Find("_acceptButton").gameObject);
 		EngineHost.Run(1);
 	}
 }

@@ -7,7 +7,7 @@ using Xunit;
 public class SoundTest
 {
 	[Fact]
-	public void MusicFadesInAndOutDucksAndFollowsTheMusicSettingAndOneShotsDoNotStack()
+	public void TheZoneMusicDucksFollowsTheMusicSettingFadesOutAndBackInAndOneShotsDoNotStack()
 	{
 		Isolated.Run(typeof(SoundTest), nameof(Music));
 	}
@@ -24,12 +24,11 @@ public class SoundTest
 		List<string> errors = Screens.ErrorsFrom("SoundManager", "SoundPlayer");
 		SoundManager sound = Singleton<SoundManager>.GetInstance;
 
-		// The title's music fades in.
+		// The saved zone's music plays behind the title.
+		EngineHost.Run(90);
 		AudioSource music = Playing(SoundType.MUSIC_OUTERSANCTUM_0).Single().source;
-		float early = music.volume;
-		EngineHost.Run(60);
 		float full = music.volume;
-		Assert.True(full > early);
+		Assert.True(full > 0f);
 
 		// Ducking lowers the music to half over the master fade.
 		sound.SetVolume(0.5f);
@@ -60,8 +59,11 @@ public class SoundTest
 		sound.FadeInMusic(2f);
 		EngineHost.Run(30);
 		Assert.Empty(Playing(SoundType.MUSIC_OUTERSANCTUM_0));
-		EngineHost.Run(40);
-		Assert.Single(Playing(SoundType.MUSIC_OUTERSANCTUM_0));
+		EngineHost.Run(35);
+		AudioSource again = Playing(SoundType.MUSIC_OUTERSANCTUM_0).Single().source;
+		float rising = again.volume;
+		EngineHost.Run(30);
+		Assert.True(again.volume > rising);
 		Assert.Empty(errors);
 	}
 }

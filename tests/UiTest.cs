@@ -34,8 +34,8 @@ public class UiTest
 
 		UIController.instance.CreateMessagePopup("Title", "Body", "Yes", "No", popup => results.Add(popup.result));
 		UIPopupI top = UIController.instance.GetTopmostPopup();
-		Assert.Equal("Body", top.transform.Find("Message").GetComponent<UILabel>().text);
-		UICamera.SimulateClick(top.transform.Find("AcceptButton").gameObject);
+		Assert.Equal("Body", top.transform.Find("_message").GetComponent<UILabel>().text);
+		UICamera.SimulateClick(top.transform.Find("_acceptButton").gameObject);
 		EngineHost.Run(2);
 		Assert.Equal(new[] { UIPopupI.Result.Accepted }, results);
 		Assert.Null(UIController.instance.GetTopmostPopup());

@@ -66,8 +66,6 @@ namespace Seltalio.data
 
 			TutorialManager.Initialize();
 
-			OnlineData.Init();
-
 			StoreItemManager.Init(Shop.instance);
 			// PurchaseManager.Init is passed as a callback to the store item update.
 			StoreItemManager.instance.Update(PurchaseManager.Init);
