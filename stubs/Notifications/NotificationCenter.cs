@@ -39,6 +39,23 @@ namespace OSNotifications
 			s_Scheduled[id] = new Scheduled { id = id, fireDate = fireDate, title = title, body = body, sound = sound };
 		}
 
+		/// <summary>Host/test helper: the ids of the scheduled notifications.</summary>
+		public static List<int> scheduledIds
+		{
+			get { return new List<int>(s_Scheduled.Keys); }
+		}
+
+		/// <summary>Host/test helper: body and fire date of the notification scheduled under the id;
+		/// false when there is none.</summary>
+		public static bool TryGetScheduled(int id, out string body, out DateTime fireDate)
+		{
+			Scheduled scheduled;
+			bool found = s_Scheduled.TryGetValue(id, out scheduled);
+			body = found ? scheduled.body : null;
+			fireDate = found ? scheduled.fireDate : DateTime.MinValue;
+			return found;
+		}
+
 		public static void CancelAllScheduled()
 		{
 			s_Scheduled.Clear();
