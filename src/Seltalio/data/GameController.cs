@@ -98,6 +98,9 @@ namespace Seltalio.data
 
 		private static void LogInGooglePlayGames()
 		{
+			// Google Play Games becomes the social platform that the sign-in and the achievement
+			// reports go to.
+			PlayGamesPlatform.Activate();
 			Social.localUser.Authenticate((bool success) =>
 			{
 				if (success)
