@@ -12,7 +12,7 @@ public class MapTest
 	const string ForestMapFeature = "8abf11c5-ab77-46f9-8a84-0487a9e7add8";
 
 	[Fact]
-	public void TheMapButtonOpensTheWorldMapWithTheQuestMarkerAndTheGlobeZoomsIntoTheZone()
+	public void TheMapOpensOnTheWorldWithTheQuestMarkerAndZoomsIntoTheHerosZone()
 	{
 		Isolated.Run(typeof(MapTest), nameof(WorldAndZoneViews));
 	}
@@ -45,8 +45,8 @@ public class MapTest
 		Assert.True(worldMap.Find("ForestButton").gameObject.activeSelf);
 		Assert.False(worldMap.Find("SwampButton").gameObject.activeSelf);
 
-		// Zone view: the zone's own texture, and the marker follows the hero's position.
-		UICamera.SimulateClick(GameObject.Find("GlobeButton"));
+		// Tapping the zone the hero is in zooms into its own map, which follows the hero.
+		UICamera.SimulateClick(worldMap.Find("SanctumButton").gameObject);
 		EngineHost.Run(2);
 		UITexture zoneMap = GameObject.Find("MapPanel/ZoneMap").GetComponent<UITexture>();
 		Assert.True(zoneMap.gameObject.activeSelf);
@@ -60,6 +60,12 @@ public class MapTest
 		Vector2 expected = zoneData.WorldToMap(new Vector2(120f, 80f));
 		Assert.Equal(expected.x, player.localPosition.x, 1);
 		Assert.Equal(expected.y, player.localPosition.y, 1);
+
+		// The globe goes back out to the world.
+		UICamera.SimulateClick(GameObject.Find("GlobeButton"));
+		EngineHost.Run(2);
+		Assert.True(worldMap.gameObject.activeSelf);
+		Assert.False(zoneMap.gameObject.activeSelf);
 
 		UICamera.SimulateClick(GameObject.Find("CloseButton"));
 		EngineHost.Run(2);
