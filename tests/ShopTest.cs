@@ -68,6 +68,35 @@ public class ShopTest
 		}
 	}
 
+	[Fact]
+	public void RestoringFindsNothingOnANewAccountAndGivesBackTheDoubleXpItOwns()
+	{
+		Isolated.Run(typeof(ShopTest), nameof(Restore));
+	}
+
+	static void Restore()
+	{
+		Screens.BootIntoExplore(ShopFeatures);
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "Seltalio.Controllers", "UIController");
+		Assert.True(EngineHost.RunUntil(() => PurchaseManager.instance != null, 300));
+		Assert.True(UIController.instance.CreateShopPopup(DataKey.HardCurrency));
+		EngineHost.Run(10);
+		ShopItemModule restore = Modules().First(module => module.transform.Find("Title").GetComponent<UILabel>().text == "Restore purchases");
+
+		UICamera.SimulateClick(restore.transform.Find("BuyButton").gameObject);
+		Assert.Equal("Shop_Message_RestoreNoItems", Message());
+		CloseMessage();
+
+		// The account bought double XP on another device.
+		ShopItem doubleXp = Shop.instance.FindIAP("double_xp");
+		Assert.False(doubleXp.isOwned);
+		BillingStore.AddOwnedProduct("double_xp");
+		UICamera.SimulateClick(restore.transform.Find("BuyButton").gameObject);
+		Assert.Equal("Shop_Message_RestoredItems", Message());
+		Assert.True(doubleXp.isOwned);
+		Assert.Empty(errors);
+	}
+
 	static IEnumerable<ShopItemModule> Modules()
 	{
 		return Object.FindObjectsOfType<ShopItemModule>().Where(module => module.gameObject.activeInHierarchy);
