@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using OSNotifications;
 using Seltalio.Controllers;
+using Seltalio.Common.Extensions;
 using Seltalio.data;
+using Seltalio.data.strings;
 using Seltalio.UI;
 using UnityEngine;
 using Xunit;
@@ -58,7 +60,7 @@ public class OsNotificationTest
 		string body;
 		DateTime fireDate;
 		Assert.True(NotificationCenter.TryGetScheduled(GearNotificationId, out body, out fireDate));
-		Assert.StartsWith("Notification_GearUpgradeFinished", body);
+		Assert.Equal(Strings.Notification.Notification_GearUpgradeFinished.Populate(Strings.UI.GearUpgradeNotification_Sword), body);
 		Assert.True(Math.Abs((fireDate - forged).TotalSeconds) < 5);
 
 		EngineHost.SendApplicationPause(false);

@@ -4,6 +4,7 @@ using Billing;
 using Seltalio.Common;
 using Seltalio.Controllers;
 using Seltalio.data;
+using Seltalio.data.strings;
 using Seltalio.UI;
 using UnityEngine;
 using Xunit;
@@ -45,7 +46,7 @@ public class ShopTest
 			EngineHost.Run(10);
 			ShopItemModule titanite = Modules().First(module => Price(module) == "20");
 			UICamera.SimulateClick(titanite.transform.Find("BuyButton").gameObject);
-			Assert.Equal("Shop_Message_CantAffordItem", Message());
+			Assert.Equal(Strings.Shop.Shop_Message_CantAffordItem, Message());
 			Assert.Equal(0, Hero.inventory.titanite);
 			CloseMessage();
 
@@ -55,7 +56,7 @@ public class ShopTest
 			ShopItemModule hoard = Modules().First(module => Price(module) == "4.99 €");
 			UICamera.SimulateClick(hoard.transform.Find("BuyButton").gameObject);
 			EngineHost.Run(2);
-			Assert.Equal("Shop_Message_PurchaseError", Message());
+			Assert.Equal(Strings.Shop.Shop_Message_PurchaseError, Message());
 			Assert.Equal(0, Hero.inventory.hardCurrency);
 			CloseMessage();
 
@@ -81,10 +82,10 @@ public class ShopTest
 		Assert.True(EngineHost.RunUntil(() => PurchaseManager.instance != null, 300));
 		Assert.True(UIController.instance.CreateShopPopup(DataKey.HardCurrency));
 		EngineHost.Run(10);
-		ShopItemModule restore = Modules().First(module => module.transform.Find("Title").GetComponent<UILabel>().text == "Restore purchases");
+		ShopItemModule restore = Modules().First(module => module.transform.Find("Title").GetComponent<UILabel>().text == StringDB.Translate("Shop_RestorePurchases"));
 
 		UICamera.SimulateClick(restore.transform.Find("BuyButton").gameObject);
-		Assert.Equal("Shop_Message_RestoreNoItems", Message());
+		Assert.Equal(Strings.Shop.Shop_Message_RestoreNoItems, Message());
 		CloseMessage();
 
 		// The account bought double XP on another device.
@@ -92,7 +93,7 @@ public class ShopTest
 		Assert.False(doubleXp.isOwned);
 		BillingStore.AddOwnedProduct("double_xp");
 		UICamera.SimulateClick(restore.transform.Find("BuyButton").gameObject);
-		Assert.Equal("Shop_Message_RestoredItems", Message());
+		Assert.Equal(Strings.Shop.Shop_Message_RestoredItems, Message());
 		Assert.True(doubleXp.isOwned);
 		Assert.Empty(errors);
 	}
