@@ -1,0 +1,59 @@
+using DorteVan;
+using Seltalio.data;
+using UnityEngine;
+using Xunit;
+
+public class MoveTest
+{
+	static readonly Vector2 Centre = new Vector2(640, 360);
+
+	[Fact]
+	public void ATapRunsTheHeroUpALedgeADragSteersItAndTheCameraAndATapStopsIt()
+	{
+		Isolated.Run(typeof(MoveTest), nameof(RunClimbSteerStop));
+	}
+
+	static void RunClimbSteerStop()
+	{
+		Explore.Enter();
+		Transform hero = Hero.ingameModel.transform;
+		LazyAnimationList animations = Hero.ingameModel.GetComponent<LazyAnimationList>();
+		MouseOrbit orbit = MouseOrbit.GetInstance();
+		Assert.Equal(StatusEnum.Idle, PlayerStatus.GetInstance().Status);
+		Vector3 start = hero.position;
+
+		Explore.Tap(Centre);
+		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Moving, 10));
+		EngineHost.Run(20);
+		Assert.True(animations.IsPlaying("run"));
+		Assert.True(hero.position.z > start.z + 1f);
+
+		// The ledge ahead is parkour ground: the hero jumps up onto it and runs on.
+		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.ANIMATION_EVENT, 200));
+		Assert.True(EngineHost.RunUntil(() => animations.IsPlaying("jumpUp"), 5));
+		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Moving, 60));
+		EngineHost.Run(5);
+		Assert.InRange(hero.position.y, 0.9f, 1.1f);
+
+		// A drag to the right turns both the hero and the camera behind it.
+		float cameraYaw = orbit.GetX();
+		Vector3 heading = hero.forward;
+		Explore.Press(Centre);
+		for (int i = 1; i <= 8; i++)
+		{
+			Explore.Move(Centre + new Vector2(40 * i, 0));
+		}
+		Explore.Release();
+		EngineHost.Run(20);
+		Assert.True(Vector3.Angle(heading, hero.forward) > 5f);
+		Assert.True(hero.forward.x > 0f);
+		Assert.NotEqual(cameraYaw, orbit.GetX());
+		Assert.True(Vector3.Distance(GameCamera.camera.transform.position, hero.position) < 25f);
+
+		Explore.Tap(Centre);
+		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Idle, 10));
+		Vector3 stopped = hero.position;
+		EngineHost.Run(10);
+		Assert.Equal(stopped, hero.position);
+	}
+}
