@@ -5,7 +5,7 @@ using Xunit;
 
 public class MoveTest
 {
-	static readonly Vector2 Centre = new Vector2(640, 360);
+	static readonly Vector2 Centre = Explore.Centre;
 
 	[Fact]
 	public void ATapRunsTheHeroUpALedgeADragSteersItAndTheCameraAndATapStopsIt()
@@ -26,14 +26,14 @@ public class MoveTest
 		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Moving, 10));
 		EngineHost.Run(20);
 		Assert.True(animations.IsPlaying("run"));
-		Assert.True(hero.position.z > start.z + 1f);
+		Assert.True(Vector3.Distance(start, hero.position) > 1f);
 
 		// The ledge ahead is parkour ground: the hero jumps up onto it and runs on.
 		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.ANIMATION_EVENT, 200));
 		Assert.True(EngineHost.RunUntil(() => animations.IsPlaying("jumpUp"), 5));
 		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Moving, 60));
 		EngineHost.Run(5);
-		Assert.InRange(hero.position.y, 0.9f, 1.1f);
+		Assert.InRange(hero.position.y, start.y + 0.9f, start.y + 1.1f);
 
 		// A drag to the right turns both the hero and the camera behind it.
 		float cameraYaw = orbit.GetX();
@@ -46,7 +46,7 @@ public class MoveTest
 		Explore.Release();
 		EngineHost.Run(20);
 		Assert.True(Vector3.Angle(heading, hero.forward) > 5f);
-		Assert.True(hero.forward.x > 0f);
+		Assert.True(Vector3.Cross(heading, hero.forward).y > 0f);
 		Assert.NotEqual(cameraYaw, orbit.GetX());
 		Assert.True(Vector3.Distance(GameCamera.camera.transform.position, hero.position) < 25f);
 
