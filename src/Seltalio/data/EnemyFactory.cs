@@ -126,7 +126,27 @@ namespace Seltalio.data
 				controller = enemyGo.AddComponent<EnemyController>();
 			}
 			controller.SetupVariation(enemy);
+			HandOnPatrol(enemyGo, enemy.spawnPoint as EnemySpawnPoint);
 			return enemyGo;
+		}
+
+		/// <summary>
+		/// The patrol authored on the spawn point (its route, clips, loop and walking speed) goes to
+		/// the enemy's patrol AI.
+		/// </summary>
+		private static void HandOnPatrol(GameObject enemyGo, EnemySpawnPoint spawnPoint)
+		{
+			PatrolPointAI patrol = enemyGo.GetComponent<PatrolPointAI>();
+			if (patrol == null || spawnPoint == null || spawnPoint.patrolSettings == null)
+			{
+				return;
+			}
+			PatrolPointSettings settings = spawnPoint.patrolSettings;
+			patrol.patrolPoints = settings.patrolPoints;
+			patrol.IdleAction = settings.IdleAction;
+			patrol.WalkAction = settings.WalkAction;
+			patrol.Loop = settings.loop;
+			patrol.WalkingSpeed = settings.speed;
 		}
 
 		private static void PlaceAtSpawnPoint(Enemy enemy, EnemySpawnPoint spawnPoint)
