@@ -13,11 +13,15 @@ public static class Explore
 
 	public static readonly Vector2 Centre = new Vector2(640, 360);
 
+	/// <summary>
+	/// The game on this device is past the tutorial and was left in the mountains (visited before,
+	/// so their first-visit fly-in does not play): it is restored behind the title as the start does,
+	/// and Begin continues it.
+	/// </summary>
 	public static void Enter(params string[] unlockedFeatures)
 	{
 		Game.Boot();
 		Hero.playerProfile.isTutorialOver = true;
-		// The mountains were entered before, so their first-visit fly-in does not play.
 		FeatureUnlockSystem.UnlockFeature(MountainZone);
 		FeatureUnlockSystem.UseFeature(MountainZone);
 		foreach (string feature in unlockedFeatures)
@@ -25,8 +29,13 @@ public static class Explore
 			FeatureUnlockSystem.UnlockFeature(feature);
 		}
 		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Mountain1);
-		Hero.Restore(true, () => GameController.gameStateManager.TryExplore());
-		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 600);
+		Hero.Restore();
+
+		EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120);
+		// Taps during the title's cross-fade are ignored.
+		EngineHost.Run(40);
+		UICamera.SimulateClick(GameObject.Find("BeginButton"));
+		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300);
 		EngineHost.Run(10);
 	}
 
