@@ -1,0 +1,48 @@
+using System;
+using System.Linq;
+using Seltalio.data;
+using Seltalio.UI;
+using UnityEngine;
+using Xunit;
+using ZoneSystem.Spawn;
+
+public class EnemyTest
+{
+	const string NameTags = "b51e0a6d-0c4d-4e40-b2b7-fe103e13263d";
+
+	[Fact]
+	public void AnArmouredDemonPatrolsShowsItsLevelAndStartsCombatWhenTheHeroComesClose()
+	{
+		Isolated.Run(typeof(EnemyTest), nameof(MeetDemon));
+	}
+
+	static void MeetDemon()
+	{
+		Explore.Enter(Explore.FurySpawns, NameTags);
+		var points = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints();
+
+		// The demon at the west point walks the route of its spawn point.
+		EnemySpawnPoint west = points.Find(p => p.id == "mz01-e-west");
+		Vector3 patrolEnd = west.patrolSettings.patrolPoints[1].position;
+		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(west.enemy.enemyGo.transform.position, patrolEnd) < 0.5f, 300));
+
+		// The demon on the hero's way wears armour for its level.
+		Enemy enemy = points.Find(p => p.id == "mz01-e-path").enemy;
+		EnemyController controller = enemy.enemyController;
+		Assert.True(controller.GetComponent<EnemyVariation>().HasArmor());
+		Assert.True(enemy.level >= 1);
+
+		Explore.Tap(Explore.Centre);
+		// From afar its name tag shows its name and level.
+		Assert.True(EngineHost.RunUntil(() => controller.GetAggroRange().state == AggroRange.ProximityState.FarProximity, 300));
+		EnemyNameTag tag = UnityEngine.Object.FindObjectsOfType<EnemyNameTag>().First(t => t.CompareTarget(controller.nameTagPivot));
+		string[] texts = tag.GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
+		Assert.Contains(enemy.level.ToString(), texts);
+		Assert.Contains(enemy.displayName, texts);
+
+		// Close by, it turns to the hero and the fight starts.
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 300));
+		Assert.Same(enemy, CombatManager.currentEnemy);
+		Assert.True(Vector3.Angle(controller.transform.forward, Hero.ingameModel.transform.position - controller.transform.position) < 60f);
+	}
+}

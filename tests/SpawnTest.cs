@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Linq;
+using Seltalio.data;
+using UnityEngine;
+using Xunit;
+using ZoneSystem.Spawn;
+
+public class SpawnTest
+{
+	const string ChestSpawns = "58dd7670-6a59-408f-96ee-36fb28ced65e";
+
+	[Fact]
+	public void TheMountainsFillTheirStoredPointsWithUnlockedTribesAndChests()
+	{
+		Isolated.Run(typeof(SpawnTest), nameof(PopulateMountains));
+	}
+
+	static void PopulateMountains()
+	{
+		Explore.Enter(Explore.FurySpawns, ChestSpawns);
+		Zone mountains = GameController.world.currentZone;
+
+		List<EnemySpawnPoint> points = mountains.enemySpawnManager.GetSpawnPoints();
+		List<EnemySpawnPoint> fury = points.Where(p => p.tribe == EnemyData.Tribe.Fury).ToList();
+		Assert.Equal(4, fury.Count);
+		// Every fury point holds an enemy standing at the point; the other tribes are still locked.
+		foreach (EnemySpawnPoint point in fury)
+		{
+			Assert.True(point.inUse);
+			Assert.Equal(EnemyData.Tribe.Fury, point.enemy.tribe);
+			Assert.Contains(point.enemy.type, point.potentialTypes);
+			Assert.Same(EnemySpawnManager.enemySpawnPointRoot, point.enemy.enemyGo.transform.parent);
+			Assert.True(Vector3.Distance(point.spawnPosition, point.enemy.enemyGo.transform.position) < 0.01f || point.patrolSettings.patrolPoints.Count > 1);
+		}
+		Assert.All(points.Where(p => p.tribe != EnemyData.Tribe.Fury), p => Assert.False(p.inUse));
+		Assert.Equal(4, mountains.enemySpawnManager.totalSpawns);
+
+		List<ChestSpawnPoint> chests = mountains.chestSpawnManager.GetSpawnPoints();
+		Assert.Equal(3, chests.Count(c => c.inUse));
+		Assert.All(chests, c => Assert.Equal(c.spawnPosition, c.chest.chestGo.transform.position));
+
+		string log = SpawnLog.PrintLog();
+		Assert.Contains("--- Entered " + mountains.displayName + " ---", log);
+		Assert.All(fury, p => Assert.Contains("Spawned a " + p.enemy.displayName, log));
+		Assert.All(chests, c => Assert.Contains("Spawned a " + c.chest.quality + " chest.", log));
+	}
+}

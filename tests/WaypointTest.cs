@@ -1,0 +1,46 @@
+using Seltalio.data;
+using Seltalio.data.strings;
+using Seltalio.UI;
+using UnityEngine;
+using Xunit;
+
+public class WaypointTest
+{
+	[Fact]
+	public void RunningOverAnActivatedWaypointDiscoversItAndTravelHereTeleportsToAnother()
+	{
+		Isolated.Run(typeof(WaypointTest), nameof(DiscoverAndTeleport));
+	}
+
+	static void DiscoverAndTeleport()
+	{
+		Explore.Enter();
+		WayPoint gate = WayPointData.FindWaypointByName("StonegateGate");
+		WayPoint shrine = WayPointData.FindWaypointByName("GreyTarnShrine");
+		// A quest has shown both waypoints; the shrine was reached before.
+		gate.activated = true;
+		shrine.activated = true;
+		shrine.discovered = true;
+		Assert.False(gate.discovered);
+
+		// The gate lies on the hero's way: running over it discovers it, and the hero stops there.
+		Explore.Tap(Explore.Centre);
+		Assert.True(EngineHost.RunUntil(() => gate.discovered, 120));
+		Assert.Contains("MountainZone01StonegateGate", Hero.playerProfile.discoveredWaypoints);
+		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Idle, 60));
+		Assert.True(Vector3.Distance(Hero.ingameModel.transform.position, gate.position) < 5f);
+
+		UIController.instance.CreateWayPointTravelHerePopup(shrine, null);
+		EngineHost.Run(10);
+		ZoneTravelPopup popup = Object.FindObjectOfType<ZoneTravelPopup>();
+		Assert.Equal(GameController.world.currentZone.displayName + ", " + StringDB.Translate("MountainRegion2_Name"), popup.transform.Find("Content/Info").GetComponent<UILabel>().text);
+		UICamera.SimulateClick(popup.transform.Find("ConfirmButton").gameObject);
+		EngineHost.Run(10);
+
+		Assert.True(Vector3.Distance(shrine.position, Hero.ingameModel.transform.position) < 0.1f);
+		Assert.Equal(Zone.ZoneId.Mountain1, GameController.world.currentZone.zoneId);
+		Transform teleportFx = shrine.wayPointController.transform.Find("FX_WaypointTeleport(Clone)");
+		Assert.NotNull(teleportFx);
+		Assert.True(teleportFx.gameObject.activeSelf);
+	}
+}
