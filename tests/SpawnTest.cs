@@ -8,11 +8,38 @@ using ZoneSystem.Spawn;
 public class SpawnTest
 {
 	const string ChestSpawns = "58dd7670-6a59-408f-96ee-36fb28ced65e";
+	const string SkulkSpawns = "2bd8f113-0c7e-4378-82ec-98e949db626b";
 
 	[Fact]
 	public void TheMountainsFillTheirStoredPointsWithUnlockedTribesAndChests()
 	{
 		Isolated.Run(typeof(SpawnTest), nameof(PopulateMountains));
+	}
+
+	[Fact]
+	public void ARespawnLeavesThePointsNearTheHeroEmpty()
+	{
+		Isolated.Run(typeof(SpawnTest), nameof(RespawnAwayFromHero));
+	}
+
+	static void RespawnAwayFromHero()
+	{
+		Explore.Enter(Explore.FurySpawns);
+		Zone mountains = GameController.world.currentZone;
+		List<EnemySpawnPoint> points = mountains.enemySpawnManager.GetSpawnPoints();
+		EnemySpawnPoint near = points.Find(p => p.id == "mz01-e-tarn1");
+		EnemySpawnPoint far = points.Find(p => p.id == "mz01-e-tarn2");
+		Assert.False(near.inUse);
+
+		// The skulk tribe is unlocked while the hero stands by one of its points.
+		Hero.Teleport(near.spawnPosition + new Vector3(0, 0, -5));
+		FeatureUnlockSystem.UnlockFeature(SkulkSpawns);
+		GameController.RespawnEnemys();
+
+		Assert.False(near.inUse);
+		Assert.True(far.inUse);
+		Assert.Equal(EnemyData.Tribe.Skulk, far.enemy.tribe);
+		Assert.NotNull(far.enemy.enemyGo);
 	}
 
 	static void PopulateMountains()

@@ -12,6 +12,24 @@ public class WaypointTest
 		Isolated.Run(typeof(WaypointTest), nameof(DiscoverAndTeleport));
 	}
 
+	[Fact]
+	public void AWaypointNoQuestHasShownStaysUndiscoveredWhenRunOver()
+	{
+		Isolated.Run(typeof(WaypointTest), nameof(InactiveWaypoint));
+	}
+
+	static void InactiveWaypoint()
+	{
+		Explore.Enter();
+		WayPoint gate = WayPointData.FindWaypointByName("StonegateGate");
+		Transform hero = Hero.ingameModel.transform;
+		Explore.Tap(Explore.Centre);
+		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(hero.position, gate.position) < 1.3f, 120));
+		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(hero.position, gate.position) > 5f, 120));
+		Assert.False(gate.discovered);
+		Assert.Empty(Hero.playerProfile.discoveredWaypoints);
+	}
+
 	static void DiscoverAndTeleport()
 	{
 		Explore.Enter();
