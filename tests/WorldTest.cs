@@ -67,9 +67,12 @@ public class WorldTest
 	{
 		foreach (RegionChangeNotification notification in UnityEngine.Object.FindObjectsOfType<RegionChangeNotification>())
 		{
-			if (notification.transform.Find("MainTitle").GetComponent<UILabel>().text == title)
+			foreach (UILabel label in notification.GetComponentsInChildren<UILabel>())
 			{
-				return true;
+				if (label.text == title)
+				{
+					return true;
+				}
 			}
 		}
 		return false;
