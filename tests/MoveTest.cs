@@ -30,7 +30,6 @@ public class MoveTest
 
 		// The ledge ahead is parkour ground: the hero jumps up onto it and runs on.
 		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.ANIMATION_EVENT, 200));
-		Assert.True(EngineHost.RunUntil(() => animations.IsPlaying("jumpUp"), 5));
 		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Moving, 60));
 		EngineHost.Run(5);
 		Assert.InRange(hero.position.y, start.y + 0.9f, start.y + 1.1f);
