@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using Seltalio.data;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// Shared steps of the screen tests: a booted game taken past the tutorial into exploring, and the
+/// errors the game logs meanwhile.
+/// </summary>
+public static class Screens
+{
+	/// <summary>
+	/// Boots (the start restores the saved game and loads its zone), marks the tutorial done,
+	/// unlocks the given features and starts play as the title's Begin does, which enters the
+	/// Explore state and its screen.
+	/// </summary>
+	public static void BootIntoExplore(params string[] features)
+	{
+		Game.Boot();
+		Assert.True(EngineHost.RunUntil(() => GameController.world.currentZone.zoneId != Zone.ZoneId.None, 300));
+		Hero.playerProfile.isTutorialOver = true;
+		foreach (string feature in features)
+		{
+			FeatureUnlockSystem.UnlockFeature(feature);
+		}
+		GameInterface.StartGame();
+		EngineHost.Run(40);
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+	}
+
+	/// <summary>
+	/// Exceptions (and errors) logged from now on whose text or stack names one of the given parts.
+	/// </summary>
+	public static List<string> ErrorsFrom(params string[] parts)
+	{
+		List<string> errors = new List<string>();
+		Application.logMessageReceived += (condition, stack, type) =>
+		{
+			if (type == LogType.Log || type == LogType.Warning)
+			{
+				return;
+			}
+			foreach (string part in parts)
+			{
+				if (condition.Contains(part) || stack.Contains(part))
+				{
+					errors.Add(condition + "\n" + stack);
+					return;
+				}
+			}
+		};
+		return errors;
+	}
+}
