@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Seltalio.Controllers;
+using Seltalio.data;
+using Seltalio.data.FeatureUnlock;
+using Seltalio.UI;
+using UnityEngine;
+using Xunit;
+
+public class DailyQuestTest
+{
+	/// <summary>
+	/// The game's time server on 127.0.0.1: answers every request with the status given and the
+	/// server clock as a quoted JSON string.
+	/// </summary>
+	sealed class TimeServer : IDisposable
+	{
+		readonly HttpListener _listener = new HttpListener();
+		int _requests;
+		public volatile int status = 200;
+		public DateTime now = DateTime.UtcNow;
+
+		public TimeServer()
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop();
+			_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+			_listener.Start();
+			Seltalio.Common.Config.webBaseAddress = "http://127.0.0.1:" + port;
+			new Thread(Serve) { IsBackground = true }.Start();
+		}
+
+		public int requests
+		{
+			get { return Volatile.Read(ref _requests); }
+		}
+
+		void Serve()
+		{
+			while (_listener.IsListening)
+			{
+				HttpListenerContext context;
+				try { context = _listener.GetContext(); } catch (Exception) { return; }
+				byte[] bytes = Encoding.UTF8.GetBytes(status == 200 ? "\"" + now.ToString("yyyy-MM-ddTHH:mm:ss") + "\"" : "error");
+				context.Response.StatusCode = status;
+				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
+				context.Response.Close();
+				Interlocked.Increment(ref _requests);
+			}
+		}
+
+		/// <summary>
+		/// Runs frames, in real time, until the game has handled one more reply of the server than
+		/// before the action; true when that reply was a success.
+		/// </summary>
+		public bool Answer(Action sync)
+		{
+			int replies = 0;
+			bool successful = false;
+			Action<bool, DailyQuestServer.ServerReply> handler = (ok, reply) => { replies++; successful = ok; };
+			DailyQuestServer.serverReplied += handler;
+			int before = requests;
+			sync();
+			bool answered = EngineHost.RunUntil(() => { Thread.Sleep(5); return replies > 0; }, 2000);
+			DailyQuestServer.serverReplied -= handler;
+			return answered && requests == before + 1 && successful;
+		}
+
+		public void Dispose()
+		{
+			_listener.Close();
+		}
+	}
+
+	/// <summary>
+	/// As combat does for a daily demon that the hero fights and kills: the killing blow, the
+	/// death animation's end, and the loot of the win.
+	/// </summary>
+	static void FightAndKill(DailyQuestManager daily)
+	{
+		CombatManager.onAnimateEnemyDeath += end => end();
+		Enemy demon = new Enemy { type = daily.enemyType, tribe = daily.enemyTribe, isDaily = true,
+			location = new Location(DailyQuestManager.DAILY_DEMON_ZONE, DailyQuestManager.DAILY_DEMON_REGION) };
+		demon.Init();
+		CombatManager.InitEnemy(demon);
+		CombatManager.ApplyHitOnEnemy(new CombatManager.Hit { damage = demon.currentLife, strength = CombatManager.Hit.Strength.Normal, killingBlow = true });
+		Hero.lootManager.LootEnemy(CombatManager.currentEnemy, new Loot(MaterialReward.Experience(0), Loot.Importance.Minor, Loot.Kind.Generic));
+	}
+
+	static int Materials()
+	{
+		return Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
+	}
+
+	[Fact]
+	public void TheServerDayDecidesWhenTheDailyDemonIsReadyAndWinsRaiseTheTier()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(DailyDemon));
+	}
+
+	static void DailyDemon()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		using (var server = new TimeServer())
+		{
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			Assert.Equal(DailyQuestManager.State.NoQuest, daily.currentState);
+			DateTime today = DateTime.UtcNow.Date.AddHours(12);
+			server.now = today;
+
+			// The arena opens after the tutorial, as a quest reward unlocks it: today counts as won.
+			Hero.playerProfile.isTutorialOver = true;
+			foreach (string material in new[] { FeatureUnlockSystemRes.MaterialsTitanite, FeatureUnlockSystemRes.MaterialsBlackIron,
+				FeatureUnlockSystemRes.MaterialsDragonScale, FeatureUnlockSystemRes.MaterialsGold, FeatureUnlockSystemRes.Notifications })
+			{
+				FeatureUnlockSystem.UnlockFeature(material);
+			}
+			Assert.True(server.Answer(() => FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystemRes.JournalDailyQuest)));
+			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
+			Assert.Equal(1, daily.rewardTier);
+			Assert.False(Hero.questManager.HasDailyQuest());
+
+			// The next server day brings a demon of the kept tier.
+			server.now = today.AddDays(1);
+			Assert.True(server.Answer(daily.Sync));
+			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+			Assert.Equal(1, daily.rewardTier);
+			Assert.Equal(EnemyData.EnemyType.Wanderer, daily.enemyType);
+			Assert.Contains(daily.enemyTribe, new[] { EnemyData.Tribe.Skulk, EnemyData.Tribe.Fury });
+			Assert.InRange(daily.remainingTime.TotalHours, 11.9, 12.0);
+			Assert.True(UIController.instance.HasNotificationInCategory(NotificationManager.Category.DailyDemon));
+			EngineHost.Run(10);
+
+			int materials = Materials();
+			FightAndKill(daily);
+			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
+			Assert.Equal(2, daily.rewardTier);
+			Assert.True(Story.TapThroughLoot(() => Materials() > materials));
+
+			// The day after brings a second-tier demon; skipping a day drops back to the first tier.
+			server.now = today.AddDays(2);
+			Assert.True(server.Answer(daily.Sync));
+			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+			Assert.Equal(EnemyData.EnemyType.Blocker, daily.enemyType);
+
+			server.now = today.AddDays(4);
+			Assert.True(server.Answer(daily.Sync));
+			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+			Assert.Equal(DailyQuestManager.FIRST_REWARD_TIER, daily.rewardTier);
+			Assert.Equal(EnemyData.Tribe.Fury, daily.enemyTribe);
+		}
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void AFailedTimeRequestLeavesNoDailyDemon()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(ServerError));
+	}
+
+	static void ServerError()
+	{
+		Game.Boot();
+		using (var server = new TimeServer())
+		{
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			Hero.playerProfile.isTutorialOver = true;
+			server.status = 500;
+
+			Assert.False(server.Answer(() => FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystemRes.JournalDailyQuest)));
+			Assert.Equal(DailyQuestManager.State.NoQuest, daily.currentState);
+		}
+	}
+}
