@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using Seltalio.Controllers;
+using Seltalio.data;
+using Seltalio.UI;
+using UnityEngine;
+using Xunit;
+
+public class NpcDialogTest
+{
+	static UILabel DialogLabel()
+	{
+		return Object.FindObjectOfType<NpcDialogScreen>().transform.Find("Background/DialogLabel").GetComponent<UILabel>();
+	}
+
+	static void Tap()
+	{
+		UICamera.SimulateClick(Object.FindObjectOfType<NpcDialogScreen>().transform.Find("InputTrap").gameObject);
+		EngineHost.Run(1);
+	}
+
+	[Fact]
+	public void TalkingToTheGuideTypesEachSectionAndFiresATalkEvent()
+	{
+		Isolated.Run(typeof(NpcDialogTest), nameof(Talk));
+	}
+
+	static void Talk()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		Hero.playerProfile.isTutorialOver = true;
+		int talks = 0;
+		QuestManager.OnQuestEventFire += args =>
+		{
+			var npc = args as NPCQuestEventArgs;
+			if (npc != null && npc.npcQuestEventAction == NPCQuestEventArgs.NPCQuestEventAction.Talk)
+			{
+				talks++;
+			}
+		};
+		bool finished = false;
+
+		UIController.instance.StartNpcDialog(NpcDialogData.Category.Generic, () => finished = true, null, "Camp");
+		Assert.Equal(typeof(NpcDialogScreen), UIController.instance.GetTopScreenType());
+
+		// The first section types in a character at a time.
+		EngineHost.Run(10);
+		UILabel label = DialogLabel();
+		string typed = label.text;
+		EngineHost.Run(10);
+		Assert.True(label.text.Length > typed.Length);
+		Assert.StartsWith(typed, label.text);
+		Assert.DoesNotContain("tower", label.text);
+
+		// A tap shows the whole section, the next tap moves to the second one.
+		Tap();
+		Assert.Contains("Rest here while you can.", label.text);
+		Assert.DoesNotContain("tower", label.text);
+		Tap();
+		EngineHost.Run(200);
+		Assert.Contains("When you are ready, go to the tower.\nThe guardians will not wake on their own.", label.text);
+		Assert.DoesNotContain("Rest here", label.text);
+		Assert.False(finished);
+		Assert.Equal(0, talks);
+
+		// The tap after the last section ends the talk.
+		Tap();
+		EngineHost.Run(2);
+		Assert.True(finished);
+		Assert.Equal(1, talks);
+		Assert.Equal(string.Empty, label.text);
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void AnUnknownDialogKeyOpensNoDialog()
+	{
+		Isolated.Run(typeof(NpcDialogTest), nameof(UnknownKey));
+	}
+
+	static void UnknownKey()
+	{
+		Game.Boot();
+
+		UIController.instance.StartNpcDialog(NpcDialogData.Category.Generic, null, null, "NoSuchTalk");
+		EngineHost.Run(5);
+
+		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
+	}
+}
