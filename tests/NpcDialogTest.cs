@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Cinematics;
+using DorteVan;
 using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.UI;
@@ -70,6 +72,43 @@ public class NpcDialogTest
 		Assert.Equal(1, talks);
 		Assert.Equal(string.Empty, label.text);
 		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void TheDialogCutsceneCutsTheCameraToTheGuideWhenThePlayerTaps()
+	{
+		Isolated.Run(typeof(NpcDialogTest), nameof(CameraCut));
+	}
+
+	static void CameraCut()
+	{
+		Explore.Enter();
+		Hero.playerProfile.isTutorialOver = true;
+		GameObject guide = new GameObject("Guide");
+		guide.transform.position = new Vector3(10, 0, 5);
+		bool finished = false;
+
+		// The guide's quest talk, framed by the dialog cutscene anchored at the guide.
+		CutsceneObject cutscene = GameCutscenes.PlayDialogType1(guide, guide.transform.position, Quaternion.Euler(0, 90, 0), null,
+			NpcDialogData.Category.Quest, () => finished = true, "Quest01:01", false);
+		Transform anchor = cutscene.transform;
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen), 60));
+		EngineHost.Run(10);
+		Assert.Equal(string.Empty, DialogLabel().text);
+
+		// A quest talk waits for the first tap, which cuts to the guide and starts the typing.
+		Tap();
+		EngineHost.Run(10);
+		Assert.InRange(Vector3.Distance(anchor.TransformPoint(new Vector3(0.5f, 1.7f, -2.5f)), GameCamera.gameObject.transform.position), 0f, 0.001f);
+		Assert.NotEqual(string.Empty, DialogLabel().text);
+		Assert.Equal(GameState.Cinematic, GameController.gameStateManager.currentState);
+
+		Tap();
+		Tap();
+		Tap();
+		Tap();
+		EngineHost.Run(2);
+		Assert.True(finished);
 	}
 
 	[Fact]
