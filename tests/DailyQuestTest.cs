@@ -84,13 +84,30 @@ public class DailyQuestTest
 	/// </summary>
 	static void FightAndKill(DailyQuestManager daily)
 	{
-		CombatManager.onAnimateEnemyDeath += end => end();
+		Action<Action> deathAnimation = end => end();
+		CombatManager.onAnimateEnemyDeath += deathAnimation;
 		Enemy demon = new Enemy { type = daily.enemyType, tribe = daily.enemyTribe, isDaily = true,
 			location = new Location(DailyQuestManager.DAILY_DEMON_ZONE, DailyQuestManager.DAILY_DEMON_REGION) };
 		demon.Init();
 		CombatManager.InitEnemy(demon);
 		CombatManager.ApplyHitOnEnemy(new CombatManager.Hit { damage = demon.currentLife, strength = CombatManager.Hit.Strength.Normal, killingBlow = true });
+		CombatManager.onAnimateEnemyDeath -= deathAnimation;
 		Hero.lootManager.LootEnemy(CombatManager.currentEnemy, new Loot(MaterialReward.Experience(0), Loot.Importance.Minor, Loot.Kind.Generic));
+	}
+
+	/// <summary>
+	/// The state after the tutorial: materials and notifications unlocked; then the arena is
+	/// unlocked, as a quest reward does, and the server answers the request that follows.
+	/// </summary>
+	static bool OpenArena(TimeServer server)
+	{
+		Hero.playerProfile.isTutorialOver = true;
+		foreach (string feature in new[] { FeatureUnlockSystemRes.MaterialsTitanite, FeatureUnlockSystemRes.MaterialsBlackIron,
+			FeatureUnlockSystemRes.MaterialsDragonScale, FeatureUnlockSystemRes.MaterialsGold, FeatureUnlockSystemRes.Notifications })
+		{
+			FeatureUnlockSystem.UnlockFeature(feature);
+		}
+		return server.Answer(() => FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystemRes.JournalDailyQuest));
 	}
 
 	static int Materials()
@@ -116,13 +133,7 @@ public class DailyQuestTest
 			server.now = today;
 
 			// The arena opens after the tutorial, as a quest reward unlocks it: today counts as won.
-			Hero.playerProfile.isTutorialOver = true;
-			foreach (string material in new[] { FeatureUnlockSystemRes.MaterialsTitanite, FeatureUnlockSystemRes.MaterialsBlackIron,
-				FeatureUnlockSystemRes.MaterialsDragonScale, FeatureUnlockSystemRes.MaterialsGold, FeatureUnlockSystemRes.Notifications })
-			{
-				FeatureUnlockSystem.UnlockFeature(material);
-			}
-			Assert.True(server.Answer(() => FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystemRes.JournalDailyQuest)));
+			Assert.True(OpenArena(server));
 			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
 			Assert.Equal(1, daily.rewardTier);
 			Assert.False(Hero.questManager.HasDailyQuest());
@@ -144,19 +155,128 @@ public class DailyQuestTest
 			Assert.Equal(2, daily.rewardTier);
 			Assert.True(Story.TapThroughLoot(() => Materials() > materials));
 
-			// The day after brings a second-tier demon; skipping a day drops back to the first tier.
-			server.now = today.AddDays(2);
-			Assert.True(server.Answer(daily.Sync));
-			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
-			Assert.Equal(EnemyData.EnemyType.Blocker, daily.enemyType);
+			// Each following day that is won brings a stronger demon, up to the last tier.
+			var demons = new[] { EnemyData.EnemyType.Blocker, EnemyData.EnemyType.Blocker, EnemyData.EnemyType.ShardKeeper, EnemyData.EnemyType.ShardKeeper };
+			for (int day = 2; day <= 5; day++)
+			{
+				server.now = today.AddDays(day);
+				Assert.True(server.Answer(daily.Sync));
+				Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+				Assert.Equal(demons[day - 2], daily.enemyType);
+				materials = Materials();
+				FightAndKill(daily);
+				Assert.Equal(Math.Min(day + 1, DailyQuestManager.REWARD_TIER_CAP - 1), daily.rewardTier);
+				Assert.True(Story.TapThroughLoot(() => Materials() > materials));
+			}
 
-			server.now = today.AddDays(4);
+			// Skipping a day drops back to the first tier.
+			server.now = today.AddDays(7);
 			Assert.True(server.Answer(daily.Sync));
 			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
 			Assert.Equal(DailyQuestManager.FIRST_REWARD_TIER, daily.rewardTier);
 			Assert.Equal(EnemyData.Tribe.Fury, daily.enemyTribe);
 		}
 		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void ADemonLeftPastItsDeadlineIsExpiredAfterARestartUntilTheNextSync()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(Expired));
+	}
+
+	static void Expired()
+	{
+		Game.Boot();
+		using (var server = new TimeServer())
+		{
+			DateTime today = DateTime.UtcNow.Date.AddHours(12);
+			server.now = today;
+			Assert.True(OpenArena(server));
+
+			// Tomorrow's demon, a second before its day ends; the game is saved and closed.
+			server.now = today.AddDays(1).Date.AddDays(1).AddSeconds(-1);
+			Assert.True(server.Answer(Hero.questManager.dailyQuestManager.Sync));
+			Assert.Equal(DailyQuestManager.State.Ready, Hero.questManager.dailyQuestState);
+			Hero.playerProfile.MakeDirty();
+			Hero.playerProfile.SaveIfDirty();
+			Thread.Sleep(1500);
+
+			Hero.LoadProfile(Hero.playerProfile.filename, false, false);
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			Assert.Equal(DailyQuestManager.State.Expired, daily.currentState);
+			Assert.False(Hero.questManager.HasDailyQuest());
+
+			// The day after, the missed day resets the streak.
+			server.now = today.AddDays(2);
+			Assert.True(server.Answer(daily.Sync));
+			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+			Assert.Equal(DailyQuestManager.FIRST_REWARD_TIER, daily.rewardTier);
+		}
+	}
+
+	[Fact]
+	public void TheDailyPopupMarksTodaysRewardAndTicksItOffAfterTheWin()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(Popup));
+	}
+
+	static void Popup()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		using (var server = new TimeServer())
+		{
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			server.now = DateTime.UtcNow.Date.AddHours(12);
+			Assert.True(OpenArena(server));
+			server.now = server.now.AddDays(1);
+			Assert.True(server.Answer(daily.Sync));
+
+			UIController.instance.CreateDailyQuestPopup();
+			EngineHost.Run(5);
+			DailyQuestPanelReferences panel = UnityEngine.Object.FindObjectOfType<DailyQuestPanelReferences>();
+			Assert.NotNull(panel);
+			Assert.True(panel.current.activeSelf);
+			Assert.False(panel.waiting.activeSelf);
+			Assert.True(panel.rewardFrames[1].activeSelf);
+			Assert.False(panel.rewardFrames[0].activeSelf);
+			Assert.True(panel.rewardChecks[0].activeSelf);
+			Assert.False(panel.rewardChecks[1].activeSelf);
+			Assert.True(panel.remainingTime.transform.parent.gameObject.activeSelf);
+
+			// The open popup follows the state: today's reward is ticked off.
+			FightAndKill(daily);
+			EngineHost.Run(30);
+			Assert.False(panel.current.activeSelf);
+			Assert.True(panel.waiting.activeSelf);
+			Assert.True(panel.rewardChecks[1].activeSelf);
+			Assert.True(panel.rewardFrames[1].activeSelf);
+			Assert.False(panel.rewardChecks[2].activeSelf);
+		}
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void FastForwardMovesTheServerClockToAMinuteBeforeTheDayEnds()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(FastForward));
+	}
+
+	static void FastForward()
+	{
+		Game.Boot();
+		using (var server = new TimeServer())
+		{
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			server.now = DateTime.UtcNow.Date.AddHours(10);
+			Assert.True(OpenArena(server));
+			Assert.InRange(daily.remainingTime.TotalHours, 13.9, 14.0);
+
+			Assert.True(server.Answer(daily.FastForwardAndSync));
+			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
+			Assert.InRange(daily.remainingTime.TotalSeconds, 55, 60);
+		}
 	}
 
 	[Fact]
