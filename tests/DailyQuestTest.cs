@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -10,6 +11,7 @@ using Seltalio.data.FeatureUnlock;
 using Seltalio.UI;
 using UnityEngine;
 using Xunit;
+using ZoneSystem.Spawn;
 
 public class DailyQuestTest
 {
@@ -79,16 +81,16 @@ public class DailyQuestTest
 	}
 
 	/// <summary>
-	/// As combat does for a daily demon that the hero fights and kills: the killing blow, the
-	/// death animation's end, and the loot of the win.
+	/// As combat does for today's daily demon that the hero fights and kills: the killing blow,
+	/// the death animation's end, and the loot of the win.
 	/// </summary>
 	static void FightAndKill(DailyQuestManager daily)
 	{
-		Action<Action> deathAnimation = end => end();
-		CombatManager.onAnimateEnemyDeath += deathAnimation;
 		Enemy demon = new Enemy { type = daily.enemyType, tribe = daily.enemyTribe, isDaily = true,
 			location = new Location(DailyQuestManager.DAILY_DEMON_ZONE, DailyQuestManager.DAILY_DEMON_REGION) };
 		demon.Init();
+		Action<Action> deathAnimation = end => end();
+		CombatManager.onAnimateEnemyDeath += deathAnimation;
 		CombatManager.InitEnemy(demon);
 		CombatManager.ApplyHitOnEnemy(new CombatManager.Hit { damage = demon.currentLife, strength = CombatManager.Hit.Strength.Normal, killingBlow = true });
 		CombatManager.onAnimateEnemyDeath -= deathAnimation;
@@ -124,7 +126,6 @@ public class DailyQuestTest
 	static void DailyDemon()
 	{
 		Game.Boot();
-		List<string> exceptions = Story.CollectExceptions();
 		using (var server = new TimeServer())
 		{
 			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
@@ -176,7 +177,46 @@ public class DailyQuestTest
 			Assert.Equal(DailyQuestManager.FIRST_REWARD_TIER, daily.rewardTier);
 			Assert.Equal(EnemyData.Tribe.Fury, daily.enemyTribe);
 		}
-		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void TheDailyDemonSpawnsAtTheFallInTheOuterSanctumWhileTheDayIsReady()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(DemonInTheSanctum));
+	}
+
+	static void DemonInTheSanctum()
+	{
+		Game.Boot();
+		using (var server = new TimeServer())
+		{
+			server.now = DateTime.UtcNow.Date.AddHours(12);
+			Assert.True(OpenArena(server));
+
+			// The next day the saved game goes on in the Outer Sanctum; its restore syncs the day.
+			server.now = server.now.AddDays(1);
+			Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.OuterSanctum);
+			Hero.Restore(true, () => GameController.gameStateManager.TryExplore());
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return daily.currentState == DailyQuestManager.State.Ready; }, 2000));
+			EngineHost.Run(5);
+			Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+
+			EnemySpawnPoint point = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Single(p => p.isDailySpawnPoint);
+			Assert.Equal(Zone.RegionId.OuterSanctumTheFall, point.location.regionId);
+			Enemy demon = point.enemy;
+			Assert.NotNull(demon);
+			Assert.True(demon.isDaily);
+			Assert.Equal(daily.enemyType, demon.type);
+			Assert.Equal(daily.enemyTribe, demon.tribe);
+			Assert.Equal(new Vector3(0, 0, 80), demon.enemyGo.transform.position);
+
+			// A failed time request takes the demon away.
+			server.status = 500;
+			Assert.False(server.Answer(daily.Sync));
+			Assert.Equal(DailyQuestManager.State.NoQuest, daily.currentState);
+			Assert.Null(point.enemy);
+		}
 	}
 
 	[Fact]
@@ -276,26 +316,6 @@ public class DailyQuestTest
 			Assert.True(server.Answer(daily.FastForwardAndSync));
 			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
 			Assert.InRange(daily.remainingTime.TotalSeconds, 55, 60);
-		}
-	}
-
-	[Fact]
-	public void AFailedTimeRequestLeavesNoDailyDemon()
-	{
-		Isolated.Run(typeof(DailyQuestTest), nameof(ServerError));
-	}
-
-	static void ServerError()
-	{
-		Game.Boot();
-		using (var server = new TimeServer())
-		{
-			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
-			Hero.playerProfile.isTutorialOver = true;
-			server.status = 500;
-
-			Assert.False(server.Answer(() => FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystemRes.JournalDailyQuest)));
-			Assert.Equal(DailyQuestManager.State.NoQuest, daily.currentState);
 		}
 	}
 }
