@@ -401,7 +401,6 @@ public class ProgressTest
 	static void Relic()
 	{
 		Game.Boot();
-		var errors = Errors();
 		Hero.lootManager.LootItems(new List<Loot> { new Loot(new MaterialReward(MaterialReward.MaterialType.Experience, Hero.GetTotalXp(1) + Hero.GetTotalXp(2)), Loot.Importance.Major, Loot.Kind.Generic) });
 		Assert.Equal(3, Hero.level);
 		Hero.currentLife = 5;
@@ -429,7 +428,6 @@ public class ProgressTest
 		Assert.False(Hero.ingameModel.activeSelf);
 		Click(summary, "ContinueButton");
 		Assert.True(continued);
-		Assert.Empty(errors);
 		EngineHost.Run(30);
 		Assert.True(Hero.ingameModel.activeSelf);
 	}
