@@ -813,6 +813,7 @@ public class EnemyController : MonoBehaviour, ICorrupted
         // Walk speeds are set only for Wanderer and Blocker in the Fury, Reaver and Skulk tribes.
         // Any other combination keeps the PatrolPointAI's current value.
         EnemyType = aType.type;
+        CombatSequenceNodePack = new CombatSequenceLoader(CharacterPackage.package.GetCharacter(aType.type, aType.tribe, aType.uniqueID).nodePackagePath);
 
         if (_patrolAi != null)
         {

@@ -1,6 +1,7 @@
 // Stand-in for the Unity engine's legacy Animation component (UnityEngine): a set of named AnimationStates over
 // clips. Playing poses nothing; a state reports playing for its clip length in game time (see AnimationState),
-// then stops unless it loops. CrossFade and Blend switch at once (no fade time is simulated).
+// then stops unless it loops. CrossFade and Blend switch at once (no fade time is simulated). A prefab file
+// lists the component's clips as "m_Animations" (Resources paths or inline AnimationClip objects).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -12,6 +13,9 @@ namespace UnityEngine
 		private readonly List<string> _queue = new List<string>();
 		private AnimationClip _clip;
 		private bool _startingQueued;
+
+		// The clips serialized with the component; taken in as states when the component is first asked.
+		[SerializeField] private AnimationClip[] m_Animations;
 
 		public Animation()
 		{
@@ -97,6 +101,7 @@ namespace UnityEngine
 
 		public int GetClipCount()
 		{
+			TakeSerializedClips();
 			return _states.Count;
 		}
 
@@ -254,6 +259,7 @@ namespace UnityEngine
 
 		public IEnumerator GetEnumerator()
 		{
+			TakeSerializedClips();
 			return new List<AnimationState>(_states).GetEnumerator();
 		}
 
@@ -271,8 +277,26 @@ namespace UnityEngine
 			StartQueued();
 		}
 
+		private void TakeSerializedClips()
+		{
+			if (m_Animations == null)
+			{
+				return;
+			}
+			AnimationClip[] clips = m_Animations;
+			m_Animations = null;
+			foreach (AnimationClip c in clips)
+			{
+				if (c != null && Find(c.name) == null)
+				{
+					AddClip(c, c.name);
+				}
+			}
+		}
+
 		private AnimationState Find(string name)
 		{
+			TakeSerializedClips();
 			if (name == null)
 			{
 				return null;
