@@ -1,0 +1,127 @@
+using System.Collections.Generic;
+using System.IO;
+using Seltalio.data;
+using Seltalio.UI;
+using UnityEngine;
+using Xunit;
+
+public class CombatTest
+{
+	[Fact]
+	public void AttackSwipesWinTheFightAgainstABlocker()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(WinByAttacking));
+	}
+
+	[Fact]
+	public void ParryingEveryBlowKeepsTheHeroUnhurtAndRecordsTheParryStats()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(ParryEveryBlow));
+	}
+
+	[Fact]
+	public void ASwipeTheWrongWayInTheParryWindowLetsTheBlowThrough()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(ParryTheWrongWay));
+	}
+
+	static void WinByAttacking()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Duel.CollectCombatExceptions();
+		bool won = false;
+		CombatManager.onWinCombat += () => won = true;
+		List<string> damageTexts = new List<string>();
+		CombatManager.onHitEnemy += hit => damageTexts.AddRange(GameObject.Find("HUDText/EnemyDamage").GetComponentInChildren<HUDText>().texts);
+
+		Enemy enemy = Duel.MeetBlocker();
+		Assert.Equal(GameState.Combat, GameController.gameStateManager.currentState);
+		Assert.Equal(typeof(CombatScreen), UIController.instance.GetTopScreenType());
+		float fullLife = enemy.currentLife;
+
+		float slowestTime = 1f;
+		for (int i = 0; i < 40 && enemy.currentLife > 0; i++)
+		{
+			Duel.SwipeAttack();
+			EngineHost.Run(22);
+			slowestTime = Mathf.Min(slowestTime, Time.timeScale);
+		}
+		Assert.True(enemy.currentLife <= 0);
+		Assert.True(Duel.Bar("EnemyBox/LifeBar").value < 0.5f);
+		Assert.NotEmpty(damageTexts);
+
+		Assert.True(EngineHost.RunUntil(() => won, 300));
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 600));
+		Assert.True(enemy.enemyController.IsDead);
+		Assert.True(slowestTime < 0.5f, "the killing blow is shown in slow motion");
+		Assert.Empty(exceptions);
+	}
+
+	static void ParryEveryBlow()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Duel.CollectCombatExceptions();
+		int perfectParries = 0;
+		CombatManager.onPlayerParry += perfect => perfectParries += perfect ? 1 : 0;
+		Enemy enemy = Duel.MeetBlocker();
+		// The hero draws the sword first; the first blow lands while the swipe is blocked.
+		EngineHost.RunUntil(() => CombatAction.GetInstance()._Hero.GetCurrentEvent().GetName() == HeroController.STATE_HIT_LEFT
+			|| CombatAction.GetInstance()._Hero.GetCurrentEvent().GetName() == HeroController.STATE_HIT_RIGHT
+			|| CombatAction.GetInstance()._Hero.GetCurrentEvent().GetName() == HeroController.STATE_HIT_UP, 200);
+		EngineHost.Run(30);
+		float life = Hero.currentLife;
+		float enemyLife = enemy.currentLife;
+
+		for (int i = 0; i < 5; i++)
+		{
+			Assert.True(Duel.ParryNextAttack());
+			EngineHost.Run(20);
+		}
+
+		Assert.Equal(life, Hero.currentLife);
+		Assert.Equal(5, perfectParries);
+		Assert.True(enemy.currentLife < enemyLife, "a perfect parry deals a return hit");
+		Assert.True(CombatManager.GetCurrentWrathNormalized() > 0);
+
+		ParryTracking.GetInstance.Save();
+		string file = Application.persistentDataPath + "/ParryTrackingDatabase.info";
+		ParryTrackingDatabase saved;
+		using (BinaryReader reader = new BinaryReader(File.OpenRead(file)))
+		{
+			saved = ParryTrackingDatabase.Read(reader);
+		}
+		ParryTrackingDatabase.Enemy blocker = saved.EnemyList.Find(e => e.DemonType == "BlockerFury");
+		int successes = 0;
+		foreach (ParryTrackingDatabase.Fails attack in blocker.FaildList.Values)
+		{
+			successes += attack.SucecfullParrys;
+		}
+		Assert.True(successes >= 5);
+		Assert.Empty(exceptions);
+	}
+
+	static void ParryTheWrongWay()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Duel.CollectCombatExceptions();
+		List<CombatManager.ParryEvaluation> evaluations = new List<CombatManager.ParryEvaluation>();
+		CombatManager.onParryEvaluation += evaluations.Add;
+		bool parried = false;
+		CombatManager.onPlayerParry += perfect => parried = true;
+		Duel.MeetBlocker();
+		EngineHost.Run(100);
+		CombatAction combat = CombatAction.GetInstance();
+
+		Assert.True(EngineHost.RunUntil(() => combat.GetParryWindowOpened() && combat._CurOpponent.GetCurrentAttack() != null, 240));
+		float life = Hero.currentLife;
+		Vector2 right = Duel.Counter(combat._CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry());
+		evaluations.Clear();
+		Duel.Swipe(new Vector2(-right.x, -right.y));
+		EngineHost.Run(40);
+
+		Assert.False(parried);
+		Assert.True(Hero.currentLife < life);
+		Assert.Contains(CombatManager.ParryEvaluation.WrongDirection, evaluations);
+		Assert.Empty(exceptions);
+	}
+}

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using Seltalio.data;
+using Seltalio.UI;
+using UnityEngine;
+using ZoneSystem.Spawn;
+
+/// <summary>
+/// Steps shared by the combat tests: the hero out in the world, a demon met there, and the
+/// player's swipes and parries with one finger.
+/// </summary>
+public static class Duel
+{
+	/// <summary>
+	/// Boots and leaves the title for the world, as a player past the tutorial: life bars and combat
+	/// texts unlocked, and wrath too (already tried once) when asked.
+	/// </summary>
+	public static void EnterWorld(bool wrath = false)
+	{
+		Game.Boot();
+		Hero.playerProfile.isTutorialOver = true;
+		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.PlayerLifeBar, true);
+		FeatureUnlockSystem.UnlockFeature("d0523184-54df-4564-9449-e91619e703f9", true);
+		if (wrath)
+		{
+			FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.Wrath, true);
+			FeatureUnlockSystem.UseFeature(FeatureUnlockSystem.Features.Wrath, true);
+		}
+		// What a level load does once the level is in (SceneLoader.InitScene), before play starts.
+		DorteVan.Utility.OftenUsedObjectsCache.GetInstance.Init();
+		GameController.gameStateManager.TryExplore();
+		EngineHost.Run(10);
+	}
+
+	/// <summary>
+	/// A blocker of the hero's level walks up; combat starts once the hero is in its aggro range.
+	/// </summary>
+	public static Enemy MeetBlocker()
+	{
+		Enemy enemy = EnemySpawnManager.SpawnEnemyAtPos(Hero.ingameModel.transform.position + new Vector3(0, 0, 6), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, Hero.level);
+		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 120);
+		return enemy;
+	}
+
+	/// <summary>
+	/// A finger on the screen, outside the buttons, moving 300 pixels in the direction.
+	/// </summary>
+	public static void Swipe(Vector2 direction)
+	{
+		Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
+		Input.FeedTouchBegin(0, centre);
+		UICamera.SimulatePress(null, true);
+		EngineHost.Run(1);
+		Input.FeedTouchMove(0, centre + direction * 300);
+		EngineHost.Run(1);
+		Input.FeedTouchEnd(0);
+		EngineHost.Run(1);
+		UICamera.SimulatePress(null, false);
+		EngineHost.Run(1);
+	}
+
+	public static void SwipeAttack()
+	{
+		Swipe(Vector2.down);
+	}
+
+	/// <summary>
+	/// Waits for the enemy's next parry window and swipes against its blow, as the parry arc on
+	/// screen shows; false when no window opened.
+	/// </summary>
+	public static bool ParryNextAttack()
+	{
+		CombatAction combat = CombatAction.GetInstance();
+		if (!EngineHost.RunUntil(() => combat.GetParryWindowOpened() && combat._CurOpponent.GetCurrentAttack() != null, 240))
+		{
+			return false;
+		}
+		Swipe(Counter(combat._CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry()));
+		return true;
+	}
+
+	public static Vector2 Counter(GlobalSwipeDirHelper.SwipeDir blow)
+	{
+		switch (blow)
+		{
+			case GlobalSwipeDirHelper.SwipeDir.SWIPE_LEFT:
+				return Vector2.left;
+			case GlobalSwipeDirHelper.SwipeDir.SWIPE_RIGHT:
+				return Vector2.right;
+			default:
+				return Vector2.up;
+		}
+	}
+
+	/// <summary>
+	/// Exceptions that the combat code logs (the engine logs exceptions thrown in frames).
+	/// </summary>
+	public static List<string> CollectCombatExceptions()
+	{
+		string[] ours = { "Combat", "Blocker", "HeroController", "Wrath", "Celebration", "HealAfterDeath", "HUDText", "Parry", "AnimEventDispatcher", "Nemesis" };
+		List<string> exceptions = new List<string>();
+		Application.logMessageReceived += (message, stack, type) =>
+		{
+			if (type == LogType.Exception && Array.Exists(ours, name => stack.Contains(name)))
+			{
+				exceptions.Add(message + "\n" + stack);
+			}
+		};
+		return exceptions;
+	}
+
+	public static UISlider Bar(string path)
+	{
+		return ((Component)UIController.instance.GetTopScreen()).transform.Find(path).GetComponent<UISlider>();
+	}
+}
