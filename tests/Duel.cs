@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Seltalio.data;
 using Seltalio.UI;
 using UnityEngine;
+using Xunit;
 using ZoneSystem.Spawn;
 
 /// <summary>
@@ -12,12 +13,14 @@ using ZoneSystem.Spawn;
 public static class Duel
 {
 	/// <summary>
-	/// Boots and leaves the title for the world, as a player past the tutorial: life bars and combat
-	/// texts unlocked, and wrath too (already tried once) when asked.
+	/// Boots and taps Begin on the title, as a player past the tutorial: life bars and combat texts
+	/// unlocked, and wrath too (already tried once) when asked.
 	/// </summary>
 	public static void EnterWorld(bool wrath = false)
 	{
 		Game.Boot();
+		// The game saved on this device is past the tutorial; it is loaded and restored as the
+		// start does.
 		Hero.playerProfile.isTutorialOver = true;
 		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.PlayerLifeBar, true);
 		FeatureUnlockSystem.UnlockFeature("d0523184-54df-4564-9449-e91619e703f9", true);
@@ -26,10 +29,16 @@ public static class Duel
 			FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.Wrath, true);
 			FeatureUnlockSystem.UseFeature(FeatureUnlockSystem.Features.Wrath, true);
 		}
-		// What a level load does once the level is in (SceneLoader.InitScene), before play starts.
-		DorteVan.Utility.OftenUsedObjectsCache.GetInstance.Init();
-		GameController.gameStateManager.TryExplore();
-		EngineHost.Run(10);
+		Hero.UpdateProfile();
+		Hero.LoadProfile(PlayerProfile.LOCAL_SAVE_NAME);
+		Hero.Restore();
+
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
+		// Taps during the title's cross-fade are ignored.
+		EngineHost.Run(40);
+		UICamera.SimulateClick(GameObject.Find("BeginButton"));
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+		EngineHost.Run(30);
 	}
 
 	/// <summary>
