@@ -39,7 +39,7 @@ public class CloudTest
 	{
 		UIPopupI popup = UIController.instance.GetTopmostPopup();
 		Assert.IsType<MessagePopup>(popup);
-		UICamera.SimulateClick(popup.transform.Find("AcceptButton").gameObject);
+		UICamera.SimulateClick(popup.transform.Find("_acceptButton").gameObject);
 		EngineHost.Run(2);
 	}
 
@@ -47,7 +47,7 @@ public class CloudTest
 	{
 		UIPopupI popup = UIController.instance.GetTopmostPopup();
 		Assert.IsType<MessagePopup>(popup);
-		return popup.transform.Find("Message").GetComponent<UILabel>().text;
+		return popup.transform.Find("_message").GetComponent<UILabel>().text;
 	}
 
 	static GameObject WaitForTitleButton(string name)
