@@ -246,11 +246,11 @@ public static class GameInterface
 
 	/// <summary>
 	/// The strike while running: the hero keeps its run target (the urn), which LiMov2 closes in on
-	/// during the animation and ShatterTargetUrn breaks.
+	/// during the animation and ShatterTargetUrn, an event of the strike's animation node, breaks.
 	/// </summary>
 	public static void PlayDestroyUrnAnimation()
 	{
-		CrossFadeHeroAnimation("HitUrn");
+		BaseAction.PlayAnim(Hero.ingameModel, BaseAction.ActionType.DestroyUrn);
 	}
 
 	public static void PlayDestroyUrnAnimationStandingStill()
@@ -262,7 +262,7 @@ public static class GameInterface
 			status.SetStatus(StatusEnum.Idle);
 		}
 
-		CrossFadeHeroAnimation("HitUrnStandStill");
+		BaseAction.PlayAnim(Hero.ingameModel, BaseAction.ActionType.DestroyUrnStill);
 	}
 
 	/// <summary>

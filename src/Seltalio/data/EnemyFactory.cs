@@ -90,7 +90,8 @@ namespace Seltalio.data
 
 		/// <summary>
 		/// An enemy outside the spawn system (debug tools, rift waves), standing at the position
-		/// with its scene object already made.
+		/// with its scene object already made. It is not marked debug: a rift counts its wave by
+		/// the kills it reports.
 		/// </summary>
 		public static Enemy CreateDebugEnemy(Vector3 position, EnemyData.EnemyType enemyType, EnemyData.Tribe tribe, int level, EnemyData.Difficulty difficulty = EnemyData.Difficulty.Normal, EnemyData.UniqueEnemyIdentifier uniqueId = EnemyData.UniqueEnemyIdentifier.NotSet)
 		{
@@ -103,7 +104,6 @@ namespace Seltalio.data
 			enemy.tribe = tribe;
 			enemy.difficulty = difficulty;
 			enemy.uniqueID = uniqueId;
-			enemy.debug = true;
 			enemy.spawnPoint = spawnPoint;
 			enemy.level = level;
 			enemy.Init();
