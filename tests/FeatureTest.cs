@@ -60,8 +60,7 @@ public class FeatureTest
 
 	static void LockAgain()
 	{
-		Game.Boot();
-		FeatureUnlockSystem.UnlockFeature(DungeonRandomSmall);
+		LootWorld.Enter();
 		Assert.True(DungeonData.IsDungeonSizeUnlocked(DungeonData.DungeonSize.Small));
 
 		GameObject door = new GameObject("DungeonDoor");

@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using Seltalio.data;
+using UnityEngine;
+using Xunit;
+using ZoneSystem.Spawn;
+
+public class ChestTest
+{
+	[Fact]
+	public void HoldingOnAChestOpensItScattersPickupsAndFillsTheInventory()
+	{
+		Isolated.Run(typeof(ChestTest), nameof(OpenChest));
+	}
+
+	[Fact]
+	public void AShortPressLeavesTheChestClosed()
+	{
+		Isolated.Run(typeof(ChestTest), nameof(ShortPress));
+	}
+
+	[Fact]
+	public void LootOfAMaterialThatIsStillLockedIsNotCredited()
+	{
+		Isolated.Run(typeof(ChestTest), nameof(LockedMaterial));
+	}
+
+	static void OpenChest()
+	{
+		LootWorld.Enter();
+		ChestController chest = SpawnChestInFront(ChestQuality.Large);
+		int opened = Hero.statManager[Stat.ChestsFound];
+		int materials = Materials();
+		bool pickups = false;
+		Hero.lootManager.onLoot += (finish, loot) => pickups = Object.FindObjectsOfType<ItemPickup>().Length > 0;
+
+		LootWorld.Hold(LootWorld.OnScreen(chest.transform.position + Vector3.up * 0.5f), 45);
+
+		Assert.True(EngineHost.RunUntil(() => !chest.gameObject.activeSelf, 900));
+		Assert.Equal(opened + 1, Hero.statManager[Stat.ChestsFound]);
+		Assert.True(pickups);
+		Assert.True(Materials() > materials);
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length == 0, 300));
+	}
+
+	static void ShortPress()
+	{
+		LootWorld.Enter();
+		ChestController chest = SpawnChestInFront(ChestQuality.Small);
+
+		LootWorld.Hold(LootWorld.OnScreen(chest.transform.position + Vector3.up * 0.5f), 10);
+		EngineHost.Run(200);
+
+		Assert.True(chest.gameObject.activeSelf);
+		Assert.Equal(0, Hero.statManager[Stat.ChestsFound]);
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+	}
+
+	static void LockedMaterial()
+	{
+		Game.Boot();
+		Assert.False(FeatureUnlockSystem.IsGameFeatureUnlocked("3d8a8641-a690-4df7-9ae6-7001c24da99e"));
+
+		Hero.lootManager.LootItems(new List<Loot> { new Loot(MaterialReward.Titanite(12)), new Loot(MaterialReward.Experience(5)) });
+
+		Assert.Equal(0, Hero.inventory.titanite);
+		Assert.Equal(5, Hero.xp);
+	}
+
+	private static ChestController SpawnChestInFront(ChestQuality quality)
+	{
+		Transform hero = Hero.ingameModel.transform;
+		ChestSpawnManager.CreateChestAtPos(hero.position + hero.forward * 2f, EnemyData.Tribe.Fury, quality);
+		EngineHost.Run(2);
+		return Object.FindObjectOfType<ChestController>();
+	}
+
+	private static int Materials()
+	{
+		return Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
+	}
+}

@@ -1,0 +1,67 @@
+using Seltalio.Controllers;
+using Seltalio.data;
+using UnityEngine;
+using Xunit;
+using ZoneSystem.Spawn;
+
+public class DestructibleTest
+{
+	[Fact]
+	public void TappingAnUrnBesideTheHeroSmashesItAndFreesItsSpawnPoint()
+	{
+		Isolated.Run(typeof(DestructibleTest), nameof(SmashUrn));
+	}
+
+	[Fact]
+	public void SmashingAHealerHealsTheHeroThroughItsOrbs()
+	{
+		Isolated.Run(typeof(DestructibleTest), nameof(SmashHealer));
+	}
+
+	static void SmashUrn()
+	{
+		LootWorld.Enter();
+		DestructibleSpawnPoint point = Spawn(GameController.world.currentZone.destructibleSpawnManager, Destructible.DestructibleType.Urn);
+		DestructibleController urn = point.destructible.destructibleController;
+		bool broken = false;
+		QuestManager.OnQuestEventFire += args => broken |= args is DestructibleQuestEventArgs;
+
+		LootWorld.StandBeside(urn.transform.position, 1.5f);
+		LootWorld.Tap(LootWorld.OnScreen(urn.transform.position + Vector3.up * 0.6f));
+
+		Assert.True(EngineHost.RunUntil(() => urn.destructed, 120));
+		Assert.True(broken);
+		Assert.Equal(1, Hero.statManager[Stat.DESTRUCTABLES_DESTROYED]);
+		Assert.True(EngineHost.RunUntil(() => !point.inUse, 600));
+	}
+
+	static void SmashHealer()
+	{
+		LootWorld.Enter();
+		Hero.currentLife = Hero.maxLife / 2f;
+		DestructibleSpawnPoint point = Spawn(GameController.world.currentZone.healerSpawnManager, Destructible.DestructibleType.Healer);
+		DestructibleController healer = point.destructible.destructibleController;
+
+		LootWorld.StandBeside(healer.transform.position, 1.5f);
+		LootWorld.Tap(LootWorld.OnScreen(healer.transform.position + Vector3.up * 0.7f));
+
+		Assert.True(EngineHost.RunUntil(() => healer.destructed, 120));
+		Assert.True(EngineHost.RunUntil(() => Hero.currentLife > Hero.maxLife / 2f, 300));
+	}
+
+	/// <summary>
+	/// A point of the zone's spawn data, 25 units in front of the hero, spawning its prop.
+	/// </summary>
+	private static DestructibleSpawnPoint Spawn(DestructibleSpawnManager manager, Destructible.DestructibleType type)
+	{
+		Transform hero = Hero.ingameModel.transform;
+		DestructibleSpawnPoint point = new DestructibleSpawnPoint();
+		point.destructibleType = type;
+		point.spawnPosition = hero.position + hero.forward * 25f;
+		point.spawnScale = Vector3.one;
+		point.destructibleSpawnManager = manager;
+		manager.GetSpawnPoints().Add(point);
+		point.Spawn();
+		return point;
+	}
+}

@@ -1,0 +1,65 @@
+using System.Linq;
+using Seltalio.Controllers;
+using Seltalio.data;
+using Seltalio.UI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class DungeonTest
+{
+	[Fact]
+	public void EnteringADungeonBuildsItsLayoutAndKillingItsEnemiesClearsIt()
+	{
+		Isolated.Run(typeof(DungeonTest), nameof(EnterAndClear));
+	}
+
+	static void EnterAndClear()
+	{
+		LootWorld.Enter();
+		DungeonEntranceController door = Object.FindObjectOfType<DungeonEntranceController>();
+		Assert.True(door.open);
+		bool cleared = false;
+		QuestManager.OnQuestEventFire += args =>
+		{
+			DungeonQuestEventArgs dungeonArgs = args as DungeonQuestEventArgs;
+			cleared |= dungeonArgs != null && dungeonArgs.dungeonQuestEventAction == DungeonQuestEventArgs.DungeonQuestEventAction.Clear;
+		};
+
+		LootWorld.StandBeside(door.GetForward().transform.position, 4f);
+		LootWorld.Tap(LootWorld.OnScreen(door.GetForward().transform.position + Vector3.up));
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
+		Accept();
+
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null, 600));
+		Dungeon dungeon = GameController.world.currentZone.currentDungeon;
+		Assert.Equal("Dungeon" + dungeon.theme, SceneManager.GetActiveScene().name);
+		Assert.Equal(2, dungeon.totalEnemyCount);
+
+		foreach (Enemy enemy in dungeon.enemySpawnManager.GetSpawnPoints().Where(point => point.inUse).Select(point => point.enemy).ToList())
+		{
+			EngineHost.RunUntil(() => !CombatManager.isInCombat, 300);
+			LootWorld.StandBeside(enemy.enemyGo.transform.position, 3f);
+			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy, 900));
+			CombatManager.Hit killingBlow = new CombatManager.Hit();
+			killingBlow.damage = CombatManager.currentEnemyLife;
+			killingBlow.strength = CombatManager.Hit.Strength.Normal;
+			CombatManager.ApplyHitOnEnemy(killingBlow);
+		}
+
+		Assert.True(cleared);
+		Assert.Equal(2, dungeon.currentNumberOfEnemiesKilled);
+
+		Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat && GameController.gameStateManager.currentState == GameState.Explore, 900));
+		LootWorld.StandBeside(GameObject.Find("EntranceExitPortal").transform.position, 1f);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
+		Accept();
+		Assert.True(EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600));
+	}
+
+	private static void Accept()
+	{
+		UIPopupI popup = UIController.instance.GetTopmostPopup();
+		UICamera.SimulateClick(popup.GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
+	}
+}

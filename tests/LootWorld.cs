@@ -1,0 +1,77 @@
+using Seltalio.data;
+using UnityEngine;
+
+/// <summary>
+/// The booted game with a player past the tutorial (materials, spawning and dungeons unlocked and
+/// seen), exploring the saved zone; and a finger on the world as the engine and NGUI report it.
+/// </summary>
+public static class LootWorld
+{
+	public static readonly string[] Progress =
+	{
+		"3d8a8641-a690-4df7-9ae6-7001c24da99e", // Materials Titanite
+		"e62bd555-e04a-4c75-aa10-15d72acedb65", // Materials Black Iron
+		"18322eac-2e50-4e27-a1a8-a92090bafb4f", // Materials Dragon Scale
+		"36cceeb7-b199-44d8-88a2-369d71ae8118", // Materials Gold
+		"58dd7670-6a59-408f-96ee-36fb28ced65e", // Spawning Chests Global
+		"1b8b48b4-bb98-4555-9649-f2ba52c4ed12", // First Chest objective cutscene
+		"28c639cd-399f-42f5-8946-23a14337076e", // Spawning Enemies Global Fury
+		"ea574990-f5d3-49a8-b570-c91a4b777a29", // First Fury Rift cutscene
+		"4c26392c-b680-4c7f-ba80-4ddee8c520c1", // Dungeon Random Small
+		"1a55b97d-2b41-4a48-aef3-0f51010eb987", // First Lair opens cutscene
+		"dc309d81-ba51-41f3-9650-16a0d605f5e7", // Dungeon Intro
+	};
+
+	public static void Enter()
+	{
+		Game.Boot();
+		foreach (string feature in Progress)
+		{
+			FeatureUnlockSystem.UnlockFeature(feature);
+			FeatureUnlockSystem.UseFeature(feature);
+		}
+		GameController.gameStateManager.TryExplore();
+		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300);
+		EngineHost.Run(10);
+	}
+
+	public static Vector2 OnScreen(Vector3 position)
+	{
+		Vector3 screen = DorteVan.GameCamera.camera.WorldToScreenPoint(position);
+		return new Vector2(screen.x, screen.y);
+	}
+
+	public static void Hold(Vector2 position, int frames)
+	{
+		Input.FeedTouchBegin(0, position);
+		UICamera.SimulatePress(null, true);
+		for (int i = 0; i < frames; i++)
+		{
+			EngineHost.Run(1);
+			Input.FeedTouchMove(0, position);
+		}
+		Input.FeedTouchEnd(0);
+		EngineHost.Run(1);
+		UICamera.SimulatePress(null, false);
+		EngineHost.Run(1);
+	}
+
+	public static void Tap(Vector2 position)
+	{
+		Hold(position, 2);
+	}
+
+	/// <summary>
+	/// Puts the hero beside a spot, facing it, as a waypoint or a start point does.
+	/// </summary>
+	public static void StandBeside(Vector3 position, float distance)
+	{
+		Transform hero = Hero.ingameModel.transform;
+		Vector3 away = hero.position - position;
+		away.y = 0f;
+		away = away.sqrMagnitude > 0.01f ? away.normalized : Vector3.back;
+		hero.position = position + away * distance;
+		hero.forward = -away;
+		EngineHost.Run(5);
+	}
+}
