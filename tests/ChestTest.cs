@@ -30,15 +30,13 @@ public class ChestTest
 		ChestController chest = SpawnChestInFront(ChestQuality.Large);
 		int opened = Hero.statManager[Stat.ChestsFound];
 		int materials = Materials();
-		bool pickups = false;
-		Hero.lootManager.onLoot += (finish, loot) => pickups = Object.FindObjectsOfType<ItemPickup>().Length > 0;
 
 		LootWorld.Hold(LootWorld.OnScreen(chest.transform.position + Vector3.up * 0.5f), 45);
 
-		Assert.True(EngineHost.RunUntil(() => !chest.gameObject.activeSelf, 900));
+		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length > 0, 600));
 		Assert.Equal(opened + 1, Hero.statManager[Stat.ChestsFound]);
-		Assert.True(pickups);
 		Assert.True(Materials() > materials);
+		Assert.True(EngineHost.RunUntil(() => !chest.gameObject.activeSelf, 300));
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length == 0, 300));
 	}
