@@ -182,6 +182,8 @@ public class GameHandler : MonoBehaviour
             GameObject go = (GameObject)Instantiate(Resources.Load("DorteVan/Prefabs/Combat/CombatController"), new Vector3(0, 0, 0), Quaternion.identity);
             // The name is cleaned so later lookups by the prefab's name still find it.
             go.name = go.name.Replace("(Clone)", string.Empty);
+            // Made once, so it lives as long as this handler, through scene loads.
+            go.transform.parent = transform;
         }
 
         CombatAction.GetInstance().PreInit();
