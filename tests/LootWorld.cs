@@ -30,6 +30,8 @@ public static class LootWorld
 			FeatureUnlockSystem.UnlockFeature(feature);
 			FeatureUnlockSystem.UseFeature(feature);
 		}
+		// The zones spawn again for the unlocked progress, as a restore does.
+		GameController.InitializeSpawning();
 		GameController.gameStateManager.TryExplore();
 		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300);
 		EngineHost.Run(10);

@@ -24,7 +24,7 @@ public class RiftTest
 		zone.riftSpawnManager.GetSpawnPoints().Add(point);
 		Rift config = new Rift();
 		config.tribe = EnemyData.Tribe.Fury;
-		config.enemyType = EnemyData.EnemyType.Wanderer;
+		config.enemyType = EnemyData.EnemyType.Blocker;
 		config.demonAmount = 2;
 		config.levelIncrease = 1;
 		point.Spawn(config);
