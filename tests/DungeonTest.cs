@@ -26,8 +26,7 @@ public class DungeonTest
 			cleared |= dungeonArgs != null && dungeonArgs.dungeonQuestEventAction == DungeonQuestEventArgs.DungeonQuestEventAction.Clear;
 		};
 
-		LootWorld.StandBeside(door.GetForward().transform.position, 4f);
-		LootWorld.Tap(LootWorld.OnScreen(door.GetForward().transform.position + Vector3.up));
+		LootWorld.StandBeside(door.GetForward().transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
 		Accept();
 
@@ -40,7 +39,7 @@ public class DungeonTest
 		{
 			EngineHost.RunUntil(() => !CombatManager.isInCombat, 300);
 			LootWorld.StandBeside(enemy.enemyGo.transform.position, 3f);
-			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy, 900));
+			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy && !CombatManager.enemyDamageImmune, 900));
 			CombatManager.Hit killingBlow = new CombatManager.Hit();
 			killingBlow.damage = CombatManager.currentEnemyLife;
 			killingBlow.strength = CombatManager.Hit.Strength.Normal;

@@ -37,7 +37,7 @@ public class RiftTest
 
 		for (int demon = 0; demon < config.demonAmount; demon++)
 		{
-			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy != null, 900));
+			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy != null && !CombatManager.enemyDamageImmune, 900));
 			Assert.True(CombatManager.currentEnemy.riftEnemy);
 			CombatManager.Hit killingBlow = new CombatManager.Hit();
 			killingBlow.damage = CombatManager.currentEnemyLife;
