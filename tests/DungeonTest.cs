@@ -41,7 +41,7 @@ public class DungeonTest
 			LootWorld.StandBeside(enemy.enemyGo.transform.position, 3f);
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy && !CombatManager.enemyDamageImmune, 900));
 			CombatManager.Hit killingBlow = new CombatManager.Hit();
-			killingBlow.damage = CombatManager.currentEnemyLife;
+			killingBlow.damage = Mathf.Ceil(CombatManager.currentEnemyLife);
 			killingBlow.strength = CombatManager.Hit.Strength.Normal;
 			CombatManager.ApplyHitOnEnemy(killingBlow);
 		}

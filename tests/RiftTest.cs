@@ -40,7 +40,7 @@ public class RiftTest
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy != null && !CombatManager.enemyDamageImmune, 900));
 			Assert.True(CombatManager.currentEnemy.riftEnemy);
 			CombatManager.Hit killingBlow = new CombatManager.Hit();
-			killingBlow.damage = CombatManager.currentEnemyLife;
+			killingBlow.damage = Mathf.Ceil(CombatManager.currentEnemyLife);
 			killingBlow.strength = CombatManager.Hit.Strength.Normal;
 			CombatManager.ApplyHitOnEnemy(killingBlow);
 			Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat, 900));
