@@ -34,6 +34,8 @@ public class DungeonTest
 		Dungeon dungeon = GameController.world.currentZone.currentDungeon;
 		Assert.Equal("Dungeon" + dungeon.theme, SceneManager.GetActiveScene().name);
 		Assert.Equal(2, dungeon.totalEnemyCount);
+		Transform start = GameObject.Find("PlayerStartPoint_Dev").transform;
+		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(Hero.ingameModel.transform.position, start.position) < 0.5f, 120));
 
 		foreach (Enemy enemy in dungeon.enemySpawnManager.GetSpawnPoints().Where(point => point.inUse).Select(point => point.enemy).ToList())
 		{
