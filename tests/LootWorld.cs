@@ -3,12 +3,13 @@ using UnityEngine;
 
 /// <summary>
 /// The booted game with a player past the tutorial (materials, spawning and dungeons unlocked and
-/// seen), exploring the saved zone; and a finger on the world as the engine and NGUI report it.
+/// seen), exploring the mountains; and a finger on the world as the engine and NGUI report it.
 /// </summary>
 public static class LootWorld
 {
 	public static readonly string[] Progress =
 	{
+		"10ff37bb-28f8-4c0e-b4ef-4670b12d033e", // Zone Mountain1
 		"3d8a8641-a690-4df7-9ae6-7001c24da99e", // Materials Titanite
 		"e62bd555-e04a-4c75-aa10-15d72acedb65", // Materials Black Iron
 		"18322eac-2e50-4e27-a1a8-a92090bafb4f", // Materials Dragon Scale
@@ -22,17 +23,25 @@ public static class LootWorld
 		"dc309d81-ba51-41f3-9650-16a0d605f5e7", // Dungeon Intro
 	};
 
+	/// <summary>
+	/// The game on this device is past the tutorial and was left in the mountains with the progress
+	/// above: it is restored behind the title as the start does, and Begin continues it.
+	/// </summary>
 	public static void Enter()
 	{
 		Game.Boot();
+		Hero.playerProfile.isTutorialOver = true;
 		foreach (string feature in Progress)
 		{
 			FeatureUnlockSystem.UnlockFeature(feature);
 			FeatureUnlockSystem.UseFeature(feature);
 		}
-		// The zones spawn again for the unlocked progress, as a restore does.
-		GameController.InitializeSpawning();
-		GameController.gameStateManager.TryExplore();
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Mountain1);
+		Hero.Restore();
+		EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120);
+		// Taps during the title's cross-fade are ignored.
+		EngineHost.Run(40);
+		UICamera.SimulateClick(GameObject.Find("BeginButton"));
 		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300);
 		EngineHost.Run(10);
 	}
