@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Seltalio.data;
 using UnityEngine;
 using Xunit;
@@ -68,9 +69,10 @@ public class ChestTest
 	private static ChestController SpawnChestInFront(ChestQuality quality)
 	{
 		Transform hero = Hero.ingameModel.transform;
-		ChestSpawnManager.CreateChestAtPos(hero.position + hero.forward * 2f, EnemyData.Tribe.Fury, quality);
+		Vector3 position = hero.position + hero.forward * 2f;
+		ChestSpawnManager.CreateChestAtPos(position, EnemyData.Tribe.Fury, quality);
 		EngineHost.Run(2);
-		return Object.FindObjectOfType<ChestController>();
+		return Object.FindObjectsOfType<ChestController>().OrderBy(chest => Vector3.Distance(chest.transform.position, position)).First();
 	}
 
 	private static int Materials()
