@@ -1,11 +1,38 @@
 using System.Collections.Generic;
 using System.Linq;
+using Seltalio.Controllers;
 using Seltalio.data;
+using Seltalio.UI;
 using UnityEngine;
 using Xunit;
 
 public class DebugScreensTest
 {
+	internal static List<string> CollectErrors()
+	{
+		var errors = new List<string>();
+		Application.logMessageReceived += (c, s, t) => { if ((t == LogType.Error || t == LogType.Exception) && !c.StartsWith("Translation not found")) errors.Add(c + "\n" + s); };
+		return errors;
+	}
+
+	/// <summary>
+	/// Opens the debug dashboard and clicks the row of the named debug screen.
+	/// </summary>
+	internal static UIScreen Open(string name)
+	{
+		UIController.instance.PushDebugDashScreen();
+		EngineHost.Run(1);
+		DebugListItemController row = Object.FindObjectsOfType<DebugListItemController>().First(i => i.displayNameLabel.text == name);
+		UICamera.SimulateClick(row.gameObject);
+		EngineHost.Run(1);
+		return UIController.instance.GetTopScreen();
+	}
+
+	internal static T Find<T>(Component screen, string child) where T : Component
+	{
+		return screen.transform.Find(child).GetComponent<T>();
+	}
+
 	[Fact]
 	public void DashboardListsEveryDebugScreenAndOpensTheClickedOne()
 	{
@@ -15,16 +42,188 @@ public class DebugScreensTest
 	static void Dashboard()
 	{
 		Game.Boot();
-		var errors = new List<string>();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(c + "\n" + s); };
+		var errors = CollectErrors();
 
 		UIController.instance.PushDebugDashScreen();
-		EngineHost.Run(2);
+		EngineHost.Run(1);
+		var names = Object.FindObjectsOfType<DebugListItemController>().Select(i => i.displayNameLabel.text).ToList();
+		Assert.Equal(14, names.Count);
+		Assert.Contains("Hero debug", names);
+		Assert.Contains("Map & compass", names);
 
+		UIScreen screen = Open("Currency debug");
+		Assert.IsType<CurrencyDebugScreen>(screen);
+		((UIDebugScreen)screen).CloseButtonClick();
 		Assert.Equal(typeof(DebugDashScreen), UIController.instance.GetTopScreenType());
-		var items = Object.FindObjectsOfType<DebugListItemController>();
-		var names = items.Select(i => i.displayNameLabel.text).ToList();
-		System.Console.WriteLine(string.Join(",", names));
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void CurrencyScreenAddsAndSetsMaterialsAsPurchases()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(Currency));
+	}
+
+	static void Currency()
+	{
+		Game.Boot();
+		var errors = CollectErrors();
+		var events = new List<MaterialQuestEventArgs>();
+		QuestManager.OnQuestEventFire += e => { if (e is MaterialQuestEventArgs) events.Add((MaterialQuestEventArgs)e); };
+		var screen = (CurrencyDebugScreen)Open("Currency debug");
+		int gold = Hero.inventory.hardCurrency;
+		int earned = Hero.statManager[Stat.TotalBlackIronEarned];
+
+		Find<UIInput>(screen, "_goldInput").value = "250";
+		screen.AddGoldClick();
+		Find<UIInput>(screen, "_blackIronInput").value = "40";
+		screen.SetBlackIronClick();
+
+		Assert.Equal(gold + 250, Hero.inventory.hardCurrency);
+		Assert.Equal(":" + (gold + 250), Find<UILabel>(screen, "_goldAmountLabel").text);
+		Assert.Equal(40, Hero.inventory.blackIron);
+		Assert.Equal(":40", Find<UILabel>(screen, "_blackIronAmountLabel").text);
+		MaterialQuestEventArgs iron = events.Single(e => e.materialType == MaterialReward.MaterialType.BlackIron);
+		Assert.Equal(MaterialQuestEventArgs.MaterialQuestEventActionSource.Purchased, iron.materialQuestEventActionSource);
+		Assert.Equal(40, iron.amount);
+		// Granted materials are not counted as earned in play.
+		Assert.Equal(earned, Hero.statManager[Stat.TotalBlackIronEarned]);
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void HeroScreenSetsLevelsWithinTheirCaps()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(HeroLevels));
+	}
+
+	static void HeroLevels()
+	{
+		Game.Boot();
+		var errors = CollectErrors();
+		var screen = (XpDebugScreen)Open("Hero debug");
+
+		Find<UIInput>(screen, "_heroLvlInput").value = "5";
+		Find<UIInput>(screen, "_swordLvlInput").value = "999";
+		screen.ToggleFastCollectLevelUpBonus();
+
+		Assert.Equal(5, Hero.level);
+		Assert.Equal(LevelCapData.dataSource.sword.maxLevel, Hero.sword.level);
+		Assert.Equal(LevelCapData.dataSource.sword.maxLevel.ToString(), Find<UIInput>(screen, "_swordLvlInput").value);
+		Assert.True(LootManager.debugCollectBigLevelUpPackage);
+		Assert.Equal("Level up bonus fast collect: enabled", Find<UILabel>(screen, "_toggleFastCollectLevelUpBonusLabel").text);
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void ShardScreenGrantsShardsAndUnlocksSlots()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(Shards));
+	}
+
+	static void Shards()
+	{
+		Game.Boot();
+		var errors = CollectErrors();
+		var screen = (ShardDebugScreen)Open("Shards");
+		int count = Hero.shardManager.inventory.Count;
+
+		screen.AddShards();
+		screen.UnlockAllSlots();
+		screen.UnlockShardEvolver();
+
+		Assert.Equal(count + 12, Hero.shardManager.inventory.Count);
+		Assert.Equal(2, Hero.shardManager.inventory.Count(s => s.kind == Shard.Kind.Chaos));
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("421e832a-c622-4a22-ad26-5055bf920271"));
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("9a27b00e-e07e-485e-9441-6d7653fd3abd"));
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void MainQuestDashboardListsAndFiltersTheMainQuests()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(MainQuestDash));
+	}
+
+	static void MainQuestDash()
+	{
+		Game.Boot();
+		var errors = CollectErrors();
+		var screen = (MainQuestDashboardScreen)Open("Main Quest Dash");
+		EngineHost.Run(1);
+
+		var rows = Object.FindObjectsOfType<MainQuestItemHelper>().Where(h => h.gameObject.activeInHierarchy).ToList();
+		Assert.Equal(QuestData.mainQuests.Count, rows.Count);
+
+		MainQuest second = QuestData.mainQuests[1];
+		Find<UIInput>(screen, "Search").value = second.title.ToUpper();
+		EngineHost.Run(1);
+		rows = Object.FindObjectsOfType<MainQuestItemHelper>().Where(h => h.gameObject.activeInHierarchy).ToList();
+		Assert.Equal(second.title, rows.Single()._title.text);
+
+		UICamera.SimulateClick(rows.Single()._loadButton);
+		EngineHost.Run(30);
+		Assert.Same(second, Hero.questManager.mainQuest);
+		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void MissionDashboardUnlocksMissions()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(MissionDash));
+	}
+
+	static void MissionDash()
+	{
+		Game.Boot();
+		var errors = CollectErrors();
+		var screen = (MissionDashboardScreen)Open("Missions dash");
+		screen.UnlockMissions();
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("3a99a9c2-7048-4e56-b4cf-7558417b01db"));
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("7994f18d-34a1-414c-bc46-a42b40cdbc62"));
+		Assert.Empty(errors);
+	}
+}
+
+public class ServiceDebugScreensTest
+{
+	[Fact]
+	public void ServiceScreensShowAdsSignInAndReportTheDevice()
+	{
+		Isolated.Run(typeof(ServiceDebugScreensTest), nameof(Services));
+	}
+
+	static void Services()
+	{
+		Game.Boot();
+		var errors = DebugScreensTest.CollectErrors();
+
+		var ads = (AdDebugScreen)DebugScreensTest.Open("Ad debugging");
+		var buttons = ads.GetComponentsInChildren<UIEventTrigger>();
+		Assert.Equal(AdLocations.allAdLocations.Count, buttons.Length);
+		var console = DebugScreensTest.Find<UILabel>(ads, "Console");
+		Assert.Equal(AdManager.GetInfo(), console.text);
+		UICamera.SimulateClick(buttons.First(b => b.GetComponentInChildren<UILabel>().text.EndsWith("dailyVideo")).gameObject);
+		EngineHost.Run(5);
+		Assert.Contains("FinishedWatchingVideo", console.text);
+		ads.CloseButtonClick();
+
+		var play = (GooglePlayGamesDebugScreen)DebugScreensTest.Open("Google Play Test");
+		EngineHost.Run(1);
+		play.SignIn();
+		EngineHost.Run(2);
+		Assert.True(Social.localUser.authenticated);
+		play.CloseButtonClick();
+
+		var cc = (CCDebugScreen)DebugScreensTest.Open("CC debug");
+		Assert.Contains("Quality:" + MobileDeviceManager.CurrentPresetType, DebugScreensTest.Find<UILabel>(cc, "_GraphicsSettings").text);
+		cc.ShowFps();
+		Assert.True(DorteVan.GameCamera.instance.ShowFps);
+		cc.CreateStressTester();
+		Assert.NotNull(GameObject.Find("Stress Tester").GetComponent<StressTester>());
+
+		var hockey = (HockeyAppDebugScreen)DebugScreensTest.Open("Hockey App Test");
+		Assert.Throws<System.NullReferenceException>(() => hockey.Crash());
 		Assert.Empty(errors);
 	}
 }

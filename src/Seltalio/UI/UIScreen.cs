@@ -7,8 +7,9 @@ namespace Seltalio.UI
 {
 	/// <summary>
 	/// A full screen on ScreenManager's stack. ScreenManager creates one instance per type from
-	/// "ui/screens/&lt;TypeName&gt;", calls Init once (which leaves it hidden), then Show with the push
-	/// payload each time it comes on top and Hide when it is covered or popped.
+	/// "ui/screens/&lt;TypeName&gt;", calls Init once, then Show with the push payload each time it
+	/// comes on top and Hide when it is covered or popped. The screen stays active through Init,
+	/// as subclasses build their rows there (AdDebugScreen finds labels in new children).
 	/// A screen can host one open section (UIScreenSection) at a time; the back step closes that
 	/// section before the screen. Hiding the screen leaves its section as it is, so the section is
 	/// still open when the screen comes back.
@@ -37,12 +38,6 @@ namespace Seltalio.UI
 		public virtual bool HasGameTouchAvailable()
 		{
 			return false;
-		}
-
-		public override void Init(object preparePayload = null)
-		{
-			base.Init(preparePayload);
-			gameObject.SetActive(false);
 		}
 
 		/// <summary>
