@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Seltalio.data;
 using UnityEngine;
 using Xunit;
@@ -44,5 +45,40 @@ public class DevToolsTest
 		Assert.Equal(sword + 1, Hero.sword.level);
 
 		Assert.Empty(errors);
+	}
+}
+
+public class TestScenesTest
+{
+	[Fact]
+	public void TankTestSceneDrivesStrafesAndFiresProjectilesThatExpire()
+	{
+		Isolated.Run(typeof(TestScenesTest), nameof(TankScene));
+	}
+
+	static void TankScene()
+	{
+		Game.Boot();
+		// The tank test scene: a tank that rolls forward, strafes on A/D and fires from its nozzle.
+		var tank = (GameObject)Object.Instantiate(Resources.Load("Prefabs/TestScenes/Tank"));
+		var forward = tank.GetComponent<TankAlwaysForward>();
+
+		EngineHost.Run(10);
+		Assert.Equal(0, tank.transform.position.x, 3);
+		Assert.True(tank.transform.position.z > 0.5f);
+		Assert.True(forward.TrailMaterial.mainTextureOffset.x > 0.25f);
+
+		Input.FeedKeyTap(KeyCode.A);
+		EngineHost.Run(1);
+		Assert.Equal(2, tank.transform.position.x, 3);
+
+		Input.FeedKeyTap(KeyCode.Space);
+		EngineHost.Run(1);
+		TankProjectile fired = Object.FindObjectOfType<TankProjectile>();
+		Vector3 start = fired.transform.position;
+		EngineHost.Run(3);
+		Assert.True(fired.transform.position.z > start.z + 2);
+		EngineHost.Run(15);
+		Assert.True(fired == null);
 	}
 }
