@@ -113,4 +113,159 @@ public class EditorToolsTest
 			Assert.Equal(1f, CombatManager.GetCombatData().GetFloat("PlayerAttackSpeed"));
 		}
 	}
+
+	static Mesh Quad(float size)
+	{
+		return new Mesh
+		{
+			vertices = new[] { new Vector3(0, 0, 0), new Vector3(size, 0, 0), new Vector3(0, 0, size), new Vector3(size, 0, size) },
+			uv2 = new[] { new Vector2(0, 0), new Vector2(1, 0), new Vector2(0, 1), new Vector2(1, 1) },
+			triangles = new[] { 0, 2, 1, 2, 3, 1 }
+		};
+	}
+
+	[Fact]
+	public void LightmapReceiverGetsItsLocalToLightmapMatrix()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(LocalToLightmap));
+	}
+
+	static void LocalToLightmap()
+	{
+		Game.Boot();
+		var floor = new GameObject("Floor");
+		floor.AddComponent<MeshFilter>().sharedMesh = Quad(4);
+		var renderer = floor.AddComponent<MeshRenderer>();
+		var receiver = new Material(Shader.Find("Seltalio/LightmapReceiver"));
+		renderer.sharedMaterial = receiver;
+		// The quad takes the upper right quarter of the lightmap atlas.
+		renderer.lightmapScaleOffset = new Vector4(0.5f, 0.5f, 0.5f, 0.5f);
+		floor.AddComponent<LocalToUV2>();
+		EngineHost.Run(1);
+
+		Matrix4x4 toUV2 = receiver.GetMatrix("localToUV2");
+		AssertClose(new Vector3(0.5f, 0.5f, 0), toUV2.MultiplyPoint(new Vector3(0, 0, 0)));
+		AssertClose(new Vector3(1f, 0.5f, 0), toUV2.MultiplyPoint(new Vector3(4, 0, 0)));
+		AssertClose(new Vector3(0.5f, 1f, 0), toUV2.MultiplyPoint(new Vector3(0, 0, 4)));
+		AssertClose(new Vector3(0.75f, 0.75f, 0), toUV2.MultiplyPoint(new Vector3(2, 0, 2)));
+	}
+
+	static void AssertClose(Vector3 expected, Vector3 actual)
+	{
+		Assert.True((expected - actual).magnitude < 1e-4f, "expected " + expected.ToString("F4") + " got " + actual.ToString("F4"));
+	}
+
+	[Fact]
+	public void ZoneBoundsAndHeightmapVolumeAreMeasuredFromTheScene()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(ZoneBoundsAndHeightmap));
+	}
+
+	static void ZoneBoundsAndHeightmap()
+	{
+		Game.Boot();
+		var zone = new GameObject("Zone");
+		var ground = new GameObject("Ground");
+		ground.transform.parent = zone.transform;
+		ground.transform.position = new Vector3(-20, 0, 10);
+		ground.AddComponent<MeshFilter>().sharedMesh = Quad(60);
+		ground.AddComponent<MeshRenderer>();
+		var backdrop = new GameObject("FarBackdrop");
+		backdrop.transform.parent = zone.transform;
+		backdrop.transform.position = new Vector3(500, 0, 500);
+		backdrop.AddComponent<MeshFilter>().sharedMesh = Quad(10);
+		backdrop.AddComponent<MeshRenderer>();
+		backdrop.AddComponent<TotalBoundsIgnore>();
+		var bounds = zone.AddComponent<DorteVan.Utility.TotalBounds>();
+
+		var volume = new GameObject("SceneHeightmap");
+		volume.transform.position = new Vector3(10, 5, 40);
+		volume.transform.localScale = new Vector3(60, 20, 60);
+		var heightmap = volume.AddComponent<SceneHeightmap>();
+		heightmap.sceneHeightmap = new Texture2D(64, 64);
+		EngineHost.Run(1);
+
+		Assert.Equal(new Vector2(60, 60), bounds.zoneSize);
+		Assert.Equal(new Vector2(-20, 10), bounds.zoneOrigin);
+		Assert.Same(heightmap.sceneHeightmap, Shader.GetGlobalTexture("_SceneHeightmapTex"));
+		Assert.Equal(20f, Shader.GetGlobalFloat("_SceneHeightmapAltitude"));
+		Assert.Equal(-5f, Shader.GetGlobalFloat("_SceneHeightmapY"));
+		// The volume's corners map onto the heightmap's unit cube.
+		Matrix4x4 worldToMap = Shader.GetGlobalMatrix("_SceneHeightmapInvMatrix");
+		AssertClose(Vector3.zero, worldToMap.MultiplyPoint(new Vector3(-20, -5, 10)));
+		AssertClose(new Vector3(0.5f, 0.5f, 0.5f), worldToMap.MultiplyPoint(new Vector3(10, 5, 40)));
+	}
+
+	[Fact]
+	public void RegionProjectionMeasuresTheZoneAndReadsRegionsFromTheMap()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(RegionProjection));
+	}
+
+	static void RegionProjection()
+	{
+		Game.Boot();
+		// A 4x4 region map: the west half is Redgrove (red), the east half Overlook (blue).
+		var map = Resources.Load<Texture2D>("ui/textures/regionmap_editortest");
+		map.Resize(4, 4);
+		for (int x = 0; x < 4; x++)
+		{
+			for (int y = 0; y < 4; y++)
+			{
+				map.SetPixel(x, y, x < 2 ? Color.red : Color.blue);
+			}
+		}
+		map.Apply();
+
+		var zone = new GameObject("ForestZone");
+		var ground = new GameObject("Ground");
+		ground.transform.parent = zone.transform;
+		ground.transform.position = new Vector3(100, 0, 200);
+		ground.AddComponent<MeshFilter>().sharedMesh = Quad(400);
+		ground.AddComponent<MeshRenderer>();
+		var helper = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/EditorTools/ZoneRegionProjection"))).GetComponent<ZoneRegionProjectionHelper>();
+		helper._zone = zone;
+		EngineHost.Run(1);
+
+		helper.CalculateZoneBounds();
+		var west = Zone.RegionId.Anywhere;
+		var east = Zone.RegionId.Anywhere;
+		var outside = Zone.RegionId.Forest1HighDam;
+		helper.GetRegion(ref west, new Vector3(150, 3, 350));
+		helper.GetRegion(ref east, new Vector3(420, 3, 250));
+		helper.GetRegion(ref outside, new Vector3(-50, 0, 350));
+
+		Assert.Equal(Zone.RegionId.Forest1Redgrove, west);
+		Assert.Equal(Zone.RegionId.Forest1Overlook, east);
+		Assert.Equal(Zone.RegionId.Anywhere, outside);
+		// The projector is centred on the zone and covers it.
+		Projector projector = helper.GetComponentInChildren<Projector>();
+		Assert.Equal(new Vector3(300, 50, 400), projector.transform.position);
+		Assert.Equal(200f, projector.orthographicSize);
+	}
+
+	[Fact]
+	public void AnimationTweakerPosesTheClipAtTheChosenFrame()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(PoseTweaker));
+	}
+
+	static void PoseTweaker()
+	{
+		Game.Boot();
+		var model = new GameObject("Angel");
+		var animation = model.AddComponent<Animation>();
+		var tweaker = model.AddComponent<animationTweaker>();
+		tweaker._AnimationClip = new AnimationClip { name = "ParryRight", length = 1.2f };
+		tweaker.AnimFrame = 0.25f;
+		EngineHost.Run(1);
+
+		AnimationState state = animation["ParryRight"];
+		Assert.NotNull(state);
+		Assert.Equal(0.25f, state.normalizedTime, 3);
+		Assert.Equal(0.3f, state.time, 3);
+		// Posed, not playing.
+		Assert.False(state.enabled);
+		Assert.False(animation.isPlaying);
+	}
 }
