@@ -227,3 +227,45 @@ public class ServiceDebugScreensTest
 		Assert.Empty(errors);
 	}
 }
+
+public class WorldDebugScreensTest
+{
+	[Fact]
+	public void WorldScreensMoveTheHeroUnlockMapsFastForwardTheArenaAndToggleGodMode()
+	{
+		Isolated.Run(typeof(WorldDebugScreensTest), nameof(World));
+	}
+
+	static void World()
+	{
+		Game.Boot();
+		var errors = DebugScreensTest.CollectErrors();
+
+		var map = (PoiDebugScreen)DebugScreensTest.Open("Map & compass");
+		DebugScreensTest.Find<UIInput>(map, "_xPosInput").value = "12.5";
+		DebugScreensTest.Find<UIInput>(map, "_zPosInput").value = "-3";
+		map.SetHeroPos();
+		map.EnableAllMaps();
+		Assert.Equal(new Vector3(12.5f, 0, -3), Hero.ingameModel.transform.position);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("000a8975-f8c9-4f72-8e5b-80f9b0d63de2"));
+		map.CloseButtonClick();
+		map = (PoiDebugScreen)DebugScreensTest.Open("Map & compass");
+		Assert.Equal("x:12.5", DebugScreensTest.Find<UILabel>(map, "_xPosLavLabel").text);
+		map.CloseButtonClick();
+
+		var arena = (DailyQuestDebugScreen)DebugScreensTest.Open("Arena");
+		arena.FastForward();
+		Assert.Equal("Fast forwarded 1 times.", DebugScreensTest.Find<UILabel>(arena, "_fastForwardLabel").text);
+		arena.CloseButtonClick();
+
+		var combat = (CombatDebugScreen)DebugScreensTest.Open("Combat");
+		combat.ToggleGodMode();
+		Assert.True(CombatManager.heroDamageImmune);
+		Assert.Equal("Turn Off", DebugScreensTest.Find<UILabel>(combat, "_godModeLabel").text);
+		combat.CloseButtonClick();
+
+		var spawnLog = (SpawnLogScreen)DebugScreensTest.Open("Spawnlog");
+		Assert.Equal(SpawnLog.PrintLog(), DebugScreensTest.Find<UILabel>(spawnLog, "_logLabel").text);
+		Assert.Empty(errors);
+	}
+}
