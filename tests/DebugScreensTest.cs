@@ -269,3 +269,44 @@ public class WorldDebugScreensTest
 		Assert.Empty(errors);
 	}
 }
+
+public class CheatScreensTest
+{
+	[Fact]
+	public void CheatPopupUnlocksFeaturesAndSavesAndTheDebugFrontScreenFadesAndResetsHighlights()
+	{
+		Isolated.Run(typeof(CheatScreensTest), nameof(Cheats));
+	}
+
+	static void Cheats()
+	{
+		Game.Boot();
+		var errors = DebugScreensTest.CollectErrors();
+		var logs = new List<string>();
+		Application.logMessageReceived += (c, s, t) => logs.Add(c);
+
+		UIController.instance.CreatePopup<CheatPopup>();
+		EngineHost.Run(1);
+		var cheats = (CheatPopup)UIController.instance.GetTopmostPopup();
+		Assert.Equal("Profile: saved_game", DebugScreensTest.Find<UILabel>(cheats, "_profileLabel").text);
+		cheats.UnlockAllGameFeatures();
+		Assert.All(Hero.playerProfile.gameFeatures, f => Assert.True(f.unlocked));
+		string saved = Hero.playerProfile.GetSaveDataFullPath();
+		System.IO.File.Delete(saved);
+		cheats.SaveGame();
+		Assert.True(System.IO.File.Exists(saved));
+		UIController.instance.CloseAllPopups();
+
+		UIController.instance.PushScreen<FrontScreen_Debug>();
+		var front = (FrontScreen_Debug)UIController.instance.GetTopScreen();
+		front.SetAllFeaturesFirstTime();
+		Assert.All(Hero.playerProfile.gameFeatures, f => Assert.True(f.firstTime));
+		UIController.instance.CloseAllPopups();
+		front.FadeToBlackClicked();
+		EngineHost.Run(15);
+		Assert.DoesNotContain("Fade Completed!!", logs);
+		EngineHost.Run(30);
+		Assert.Contains("Fade Completed!!", logs);
+		Assert.Empty(errors);
+	}
+}
