@@ -136,4 +136,29 @@ public class RenderingTest
 		EngineHost.Run(1);
 		Assert.Same(full, terrain.shader);
 	}
+
+	[Fact]
+	public void LowMemoryDeviceGetsSuperLowAndKeepsOnlyDetailedLodObjects()
+	{
+		Isolated.Run(typeof(RenderingTest), nameof(LowMemoryDevice));
+	}
+
+	static void LowMemoryDevice()
+	{
+		// Listed as a HIGH device, but with 512 MB it is run at SUPER_LOW.
+		SystemInfo.deviceModel = "iPhone7,2";
+		SystemInfo.systemMemorySize = 512;
+		Game.Boot();
+		Assert.Equal(MobileDeviceManager.PresetType.SUPER_LOW, MobileDeviceManager.CurrentPresetType);
+
+		var detailed = new GameObject("Tower_High");
+		var simple = new GameObject("Tower_Low");
+		var lod = new GameObject("Tower").AddComponent<LodSystem>();
+		lod.LodData.Add(new LodSystemData { HighLevelObj = detailed, LowLevelObj = simple, Distance = 10, LodBounds = new Bounds(new Vector3(0, 0, 500), Vector3.one) });
+		EngineHost.Run(2);
+
+		// Far away, yet the simplified copy is gone to save memory and the detailed one stays.
+		Assert.True(simple == null);
+		Assert.True(detailed.activeSelf);
+	}
 }
