@@ -291,3 +291,49 @@ public class CheatScreensTest
 		Assert.Contains("Fade Completed!!", logs);
 	}
 }
+
+public class SavedGameDebugScreenTest
+{
+	[Fact]
+	public void SaveGameScreenSwapsInTheBundledPostTutorialSaveAndPlays()
+	{
+		Isolated.Run(typeof(SavedGameDebugScreenTest), nameof(BundledSave));
+	}
+
+	static void BundledSave()
+	{
+		Game.Boot();
+		Assert.False(Hero.playerProfile.isTutorialOver);
+		var screen = (SavedGameDebugScreen)DebugScreensTest.Open("Save Game");
+
+		screen.LoadPostTutorialSaveGame();
+		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300);
+
+		Assert.True(Hero.playerProfile.isTutorialOver);
+		Assert.Equal(500, Hero.inventory.hardCurrency);
+		Assert.Equal(40, Hero.inventory.titanite);
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+	}
+
+	[Fact]
+	public void EmptyProfileReplacesTheCurrentOne()
+	{
+		Isolated.Run(typeof(SavedGameDebugScreenTest), nameof(EmptyProfile));
+	}
+
+	static void EmptyProfile()
+	{
+		Game.Boot();
+		Hero.inventory.titanite = 25;
+		Hero.UpdateProfile();
+		var screen = (SavedGameDebugScreen)DebugScreensTest.Open("Save Game");
+
+		screen.LoadEmptyProfile();
+		EngineHost.Run(60);
+
+		Assert.Equal(0, Hero.inventory.titanite);
+		Assert.False(Hero.playerProfile.isTutorialOver);
+		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+	}
+}
