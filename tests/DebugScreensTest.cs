@@ -205,8 +205,6 @@ public class ServiceDebugScreensTest
 		Assert.Contains("Quality:" + MobileDeviceManager.CurrentPresetType, DebugScreensTest.Find<UILabel>(cc, "_GraphicsSettings").text);
 		cc.ShowFps();
 		Assert.True(DorteVan.GameCamera.instance.ShowFps);
-		cc.CreateStressTester();
-		Assert.NotNull(GameObject.Find("Stress Tester").GetComponent<StressTester>());
 
 		var hockey = (HockeyAppDebugScreen)DebugScreensTest.Open("Hockey App Test");
 		Assert.Throws<System.NullReferenceException>(() => hockey.Crash());

@@ -82,3 +82,32 @@ public class TestScenesTest
 		Assert.True(fired == null);
 	}
 }
+
+public class StressTest
+{
+	[Fact]
+	public void StressTesterKeepsLoadingAreasOneAfterAnother()
+	{
+		Isolated.Run(typeof(StressTest), nameof(SceneSoak));
+	}
+
+	static void SceneSoak()
+	{
+		Game.Boot();
+		// Made from the CC debug screen; its IMGUI toggles (drawn, never clicked here) set the flags.
+		((CCDebugScreen)DebugScreensTest.Open("CC debug")).CreateStressTester();
+		var tester = GameObject.Find("Stress Tester").GetComponent<StressTester>();
+		tester.testScenes = true;
+		EngineHost.Run(2);
+		Assert.Equal(StressTester.StressState.LOADING, tester.state);
+
+		Assert.True(EngineHost.RunUntil(() => tester.state == StressTester.StressState.NOTHING, 600));
+		Assert.Equal(1, tester.testedScenes);
+		Assert.Equal(Zone.GetZoneInternalName(GameController.world.currentZone.zoneId), UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+
+		// The tester lets the area settle for five seconds, then loads the next one.
+		EngineHost.Run(4 * 30);
+		Assert.Equal(1, tester.testedScenes);
+		Assert.True(EngineHost.RunUntil(() => tester.testedScenes == 2, 90));
+	}
+}
