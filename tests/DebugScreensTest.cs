@@ -157,7 +157,7 @@ public class DebugScreensTest
 	}
 
 	[Fact]
-	public void MissionDashboardUnlocksMissions()
+	public void MissionDashboardUnlocksMissionsAndLoadsTheClickedOne()
 	{
 		Isolated.Run(typeof(DebugScreensTest), nameof(MissionDash));
 	}
@@ -167,8 +167,15 @@ public class DebugScreensTest
 		Game.Boot();
 		var screen = (MissionDashboardScreen)Open("Missions dash");
 		screen.UnlockMissions();
+		EngineHost.Run(1);
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("3a99a9c2-7048-4e56-b4cf-7558417b01db"));
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("7994f18d-34a1-414c-bc46-a42b40cdbc62"));
+
+		MainQuestItemHelper row = Object.FindObjectsOfType<MainQuestItemHelper>().First(h => h.gameObject.activeInHierarchy);
+		Assert.Contains(MissionData.easyMissions, m => m.questId == row.quest.questId);
+		UICamera.SimulateClick(row._loadButton);
+		Assert.Equal(row.quest.questId, Hero.questManager.missionManager.easyMission.questId);
+		Assert.Equal("Loaded", row.buttonLoadLabel.text);
 	}
 }
 
