@@ -43,10 +43,12 @@ public class DebugScreensTest
 		Assert.Contains("Hero debug", names);
 		Assert.Contains("Map & compass", names);
 
-		UIScreen screen = Open("Currency debug");
-		Assert.IsType<CurrencyDebugScreen>(screen);
-		((UIDebugScreen)screen).CloseButtonClick();
+		UICamera.SimulateClick(Object.FindObjectsOfType<DebugListItemController>().First(i => i.displayNameLabel.text == "Currency debug").gameObject);
+		var screen = Assert.IsType<CurrencyDebugScreen>(UIController.instance.GetTopScreen());
+		screen.CloseButtonClick();
 		Assert.Equal(typeof(DebugDashScreen), UIController.instance.GetTopScreenType());
+		UICamera.SimulateClick(UIController.instance.GetTopScreen().transform.Find("CloseButton").gameObject);
+		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
 	}
 
 	[Fact]
