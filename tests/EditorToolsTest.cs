@@ -93,6 +93,47 @@ public class EditorToolsTest
 	}
 
 	[Fact]
+	public void BalanceSheetSyncFromTheCheatPopupImportsTheSheetIntoTheGameData()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(BalanceSheetSync));
+	}
+
+	static void BalanceSheetSync()
+	{
+		Game.Boot();
+		// A sheet whose every cell (A1 to Z120) holds 2, but the sword's start damage at B3, the
+		// wrath points at F45 and the number of level caps at G76.
+		var rows = new List<string>();
+		for (int row = 1; row <= 120; row++)
+		{
+			var cells = new List<string>();
+			for (char column = 'A'; column <= 'Z'; column++)
+			{
+				string id = column.ToString() + row;
+				cells.Add(id == "B3" ? "12.5" : id == "F45" ? "140" : id == "G76" ? "3" : "2");
+			}
+			rows.Add(string.Join("\t", cells));
+		}
+		using (var server = new SheetServer(200, string.Join("\n", rows)))
+		{
+			Config.webBaseAddress = server.address;
+			UIController.instance.CreatePopup<Seltalio.UI.CheatPopup>();
+			EngineHost.Run(1);
+			((Seltalio.UI.CheatPopup)UIController.instance.GetTopmostPopup()).SyncData();
+			RunWhileDownloading(() => RewardData.dataSource.dailyVideo == 2);
+
+			Assert.Equal(12.5f, GearData.dataSource.swordInfo.start);
+			Assert.Equal(140, WrathData.dataSource.maxWrathPoints);
+			Assert.Equal(new List<int> { 2, 2, 2 }, LevelCapData.dataSource.player.caps);
+			Assert.Equal(2, LevelCapData.dataSource.sword.maxLevel);
+			// The reward tables take the sheet's rows: six relic tiers, four level tiers.
+			Assert.Equal(6, RewardData.dataSource.skeletons.Count);
+			Assert.Equal(2, RewardData.dataSource.GetLevelupGoldReward(1));
+			Assert.Contains("gid=245784918", server.requests[0]);
+		}
+	}
+
+	[Fact]
 	public void FailedSheetDownloadKeepsTheTuning()
 	{
 		Isolated.Run(typeof(EditorToolsTest), nameof(FailedSheetSync));
