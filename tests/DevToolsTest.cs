@@ -1,18 +1,9 @@
-using System.Collections.Generic;
-using System.Linq;
 using Seltalio.data;
 using UnityEngine;
 using Xunit;
 
 public class DevToolsTest
 {
-	static List<string> CollectErrors()
-	{
-		var errors = new List<string>();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(c + "\n" + s); };
-		return errors;
-	}
-
 	[Fact]
 	public void CheatKeysSaveAndRestoreTheHeroPlaceAndLevelUpTheSword()
 	{
@@ -22,10 +13,9 @@ public class DevToolsTest
 	static void CheatKeys()
 	{
 		Game.Boot();
-		var errors = CollectErrors();
-		// The combat test scene carries these on one object.
-		var tools = new GameObject("DebugTools");
-		tools.AddComponent<DebugTools>();
+		var exceptions = Story.CollectExceptions();
+		// The combat test scene carries the cheat-key tool.
+		new GameObject("DebugTools").AddComponent<DebugTools>();
 		EngineHost.Run(1);
 
 		Transform hero = Hero.ingameModel.transform;
@@ -43,8 +33,7 @@ public class DevToolsTest
 
 		Assert.Equal(new Vector3(10, 2, -4), hero.position);
 		Assert.Equal(sword + 1, Hero.sword.level);
-
-		Assert.Empty(errors);
+		Assert.Empty(exceptions);
 	}
 }
 

@@ -5,13 +5,6 @@ using Xunit;
 
 public class EffectsTest
 {
-	static List<string> CollectErrors()
-	{
-		var errors = new List<string>();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Error || t == LogType.Exception) errors.Add(c + "\n" + s); };
-		return errors;
-	}
-
 	[Fact]
 	public void PooledParryEffectAndListedEffectPlayAndExpire()
 	{
@@ -21,7 +14,7 @@ public class EffectsTest
 	static void PooledAndListedEffects()
 	{
 		Game.Boot();
-		var errors = CollectErrors();
+		var exceptions = Story.CollectExceptions();
 		// The master scene carries the in-game resource handler, which pools the listed effects.
 		new GameObject("InGameResources").AddComponent<InGameResources>();
 		EngineHost.Run(1);
@@ -49,7 +42,7 @@ public class EffectsTest
 		Assert.False(parry.gameObject.activeSelf);
 		EngineHost.RunUntil(() => spark == null, 60);
 		Assert.True(spark == null);
-		Assert.Empty(errors);
+		Assert.Empty(exceptions);
 	}
 
 	[Fact]
