@@ -17,6 +17,7 @@ public class CorruptionTowerController : MonoBehaviour, ICorrupted
     private ParticleSystem smoke;
     #endregion
 
+    [SerializeField]
     List<ClumpSpawn> _clumpSpawns = new List<ClumpSpawn>();
     public List<ClumpSpawn> clumpSpawns
     {
@@ -46,6 +47,14 @@ public class CorruptionTowerController : MonoBehaviour, ICorrupted
 
 	List<Clump> _clumps = new List<Clump>();
     public event System.Action OnDestruct;
+
+    /// <summary>
+    /// The spawns placed with the tower build its clumps.
+    /// </summary>
+    void Awake()
+    {
+        clumpSpawns = _clumpSpawns;
+    }
 
     /// <summary>
     /// Tower links and listeners are wired in Start, so spawns must be assigned before then.

@@ -116,7 +116,7 @@ public class SubdestructibleController : MonoBehaviour {
         // dir takes the hero's height so the look rotation stays level.
         Vector3 dir = transform.position;
         dir.y = Seltalio.data.Hero.ingameModel.transform.position.y;
-        SingletonMono<LiliMovment>.GetInstance().SetPositionRotation(Seltalio.data.Hero.ingameModel.transform.position, Quaternion.LookRotation(dir - Seltalio.data.Hero.ingameModel.transform.position));
+        LiMov2.GetInstance().SetPositionRotation(Seltalio.data.Hero.ingameModel.transform.position, Quaternion.LookRotation(dir - Seltalio.data.Hero.ingameModel.transform.position));
 
         // Destruction fires only when the count equals interactionCount exactly, so a value below
         // 1 never destructs.

@@ -49,6 +49,44 @@ public class DestructibleTest
 		Assert.True(EngineHost.RunUntil(() => Hero.currentLife > Hero.maxLife / 2f, 300));
 	}
 
+	[Fact]
+	public void SmashingEverySpikeOfACorruptionTowersClumpsDissolvesTheTower()
+	{
+		Isolated.Run(typeof(DestructibleTest), nameof(SmashTower));
+	}
+
+	static void SmashTower()
+	{
+		Explore.Enter();
+		// The tower in the mountains stands with its clumps of spikes around it, smoking.
+		CorruptionTowerController tower = Object.FindObjectOfType<CorruptionTowerController>();
+		ClumpController[] clumps = tower.GetComponentsInChildren<ClumpController>();
+		Assert.Equal(2, clumps.Length);
+		ParticleSystem smoke = tower.transform.Find("Smoke").GetComponent<ParticleSystem>();
+		Assert.True(smoke.isPlaying);
+		bool fallen = false;
+		tower.OnDestruct += () => fallen = true;
+
+		foreach (ClumpController clump in clumps)
+		{
+			Assert.False(fallen);
+			Assert.True(smoke.isPlaying);
+			SubdestructibleController[] spikes = clump.GetComponentsInChildren<SubdestructibleController>();
+			Assert.Equal(2, spikes.Length);
+			LootWorld.StandBeside(clump.transform.position, 3f);
+			foreach (SubdestructibleController spike in spikes)
+			{
+				LootWorld.Tap(LootWorld.OnScreen(spike.transform.position + Vector3.up * 0.6f));
+				Assert.True(EngineHost.RunUntil(() => spike.destructed, 30));
+			}
+		}
+
+		// With the last clump broken the smoke stops and the tower dissolves away.
+		Assert.True(EngineHost.RunUntil(() => !smoke.isPlaying, 30));
+		Assert.True(EngineHost.RunUntil(() => fallen, 300));
+		Assert.Equal(0f, tower.transform.Find("Model").GetComponent<Renderer>().material.GetFloat("_DissolveValue"));
+	}
+
 	/// <summary>
 	/// A point of the zone's spawn data, 25 units in front of the hero, spawning its prop.
 	/// </summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.UI;
 using UnityEngine;
@@ -9,6 +10,8 @@ using ZoneSystem.Spawn;
 public class EnemyTest
 {
 	const string NameTags = "b51e0a6d-0c4d-4e40-b2b7-fe103e13263d";
+	const string Missions = "3a99a9c2-7048-4e56-b4cf-7558417b01db";
+	const string HardMissions = "fe84f28a-371e-483e-adac-54a51b8b690c";
 
 	[Fact]
 	public void AnArmouredDemonPatrolsShowsItsLevelAndStartsCombatWhenTheHeroComesClose()
@@ -44,5 +47,42 @@ public class EnemyTest
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 300));
 		Assert.Same(enemy, CombatManager.currentEnemy);
 		Assert.True(Vector3.Angle(controller.transform.forward, Hero.ingameModel.transform.position - controller.transform.position) < 60f);
+	}
+
+	[Fact]
+	public void ADemonBeatenInAFightDissolvesAndItsKillCountsInTheMission()
+	{
+		Isolated.Run(typeof(EnemyTest), nameof(DefeatDemon));
+	}
+
+	static void DefeatDemon()
+	{
+		// The hard missions are unlocked; their first one asks for eight demons of any kind.
+		Explore.Enter(Explore.FurySpawns, HardMissions, Missions);
+		QuestObjectiveAbs objective = Hero.questManager.missionManager.hardMission.objective;
+		Assert.IsType<EnemyObjective>(objective);
+		int kills = 0;
+		QuestManager.OnQuestEventFire += args => { if (args is EnemyQuestEventArgs e && e.enemyQuestEventAction == EnemyQuestEventArgs.EnemyQuestEventAction.Kill) kills++; };
+		EnemySpawnPoint point = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Find(p => p.id == "mz01-e-path");
+		Enemy enemy = point.enemy;
+		EnemyVariation variation = enemy.enemyController.GetComponent<EnemyVariation>();
+
+		Explore.Tap(Explore.Centre);
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 300));
+		for (int i = 0; i < 40 && enemy.currentLife > 0; i++)
+		{
+			Duel.SwipeAttack();
+			EngineHost.Run(22);
+		}
+		Assert.Equal(1, kills);
+		Assert.Equal(1, objective.currentTargetCount);
+		Assert.False(objective.complete);
+
+		// Back in the world the body dissolves, and the spent demon leaves its spawn point.
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 600));
+		Assert.True(EngineHost.RunUntil(() => variation.Body.GetComponent<DisolvingScript>() != null && variation.BodyRenderer.material.GetFloat("_DissolveValue") < 0.5f, 300));
+		Assert.True(EngineHost.RunUntil(() => !point.inUse, 300));
+		Assert.True(enemy.enemyGo == null);
+		Assert.Equal(1, kills);
 	}
 }
