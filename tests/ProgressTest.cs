@@ -85,6 +85,12 @@ public class ProgressTest
 		Isolated.Run(typeof(ProgressTest), nameof(Experience));
 	}
 
+	[Fact]
+	public void ExperienceLootedWhileExploringFillsTheBarAndAnnouncesTheLevelUp()
+	{
+		Isolated.Run(typeof(ProgressTest), nameof(ExperienceWhileExploring));
+	}
+
 	static void Forge()
 	{
 		Game.Boot();
@@ -474,6 +480,31 @@ public class ProgressTest
 		Hero.GainExperience(Hero.currentLevelTotalXp - 8);
 		Assert.Equal(3, Hero.level);
 		Assert.Equal(Hero.currentLevelTotalXp - 1, Hero.xp);
+		Assert.Empty(errors);
+	}
+
+	static void ExperienceWhileExploring()
+	{
+		Screens.BootIntoExplore();
+		var errors = Errors();
+		Transform hud = UIController.instance.GetTopScreen().transform;
+		UILabel level = hud.Find("LifeBar/Level").GetComponent<UILabel>();
+		int shown = 0;
+		UIController.instance.quickLootModule.onLevelUp += newLevel => shown = newLevel;
+
+		Hero.lootManager.LootItems(new List<Loot> { new Loot(new MaterialReward(MaterialReward.MaterialType.Experience, Hero.GetTotalXp(1) + 5), Loot.Importance.Minor, Loot.Kind.Generic) });
+		Assert.Equal(2, Hero.level);
+		Assert.Equal("1", level.text);
+
+		// The XP bar fills a tenth of the level a second; the level-up shows once it is full.
+		Assert.True(EngineHost.RunUntil(() => shown == 2, 600));
+		Assert.Equal("2", level.text);
+		var announcement = hud.GetComponentInChildren<AnnouncementModule>();
+		Assert.True(announcement.gameObject.activeSelf);
+		Assert.Equal("levelup_emblem_text", announcement.transform.Find("Emblem/TopMessage").GetComponent<UISprite>().spriteName);
+		Assert.NotNull(Hero.ingameModel.GetComponentInChildren<DestroyDelayed>());
+		EngineHost.Run(120);
+		Assert.False(announcement.gameObject.activeSelf);
 		Assert.Empty(errors);
 	}
 
