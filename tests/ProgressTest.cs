@@ -91,6 +91,12 @@ public class ProgressTest
 		Isolated.Run(typeof(ProgressTest), nameof(ExperienceWhileExploring));
 	}
 
+	[Fact]
+	public void TappingThePotionInAFightHealsTheHeroAndEmptiesTheBottle()
+	{
+		Isolated.Run(typeof(ProgressTest), nameof(DrinkInCombat));
+	}
+
 	static void Forge()
 	{
 		Game.Boot();
@@ -383,6 +389,36 @@ public class ProgressTest
 		Assert.Equal(Potion.PotionState.Full, potions[1].state);
 		Assert.Equal(Potion.PotionState.Locked, potions[2].state);
 		Assert.Equal(100 - hurryGold - unlockCost, Hero.inventory.hardCurrency);
+		Assert.Empty(errors);
+	}
+
+	static void DrinkInCombat()
+	{
+		Duel.EnterWorld();
+		var errors = Errors();
+		// The potion menu and the drink in combat are new: the first brew is hurried for free.
+		FeatureUnlockSystem.UnlockFeature("e384c990-b7b5-44da-b1c6-ee00bec8892a", true);
+		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.UsePotion, true);
+		Potion potion = Hero.potionManager.potions[0];
+		potion.Brew();
+		potion.Hurry();
+		Duel.MeetBlocker();
+		Hero.currentLife = Hero.maxLife * 0.3f;
+		int hits = 0;
+		CombatManager.onHitPlayer += hit => hits++;
+
+		// A blow taking the hero under a fifth of his life pauses the fight and points at the potion.
+		Assert.True(EngineHost.RunUntil(() => hits > 0, 600));
+		Assert.True(Hero.currentLife < Hero.maxLife / 5f);
+		Assert.True(CombatManager.isPaused);
+		EngineHost.Run(120);
+
+		UICamera.SimulateClick(UIController.instance.GetTopScreen().transform.Find("PotionButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Equal(Hero.maxLife, Hero.currentLife);
+		Assert.Equal(Potion.PotionState.Empty, potion.state);
+		Assert.False(CombatManager.isPaused);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUsed(FeatureUnlockSystem.Features.UsePotion));
 		Assert.Empty(errors);
 	}
 
