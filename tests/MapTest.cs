@@ -17,6 +17,40 @@ public class MapTest
 		Isolated.Run(typeof(MapTest), nameof(WorldAndZoneViews));
 	}
 
+	[Fact]
+	public void TheCompassShowsANearDungeonOpaqueAndFadesItWithDistance()
+	{
+		Isolated.Run(typeof(MapTest), nameof(CompassByDistance));
+	}
+
+	static void CompassByDistance()
+	{
+		LootWorld.Enter();
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
+		// The compass unlocks while exploring and is highlighted once.
+		FeatureUnlockSystem.UnlockFeature("987541f4-49bb-4fbd-9107-a404b098ef17");
+		EngineHost.Run(100);
+		CompassModule compass = UIController.instance.GetTopScreen().GetComponentInChildren<CompassModule>();
+		Vector3 entrance = GameController.world.currentZone.dungeonSpawnManager.GetSpawnPoints()[0].position;
+		// The hero stands on the line of sight of the camera, so the entrance is ahead on the strip.
+		Vector3 ahead = Quaternion.Euler(0, DorteVan.GameCamera.gameObject.transform.eulerAngles.y, 0) * Vector3.forward;
+
+		// Data/CompassSettings: very close up to 10 (opaque, full size), very far from 60 to 100
+		// (alpha 0.4, size 0.6), hidden beyond.
+		float[] distances = { 8f, 80f, 130f };
+		float[] alphas = { 1f, 0.4f, 0f };
+		float[] sizes = { 1f, 0.6f, 0f };
+		for (int i = 0; i < distances.Length; i++)
+		{
+			Hero.Teleport(entrance - ahead * distances[i]);
+			EngineHost.Run(30);
+			UISprite poi = compass._compassPanel.transform.Find("PoiDungeonCompass(Clone)").GetComponent<UISprite>();
+			Assert.Equal(alphas[i], poi.alpha, 2);
+			Assert.Equal(sizes[i], poi.transform.localScale.x, 2);
+		}
+		Assert.Empty(errors);
+	}
+
 	static void WorldAndZoneViews()
 	{
 		Screens.BootIntoExplore(MapFeature, WorldMapFeature, ForestMapFeature);
