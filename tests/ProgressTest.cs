@@ -85,6 +85,18 @@ public class ProgressTest
 		Isolated.Run(typeof(ProgressTest), nameof(Experience));
 	}
 
+	[Fact]
+	public void ExperienceLootedWhileExploringFillsTheBarAndAnnouncesTheLevelUp()
+	{
+		Isolated.Run(typeof(ProgressTest), nameof(ExperienceWhileExploring));
+	}
+
+	[Fact]
+	public void TappingThePotionInAFightHealsTheHeroAndEmptiesTheBottle()
+	{
+		Isolated.Run(typeof(ProgressTest), nameof(DrinkInCombat));
+	}
+
 	static void Forge()
 	{
 		Game.Boot();
@@ -380,6 +392,36 @@ public class ProgressTest
 		Assert.Empty(errors);
 	}
 
+	static void DrinkInCombat()
+	{
+		Duel.EnterWorld();
+		var errors = Errors();
+		// The potion menu and the drink in combat are new: the first brew is hurried for free.
+		FeatureUnlockSystem.UnlockFeature("e384c990-b7b5-44da-b1c6-ee00bec8892a", true);
+		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.UsePotion, true);
+		Potion potion = Hero.potionManager.potions[0];
+		potion.Brew();
+		potion.Hurry();
+		Duel.MeetBlocker();
+		Hero.currentLife = Hero.maxLife * 0.3f;
+		int hits = 0;
+		CombatManager.onHitPlayer += hit => hits++;
+
+		// A blow taking the hero under a fifth of his life pauses the fight and points at the potion.
+		Assert.True(EngineHost.RunUntil(() => hits > 0, 600));
+		Assert.True(Hero.currentLife < Hero.maxLife / 5f);
+		Assert.True(CombatManager.isPaused);
+		EngineHost.Run(120);
+
+		UICamera.SimulateClick(UIController.instance.GetTopScreen().transform.Find("PotionButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Equal(Hero.maxLife, Hero.currentLife);
+		Assert.Equal(Potion.PotionState.Empty, potion.state);
+		Assert.False(CombatManager.isPaused);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUsed(FeatureUnlockSystem.Features.UsePotion));
+		Assert.Empty(errors);
+	}
+
 	static void PotionUnlockRefused()
 	{
 		Game.Boot();
@@ -474,6 +516,31 @@ public class ProgressTest
 		Hero.GainExperience(Hero.currentLevelTotalXp - 8);
 		Assert.Equal(3, Hero.level);
 		Assert.Equal(Hero.currentLevelTotalXp - 1, Hero.xp);
+		Assert.Empty(errors);
+	}
+
+	static void ExperienceWhileExploring()
+	{
+		Screens.BootIntoExplore();
+		var errors = Errors();
+		Transform hud = UIController.instance.GetTopScreen().transform;
+		UILabel level = hud.Find("LifeBar/Level").GetComponent<UILabel>();
+		int shown = 0;
+		UIController.instance.quickLootModule.onLevelUp += newLevel => shown = newLevel;
+
+		Hero.lootManager.LootItems(new List<Loot> { new Loot(new MaterialReward(MaterialReward.MaterialType.Experience, Hero.GetTotalXp(1) + 5), Loot.Importance.Minor, Loot.Kind.Generic) });
+		Assert.Equal(2, Hero.level);
+		Assert.Equal("1", level.text);
+
+		// The XP bar fills a tenth of the level a second; the level-up shows once it is full.
+		Assert.True(EngineHost.RunUntil(() => shown == 2, 600));
+		Assert.Equal("2", level.text);
+		var announcement = hud.GetComponentInChildren<AnnouncementModule>();
+		Assert.True(announcement.gameObject.activeSelf);
+		Assert.Equal("levelup_emblem_text", announcement.transform.Find("Emblem/TopMessage").GetComponent<UISprite>().spriteName);
+		Assert.NotNull(Hero.ingameModel.GetComponentInChildren<DestroyDelayed>());
+		EngineHost.Run(120);
+		Assert.False(announcement.gameObject.activeSelf);
 		Assert.Empty(errors);
 	}
 
