@@ -560,8 +560,9 @@ public class NemesisCombatController : MonoBehaviour {
                     if(ec != null)
                     {
                         // When the dissolve finishes the cutscene ends and Update then tears the
-                        // player down and restores the nemesis.
-                        ec.DissolveEnemy(delegate { cutsceneObj.EndCutscene(); destroyCutsceneObjects = true; }, true);
+                        // player down and restores the nemesis. The cutscene demon is not the
+                        // combat enemy, so the combat enemy's checks are skipped.
+                        ec.DissolveEnemy(delegate { cutsceneObj.EndCutscene(); destroyCutsceneObjects = true; }, true, true);
 
                         Transform e = ec.gameObject.transform.FindInChildren("charName_spine_low_jnt");
                         GameObject effectBile = (e != null) ? e.gameObject : null;

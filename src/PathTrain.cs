@@ -38,7 +38,7 @@ public class PathTrain : MonoBehaviour
 		Vector3 dir = _pathContraint.ForwardHeading(transform.position, targetPoint);
 		
 		// A zero heading also counts as arrival, so a path with nothing left to walk ends at once.
-		if ((dir == Vector3.zero) || _pathContraint.DestinationReached(transform.position, (dir * speed * Time.deltaTime).sqrMagnitude))
+		if ((dir == Vector3.zero) || _pathContraint.DestinationReached(transform.position, (dir * speed * Time.deltaTime).magnitude))
 		{
 			transform.position = pos;
 			
