@@ -35,7 +35,7 @@ public class CloudTest
 		Isolated.Run(typeof(CloudTest), nameof(OtherAccount));
 	}
 
-	static void AcceptMessage()
+	internal static void AcceptMessage()
 	{
 		UIPopupI popup = UIController.instance.GetTopmostPopup();
 		Assert.IsType<MessagePopup>(popup);
@@ -43,7 +43,7 @@ public class CloudTest
 		EngineHost.Run(2);
 	}
 
-	static string MessageText()
+	internal static string MessageText()
 	{
 		UIPopupI popup = UIController.instance.GetTopmostPopup();
 		Assert.IsType<MessagePopup>(popup);

@@ -31,7 +31,7 @@ public class SettingsTest
 		Isolated.Run(typeof(SettingsTest), nameof(SupportPage));
 	}
 
-	static UIPopupI OpenSettings()
+	internal static UIPopupI OpenSettings()
 	{
 		UIController.instance.CreatePopup<SettingsPopup>();
 		EngineHost.Run(2);

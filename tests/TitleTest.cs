@@ -4,6 +4,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Facebook.Unity;
+using GameBackend;
 using Seltalio.Common;
 using Seltalio.data;
 using Seltalio.data.strings;
@@ -42,6 +44,12 @@ public class TitleTest
 	public void BeginStartsANewGameWithTheTutorial()
 	{
 		Isolated.Run(typeof(TitleTest), nameof(NewGame));
+	}
+
+	[Fact]
+	public void BeginOffersADifferingCloudGameAndContinuesWithIt()
+	{
+		Isolated.Run(typeof(TitleTest), nameof(BeginWithCloudGame));
 	}
 
 	static void BootToTitle()
@@ -188,5 +196,44 @@ public class TitleTest
 		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
 		Assert.Equal(Zone.ZoneId.OuterSanctum, GameController.world.currentZone.zoneId);
 		Assert.True(Hero.ingameModel.activeSelf);
+	}
+
+	static void BeginWithCloudGame()
+	{
+		Application.platform = RuntimePlatform.Android;
+		Game.Boot();
+		// This device is logged on and has saved its game.
+		UIPopupI settings = SettingsTest.OpenSettings();
+		UICamera.SimulateClick(settings.transform.Find("FacebookButton").gameObject);
+		EngineHost.Run(5);
+		CloudTest.AcceptMessage();
+		Assert.True(EngineHost.RunUntil(() => Cloud.isAuthenticated, 60));
+		settings.Close();
+		EngineHost.Run(10);
+		Hero.UpdateProfile();
+
+		// Meanwhile another device saved a level 7 game for the same account.
+		PlayerProfile other = new PlayerProfile((string) null);
+		other.dataStore.SetValue(DataKey.PlayerLevel, 7);
+		other.dataStore.SetValue(DataKey.FacebookID, FacebookSdk.localUserId);
+		string player;
+		string session;
+		string revision;
+		AuthService.SignIn("facebook", FacebookSdk.localUserId, "other-device", out player, out session);
+		CloudSaveService.Put(session, "fantasyrpg_game_" + FacebookSdk.localUserId, other.GetProfileData(), 0, null, out revision);
+
+		UICamera.SimulateClick(BeginButton());
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is SelectGamePopup, 120));
+		Transform choice = UIController.instance.GetTopmostPopup().transform;
+		Assert.Equal("1", choice.Find("Local Game/PlayerLevel").GetComponent<UILabel>().text);
+		Assert.Equal("7", choice.Find("Cloud Game/PlayerLevel").GetComponent<UILabel>().text);
+
+		UICamera.SimulateClick(choice.Find("Cloud Game/CloudButton").gameObject);
+		EngineHost.Run(2);
+		CloudTest.AcceptMessage();
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 200));
+		Assert.Equal(7, Hero.level);
+		Assert.Equal(7, new PlayerProfile(PlayerProfile.LOCAL_SAVE_NAME).dataStore.GetValue<int>(DataKey.PlayerLevel));
+		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
 	}
 }
