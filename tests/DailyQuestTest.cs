@@ -220,6 +220,79 @@ public class DailyQuestTest
 	}
 
 	[Fact]
+	public void TheArenaLightsForTodaysDemonPlacesTheHeroBeforeItAndGoesDarkAfterTheWin()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(Arena));
+	}
+
+	static void Arena()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		using (var server = new TimeServer())
+		{
+			server.now = DateTime.UtcNow.Date.AddHours(12);
+			Assert.True(OpenArena(server));
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+
+			// Today is won; the saved game goes on in the Outer Sanctum, where the arena stays dark.
+			int requests = server.requests;
+			Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.OuterSanctum);
+			Hero.Restore(true, () => GameController.gameStateManager.TryExplore());
+			Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return server.requests > requests && GameController.gameStateManager.currentState == GameState.Explore; }, 2000));
+			EngineHost.Run(60);
+			ArenaController arena = ArenaController.ourInstance;
+			ParticleSystem flames = arena.transform.Find("Flames").GetComponent<ParticleSystem>();
+			Material glow = arena.transform.Find("Glow").GetComponent<ParticleSystemRenderer>().sharedMaterial;
+			Color dark = new Color(1, 1, 1, 0);
+			Color lit = new Color(1, 0.4f, 0.1f, 1);
+			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
+			Assert.False(flames.isPlaying);
+			Assert.Equal(dark, glow.color);
+
+			// The next server day's demon appears in the arena and lights its fire.
+			server.now = server.now.AddDays(1);
+			Assert.True(server.Answer(daily.Sync));
+			EnemySpawnPoint point = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Single(p => p.isDailySpawnPoint);
+			Enemy demon = point.enemy;
+			Assert.NotNull(demon.enemyGo);
+			Assert.Equal(arena.transform.position, demon.enemyGo.transform.position);
+			Assert.True(EngineHost.RunUntil(() => flames.isPlaying && glow.color == lit, 60));
+
+			// The hero walks toward the arena; the step into it puts him before the demon, and the
+			// fight begins.
+			Hero.Teleport(arena.transform.position - new Vector3(0, 0, 30), Quaternion.identity);
+			Explore.Tap(Explore.Centre);
+			Vector3 entered = Vector3.zero;
+			Assert.True(EngineHost.RunUntil(() =>
+			{
+				if (entered == Vector3.zero && Vector3.Distance(Hero.ingameModel.transform.position, arena.transform.position) < arena.triggerDistance)
+				{
+					entered = Hero.ingameModel.transform.position;
+				}
+				return GameController.gameStateManager.currentState == GameState.Combat;
+			}, 300));
+			Transform demonTransform = demon.enemyGo.transform;
+			Assert.True(Vector3.Distance(entered, demonTransform.position) < 3.5f);
+			Assert.True(Vector3.Dot(entered - demonTransform.position, demonTransform.forward) > 0f);
+			Assert.Same(demon, CombatManager.currentEnemy);
+
+			for (int i = 0; i < 60 && demon.currentLife > 0; i++)
+			{
+				Duel.SwipeAttack();
+				EngineHost.Run(22);
+			}
+			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
+			Assert.Equal(2, daily.rewardTier);
+
+			// After the win the demon leaves and the arena goes dark.
+			Assert.True(Story.TapThroughLoot(() => GameController.gameStateManager.currentState == GameState.Explore, 600));
+			Assert.True(EngineHost.RunUntil(() => !point.inUse && !flames.isPlaying && glow.color == dark, 600));
+		}
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
 	public void ADemonLeftPastItsDeadlineIsExpiredAfterARestartUntilTheNextSync()
 	{
 		Isolated.Run(typeof(DailyQuestTest), nameof(Expired));
