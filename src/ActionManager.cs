@@ -9,14 +9,6 @@ public class ActionManager
 	private readonly LinkedList<BaseAction> _actions = new LinkedList<BaseAction>();
 	private bool _firstStarted;
 
-	public void Add(BaseAction action)
-	{
-		if (action != null)
-		{
-			_actions.AddLast(action);
-		}
-	}
-
 	/// <summary>
 	/// True while an action holds the frame. Actions not waited for are started and let go at
 	/// once; destroyed actions are dropped.

@@ -3,6 +3,4 @@
 /// </summary>
 public interface ICorrupted
 {
-	void EnableCorruption();
-	void DisableCorruption();
 }

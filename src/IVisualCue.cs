@@ -3,5 +3,4 @@
 /// </summary>
 public interface IVisualCue
 {
-	void EnableVisualCue(bool enable);
 }

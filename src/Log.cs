@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's log front: errors go to the engine log as errors, Debug lines as plain messages.
+/// The game's log front: errors go to the engine log as errors.
 /// </summary>
 public static class Log
 {
@@ -13,10 +13,5 @@ public static class Log
 	public static void Error(string message, Object context)
 	{
 		UnityEngine.Debug.LogError(message, context);
-	}
-
-	public static void Debug(string message)
-	{
-		UnityEngine.Debug.Log(message);
 	}
 }

@@ -5,6 +5,5 @@ namespace Seltalio.data
 	/// </summary>
 	public interface ISavable
 	{
-		void Save();
 	}
 }

@@ -11,11 +11,5 @@ namespace Seltalio.data
 	{
 		public string productId;
 		public string receipt;
-
-		public RevalidationRequest(string productId, string receipt)
-		{
-			this.productId = productId;
-			this.receipt = receipt;
-		}
 	}
 }

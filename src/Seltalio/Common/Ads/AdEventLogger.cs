@@ -39,11 +39,6 @@ namespace Seltalio.Common.Ads
 			Warning("Failed to show " + Describe(adType, providerID, adLocationID));
 		}
 
-		public void ClickedAd(AdType adType, string providerID, string adLocationID)
-		{
-			Info("Clicked " + Describe(adType, providerID, adLocationID));
-		}
-
 		public void FinishedWatchingVideo(string providerID, string adLocationID)
 		{
 			Info("Finished watching video from " + providerID + " at " + adLocationID);

@@ -17,8 +17,6 @@ namespace Seltalio.Common.Ads
 
 		void FailedToShowAd(AdType adType, string providerID, string adLocationID);
 
-		void ClickedAd(AdType adType, string providerID, string adLocationID);
-
 		void FinishedWatchingVideo(string providerID, string adLocationID);
 
 		void DismissedAd(AdType adType, string providerID, string adLocationID);

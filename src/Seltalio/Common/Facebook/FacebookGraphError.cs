@@ -5,8 +5,6 @@ namespace Seltalio.Common.Facebook
 	/// </summary>
 	public class FacebookGraphError
 	{
-		public string message;
-		public string type;
 		public int code;
 		public int error_subcode;
 		public string error_user_msg;

@@ -67,11 +67,6 @@ namespace Seltalio.Common.Facebook.Internal
 			return StartCoroutine(GraphRequestCoroutine(FacebookSdk.GraphRequest, request, onComplete));
 		}
 
-		public Coroutine UploadPhotoRequest<T>(FacebookUploadPhotoRequest<T> request, Action<FacebookUploadPhotoRequest<T>> onComplete)
-		{
-			return StartCoroutine(UploadPhotoRequestCoroutine(FacebookSdk.UploadPhoto, FacebookSdk.UploadPhotoFile, request, onComplete));
-		}
-
 		public void LogOut()
 		{
 			FacebookSdk.LogOut();

@@ -26,8 +26,6 @@ namespace Seltalio.Common.Facebook.Internal
 
 		Coroutine GraphRequest<T>(FacebookGraphRequest<T> request, Action<FacebookGraphRequest<T>> onComplete);
 
-		Coroutine UploadPhotoRequest<T>(FacebookUploadPhotoRequest<T> request, Action<FacebookUploadPhotoRequest<T>> onComplete);
-
 		void LogOut();
 
 		IFacebookAccessToken GetCurrentAccessToken();
