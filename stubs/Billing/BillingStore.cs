@@ -1,7 +1,7 @@
 // Stand-in for the platform billing service (the app store's in-app purchases) that the game's
 // PurchaseManager talks to. It sells nothing on its own: a purchase comes back unpaid, a restore
 // finds nothing and no product has a price. Only a test's own call may change that, through
-// ApprovePurchases, AddProduct and AddOwnedProduct; Reset puts the store back.
+// ApprovePurchases, AddProduct and AddOwnedProduct.
 using System;
 using System.Collections.Generic;
 
@@ -70,14 +70,6 @@ namespace Billing
 			{
 				_ownedProducts.Add(productId);
 			}
-		}
-
-		public static void Reset()
-		{
-			approvesPurchases = false;
-			_prices.Clear();
-			_ownedProducts.Clear();
-			_receipts.Clear();
 		}
 
 		/// <summary>

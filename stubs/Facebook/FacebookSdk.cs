@@ -29,7 +29,6 @@ namespace Facebook.Unity
 			public string graphPath;
 			public string caption;
 			public byte[] data;
-			public string file;
 		}
 
 		public static string appId = "stand-in-app";
@@ -154,11 +153,6 @@ namespace Facebook.Unity
 		public static bool UploadPhoto(byte[] imageData, string graphPath, string caption, int cookie)
 		{
 			return Upload(new Photo { data = imageData, graphPath = graphPath, caption = caption }, cookie);
-		}
-
-		public static bool UploadPhotoFile(string file, string graphPath, string caption, int cookie)
-		{
-			return Upload(new Photo { file = file, graphPath = graphPath, caption = caption }, cookie);
 		}
 
 		public static void LogOut()

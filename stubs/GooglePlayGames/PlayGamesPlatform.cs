@@ -114,16 +114,6 @@ namespace GooglePlayGames
 
 	public class PlayGamesLocalUser : ILocalUser
 	{
-		public string id
-		{
-			get { return authenticated ? "local-player" : string.Empty; }
-		}
-
-		public string userName
-		{
-			get { return authenticated ? "Local Player" : string.Empty; }
-		}
-
 		public bool authenticated { get; internal set; }
 
 		public void Authenticate(Action<bool> callback)

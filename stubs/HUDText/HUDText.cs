@@ -38,17 +38,6 @@ public class HUDText : MonoBehaviour
 	private float mTime;
 	private int mNextId;
 
-	/// <summary>True while any text is shown.</summary>
-	public bool isVisible
-	{
-		get { return mList.Count > 0; }
-	}
-
-	public int count
-	{
-		get { return mList.Count; }
-	}
-
 	/// <summary>The texts shown now, newest last.</summary>
 	public List<string> texts
 	{

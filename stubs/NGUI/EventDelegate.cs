@@ -21,12 +21,6 @@ public class EventDelegate
 		{
 		}
 
-		public Parameter(UnityEngine.Object obj, string field)
-		{
-			this.obj = obj;
-			this.field = field;
-		}
-
 		internal object ValueFor(Type expected)
 		{
 			object value = obj;
@@ -62,26 +56,9 @@ public class EventDelegate
 		Set(call);
 	}
 
-	public EventDelegate(MonoBehaviour target, string methodName)
-	{
-		Set(target, methodName);
-	}
-
 	public bool isValid
 	{
 		get { return mCallback != null || (!ReferenceEquals(target, null) && target && !string.IsNullOrEmpty(methodName)); }
-	}
-
-	public bool isEnabled
-	{
-		get
-		{
-			if (mCallback != null)
-			{
-				return true;
-			}
-			return isValid && target.enabled;
-		}
 	}
 
 	public void Set(Callback call)
@@ -93,13 +70,6 @@ public class EventDelegate
 			target = call.Target as MonoBehaviour;
 			methodName = call.Method.Name;
 		}
-	}
-
-	public void Set(MonoBehaviour target, string methodName)
-	{
-		Clear();
-		this.target = target;
-		this.methodName = methodName;
 	}
 
 	public void Clear()
@@ -228,22 +198,6 @@ public class EventDelegate
 		}
 	}
 
-	public static bool IsValid(List<EventDelegate> list)
-	{
-		if (list == null)
-		{
-			return false;
-		}
-		foreach (EventDelegate del in list)
-		{
-			if (del != null && del.isValid)
-			{
-				return true;
-			}
-		}
-		return false;
-	}
-
 	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
 	{
 		if (list == null)
@@ -314,39 +268,5 @@ public class EventDelegate
 		}
 		ev.oneShot = oneShot;
 		list.Add(ev);
-	}
-
-	public static bool Remove(List<EventDelegate> list, Callback callback)
-	{
-		if (list == null)
-		{
-			return false;
-		}
-		for (int i = 0; i < list.Count; i++)
-		{
-			if (list[i] != null && list[i].Equals(callback))
-			{
-				list.RemoveAt(i);
-				return true;
-			}
-		}
-		return false;
-	}
-
-	public static bool Remove(List<EventDelegate> list, EventDelegate ev)
-	{
-		if (list == null)
-		{
-			return false;
-		}
-		for (int i = 0; i < list.Count; i++)
-		{
-			if (ReferenceEquals(list[i], ev) || (list[i] != null && list[i].Equals(ev)))
-			{
-				list.RemoveAt(i);
-				return true;
-			}
-		}
-		return false;
 	}
 }

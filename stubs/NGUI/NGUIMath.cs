@@ -1,35 +1,10 @@
 // Stand-in for NGUI's NGUIMath: widget bounds (relative to a transform or in world space), pivot
-// offsets, frame-rate independent spring lerps and small colour/number helpers, computed plainly.
+// offsets and frame-rate independent spring lerps, computed plainly.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class NGUIMath
 {
-	public static float Lerp(float from, float to, float factor)
-	{
-		return from * (1f - factor) + to * factor;
-	}
-
-	public static int ColorToInt(Color c)
-	{
-		int r = Mathf.RoundToInt(Mathf.Clamp01(c.r) * 255f);
-		int g = Mathf.RoundToInt(Mathf.Clamp01(c.g) * 255f);
-		int b = Mathf.RoundToInt(Mathf.Clamp01(c.b) * 255f);
-		int a = Mathf.RoundToInt(Mathf.Clamp01(c.a) * 255f);
-		return (r << 24) | (g << 16) | (b << 8) | a;
-	}
-
-	public static Color IntToColor(int val)
-	{
-		float inv = 1f / 255f;
-		return new Color(((val >> 24) & 0xFF) * inv, ((val >> 16) & 0xFF) * inv, ((val >> 8) & 0xFF) * inv, (val & 0xFF) * inv);
-	}
-
-	public static Color HexToColor(uint val)
-	{
-		return IntToColor((int)val);
-	}
-
 	/// <summary>x: 0 left, 0.5 centre, 1 right; y: 0 bottom, 0.5 centre, 1 top.</summary>
 	public static Vector2 GetPivotOffset(UIWidget.Pivot pv)
 	{
@@ -79,24 +54,9 @@ public static class NGUIMath
 		return Mathf.Clamp01(1f - keep);
 	}
 
-	public static float SpringLerp(float from, float to, float strength, float deltaTime)
-	{
-		return Lerp(from, to, SpringLerp(strength, deltaTime));
-	}
-
-	public static Vector2 SpringLerp(Vector2 from, Vector2 to, float strength, float deltaTime)
-	{
-		return Vector2.Lerp(from, to, SpringLerp(strength, deltaTime));
-	}
-
 	public static Vector3 SpringLerp(Vector3 from, Vector3 to, float strength, float deltaTime)
 	{
 		return Vector3.Lerp(from, to, SpringLerp(strength, deltaTime));
-	}
-
-	public static Quaternion SpringLerp(Quaternion from, Quaternion to, float strength, float deltaTime)
-	{
-		return Quaternion.Slerp(from, to, SpringLerp(strength, deltaTime));
 	}
 
 	/// <summary>World-space bounds of every (enabled) widget under the transform.</summary>

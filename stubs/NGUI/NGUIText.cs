@@ -16,13 +16,6 @@ public static class NGUIText
 		Justified,
 	}
 
-	public enum SymbolStyle
-	{
-		None,
-		Normal,
-		Colored,
-	}
-
 	/// <summary>Width of one character relative to the font size.</summary>
 	public const float characterWidthRatio = 0.5f;
 
@@ -30,7 +23,6 @@ public static class NGUIText
 	public static Font dynamicFont;
 	public static int fontSize = 16;
 	public static float fontScale = 1f;
-	public static float pixelDensity = 1f;
 	public static float spacingX;
 	public static float spacingY;
 	public static int maxLines;
@@ -39,7 +31,6 @@ public static class NGUIText
 	public static int regionWidth = 1000000;
 	public static int regionHeight = 1000000;
 	public static bool encoding = true;
-	public static SymbolStyle symbolStyle = SymbolStyle.Normal;
 	public static Alignment alignment = Alignment.Left;
 	public static Color tint = Color.white;
 	public static float finalSize;
@@ -103,46 +94,9 @@ public static class NGUIText
 		return "[" + EncodeColor24(c) + "]" + text + "[-]";
 	}
 
-	public static string EncodeAlpha(float a)
-	{
-		int i = Mathf.Clamp(Mathf.RoundToInt(a * 255f), 0, 255);
-		return i.ToString("X2");
-	}
-
 	public static string EncodeColor24(Color c)
 	{
 		return ToByte(c.r).ToString("X2") + ToByte(c.g).ToString("X2") + ToByte(c.b).ToString("X2");
-	}
-
-	public static string EncodeColor32(Color c)
-	{
-		return EncodeColor24(c) + ToByte(c.a).ToString("X2");
-	}
-
-	public static Color ParseColor(string text, int offset)
-	{
-		return ParseColor24(text, offset);
-	}
-
-	public static Color ParseColor24(string text, int offset)
-	{
-		int r, g, b;
-		if (!TryHex(text, offset, out r) || !TryHex(text, offset + 2, out g) || !TryHex(text, offset + 4, out b))
-		{
-			return Color.white;
-		}
-		return new Color(r / 255f, g / 255f, b / 255f, 1f);
-	}
-
-	public static Color ParseColor32(string text, int offset)
-	{
-		int a;
-		Color c = ParseColor24(text, offset);
-		if (TryHex(text, offset + 6, out a))
-		{
-			c.a = a / 255f;
-		}
-		return c;
 	}
 
 	/// <summary>

@@ -1,29 +1,16 @@
 // Stand-in for NGUI's NGUITools: creating children (blank, from a prefab, with a component or a
-// widget), recursive activation and layers, parent/root lookups, widget depth helpers and
-// colliders. Sounds are not played.
+// widget), recursive activation and layers, parent lookups, widget depth and colliders.
 using System.Collections.Generic;
 using UnityEngine;
 
 public static class NGUITools
 {
-	public static float soundVolume = 1f;
-
-	public static Vector2 screenSize
-	{
-		get { return new Vector2(Screen.width, Screen.height); }
-	}
-
 	/// <summary>A new empty object under parent, at its origin with unit scale and the parent's layer.</summary>
 	public static GameObject AddChild(GameObject parent)
 	{
 		GameObject go = new GameObject("GameObject");
 		Attach(go, parent);
 		return go;
-	}
-
-	public static GameObject AddChild(GameObject parent, bool undo)
-	{
-		return AddChild(parent);
 	}
 
 	/// <summary>A clone of prefab under parent, at its origin with unit scale and the parent's layer.</summary>
@@ -57,23 +44,6 @@ public static class NGUITools
 		return widget;
 	}
 
-	public static T AddWidget<T>(GameObject go, int depth) where T : UIWidget
-	{
-		T widget = AddChild<T>(go);
-		widget.width = 100;
-		widget.height = 100;
-		widget.depth = depth;
-		return widget;
-	}
-
-	public static UISprite AddSprite(GameObject go, UIAtlas atlas, string spriteName)
-	{
-		UISprite sprite = AddWidget<UISprite>(go);
-		sprite.atlas = atlas;
-		sprite.spriteName = spriteName;
-		return sprite;
-	}
-
 	/// <summary>Adds (or reuses) a BoxCollider sized to the widgets under go.</summary>
 	public static BoxCollider AddWidgetCollider(GameObject go)
 	{
@@ -88,14 +58,6 @@ public static class NGUITools
 		}
 		UpdateWidgetCollider(box);
 		return box;
-	}
-
-	public static void UpdateWidgetCollider(GameObject go)
-	{
-		if (go != null)
-		{
-			UpdateWidgetCollider(go.GetComponent<BoxCollider>());
-		}
 	}
 
 	public static void UpdateWidgetCollider(BoxCollider box)
@@ -128,37 +90,6 @@ public static class NGUITools
 		{
 			go.SetActive(false);
 		}
-	}
-
-	public static void SetActiveChildren(GameObject go, bool state)
-	{
-		if (go == null)
-		{
-			return;
-		}
-		Transform t = go.transform;
-		for (int i = 0; i < t.childCount; i++)
-		{
-			SetActive(t.GetChild(i).gameObject, state);
-		}
-	}
-
-	public static void SetActiveSelf(GameObject go, bool state)
-	{
-		if (go != null)
-		{
-			go.SetActive(state);
-		}
-	}
-
-	public static bool GetActive(GameObject go)
-	{
-		return go != null && go.activeInHierarchy;
-	}
-
-	public static bool GetActive(Behaviour mb)
-	{
-		return mb != null && mb.enabled && mb.gameObject.activeInHierarchy;
 	}
 
 	public static void SetLayer(GameObject go, int layer)
@@ -220,28 +151,9 @@ public static class NGUITools
 		return null;
 	}
 
-	public static GameObject GetRoot(GameObject go)
-	{
-		if (go == null)
-		{
-			return null;
-		}
-		Transform t = go.transform;
-		while (t.parent != null)
-		{
-			t = t.parent;
-		}
-		return t.gameObject;
-	}
-
 	public static T[] FindActive<T>() where T : Component
 	{
 		return Object.FindObjectsOfType<T>();
-	}
-
-	public static string GetTypeName<T>()
-	{
-		return typeof(T).Name;
 	}
 
 	/// <summary>Detaches the object from its parent and destroys it at the end of the frame.</summary>
@@ -259,54 +171,6 @@ public static class NGUITools
 		Object.Destroy(obj);
 	}
 
-	public static void DestroyImmediate(Object obj)
-	{
-		if (obj != null)
-		{
-			Object.DestroyImmediate(obj);
-		}
-	}
-
-	public static void DestroyChildren(Transform t)
-	{
-		if (t == null)
-		{
-			return;
-		}
-		while (t.childCount > 0)
-		{
-			Destroy(t.GetChild(0).gameObject);
-		}
-	}
-
-	/// <summary>Sounds are not played; returns no audio source.</summary>
-	public static AudioSource PlaySound(AudioClip clip)
-	{
-		return null;
-	}
-
-	public static AudioSource PlaySound(AudioClip clip, float volume)
-	{
-		return null;
-	}
-
-	public static AudioSource PlaySound(AudioClip clip, float volume, float pitch)
-	{
-		return null;
-	}
-
-	public static void MarkParentAsChanged(GameObject go)
-	{
-		if (go == null)
-		{
-			return;
-		}
-		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true))
-		{
-			w.MarkAsChanged();
-		}
-	}
-
 	/// <summary>One above the highest widget depth under go (0 when there is none).</summary>
 	public static int CalculateNextDepth(GameObject go)
 	{
@@ -320,116 +184,6 @@ public static class NGUITools
 			depth = Mathf.Max(depth, w.depth);
 		}
 		return depth + 1;
-	}
-
-	public static int CalculateRaycastDepth(GameObject go)
-	{
-		UIWidget w = go != null ? go.GetComponent<UIWidget>() : null;
-		if (w != null)
-		{
-			return w.depth;
-		}
-		int depth = int.MaxValue;
-		if (go != null)
-		{
-			foreach (UIWidget child in go.GetComponentsInChildren<UIWidget>(false))
-			{
-				depth = Mathf.Min(depth, child.depth);
-			}
-		}
-		return depth;
-	}
-
-	/// <summary>Shifts the depth of the panels (or, without panels, the widgets) under go; returns 1 for panels, 2 for widgets.</summary>
-	public static int AdjustDepth(GameObject go, int adjustment)
-	{
-		if (go == null)
-		{
-			return 0;
-		}
-		UIPanel[] panels = go.GetComponentsInChildren<UIPanel>(true);
-		if (panels.Length > 0)
-		{
-			foreach (UIPanel p in panels)
-			{
-				p.depth += adjustment;
-			}
-			return 1;
-		}
-		foreach (UIWidget w in go.GetComponentsInChildren<UIWidget>(true))
-		{
-			w.depth += adjustment;
-		}
-		return 2;
-	}
-
-	public static void BringForward(GameObject go)
-	{
-		int result = AdjustDepth(go, 1000);
-		if (result == 1)
-		{
-			NormalizePanelDepths();
-		}
-		else if (result == 2)
-		{
-			NormalizeWidgetDepths();
-		}
-	}
-
-	public static void PushBack(GameObject go)
-	{
-		int result = AdjustDepth(go, -1000);
-		if (result == 1)
-		{
-			NormalizePanelDepths();
-		}
-		else if (result == 2)
-		{
-			NormalizeWidgetDepths();
-		}
-	}
-
-	public static void NormalizeDepths()
-	{
-		NormalizeWidgetDepths();
-		NormalizePanelDepths();
-	}
-
-	/// <summary>Renumbers widget depths 0, 1, 2 ... keeping their order (equal depths stay equal).</summary>
-	public static void NormalizeWidgetDepths()
-	{
-		List<UIWidget> widgets = new List<UIWidget>(FindActive<UIWidget>());
-		widgets.Sort((a, b) => a.depth.CompareTo(b.depth));
-		int next = 0;
-		int last = int.MinValue;
-		for (int i = 0; i < widgets.Count; i++)
-		{
-			int d = widgets[i].depth;
-			if (i > 0 && d != last)
-			{
-				next++;
-			}
-			last = d;
-			widgets[i].depth = next;
-		}
-	}
-
-	public static void NormalizePanelDepths()
-	{
-		List<UIPanel> panels = new List<UIPanel>(FindActive<UIPanel>());
-		panels.Sort((a, b) => a.depth.CompareTo(b.depth));
-		int next = 0;
-		int last = int.MinValue;
-		for (int i = 0; i < panels.Count; i++)
-		{
-			int d = panels[i].depth;
-			if (i > 0 && d != last)
-			{
-				next++;
-			}
-			last = d;
-			panels[i].depth = next;
-		}
 	}
 
 	private static void Attach(GameObject go, GameObject parent)

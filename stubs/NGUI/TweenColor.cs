@@ -63,14 +63,4 @@ public class TweenColor : UITweener
 		}
 		return comp;
 	}
-
-	public override void SetStartToCurrentValue()
-	{
-		from = value;
-	}
-
-	public override void SetEndToCurrentValue()
-	{
-		to = value;
-	}
 }

@@ -5,7 +5,6 @@ public class TweenHeight : UITweener
 {
 	public int from = 100;
 	public int to = 100;
-	public bool updateTable;
 
 	private UIWidget mWidget;
 
@@ -55,15 +54,5 @@ public class TweenHeight : UITweener
 			comp.enabled = false;
 		}
 		return comp;
-	}
-
-	public override void SetStartToCurrentValue()
-	{
-		from = value;
-	}
-
-	public override void SetEndToCurrentValue()
-	{
-		to = value;
 	}
 }

@@ -5,7 +5,6 @@ public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
-	public bool updateTable;
 
 	public Vector3 value
 	{
@@ -29,15 +28,5 @@ public class TweenScale : UITweener
 			comp.enabled = false;
 		}
 		return comp;
-	}
-
-	public override void SetStartToCurrentValue()
-	{
-		from = value;
-	}
-
-	public override void SetEndToCurrentValue()
-	{
-		to = value;
 	}
 }

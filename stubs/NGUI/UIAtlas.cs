@@ -38,22 +38,6 @@ public class UIAtlas : MonoBehaviour
 		}
 	}
 
-	public List<UISpriteData> spriteList
-	{
-		get { return mReplacement != null ? mReplacement.spriteList : mSprites; }
-		set
-		{
-			if (mReplacement != null)
-			{
-				mReplacement.spriteList = value;
-			}
-			else
-			{
-				mSprites = value ?? new List<UISpriteData>();
-			}
-		}
-	}
-
 	public float pixelSize
 	{
 		get { return mReplacement != null ? mReplacement.pixelSize : mPixelSize; }
@@ -91,19 +75,6 @@ public class UIAtlas : MonoBehaviour
 			}
 		}
 		return null;
-	}
-
-	public List<string> GetListOfSprites()
-	{
-		List<string> names = new List<string>();
-		foreach (UISpriteData sd in spriteList)
-		{
-			if (sd != null && !string.IsNullOrEmpty(sd.name))
-			{
-				names.Add(sd.name);
-			}
-		}
-		return names;
 	}
 
 	/// <summary>Swaps in another material for this atlas's sprites (keeping the sprite list).</summary>

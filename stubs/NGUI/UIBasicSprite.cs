@@ -13,15 +13,6 @@ public abstract class UIBasicSprite : UIWidget
 		Advanced,
 	}
 
-	public enum FillDirection
-	{
-		Horizontal,
-		Vertical,
-		Radial90,
-		Radial180,
-		Radial360,
-	}
-
 	public enum AdvancedType
 	{
 		Invisible,
@@ -38,9 +29,7 @@ public abstract class UIBasicSprite : UIWidget
 	}
 
 	[SerializeField] protected Type mType = Type.Simple;
-	[SerializeField] protected FillDirection mFillDirection = FillDirection.Radial360;
 	[SerializeField] protected float mFillAmount = 1f;
-	[SerializeField] protected bool mInvert;
 	[SerializeField] protected Flip mFlip = Flip.Nothing;
 
 	public AdvancedType centerType = AdvancedType.Sliced;
@@ -69,16 +58,6 @@ public abstract class UIBasicSprite : UIWidget
 		}
 	}
 
-	public FillDirection fillDirection
-	{
-		get { return mFillDirection; }
-		set
-		{
-			mFillDirection = value;
-			MarkAsChanged();
-		}
-	}
-
 	public float fillAmount
 	{
 		get { return mFillAmount; }
@@ -86,25 +65,6 @@ public abstract class UIBasicSprite : UIWidget
 		{
 			mFillAmount = Mathf.Clamp01(value);
 			MarkAsChanged();
-		}
-	}
-
-	public bool invert
-	{
-		get { return mInvert; }
-		set
-		{
-			mInvert = value;
-			MarkAsChanged();
-		}
-	}
-
-	public bool hasBorder
-	{
-		get
-		{
-			Vector4 b = border;
-			return b.x != 0f || b.y != 0f || b.z != 0f || b.w != 0f;
 		}
 	}
 

@@ -1,21 +1,12 @@
 // Stand-in for NGUI's UICamera: the UI event system. There is no real input, so events reach
 // objects through Notify (a UI message sent with SendMessage, as NGUI does) or through the
 // Simulate* helpers, which a host or test uses to press, click and drag widgets; these keep
-// currentTouch, touchCount, hoveredObject and selectedObject as NGUI would. Raycast hit-tests
-// widgets that carry an enabled Collider against their on-screen rectangles.
+// currentTouch and selectedObject as NGUI would.
 using System.Collections.Generic;
 using UnityEngine;
 
 public class UICamera : MonoBehaviour
 {
-	public enum EventType
-	{
-		World_3D,
-		UI_3D,
-		World_2D,
-		UI_2D,
-	}
-
 	/// <summary>One touch (or the mouse): where it is, how far it moved, what it pressed.</summary>
 	public class MouseOrTouch
 	{
@@ -23,13 +14,10 @@ public class UICamera : MonoBehaviour
 		public Vector2 lastPos;
 		public Vector2 delta;
 		public Vector2 totalDelta;
-		public Camera pressedCam;
-		public GameObject last;
 		public GameObject current;
 		public GameObject pressed;
 		public GameObject dragged;
 		public float clickTime;
-		public bool touchBegan = true;
 		public bool pressStarted;
 		public bool dragStarted;
 	}
@@ -41,38 +29,20 @@ public class UICamera : MonoBehaviour
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
 	public static List<UICamera> list = new List<UICamera>();
-
-	public static Camera currentCamera;
 	public static MouseOrTouch currentTouch = new MouseOrTouch();
 	public static int currentTouchID = -1;
-	public static Vector2 lastTouchPosition = Vector2.zero;
-	public static RaycastHit lastHit;
 	public static GameObject fallThrough;
 	public static GameObject genericEventHandler;
 	public static bool isDragging;
-	public static bool inputHasFocus;
 
 	public static VoidDelegate onClick;
-	public static VoidDelegate onDoubleClick;
 	public static BoolDelegate onPress;
 	public static BoolDelegate onSelect;
-	public static BoolDelegate onHover;
 	public static VectorDelegate onDrag;
-
-	public EventType eventType = EventType.UI_3D;
-	public bool useMouse = true;
-	public bool useTouch = true;
-	public bool useKeyboard = true;
-	public bool useController = true;
-	public float mouseDragThreshold = 4f;
-	public float mouseClickThreshold = 10f;
 	public float touchDragThreshold = 40f;
-	public float touchClickThreshold = 40f;
-	public float rangeDistance = -1f;
 
 	private static UICamera mCurrent;
 	private static UICamera mFallbackCamera;
-	private static GameObject mHovered;
 	private static GameObject mSelected;
 	private static readonly List<GameObject> mPressed = new List<GameObject>();
 
@@ -102,41 +72,6 @@ public class UICamera : MonoBehaviour
 			return mFallbackCamera;
 		}
 		set { mCurrent = value; }
-	}
-
-	public static UICamera first
-	{
-		get { return list.Count > 0 ? list[0] : null; }
-	}
-
-	public static GameObject hoveredObject
-	{
-		get { return mHovered; }
-		set
-		{
-			if (mHovered == value)
-			{
-				return;
-			}
-			GameObject old = mHovered;
-			mHovered = value;
-			if (old != null)
-			{
-				Notify(old, "OnHover", false);
-				if (onHover != null)
-				{
-					onHover(old, false);
-				}
-			}
-			if (value != null)
-			{
-				Notify(value, "OnHover", true);
-				if (onHover != null)
-				{
-					onHover(value, true);
-				}
-			}
-		}
 	}
 
 	/// <summary>Setting it sends OnSelect(false) to the old object and OnSelect(true) to the new one.</summary>
@@ -170,28 +105,9 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	public static int touchCount
-	{
-		get
-		{
-			mPressed.RemoveAll(go => go == null);
-			return mPressed.Count;
-		}
-	}
-
-	public static int dragCount
-	{
-		get { return isDragging ? 1 : 0; }
-	}
-
 	public Camera cachedCamera
 	{
 		get { return GetComponent<Camera>(); }
-	}
-
-	public static bool IsPressed(GameObject go)
-	{
-		return go != null && mPressed.Contains(go);
 	}
 
 	/// <summary>
@@ -209,48 +125,6 @@ public class UICamera : MonoBehaviour
 		{
 			Send(genericEventHandler, funcName, obj);
 		}
-	}
-
-	/// <summary>
-	/// Finds the widget with an enabled Collider under a screen position (the highest depth wins)
-	/// and stores it as hoveredObject. Returns false when nothing is hit.
-	/// </summary>
-	public static bool Raycast(Vector3 inPos)
-	{
-		GameObject best = null;
-		int bestDepth = int.MinValue;
-		Camera bestCam = null;
-		foreach (UIWidget w in Object.FindObjectsOfType<UIWidget>())
-		{
-			if (w == null || !w.enabled || !w.gameObject.activeInHierarchy)
-			{
-				continue;
-			}
-			Collider col = w.GetComponent<Collider>();
-			if (col == null || !col.enabled)
-			{
-				continue;
-			}
-			Camera cam = FindEventCamera(w.gameObject.layer);
-			if (cam == null || !Contains(cam, w, inPos))
-			{
-				continue;
-			}
-			UIPanel p = w.panel;
-			int depth = (p != null ? p.depth * 1000 : 0) + w.depth;
-			if (best == null || depth > bestDepth)
-			{
-				best = w.gameObject;
-				bestDepth = depth;
-				bestCam = cam;
-			}
-		}
-		mHovered = best;
-		if (best != null)
-		{
-			currentCamera = bestCam;
-		}
-		return best != null;
 	}
 
 	/// <summary>Host/test helper: presses (true) or releases (false) go, as a finger would.</summary>
@@ -332,17 +206,6 @@ public class UICamera : MonoBehaviour
 		}
 	}
 
-	/// <summary>Host/test helper: a tap at a screen position, on whatever Raycast finds there.</summary>
-	public static GameObject SimulateTap(Vector2 screenPos)
-	{
-		currentTouch.pos = screenPos;
-		currentTouch.lastPos = screenPos;
-		lastTouchPosition = screenPos;
-		GameObject hit = Raycast(new Vector3(screenPos.x, screenPos.y, 0f)) ? mHovered : null;
-		SimulateClick(hit);
-		return hit != null ? hit : fallThrough;
-	}
-
 	protected void OnEnable()
 	{
 		if (!list.Contains(this))
@@ -366,37 +229,5 @@ public class UICamera : MonoBehaviour
 		{
 			go.transform.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 		}
-	}
-
-	private static Camera FindEventCamera(int layer)
-	{
-		int mask = 1 << layer;
-		foreach (UICamera uiCam in list)
-		{
-			Camera cam = uiCam != null ? uiCam.cachedCamera : null;
-			if (cam != null && (cam.cullingMask & mask) != 0)
-			{
-				return cam;
-			}
-		}
-		return null;
-	}
-
-	private static bool Contains(Camera cam, UIWidget w, Vector3 screenPos)
-	{
-		Vector3[] corners = w.worldCorners;
-		float minX = float.MaxValue;
-		float minY = float.MaxValue;
-		float maxX = float.MinValue;
-		float maxY = float.MinValue;
-		foreach (Vector3 corner in corners)
-		{
-			Vector3 s = cam.WorldToScreenPoint(corner);
-			minX = Mathf.Min(minX, s.x);
-			minY = Mathf.Min(minY, s.y);
-			maxX = Mathf.Max(maxX, s.x);
-			maxY = Mathf.Max(maxY, s.y);
-		}
-		return screenPos.x >= minX && screenPos.x <= maxX && screenPos.y >= minY && screenPos.y <= maxY;
 	}
 }

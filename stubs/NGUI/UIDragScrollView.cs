@@ -1,4 +1,4 @@
-// Stand-in for NGUI's UIDragScrollView: forwards the press, drag and scroll events its object
+// Stand-in for NGUI's UIDragScrollView: forwards the press and drag events its object
 // receives to a UIScrollView (the one set, else the nearest above).
 using UnityEngine;
 
@@ -33,15 +33,6 @@ public class UIDragScrollView : MonoBehaviour
 		if (enabled && sv != null && sv.enabled)
 		{
 			sv.Drag(delta);
-		}
-	}
-
-	public void OnScroll(float delta)
-	{
-		UIScrollView sv = target;
-		if (enabled && sv != null && sv.enabled)
-		{
-			sv.Scroll(delta);
 		}
 	}
 }

@@ -9,28 +9,15 @@ public class UIEventListener : MonoBehaviour
 
 	public delegate void BoolDelegate(GameObject go, bool state);
 
-	public delegate void FloatDelegate(GameObject go, float delta);
-
 	public delegate void VectorDelegate(GameObject go, Vector2 delta);
 
-	public delegate void ObjectDelegate(GameObject go, GameObject obj);
-
 	public object parameter;
-
-	public VoidDelegate onSubmit;
 	public VoidDelegate onClick;
-	public VoidDelegate onDoubleClick;
-	public BoolDelegate onHover;
 	public BoolDelegate onPress;
 	public BoolDelegate onSelect;
-	public FloatDelegate onScroll;
 	public VoidDelegate onDragStart;
 	public VectorDelegate onDrag;
-	public VoidDelegate onDragOver;
-	public VoidDelegate onDragOut;
 	public VoidDelegate onDragEnd;
-	public ObjectDelegate onDrop;
-	public BoolDelegate onTooltip;
 
 	/// <summary>The listener on go, added when it has none.</summary>
 	public static UIEventListener Get(GameObject go)
@@ -43,35 +30,11 @@ public class UIEventListener : MonoBehaviour
 		return listener;
 	}
 
-	public void OnSubmit()
-	{
-		if (onSubmit != null)
-		{
-			onSubmit(gameObject);
-		}
-	}
-
 	public void OnClick()
 	{
 		if (onClick != null)
 		{
 			onClick(gameObject);
-		}
-	}
-
-	public void OnDoubleClick()
-	{
-		if (onDoubleClick != null)
-		{
-			onDoubleClick(gameObject);
-		}
-	}
-
-	public void OnHover(bool isOver)
-	{
-		if (onHover != null)
-		{
-			onHover(gameObject, isOver);
 		}
 	}
 
@@ -91,14 +54,6 @@ public class UIEventListener : MonoBehaviour
 		}
 	}
 
-	public void OnScroll(float delta)
-	{
-		if (onScroll != null)
-		{
-			onScroll(gameObject, delta);
-		}
-	}
-
 	public void OnDragStart()
 	{
 		if (onDragStart != null)
@@ -115,43 +70,11 @@ public class UIEventListener : MonoBehaviour
 		}
 	}
 
-	public void OnDragOver()
-	{
-		if (onDragOver != null)
-		{
-			onDragOver(gameObject);
-		}
-	}
-
-	public void OnDragOut()
-	{
-		if (onDragOut != null)
-		{
-			onDragOut(gameObject);
-		}
-	}
-
 	public void OnDragEnd()
 	{
 		if (onDragEnd != null)
 		{
 			onDragEnd(gameObject);
-		}
-	}
-
-	public void OnDrop(GameObject go)
-	{
-		if (onDrop != null)
-		{
-			onDrop(gameObject, go);
-		}
-	}
-
-	public void OnTooltip(bool show)
-	{
-		if (onTooltip != null)
-		{
-			onTooltip(gameObject, show);
 		}
 	}
 }

@@ -6,23 +6,14 @@ using UnityEngine;
 public class UIEventTrigger : MonoBehaviour
 {
 	public static UIEventTrigger current;
-
-	public List<EventDelegate> onHoverOver = new List<EventDelegate>();
-	public List<EventDelegate> onHoverOut = new List<EventDelegate>();
 	public List<EventDelegate> onPress = new List<EventDelegate>();
 	public List<EventDelegate> onRelease = new List<EventDelegate>();
 	public List<EventDelegate> onSelect = new List<EventDelegate>();
 	public List<EventDelegate> onDeselect = new List<EventDelegate>();
 	public List<EventDelegate> onClick = new List<EventDelegate>();
-	public List<EventDelegate> onDoubleClick = new List<EventDelegate>();
 	public List<EventDelegate> onDragStart = new List<EventDelegate>();
 	public List<EventDelegate> onDragEnd = new List<EventDelegate>();
 	public List<EventDelegate> onDrag = new List<EventDelegate>();
-
-	public void OnHover(bool isOver)
-	{
-		Run(isOver ? onHoverOver : onHoverOut);
-	}
 
 	public void OnPress(bool pressed)
 	{
@@ -37,11 +28,6 @@ public class UIEventTrigger : MonoBehaviour
 	public void OnClick()
 	{
 		Run(onClick);
-	}
-
-	public void OnDoubleClick()
-	{
-		Run(onDoubleClick);
 	}
 
 	public void OnDragStart()

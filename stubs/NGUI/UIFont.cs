@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIFont: a bitmap font (glyphs in an atlas or its own material) or a wrapper
-// of a dynamic Font. Holds the material, atlas, size and replacement.
+// of a dynamic Font. Holds the material, atlas and size.
 using UnityEngine;
 
 public class UIFont : MonoBehaviour
@@ -9,7 +9,6 @@ public class UIFont : MonoBehaviour
 	[SerializeField] private UIFont mReplacement;
 	[SerializeField] private Font mDynamicFont;
 	[SerializeField] private int mDynamicFontSize = 16;
-	[SerializeField] private string mSpriteName;
 
 	public UIAtlas atlas
 	{
@@ -64,39 +63,15 @@ public class UIFont : MonoBehaviour
 		}
 	}
 
-	public UIFont replacement
-	{
-		get { return mReplacement; }
-		set
-		{
-			if (value == this)
-			{
-				value = null;
-			}
-			mReplacement = value;
-		}
-	}
-
 	public Font dynamicFont
 	{
 		get { return mReplacement != null ? mReplacement.dynamicFont : mDynamicFont; }
 		set { mDynamicFont = value; }
 	}
 
-	public bool isDynamic
-	{
-		get { return dynamicFont != null; }
-	}
-
 	public int defaultSize
 	{
 		get { return mReplacement != null ? mReplacement.defaultSize : mDynamicFontSize; }
 		set { mDynamicFontSize = value; }
-	}
-
-	public string spriteName
-	{
-		get { return mReplacement != null ? mReplacement.spriteName : mSpriteName; }
-		set { mSpriteName = value; }
 	}
 }

@@ -31,26 +31,11 @@ public class UIGrid : UIWidgetContainer
 	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool animateSmoothly;
 	public bool hideInactive = true;
-	public bool keepWithinPanel;
 	public OnReposition onReposition;
 	public Comparison<Transform> onCustomSort;
 
 	private bool mReposition;
-
-	/// <summary>Setting it lays the grid out on the next frame.</summary>
-	public bool repositionNow
-	{
-		get { return mReposition; }
-		set
-		{
-			if (value)
-			{
-				mReposition = true;
-			}
-		}
-	}
 
 	public List<Transform> GetChildList()
 	{
@@ -83,17 +68,6 @@ public class UIGrid : UIWidgetContainer
 		return children;
 	}
 
-	public Transform GetChild(int index)
-	{
-		List<Transform> children = GetChildList();
-		return index >= 0 && index < children.Count ? children[index] : null;
-	}
-
-	public int GetIndex(Transform trans)
-	{
-		return GetChildList().IndexOf(trans);
-	}
-
 	public void AddChild(Transform trans)
 	{
 		if (trans == null)
@@ -102,17 +76,6 @@ public class UIGrid : UIWidgetContainer
 		}
 		trans.parent = transform;
 		Reposition();
-	}
-
-	public bool RemoveChild(Transform trans)
-	{
-		if (trans == null || trans.parent != transform)
-		{
-			return false;
-		}
-		trans.parent = null;
-		Reposition();
-		return true;
 	}
 
 	/// <summary>Places each child in its cell now.</summary>

@@ -27,17 +27,12 @@ public class UILabel : UIWidget
 	[SerializeField] private int mFontSize = 16;
 	[SerializeField] private Effect mEffectStyle = Effect.None;
 	[SerializeField] private Color mEffectColor = Color.black;
-	[SerializeField] private Vector2 mEffectDistance = Vector2.one;
 	[SerializeField] private Overflow mOverflow = Overflow.ShrinkContent;
 	[SerializeField] private NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;
 	[SerializeField] private bool mEncoding = true;
 	[SerializeField] private int mMaxLineCount;
 	[SerializeField] private int mSpacingX;
 	[SerializeField] private int mSpacingY;
-
-	public bool applyGradient;
-	public Color gradientTop = Color.white;
-	public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
 	public string text
 	{
@@ -144,12 +139,6 @@ public class UILabel : UIWidget
 		}
 	}
 
-	public Vector2 effectDistance
-	{
-		get { return mEffectDistance; }
-		set { mEffectDistance = value; }
-	}
-
 	public Overflow overflowMethod
 	{
 		get { return mOverflow; }
@@ -158,36 +147,6 @@ public class UILabel : UIWidget
 			mOverflow = value;
 			ProcessText();
 		}
-	}
-
-	public NGUIText.Alignment alignment
-	{
-		get { return mAlignment; }
-		set { mAlignment = value; }
-	}
-
-	public bool supportEncoding
-	{
-		get { return mEncoding; }
-		set { mEncoding = value; }
-	}
-
-	public int maxLineCount
-	{
-		get { return mMaxLineCount; }
-		set { mMaxLineCount = Mathf.Max(0, value); }
-	}
-
-	public int spacingX
-	{
-		get { return mSpacingX; }
-		set { mSpacingX = value; }
-	}
-
-	public int spacingY
-	{
-		get { return mSpacingY; }
-		set { mSpacingY = value; }
 	}
 
 	public override Material material
@@ -219,12 +178,6 @@ public class UILabel : UIWidget
 			return mat != null ? mat.mainTexture : null;
 		}
 		set { mTexture = value; }
-	}
-
-	/// <summary>The text as shown: markup removed when encoding is on.</summary>
-	public string processedText
-	{
-		get { return mEncoding ? NGUIText.StripSymbols(mText) : mText; }
 	}
 
 	/// <summary>Size of the text as laid out in the label's area (width, height).</summary>
@@ -279,11 +232,6 @@ public class UILabel : UIWidget
 	}
 
 	public override void MakePixelPerfect()
-	{
-		ProcessText();
-	}
-
-	public void AssumeNaturalSize()
 	{
 		ProcessText();
 	}

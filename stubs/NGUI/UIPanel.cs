@@ -15,18 +15,12 @@ public class UIPanel : UIRect
 	}
 
 	public static List<UIPanel> list = new List<UIPanel>();
-
-	public bool widgetsAreStatic;
-	public bool cullWhileDragging = true;
-	public int startingRenderQueue = 3000;
 	public int sortingOrder;
-	public int renderQueue;
 
 	[SerializeField] private float mAlpha = 1f;
 	[SerializeField] private int mDepth;
 	[SerializeField] private Clipping mClipping = Clipping.None;
 	[SerializeField] private Vector4 mClipRange = new Vector4(0f, 0f, 300f, 200f);
-	[SerializeField] private Vector2 mClipSoftness = new Vector2(4f, 4f);
 	[SerializeField] private Vector2 mClipOffset = Vector2.zero;
 
 	private int mRefreshCount;
@@ -49,11 +43,6 @@ public class UIPanel : UIRect
 		set { mClipping = value; }
 	}
 
-	public bool hasClipping
-	{
-		get { return mClipping == Clipping.SoftClip || mClipping == Clipping.TextureMask; }
-	}
-
 	/// <summary>(centre x, centre y, width, height) of the clip rectangle, without the offset.</summary>
 	public Vector4 baseClipRegion
 	{
@@ -65,12 +54,6 @@ public class UIPanel : UIRect
 	{
 		get { return mClipOffset; }
 		set { mClipOffset = value; }
-	}
-
-	public Vector2 clipSoftness
-	{
-		get { return mClipSoftness; }
-		set { mClipSoftness = value; }
 	}
 
 	/// <summary>The clip rectangle moved by clipOffset; unclipped panels use the view size.</summary>
@@ -95,11 +78,6 @@ public class UIPanel : UIRect
 	public float height
 	{
 		get { return GetViewSize().y; }
-	}
-
-	public int refreshCount
-	{
-		get { return mRefreshCount; }
 	}
 
 	/// <summary>Clip size when clipped, else the screen size in UI units.</summary>
@@ -136,37 +114,6 @@ public class UIPanel : UIRect
 		return sides;
 	}
 
-	/// <summary>True when a local point of this panel lies inside the clip rectangle (always true unclipped).</summary>
-	public bool IsVisible(Vector3 localPoint)
-	{
-		if (mClipping == Clipping.None || mClipping == Clipping.ConstrainButDontClip)
-		{
-			return true;
-		}
-		Vector4 r = finalClipRegion;
-		return Mathf.Abs(localPoint.x - r.x) <= r.z * 0.5f && Mathf.Abs(localPoint.y - r.y) <= r.w * 0.5f;
-	}
-
-	public bool IsVisible(UIWidget w)
-	{
-		if (w == null || !w.enabled || !w.gameObject.activeInHierarchy)
-		{
-			return false;
-		}
-		if (mClipping == Clipping.None || mClipping == Clipping.ConstrainButDontClip)
-		{
-			return true;
-		}
-		foreach (Vector3 corner in w.worldCorners)
-		{
-			if (IsVisible(transform.InverseTransformPoint(corner)))
-			{
-				return true;
-			}
-		}
-		return false;
-	}
-
 	public void Refresh()
 	{
 		mRefreshCount++;
@@ -177,19 +124,9 @@ public class UIPanel : UIRect
 		mRefreshCount++;
 	}
 
-	public void SetDirty()
-	{
-		mRefreshCount++;
-	}
-
 	public override void Invalidate(bool includeChildren)
 	{
 		mRefreshCount++;
-	}
-
-	public static UIPanel Find(Transform trans)
-	{
-		return trans != null ? NGUITools.FindInParents<UIPanel>(trans.gameObject) : null;
 	}
 
 	protected void OnEnable()

@@ -46,49 +46,6 @@ public class UIPopupList : UIWidgetContainer
 		}
 	}
 
-	public object data
-	{
-		get
-		{
-			int index = items.IndexOf(mSelectedItem);
-			return index >= 0 && index < itemData.Count ? itemData[index] : null;
-		}
-	}
-
-	public bool isOpen
-	{
-		get { return mOpen; }
-	}
-
-	public void AddItem(string text)
-	{
-		AddItem(text, null);
-	}
-
-	public void AddItem(string text, object data)
-	{
-		while (itemData.Count < items.Count)
-		{
-			itemData.Add(null);
-		}
-		items.Add(text);
-		itemData.Add(data);
-	}
-
-	public void RemoveItem(string text)
-	{
-		int index = items.IndexOf(text);
-		if (index < 0)
-		{
-			return;
-		}
-		items.RemoveAt(index);
-		if (index < itemData.Count)
-		{
-			itemData.RemoveAt(index);
-		}
-	}
-
 	public void Clear()
 	{
 		items.Clear();

@@ -14,11 +14,7 @@ public class UIProgressBar : UIWidgetContainer
 		TopToBottom,
 	}
 
-	public delegate void OnDragFinished();
-
 	public static UIProgressBar current;
-
-	public OnDragFinished onDragFinished;
 	public Transform thumb;
 	public int numberOfSteps;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
@@ -34,26 +30,6 @@ public class UIProgressBar : UIWidgetContainer
 		set
 		{
 			mFG = value;
-			ForceUpdate();
-		}
-	}
-
-	public UIWidget backgroundWidget
-	{
-		get { return mBG; }
-		set
-		{
-			mBG = value;
-			ForceUpdate();
-		}
-	}
-
-	public FillDirection fillDirection
-	{
-		get { return mFill; }
-		set
-		{
-			mFill = value;
 			ForceUpdate();
 		}
 	}
@@ -129,11 +105,6 @@ public class UIProgressBar : UIWidgetContainer
 	protected bool isHorizontal
 	{
 		get { return mFill == FillDirection.LeftToRight || mFill == FillDirection.RightToLeft; }
-	}
-
-	protected bool isInverted
-	{
-		get { return mFill == FillDirection.RightToLeft || mFill == FillDirection.TopToBottom; }
 	}
 
 	/// <summary>Shows the current value on the foreground widget.</summary>

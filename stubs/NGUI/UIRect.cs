@@ -1,5 +1,5 @@
 // Stand-in for NGUI's UIRect: the base of widgets and panels. Holds the four anchor points, an
-// alpha that multiplies down the hierarchy (finalAlpha) and the cached transform/root/parent lookups.
+// alpha and the cached transform/root/parent lookups.
 using UnityEngine;
 
 public abstract class UIRect : MonoBehaviour
@@ -11,7 +11,6 @@ public abstract class UIRect : MonoBehaviour
 		public float relative;
 		public int absolute;
 		public UIRect rect;
-		public Camera targetCam;
 
 		public AnchorPoint()
 		{
@@ -33,30 +32,6 @@ public abstract class UIRect : MonoBehaviour
 			this.target = target;
 			rect = target != null ? target.GetComponent<UIRect>() : null;
 			Set(relative, absolute);
-		}
-
-		public void SetToNearest(float abs0, float abs1, float abs2)
-		{
-			SetToNearest(0f, 0.5f, 1f, abs0, abs1, abs2);
-		}
-
-		public void SetToNearest(float rel0, float rel1, float rel2, float abs0, float abs1, float abs2)
-		{
-			float a0 = Mathf.Abs(abs0);
-			float a1 = Mathf.Abs(abs1);
-			float a2 = Mathf.Abs(abs2);
-			if (a0 < a1 && a0 < a2)
-			{
-				Set(rel0, abs0);
-			}
-			else if (a1 < a0 && a1 < a2)
-			{
-				Set(rel1, abs1);
-			}
-			else
-			{
-				Set(rel2, abs2);
-			}
 		}
 	}
 
@@ -106,23 +81,6 @@ public abstract class UIRect : MonoBehaviour
 		get { return NGUITools.FindInParents<UIRoot>(gameObject); }
 	}
 
-	/// <summary>Own alpha times the final alpha of the parent rect.</summary>
-	public float finalAlpha
-	{
-		get { return CalculateFinalAlpha(); }
-	}
-
-	public virtual float CalculateFinalAlpha()
-	{
-		UIRect p = parent;
-		return p != null ? alpha * p.CalculateFinalAlpha() : alpha;
-	}
-
-	public virtual bool canBeAnchored
-	{
-		get { return true; }
-	}
-
 	public virtual void Invalidate(bool includeChildren)
 	{
 	}
@@ -139,20 +97,6 @@ public abstract class UIRect : MonoBehaviour
 			}
 		}
 		return sides;
-	}
-
-	public void SetAnchor(Transform t)
-	{
-		leftAnchor.Set(t, 0f, 0f);
-		rightAnchor.Set(t, 1f, 0f);
-		bottomAnchor.Set(t, 0f, 0f);
-		topAnchor.Set(t, 1f, 0f);
-		UpdateAnchors();
-	}
-
-	public void SetAnchor(GameObject go)
-	{
-		SetAnchor(go != null ? go.transform : null);
 	}
 
 	public void SetAnchor(GameObject go, int left, int bottom, int right, int top)

@@ -22,8 +22,6 @@ public class UIRoot : MonoBehaviour
 	public int maximumHeight = 1536;
 	public bool fitWidth;
 	public bool fitHeight = true;
-	public bool adjustByDPI;
-	public bool shrinkPortraitUI;
 
 	private Scaling activeScaling
 	{

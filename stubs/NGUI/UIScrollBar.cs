@@ -1,37 +1,9 @@
-// Stand-in for NGUI's UIScrollBar: a progress bar whose value is a scroll position and whose
-// barSize is the visible share of the content.
+// Stand-in for NGUI's UIScrollBar: a progress bar whose value is a scroll position.
 using UnityEngine;
 
 public class UIScrollBar : UISlider
 {
 	[SerializeField] private float mSize = 1f;
-
-	public float barSize
-	{
-		get { return mSize; }
-		set
-		{
-			float v = Mathf.Clamp01(value);
-			if (mSize == v)
-			{
-				return;
-			}
-			mSize = v;
-			ForceUpdate();
-			if (current == null && onChange.Count > 0)
-			{
-				current = this;
-				try
-				{
-					EventDelegate.Execute(onChange);
-				}
-				finally
-				{
-					current = null;
-				}
-			}
-		}
-	}
 
 	/// <summary>The foreground covers barSize of the background, placed along it by value.</summary>
 	public override void ForceUpdate()

@@ -35,11 +35,6 @@ public class UISprite : UIBasicSprite
 		}
 	}
 
-	public bool isValid
-	{
-		get { return GetAtlasSprite() != null; }
-	}
-
 	public override Material material
 	{
 		get

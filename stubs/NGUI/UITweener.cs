@@ -66,17 +66,6 @@ public abstract class UITweener : MonoBehaviour
 		}
 	}
 
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
-	}
-
-	public bool isPlayingForward
-	{
-		get { return amountPerDelta >= 0f; }
-	}
-
 	protected void Update()
 	{
 		Advance(ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime);
@@ -265,14 +254,6 @@ public abstract class UITweener : MonoBehaviour
 		{
 			mTemp.Remove(del);
 		}
-	}
-
-	public virtual void SetStartToCurrentValue()
-	{
-	}
-
-	public virtual void SetEndToCurrentValue()
-	{
 	}
 
 	protected abstract void OnUpdate(float factor, bool isFinished);

@@ -32,7 +32,6 @@ public class UIWidget : UIRect
 	public OnDimensionsChanged onChange;
 	public OnRenderCallback onRender;
 	public bool autoResizeBoxCollider;
-	public bool hideIfOffScreen;
 	public float aspectRatio = 1f;
 
 	[SerializeField] protected Color mColor = Color.white;
@@ -43,7 +42,6 @@ public class UIWidget : UIRect
 	[SerializeField] protected AspectRatioSource mKeepAspect = AspectRatioSource.Free;
 	[SerializeField] protected Material mMat;
 	[SerializeField] protected Texture mTexture;
-	[SerializeField] protected Shader mShader;
 
 	private int mChangeCount;
 
@@ -66,23 +64,6 @@ public class UIWidget : UIRect
 			c.a = value;
 			color = c;
 		}
-	}
-
-	public bool isVisible
-	{
-		get { return enabled && gameObject.activeInHierarchy && finalAlpha > 0.001f; }
-	}
-
-	public Pivot pivot
-	{
-		get { return mPivot; }
-		set { mPivot = value; }
-	}
-
-	public Pivot rawPivot
-	{
-		get { return mPivot; }
-		set { mPivot = value; }
 	}
 
 	/// <summary>Where the pivot sits inside the rectangle: x 0 left .. 1 right, y 0 bottom .. 1 top.</summary>
@@ -188,20 +169,6 @@ public class UIWidget : UIRect
 		set { mTexture = value; }
 	}
 
-	public virtual Shader shader
-	{
-		get
-		{
-			if (mShader != null)
-			{
-				return mShader;
-			}
-			Material mat = material;
-			return mat != null ? mat.shader : null;
-		}
-		set { mShader = value; }
-	}
-
 	public virtual Vector4 border
 	{
 		get { return Vector4.zero; }
@@ -211,12 +178,6 @@ public class UIWidget : UIRect
 	public UIPanel panel
 	{
 		get { return NGUITools.FindInParents<UIPanel>(gameObject); }
-	}
-
-	/// <summary>How many times the widget was marked as changed (a stand-in for a geometry rebuild).</summary>
-	public int changeCount
-	{
-		get { return mChangeCount; }
 	}
 
 	/// <summary>Corners in local space: bottom-left, top-left, top-right, bottom-right.</summary>
@@ -252,16 +213,6 @@ public class UIWidget : UIRect
 		}
 	}
 
-	/// <summary>Local rectangle as (left, bottom, right, top).</summary>
-	public virtual Vector4 drawingDimensions
-	{
-		get
-		{
-			Vector3[] c = localCorners;
-			return new Vector4(c[0].x, c[0].y, c[2].x, c[2].y);
-		}
-	}
-
 	/// <summary>Left, top, right and bottom edge centres, in world space or relative to the given transform.</summary>
 	public override Vector3[] GetSides(Transform relativeTo)
 	{
@@ -281,11 +232,6 @@ public class UIWidget : UIRect
 			}
 		}
 		return sides;
-	}
-
-	public Bounds CalculateBounds()
-	{
-		return CalculateBounds(null);
 	}
 
 	/// <summary>The widget's rectangle in its own space, or in the space of relativeParent.</summary>

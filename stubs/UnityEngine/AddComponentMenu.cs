@@ -18,15 +18,5 @@ namespace UnityEngine
 			m_AddComponentMenu = menuName;
 			m_Ordering = order;
 		}
-
-		public string componentMenu
-		{
-			get { return m_AddComponentMenu; }
-		}
-
-		public int componentOrder
-		{
-			get { return m_Ordering; }
-		}
 	}
 }

@@ -42,8 +42,6 @@ namespace UnityEngine
 
 		public AnimationCullingType cullingType { get; set; }
 
-		public bool animatePhysics { get; set; }
-
 		public AnimationState this[string name]
 		{
 			get { return Find(name); }
@@ -97,12 +95,6 @@ namespace UnityEngine
 		{
 			AnimationState state = Find(name);
 			return state != null ? state.clip : null;
-		}
-
-		public int GetClipCount()
-		{
-			TakeSerializedClips();
-			return _states.Count;
 		}
 
 		public bool Play()
@@ -177,11 +169,6 @@ namespace UnityEngine
 			return state;
 		}
 
-		public AnimationState PlayQueued(string animation)
-		{
-			return CrossFadeQueued(animation, 0f);
-		}
-
 		public void Blend(string animation)
 		{
 			Blend(animation, 1f, 0.3f);
@@ -226,23 +213,6 @@ namespace UnityEngine
 			if (state != null)
 			{
 				state.Halt();
-			}
-		}
-
-		public void Rewind()
-		{
-			for (int i = 0; i < _states.Count; i++)
-			{
-				_states[i].time = 0f;
-			}
-		}
-
-		public void Rewind(string name)
-		{
-			AnimationState state = Find(name);
-			if (state != null)
-			{
-				state.time = 0f;
 			}
 		}
 

@@ -38,10 +38,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int length => m_Keys.Count;
-
-		public Keyframe this[int index] => m_Keys[index];
-
 		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
 		{
 			if (timeStart == timeEnd)
@@ -61,11 +57,6 @@ namespace UnityEngine
 			return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, 0f), new Keyframe(timeEnd, valueEnd, 0f, 0f));
 		}
 
-		public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-		{
-			return Linear(timeStart, value, timeEnd, value);
-		}
-
 		// The index of the new key, or -1 when a key already sits at that time.
 		public int AddKey(Keyframe key)
 		{
@@ -80,33 +71,6 @@ namespace UnityEngine
 			}
 			m_Keys.Insert(index, key);
 			return index;
-		}
-
-		// Adds a key whose tangents follow the line through its neighbours.
-		public int AddKey(float time, float value)
-		{
-			int index = AddKey(new Keyframe(time, value));
-			if (index >= 0)
-			{
-				Keyframe k = m_Keys[index];
-				float slope = SmoothSlope(index);
-				k.inTangent = slope;
-				k.outTangent = slope;
-				m_Keys[index] = k;
-			}
-			return index;
-		}
-
-		public int MoveKey(int index, Keyframe key)
-		{
-			m_Keys.RemoveAt(index);
-			int newIndex = AddKey(key);
-			return newIndex;
-		}
-
-		public void RemoveKey(int index)
-		{
-			m_Keys.RemoveAt(index);
 		}
 
 		public float Evaluate(float time)
@@ -156,14 +120,6 @@ namespace UnityEngine
 			float h01 = -2f * s3 + 3f * s2;
 			float h11 = s3 - s2;
 			return h00 * k0.value + h10 * dt * k0.outTangent + h01 * k1.value + h11 * dt * k1.inTangent;
-		}
-
-		private float SmoothSlope(int index)
-		{
-			int prev = Math.Max(0, index - 1);
-			int next = Math.Min(m_Keys.Count - 1, index + 1);
-			float dt = m_Keys[next].time - m_Keys[prev].time;
-			return dt > 0f ? (m_Keys[next].value - m_Keys[prev].value) / dt : 0f;
 		}
 
 		// Stable, so keys at equal times keep their order.

@@ -56,19 +56,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string temporaryCachePath
-		{
-			get
-			{
-				string path = Path.Combine(Path.GetTempPath(), "standin-cache");
-				Directory.CreateDirectory(path);
-				return path;
-			}
-		}
-
-		// Held only: the host's frame rate is EngineHost.FrameTime.
-		public static int targetFrameRate { get; set; } = -1;
-
 		internal static void SetPersistentDataPath(string path)
 		{
 			s_PersistentDataPath = string.IsNullOrEmpty(path) ? null : Path.GetFullPath(path);
@@ -99,13 +86,6 @@ namespace UnityEngine
 			{
 				cb(condition, stackTrace, type);
 			}
-		}
-
-		internal static void ResetState()
-		{
-			s_QuitRequested = false;
-			s_LoadedLevel = 0;
-			s_LoadedLevelName = null;
 		}
 	}
 }

@@ -16,10 +16,5 @@ namespace UnityEngine
 		public int frequency { get; set; }
 
 		public int channels { get; set; }
-
-		public int samples
-		{
-			get { return (int)(length * frequency); }
-		}
 	}
 }

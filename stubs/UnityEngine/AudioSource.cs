@@ -59,8 +59,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool mute { get; set; }
-
 		public bool playOnAwake { get; set; }
 
 		public float spatialBlend { get; set; }
@@ -79,11 +77,7 @@ namespace UnityEngine
 
 		public bool bypassReverbZones { get; set; }
 
-		public bool bypassEffects { get; set; }
-
 		public bool ignoreListenerPause { get; set; }
-
-		public bool ignoreListenerVolume { get; set; }
 
 		public float time
 		{
@@ -133,27 +127,6 @@ namespace UnityEngine
 			_startAt = Time.unscaledTime + delay;
 		}
 
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip == null)
-			{
-				return;
-			}
-			if (_clip == null)
-			{
-				_clip = clip;
-			}
-			if (!isPlaying)
-			{
-				Play();
-			}
-		}
-
 		public void Stop()
 		{
 			Advance();
@@ -170,12 +143,6 @@ namespace UnityEngine
 			{
 				_paused = true;
 			}
-		}
-
-		public void UnPause()
-		{
-			Advance();
-			_paused = false;
 		}
 
 		// A source with playOnAwake starts its clip whenever it becomes enabled on an active object.

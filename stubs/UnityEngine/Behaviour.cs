@@ -31,11 +31,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isActiveAndEnabled
-		{
-			get { return m_Enabled && m_GameObject != null && m_GameObject.activeInHierarchy && m_EnableSent; }
-		}
-
 		internal override bool IsEnabledForMessages
 		{
 			get { return m_Enabled; }

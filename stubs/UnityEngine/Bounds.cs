@@ -74,11 +74,6 @@ namespace UnityEngine
 			m_Extents += new Vector3(amount, amount, amount);
 		}
 
-		public void Expand(Vector3 amount)
-		{
-			m_Extents += amount * 0.5f;
-		}
-
 		public bool Contains(Vector3 point)
 		{
 			Vector3 lo = min;
@@ -93,51 +88,6 @@ namespace UnityEngine
 			Vector3 oLo = bounds.min;
 			Vector3 oHi = bounds.max;
 			return lo.x <= oHi.x && hi.x >= oLo.x && lo.y <= oHi.y && hi.y >= oLo.y && lo.z <= oHi.z && hi.z >= oLo.z;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			return IntersectRay(ray, out float distance);
-		}
-
-		// Slab test; distance is where the ray enters the box (negative when the origin is inside).
-		public bool IntersectRay(Ray ray, out float distance)
-		{
-			float tMin = float.NegativeInfinity;
-			float tMax = float.PositiveInfinity;
-			Vector3 lo = min;
-			Vector3 hi = max;
-			for (int i = 0; i < 3; i++)
-			{
-				float o = ray.origin[i];
-				float d = ray.direction[i];
-				if (Math.Abs(d) < 1e-12f)
-				{
-					if (o < lo[i] || o > hi[i])
-					{
-						distance = 0f;
-						return false;
-					}
-					continue;
-				}
-				float t1 = (lo[i] - o) / d;
-				float t2 = (hi[i] - o) / d;
-				if (t1 > t2)
-				{
-					float t = t1;
-					t1 = t2;
-					t2 = t;
-				}
-				tMin = Math.Max(tMin, t1);
-				tMax = Math.Min(tMax, t2);
-			}
-			if (tMax < Math.Max(tMin, 0f))
-			{
-				distance = 0f;
-				return false;
-			}
-			distance = tMin;
-			return true;
 		}
 
 		public Vector3 ClosestPoint(Vector3 point)

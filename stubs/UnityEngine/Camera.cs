@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine's Camera (UnityEngine): renders nothing, but its projection is real: the
 // world/screen/viewport conversions and rays are computed from the transform and a perspective or orthographic
 // projection over the screen (Screen.width/height) or the target texture. Camera.main is the first enabled camera
-// tagged "MainCamera" on an active object. Render/RenderToCubemap only clear the target to the background colour
+// tagged "MainCamera" on an active object. Render only clears the target to the background colour
 // when clearFlags is SolidColor.
 using System;
 using System.Collections.Generic;
@@ -61,11 +61,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static int allCamerasCount
-		{
-			get { return allCameras.Length; }
-		}
-
 		public float fieldOfView { get; set; }
 
 		public float nearClipPlane { get; set; }
@@ -89,8 +84,6 @@ namespace UnityEngine
 		public bool useOcclusionCulling { get; set; }
 
 		public bool layerCullSpherical { get; set; }
-
-		public bool hdr { get; set; }
 
 		// The normalised viewport rectangle (0..1 of the target).
 		public Rect rect { get; set; }
@@ -122,11 +115,6 @@ namespace UnityEngine
 				return r.height > 0f ? r.width / r.height : 1f;
 			}
 			set { m_Aspect = value; }
-		}
-
-		public void ResetAspect()
-		{
-			m_Aspect = -1f;
 		}
 
 		public Rect pixelRect
@@ -169,20 +157,6 @@ namespace UnityEngine
 		public Matrix4x4 cameraToWorldMatrix
 		{
 			get { return worldToCameraMatrix.inverse; }
-		}
-
-		public Matrix4x4 projectionMatrix
-		{
-			get
-			{
-				if (orthographic)
-				{
-					float h = orthographicSize;
-					float w = h * aspect;
-					return Matrix4x4.Ortho(-w, w, -h, h, nearClipPlane, farClipPlane);
-				}
-				return Matrix4x4.Perspective(fieldOfView, aspect, nearClipPlane, farClipPlane);
-			}
 		}
 
 		// x, y in 0..1 across the viewport, z the distance in front of the camera (world units).
@@ -298,24 +272,6 @@ namespace UnityEngine
 			if (clearFlags == CameraClearFlags.SolidColor)
 			{
 				cubemap.Fill(backgroundColor);
-			}
-			return true;
-		}
-
-		public bool RenderToCubemap(RenderTexture cubemap)
-		{
-			return RenderToCubemap(cubemap, 63);
-		}
-
-		public bool RenderToCubemap(RenderTexture cubemap, int faceMask)
-		{
-			if (cubemap == null)
-			{
-				return false;
-			}
-			if (clearFlags == CameraClearFlags.SolidColor)
-			{
-				cubemap.m_Fill = backgroundColor;
 			}
 			return true;
 		}

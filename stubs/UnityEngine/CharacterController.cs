@@ -31,8 +31,6 @@ namespace UnityEngine
 
 		public float skinWidth { get; set; }
 
-		public bool detectCollisions { get; set; } = true;
-
 		public bool isGrounded { get; private set; }
 
 		public Vector3 velocity { get; private set; }
@@ -131,15 +129,6 @@ namespace UnityEngine
 			velocity = dt > 0f ? (t.position - start) / dt : Vector3.zero;
 			UpdateTriggers();
 			return flags;
-		}
-
-		// Moves at speed (units per second) for this frame, falling with gravity; y of speed is ignored.
-		public bool SimpleMove(Vector3 speed)
-		{
-			float dt = Time.deltaTime;
-			Vector3 motion = new Vector3(speed.x, 0f, speed.z) * dt + Physics.gravity * dt;
-			Move(motion);
-			return isGrounded;
 		}
 
 		private void UpdateTriggers()

@@ -4,10 +4,5 @@ namespace UnityEngine
 {
 	public class CharacterJoint : Component
 	{
-		public Rigidbody connectedBody { get; set; }
-
-		public Vector3 anchor { get; set; }
-
-		public Vector3 axis { get; set; }
 	}
 }

@@ -17,17 +17,6 @@ namespace UnityEngine
 
 		public PhysicMaterial sharedMaterial { get; set; }
 
-		public PhysicMaterial material
-		{
-			get { return sharedMaterial; }
-			set { sharedMaterial = value; }
-		}
-
-		public Rigidbody attachedRigidbody
-		{
-			get { return gameObject != null ? gameObject.GetComponentInParent<Rigidbody>() : null; }
-		}
-
 		// World-space axis-aligned box around the shape.
 		public virtual Bounds bounds
 		{
@@ -37,11 +26,6 @@ namespace UnityEngine
 		public Vector3 ClosestPointOnBounds(Vector3 position)
 		{
 			return bounds.ClosestPoint(position);
-		}
-
-		public Vector3 ClosestPoint(Vector3 position)
-		{
-			return ClosestPointWorld(position);
 		}
 
 		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)

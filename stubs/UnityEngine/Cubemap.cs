@@ -30,15 +30,6 @@ namespace UnityEngine
 			return pixels[y * m_Width + x];
 		}
 
-		public void SetPixel(CubemapFace face, int x, int y, Color color)
-		{
-			Color[] pixels = Face(face);
-			if (pixels != null && x >= 0 && y >= 0 && x < m_Width && y < m_Width)
-			{
-				pixels[y * m_Width + x] = color;
-			}
-		}
-
 		public Color[] GetPixels(CubemapFace face)
 		{
 			return GetPixels(face, 0);
@@ -78,10 +69,6 @@ namespace UnityEngine
 		}
 
 		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
 		{
 		}
 

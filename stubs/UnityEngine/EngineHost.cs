@@ -1,5 +1,5 @@
 // The host of the stand-in Unity engine (no Unity counterpart): runs frames for a console program or a
-// test. One Step is one frame: the clock advances by FrameTime, then Start for new behaviours,
+// test. One Step is one frame: the clock advances by a 30th of a second, then Start for new behaviours,
 // FixedUpdate (as many fixed steps as the clock passed), Update, coroutines, Invokes, LateUpdate,
 // end-of-frame coroutines, pending Destroys, and scene loads. Messages (Awake, Update, ...) are found
 // by reflection on the component's own types (private ones too); an exception in one is logged with
@@ -81,32 +81,11 @@ namespace UnityEngine
 
 		// ---- what a host sets ----
 
-		/// <summary>Seconds one Step advances the clock (before Time.timeScale). Default 1/30.</summary>
-		public static float FrameTime
-		{
-			get { return s_FrameTime; }
-			set { s_FrameTime = value > 0f ? value : s_FrameTime; }
-		}
-
 		/// <summary>Application.persistentDataPath: created on demand; default &lt;base dir&gt;/persistent.</summary>
 		public static string PersistentDataPath
 		{
 			get { return Application.persistentDataPath; }
 			set { Application.SetPersistentDataPath(value); }
-		}
-
-		/// <summary>Folder Resources.Load reads; default &lt;base dir&gt;/Resources.</summary>
-		public static string ResourcesPath
-		{
-			get { return Resources.RootPath; }
-			set { Resources.RootPath = value; }
-		}
-
-		/// <summary>The build's scene list: SceneManager maps names to build indexes with it. The
-		/// first is the scene the engine starts in. A scene loaded by a name not listed is added.</summary>
-		public static List<string> SceneNames
-		{
-			get { return SceneManager.s_BuildNames; }
 		}
 
 		/// <summary>False silences Debug output on the console (Application.logMessageReceived still fires).</summary>
@@ -116,11 +95,6 @@ namespace UnityEngine
 		public static bool QuitRequested
 		{
 			get { return Application.s_QuitRequested; }
-		}
-
-		public static bool InFrame
-		{
-			get { return s_InStep; }
 		}
 
 		// ---- running ----
@@ -233,63 +207,11 @@ namespace UnityEngine
 			}
 		}
 
-		/// <summary>Destroys every object of every scene and DontDestroyOnLoad and every live
-		/// ScriptableObject (OnDisable/OnDestroy run), stops coroutines and Invokes, destroys and forgets
-		/// the cached Resources assets, forgets PlayerPrefs in memory (the next access reads the file of
-		/// the current PersistentDataPath), zeroes Time and starts again in scene SceneNames[0], so a
-		/// test can boot the game again. FrameTime, paths, SceneNames, platform and Screen stay.</summary>
-		public static void Reset()
-		{
-			if (s_InStep)
-			{
-				throw new InvalidOperationException("EngineHost.Reset was called from inside a frame.");
-			}
-			foreach (SceneManager.SceneRecord rec in SceneManager.AllRecords())
-			{
-				foreach (GameObject root in rec.roots.ToArray())
-				{
-					DestroyNow(root);
-				}
-			}
-			foreach (GameObject go in s_SceneObjects.ToArray())
-			{
-				DestroyNow(go);
-			}
-			foreach (WeakReference<ScriptableObject> w in s_ScriptableObjects.ToArray())
-			{
-				ScriptableObject so;
-				if (w.TryGetTarget(out so))
-				{
-					DestroyNow(so);
-				}
-			}
-			s_SceneObjects.Clear();
-			s_FrameComponents.Clear();
-			s_StartQueue.Clear();
-			s_Coroutines.Clear();
-			s_Invokes.Clear();
-			s_Destroys.Clear();
-			s_ScriptableObjects.Clear();
-			s_Requests.Clear();
-			s_QuitSent = false;
-			Time.Reset();
-			Resources.ClearCache();
-			PlayerPrefs.ResetMemory();
-			SceneManager.ResetScenes();
-			Application.ResetState();
-		}
-
 		/// <summary>Sends OnApplicationPause(paused) to every live behaviour, as a phone does when the
 		/// app goes to the background and back.</summary>
 		public static void SendApplicationPause(bool paused)
 		{
 			SendToAll("OnApplicationPause", paused, true);
-		}
-
-		/// <summary>Sends OnApplicationFocus(focus) to every live behaviour.</summary>
-		public static void SendApplicationFocus(bool focus)
-		{
-			SendToAll("OnApplicationFocus", focus, true);
 		}
 
 		private static void SendToAll(string message, object arg, bool hasArg)
@@ -1190,18 +1112,6 @@ namespace UnityEngine
 					e.cancelled = true;
 				}
 			}
-		}
-
-		internal static bool IsInvoking(MonoBehaviour owner, string methodName)
-		{
-			foreach (InvokeEntry e in s_Invokes)
-			{
-				if (!e.cancelled && ReferenceEquals(e.owner, owner) && (methodName == null || e.method == methodName))
-				{
-					return true;
-				}
-			}
-			return false;
 		}
 
 		// ---- asynchronous resource requests: done the frame after they were made ----

@@ -11,23 +11,6 @@ namespace UnityEngine
 			type = EventType.Layout;
 		}
 
-		public Event(Event other)
-		{
-			if (other != null)
-			{
-				type = other.type;
-				mousePosition = other.mousePosition;
-				delta = other.delta;
-				button = other.button;
-				keyCode = other.keyCode;
-				character = other.character;
-				clickCount = other.clickCount;
-				shift = other.shift;
-				control = other.control;
-				alt = other.alt;
-			}
-		}
-
 		public static Event current
 		{
 			get { return s_Current; }
@@ -42,18 +25,6 @@ namespace UnityEngine
 
 		public int button { get; set; }
 
-		public KeyCode keyCode { get; set; }
-
-		public char character { get; set; }
-
-		public int clickCount { get; set; }
-
-		public bool shift { get; set; }
-
-		public bool control { get; set; }
-
-		public bool alt { get; set; }
-
 		public bool isMouse
 		{
 			get
@@ -61,16 +32,6 @@ namespace UnityEngine
 				return type == EventType.MouseDown || type == EventType.MouseUp || type == EventType.MouseMove
 					|| type == EventType.MouseDrag || type == EventType.ScrollWheel;
 			}
-		}
-
-		public bool isKey
-		{
-			get { return type == EventType.KeyDown || type == EventType.KeyUp; }
-		}
-
-		public void Use()
-		{
-			type = EventType.Used;
 		}
 	}
 }

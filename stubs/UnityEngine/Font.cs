@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Font (UnityEngine): a font asset with its material; renders no glyphs.
+// Stand-in for the Unity engine's Font (UnityEngine): a font asset; renders no glyphs.
 namespace UnityEngine
 {
 	public class Font : Object
@@ -6,14 +6,5 @@ namespace UnityEngine
 		public Font()
 		{
 		}
-
-		public Font(string name)
-		{
-			this.name = name;
-		}
-
-		public Material material { get; set; }
-
-		public int fontSize { get; set; }
 	}
 }

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's immediate-mode GUI (UnityEngine): draws nothing and is never clicked. Buttons
-// return false, sliders, toggles and text fields return the value given, scroll views the position given; the
-// colour, matrix and skin settings are held.
+// return false, sliders the value given, scroll views the position given; the colour, matrix and skin settings
+// are held.
 namespace UnityEngine
 {
 	public static class GUI
@@ -26,10 +26,6 @@ namespace UnityEngine
 
 		public static bool enabled { get; set; }
 
-		public static bool changed { get; set; }
-
-		public static int depth { get; set; }
-
 		// Setting null goes back to the default skin.
 		public static GUISkin skin
 		{
@@ -53,15 +49,7 @@ namespace UnityEngine
 		{
 		}
 
-		public static void Label(Rect position, Texture image)
-		{
-		}
-
 		public static void Box(Rect position, string text)
-		{
-		}
-
-		public static void Box(Rect position, string text, GUIStyle style)
 		{
 		}
 
@@ -75,37 +63,7 @@ namespace UnityEngine
 			return false;
 		}
 
-		public static bool Button(Rect position, Texture image)
-		{
-			return false;
-		}
-
-		public static bool Toggle(Rect position, bool value, string text)
-		{
-			return value;
-		}
-
-		public static string TextField(Rect position, string text)
-		{
-			return text;
-		}
-
-		public static string TextArea(Rect position, string text)
-		{
-			return text;
-		}
-
 		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue)
-		{
-			return value;
-		}
-
-		public static float HorizontalSlider(Rect position, float value, float leftValue, float rightValue, GUIStyle slider, GUIStyle thumb)
-		{
-			return value;
-		}
-
-		public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue)
 		{
 			return value;
 		}
@@ -120,14 +78,6 @@ namespace UnityEngine
 		}
 
 		public static void EndScrollView()
-		{
-		}
-
-		public static void BeginGroup(Rect position)
-		{
-		}
-
-		public static void EndGroup()
 		{
 		}
 	}

@@ -19,8 +19,6 @@ namespace UnityEngine
 			scrollView = Named("scrollview");
 		}
 
-		public Font font { get; set; }
-
 		public GUIStyle box { get; set; }
 
 		public GUIStyle label { get; set; }

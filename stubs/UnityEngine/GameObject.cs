@@ -66,11 +66,6 @@ namespace UnityEngine
 			get { return this; }
 		}
 
-		public Scene scene
-		{
-			get { return sceneRecord != null ? new Scene(sceneRecord.handle) : default(Scene); }
-		}
-
 		public int layer
 		{
 			get { return m_Layer; }
@@ -108,13 +103,6 @@ namespace UnityEngine
 			}
 		}
 
-		[Obsolete("GameObject.active is obsolete. Use GameObject.SetActive(), GameObject.activeSelf or GameObject.activeInHierarchy.")]
-		public bool active
-		{
-			get { return activeInHierarchy; }
-			set { SetActive(value); }
-		}
-
 		// Live: in a scene, active in the hierarchy and not destroyed. Only live objects get messages.
 		internal bool IsLive
 		{
@@ -139,16 +127,6 @@ namespace UnityEngine
 			{
 				EngineHost.DeactivateHierarchy(this);
 			}
-		}
-
-		[Obsolete("gameObject.SetActiveRecursively() is obsolete. Use GameObject.SetActive(), which is now inherited by children.")]
-		public void SetActiveRecursively(bool state)
-		{
-			foreach (Transform t in transform)
-			{
-				t.gameObject.SetActiveRecursively(state);
-			}
-			SetActive(state);
 		}
 
 		// ---- components ----
@@ -250,18 +228,6 @@ namespace UnityEngine
 			return null;
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_Components)
-			{
-				if (Usable(c) && (c.GetType().Name == type || c.GetType().FullName == type))
-				{
-					return c;
-				}
-			}
-			return null;
-		}
-
 		public T[] GetComponents<T>()
 		{
 			List<T> list = new List<T>();
@@ -279,13 +245,6 @@ namespace UnityEngine
 					results.Add((T)(object)c);
 				}
 			}
-		}
-
-		public Component[] GetComponents(Type type)
-		{
-			List<Component> list = new List<Component>();
-			CollectComponents(type, list);
-			return ToComponentArray(list, type);
 		}
 
 		internal void CollectComponents(Type type, List<Component> list)
@@ -323,11 +282,6 @@ namespace UnityEngine
 			return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			return GetComponentInChildren(type, false);
-		}
-
 		public Component GetComponentInChildren(Type type, bool includeInactive)
 		{
 			if (!includeInactive && !activeInHierarchy)
@@ -360,11 +314,6 @@ namespace UnityEngine
 			List<T> list = new List<T>();
 			GetComponentsInChildren(includeInactive, list);
 			return list.ToArray();
-		}
-
-		public void GetComponentsInChildren<T>(List<T> results)
-		{
-			GetComponentsInChildren(false, results);
 		}
 
 		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
@@ -413,11 +362,6 @@ namespace UnityEngine
 			return (T)(object)GetComponentInParent(typeof(T), includeInactive);
 		}
 
-		public Component GetComponentInParent(Type type)
-		{
-			return GetComponentInParent(type, false);
-		}
-
 		public Component GetComponentInParent(Type type, bool includeInactive)
 		{
 			for (Transform t = m_Transform; t != null; t = t.parentRaw)
@@ -433,34 +377,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public T[] GetComponentsInParent<T>()
-		{
-			return GetComponentsInParent<T>(false);
-		}
-
-		public T[] GetComponentsInParent<T>(bool includeInactive)
-		{
-			List<T> res = new List<T>();
-			foreach (Component c in GetComponentsInParent(typeof(T), includeInactive))
-			{
-				res.Add((T)(object)c);
-			}
-			return res.ToArray();
-		}
-
-		public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
-		{
-			List<Component> list = new List<Component>();
-			for (Transform t = m_Transform; t != null; t = t.parentRaw)
-			{
-				if (includeInactive || t.gameObject.activeInHierarchy)
-				{
-					t.gameObject.CollectComponents(type, list);
-				}
-			}
-			return ToComponentArray(list, type);
 		}
 
 		// ---- messages ----
@@ -484,62 +400,6 @@ namespace UnityEngine
 		{
 			bool found = SendToSelf(methodName, value);
 			ReportNoReceiver(found, methodName, options);
-		}
-
-		public void SendMessageUpwards(string methodName)
-		{
-			SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, object value)
-		{
-			SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver);
-		}
-
-		public void SendMessageUpwards(string methodName, SendMessageOptions options)
-		{
-			SendMessageUpwards(methodName, null, options);
-		}
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool found = false;
-			for (Transform t = m_Transform; t != null; t = t.parentRaw)
-			{
-				found |= t.gameObject.SendToSelf(methodName, value);
-			}
-			ReportNoReceiver(found, methodName, options);
-		}
-
-		public void BroadcastMessage(string methodName)
-		{
-			BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter)
-		{
-			BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options)
-		{
-			BroadcastMessage(methodName, null, options);
-		}
-
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
-		{
-			bool found = Broadcast(methodName, parameter);
-			ReportNoReceiver(found, methodName, options);
-		}
-
-		private bool Broadcast(string methodName, object parameter)
-		{
-			bool found = SendToSelf(methodName, parameter);
-			foreach (Transform child in m_Transform.children)
-			{
-				found |= child.gameObject.Broadcast(methodName, parameter);
-			}
-			return found;
 		}
 
 		private bool SendToSelf(string methodName, object value)
@@ -604,11 +464,6 @@ namespace UnityEngine
 				}
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag)
-		{
-			return FindGameObjectWithTag(tag);
 		}
 
 		public static GameObject FindGameObjectWithTag(string tag)

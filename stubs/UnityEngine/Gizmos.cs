@@ -17,10 +17,6 @@ namespace UnityEngine
 		{
 		}
 
-		public static void DrawRay(Vector3 from, Vector3 direction)
-		{
-		}
-
 		public static void DrawCube(Vector3 center, Vector3 size)
 		{
 		}
@@ -50,14 +46,6 @@ namespace UnityEngine
 		}
 
 		public static void DrawMesh(Mesh mesh, Vector3 position)
-		{
-		}
-
-		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation)
-		{
-		}
-
-		public static void DrawMesh(Mesh mesh, Vector3 position, Quaternion rotation, Vector3 scale)
 		{
 		}
 	}

@@ -23,26 +23,6 @@ namespace UnityEngine
 			new GradientAlphaKey(1f, 1f)
 		};
 
-		[JsonProperty("colorKeys")]
-		public GradientColorKey[] colorKeys
-		{
-			get => (GradientColorKey[])m_ColorKeys.Clone();
-			set => m_ColorKeys = value == null ? new GradientColorKey[0] : value.OrderBy(k => k.time).ToArray();
-		}
-
-		[JsonProperty("alphaKeys")]
-		public GradientAlphaKey[] alphaKeys
-		{
-			get => (GradientAlphaKey[])m_AlphaKeys.Clone();
-			set => m_AlphaKeys = value == null ? new GradientAlphaKey[0] : value.OrderBy(k => k.time).ToArray();
-		}
-
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-		{
-			this.colorKeys = colorKeys;
-			this.alphaKeys = alphaKeys;
-		}
-
 		public Color Evaluate(float time)
 		{
 			Color c = EvaluateColor(time);

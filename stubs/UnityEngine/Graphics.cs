@@ -27,21 +27,5 @@ namespace UnityEngine
 		public static void DrawMeshNow(Mesh mesh, Matrix4x4 matrix)
 		{
 		}
-
-		public static void DrawMeshNow(Mesh mesh, Matrix4x4 matrix, int materialIndex)
-		{
-		}
-
-		public static void DrawMeshNow(Mesh mesh, Vector3 position, Quaternion rotation)
-		{
-		}
-
-		public static void DrawMesh(Mesh mesh, Matrix4x4 matrix, Material material, int layer)
-		{
-		}
-
-		public static void DrawTexture(Rect screenRect, Texture texture)
-		{
-		}
 	}
 }

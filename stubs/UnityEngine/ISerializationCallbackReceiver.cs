@@ -4,8 +4,6 @@ namespace UnityEngine
 {
 	public interface ISerializationCallbackReceiver
 	{
-		void OnBeforeSerialize();
-
 		void OnAfterDeserialize();
 	}
 }

@@ -1,8 +1,8 @@
-// Stand-in for the Unity engine's Input (UnityEngine): no devices; a test or host feeds keys, mouse buttons, the
-// mouse position, touches and axes through the Feed/Set methods below. What is fed takes effect in the next frame
+// Stand-in for the Unity engine's Input (UnityEngine): no devices; a test or host feeds keys and touches
+// through the Feed methods below. What is fed takes effect in the next frame
 // (the first frame whose Time.frameCount is past the one it was fed in): a key fed down reads GetKeyDown in that
 // frame and GetKey until fed up, then GetKeyUp for one frame. Touches persist: a Began or Moved touch reads
-// Stationary in later frames until moved or ended, and an Ended/Canceled touch is gone the frame after. While
+// Stationary in later frames until moved or ended, and an Ended touch is gone the frame after. While
 // simulateMouseWithTouches is on, the first touch also drives mouse button 0 and the mouse position.
 using System;
 using System.Collections.Generic;
@@ -15,7 +15,6 @@ namespace UnityEngine
 		private static readonly HashSet<KeyCode> s_Down = new HashSet<KeyCode>();
 		private static readonly HashSet<KeyCode> s_Up = new HashSet<KeyCode>();
 		private static readonly List<Touch> s_Touches = new List<Touch>();
-		private static readonly Dictionary<string, float> s_Axes = new Dictionary<string, float>();
 		private static readonly List<Pending> s_Pending = new List<Pending>();
 		private static Vector3 s_MousePosition;
 		private static int s_Frame = -1;
@@ -37,18 +36,6 @@ namespace UnityEngine
 
 		public static bool simulateMouseWithTouches { get; set; }
 
-		public static Vector3 acceleration { get; set; }
-
-		public static bool touchSupported
-		{
-			get { return true; }
-		}
-
-		public static bool mousePresent
-		{
-			get { return true; }
-		}
-
 		public static Vector3 mousePosition
 		{
 			get
@@ -58,39 +45,12 @@ namespace UnityEngine
 			}
 		}
 
-		public static bool anyKey
-		{
-			get
-			{
-				Sync();
-				return s_Held.Count > 0;
-			}
-		}
-
-		public static bool anyKeyDown
-		{
-			get
-			{
-				Sync();
-				return s_Down.Count > 0;
-			}
-		}
-
 		public static int touchCount
 		{
 			get
 			{
 				Sync();
 				return s_Touches.Count;
-			}
-		}
-
-		public static Touch[] touches
-		{
-			get
-			{
-				Sync();
-				return s_Touches.ToArray();
 			}
 		}
 
@@ -137,15 +97,10 @@ namespace UnityEngine
 			return GetKeyUp(MouseKey(button));
 		}
 
-		// A value fed with SetAxis, else "Horizontal"/"Vertical" from the held arrow or WASD keys, else 0.
+		// "Horizontal"/"Vertical" from the held arrow or WASD keys, else 0.
 		public static float GetAxis(string axisName)
 		{
 			Sync();
-			float v;
-			if (axisName != null && s_Axes.TryGetValue(axisName, out v))
-			{
-				return v;
-			}
 			if (axisName == "Horizontal")
 			{
 				return KeyAxis(KeyCode.RightArrow, KeyCode.D, KeyCode.LeftArrow, KeyCode.A);
@@ -155,20 +110,6 @@ namespace UnityEngine
 				return KeyAxis(KeyCode.UpArrow, KeyCode.W, KeyCode.DownArrow, KeyCode.S);
 			}
 			return 0f;
-		}
-
-		public static float GetAxisRaw(string axisName)
-		{
-			return GetAxis(axisName);
-		}
-
-		public static void ResetInputAxes()
-		{
-			Sync();
-			s_Held.Clear();
-			s_Down.Clear();
-			s_Up.Clear();
-			s_Axes.Clear();
 		}
 
 		// ---- feeding (not part of the engine's API) ----
@@ -184,17 +125,6 @@ namespace UnityEngine
 		{
 			Queue(0, () => SetHeld(key, true));
 			Queue(1, () => SetHeld(key, false));
-		}
-
-		// Mouse button 0, 1 or 2 goes down or up in the next frame.
-		public static void FeedMouseButton(int button, bool down)
-		{
-			FeedKey(MouseKey(button), down);
-		}
-
-		public static void FeedMousePosition(Vector3 position)
-		{
-			Queue(0, () => s_MousePosition = position);
 		}
 
 		// A finger touches down (phase Began) at the position in the next frame.
@@ -232,29 +162,6 @@ namespace UnityEngine
 		public static void FeedTouchEnd(int fingerId)
 		{
 			Queue(0, () => EndTouch(fingerId, TouchPhase.Ended));
-		}
-
-		public static void FeedTouchCancel(int fingerId)
-		{
-			Queue(0, () => EndTouch(fingerId, TouchPhase.Canceled));
-		}
-
-		// Read by GetAxis from the next frame on, until set again.
-		public static void FeedAxis(string axisName, float value)
-		{
-			Queue(0, () => s_Axes[axisName] = value);
-		}
-
-		// Drops everything fed and held: no keys, buttons, touches or axes.
-		public static void ResetFeed()
-		{
-			s_Pending.Clear();
-			s_Held.Clear();
-			s_Down.Clear();
-			s_Up.Clear();
-			s_Touches.Clear();
-			s_Axes.Clear();
-			s_MousePosition = Vector3.zero;
 		}
 
 		private static void Queue(int delay, Action apply)

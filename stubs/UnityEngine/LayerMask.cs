@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's LayerMask (UnityEngine): a 32-bit mask of layers, converting to and
-// from int, and the project's table of layer names (settable through SetLayerName).
+// Stand-in for the Unity engine's LayerMask (UnityEngine): a 32-bit mask of layers, made from an int,
+// and the project's table of layer names.
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
@@ -20,8 +20,6 @@ namespace UnityEngine
 			get => m_Mask;
 			set => m_Mask = value;
 		}
-
-		public static implicit operator int(LayerMask mask) => mask.m_Mask;
 
 		public static implicit operator LayerMask(int intVal)
 		{
@@ -45,40 +43,6 @@ namespace UnityEngine
 				}
 			}
 			return -1;
-		}
-
-		// "" for an unnamed layer or an index outside 0..31.
-		public static string LayerToName(int layer)
-		{
-			return layer >= 0 && layer < s_Names.Length ? s_Names[layer] ?? "" : "";
-		}
-
-		public static int GetMask(params string[] layerNames)
-		{
-			if (layerNames == null)
-			{
-				throw new ArgumentNullException(nameof(layerNames));
-			}
-			int mask = 0;
-			foreach (string name in layerNames)
-			{
-				int layer = NameToLayer(name);
-				if (layer != -1)
-				{
-					mask |= 1 << layer;
-				}
-			}
-			return mask;
-		}
-
-		// Names a layer (0..31) of the stand-in's table, as the project's tag-and-layer settings would.
-		public static void SetLayerName(int layer, string layerName)
-		{
-			if (layer < 0 || layer >= s_Names.Length)
-			{
-				throw new ArgumentOutOfRangeException(nameof(layer));
-			}
-			s_Names[layer] = layerName ?? "";
 		}
 
 		// Unity's built-in layers 0..5; the project's own layers from 8 on are a guess that keeps the

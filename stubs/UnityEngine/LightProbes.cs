@@ -3,9 +3,5 @@ namespace UnityEngine
 {
 	public class LightProbes : Object
 	{
-		public int count
-		{
-			get { return 0; }
-		}
 	}
 }

@@ -55,38 +55,11 @@ namespace UnityEngine
 			set { SetTextureOffset("_MainTex", value); }
 		}
 
-		public Vector2 mainTextureScale
-		{
-			get { return GetTextureScale("_MainTex"); }
-			set { SetTextureScale("_MainTex", value); }
-		}
-
 		// -1 (the default) means the shader's queue, read as Geometry (2000).
 		public int renderQueue
 		{
 			get { return m_RenderQueue >= 0 ? m_RenderQueue : 2000; }
 			set { m_RenderQueue = value; }
-		}
-
-		public string[] shaderKeywords
-		{
-			get { return new List<string>(Bag.keywords).ToArray(); }
-			set
-			{
-				Bag.keywords.Clear();
-				if (value != null)
-				{
-					foreach (string k in value)
-					{
-						Bag.keywords.Add(k);
-					}
-				}
-			}
-		}
-
-		public int passCount
-		{
-			get { return 1; }
 		}
 
 		private PropertyBag Bag
@@ -113,19 +86,9 @@ namespace UnityEngine
 			return propertyName != null && (b.values.ContainsKey(propertyName) || b.offsets.ContainsKey(propertyName) || b.scales.ContainsKey(propertyName));
 		}
 
-		public bool HasProperty(int nameID)
-		{
-			return HasProperty(Shader.IdToName(nameID));
-		}
-
 		public void SetFloat(string name, float value)
 		{
 			Bag.values[name] = value;
-		}
-
-		public void SetFloat(int nameID, float value)
-		{
-			SetFloat(Shader.IdToName(nameID), value);
 		}
 
 		public float GetFloat(string name)
@@ -145,39 +108,14 @@ namespace UnityEngine
 			return 0f;
 		}
 
-		public float GetFloat(int nameID)
-		{
-			return GetFloat(Shader.IdToName(nameID));
-		}
-
 		public void SetInt(string name, int value)
 		{
 			SetFloat(name, value);
 		}
 
-		public void SetInt(int nameID, int value)
-		{
-			SetFloat(nameID, value);
-		}
-
-		public int GetInt(string name)
-		{
-			return (int)GetFloat(name);
-		}
-
-		public int GetInt(int nameID)
-		{
-			return (int)GetFloat(nameID);
-		}
-
 		public void SetColor(string name, Color value)
 		{
 			Bag.values[name] = value;
-		}
-
-		public void SetColor(int nameID, Color value)
-		{
-			SetColor(Shader.IdToName(nameID), value);
 		}
 
 		public Color GetColor(string name)
@@ -197,19 +135,9 @@ namespace UnityEngine
 			return new Color(0f, 0f, 0f, 0f);
 		}
 
-		public Color GetColor(int nameID)
-		{
-			return GetColor(Shader.IdToName(nameID));
-		}
-
 		public void SetVector(string name, Vector4 value)
 		{
 			Bag.values[name] = value;
-		}
-
-		public void SetVector(int nameID, Vector4 value)
-		{
-			SetVector(Shader.IdToName(nameID), value);
 		}
 
 		public Vector4 GetVector(string name)
@@ -229,19 +157,9 @@ namespace UnityEngine
 			return Vector4.zero;
 		}
 
-		public Vector4 GetVector(int nameID)
-		{
-			return GetVector(Shader.IdToName(nameID));
-		}
-
 		public void SetTexture(string name, Texture value)
 		{
 			Bag.values[name] = value;
-		}
-
-		public void SetTexture(int nameID, Texture value)
-		{
-			SetTexture(Shader.IdToName(nameID), value);
 		}
 
 		public Texture GetTexture(string name)
@@ -250,19 +168,9 @@ namespace UnityEngine
 			return Bag.values.TryGetValue(name, out v) ? v as Texture : null;
 		}
 
-		public Texture GetTexture(int nameID)
-		{
-			return GetTexture(Shader.IdToName(nameID));
-		}
-
 		public void SetMatrix(string name, Matrix4x4 value)
 		{
 			Bag.values[name] = value;
-		}
-
-		public void SetMatrix(int nameID, Matrix4x4 value)
-		{
-			SetMatrix(Shader.IdToName(nameID), value);
 		}
 
 		public Matrix4x4 GetMatrix(string name)

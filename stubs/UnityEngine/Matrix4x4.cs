@@ -95,45 +95,9 @@ namespace UnityEngine
 			}
 		}
 
-		public Matrix4x4 transpose
-		{
-			get
-			{
-				Matrix4x4 t = new Matrix4x4();
-				for (int r = 0; r < 4; r++)
-				{
-					for (int c = 0; c < 4; c++)
-					{
-						t[r, c] = this[c, r];
-					}
-				}
-				return t;
-			}
-		}
-
 		public Matrix4x4 inverse => Inverse(this);
-		public float determinant => Determinant(this);
-
-		public bool isIdentity => this == identity;
 
 		public Vector4 GetColumn(int index) => new Vector4(this[0, index], this[1, index], this[2, index], this[3, index]);
-		public Vector4 GetRow(int index) => new Vector4(this[index, 0], this[index, 1], this[index, 2], this[index, 3]);
-
-		public void SetColumn(int index, Vector4 column)
-		{
-			this[0, index] = column.x;
-			this[1, index] = column.y;
-			this[2, index] = column.z;
-			this[3, index] = column.w;
-		}
-
-		public void SetRow(int index, Vector4 row)
-		{
-			this[index, 0] = row.x;
-			this[index, 1] = row.y;
-			this[index, 2] = row.z;
-			this[index, 3] = row.w;
-		}
 
 		public void SetTRS(Vector3 pos, Quaternion q, Vector3 s)
 		{
@@ -167,15 +131,6 @@ namespace UnityEngine
 				m20 * vector.x + m21 * vector.y + m22 * vector.z);
 		}
 
-		public static Matrix4x4 Translate(Vector3 vector)
-		{
-			Matrix4x4 m = identity;
-			m.m03 = vector.x;
-			m.m13 = vector.y;
-			m.m23 = vector.z;
-			return m;
-		}
-
 		public static Matrix4x4 Scale(Vector3 vector)
 		{
 			Matrix4x4 m = identity;
@@ -184,8 +139,6 @@ namespace UnityEngine
 			m.m22 = vector.z;
 			return m;
 		}
-
-		public static Matrix4x4 Rotate(Quaternion q) => TRS(Vector3.zero, q, Vector3.one);
 
 		// Scales first, then rotates, then translates.
 		public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
@@ -198,48 +151,6 @@ namespace UnityEngine
 				new Vector4(up.x, up.y, up.z, 0f),
 				new Vector4(forward.x, forward.y, forward.z, 0f),
 				new Vector4(pos.x, pos.y, pos.z, 1f));
-		}
-
-		// OpenGL-style projection (clip z from -1 at near to 1 at far), camera looking down -z.
-		public static Matrix4x4 Perspective(float fov, float aspect, float zNear, float zFar)
-		{
-			float f = 1f / (float)Math.Tan(fov * Mathf.Deg2Rad * 0.5f);
-			Matrix4x4 m = new Matrix4x4();
-			m.m00 = f / aspect;
-			m.m11 = f;
-			m.m22 = (zFar + zNear) / (zNear - zFar);
-			m.m23 = 2f * zFar * zNear / (zNear - zFar);
-			m.m32 = -1f;
-			return m;
-		}
-
-		public static Matrix4x4 Ortho(float left, float right, float bottom, float top, float zNear, float zFar)
-		{
-			Matrix4x4 m = identity;
-			m.m00 = 2f / (right - left);
-			m.m11 = 2f / (top - bottom);
-			m.m22 = -2f / (zFar - zNear);
-			m.m03 = -(right + left) / (right - left);
-			m.m13 = -(top + bottom) / (top - bottom);
-			m.m23 = -(zFar + zNear) / (zFar - zNear);
-			return m;
-		}
-
-		public static float Determinant(Matrix4x4 m)
-		{
-			float s0 = m.m00 * m.m11 - m.m10 * m.m01;
-			float s1 = m.m00 * m.m12 - m.m10 * m.m02;
-			float s2 = m.m00 * m.m13 - m.m10 * m.m03;
-			float s3 = m.m01 * m.m12 - m.m11 * m.m02;
-			float s4 = m.m01 * m.m13 - m.m11 * m.m03;
-			float s5 = m.m02 * m.m13 - m.m12 * m.m03;
-			float c5 = m.m22 * m.m33 - m.m32 * m.m23;
-			float c4 = m.m21 * m.m33 - m.m31 * m.m23;
-			float c3 = m.m21 * m.m32 - m.m31 * m.m22;
-			float c2 = m.m20 * m.m33 - m.m30 * m.m23;
-			float c1 = m.m20 * m.m32 - m.m30 * m.m22;
-			float c0 = m.m20 * m.m31 - m.m30 * m.m21;
-			return s0 * c5 - s1 * c4 + s2 * c3 + s3 * c2 - s4 * c1 + s5 * c0;
 		}
 
 		// Cofactor expansion by 2x2 sub-determinants; a singular matrix gives the zero matrix.
@@ -294,15 +205,6 @@ namespace UnityEngine
 				}
 			}
 			return r;
-		}
-
-		public static Vector4 operator *(Matrix4x4 m, Vector4 v)
-		{
-			return new Vector4(
-				m.m00 * v.x + m.m01 * v.y + m.m02 * v.z + m.m03 * v.w,
-				m.m10 * v.x + m.m11 * v.y + m.m12 * v.z + m.m13 * v.w,
-				m.m20 * v.x + m.m21 * v.y + m.m22 * v.z + m.m23 * v.w,
-				m.m30 * v.x + m.m31 * v.y + m.m32 * v.z + m.m33 * v.w);
 		}
 
 		public static bool operator ==(Matrix4x4 lhs, Matrix4x4 rhs)

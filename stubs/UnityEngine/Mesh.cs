@@ -82,23 +82,6 @@ namespace UnityEngine
 			}
 		}
 
-		public int subMeshCount
-		{
-			get { return SubMeshes.Count; }
-			set
-			{
-				int count = Math.Max(0, value);
-				while (SubMeshes.Count < count)
-				{
-					m_SubMeshes.Add(new int[0]);
-				}
-				if (m_SubMeshes.Count > count)
-				{
-					m_SubMeshes.RemoveRange(count, m_SubMeshes.Count - count);
-				}
-			}
-		}
-
 		public Bounds bounds
 		{
 			get { return m_Bounds; }
@@ -112,25 +95,6 @@ namespace UnityEngine
 				throw new IndexOutOfRangeException("Failed getting triangles. Submesh index is out of bounds.");
 			}
 			return Copy(m_SubMeshes[submesh]);
-		}
-
-		public int[] GetIndices(int submesh)
-		{
-			return GetTriangles(submesh);
-		}
-
-		public void SetTriangles(int[] triangles, int submesh)
-		{
-			if (submesh < 0)
-			{
-				throw new IndexOutOfRangeException("Failed setting triangles. Submesh index is out of bounds.");
-			}
-			if (submesh >= SubMeshes.Count)
-			{
-				subMeshCount = submesh + 1;
-			}
-			m_SubMeshes[submesh] = Copy(triangles);
-			RecalculateBounds();
 		}
 
 		public void Clear()
@@ -197,30 +161,13 @@ namespace UnityEngine
 			m_Normals = n;
 		}
 
-		public void RecalculateTangents()
-		{
-		}
-
 		public void Optimize()
-		{
-		}
-
-		public void MarkDynamic()
-		{
-		}
-
-		public void UploadMeshData(bool markNoLongerReadable)
 		{
 		}
 
 		public void CombineMeshes(CombineInstance[] combine)
 		{
 			CombineMeshes(combine, true, true);
-		}
-
-		public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes)
-		{
-			CombineMeshes(combine, mergeSubMeshes, true);
 		}
 
 		// Appends every instance's vertices (moved by its matrix when useMatrices) and triangles; a missing

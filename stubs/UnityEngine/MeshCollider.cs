@@ -24,8 +24,6 @@ namespace UnityEngine
 			set { m_Mesh = value; }
 		}
 
-		public bool convex { get; set; }
-
 		public override Bounds bounds
 		{
 			get

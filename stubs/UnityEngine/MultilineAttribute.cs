@@ -12,10 +12,5 @@ namespace UnityEngine
 		{
 			lines = 3;
 		}
-
-		public MultilineAttribute(int lines)
-		{
-			this.lines = lines;
-		}
 	}
 }

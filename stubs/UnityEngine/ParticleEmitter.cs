@@ -23,16 +23,6 @@ namespace UnityEngine
 			m_Stamp = Time.time;
 		}
 
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set
-			{
-				Advance();
-				m_Enabled = value;
-			}
-		}
-
 		public bool emit { get; set; }
 
 		public float minEnergy { get; set; }
@@ -80,20 +70,6 @@ namespace UnityEngine
 		{
 			Advance();
 			m_Sim.Clear();
-		}
-
-		public void Emit()
-		{
-			Emit((int)Math.Round((minEmission + maxEmission) * 0.5f));
-		}
-
-		public void Emit(int count)
-		{
-			Advance();
-			for (int i = 0; i < count; i++)
-			{
-				Spawn();
-			}
 		}
 
 		public void Simulate(float deltaTime)

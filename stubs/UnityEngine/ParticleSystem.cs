@@ -67,8 +67,6 @@ namespace UnityEngine
 
 		public float playbackSpeed { get; set; }
 
-		public uint randomSeed { get; set; }
-
 		public EmissionModule emission
 		{
 			get { return new EmissionModule(this); }
@@ -107,30 +105,12 @@ namespace UnityEngine
 			}
 		}
 
-		public bool isPaused
-		{
-			get
-			{
-				Advance();
-				return m_State == State.Paused;
-			}
-		}
-
 		public bool isStopped
 		{
 			get
 			{
 				Advance();
 				return m_State == State.Stopped;
-			}
-		}
-
-		public bool isEmitting
-		{
-			get
-			{
-				Advance();
-				return m_State == State.Playing && InEmissionWindow;
 			}
 		}
 
@@ -196,11 +176,6 @@ namespace UnityEngine
 		public void Simulate(float t)
 		{
 			Simulate(t, true, true);
-		}
-
-		public void Simulate(float t, bool withChildren)
-		{
-			Simulate(t, withChildren, true);
 		}
 
 		// Runs the system forward by t seconds (from the start when restart) and leaves it paused.
@@ -447,27 +422,9 @@ namespace UnityEngine
 
 			public float startSize { get; set; }
 
-			public float size
-			{
-				get { return startSize; }
-				set { startSize = value; }
-			}
-
 			public Color startColor { get; set; }
 
-			public Color color
-			{
-				get { return startColor; }
-				set { startColor = value; }
-			}
-
 			public float rotation { get; set; }
-
-			public float remainingLifetime
-			{
-				get { return lifetime; }
-				set { lifetime = value; }
-			}
 		}
 
 		// A view on the system's emission settings: setting through a copy changes the system, as in the engine.
@@ -488,18 +445,6 @@ namespace UnityEngine
 					if (m_System != null)
 					{
 						m_System.enableEmission = value;
-					}
-				}
-			}
-
-			public float rate
-			{
-				get { return m_System != null ? m_System.emissionRate : 0f; }
-				set
-				{
-					if (m_System != null)
-					{
-						m_System.emissionRate = value;
 					}
 				}
 			}

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's PhysicMaterial (UnityEngine): a named surface (friction and bounciness held).
+// Stand-in for the Unity engine's PhysicMaterial (UnityEngine): a named surface (friction held).
 namespace UnityEngine
 {
 	public class PhysicMaterial : Object
@@ -9,16 +9,8 @@ namespace UnityEngine
 			staticFriction = 0.6f;
 		}
 
-		public PhysicMaterial(string name)
-			: this()
-		{
-			this.name = name;
-		}
-
 		public float dynamicFriction { get; set; }
 
 		public float staticFriction { get; set; }
-
-		public float bounciness { get; set; }
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public static class Physics
 	{
-		public const int IgnoreRaycastLayer = 4;
 		public const int DefaultRaycastLayers = -5;
 		public const int AllLayers = -1;
 
@@ -24,26 +23,6 @@ namespace UnityEngine
 
 		// ---- Raycast ----
 
-		public static bool Raycast(Vector3 origin, Vector3 direction)
-		{
-			return Raycast(new Ray(origin, direction), float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance)
-		{
-			return Raycast(new Ray(origin, direction), maxDistance, DefaultRaycastLayers);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			return Raycast(new Ray(origin, direction), maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, DefaultRaycastLayers);
@@ -52,11 +31,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-		}
-
-		public static bool Raycast(Ray ray)
-		{
-			return Raycast(ray, float.PositiveInfinity, DefaultRaycastLayers);
 		}
 
 		public static bool Raycast(Ray ray, float maxDistance)
@@ -87,29 +61,9 @@ namespace UnityEngine
 
 		// ---- RaycastAll ----
 
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction)
-		{
-			return RaycastAll(new Ray(origin, direction), float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance)
 		{
 			return RaycastAll(new Ray(origin, direction), maxDistance, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance, int layerMask)
-		{
-			return RaycastAll(new Ray(origin, direction), maxDistance, layerMask);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			return RaycastAll(ray, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
-		{
-			return RaycastAll(ray, maxDistance, DefaultRaycastLayers);
 		}
 
 		// Every collider the ray hits (in no particular order, as in the engine; here nearest first).
@@ -130,18 +84,6 @@ namespace UnityEngine
 
 		// ---- Linecast ----
 
-		public static bool Linecast(Vector3 start, Vector3 end)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, DefaultRaycastLayers);
-		}
-
-		public static bool Linecast(Vector3 start, Vector3 end, int layerMask)
-		{
-			RaycastHit hit;
-			return Linecast(start, end, out hit, layerMask);
-		}
-
 		public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo)
 		{
 			return Linecast(start, end, out hitInfo, DefaultRaycastLayers);
@@ -155,41 +97,9 @@ namespace UnityEngine
 
 		// ---- SphereCast ----
 
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo)
-		{
-			return SphereCast(new Ray(origin, direction), radius, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
-		{
-			return SphereCast(new Ray(origin, direction), radius, out hitInfo, maxDistance, DefaultRaycastLayers);
-		}
-
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			return SphereCast(new Ray(origin, direction), radius, out hitInfo, maxDistance, layerMask);
-		}
-
-		public static bool SphereCast(Ray ray, float radius)
-		{
-			RaycastHit hit;
-			return SphereCast(ray, radius, out hit, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, float maxDistance)
-		{
-			RaycastHit hit;
-			return SphereCast(ray, radius, out hit, maxDistance, DefaultRaycastLayers);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo)
-		{
-			return SphereCast(ray, radius, out hitInfo, float.PositiveInfinity, DefaultRaycastLayers);
-		}
-
-		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance)
-		{
-			return SphereCast(ray, radius, out hitInfo, maxDistance, DefaultRaycastLayers);
 		}
 
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
@@ -198,11 +108,6 @@ namespace UnityEngine
 		}
 
 		// ---- overlap ----
-
-		public static Collider[] OverlapSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius, AllLayers);
-		}
 
 		public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
 		{
@@ -215,16 +120,6 @@ namespace UnityEngine
 				}
 			}
 			return result.ToArray();
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius)
-		{
-			return OverlapSphere(position, radius, DefaultRaycastLayers).Length > 0;
-		}
-
-		public static bool CheckSphere(Vector3 position, float radius, int layerMask)
-		{
-			return OverlapSphere(position, radius, layerMask).Length > 0;
 		}
 
 		// ---- for the collider stand-ins ----

@@ -81,12 +81,6 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, o.ToString(Formatting.Indented));
 		}
 
-		// Forgets what is in memory: the next access reads the file again.
-		internal static void ResetMemory()
-		{
-			s_Values = null;
-		}
-
 		public static void SetInt(string key, int value)
 		{
 			Values[key] = value;
@@ -103,30 +97,9 @@ namespace UnityEngine
 			return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue;
 		}
 
-		public static void SetFloat(string key, float value)
-		{
-			Values[key] = value;
-		}
-
-		public static float GetFloat(string key)
-		{
-			return GetFloat(key, 0f);
-		}
-
-		public static float GetFloat(string key, float defaultValue)
-		{
-			object v;
-			return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue;
-		}
-
 		public static void SetString(string key, string value)
 		{
 			Values[key] = value ?? "";
-		}
-
-		public static string GetString(string key)
-		{
-			return GetString(key, "");
 		}
 
 		public static string GetString(string key, string defaultValue)
@@ -143,11 +116,6 @@ namespace UnityEngine
 		public static void DeleteKey(string key)
 		{
 			Values.Remove(key);
-		}
-
-		public static void DeleteAll()
-		{
-			Values.Clear();
 		}
 	}
 }

@@ -23,9 +23,5 @@ namespace UnityEngine
 		public float nearClipPlane { get; set; }
 
 		public float farClipPlane { get; set; }
-
-		public Material material { get; set; }
-
-		public int ignoreLayers { get; set; }
 	}
 }

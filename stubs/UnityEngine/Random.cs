@@ -59,68 +59,6 @@ namespace UnityEngine
 			return minInclusive;
 		}
 
-		public static Vector3 insideUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-					{
-						return v;
-					}
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 v = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (v.sqrMagnitude <= 1f)
-					{
-						return v;
-					}
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 v = insideUnitSphere;
-					float sqr = v.sqrMagnitude;
-					if (sqr > 1e-4f)
-					{
-						return v / (float)Math.Sqrt(sqr);
-					}
-				}
-			}
-		}
-
-		// A uniformly distributed rotation.
-		public static Quaternion rotation
-		{
-			get
-			{
-				float u1 = value;
-				double u2 = value * 2.0 * Math.PI;
-				double u3 = value * 2.0 * Math.PI;
-				float a = (float)Math.Sqrt(1f - u1);
-				float b = (float)Math.Sqrt(u1);
-				return new Quaternion(a * (float)Math.Sin(u2), a * (float)Math.Cos(u2), b * (float)Math.Sin(u3), b * (float)Math.Cos(u3));
-			}
-		}
-
-		public static Quaternion rotationUniform => rotation;
-
 		private static uint NextUInt()
 		{
 			uint t = s_X ^ (s_X << 11);

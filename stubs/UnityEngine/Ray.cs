@@ -27,8 +27,6 @@ namespace UnityEngine
 			set => m_Direction = value.normalized;
 		}
 
-		public Vector3 GetPoint(float distance) => m_Origin + m_Direction * distance;
-
 		public override string ToString() => "Origin: " + m_Origin.ToString() + ", Dir: " + m_Direction.ToString();
 	}
 }

@@ -27,24 +27,6 @@ namespace UnityEngine
 			m_Height = height;
 		}
 
-		public Rect(Vector2 position, Vector2 size)
-		{
-			m_XMin = position.x;
-			m_YMin = position.y;
-			m_Width = size.x;
-			m_Height = size.y;
-		}
-
-		public Rect(Rect source)
-		{
-			m_XMin = source.m_XMin;
-			m_YMin = source.m_YMin;
-			m_Width = source.m_Width;
-			m_Height = source.m_Height;
-		}
-
-		public static Rect zero => new Rect(0f, 0f, 0f, 0f);
-
 		public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax)
 		{
 			return new Rect(xmin, ymin, xmax - xmin, ymax - ymin);
@@ -74,26 +56,6 @@ namespace UnityEngine
 			set => m_Height = value;
 		}
 
-		public Vector2 position
-		{
-			get => new Vector2(m_XMin, m_YMin);
-			set
-			{
-				m_XMin = value.x;
-				m_YMin = value.y;
-			}
-		}
-
-		public Vector2 size
-		{
-			get => new Vector2(m_Width, m_Height);
-			set
-			{
-				m_Width = value.x;
-				m_Height = value.y;
-			}
-		}
-
 		public Vector2 center
 		{
 			get => new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f);
@@ -101,26 +63,6 @@ namespace UnityEngine
 			{
 				m_XMin = value.x - m_Width / 2f;
 				m_YMin = value.y - m_Height / 2f;
-			}
-		}
-
-		public Vector2 min
-		{
-			get => new Vector2(xMin, yMin);
-			set
-			{
-				xMin = value.x;
-				yMin = value.y;
-			}
-		}
-
-		public Vector2 max
-		{
-			get => new Vector2(xMax, yMax);
-			set
-			{
-				xMax = value.x;
-				yMax = value.y;
 			}
 		}
 
@@ -159,27 +101,9 @@ namespace UnityEngine
 			set => m_Height = value - m_YMin;
 		}
 
-		public void Set(float x, float y, float width, float height)
-		{
-			m_XMin = x;
-			m_YMin = y;
-			m_Width = width;
-			m_Height = height;
-		}
-
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public bool Overlaps(Rect other)
-		{
-			return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
 		}
 
 		public static bool operator ==(Rect lhs, Rect rhs)

@@ -24,19 +24,6 @@ namespace UnityEngine
 			this.bottom = bottom;
 		}
 
-		public int horizontal => left + right;
-		public int vertical => top + bottom;
-
-		public Rect Add(Rect rect)
-		{
-			return new Rect(rect.x - left, rect.y - top, rect.width + horizontal, rect.height + vertical);
-		}
-
-		public Rect Remove(Rect rect)
-		{
-			return new Rect(rect.x + left, rect.y + top, rect.width - horizontal, rect.height - vertical);
-		}
-
 		public override string ToString()
 		{
 			return "RectOffset (l:" + left + " r:" + right + " t:" + top + " b:" + bottom + ")";

@@ -36,10 +36,6 @@ namespace UnityEngine
 
 		public RenderTextureFormat format { get; set; }
 
-		public int antiAliasing { get; set; }
-
-		public bool useMipMap { get; set; }
-
 		public static RenderTexture GetTemporary(int width, int height)
 		{
 			return GetTemporary(width, height, 0, RenderTextureFormat.Default);
@@ -81,11 +77,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public bool IsCreated()
-		{
-			return m_Created;
-		}
-
 		public void Release()
 		{
 			m_Created = false;
@@ -93,10 +84,6 @@ namespace UnityEngine
 		}
 
 		public void DiscardContents()
-		{
-		}
-
-		public void DiscardContents(bool discardColor, bool discardDepth)
 		{
 		}
 

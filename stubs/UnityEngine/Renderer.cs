@@ -117,22 +117,8 @@ namespace UnityEngine
 
 		public Rendering.ReflectionProbeUsage reflectionProbeUsage { get; set; }
 
-		public int sortingOrder { get; set; }
-
-		public string sortingLayerName { get; set; }
-
 		// Set by StaticBatchingUtility.Combine.
 		public bool isPartOfStaticBatch { get; internal set; }
-
-		public Matrix4x4 localToWorldMatrix
-		{
-			get { return transform != null ? transform.localToWorldMatrix : Matrix4x4.identity; }
-		}
-
-		public Matrix4x4 worldToLocalMatrix
-		{
-			get { return transform != null ? transform.worldToLocalMatrix : Matrix4x4.identity; }
-		}
 
 		// The mesh whose bounds this renderer covers: the MeshFilter's, or the skinned mesh.
 		internal virtual Mesh RenderedMesh

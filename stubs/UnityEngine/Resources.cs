@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Resources (UnityEngine): loads assets from <base dir>/Resources/
-// (src/Resources is copied there by the build; EngineHost.ResourcesPath may point elsewhere).
+// (src/Resources is copied there by the build).
 // Loaded assets are cached per path; they are assets, not scene objects: no messages run on a loaded
 // prefab and FindObjectOfType does not see it; Instantiate makes the scene copy.
 //
@@ -150,71 +150,9 @@ namespace UnityEngine
 			return Result(loaded, type);
 		}
 
-		public static Object[] LoadAll(string path)
-		{
-			return LoadAll(path, typeof(Object));
-		}
-
-		public static T[] LoadAll<T>(string path) where T : Object
-		{
-			List<T> list = new List<T>();
-			foreach (Object o in LoadAll(path, typeof(T)))
-			{
-				list.Add((T)o);
-			}
-			return list.ToArray();
-		}
-
-		public static Object[] LoadAll(string path, Type systemTypeInstance)
-		{
-			Type type = systemTypeInstance ?? typeof(Object);
-			List<Object> list = new List<Object>();
-			string norm = Normalize(path ?? "");
-			string dir = FindDirectory(norm);
-			if (dir == null)
-			{
-				string ext;
-				if (FindFile(norm, out ext) != null)
-				{
-					Object one = Load(norm, type);
-					if (one != null)
-					{
-						list.Add(one);
-					}
-				}
-				return Object.ToTypedArray(list, type);
-			}
-			HashSet<string> seen = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-			string root = RootPath;
-			foreach (string file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories))
-			{
-				if (file.EndsWith(".meta", StringComparison.OrdinalIgnoreCase))
-				{
-					continue;
-				}
-				string rel = Path.GetRelativePath(root, file).Replace('\\', '/');
-				rel = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
-				if (!seen.Add(rel))
-				{
-					continue;
-				}
-				Object o = LoadExisting(rel, type);
-				if (o != null)
-				{
-					list.Add(o);
-				}
-			}
-			return Object.ToTypedArray(list, type);
-		}
-
 		public static ResourceRequest LoadAsync(string path)
 		{
 			return LoadAsync(path, typeof(Object));
-		}
-
-		public static ResourceRequest LoadAsync<T>(string path) where T : Object
-		{
-			return LoadAsync(path, typeof(T));
 		}
 
 		public static ResourceRequest LoadAsync(string path, Type type)
@@ -304,37 +242,6 @@ namespace UnityEngine
 			{
 				CollectAsset(child.gameObject, type, list, seen);
 			}
-		}
-
-		// ---- cache ----
-
-		// Reset: the cached assets go away (they then equal null) and the cache is emptied.
-		internal static void ClearCache()
-		{
-			foreach (List<Object> entries in s_Cache.Values)
-			{
-				foreach (Object o in entries)
-				{
-					if (!Object.IsNullOrDestroyed(o) && !(o is ScriptableObject))
-					{
-						MarkTree(o);
-					}
-				}
-			}
-			s_Cache.Clear();
-		}
-
-		private static void MarkTree(Object o)
-		{
-			GameObject go = o as GameObject;
-			if (go != null)
-			{
-				foreach (Transform child in go.transform.children)
-				{
-					MarkTree(child.gameObject);
-				}
-			}
-			o.MarkDestroyed();
 		}
 
 		internal static void Forget(Object obj)

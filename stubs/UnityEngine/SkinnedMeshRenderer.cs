@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's SkinnedMeshRenderer (UnityEngine): holds its mesh, bones and root bone. No
-// skinning is computed: BakeMesh copies the unskinned mesh.
+// skinning is computed.
 namespace UnityEngine
 {
 	public class SkinnedMeshRenderer : Renderer
@@ -18,20 +18,9 @@ namespace UnityEngine
 
 		public bool updateWhenOffscreen { get; set; }
 
-		public Bounds localBounds { get; set; }
-
 		internal override Mesh RenderedMesh
 		{
 			get { return sharedMesh; }
-		}
-
-		public void BakeMesh(Mesh mesh)
-		{
-			if (mesh == null || sharedMesh == null)
-			{
-				return;
-			}
-			mesh.CopyFrom(sharedMesh);
 		}
 	}
 }

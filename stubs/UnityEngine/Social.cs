@@ -47,10 +47,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface ILocalUser
 	{
-		string id { get; }
-
-		string userName { get; }
-
 		bool authenticated { get; }
 
 		void Authenticate(Action<bool> callback);
@@ -71,16 +67,6 @@ namespace UnityEngine.SocialPlatforms
 
 		private sealed class LocalUser : ILocalUser
 		{
-			public string id
-			{
-				get { return authenticated ? "0" : string.Empty; }
-			}
-
-			public string userName
-			{
-				get { return authenticated ? "Local Player" : string.Empty; }
-			}
-
 			public bool authenticated { get; private set; }
 
 			public void Authenticate(Action<bool> callback)

@@ -15,21 +15,5 @@ namespace UnityEngine
 				r.isPartOfStaticBatch = true;
 			}
 		}
-
-		public static void Combine(GameObject[] gos, GameObject staticBatchRoot)
-		{
-			if (gos == null)
-			{
-				return;
-			}
-			foreach (GameObject go in gos)
-			{
-				MeshRenderer r = go != null ? go.GetComponent<MeshRenderer>() : null;
-				if (r != null)
-				{
-					r.isPartOfStaticBatch = true;
-				}
-			}
-		}
 	}
 }

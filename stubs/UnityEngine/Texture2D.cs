@@ -25,21 +25,6 @@ namespace UnityEngine
 			m_MipChain = mipmap;
 		}
 
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear)
-			: this(width, height, format, mipmap)
-		{
-		}
-
-		public TextureFormat format
-		{
-			get { return m_Format; }
-		}
-
-		public int mipmapCount
-		{
-			get { return m_MipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(width, height)), 2)) : 1; }
-		}
-
 		public Color GetPixel(int x, int y)
 		{
 			if (m_Pixels == null || m_Width <= 0 || m_Height <= 0 || m_Pixels.Length < m_Width * m_Height)
@@ -108,11 +93,6 @@ namespace UnityEngine
 			SetPixels(0, 0, m_Width, m_Height, colors);
 		}
 
-		public void SetPixels(Color[] colors, int miplevel)
-		{
-			SetPixels(colors);
-		}
-
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
 			if (colors == null)
@@ -137,10 +117,6 @@ namespace UnityEngine
 		}
 
 		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
 		{
 		}
 

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's Time (UnityEngine): frame clock advanced by EngineHost.Step, one
-// frame time (EngineHost.FrameTime) per frame, scaled by timeScale; realtimeSinceStartup is the
+// frame time (a 30th of a second) per frame, scaled by timeScale; realtimeSinceStartup is the
 // unscaled simulated clock, so runs are repeatable.
 namespace UnityEngine
 {
@@ -76,22 +76,6 @@ namespace UnityEngine
 				}
 				s_TimeScale = value;
 			}
-		}
-
-		internal static void Reset()
-		{
-			s_Time = 0f;
-			s_TimeD = 0.0;
-			s_UnscaledTimeD = 0.0;
-			s_DeltaTime = 0f;
-			s_UnscaledTime = 0f;
-			s_UnscaledDeltaTime = 0f;
-			s_FixedTime = 0f;
-			s_LevelLoadTime = 0f;
-			s_FrameCount = 0;
-			s_InFixedUpdate = false;
-			s_TimeScale = 1f;
-			s_FixedDeltaTime = 0.02f;
 		}
 	}
 }

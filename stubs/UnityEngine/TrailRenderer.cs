@@ -16,8 +16,6 @@ namespace UnityEngine
 
 		public float endWidth { get; set; }
 
-		public bool autodestruct { get; set; }
-
 		public void Clear()
 		{
 		}

@@ -95,12 +95,6 @@ namespace UnityEngine
 			localScale = Divide(worldScale, parentRaw.lossyScale);
 		}
 
-		public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-		{
-			this.position = position;
-			this.rotation = rotation;
-		}
-
 		public Vector3 right
 		{
 			get { return rotation * Vector3.right; }
@@ -144,20 +138,10 @@ namespace UnityEngine
 			return parentRaw == null ? p : parentRaw.TransformPoint(p);
 		}
 
-		public Vector3 TransformPoint(float x, float y, float z)
-		{
-			return TransformPoint(new Vector3(x, y, z));
-		}
-
 		public Vector3 InverseTransformPoint(Vector3 position)
 		{
 			Vector3 p = parentRaw == null ? position : parentRaw.InverseTransformPoint(position);
 			return Divide(Quaternion.Inverse(m_LocalRotation) * (p - m_LocalPosition), m_LocalScale);
-		}
-
-		public Vector3 InverseTransformPoint(float x, float y, float z)
-		{
-			return InverseTransformPoint(new Vector3(x, y, z));
 		}
 
 		public Vector3 TransformDirection(Vector3 direction)
@@ -165,41 +149,15 @@ namespace UnityEngine
 			return rotation * direction;
 		}
 
-		public Vector3 TransformDirection(float x, float y, float z)
-		{
-			return TransformDirection(new Vector3(x, y, z));
-		}
-
 		public Vector3 InverseTransformDirection(Vector3 direction)
 		{
 			return Quaternion.Inverse(rotation) * direction;
-		}
-
-		public Vector3 InverseTransformDirection(float x, float y, float z)
-		{
-			return InverseTransformDirection(new Vector3(x, y, z));
-		}
-
-		public Vector3 TransformVector(Vector3 vector)
-		{
-			Vector3 v = m_LocalRotation * Vector3.Scale(vector, m_LocalScale);
-			return parentRaw == null ? v : parentRaw.TransformVector(v);
-		}
-
-		public Vector3 TransformVector(float x, float y, float z)
-		{
-			return TransformVector(new Vector3(x, y, z));
 		}
 
 		public Vector3 InverseTransformVector(Vector3 vector)
 		{
 			Vector3 v = parentRaw == null ? vector : parentRaw.InverseTransformVector(vector);
 			return Divide(Quaternion.Inverse(m_LocalRotation) * v, m_LocalScale);
-		}
-
-		public Vector3 InverseTransformVector(float x, float y, float z)
-		{
-			return InverseTransformVector(new Vector3(x, y, z));
 		}
 
 		// ---- movement ----
@@ -221,33 +179,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void Translate(float x, float y, float z)
-		{
-			Translate(new Vector3(x, y, z), Space.Self);
-		}
-
-		public void Translate(float x, float y, float z, Space relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			if (relativeTo != null)
-			{
-				position += relativeTo.TransformDirection(translation);
-			}
-			else
-			{
-				position += translation;
-			}
-		}
-
-		public void Translate(float x, float y, float z, Transform relativeTo)
-		{
-			Translate(new Vector3(x, y, z), relativeTo);
-		}
-
 		public void Rotate(Vector3 eulers)
 		{
 			Rotate(eulers, Space.Self);
@@ -264,16 +195,6 @@ namespace UnityEngine
 			{
 				rotation = q * rotation;
 			}
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-		}
-
-		public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-		{
-			Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
 		}
 
 		public void Rotate(Vector3 axis, float angle)
@@ -308,14 +229,6 @@ namespace UnityEngine
 			}
 		}
 
-		public void LookAt(Transform target, Vector3 worldUp)
-		{
-			if (target != null)
-			{
-				LookAt(target.position, worldUp);
-			}
-		}
-
 		public void LookAt(Vector3 worldPosition)
 		{
 			LookAt(worldPosition, Vector3.up);
@@ -337,11 +250,6 @@ namespace UnityEngine
 		{
 			get { return parentRaw; }
 			set { SetParent(value, true); }
-		}
-
-		public void SetParent(Transform parent)
-		{
-			SetParent(parent, true);
 		}
 
 		public void SetParent(Transform parent, bool worldPositionStays)
@@ -486,14 +394,6 @@ namespace UnityEngine
 			return Find(name);
 		}
 
-		public void DetachChildren()
-		{
-			foreach (Transform child in children.ToArray())
-			{
-				child.SetParent(null, true);
-			}
-		}
-
 		public bool IsChildOf(Transform parent)
 		{
 			if (parent == null)
@@ -508,20 +408,6 @@ namespace UnityEngine
 				}
 			}
 			return false;
-		}
-
-		public int GetSiblingIndex()
-		{
-			if (parentRaw != null)
-			{
-				return parentRaw.children.IndexOf(this);
-			}
-			GameObject go = gameObject;
-			if (go.sceneRecord != null)
-			{
-				return go.sceneRecord.roots.IndexOf(go);
-			}
-			return 0;
 		}
 
 		public void SetSiblingIndex(int index)
@@ -545,11 +431,6 @@ namespace UnityEngine
 		public void SetAsFirstSibling()
 		{
 			SetSiblingIndex(0);
-		}
-
-		public void SetAsLastSibling()
-		{
-			SetSiblingIndex(int.MaxValue);
 		}
 
 		public IEnumerator GetEnumerator()

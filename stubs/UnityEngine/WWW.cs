@@ -19,15 +19,9 @@ namespace UnityEngine
 		private byte[] m_Bytes = new byte[0];
 		private string m_Error;
 		private Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
-		private Texture2D m_Texture;
 
 		public WWW(string url)
 			: this(url, null, null)
-		{
-		}
-
-		public WWW(string url, byte[] postData)
-			: this(url, postData, null)
 		{
 		}
 
@@ -70,24 +64,9 @@ namespace UnityEngine
 			get { return m_Done; }
 		}
 
-		public float progress
-		{
-			get { return m_Done ? 1f : 0f; }
-		}
-
 		public string error
 		{
 			get { return m_Done ? m_Error : null; }
-		}
-
-		public byte[] bytes
-		{
-			get { return m_Done ? m_Bytes : new byte[0]; }
-		}
-
-		public int bytesDownloaded
-		{
-			get { return bytes.Length; }
 		}
 
 		public string text
@@ -99,29 +78,6 @@ namespace UnityEngine
 		public string data
 		{
 			get { return text; }
-		}
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return m_Done ? m_ResponseHeaders : new Dictionary<string, string>(); }
-		}
-
-		// The downloaded image when it is a PNG, else a blank texture.
-		public Texture2D texture
-		{
-			get
-			{
-				if (!m_Done)
-				{
-					return new Texture2D(2, 2);
-				}
-				if (m_Texture == null)
-				{
-					m_Texture = new Texture2D(2, 2);
-					m_Texture.LoadImage(m_Bytes);
-				}
-				return m_Texture;
-			}
 		}
 
 		public override bool keepWaiting

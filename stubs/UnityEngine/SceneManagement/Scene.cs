@@ -18,11 +18,6 @@ namespace UnityEngine.SceneManagement
 			get { return SceneManager.RecordOf(m_Handle); }
 		}
 
-		public int handle
-		{
-			get { return m_Handle; }
-		}
-
 		public string name
 		{
 			get
@@ -32,59 +27,12 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
-		public string path
-		{
-			get
-			{
-				SceneManager.SceneRecord r = Record;
-				return r != null ? r.path : null;
-			}
-		}
-
 		public int buildIndex
 		{
 			get
 			{
 				SceneManager.SceneRecord r = Record;
 				return r != null ? r.buildIndex : -1;
-			}
-		}
-
-		public bool isLoaded
-		{
-			get
-			{
-				SceneManager.SceneRecord r = Record;
-				return r != null && r.isLoaded;
-			}
-		}
-
-		public bool IsValid()
-		{
-			return Record != null;
-		}
-
-		public GameObject[] GetRootGameObjects()
-		{
-			List<GameObject> list = new List<GameObject>();
-			GetRootGameObjects(list);
-			return list.ToArray();
-		}
-
-		public void GetRootGameObjects(List<GameObject> rootGameObjects)
-		{
-			rootGameObjects.Clear();
-			SceneManager.SceneRecord r = Record;
-			if (r == null)
-			{
-				return;
-			}
-			foreach (GameObject go in r.roots)
-			{
-				if (!go.m_Destroyed)
-				{
-					rootGameObjects.Add(go);
-				}
 			}
 		}
 

@@ -76,27 +76,6 @@ namespace UnityEngine.SceneManagement
 			return i;
 		}
 
-		private static string NameOfIndex(int index)
-		{
-			if (index >= 0 && index < s_BuildNames.Count)
-			{
-				return s_BuildNames[index];
-			}
-			Debug.LogError("Scene with build index " + index + " couldn't be loaded because it has not been added to the build settings.");
-			return null;
-		}
-
-		internal static IEnumerable<SceneRecord> AllRecords()
-		{
-			EnsureStarted();
-			List<SceneRecord> all = new List<SceneRecord>(s_Loaded);
-			if (s_DontDestroy != null)
-			{
-				all.Add(s_DontDestroy);
-			}
-			return all;
-		}
-
 		// ---- placing objects ----
 
 		// Puts a GameObject built outside every scene (new, or a finished clone) into a scene
@@ -158,44 +137,10 @@ namespace UnityEngine.SceneManagement
 
 		// ---- queries ----
 
-		public static int sceneCount
-		{
-			get
-			{
-				EnsureStarted();
-				return s_Loaded.Count;
-			}
-		}
-
 		public static Scene GetActiveScene()
 		{
 			EnsureStarted();
 			return new Scene(s_Active.handle);
-		}
-
-		public static bool SetActiveScene(Scene scene)
-		{
-			EnsureStarted();
-			SceneRecord r = scene.Record;
-			if (r == null || !s_Loaded.Contains(r))
-			{
-				return false;
-			}
-			if (r != s_Active)
-			{
-				s_Active = r;
-			}
-			return true;
-		}
-
-		public static Scene GetSceneAt(int index)
-		{
-			EnsureStarted();
-			if (index < 0 || index >= s_Loaded.Count)
-			{
-				throw new ArgumentException("Invalid scene index " + index);
-			}
-			return new Scene(s_Loaded[index].handle);
 		}
 
 		public static Scene GetSceneByName(string name)
@@ -204,19 +149,6 @@ namespace UnityEngine.SceneManagement
 			foreach (SceneRecord r in s_Loaded)
 			{
 				if (r.name == name || r.path == name)
-				{
-					return new Scene(r.handle);
-				}
-			}
-			return default(Scene);
-		}
-
-		private static Scene GetSceneByBuildIndex(int buildIndex)
-		{
-			EnsureStarted();
-			foreach (SceneRecord r in s_Loaded)
-			{
-				if (r.buildIndex == buildIndex)
 				{
 					return new Scene(r.handle);
 				}
@@ -236,20 +168,6 @@ namespace UnityEngine.SceneManagement
 			Queue(sceneName, mode, null);
 		}
 
-		public static void LoadScene(int sceneBuildIndex)
-		{
-			LoadScene(sceneBuildIndex, LoadSceneMode.Single);
-		}
-
-		public static void LoadScene(int sceneBuildIndex, LoadSceneMode mode)
-		{
-			string name = NameOfIndex(sceneBuildIndex);
-			if (name != null)
-			{
-				Queue(name, mode, null);
-			}
-		}
-
 		public static AsyncOperation LoadSceneAsync(string sceneName)
 		{
 			return LoadSceneAsync(sceneName, LoadSceneMode.Single);
@@ -260,21 +178,6 @@ namespace UnityEngine.SceneManagement
 			AsyncOperation op = new AsyncOperation();
 			Queue(sceneName, mode, op);
 			return op;
-		}
-
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex)
-		{
-			return LoadSceneAsync(sceneBuildIndex, LoadSceneMode.Single);
-		}
-
-		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode)
-		{
-			string name = NameOfIndex(sceneBuildIndex);
-			if (name == null)
-			{
-				return null;
-			}
-			return LoadSceneAsync(name, mode);
 		}
 
 		private static void Queue(string name, LoadSceneMode mode, AsyncOperation op)
@@ -364,81 +267,6 @@ namespace UnityEngine.SceneManagement
 			r.isLoaded = false;
 			s_Loaded.Remove(r);
 			s_ByHandle.Remove(r.handle);
-		}
-
-		[Obsolete("Use SceneManager.UnloadSceneAsync.")]
-		public static bool UnloadScene(string sceneName)
-		{
-			return UnloadNow(GetSceneByName(sceneName));
-		}
-
-		[Obsolete("Use SceneManager.UnloadSceneAsync.")]
-		public static bool UnloadScene(int sceneBuildIndex)
-		{
-			return UnloadNow(GetSceneByBuildIndex(sceneBuildIndex));
-		}
-
-		[Obsolete("Use SceneManager.UnloadSceneAsync.")]
-		public static bool UnloadScene(Scene scene)
-		{
-			return UnloadNow(scene);
-		}
-
-		public static AsyncOperation UnloadSceneAsync(string sceneName)
-		{
-			return UnloadAsync(GetSceneByName(sceneName));
-		}
-
-		public static AsyncOperation UnloadSceneAsync(int sceneBuildIndex)
-		{
-			return UnloadAsync(GetSceneByBuildIndex(sceneBuildIndex));
-		}
-
-		public static AsyncOperation UnloadSceneAsync(Scene scene)
-		{
-			return UnloadAsync(scene);
-		}
-
-		private static AsyncOperation UnloadAsync(Scene scene)
-		{
-			if (!UnloadNow(scene))
-			{
-				return null;
-			}
-			AsyncOperation op = new AsyncOperation();
-			op.SetDone();
-			return op;
-		}
-
-		private static bool UnloadNow(Scene scene)
-		{
-			EnsureStarted();
-			SceneRecord r = scene.Record;
-			if (r == null || !s_Loaded.Contains(r))
-			{
-				return false;
-			}
-			if (s_Loaded.Count == 1)
-			{
-				Debug.LogWarning("Unloading the last loaded scene " + r.name + " is not supported.");
-				return false;
-			}
-			Unload(r);
-			if (s_Active == r)
-			{
-				SetActiveScene(new Scene(s_Loaded[0].handle));
-			}
-			return true;
-		}
-
-		internal static void ResetScenes()
-		{
-			s_Loaded.Clear();
-			s_ByHandle.Clear();
-			s_Pending.Clear();
-			s_Active = null;
-			s_DontDestroy = null;
-			EnsureStarted();
 		}
 	}
 }
