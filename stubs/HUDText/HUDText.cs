@@ -52,11 +52,6 @@ public class HUDText : MonoBehaviour
 		}
 	}
 
-	public string Add(object obj, Color c, float stayDuration)
-	{
-		return Add(obj, c, stayDuration, 0, null);
-	}
-
 	public string Add(object obj, Color c, float stayDuration, int fontSizeChange)
 	{
 		return Add(obj, c, stayDuration, fontSizeChange, null);

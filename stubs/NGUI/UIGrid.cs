@@ -68,16 +68,6 @@ public class UIGrid : UIWidgetContainer
 		return children;
 	}
 
-	public void AddChild(Transform trans)
-	{
-		if (trans == null)
-		{
-			return;
-		}
-		trans.parent = transform;
-		Reposition();
-	}
-
 	/// <summary>Places each child in its cell now.</summary>
 	public virtual void Reposition()
 	{

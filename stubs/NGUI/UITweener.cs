@@ -211,19 +211,6 @@ public abstract class UITweener : MonoBehaviour
 		Sample(mFactor, false);
 	}
 
-	public void Toggle()
-	{
-		if (mFactor > 0f)
-		{
-			mAmountPerDelta = -amountPerDelta;
-		}
-		else
-		{
-			mAmountPerDelta = Mathf.Abs(amountPerDelta);
-		}
-		enabled = true;
-	}
-
 	public void SetOnFinished(EventDelegate.Callback del)
 	{
 		EventDelegate.Set(onFinished, del);

@@ -169,16 +169,6 @@ namespace UnityEngine
 			return state;
 		}
 
-		public void Blend(string animation)
-		{
-			Blend(animation, 1f, 0.3f);
-		}
-
-		public void Blend(string animation, float targetWeight)
-		{
-			Blend(animation, targetWeight, 0.3f);
-		}
-
 		public void Blend(string animation, float targetWeight, float fadeLength)
 		{
 			AnimationState state = Find(animation);

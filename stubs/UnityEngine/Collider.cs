@@ -28,11 +28,6 @@ namespace UnityEngine
 			return bounds.ClosestPoint(position);
 		}
 
-		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-		{
-			return CastRay(ray, maxDistance, 0f, out hitInfo);
-		}
-
 		// Whether Physics queries see this collider now.
 		internal bool IsLive
 		{

@@ -97,23 +97,6 @@ namespace UnityEngine
 			return Copy(m_SubMeshes[submesh]);
 		}
 
-		public void Clear()
-		{
-			Clear(true);
-		}
-
-		public void Clear(bool keepVertexLayout)
-		{
-			m_Vertices = new Vector3[0];
-			m_Normals = new Vector3[0];
-			m_Tangents = new Vector4[0];
-			m_Uv = new Vector2[0];
-			m_Uv2 = new Vector2[0];
-			m_Colors = new Color[0];
-			m_SubMeshes = new List<int[]> { new int[0] };
-			m_Bounds = new Bounds(Vector3.zero, Vector3.zero);
-		}
-
 		public void RecalculateBounds()
 		{
 			Vector3[] v = m_Vertices ?? new Vector3[0];

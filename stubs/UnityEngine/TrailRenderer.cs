@@ -15,9 +15,5 @@ namespace UnityEngine
 		public float startWidth { get; set; }
 
 		public float endWidth { get; set; }
-
-		public void Clear()
-		{
-		}
 	}
 }
