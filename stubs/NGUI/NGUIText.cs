@@ -7,20 +7,9 @@ using UnityEngine;
 
 public static class NGUIText
 {
-	public enum Alignment
-	{
-		Automatic,
-		Left,
-		Center,
-		Right,
-		Justified,
-	}
-
 	/// <summary>Width of one character relative to the font size.</summary>
 	public const float characterWidthRatio = 0.5f;
 
-	public static UIFont bitmapFont;
-	public static Font dynamicFont;
 	public static int fontSize = 16;
 	public static float fontScale = 1f;
 	public static float spacingX;
@@ -29,10 +18,7 @@ public static class NGUIText
 	public static int rectWidth = 1000000;
 	public static int rectHeight = 1000000;
 	public static int regionWidth = 1000000;
-	public static int regionHeight = 1000000;
 	public static bool encoding = true;
-	public static Alignment alignment = Alignment.Left;
-	public static Color tint = Color.white;
 	public static float finalSize;
 	public static float finalLineHeight;
 

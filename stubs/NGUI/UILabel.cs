@@ -28,7 +28,6 @@ public class UILabel : UIWidget
 	[SerializeField] private Effect mEffectStyle = Effect.None;
 	[SerializeField] private Color mEffectColor = Color.black;
 	[SerializeField] private Overflow mOverflow = Overflow.ShrinkContent;
-	[SerializeField] private NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;
 	[SerializeField] private bool mEncoding = true;
 	[SerializeField] private int mMaxLineCount;
 	[SerializeField] private int mSpacingX;
@@ -195,19 +194,14 @@ public class UILabel : UIWidget
 	{
 		NGUIText.fontSize = defaultFontSize;
 		NGUIText.fontScale = 1f;
-		NGUIText.bitmapFont = mFont;
-		NGUIText.dynamicFont = trueTypeFont;
 		NGUIText.spacingX = mSpacingX;
 		NGUIText.spacingY = mSpacingY;
 		NGUIText.maxLines = mMaxLineCount;
 		NGUIText.encoding = mEncoding;
-		NGUIText.alignment = mAlignment;
-		NGUIText.tint = mColor;
 		bool resizes = mOverflow == Overflow.ResizeFreely;
 		NGUIText.rectWidth = resizes ? 1000000 : mWidth;
 		NGUIText.rectHeight = resizes || mOverflow == Overflow.ResizeHeight ? 1000000 : mHeight;
 		NGUIText.regionWidth = NGUIText.rectWidth;
-		NGUIText.regionHeight = NGUIText.rectHeight;
 		NGUIText.Update();
 	}
 

@@ -22,8 +22,6 @@ public class UIScrollView : MonoBehaviour
 
 	public OnDragNotification onDragStarted;
 	public OnDragNotification onDragFinished;
-
-	private bool mPressed;
 	private bool mDragStarted;
 
 	public UIPanel panel
@@ -52,7 +50,6 @@ public class UIScrollView : MonoBehaviour
 
 	public void Press(bool pressed)
 	{
-		mPressed = pressed;
 		if (pressed)
 		{
 			mDragStarted = false;

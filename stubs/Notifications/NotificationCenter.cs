@@ -10,11 +10,8 @@ namespace OSNotifications
 	{
 		private sealed class Scheduled
 		{
-			public int id;
 			public DateTime fireDate;
-			public string title;
 			public string body;
-			public string sound;
 		}
 
 		private static readonly Dictionary<int, Scheduled> s_Scheduled = new Dictionary<int, Scheduled>();
@@ -36,7 +33,7 @@ namespace OSNotifications
 			{
 				return;
 			}
-			s_Scheduled[id] = new Scheduled { id = id, fireDate = fireDate, title = title, body = body, sound = sound };
+			s_Scheduled[id] = new Scheduled { fireDate = fireDate, body = body };
 		}
 
 		/// <summary>Host/test helper: the ids of the scheduled notifications.</summary>

@@ -6,17 +6,12 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class AddComponentMenu : Attribute
 	{
-		private readonly string m_AddComponentMenu;
-		private readonly int m_Ordering;
-
 		public AddComponentMenu(string menuName) : this(menuName, 0)
 		{
 		}
 
 		public AddComponentMenu(string menuName, int order)
 		{
-			m_AddComponentMenu = menuName;
-			m_Ordering = order;
 		}
 	}
 }

@@ -4,20 +4,10 @@ namespace UnityEngine
 {
 	public class AnimationClip : Object
 	{
-		public AnimationClip()
-		{
-			frameRate = 30f;
-			legacy = true;
-		}
-
 		// Settable here (read-only in the engine) so a host or loader can give a clip its length.
 		public float length { get; set; }
 
-		public float frameRate { get; set; }
-
 		public WrapMode wrapMode { get; set; }
-
-		public bool legacy { get; set; }
 
 		public void SampleAnimation(GameObject go, float time)
 		{

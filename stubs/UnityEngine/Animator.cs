@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Animator (UnityEngine): holds the parameters set on it; no state machine
-// runs.
+// Stand-in for the Unity engine's Animator (UnityEngine): holds the bool parameters set on it; no state
+// machine runs.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,19 +7,9 @@ namespace UnityEngine
 	public class Animator : Behaviour
 	{
 		private Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
-		private Dictionary<string, float> m_Floats = new Dictionary<string, float>();
-		private Dictionary<string, int> m_Ints = new Dictionary<string, int>();
-		private HashSet<string> m_Triggers = new HashSet<string>();
 		// The instance id of the animator these parameters belong to (a copy made field by field takes its own
 		// on first use).
 		private int m_OwnerId;
-
-		public Animator()
-		{
-			speed = 1f;
-		}
-
-		public float speed { get; set; }
 
 		public void SetBool(string name, bool value)
 		{
@@ -32,9 +22,6 @@ namespace UnityEngine
 			if (m_OwnerId != GetInstanceID())
 			{
 				m_Bools = new Dictionary<string, bool>(m_Bools ?? new Dictionary<string, bool>());
-				m_Floats = new Dictionary<string, float>(m_Floats ?? new Dictionary<string, float>());
-				m_Ints = new Dictionary<string, int>(m_Ints ?? new Dictionary<string, int>());
-				m_Triggers = new HashSet<string>(m_Triggers ?? new HashSet<string>());
 				m_OwnerId = GetInstanceID();
 			}
 		}

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		private static string s_PersistentDataPath;
 		internal static bool s_QuitRequested;
-		internal static int s_LoadedLevel;
-		internal static string s_LoadedLevelName;
 
 		public static event LogCallback logMessageReceived;
 

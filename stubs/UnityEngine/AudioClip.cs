@@ -7,14 +7,11 @@ namespace UnityEngine
 		public AudioClip()
 		{
 			frequency = 44100;
-			channels = 1;
 		}
 
 		// Settable here (read-only in the engine) so a host or loader can give a clip its length.
 		public float length { get; set; }
 
 		public int frequency { get; set; }
-
-		public int channels { get; set; }
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 			minDistance = 1f;
 			maxDistance = 500f;
 			dopplerLevel = 1f;
-			priority = 128;
 			rolloffMode = AudioRolloffMode.Logarithmic;
 			_stamp = Time.unscaledTime;
 		}
@@ -70,8 +69,6 @@ namespace UnityEngine
 		public float maxDistance { get; set; }
 
 		public float dopplerLevel { get; set; }
-
-		public int priority { get; set; }
 
 		public AudioRolloffMode rolloffMode { get; set; }
 

@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's CharacterController (UnityEngine): an upright capsule that Move carries through
 // the scene. The horizontal part of a move stops at the first solid collider in the way (no sliding); a downward
-// part lands on the first solid collider below, which makes it grounded. Entering or leaving a trigger collider
+// part lands on the first solid collider below (CollisionFlags.Below). Entering or leaving a trigger collider
 // sends OnTriggerEnter/OnTriggerExit to both objects.
 using System.Collections.Generic;
 
@@ -14,8 +14,6 @@ namespace UnityEngine
 		{
 			height = 2f;
 			radius = 0.5f;
-			slopeLimit = 45f;
-			stepOffset = 0.3f;
 			skinWidth = 0.08f;
 		}
 
@@ -25,17 +23,7 @@ namespace UnityEngine
 
 		public Vector3 center { get; set; }
 
-		public float slopeLimit { get; set; }
-
-		public float stepOffset { get; set; }
-
 		public float skinWidth { get; set; }
-
-		public bool isGrounded { get; private set; }
-
-		public Vector3 velocity { get; private set; }
-
-		public CollisionFlags collisionFlags { get; private set; }
 
 		public override Bounds bounds
 		{
@@ -100,7 +88,6 @@ namespace UnityEngine
 			}
 
 			float vertical = motion.y;
-			bool grounded = false;
 			if (vertical < 0f)
 			{
 				RaycastHit hit;
@@ -108,7 +95,6 @@ namespace UnityEngine
 				{
 					float fall = System.Math.Max(0f, hit.distance - halfHeight);
 					vertical = -System.Math.Min(-vertical, fall);
-					grounded = true;
 					flags |= CollisionFlags.Below;
 				}
 			}
@@ -123,10 +109,6 @@ namespace UnityEngine
 			}
 
 			t.position = start + horizontal + new Vector3(0f, vertical, 0f);
-			isGrounded = grounded;
-			collisionFlags = flags;
-			float dt = Time.deltaTime;
-			velocity = dt > 0f ? (t.position - start) / dt : Vector3.zero;
 			UpdateTriggers();
 			return flags;
 		}

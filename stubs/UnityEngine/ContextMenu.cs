@@ -6,10 +6,6 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Method, AllowMultiple = true)]
 	public sealed class ContextMenu : Attribute
 	{
-		public readonly string menuItem;
-		public readonly bool validate;
-		public readonly int priority;
-
 		public ContextMenu(string itemName) : this(itemName, false)
 		{
 		}
@@ -20,9 +16,6 @@ namespace UnityEngine
 
 		public ContextMenu(string itemName, bool isValidateFunction, int priority)
 		{
-			menuItem = itemName;
-			validate = isValidateFunction;
-			this.priority = priority;
 		}
 	}
 }

@@ -11,20 +11,14 @@ namespace UnityEngine
 		{
 			color = Color.white;
 			backgroundColor = Color.white;
-			contentColor = Color.white;
 			matrix = Matrix4x4.identity;
-			enabled = true;
 		}
 
 		public static Color color { get; set; }
 
 		public static Color backgroundColor { get; set; }
 
-		public static Color contentColor { get; set; }
-
 		public static Matrix4x4 matrix { get; set; }
-
-		public static bool enabled { get; set; }
 
 		// Setting null goes back to the default skin.
 		public static GUISkin skin

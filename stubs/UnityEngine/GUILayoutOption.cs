@@ -5,11 +5,8 @@ namespace UnityEngine
 	{
 		internal GUILayoutOption(string kind, object value)
 		{
-			this.kind = kind;
 			this.value = value;
 		}
-
-		internal string kind { get; private set; }
 
 		internal object value { get; private set; }
 	}

@@ -7,7 +7,6 @@ namespace UnityEngine
 		{
 			name = "";
 			margin = new RectOffset();
-			padding = new RectOffset();
 		}
 
 		// A fresh empty style each time, so changing it changes no other control.
@@ -23,7 +22,5 @@ namespace UnityEngine
 		public bool wordWrap { get; set; }
 
 		public RectOffset margin { get; set; }
-
-		public RectOffset padding { get; set; }
 	}
 }

@@ -21,7 +21,6 @@ namespace UnityEngine
 
 		static Input()
 		{
-			multiTouchEnabled = true;
 			simulateMouseWithTouches = true;
 		}
 
@@ -31,8 +30,6 @@ namespace UnityEngine
 			public int delay;
 			public Action apply;
 		}
-
-		public static bool multiTouchEnabled { get; set; }
 
 		public static bool simulateMouseWithTouches { get; set; }
 
@@ -149,7 +146,6 @@ namespace UnityEngine
 					return;
 				}
 				Touch t = s_Touches[i];
-				t.deltaPosition = position - t.position;
 				t.position = position;
 				t.phase = TouchPhase.Moved;
 				t.deltaTime = Time.unscaledDeltaTime;
@@ -226,7 +222,6 @@ namespace UnityEngine
 					continue;
 				}
 				t.phase = TouchPhase.Stationary;
-				t.deltaPosition = Vector2.zero;
 				s_Touches[i] = t;
 			}
 		}
@@ -240,7 +235,6 @@ namespace UnityEngine
 			}
 			Touch t = s_Touches[i];
 			t.phase = phase;
-			t.deltaPosition = Vector2.zero;
 			s_Touches[i] = t;
 			MouseFromTouches();
 		}

@@ -9,7 +9,6 @@ namespace UnityEngine
 			color = Color.white;
 			intensity = 1f;
 			range = 10f;
-			spotAngle = 30f;
 			cullingMask = -1;
 		}
 
@@ -18,8 +17,6 @@ namespace UnityEngine
 		public float intensity { get; set; }
 
 		public float range { get; set; }
-
-		public float spotAngle { get; set; }
 
 		public int cullingMask { get; set; }
 	}

@@ -122,8 +122,6 @@ namespace UnityEngine
 			p.startLifetime = energy;
 			p.lifetime = energy;
 			p.velocity = localVelocity;
-			p.startSize = (minSize + maxSize) * 0.5f;
-			p.startColor = Color.white;
 			m_Sim.particles.Add(p);
 		}
 	}

@@ -368,9 +368,6 @@ namespace UnityEngine
 			p.lifetime = startLifetime - age;
 			p.velocity = Vector3.forward * startSpeed;
 			p.position = p.velocity * age;
-			p.startSize = startSize;
-			p.startColor = startColor;
-			p.rotation = startRotation;
 			m_Sim.particles.Add(p);
 		}
 
@@ -419,12 +416,6 @@ namespace UnityEngine
 			public float lifetime { get; set; }
 
 			public float startLifetime { get; set; }
-
-			public float startSize { get; set; }
-
-			public Color startColor { get; set; }
-
-			public float rotation { get; set; }
 		}
 
 		// A view on the system's emission settings: setting through a copy changes the system, as in the engine.

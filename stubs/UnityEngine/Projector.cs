@@ -7,9 +7,6 @@ namespace UnityEngine
 		{
 			aspectRatio = 1f;
 			orthographicSize = 10f;
-			fieldOfView = 60f;
-			nearClipPlane = 0.1f;
-			farClipPlane = 100f;
 		}
 
 		public float aspectRatio { get; set; }
@@ -17,11 +14,5 @@ namespace UnityEngine
 		public bool orthographic { get; set; }
 
 		public float orthographicSize { get; set; }
-
-		public float fieldOfView { get; set; }
-
-		public float nearClipPlane { get; set; }
-
-		public float farClipPlane { get; set; }
 	}
 }

@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		private static readonly List<RenderTexture> s_Pool = new List<RenderTexture>();
 		private static RenderTexture s_Active;
-
-		private bool m_Created;
 		internal Color m_Fill = Color.clear;
 
 		public RenderTexture(int width, int height, int depth)
@@ -73,13 +71,11 @@ namespace UnityEngine
 
 		public bool Create()
 		{
-			m_Created = true;
 			return true;
 		}
 
 		public void Release()
 		{
-			m_Created = false;
 			m_Fill = Color.clear;
 		}
 

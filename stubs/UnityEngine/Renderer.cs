@@ -12,8 +12,6 @@ namespace UnityEngine
 		{
 			lightmapIndex = -1;
 			lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
-			receiveShadows = true;
-			castShadows = true;
 			useLightProbes = false;
 		}
 
@@ -106,10 +104,6 @@ namespace UnityEngine
 		public int lightmapIndex { get; set; }
 
 		public Vector4 lightmapScaleOffset { get; set; }
-
-		public bool receiveShadows { get; set; }
-
-		public bool castShadows { get; set; }
 
 		public bool useLightProbes { get; set; }
 

@@ -7,7 +7,6 @@ namespace UnityEngine
 		public Rigidbody()
 		{
 			mass = 1f;
-			angularDrag = 0.05f;
 			useGravity = true;
 		}
 
@@ -16,8 +15,6 @@ namespace UnityEngine
 		public Vector3 angularVelocity { get; set; }
 
 		public float mass { get; set; }
-
-		public float angularDrag { get; set; }
 
 		public bool isKinematic { get; set; }
 

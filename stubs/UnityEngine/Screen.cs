@@ -6,7 +6,6 @@ namespace UnityEngine
 	{
 		private static int s_Width = 1280;
 		private static int s_Height = 720;
-		private static bool s_FullScreen = true;
 
 		public static int width
 		{
@@ -27,7 +26,6 @@ namespace UnityEngine
 				s_Width = width;
 				s_Height = height;
 			}
-			s_FullScreen = fullscreen;
 		}
 	}
 }

@@ -10,14 +10,7 @@ namespace UnityEngine
 		private static readonly Dictionary<string, object> s_Globals = new Dictionary<string, object>();
 		private static readonly HashSet<string> s_Keywords = new HashSet<string>();
 
-		public Shader()
-		{
-			maximumLOD = -1;
-		}
-
 		public static int globalMaximumLOD { get; set; } = -1;
-
-		public int maximumLOD { get; set; }
 
 		public static Shader Find(string name)
 		{

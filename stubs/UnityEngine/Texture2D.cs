@@ -10,8 +10,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		internal Color[] m_Pixels;
-		private TextureFormat m_Format;
-		private bool m_MipChain;
 
 		public Texture2D(int width, int height)
 			: this(width, height, TextureFormat.RGBA32, true)
@@ -21,8 +19,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			Allocate(width, height);
-			m_Format = format;
-			m_MipChain = mipmap;
 		}
 
 		public Color GetPixel(int x, int y)

@@ -10,8 +10,6 @@ namespace UnityEngine
 
 		public Vector2 rawPosition { get; set; }
 
-		public Vector2 deltaPosition { get; set; }
-
 		public float deltaTime { get; set; }
 
 		public int tapCount { get; set; }

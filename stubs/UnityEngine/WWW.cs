@@ -18,7 +18,6 @@ namespace UnityEngine
 		private volatile bool m_Done;
 		private byte[] m_Bytes = new byte[0];
 		private string m_Error;
-		private Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url)
 			: this(url, null, null)
@@ -27,7 +26,6 @@ namespace UnityEngine
 
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			HttpRequestMessage request;
 			try
 			{
@@ -35,7 +33,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Finish(null, e.Message, null);
+				Finish(null, e.Message);
 				return;
 			}
 			if (postData != null)
@@ -56,8 +54,6 @@ namespace UnityEngine
 			}
 			Task.Run(() => Send(request));
 		}
-
-		public string url { get; private set; }
 
 		public bool isDone
 		{
@@ -100,27 +96,17 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await s_Client.SendAsync(request, m_Cancel.Token).ConfigureAwait(false))
 				{
 					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
-					{
-						headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					}
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
-					{
-						headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					}
 					string err = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
-					Finish(body, err, headers);
+					Finish(body, err);
 				}
 			}
 			catch (OperationCanceledException)
 			{
-				Finish(null, m_Cancel.IsCancellationRequested ? "Aborted" : "Request timeout", null);
+				Finish(null, m_Cancel.IsCancellationRequested ? "Aborted" : "Request timeout");
 			}
 			catch (Exception e)
 			{
-				Finish(null, e.GetBaseException().Message, null);
+				Finish(null, e.GetBaseException().Message);
 			}
 			finally
 			{
@@ -128,11 +114,10 @@ namespace UnityEngine
 			}
 		}
 
-		private void Finish(byte[] body, string err, Dictionary<string, string> headers)
+		private void Finish(byte[] body, string err)
 		{
 			m_Bytes = body ?? new byte[0];
 			m_Error = err;
-			m_ResponseHeaders = headers ?? new Dictionary<string, string>();
 			m_Done = true;
 		}
 	}

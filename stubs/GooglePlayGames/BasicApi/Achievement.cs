@@ -6,12 +6,9 @@ namespace GooglePlayGames.BasicApi
 	{
 		internal Achievement(string id, bool isIncremental)
 		{
-			Id = id;
 			IsIncremental = isIncremental;
 			IsRevealed = true;
 		}
-
-		public string Id { get; private set; }
 
 		public bool IsIncremental { get; private set; }
 

@@ -16,7 +16,6 @@ namespace UnityEngine.SceneManagement
 			public string name;
 			public string path;
 			public int buildIndex;
-			public bool isLoaded = true;
 			public readonly List<GameObject> roots = new List<GameObject>();
 		}
 
@@ -232,8 +231,6 @@ namespace UnityEngine.SceneManagement
 				s_Loaded.Add(rec);
 				s_Active = rec;
 				Time.s_LevelLoadTime = Time.s_Time;
-				Application.s_LoadedLevel = rec.buildIndex;
-				Application.s_LoadedLevelName = rec.name;
 			}
 			else
 			{
@@ -264,7 +261,6 @@ namespace UnityEngine.SceneManagement
 				EngineHost.DestroyNow(root);
 			}
 			r.roots.Clear();
-			r.isLoaded = false;
 			s_Loaded.Remove(r);
 			s_ByHandle.Remove(r.handle);
 		}
