@@ -1,6 +1,5 @@
 // Stand-in for NGUI's NGUITools: creating children (blank, from a prefab, with a component or a
 // widget), recursive activation and layers, parent lookups, widget depth and colliders.
-using System.Collections.Generic;
 using UnityEngine;
 
 public static class NGUITools

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's Component (UnityEngine): the base of everything attached to a
 // GameObject, with the GameObject's lookups and messages forwarded.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {

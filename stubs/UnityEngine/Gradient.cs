@@ -2,7 +2,6 @@
 // each blended linearly between neighbouring keys and held past the first and last. A new Gradient
 // is opaque white.
 using System;
-using System.Linq;
 using Newtonsoft.Json;
 
 namespace UnityEngine

@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine's legacy ParticleEmitter (UnityEngine): emits (while emit is on) between
 // minEmission and maxEmission particles a second, each living between minEnergy and maxEnergy seconds (the
 // averages are used), on the game clock; Simulate runs it forward by hand. Draws nothing.
-using System;
-
 namespace UnityEngine
 {
 	public class ParticleEmitter : Component

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's Scene (UnityEngine.SceneManagement): a handle to a loaded (empty at
 // load) scene of the stand-in engine and the root objects placed in it since.
-using System.Collections.Generic;
-
 namespace UnityEngine.SceneManagement
 {
 	public struct Scene

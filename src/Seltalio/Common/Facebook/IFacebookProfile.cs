@@ -1,5 +1,3 @@
-using System;
-
 namespace Seltalio.Common.Facebook
 {
 	public interface IFacebookProfile
