@@ -27,17 +27,11 @@ public class UILabel : UIWidget
 	[SerializeField] private int mFontSize = 16;
 	[SerializeField] private Effect mEffectStyle = Effect.None;
 	[SerializeField] private Color mEffectColor = Color.black;
-	[SerializeField] private Vector2 mEffectDistance = Vector2.one;
 	[SerializeField] private Overflow mOverflow = Overflow.ShrinkContent;
-	[SerializeField] private NGUIText.Alignment mAlignment = NGUIText.Alignment.Automatic;
 	[SerializeField] private bool mEncoding = true;
 	[SerializeField] private int mMaxLineCount;
 	[SerializeField] private int mSpacingX;
 	[SerializeField] private int mSpacingY;
-
-	public bool applyGradient;
-	public Color gradientTop = Color.white;
-	public Color gradientBottom = new Color(0.7f, 0.7f, 0.7f);
 
 	public string text
 	{
@@ -144,12 +138,6 @@ public class UILabel : UIWidget
 		}
 	}
 
-	public Vector2 effectDistance
-	{
-		get { return mEffectDistance; }
-		set { mEffectDistance = value; }
-	}
-
 	public Overflow overflowMethod
 	{
 		get { return mOverflow; }
@@ -158,36 +146,6 @@ public class UILabel : UIWidget
 			mOverflow = value;
 			ProcessText();
 		}
-	}
-
-	public NGUIText.Alignment alignment
-	{
-		get { return mAlignment; }
-		set { mAlignment = value; }
-	}
-
-	public bool supportEncoding
-	{
-		get { return mEncoding; }
-		set { mEncoding = value; }
-	}
-
-	public int maxLineCount
-	{
-		get { return mMaxLineCount; }
-		set { mMaxLineCount = Mathf.Max(0, value); }
-	}
-
-	public int spacingX
-	{
-		get { return mSpacingX; }
-		set { mSpacingX = value; }
-	}
-
-	public int spacingY
-	{
-		get { return mSpacingY; }
-		set { mSpacingY = value; }
 	}
 
 	public override Material material
@@ -221,12 +179,6 @@ public class UILabel : UIWidget
 		set { mTexture = value; }
 	}
 
-	/// <summary>The text as shown: markup removed when encoding is on.</summary>
-	public string processedText
-	{
-		get { return mEncoding ? NGUIText.StripSymbols(mText) : mText; }
-	}
-
 	/// <summary>Size of the text as laid out in the label's area (width, height).</summary>
 	public Vector2 printedSize
 	{
@@ -242,19 +194,14 @@ public class UILabel : UIWidget
 	{
 		NGUIText.fontSize = defaultFontSize;
 		NGUIText.fontScale = 1f;
-		NGUIText.bitmapFont = mFont;
-		NGUIText.dynamicFont = trueTypeFont;
 		NGUIText.spacingX = mSpacingX;
 		NGUIText.spacingY = mSpacingY;
 		NGUIText.maxLines = mMaxLineCount;
 		NGUIText.encoding = mEncoding;
-		NGUIText.alignment = mAlignment;
-		NGUIText.tint = mColor;
 		bool resizes = mOverflow == Overflow.ResizeFreely;
 		NGUIText.rectWidth = resizes ? 1000000 : mWidth;
 		NGUIText.rectHeight = resizes || mOverflow == Overflow.ResizeHeight ? 1000000 : mHeight;
 		NGUIText.regionWidth = NGUIText.rectWidth;
-		NGUIText.regionHeight = NGUIText.rectHeight;
 		NGUIText.Update();
 	}
 
@@ -279,11 +226,6 @@ public class UILabel : UIWidget
 	}
 
 	public override void MakePixelPerfect()
-	{
-		ProcessText();
-	}
-
-	public void AssumeNaturalSize()
 	{
 		ProcessText();
 	}

@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		private static string s_PersistentDataPath;
 		internal static bool s_QuitRequested;
-		internal static int s_LoadedLevel;
-		internal static string s_LoadedLevelName;
 
 		public static event LogCallback logMessageReceived;
 
@@ -56,19 +54,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static string temporaryCachePath
-		{
-			get
-			{
-				string path = Path.Combine(Path.GetTempPath(), "standin-cache");
-				Directory.CreateDirectory(path);
-				return path;
-			}
-		}
-
-		// Held only: the host's frame rate is EngineHost.FrameTime.
-		public static int targetFrameRate { get; set; } = -1;
-
 		internal static void SetPersistentDataPath(string path)
 		{
 			s_PersistentDataPath = string.IsNullOrEmpty(path) ? null : Path.GetFullPath(path);
@@ -99,13 +84,6 @@ namespace UnityEngine
 			{
 				cb(condition, stackTrace, type);
 			}
-		}
-
-		internal static void ResetState()
-		{
-			s_QuitRequested = false;
-			s_LoadedLevel = 0;
-			s_LoadedLevelName = null;
 		}
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 			minDistance = 1f;
 			maxDistance = 500f;
 			dopplerLevel = 1f;
-			priority = 128;
 			rolloffMode = AudioRolloffMode.Logarithmic;
 			_stamp = Time.unscaledTime;
 		}
@@ -59,8 +58,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool mute { get; set; }
-
 		public bool playOnAwake { get; set; }
 
 		public float spatialBlend { get; set; }
@@ -73,17 +70,11 @@ namespace UnityEngine
 
 		public float dopplerLevel { get; set; }
 
-		public int priority { get; set; }
-
 		public AudioRolloffMode rolloffMode { get; set; }
 
 		public bool bypassReverbZones { get; set; }
 
-		public bool bypassEffects { get; set; }
-
 		public bool ignoreListenerPause { get; set; }
-
-		public bool ignoreListenerVolume { get; set; }
 
 		public float time
 		{
@@ -133,27 +124,6 @@ namespace UnityEngine
 			_startAt = Time.unscaledTime + delay;
 		}
 
-		public void PlayOneShot(AudioClip clip)
-		{
-			PlayOneShot(clip, 1f);
-		}
-
-		public void PlayOneShot(AudioClip clip, float volumeScale)
-		{
-			if (clip == null)
-			{
-				return;
-			}
-			if (_clip == null)
-			{
-				_clip = clip;
-			}
-			if (!isPlaying)
-			{
-				Play();
-			}
-		}
-
 		public void Stop()
 		{
 			Advance();
@@ -170,12 +140,6 @@ namespace UnityEngine
 			{
 				_paused = true;
 			}
-		}
-
-		public void UnPause()
-		{
-			Advance();
-			_paused = false;
 		}
 
 		// A source with playOnAwake starts its clip whenever it becomes enabled on an active object.

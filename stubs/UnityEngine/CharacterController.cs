@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's CharacterController (UnityEngine): an upright capsule that Move carries through
 // the scene. The horizontal part of a move stops at the first solid collider in the way (no sliding); a downward
-// part lands on the first solid collider below, which makes it grounded. Entering or leaving a trigger collider
+// part lands on the first solid collider below (CollisionFlags.Below). Entering or leaving a trigger collider
 // sends OnTriggerEnter/OnTriggerExit to both objects.
 using System.Collections.Generic;
 
@@ -14,8 +14,6 @@ namespace UnityEngine
 		{
 			height = 2f;
 			radius = 0.5f;
-			slopeLimit = 45f;
-			stepOffset = 0.3f;
 			skinWidth = 0.08f;
 		}
 
@@ -25,19 +23,7 @@ namespace UnityEngine
 
 		public Vector3 center { get; set; }
 
-		public float slopeLimit { get; set; }
-
-		public float stepOffset { get; set; }
-
 		public float skinWidth { get; set; }
-
-		public bool detectCollisions { get; set; } = true;
-
-		public bool isGrounded { get; private set; }
-
-		public Vector3 velocity { get; private set; }
-
-		public CollisionFlags collisionFlags { get; private set; }
 
 		public override Bounds bounds
 		{
@@ -102,7 +88,6 @@ namespace UnityEngine
 			}
 
 			float vertical = motion.y;
-			bool grounded = false;
 			if (vertical < 0f)
 			{
 				RaycastHit hit;
@@ -110,7 +95,6 @@ namespace UnityEngine
 				{
 					float fall = System.Math.Max(0f, hit.distance - halfHeight);
 					vertical = -System.Math.Min(-vertical, fall);
-					grounded = true;
 					flags |= CollisionFlags.Below;
 				}
 			}
@@ -125,21 +109,8 @@ namespace UnityEngine
 			}
 
 			t.position = start + horizontal + new Vector3(0f, vertical, 0f);
-			isGrounded = grounded;
-			collisionFlags = flags;
-			float dt = Time.deltaTime;
-			velocity = dt > 0f ? (t.position - start) / dt : Vector3.zero;
 			UpdateTriggers();
 			return flags;
-		}
-
-		// Moves at speed (units per second) for this frame, falling with gravity; y of speed is ignored.
-		public bool SimpleMove(Vector3 speed)
-		{
-			float dt = Time.deltaTime;
-			Vector3 motion = new Vector3(speed.x, 0f, speed.z) * dt + Physics.gravity * dt;
-			Move(motion);
-			return isGrounded;
 		}
 
 		private void UpdateTriggers()

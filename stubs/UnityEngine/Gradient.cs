@@ -2,7 +2,6 @@
 // each blended linearly between neighbouring keys and held past the first and last. A new Gradient
 // is opaque white.
 using System;
-using System.Linq;
 using Newtonsoft.Json;
 
 namespace UnityEngine
@@ -22,26 +21,6 @@ namespace UnityEngine
 			new GradientAlphaKey(1f, 0f),
 			new GradientAlphaKey(1f, 1f)
 		};
-
-		[JsonProperty("colorKeys")]
-		public GradientColorKey[] colorKeys
-		{
-			get => (GradientColorKey[])m_ColorKeys.Clone();
-			set => m_ColorKeys = value == null ? new GradientColorKey[0] : value.OrderBy(k => k.time).ToArray();
-		}
-
-		[JsonProperty("alphaKeys")]
-		public GradientAlphaKey[] alphaKeys
-		{
-			get => (GradientAlphaKey[])m_AlphaKeys.Clone();
-			set => m_AlphaKeys = value == null ? new GradientAlphaKey[0] : value.OrderBy(k => k.time).ToArray();
-		}
-
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-		{
-			this.colorKeys = colorKeys;
-			this.alphaKeys = alphaKeys;
-		}
 
 		public Color Evaluate(float time)
 		{

@@ -1,8 +1,6 @@
 // Stand-in for the Unity engine's legacy ParticleEmitter (UnityEngine): emits (while emit is on) between
 // minEmission and maxEmission particles a second, each living between minEnergy and maxEnergy seconds (the
 // averages are used), on the game clock; Simulate runs it forward by hand. Draws nothing.
-using System;
-
 namespace UnityEngine
 {
 	public class ParticleEmitter : Component
@@ -21,16 +19,6 @@ namespace UnityEngine
 			minSize = 0.1f;
 			maxSize = 0.1f;
 			m_Stamp = Time.time;
-		}
-
-		public bool enabled
-		{
-			get { return m_Enabled; }
-			set
-			{
-				Advance();
-				m_Enabled = value;
-			}
 		}
 
 		public bool emit { get; set; }
@@ -80,20 +68,6 @@ namespace UnityEngine
 		{
 			Advance();
 			m_Sim.Clear();
-		}
-
-		public void Emit()
-		{
-			Emit((int)Math.Round((minEmission + maxEmission) * 0.5f));
-		}
-
-		public void Emit(int count)
-		{
-			Advance();
-			for (int i = 0; i < count; i++)
-			{
-				Spawn();
-			}
 		}
 
 		public void Simulate(float deltaTime)
@@ -146,8 +120,6 @@ namespace UnityEngine
 			p.startLifetime = energy;
 			p.lifetime = energy;
 			p.velocity = localVelocity;
-			p.startSize = (minSize + maxSize) * 0.5f;
-			p.startColor = Color.white;
 			m_Sim.particles.Add(p);
 		}
 	}

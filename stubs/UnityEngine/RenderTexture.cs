@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		private static readonly List<RenderTexture> s_Pool = new List<RenderTexture>();
 		private static RenderTexture s_Active;
-
-		private bool m_Created;
 		internal Color m_Fill = Color.clear;
 
 		public RenderTexture(int width, int height, int depth)
@@ -35,10 +33,6 @@ namespace UnityEngine
 		public int depth { get; set; }
 
 		public RenderTextureFormat format { get; set; }
-
-		public int antiAliasing { get; set; }
-
-		public bool useMipMap { get; set; }
 
 		public static RenderTexture GetTemporary(int width, int height)
 		{
@@ -77,26 +71,15 @@ namespace UnityEngine
 
 		public bool Create()
 		{
-			m_Created = true;
 			return true;
-		}
-
-		public bool IsCreated()
-		{
-			return m_Created;
 		}
 
 		public void Release()
 		{
-			m_Created = false;
 			m_Fill = Color.clear;
 		}
 
 		public void DiscardContents()
-		{
-		}
-
-		public void DiscardContents(bool discardColor, bool discardDepth)
 		{
 		}
 

@@ -12,8 +12,6 @@ namespace UnityEngine
 		{
 			lightmapIndex = -1;
 			lightmapScaleOffset = new Vector4(1f, 1f, 0f, 0f);
-			receiveShadows = true;
-			castShadows = true;
 			useLightProbes = false;
 		}
 
@@ -107,32 +105,14 @@ namespace UnityEngine
 
 		public Vector4 lightmapScaleOffset { get; set; }
 
-		public bool receiveShadows { get; set; }
-
-		public bool castShadows { get; set; }
-
 		public bool useLightProbes { get; set; }
 
 		public Transform probeAnchor { get; set; }
 
 		public Rendering.ReflectionProbeUsage reflectionProbeUsage { get; set; }
 
-		public int sortingOrder { get; set; }
-
-		public string sortingLayerName { get; set; }
-
 		// Set by StaticBatchingUtility.Combine.
 		public bool isPartOfStaticBatch { get; internal set; }
-
-		public Matrix4x4 localToWorldMatrix
-		{
-			get { return transform != null ? transform.localToWorldMatrix : Matrix4x4.identity; }
-		}
-
-		public Matrix4x4 worldToLocalMatrix
-		{
-			get { return transform != null ? transform.worldToLocalMatrix : Matrix4x4.identity; }
-		}
 
 		// The mesh whose bounds this renderer covers: the MeshFilter's, or the skinned mesh.
 		internal virtual Mesh RenderedMesh

@@ -10,8 +10,6 @@ namespace UnityEngine
 	public class Texture2D : Texture
 	{
 		internal Color[] m_Pixels;
-		private TextureFormat m_Format;
-		private bool m_MipChain;
 
 		public Texture2D(int width, int height)
 			: this(width, height, TextureFormat.RGBA32, true)
@@ -21,23 +19,6 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			Allocate(width, height);
-			m_Format = format;
-			m_MipChain = mipmap;
-		}
-
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap, bool linear)
-			: this(width, height, format, mipmap)
-		{
-		}
-
-		public TextureFormat format
-		{
-			get { return m_Format; }
-		}
-
-		public int mipmapCount
-		{
-			get { return m_MipChain ? 1 + (int)Math.Floor(Math.Log(Math.Max(1, Math.Max(width, height)), 2)) : 1; }
 		}
 
 		public Color GetPixel(int x, int y)
@@ -108,11 +89,6 @@ namespace UnityEngine
 			SetPixels(0, 0, m_Width, m_Height, colors);
 		}
 
-		public void SetPixels(Color[] colors, int miplevel)
-		{
-			SetPixels(colors);
-		}
-
 		public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
 		{
 			if (colors == null)
@@ -137,10 +113,6 @@ namespace UnityEngine
 		}
 
 		public void Apply(bool updateMipmaps)
-		{
-		}
-
-		public void Apply(bool updateMipmaps, bool makeNoLongerReadable)
 		{
 		}
 

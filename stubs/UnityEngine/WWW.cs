@@ -18,22 +18,14 @@ namespace UnityEngine
 		private volatile bool m_Done;
 		private byte[] m_Bytes = new byte[0];
 		private string m_Error;
-		private Dictionary<string, string> m_ResponseHeaders = new Dictionary<string, string>();
-		private Texture2D m_Texture;
 
 		public WWW(string url)
 			: this(url, null, null)
 		{
 		}
 
-		public WWW(string url, byte[] postData)
-			: this(url, postData, null)
-		{
-		}
-
 		public WWW(string url, byte[] postData, Dictionary<string, string> headers)
 		{
-			this.url = url;
 			HttpRequestMessage request;
 			try
 			{
@@ -41,7 +33,7 @@ namespace UnityEngine
 			}
 			catch (Exception e)
 			{
-				Finish(null, e.Message, null);
+				Finish(null, e.Message);
 				return;
 			}
 			if (postData != null)
@@ -63,31 +55,14 @@ namespace UnityEngine
 			Task.Run(() => Send(request));
 		}
 
-		public string url { get; private set; }
-
 		public bool isDone
 		{
 			get { return m_Done; }
 		}
 
-		public float progress
-		{
-			get { return m_Done ? 1f : 0f; }
-		}
-
 		public string error
 		{
 			get { return m_Done ? m_Error : null; }
-		}
-
-		public byte[] bytes
-		{
-			get { return m_Done ? m_Bytes : new byte[0]; }
-		}
-
-		public int bytesDownloaded
-		{
-			get { return bytes.Length; }
 		}
 
 		public string text
@@ -99,29 +74,6 @@ namespace UnityEngine
 		public string data
 		{
 			get { return text; }
-		}
-
-		public Dictionary<string, string> responseHeaders
-		{
-			get { return m_Done ? m_ResponseHeaders : new Dictionary<string, string>(); }
-		}
-
-		// The downloaded image when it is a PNG, else a blank texture.
-		public Texture2D texture
-		{
-			get
-			{
-				if (!m_Done)
-				{
-					return new Texture2D(2, 2);
-				}
-				if (m_Texture == null)
-				{
-					m_Texture = new Texture2D(2, 2);
-					m_Texture.LoadImage(m_Bytes);
-				}
-				return m_Texture;
-			}
 		}
 
 		public override bool keepWaiting
@@ -144,27 +96,17 @@ namespace UnityEngine
 				using (HttpResponseMessage response = await s_Client.SendAsync(request, m_Cancel.Token).ConfigureAwait(false))
 				{
 					byte[] body = await response.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-					Dictionary<string, string> headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
-					headers["STATUS"] = "HTTP/" + response.Version + " " + (int)response.StatusCode + " " + response.ReasonPhrase;
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Headers)
-					{
-						headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					}
-					foreach (KeyValuePair<string, IEnumerable<string>> h in response.Content.Headers)
-					{
-						headers[h.Key.ToUpperInvariant()] = string.Join(", ", h.Value);
-					}
 					string err = response.IsSuccessStatusCode ? null : (int)response.StatusCode + " " + response.ReasonPhrase;
-					Finish(body, err, headers);
+					Finish(body, err);
 				}
 			}
 			catch (OperationCanceledException)
 			{
-				Finish(null, m_Cancel.IsCancellationRequested ? "Aborted" : "Request timeout", null);
+				Finish(null, m_Cancel.IsCancellationRequested ? "Aborted" : "Request timeout");
 			}
 			catch (Exception e)
 			{
-				Finish(null, e.GetBaseException().Message, null);
+				Finish(null, e.GetBaseException().Message);
 			}
 			finally
 			{
@@ -172,11 +114,10 @@ namespace UnityEngine
 			}
 		}
 
-		private void Finish(byte[] body, string err, Dictionary<string, string> headers)
+		private void Finish(byte[] body, string err)
 		{
 			m_Bytes = body ?? new byte[0];
 			m_Error = err;
-			m_ResponseHeaders = headers ?? new Dictionary<string, string>();
 			m_Done = true;
 		}
 	}
