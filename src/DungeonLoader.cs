@@ -153,7 +153,7 @@ public class DungeonLoader : MonoBehaviour {
 
     GameObject portal = GameObject.Find("EntranceExitPortal");
     if(portal != null) {
-      // Themes other than Dungeon and Ruin keep the portal where it was.
+      // Themes other than Lava and Ruin keep the portal where it was.
       if(theme == DungeonData.DungeonTheme.Lava) {
         portal.transform.position = new Vector3(-1.309f, 1.958f, 14.152f);
       }
