@@ -1,21 +1,11 @@
-using UnityEngine;
-
 /// <summary>
 /// Destroys its GameObject timeToDestroy seconds of game time after the component starts.
 /// </summary>
-public class DestroyDelayed : MonoBehaviour
+public class DestroyDelayed : DestroyAfterTime
 {
-	public float timeToDestroy = 1f;
-
-	private float _elapsed;
-
-	private void Update()
+	public float timeToDestroy
 	{
-		_elapsed += Time.deltaTime;
-		if (_elapsed >= timeToDestroy)
-		{
-			enabled = false;
-			Destroy(gameObject);
-		}
+		get { return lifetime; }
+		set { lifetime = value; }
 	}
 }

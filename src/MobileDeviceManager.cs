@@ -49,7 +49,6 @@ public class MobileDeviceManager : ScriptableObject
 	}
 
 	private const string RESOURCE_PATH = "Data/MobileDeviceManager";
-	private const string DEVICE_PRESETS_PATH = "Data/DevicePresets";
 	private const string QUALITY_SETTING_KEY = "CC_QualitySetting";
 
 	public DevicePresets devicePresets;
@@ -73,10 +72,6 @@ public class MobileDeviceManager : ScriptableObject
 			if (_instance == null)
 			{
 				_instance = Resources.Load<MobileDeviceManager>(RESOURCE_PATH);
-				if (_instance == null)
-				{
-					_instance = CreateInstance<MobileDeviceManager>();
-				}
 			}
 			return _instance;
 		}
@@ -84,20 +79,7 @@ public class MobileDeviceManager : ScriptableObject
 
 	public static DevicePresets presets
 	{
-		get
-		{
-			MobileDeviceManager manager = instance;
-			if (manager.devicePresets == null)
-			{
-				manager.devicePresets = Resources.Load<DevicePresets>(DEVICE_PRESETS_PATH);
-			}
-			if (manager.devicePresets == null)
-			{
-				manager.devicePresets = CreateInstance<DevicePresets>();
-			}
-			FillMissingPresets(manager.devicePresets);
-			return manager.devicePresets;
-		}
+		get { return instance.devicePresets; }
 	}
 
 	/// <summary>
@@ -229,39 +211,49 @@ public class MobileDeviceManager : ScriptableObject
 		return false;
 	}
 
-	private static bool TryRateByPerformanceTable(string model, out PresetType type)
+	internal static bool TryRateByPerformanceTable(string model, out PresetType type)
 	{
 		type = PresetType.HIGH;
+		DeviceRecord record = FindPerformanceRecord(model);
+		if (record == null)
+		{
+			return false;
+		}
+		MobileDeviceManager manager = instance;
+		if (record.gpuScore >= manager.highGpuScore)
+		{
+			type = PresetType.HIGH;
+		}
+		else if (record.gpuScore >= manager.mediumGpuScore)
+		{
+			type = PresetType.MEDIUM;
+		}
+		else if (record.gpuScore >= manager.lowGpuScore)
+		{
+			type = PresetType.LOW;
+		}
+		else
+		{
+			type = PresetType.SUPER_LOW;
+		}
+		return true;
+	}
+
+	internal static DeviceRecord FindPerformanceRecord(string model)
+	{
 		PerformanceTable table = PerformanceTable.GetInstance();
 		if (table == null || table.deviceRecords == null || string.IsNullOrEmpty(model))
 		{
-			return false;
+			return null;
 		}
 		foreach (DeviceRecord record in table.deviceRecords)
 		{
 			if (record != null && string.Equals(record.deviceModel, model, StringComparison.OrdinalIgnoreCase))
 			{
-				MobileDeviceManager manager = instance;
-				if (record.gpuScore >= manager.highGpuScore)
-				{
-					type = PresetType.HIGH;
-				}
-				else if (record.gpuScore >= manager.mediumGpuScore)
-				{
-					type = PresetType.MEDIUM;
-				}
-				else if (record.gpuScore >= manager.lowGpuScore)
-				{
-					type = PresetType.LOW;
-				}
-				else
-				{
-					type = PresetType.SUPER_LOW;
-				}
-				return true;
+				return record;
 			}
 		}
-		return false;
+		return null;
 	}
 
 	private static PresetType RateByMemory(int megabytes)
@@ -279,33 +271,5 @@ public class MobileDeviceManager : ScriptableObject
 			return PresetType.LOW;
 		}
 		return PresetType.SUPER_LOW;
-	}
-
-	/// <summary>
-	/// A preset the asset leaves out gets the plain settings of its level: below MEDIUM no image
-	/// effects, cutscene preloading or flares, and the sound of its level.
-	/// </summary>
-	private static void FillMissingPresets(DevicePresets all)
-	{
-		all.highSettings = all.highSettings ?? PlainPreset(PresetType.HIGH, 1f, 1f);
-		all.mediumSettings = all.mediumSettings ?? PlainPreset(PresetType.MEDIUM, 0.9f, 0.85f);
-		all.lowSettings = all.lowSettings ?? PlainPreset(PresetType.LOW, 0.8f, 0.7f);
-		all.superLowSettings = all.superLowSettings ?? PlainPreset(PresetType.SUPER_LOW, 0.7f, 0.5f);
-	}
-
-	private static Preset PlainPreset(PresetType level, float fogMultiplier, float lodRange)
-	{
-		bool cheap = level < PresetType.MEDIUM;
-		return new Preset
-		{
-			useEffectsManager = level,
-			useImageEffects = !cheap,
-			FogMultiplier = fogMultiplier,
-			useCutscenePreloading = !cheap,
-			soundQuality = cheap ? level : PresetType.HIGH,
-			useProFlares = !cheap,
-			useDetailTerrain = level,
-			multiRangeLOD = lodRange
-		};
 	}
 }

@@ -10,23 +10,11 @@ public static class TupleFunctions<TKey, TValue>
 	/// </summary>
 	public static void Add(ref List<TKey> keys, ref List<TValue> values, TKey key, TValue value)
 	{
-		if (keys == null)
-		{
-			keys = new List<TKey>();
-		}
-		if (values == null)
-		{
-			values = new List<TValue>();
-		}
 		int index = keys.IndexOf(key);
-		if (index >= 0 && index < values.Count)
+		if (index >= 0)
 		{
 			values[index] = value;
 			return;
-		}
-		if (index >= 0)
-		{
-			keys.RemoveAt(index);
 		}
 		keys.Add(key);
 		values.Add(value);

@@ -26,29 +26,11 @@ public static class UnityObjectExtensions
 	}
 
 	/// <summary>
-	/// The first object below gameObject (depth first, the object itself excluded) with the
-	/// exact name; inactive objects are searched only with includeInactive. Null when none.
+	/// The first object of that exact name, depth first from gameObject; null when none.
 	/// </summary>
 	public static GameObject GetChildGameObjectWithName(this GameObject gameObject, string name, bool includeInactive)
 	{
-		Transform transform = gameObject.transform;
-		for (int i = 0; i < transform.childCount; i++)
-		{
-			Transform child = transform.GetChild(i);
-			if (!includeInactive && !child.gameObject.activeSelf)
-			{
-				continue;
-			}
-			if (child.name == name)
-			{
-				return child.gameObject;
-			}
-			GameObject found = GetChildGameObjectWithName(child.gameObject, name, includeInactive);
-			if (found != null)
-			{
-				return found;
-			}
-		}
-		return null;
+		Transform found = DorteVan.RZExtensions.FindInChildren(gameObject.transform, name);
+		return found != null ? found.gameObject : null;
 	}
 }

@@ -8,8 +8,8 @@ namespace Seltalio.Controllers
 {
 	/// <summary>
 	/// The game's side of real-money purchases: asks the billing service for prices, purchases and
-	/// restores, checks each receipt and grants the shop item's rewards once per receipt. A paid
-	/// purchase whose receipt cannot be checked waits in the profile's revalidation queue.
+	/// restores, checks each receipt and grants the shop item's rewards once per receipt. Receipts
+	/// left in the profile's revalidation queue are checked again by RevalidateQueuedPurchases.
 	/// </summary>
 	public class PurchaseManager
 	{

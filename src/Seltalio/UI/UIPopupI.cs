@@ -29,11 +29,6 @@ namespace Seltalio.UI
 		public event Action<UIPopupI> onClose;
 
 		/// <summary>
-		/// Raised when the popup reports that its action was carried out while it stays in use.
-		/// </summary>
-		public event Action<UIPopupI> onPopupEvent;
-
-		/// <summary>
 		/// Takes the payload the popup was requested with; typed popups override this through
 		/// UIPopup&lt;T&gt;.
 		/// </summary>
@@ -123,12 +118,11 @@ namespace Seltalio.UI
 			return false;
 		}
 
+		/// <summary>
+		/// Reports that the popup's action was carried out; nothing in the game listens for it.
+		/// </summary>
 		protected void FirePopupEvent()
 		{
-			if (onPopupEvent != null)
-			{
-				onPopupEvent(this);
-			}
 		}
 	}
 }

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
-using System.Runtime.Loader;
 using System.Text;
 
 namespace Seltalio.data
@@ -12,8 +10,9 @@ namespace Seltalio.data
 	/// Keys are identified by the number keyToInt gives them, both in memory and in the saved
 	/// form, so a value written under a key is always read back under that same key.
 	/// Saved form: value count, then per value its key number, the name of its value type, the
-	/// byte length of the value and the value itself. Values whose key has no default any more
-	/// are skipped on reading; keys missing from the saved form keep their defaults.
+	/// byte length of the value and the value itself. Values whose key has no default any more,
+	/// or whose type is not the default's, are skipped on reading; keys missing from the saved
+	/// form keep their defaults.
 	/// </summary>
 	public class DataStore<TKey>
 	{
@@ -272,8 +271,7 @@ namespace Seltalio.data
 				{
 					continue;
 				}
-				Type savedType = stored.valueType.FullName == typeName ? stored.valueType : FindType(typeName);
-				if (savedType == null)
+				if (stored.valueType.FullName != typeName)
 				{
 					continue;
 				}
@@ -281,12 +279,7 @@ namespace Seltalio.data
 				{
 					using (var ms = new MemoryStream(bytes))
 					{
-						object value = ReadObject(new BinaryReader(ms), savedType);
-						object converted;
-						if (TryConvert(value, stored.valueType, out converted))
-						{
-							stored.boxedValue = converted;
-						}
+						stored.boxedValue = ReadObject(new BinaryReader(ms), stored.valueType);
 					}
 				}
 				catch (Exception e)
@@ -307,25 +300,6 @@ namespace Seltalio.data
 		{
 			Array array = value as Array;
 			return array != null ? array.Clone() : value;
-		}
-
-		private static Type FindType(string fullName)
-		{
-			Type type = Type.GetType(fullName);
-			if (type != null)
-			{
-				return type;
-			}
-			// This assembly's own load context first, where a host runs a second copy of the game.
-			foreach (var assembly in AssemblyLoadContext.GetLoadContext(typeof(DataKey).Assembly).Assemblies.Concat(AppDomain.CurrentDomain.GetAssemblies()))
-			{
-				type = assembly.GetType(fullName);
-				if (type != null)
-				{
-					return type;
-				}
-			}
-			return null;
 		}
 
 		private static bool TryConvert(object value, Type target, out object converted)
@@ -409,14 +383,6 @@ namespace Seltalio.data
 			{
 				writer.Write(((DateTime)value).ToBinary());
 			}
-			else if (type == typeof(long))
-			{
-				writer.Write((long)value);
-			}
-			else if (type == typeof(double))
-			{
-				writer.Write((double)value);
-			}
 			else if (type.IsArray)
 			{
 				Array array = (Array)value;
@@ -463,14 +429,6 @@ namespace Seltalio.data
 			if (type == typeof(DateTime))
 			{
 				return DateTime.FromBinary(reader.ReadInt64());
-			}
-			if (type == typeof(long))
-			{
-				return reader.ReadInt64();
-			}
-			if (type == typeof(double))
-			{
-				return reader.ReadDouble();
 			}
 			if (type.IsArray)
 			{

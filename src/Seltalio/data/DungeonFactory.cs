@@ -16,8 +16,7 @@ namespace Seltalio.data
 
 		/// <summary>
 		/// The level root; tiles is cleared and filled with the room tiles (not the doors). A tile
-		/// path naming another theme's folder is loaded from the given theme's folder when that
-		/// exists.
+		/// path naming another theme's folder is loaded from the given theme's folder.
 		/// </summary>
 		public static GameObject ConstructLevel(DungeonStructure dungeonStructure, ref List<GameObject> tiles, DungeonData.DungeonTheme theme)
 		{
@@ -60,20 +59,7 @@ namespace Seltalio.data
 
 		private static GameObject CreateTile(DungeonTile tile, DungeonData.DungeonTheme theme)
 		{
-			Vector3 position = tile.tilePosition;
-			Quaternion rotation = Quaternion.Euler(tile.tileRotation);
-
-			GameObject prefab = Resources.Load<GameObject>(GetThemedPath(tile.tilePrefabPath, theme));
-			if (prefab == null)
-			{
-				prefab = Resources.Load<GameObject>(tile.tilePrefabPath);
-			}
-			GameObject tileGo = prefab != null
-				? (GameObject)Object.Instantiate(prefab, position, rotation)
-				: new GameObject(tile.tilePrefabPath.Substring(tile.tilePrefabPath.LastIndexOf('/') + 1));
-			tileGo.transform.position = position;
-			tileGo.transform.rotation = rotation;
-			return tileGo;
+			return (GameObject)Object.Instantiate(Resources.Load<GameObject>(GetThemedPath(tile.tilePrefabPath, theme)), tile.tilePosition, Quaternion.Euler(tile.tileRotation));
 		}
 
 		/// <summary>

@@ -171,22 +171,16 @@ namespace Seltalio.data
 		}
 
 		/// <summary>
-		/// The prefab at the path (shared by the spawn factories), or a blank object named after it
-		/// when the art is missing, placed
-		/// at the spawn point's transform values (a zero scale leaves the prefab's scale).
+		/// The prefab at the path (shared by the spawn factories), placed at the spawn point's
+		/// transform values (a zero scale leaves the prefab's scale).
 		/// </summary>
 		internal static GameObject SpawnPrefab(string path, SpawnPoint spawnPoint, Transform parent)
 		{
 			Vector3 position = spawnPoint != null ? spawnPoint.spawnPosition : Vector3.zero;
 			Quaternion rotation = spawnPoint != null ? spawnPoint.spawnRotation : Quaternion.identity;
 
-			GameObject prefab = Resources.Load<GameObject>(path);
-			GameObject go = prefab != null
-				? (GameObject)Object.Instantiate(prefab, position, rotation)
-				: new GameObject(path.Substring(path.LastIndexOf('/') + 1));
+			GameObject go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(path), position, rotation);
 			go.transform.parent = parent;
-			go.transform.position = position;
-			go.transform.rotation = rotation;
 			if (spawnPoint != null && spawnPoint.spawnScale != Vector3.zero)
 			{
 				go.transform.localScale = spawnPoint.spawnScale;

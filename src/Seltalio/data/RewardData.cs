@@ -79,9 +79,6 @@ namespace Seltalio.data
 
 		public void Save()
 		{
-#if UNITY_EDITOR
-			UnityEditor.EditorUtility.SetDirty(this);
-#endif
 		}
 	}
 }

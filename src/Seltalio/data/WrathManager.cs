@@ -38,8 +38,6 @@ namespace Seltalio.data
 		public event Action<WrathStage> onWrathStageChange;
 		public event Action onWrathChargedUp;
 
-		private static WrathData _defaultData;
-
 		private int _points;
 		private WrathStage _stage;
 		private bool _firstHitLanded;
@@ -217,19 +215,7 @@ namespace Seltalio.data
 
 		private static WrathData data
 		{
-			get
-			{
-				WrathData wrathData = WrathData.dataSource;
-				if (wrathData != null)
-				{
-					return wrathData;
-				}
-				if (_defaultData == null)
-				{
-					_defaultData = ScriptableObject.CreateInstance<WrathData>();
-				}
-				return _defaultData;
-			}
+			get { return WrathData.dataSource; }
 		}
 
 		private float remainingDuration

@@ -35,10 +35,9 @@ namespace Seltalio.Common.Backend
 
 		private static IRequest Prepare(IRequest request)
 		{
-			var typed = request as WebClient.Request;
-			if (typed != null && !string.IsNullOrEmpty(_appId))
+			if (!string.IsNullOrEmpty(_appId))
 			{
-				typed.WithHeader(APP_ID_HEADER, _appId);
+				((WebClient.Request)request).WithHeader(APP_ID_HEADER, _appId);
 			}
 			return request.WithTimeout(defaultRequestTimeout);
 		}

@@ -65,31 +65,18 @@ namespace Seltalio.Common.HTTP
 		/// <summary>
 		/// Sends the request and calls onComplete(request, isFromCache) on the main thread. With
 		/// allowCache a successful answer is kept on disk, and when a later request for the same
-		/// URL fails the kept answer is delivered instead with isFromCache true. With cacheFirst a
-		/// kept answer is delivered at once and the server is not asked.
+		/// URL fails the kept answer is delivered instead with isFromCache true.
 		/// </summary>
 		public static void SendRequestAsync(IRequest request, Action<IRequest, bool> onComplete, bool allowCache, bool cacheFirst)
 		{
-			var typed = request as Request;
-			if (typed == null)
-			{
-				request.SendAsync(onComplete);
-				return;
-			}
+			var typed = (Request)request;
 			string cachePath = allowCache ? CachePathFor(typed.uri) : null;
-			CoroutineUtil.StartCoroutine(SendWithCache(typed, onComplete, cachePath, cacheFirst));
+			CoroutineUtil.StartCoroutine(SendWithCache(typed, onComplete, cachePath));
 		}
 
-		private static IEnumerator SendWithCache(Request request, Action<IRequest, bool> onComplete, string cachePath, bool cacheFirst)
+		private static IEnumerator SendWithCache(Request request, Action<IRequest, bool> onComplete, string cachePath)
 		{
 			Response cached = cachePath != null ? ReadCache(cachePath) : null;
-			if (cacheFirst && cached != null)
-			{
-				request.SetResponse(cached);
-				Complete(onComplete, request, true);
-				yield break;
-			}
-
 			yield return request.SendAsync();
 
 			bool fromCache = false;

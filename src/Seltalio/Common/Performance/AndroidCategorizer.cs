@@ -11,13 +11,12 @@ namespace Seltalio.Common.Performance
 	public static class AndroidCategorizer
 	{
 		private const string UNKNOWN = "Unknown";
-		private const string DEVICE_MANAGER_PATH = "Data/MobileDeviceManager";
 
 		public static int score
 		{
 			get
 			{
-				DeviceRecord record = FindRecord();
+				DeviceRecord record = MobileDeviceManager.FindPerformanceRecord(SystemInfo.deviceModel);
 				return record != null ? record.gpuScore : -1;
 			}
 		}
@@ -26,48 +25,9 @@ namespace Seltalio.Common.Performance
 		{
 			get
 			{
-				DeviceRecord record = FindRecord();
-				if (record == null)
-				{
-					return UNKNOWN;
-				}
-				MobileDeviceManager manager = Resources.Load<MobileDeviceManager>(DEVICE_MANAGER_PATH);
-				if (manager == null)
-				{
-					manager = ScriptableObject.CreateInstance<MobileDeviceManager>();
-				}
-				if (record.gpuScore >= manager.highGpuScore)
-				{
-					return MobileDeviceManager.PresetType.HIGH.ToString();
-				}
-				if (record.gpuScore >= manager.mediumGpuScore)
-				{
-					return MobileDeviceManager.PresetType.MEDIUM.ToString();
-				}
-				if (record.gpuScore >= manager.lowGpuScore)
-				{
-					return MobileDeviceManager.PresetType.LOW.ToString();
-				}
-				return MobileDeviceManager.PresetType.SUPER_LOW.ToString();
+				MobileDeviceManager.PresetType type;
+				return MobileDeviceManager.TryRateByPerformanceTable(SystemInfo.deviceModel, out type) ? type.ToString() : UNKNOWN;
 			}
-		}
-
-		private static DeviceRecord FindRecord()
-		{
-			PerformanceTable table = PerformanceTable.GetInstance();
-			string model = SystemInfo.deviceModel;
-			if (table == null || table.deviceRecords == null || string.IsNullOrEmpty(model))
-			{
-				return null;
-			}
-			foreach (DeviceRecord record in table.deviceRecords)
-			{
-				if (record != null && string.Equals(record.deviceModel, model, System.StringComparison.OrdinalIgnoreCase))
-				{
-					return record;
-				}
-			}
-			return null;
 		}
 	}
 }

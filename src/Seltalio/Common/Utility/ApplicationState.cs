@@ -1,4 +1,5 @@
 using System;
+using Seltalio.Common.Extensions;
 using UnityEngine;
 
 namespace Seltalio.Common.Utility
@@ -58,14 +59,6 @@ namespace Seltalio.Common.Utility
 			}
 		}
 
-		private static void Raise(Action handlers)
-		{
-			if (handlers != null)
-			{
-				handlers();
-			}
-		}
-
 		private sealed class Listener : MonoBehaviour
 		{
 			private void OnApplicationFocus(bool focus)
@@ -75,12 +68,12 @@ namespace Seltalio.Common.Utility
 
 			private void OnApplicationPause(bool pause)
 			{
-				Raise(pause ? _paused : _resumed);
+				(pause ? _paused : _resumed).SafeInvoke();
 			}
 
 			private void OnApplicationQuit()
 			{
-				Raise(_quit);
+				_quit.SafeInvoke();
 			}
 		}
 	}

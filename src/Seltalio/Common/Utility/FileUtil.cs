@@ -6,8 +6,7 @@ using System.Text;
 namespace Seltalio.Common.Utility
 {
 	/// <summary>
-	/// Whole-file reads and writes. A write goes to a temporary file first and then replaces the
-	/// target, so an interrupted save leaves the previous file intact. With a secret the bytes are
+	/// Whole-file reads and writes. With a secret the bytes are
 	/// encrypted (AES) and sealed with an HMAC: a file changed or damaged outside the game fails to
 	/// load with an InvalidDataException.
 	/// Sealed form: "SFU1", 16-byte IV, ciphertext, 32-byte HMAC-SHA256 of everything before it.
@@ -20,13 +19,12 @@ namespace Seltalio.Common.Utility
 
 		public static void Save(string path, byte[] data)
 		{
-			WriteAtomically(path, data, 0, data.Length);
+			File.WriteAllBytes(path, data);
 		}
 
 		public static void Save(string path, byte[] data, string secret, int offset, int count)
 		{
-			byte[] sealedData = Seal(data, offset, count, secret);
-			WriteAtomically(path, sealedData, 0, sealedData.Length);
+			File.WriteAllBytes(path, Seal(data, offset, count, secret));
 		}
 
 		/// <summary>
@@ -49,22 +47,6 @@ namespace Seltalio.Common.Utility
 				stream.CopyTo(ms);
 				return Unseal(ms.ToArray(), secret);
 			}
-		}
-
-		private static void WriteAtomically(string path, byte[] data, int offset, int count)
-		{
-			string directory = Path.GetDirectoryName(Path.GetFullPath(path));
-			if (!string.IsNullOrEmpty(directory))
-			{
-				Directory.CreateDirectory(directory);
-			}
-			string temp = path + ".tmp";
-			using (var file = new FileStream(temp, FileMode.Create, FileAccess.Write))
-			{
-				file.Write(data, offset, count);
-				file.Flush(true);
-			}
-			File.Move(temp, path, true);
 		}
 
 		private static byte[] DeriveKey(string purpose, string secret)

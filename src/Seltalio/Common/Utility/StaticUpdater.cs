@@ -1,4 +1,5 @@
 using System;
+using Seltalio.Common.Extensions;
 using UnityEngine;
 
 namespace Seltalio.Common.Utility
@@ -60,29 +61,17 @@ namespace Seltalio.Common.Utility
 
 		private void Update()
 		{
-			Action<float> handler = onUpdate;
-			if (handler != null)
-			{
-				handler(Time.deltaTime);
-			}
+			onUpdate.SafeInvoke(Time.deltaTime);
 		}
 
 		private void LateUpdate()
 		{
-			Action<float> handler = onLateUpdate;
-			if (handler != null)
-			{
-				handler(Time.deltaTime);
-			}
+			onLateUpdate.SafeInvoke(Time.deltaTime);
 		}
 
 		private void OnApplicationPause(bool paused)
 		{
-			Action<bool> handler = onApplicationPause;
-			if (handler != null)
-			{
-				handler(paused);
-			}
+			onApplicationPause.SafeInvoke(paused);
 		}
 	}
 }

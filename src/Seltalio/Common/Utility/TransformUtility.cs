@@ -10,23 +10,7 @@ namespace Seltalio.Common.Utility
 		/// </summary>
 		public static Transform FindChild(Transform root, string name)
 		{
-			if (root == null)
-			{
-				return null;
-			}
-			if (root.name == name)
-			{
-				return root;
-			}
-			for (int i = 0; i < root.childCount; i++)
-			{
-				Transform found = FindChild(root.GetChild(i), name);
-				if (found != null)
-				{
-					return found;
-				}
-			}
-			return null;
+			return DorteVan.RZExtensions.FindInChildren(root, name);
 		}
 	}
 }

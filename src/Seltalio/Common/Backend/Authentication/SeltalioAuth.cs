@@ -8,8 +8,8 @@ using UnityEngine;
 namespace Seltalio.Common.Backend.Authentication
 {
 	/// <summary>
-	/// Sign-in to the game's backend with the player's platform account. The session (player id
-	/// and session token) is kept in a file in the auth data folder, so it survives restarts;
+	/// Sign-in to the game's backend with the player's platform account. The session (its token)
+	/// is kept in a file in the auth data folder, so it survives restarts;
 	/// Reset signs out and forgets it. A session the server no longer knows is renewed with the
 	/// platform account when the other backend clients ask for it.
 	/// </summary>
@@ -21,9 +21,7 @@ namespace Seltalio.Common.Backend.Authentication
 
 		private class Session
 		{
-			public string playerId;
 			public string sessionToken;
-			public string platformUserId;
 		}
 
 		private readonly string _sessionPath;
@@ -101,14 +99,13 @@ namespace Seltalio.Common.Backend.Authentication
 				error = new Error(ERROR_CATEGORY, UNAUTHORIZED, "No " + _platform + " account is signed in");
 				return false;
 			}
-			string newPlayerId;
 			string newSessionToken;
-			if (!AuthService.SignIn(PlatformCredentials.PlatformName(_platform), userId, token, out newPlayerId, out newSessionToken))
+			if (!AuthService.SignIn(PlatformCredentials.PlatformName(_platform), userId, token, out _, out newSessionToken))
 			{
 				error = new Error(ERROR_CATEGORY, UNAUTHORIZED, "The server refused the " + _platform + " account");
 				return false;
 			}
-			_session = new Session { playerId = newPlayerId, sessionToken = newSessionToken, platformUserId = userId };
+			_session = new Session { sessionToken = newSessionToken };
 			SaveSession();
 			return true;
 		}

@@ -14,14 +14,6 @@ namespace Seltalio.Common.Backend.Cloud
 	{
 		private const string ERROR_CATEGORY = "Cloud";
 
-		internal class Item
-		{
-			public string name;
-			public string revision;
-			public int dataVersion;
-			public byte[] data;
-		}
-
 		internal enum UploadOutcome
 		{
 			Uploaded,
@@ -37,28 +29,23 @@ namespace Seltalio.Common.Backend.Cloud
 		}
 
 		/// <summary>
-		/// Seconds a request may take.
+		/// Set by Cloud; the in-process server answers at once.
 		/// </summary>
 		public float timeout { get; set; }
 
-		internal bool List(out List<Item> items, out Error error)
+		internal bool List(out List<CloudSaveEntry> items, out Error error)
 		{
-			items = new List<Item>();
+			items = new List<CloudSaveEntry>();
 			string session;
 			if (!_auth.TryGetSessionToken(out session, out error))
 			{
 				return false;
 			}
-			List<CloudSaveEntry> entries;
-			CloudSaveResult result = CloudSaveService.List(session, out entries);
+			CloudSaveResult result = CloudSaveService.List(session, out items);
 			if (result != CloudSaveResult.Ok)
 			{
 				error = ToError(result);
 				return false;
-			}
-			foreach (CloudSaveEntry entry in entries)
-			{
-				items.Add(ToItem(entry));
 			}
 			return true;
 		}
@@ -82,11 +69,6 @@ namespace Seltalio.Common.Backend.Cloud
 				error = ToError(result);
 				return UploadOutcome.Failed;
 			}
-		}
-
-		private static Item ToItem(CloudSaveEntry entry)
-		{
-			return new Item { name = entry.name, revision = entry.revision, dataVersion = entry.dataVersion, data = entry.data };
 		}
 
 		private static Error ToError(CloudSaveResult result)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using GameBackend;
 using Newtonsoft.Json;
 using Seltalio.Common.Utility;
 using UnityEngine;
@@ -27,7 +28,6 @@ namespace Seltalio.Common.Backend.Cloud
 			public string revision;
 			public int dataVersion;
 			public bool modified;
-			public string metadata;
 			public string signature;
 		}
 
@@ -66,7 +66,7 @@ namespace Seltalio.Common.Backend.Cloud
 
 		private sealed class Conflict : ICloudConflict
 		{
-			public Conflict(string name, CloudServer.Item server)
+			public Conflict(string name, CloudSaveEntry server)
 			{
 				this.name = name;
 				this.server = server;
@@ -77,7 +77,7 @@ namespace Seltalio.Common.Backend.Cloud
 
 			public ICloudItem theirs { get; private set; }
 
-			public CloudServer.Item server { get; private set; }
+			public CloudSaveEntry server { get; private set; }
 
 			public Resolution resolution { get; private set; }
 
@@ -133,7 +133,6 @@ namespace Seltalio.Common.Backend.Cloud
 				_entries[name] = entry;
 			}
 			entry.dataVersion = dataVersion;
-			entry.metadata = metadata;
 			entry.modified = true;
 			WriteData(entry, data ?? new byte[0]);
 			SaveIndex();
@@ -244,16 +243,16 @@ namespace Seltalio.Common.Backend.Cloud
 			_aborted = false;
 			conflicts = new List<Conflict>();
 
-			List<CloudServer.Item> serverItems;
+			List<CloudSaveEntry> serverItems;
 			Error error;
 			if (!_server.List(out serverItems, out error))
 			{
-				Debug.LogError("Cloud sync failed: " + error);
+				Debug.LogError("Cloud sync failed: " + error.message);
 				return false;
 			}
 
-			var onServer = new Dictionary<string, CloudServer.Item>();
-			foreach (CloudServer.Item serverItem in serverItems)
+			var onServer = new Dictionary<string, CloudSaveEntry>();
+			foreach (CloudSaveEntry serverItem in serverItems)
 			{
 				onServer[serverItem.name] = serverItem;
 				Entry entry;
@@ -324,7 +323,7 @@ namespace Seltalio.Common.Backend.Cloud
 		/// Uploads the entry over baseRevision. A conflict is added to conflicts when the server
 		/// has moved on and its item is known; otherwise it fails the sync.
 		/// </summary>
-		private bool Upload(Entry entry, string baseRevision, CloudServer.Item serverItem, List<Conflict> conflicts)
+		private bool Upload(Entry entry, string baseRevision, CloudSaveEntry serverItem, List<Conflict> conflicts)
 		{
 			byte[] data = ReadData(entry);
 			if (data == null)
@@ -348,12 +347,12 @@ namespace Seltalio.Common.Backend.Cloud
 				Debug.LogError("Cloud item " + entry.name + " changed on the server during the sync");
 				return false;
 			default:
-				Debug.LogError("Cloud upload of " + entry.name + " failed: " + error);
+				Debug.LogError("Cloud upload of " + entry.name + " failed: " + error.message);
 				return false;
 			}
 		}
 
-		private void TakeServerItem(CloudServer.Item serverItem)
+		private void TakeServerItem(CloudSaveEntry serverItem)
 		{
 			Entry entry;
 			if (!_entries.TryGetValue(serverItem.name, out entry))

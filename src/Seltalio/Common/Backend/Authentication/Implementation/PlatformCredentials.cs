@@ -10,13 +10,7 @@ namespace Seltalio.Common.Backend.Authentication.Implementation
 	{
 		public static string PlatformName(SeltalioAuthPlatforms platform)
 		{
-			switch (platform)
-			{
-			case SeltalioAuthPlatforms.Facebook:
-				return "facebook";
-			default:
-				return platform.ToString().ToLowerInvariant();
-			}
+			return platform.ToString().ToLowerInvariant();
 		}
 
 		/// <summary>
@@ -29,7 +23,7 @@ namespace Seltalio.Common.Backend.Authentication.Implementation
 			switch (platform)
 			{
 			case SeltalioAuthPlatforms.Facebook:
-				if (FacebookPlugin.instance == null || FacebookPlugin.GetStep() != FacebookStep.CanUse)
+				if (FacebookPlugin.GetStep() != FacebookStep.CanUse)
 				{
 					return false;
 				}
