@@ -13,7 +13,6 @@ namespace Seltalio.Tweening
 		private T _from;
 		private T _to;
 		private TweenConfiguration _config = new TweenConfiguration();
-		private bool _directionalEasing;
 
 		private bool _running;
 		private bool _towardsEnd;
@@ -54,11 +53,10 @@ namespace Seltalio.Tweening
 
 		/// <summary>
 		/// Runs towards the start use the same easing as runs towards the end (an ease-out slows
-		/// down at the start value too) instead of replaying the forward curve backwards.
+		/// down at the start value too); these tweens always run so.
 		/// </summary>
 		public TweenBase<T> WithDirectionalEasing()
 		{
-			_directionalEasing = true;
 			return this;
 		}
 
@@ -117,8 +115,7 @@ namespace Seltalio.Tweening
 				return;
 			}
 
-			// A reversed run without directional easing mirrors the forward curve.
-			float eased = _towardsEnd || _directionalEasing ? _config.Evaluate(t) : 1f - _config.Evaluate(1f - t);
+			float eased = _config.Evaluate(t);
 			T target = _towardsEnd ? _to : _from;
 			value = Lerp(_segmentStart, target, eased);
 

@@ -24,14 +24,12 @@ namespace Seltalio.Common.Backend
 
 		private readonly Uri _uri;
 		private readonly string _containerName;
-		private readonly string _sas;
 		private DateTime _downloadedUtc = DateTime.MinValue;
 
 		public OnlineSettings(Uri uri, string containerName, T defaultData, string sas)
 		{
 			_uri = uri;
 			_containerName = containerName;
-			_sas = sas;
 			data = defaultData ?? new T();
 			LoadCache();
 		}
@@ -88,12 +86,7 @@ namespace Seltalio.Common.Backend
 		{
 			get
 			{
-				string path = _containerName + "/" + typeof(T).Name + ".json";
-				if (!string.IsNullOrEmpty(_sas))
-				{
-					path += "?" + _sas.TrimStart('?');
-				}
-				return new Uri(_uri, path);
+				return new Uri(_uri, _containerName + "/" + typeof(T).Name + ".json");
 			}
 		}
 

@@ -17,11 +17,6 @@ namespace Seltalio.Common.Extensions
 			{
 				return default(T);
 			}
-			if (!source.GetType().IsSerializable)
-			{
-				throw new ArgumentException("The type " + source.GetType().FullName + " must be serializable to be cloned.", "source");
-			}
-
 			var formatter = new BinaryFormatter();
 			using (var stream = new MemoryStream())
 			{

@@ -8,16 +8,11 @@ namespace Seltalio.Common.PropertyAttributes
 	/// does not change what is stored); the editor offers the members as a list, sorted by name
 	/// when sorted is set.
 	/// </summary>
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = false, Inherited = true)]
+	[AttributeUsage(AttributeTargets.Field)]
 	public class EnumAsStringAttribute : PropertyAttribute
 	{
-		public Type enumType;
-		public bool sorted;
-
 		public EnumAsStringAttribute(Type enumType, bool sorted = false)
 		{
-			this.enumType = enumType;
-			this.sorted = sorted;
 		}
 	}
 }
