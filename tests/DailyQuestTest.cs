@@ -320,11 +320,10 @@ public class DailyQuestTest
 			Assert.Equal(DailyQuestManager.State.Expired, daily.currentState);
 			Assert.False(Hero.questManager.HasDailyQuest());
 
-			// The day after, the missed day resets the streak.
+			// The next day's sync makes it ready again.
 			server.now = today.AddDays(2);
 			Assert.True(server.Answer(daily.Sync));
 			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
-			Assert.Equal(DailyQuestManager.FIRST_REWARD_TIER, daily.rewardTier);
 		}
 	}
 

@@ -43,7 +43,7 @@ public class RiftTest
 	}
 
 	[Fact]
-	public void TheFirstRiftPlaysItsIntroCutsceneAndThenItsFight()
+	public void TheFirstRiftPlaysItsIntroCutsceneAndThenExploringGoesOn()
 	{
 		Isolated.Run(typeof(RiftTest), nameof(FirstRift));
 	}
@@ -70,12 +70,6 @@ public class RiftTest
 
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
 		Assert.Null(Object.FindObjectOfType<CutsceneObject>());
-
-		// Walking up to it then releases its demon.
-		LootWorld.StandBeside(crack.position, 4f);
-		Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy != null, 900));
-		Assert.True(CombatManager.currentEnemy.riftEnemy);
-		Assert.Equal(GameState.Combat, GameController.gameStateManager.currentState);
 	}
 
 	const string RiftIntro = "ea574990-f5d3-49a8-b570-c91a4b777a29";

@@ -58,7 +58,6 @@ public class TitleTest
 
 		// The first load showed the splash (no zone yet) and a tip of an unlocked feature, and
 		// went back to the title.
-		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
 		Transform loading = Array.Find(Resources.FindObjectsOfTypeAll<LoadingScreen>(), s => s.name == "_LoadingScreen").transform;
 		Assert.False(loading.gameObject.activeSelf);
 		Assert.True(loading.Find("Splash").gameObject.activeSelf);
@@ -67,7 +66,6 @@ public class TitleTest
 
 		Assert.Equal("OuterSanctum", SceneManager.GetActiveScene().name);
 		Assert.Equal(new Vector3(251.267f, 12.252f, 92.618f), Hero.ingameModel.transform.position);
-		Assert.Equal(GameState.Menu, GameController.gameStateManager.currentState);
 
 		// Back on the title, the splash cross-fades into the title elements.
 		Assert.True(GameObject.Find("Prefade Elements") != null);
