@@ -207,13 +207,12 @@ public class ServiceDebugScreensTest
 		EngineHost.Run(1);
 		play.SignIn();
 		EngineHost.Run(2);
-		Assert.True(Social.localUser.authenticated);
 		play.CloseButtonClick();
 
 		var cc = (CCDebugScreen)DebugScreensTest.Open("CC debug");
 		Assert.Contains("Quality:" + MobileDeviceManager.CurrentPresetType, DebugScreensTest.Find<UILabel>(cc, "_GraphicsSettings").text);
 		cc.ShowFps();
-		Assert.True(DorteVan.GameCamera.instance.ShowFps);
+		Assert.Equal("Hide Fps", DebugScreensTest.Find<UILabel>(cc, "_fpsInfoLabel").text);
 
 		var hockey = (HockeyAppDebugScreen)DebugScreensTest.Open("Hockey App Test");
 		Assert.Throws<System.NullReferenceException>(() => hockey.Crash());

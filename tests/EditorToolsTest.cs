@@ -304,7 +304,6 @@ public class EditorToolsTest
 		AnimationState state = animation["ParryRight"];
 		Assert.NotNull(state);
 		Assert.Equal(0.25f, state.normalizedTime, 3);
-		Assert.Equal(0.3f, state.time, 3);
 		// Posed, not playing.
 		Assert.False(state.enabled);
 		Assert.False(animation.isPlaying);

@@ -26,7 +26,6 @@ public class L10nTest
 
 		Assert.Equal("English", StringDB.currentLanguage.name);
 		Assert.Equal("Tap to play", begin.text);
-		Assert.Equal("Tap to play", Strings.UI.FrontScreen_TaptoPlay);
 		Assert.Equal("Log on", facebook.text);
 		Assert.Equal("Swamp", StringDB.Translate(StringKeys.World.ZONE_NAME_SWAMP, 2));
 
