@@ -27,12 +27,12 @@ public class ChestTest
 
 	static void OpenChest()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		ChestController chest = SpawnChestInFront(ChestQuality.Large);
 		int opened = Hero.statManager[Stat.ChestsFound];
 		int materials = Materials();
 
-		LootWorld.Hold(LootWorld.OnScreen(chest.transform.position + Vector3.up * 0.5f), 45);
+		Explore.Hold(Explore.OnScreen(chest.transform.position + Vector3.up * 0.5f), 45);
 
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length > 0, 600));
 		Assert.Equal(opened + 1, Hero.statManager[Stat.ChestsFound]);
@@ -44,10 +44,10 @@ public class ChestTest
 
 	static void ShortPress()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		ChestController chest = SpawnChestInFront(ChestQuality.Small);
 
-		LootWorld.Hold(LootWorld.OnScreen(chest.transform.position + Vector3.up * 0.5f), 10);
+		Explore.Hold(Explore.OnScreen(chest.transform.position + Vector3.up * 0.5f), 10);
 		EngineHost.Run(200);
 
 		Assert.True(chest.gameObject.activeSelf);

@@ -20,14 +20,14 @@ public class DestructibleTest
 
 	static void SmashUrn()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		DestructibleSpawnPoint point = Spawn(GameController.world.currentZone.destructibleSpawnManager, Destructible.DestructibleType.Urn);
 		DestructibleController urn = point.destructible.destructibleController;
 		bool broken = false;
 		QuestManager.OnQuestEventFire += args => broken |= args is DestructibleQuestEventArgs;
 
-		LootWorld.StandBeside(urn.transform.position, 1.5f);
-		LootWorld.Tap(LootWorld.OnScreen(urn.transform.position + Vector3.up * 0.6f));
+		Explore.StandBeside(urn.transform.position, 1.5f);
+		Explore.Tap(Explore.OnScreen(urn.transform.position + Vector3.up * 0.6f));
 
 		Assert.True(EngineHost.RunUntil(() => urn.destructed, 120));
 		Assert.True(broken);
@@ -37,13 +37,13 @@ public class DestructibleTest
 
 	static void SmashHealer()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		Hero.currentLife = Hero.maxLife / 2f;
 		DestructibleSpawnPoint point = Spawn(GameController.world.currentZone.healerSpawnManager, Destructible.DestructibleType.Healer);
 		DestructibleController healer = point.destructible.destructibleController;
 
-		LootWorld.StandBeside(healer.transform.position, 1.5f);
-		LootWorld.Tap(LootWorld.OnScreen(healer.transform.position + Vector3.up * 0.7f));
+		Explore.StandBeside(healer.transform.position, 1.5f);
+		Explore.Tap(Explore.OnScreen(healer.transform.position + Vector3.up * 0.7f));
 
 		Assert.True(EngineHost.RunUntil(() => healer.destructed, 120));
 		Assert.True(EngineHost.RunUntil(() => Hero.currentLife > Hero.maxLife / 2f, 300));
@@ -73,10 +73,10 @@ public class DestructibleTest
 			Assert.True(smoke.isPlaying);
 			SubdestructibleController[] spikes = clump.GetComponentsInChildren<SubdestructibleController>();
 			Assert.Equal(2, spikes.Length);
-			LootWorld.StandBeside(clump.transform.position, 3f);
+			Explore.StandBeside(clump.transform.position, 3f);
 			foreach (SubdestructibleController spike in spikes)
 			{
-				LootWorld.Tap(LootWorld.OnScreen(spike.transform.position + Vector3.up * 0.6f));
+				Explore.Tap(Explore.OnScreen(spike.transform.position + Vector3.up * 0.6f));
 				Assert.True(EngineHost.RunUntil(() => spike.destructed, 30));
 			}
 		}

@@ -56,16 +56,9 @@ public static class Duel
 	/// </summary>
 	public static void Swipe(Vector2 direction)
 	{
-		Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
-		Input.FeedTouchBegin(0, centre);
-		UICamera.SimulatePress(null, true);
-		EngineHost.Run(1);
-		Input.FeedTouchMove(0, centre + direction * 300);
-		EngineHost.Run(1);
-		Input.FeedTouchEnd(0);
-		EngineHost.Run(1);
-		UICamera.SimulatePress(null, false);
-		EngineHost.Run(1);
+		Explore.Press(Explore.Centre);
+		Explore.Move(Explore.Centre + direction * 300);
+		Explore.Release();
 	}
 
 	public static void SwipeAttack()

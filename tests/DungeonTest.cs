@@ -16,7 +16,7 @@ public class DungeonTest
 
 	static void EnterAndClear()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		DungeonEntranceController door = Object.FindObjectOfType<DungeonEntranceController>();
 		Assert.True(door.open);
 		bool cleared = false;
@@ -26,7 +26,7 @@ public class DungeonTest
 			cleared |= dungeonArgs != null && dungeonArgs.dungeonQuestEventAction == DungeonQuestEventArgs.DungeonQuestEventAction.Clear;
 		};
 
-		LootWorld.StandBeside(door.GetForward().transform.position, 1f);
+		Explore.StandBeside(door.GetForward().transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
 		Accept();
 
@@ -40,7 +40,7 @@ public class DungeonTest
 		foreach (Enemy enemy in dungeon.enemySpawnManager.GetSpawnPoints().Where(point => point.inUse).Select(point => point.enemy).ToList())
 		{
 			EngineHost.RunUntil(() => !CombatManager.isInCombat, 300);
-			LootWorld.StandBeside(enemy.enemyGo.transform.position, 3f);
+			Explore.StandBeside(enemy.enemyGo.transform.position, 3f);
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy && !CombatManager.enemyDamageImmune, 900));
 			CombatManager.Hit killingBlow = new CombatManager.Hit();
 			killingBlow.damage = Mathf.Ceil(CombatManager.currentEnemyLife);
@@ -52,7 +52,7 @@ public class DungeonTest
 		Assert.Equal(2, dungeon.currentNumberOfEnemiesKilled);
 
 		Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat && GameController.gameStateManager.currentState == GameState.Explore, 900));
-		LootWorld.StandBeside(GameObject.Find("EntranceExitPortal").transform.position, 1f);
+		Explore.StandBeside(GameObject.Find("EntranceExitPortal").transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
 		Accept();
 		Assert.True(EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600));

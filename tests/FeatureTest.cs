@@ -60,7 +60,7 @@ public class FeatureTest
 
 	static void LockAgain()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		Assert.True(DungeonData.IsDungeonSizeUnlocked(DungeonData.DungeonSize.Small));
 
 		GameObject door = new GameObject("DungeonDoor");

@@ -25,7 +25,7 @@ public class MapTest
 
 	static void CompassByDistance()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
 		// The compass unlocks while exploring and is highlighted once.
 		FeatureUnlockSystem.UnlockFeature("987541f4-49bb-4fbd-9107-a404b098ef17");

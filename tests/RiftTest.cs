@@ -16,14 +16,14 @@ public class RiftTest
 
 	static void CloseRift()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		RiftSpawnPoint point = SpawnRift(2);
 		Rift rift = point.rift;
 		bool closedEvent = false;
 		QuestManager.OnQuestEventFire += args => closedEvent |= args is RiftQuestEventArgs;
 		int materials = Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
 
-		LootWorld.StandBeside(rift.riftGameObject.transform.position, 4f);
+		Explore.StandBeside(rift.riftGameObject.transform.position, 4f);
 
 		for (int demon = 0; demon < rift.demonAmount; demon++)
 		{
