@@ -30,13 +30,13 @@ public class ChestTest
 		Explore.EnterWithProgress();
 		ChestController chest = SpawnChestInFront(ChestQuality.Large);
 		int opened = Hero.statManager[Stat.ChestsFound];
-		int materials = Materials();
+		int materials = Story.Materials();
 
 		Explore.Hold(Explore.OnScreen(chest.transform.position + Vector3.up * 0.5f), 45);
 
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length > 0, 600));
 		Assert.Equal(opened + 1, Hero.statManager[Stat.ChestsFound]);
-		Assert.True(Materials() > materials);
+		Assert.True(Story.Materials() > materials);
 		Assert.True(EngineHost.RunUntil(() => !chest.gameObject.activeSelf, 300));
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length == 0, 300));
@@ -73,10 +73,5 @@ public class ChestTest
 		ChestSpawnManager.CreateChestAtPos(position, EnemyData.Tribe.Fury, quality);
 		EngineHost.Run(2);
 		return Object.FindObjectsOfType<ChestController>().OrderBy(chest => Vector3.Distance(chest.transform.position, position)).First();
-	}
-
-	private static int Materials()
-	{
-		return Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
 	}
 }

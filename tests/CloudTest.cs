@@ -35,28 +35,6 @@ public class CloudTest
 		Isolated.Run(typeof(CloudTest), nameof(OtherAccount));
 	}
 
-	internal static void AcceptMessage()
-	{
-		UIPopupI popup = UIController.instance.GetTopmostPopup();
-		Assert.IsType<MessagePopup>(popup);
-		UICamera.SimulateClick(popup.transform.Find("_acceptButton").gameObject);
-		EngineHost.Run(2);
-	}
-
-	internal static string MessageText()
-	{
-		UIPopupI popup = UIController.instance.GetTopmostPopup();
-		Assert.IsType<MessagePopup>(popup);
-		return popup.transform.Find("_message").GetComponent<UILabel>().text;
-	}
-
-	static GameObject WaitForTitleButton(string name)
-	{
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find(name) != null, 120));
-		EngineHost.Run(40);
-		return GameObject.Find(name);
-	}
-
 	static CloudSaveEntry CloudItem()
 	{
 		string player;
@@ -79,8 +57,8 @@ public class CloudTest
 		UICamera.SimulateClick(settings.Find("FacebookButton").gameObject);
 		EngineHost.Run(5);
 		// Linking asks first whether to bind this game to the account.
-		Assert.Equal(Strings.UI.Prompt_BindGameToFacebook.Populate(FacebookSdk.localUserName), MessageText());
-		AcceptMessage();
+		Assert.Equal(Strings.UI.Prompt_BindGameToFacebook.Populate(FacebookSdk.localUserName), Screens.MessageText());
+		Screens.AcceptMessage();
 
 		Assert.True(EngineHost.RunUntil(() => Cloud.isAuthenticated, 60));
 		Assert.Equal(FacebookSdk.localUserId, Hero.playerProfile.facebookID);
@@ -119,9 +97,9 @@ public class CloudTest
 		AuthService.SignIn("facebook", FacebookSdk.localUserId, "other-device", out player, out session);
 		CloudSaveService.Put(session, CLOUD_ITEM + FacebookSdk.localUserId, other.GetProfileData(), 0, null, out revision);
 
-		UICamera.SimulateClick(WaitForTitleButton("FacebookButton"));
+		UICamera.SimulateClick(Screens.TitleButton("FacebookButton"));
 		EngineHost.Run(5);
-		AcceptMessage();
+		Screens.AcceptMessage();
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is SelectGamePopup, 120));
 
 		Transform choice = UIController.instance.GetTopmostPopup().transform;
@@ -131,8 +109,8 @@ public class CloudTest
 
 		UICamera.SimulateClick(choice.Find("Cloud Game/CloudButton").gameObject);
 		EngineHost.Run(2);
-		Assert.Equal(Strings.UI.Prompt_OverwriteLocalGame, MessageText());
-		AcceptMessage();
+		Assert.Equal(Strings.UI.Prompt_OverwriteLocalGame, Screens.MessageText());
+		Screens.AcceptMessage();
 
 		Assert.True(EngineHost.RunUntil(() => Hero.level == 7, 60));
 		Assert.Equal(7, new PlayerProfile(PlayerProfile.LOCAL_SAVE_NAME).dataStore.GetValue<int>(DataKey.PlayerLevel));
@@ -142,10 +120,10 @@ public class CloudTest
 	static void UnsupportedPlatform()
 	{
 		Game.Boot();
-		UICamera.SimulateClick(WaitForTitleButton("FacebookButton"));
+		UICamera.SimulateClick(Screens.TitleButton("FacebookButton"));
 		EngineHost.Run(2);
 
-		Assert.Equal(Strings.UI.CloudError_NoFacebookOnPlatform, MessageText());
+		Assert.Equal(Strings.UI.CloudError_NoFacebookOnPlatform, Screens.MessageText());
 		Assert.False(Cloud.isAuthenticated);
 		Assert.Equal(Strings.UI.SettingsPopup_LogOn, GameObject.Find("FacebookButton/Label").GetComponent<UILabel>().text);
 	}
@@ -156,10 +134,10 @@ public class CloudTest
 		Game.Boot();
 		Hero.playerProfile.BindToFacebookID("2000000000002");
 
-		UICamera.SimulateClick(WaitForTitleButton("FacebookButton"));
+		UICamera.SimulateClick(Screens.TitleButton("FacebookButton"));
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is MessagePopup, 60));
 
-		Assert.Equal(Strings.UI.CloudError_GameBoundToOtherAccount, MessageText());
+		Assert.Equal(Strings.UI.CloudError_GameBoundToOtherAccount, Screens.MessageText());
 		Assert.False(Cloud.isAuthenticated);
 		Assert.Equal("2000000000002", Hero.playerProfile.facebookID);
 		Assert.Null(CloudItem());

@@ -10,11 +10,6 @@ public class CutsceneTest
 {
 	const string FirstTower = "1a25bcb1-86f4-4319-a32d-7d6acd4c9b4e";
 
-	static UILabel DialogLabel()
-	{
-		return Object.FindObjectOfType<NpcDialogScreen>().transform.Find("Background/DialogLabel").GetComponent<UILabel>();
-	}
-
 	[Fact]
 	public void TheTowerCutsceneMovesTheCameraByItsKeyFramesWithDialogAndReturnsToExplore()
 	{
@@ -45,9 +40,9 @@ public class CutsceneTest
 
 		// The dope sheet's dialog events type the guide's lines, one section each.
 		Assert.True(EngineHost.RunUntil(() => cutscene.currentTime > 2.9f, 100));
-		Assert.Contains("The first tower stands again.", DialogLabel().text);
+		Assert.Contains("The first tower stands again.", Story.DialogLabel().text);
 		Assert.True(EngineHost.RunUntil(() => cutscene.currentTime > 5f, 100));
-		Assert.Contains("Its light will guide the guardians", DialogLabel().text);
+		Assert.Contains("Its light will guide the guardians", Story.DialogLabel().text);
 		Assert.Equal(new Vector3(0, 34, -30 - 10 * (cutscene.currentTime - cutscene.timeStep - 3)), GameCamera.gameObject.transform.position);
 		Assert.False(ended);
 

@@ -112,11 +112,6 @@ public class DailyQuestTest
 		return server.Answer(() => FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystemRes.JournalDailyQuest));
 	}
 
-	static int Materials()
-	{
-		return Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
-	}
-
 	[Fact]
 	public void TheServerDayDecidesWhenTheDailyDemonIsReadyAndWinsRaiseTheTier()
 	{
@@ -150,11 +145,11 @@ public class DailyQuestTest
 			Assert.True(UIController.instance.HasNotificationInCategory(NotificationManager.Category.DailyDemon));
 			EngineHost.Run(10);
 
-			int materials = Materials();
+			int materials = Story.Materials();
 			FightAndKill(daily);
 			Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
 			Assert.Equal(2, daily.rewardTier);
-			Assert.True(Story.TapThroughLoot(() => Materials() > materials));
+			Assert.True(Story.TapThroughLoot(() => Story.Materials() > materials));
 
 			// Each following day that is won brings a stronger demon, up to the last tier.
 			var demons = new[] { EnemyData.EnemyType.Blocker, EnemyData.EnemyType.Blocker, EnemyData.EnemyType.ShardKeeper, EnemyData.EnemyType.ShardKeeper };
@@ -164,10 +159,10 @@ public class DailyQuestTest
 				Assert.True(server.Answer(daily.Sync));
 				Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
 				Assert.Equal(demons[day - 2], daily.enemyType);
-				materials = Materials();
+				materials = Story.Materials();
 				FightAndKill(daily);
 				Assert.Equal(Math.Min(day + 1, DailyQuestManager.REWARD_TIER_CAP - 1), daily.rewardTier);
-				Assert.True(Story.TapThroughLoot(() => Materials() > materials));
+				Assert.True(Story.TapThroughLoot(() => Story.Materials() > materials));
 			}
 
 			// Skipping a day drops back to the first tier.

@@ -32,12 +32,7 @@ public static class Duel
 		Hero.UpdateProfile();
 		Hero.LoadProfile(PlayerProfile.LOCAL_SAVE_NAME);
 		Hero.Restore();
-
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
-		// Taps during the title's cross-fade are ignored.
-		EngineHost.Run(40);
-		UICamera.SimulateClick(GameObject.Find("BeginButton"));
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+		Screens.Begin();
 		EngineHost.Run(30);
 	}
 
@@ -59,6 +54,14 @@ public static class Duel
 		Explore.Press(Explore.Centre);
 		Explore.Move(Explore.Centre + direction * 300);
 		Explore.Release();
+	}
+
+	/// <summary>
+	/// A blow that takes the current enemy's remaining life.
+	/// </summary>
+	public static void KillCurrentEnemy()
+	{
+		CombatManager.ApplyHitOnEnemy(new CombatManager.Hit { damage = Mathf.Ceil(CombatManager.currentEnemyLife), strength = CombatManager.Hit.Strength.Normal });
 	}
 
 	public static void SwipeAttack()

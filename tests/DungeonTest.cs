@@ -28,7 +28,7 @@ public class DungeonTest
 
 		Explore.StandBeside(door.GetForward().transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
-		Accept();
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
 
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null, 600));
 		Dungeon dungeon = GameController.world.currentZone.currentDungeon;
@@ -42,10 +42,7 @@ public class DungeonTest
 			EngineHost.RunUntil(() => !CombatManager.isInCombat, 300);
 			Explore.StandBeside(enemy.enemyGo.transform.position, 3f);
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy && !CombatManager.enemyDamageImmune, 900));
-			CombatManager.Hit killingBlow = new CombatManager.Hit();
-			killingBlow.damage = Mathf.Ceil(CombatManager.currentEnemyLife);
-			killingBlow.strength = CombatManager.Hit.Strength.Normal;
-			CombatManager.ApplyHitOnEnemy(killingBlow);
+			Duel.KillCurrentEnemy();
 		}
 
 		Assert.True(cleared);
@@ -54,13 +51,7 @@ public class DungeonTest
 		Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat && GameController.gameStateManager.currentState == GameState.Explore, 900));
 		Explore.StandBeside(GameObject.Find("EntranceExitPortal").transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
-		Accept();
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600));
-	}
-
-	private static void Accept()
-	{
-		UIPopupI popup = UIController.instance.GetTopmostPopup();
-		UICamera.SimulateClick(popup.GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
 	}
 }

@@ -62,12 +62,7 @@ public static class Explore
 		}
 		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Mountain1);
 		Hero.Restore();
-
-		EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120);
-		// Taps during the title's cross-fade are ignored.
-		EngineHost.Run(40);
-		UICamera.SimulateClick(GameObject.Find("BeginButton"));
-		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300);
+		Screens.Begin();
 		EngineHost.Run(10);
 	}
 

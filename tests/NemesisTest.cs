@@ -28,10 +28,7 @@ public class NemesisTest
 		Hero.UpdateProfile();
 		Hero.LoadProfile(PlayerProfile.LOCAL_SAVE_NAME);
 		Hero.Restore();
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
-		EngineHost.Run(40);
-		UICamera.SimulateClick(GameObject.Find("BeginButton"));
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
+		Screens.Begin();
 
 		// Xariel runs ahead along its first path.
 		GameObject xariel = NemesisData.GetNemesis(false);

@@ -9,11 +9,6 @@ using Xunit;
 
 public class NpcDialogTest
 {
-	static UILabel DialogLabel()
-	{
-		return Object.FindObjectOfType<NpcDialogScreen>().transform.Find("Background/DialogLabel").GetComponent<UILabel>();
-	}
-
 	static void Tap()
 	{
 		UICamera.SimulateClick(Object.FindObjectOfType<NpcDialogScreen>().transform.Find("InputTrap").gameObject);
@@ -47,7 +42,7 @@ public class NpcDialogTest
 
 		// The first section types in a character at a time.
 		EngineHost.Run(10);
-		UILabel label = DialogLabel();
+		UILabel label = Story.DialogLabel();
 		string typed = label.text;
 		EngineHost.Run(10);
 		Assert.True(label.text.Length > typed.Length);
@@ -94,13 +89,13 @@ public class NpcDialogTest
 		Transform anchor = cutscene.transform;
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen), 60));
 		EngineHost.Run(10);
-		Assert.Equal(string.Empty, DialogLabel().text);
+		Assert.Equal(string.Empty, Story.DialogLabel().text);
 
 		// A quest talk waits for the first tap, which cuts to the guide and starts the typing.
 		Tap();
 		EngineHost.Run(10);
 		Assert.InRange(Vector3.Distance(anchor.TransformPoint(new Vector3(0.5f, 1.7f, -2.5f)), GameCamera.gameObject.transform.position), 0f, 0.001f);
-		Assert.NotEqual(string.Empty, DialogLabel().text);
+		Assert.NotEqual(string.Empty, Story.DialogLabel().text);
 		Assert.Equal(GameState.Cinematic, GameController.gameStateManager.currentState);
 
 		Tap();

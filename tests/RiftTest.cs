@@ -21,7 +21,7 @@ public class RiftTest
 		Rift rift = point.rift;
 		bool closedEvent = false;
 		QuestManager.OnQuestEventFire += args => closedEvent |= args is RiftQuestEventArgs;
-		int materials = Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
+		int materials = Story.Materials();
 
 		Explore.StandBeside(rift.riftGameObject.transform.position, 4f);
 
@@ -29,17 +29,14 @@ public class RiftTest
 		{
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy != null && !CombatManager.enemyDamageImmune, 900));
 			Assert.True(CombatManager.currentEnemy.riftEnemy);
-			CombatManager.Hit killingBlow = new CombatManager.Hit();
-			killingBlow.damage = Mathf.Ceil(CombatManager.currentEnemyLife);
-			killingBlow.strength = CombatManager.Hit.Strength.Normal;
-			CombatManager.ApplyHitOnEnemy(killingBlow);
+			Duel.KillCurrentEnemy();
 			Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat, 900));
 		}
 
 		Assert.True(EngineHost.RunUntil(() => rift.finished, 900));
 		Assert.True(closedEvent);
 		Assert.False(point.inUse);
-		Assert.True(Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency > materials);
+		Assert.True(Story.Materials() > materials);
 	}
 
 	[Fact]

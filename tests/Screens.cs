@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Seltalio.data;
+using Seltalio.UI;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +27,41 @@ public static class Screens
 		GameInterface.StartGame();
 		EngineHost.Run(40);
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+	}
+
+	/// <summary>
+	/// The title's button of that name, once the splash has cross-faded into it (taps during the
+	/// cross-fade are ignored).
+	/// </summary>
+	public static GameObject TitleButton(string name)
+	{
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find(name) != null, 120));
+		EngineHost.Run(40);
+		return GameObject.Find(name);
+	}
+
+	/// <summary>
+	/// Taps Begin on the title, which continues or starts the game into exploring.
+	/// </summary>
+	public static void Begin()
+	{
+		UICamera.SimulateClick(TitleButton("BeginButton"));
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
+	}
+
+	public static string MessageText()
+	{
+		UIPopupI popup = UIController.instance.GetTopmostPopup();
+		Assert.IsType<MessagePopup>(popup);
+		return popup.transform.Find("_message").GetComponent<UILabel>().text;
+	}
+
+	public static void AcceptMessage()
+	{
+		UIPopupI popup = UIController.instance.GetTopmostPopup();
+		Assert.IsType<MessagePopup>(popup);
+		UICamera.SimulateClick(popup.transform.Find("_acceptButton").gameObject);
+		EngineHost.Run(2);
 	}
 
 	/// <summary>

@@ -44,21 +44,21 @@ public class ShopTest
 			// Materials first: 20 gold for titanite is more than the hero has.
 			Assert.True(UIController.instance.CreateShopPopup(DataKey.Titanite));
 			EngineHost.Run(10);
-			ShopItemModule titanite = Modules().First(module => Price(module) == "20");
+			ShopItemModule titanite = Modules().First(module => module.transform.Find("Price/Layout/Amount").GetComponent<UILabel>().text == "20");
 			UICamera.SimulateClick(titanite.transform.Find("BuyButton").gameObject);
-			Assert.Equal(Strings.Shop.Shop_Message_CantAffordItem, Message());
+			Assert.Equal(Strings.Shop.Shop_Message_CantAffordItem, Screens.MessageText());
 			Assert.Equal(0, Hero.inventory.titanite);
-			CloseMessage();
+			Screens.AcceptMessage();
 
 			// The cash tab lists the store's priced items; billing answers unpaid.
 			UICamera.SimulateClick(GameObject.Find("CashTab"));
 			EngineHost.Run(2);
-			ShopItemModule hoard = Modules().First(module => Price(module) == "4.99 €");
+			ShopItemModule hoard = Modules().First(module => module.transform.Find("Price/Layout/Amount").GetComponent<UILabel>().text == "4.99 €");
 			UICamera.SimulateClick(hoard.transform.Find("BuyButton").gameObject);
 			EngineHost.Run(2);
-			Assert.Equal(Strings.Shop.Shop_Message_PurchaseError, Message());
+			Assert.Equal(Strings.Shop.Shop_Message_PurchaseError, Screens.MessageText());
 			Assert.Equal(0, Hero.inventory.hardCurrency);
-			CloseMessage();
+			Screens.AcceptMessage();
 
 			BillingStore.ApprovePurchases(true);
 			UICamera.SimulateClick(hoard.transform.Find("BuyButton").gameObject);
@@ -85,15 +85,15 @@ public class ShopTest
 		ShopItemModule restore = Modules().First(module => module.transform.Find("Title").GetComponent<UILabel>().text == StringDB.Translate("Shop_RestorePurchases"));
 
 		UICamera.SimulateClick(restore.transform.Find("BuyButton").gameObject);
-		Assert.Equal(Strings.Shop.Shop_Message_RestoreNoItems, Message());
-		CloseMessage();
+		Assert.Equal(Strings.Shop.Shop_Message_RestoreNoItems, Screens.MessageText());
+		Screens.AcceptMessage();
 
 		// The account bought double XP on another device.
 		ShopItem doubleXp = Shop.instance.FindIAP("double_xp");
 		Assert.False(doubleXp.isOwned);
 		BillingStore.AddOwnedProduct("double_xp");
 		UICamera.SimulateClick(restore.transform.Find("BuyButton").gameObject);
-		Assert.Equal(Strings.Shop.Shop_Message_RestoredItems, Message());
+		Assert.Equal(Strings.Shop.Shop_Message_RestoredItems, Screens.MessageText());
 		Assert.True(doubleXp.isOwned);
 		Assert.Empty(errors);
 	}
@@ -101,23 +101,5 @@ public class ShopTest
 	static IEnumerable<ShopItemModule> Modules()
 	{
 		return Object.FindObjectsOfType<ShopItemModule>().Where(module => module.gameObject.activeInHierarchy);
-	}
-
-	static string Price(ShopItemModule module)
-	{
-		return module.transform.Find("Price/Layout/Amount").GetComponent<UILabel>().text;
-	}
-
-	static string Message()
-	{
-		UIPopupI popup = UIController.instance.GetTopmostPopup();
-		Assert.IsType<MessagePopup>(popup);
-		return popup.transform.Find("_message").GetComponent<UILabel>().text;
-	}
-
-	static void CloseMessage()
-	{
-		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().transform.Find("_acceptButton").gameObject);
-		EngineHost.Run(1);
 	}
 }

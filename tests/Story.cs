@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Seltalio.data;
 using Seltalio.UI;
 using UnityEngine;
 
@@ -31,6 +32,19 @@ public static class Story
 	/// <summary>
 	/// Exceptions thrown in frames and coroutines are logged by the engine, not passed to the test.
 	/// </summary>
+	public static int Materials()
+	{
+		return Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
+	}
+
+	/// <summary>
+	/// The line an NPC speaks in the dialog screen.
+	/// </summary>
+	public static UILabel DialogLabel()
+	{
+		return UnityEngine.Object.FindObjectOfType<NpcDialogScreen>().transform.Find("Background/DialogLabel").GetComponent<UILabel>();
+	}
+
 	public static List<string> CollectExceptions()
 	{
 		var exceptions = new List<string>();

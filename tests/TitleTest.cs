@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
 using System.Threading;
 using Facebook.Unity;
 using GameBackend;
@@ -75,32 +72,10 @@ public class TitleTest
 
 	static void NewVersion()
 	{
-		string address = "http://127.0.0.1:" + FreePort() + "/";
-		using (HttpListener server = new HttpListener())
+		using (LocalWeb web = new LocalWeb())
 		{
-			server.Prefixes.Add(address);
-			server.Start();
-			AsyncCallback serve = null;
-			serve = ar =>
-			{
-				HttpListenerContext context;
-				try
-				{
-					context = server.EndGetContext(ar);
-					server.BeginGetContext(serve, null);
-				}
-				catch (Exception)
-				{
-					return;
-				}
-				string body = "{\"updateInfo\":{\"platforms\":{\"android\":{\"latestVersion\":\"1.1.0\",\"updateUrl\":\"https://store.example/app\",\"whatsNew\":\"New zones\"}}}}";
-				byte[] bytes = Encoding.UTF8.GetBytes(context.Request.Url.AbsolutePath == "/default/OnlineData.json" ? body : "{}");
-				context.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				context.Response.Close();
-			};
-			server.BeginGetContext(serve, null);
-
-			Config.webBaseAddress = address;
+			web.Answer("/default/OnlineData.json", "{\"updateInfo\":{\"platforms\":{\"android\":{\"latestVersion\":\"1.1.0\",\"updateUrl\":\"https://store.example/app\",\"whatsNew\":\"New zones\"}}}}");
+			Config.webBaseAddress = web.address;
 			Application.platform = RuntimePlatform.Android;
 			Application.version = "1.0.0";
 			Game.Boot();
@@ -119,15 +94,6 @@ public class TitleTest
 			Assert.Equal(UIPopupI.Result.Accepted, popup.result);
 			Assert.Null(UIController.instance.GetTopmostPopup());
 		}
-	}
-
-	static int FreePort()
-	{
-		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-		probe.Start();
-		int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-		probe.Stop();
-		return port;
 	}
 
 	static void LockedTips()
@@ -150,21 +116,12 @@ public class TitleTest
 		Assert.Contains(compassTip, shown);
 	}
 
-	static GameObject BeginButton()
-	{
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
-		// Taps during the cross-fade are ignored.
-		EngineHost.Run(40);
-		return GameObject.Find("BeginButton");
-	}
-
 	static void NewGame()
 	{
 		Game.Boot();
 		Assert.False(FeatureUnlockSystem.IsGameFeatureUnlocked("4c51071c-7f68-4f57-8137-241dcbac92df"));
 
-		UICamera.SimulateClick(BeginButton());
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+		Screens.Begin();
 
 		Tutorial first = TutorialManager.tutorials.Find(t => t.isStartingQuest);
 		Assert.Same(first, TutorialManager.currentTutorial);
@@ -186,8 +143,7 @@ public class TitleTest
 		Hero.Restore();
 		Assert.True(Hero.playerProfile.shouldLoadFromSavedGame);
 
-		UICamera.SimulateClick(BeginButton());
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+		Screens.Begin();
 
 		Assert.Null(TutorialManager.currentTutorial);
 		Assert.Equal(12, Hero.inventory.titanite);
@@ -204,7 +160,7 @@ public class TitleTest
 		UIPopupI settings = SettingsTest.OpenSettings();
 		UICamera.SimulateClick(settings.transform.Find("FacebookButton").gameObject);
 		EngineHost.Run(5);
-		CloudTest.AcceptMessage();
+		Screens.AcceptMessage();
 		Assert.True(EngineHost.RunUntil(() => Cloud.isAuthenticated, 60));
 		settings.Close();
 		EngineHost.Run(10);
@@ -220,7 +176,7 @@ public class TitleTest
 		AuthService.SignIn("facebook", FacebookSdk.localUserId, "other-device", out player, out session);
 		CloudSaveService.Put(session, "fantasyrpg_game_" + FacebookSdk.localUserId, other.GetProfileData(), 0, null, out revision);
 
-		UICamera.SimulateClick(BeginButton());
+		UICamera.SimulateClick(Screens.TitleButton("BeginButton"));
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is SelectGamePopup, 120));
 		Transform choice = UIController.instance.GetTopmostPopup().transform;
 		Assert.Equal("1", choice.Find("Local Game/PlayerLevel").GetComponent<UILabel>().text);
@@ -228,7 +184,7 @@ public class TitleTest
 
 		UICamera.SimulateClick(choice.Find("Cloud Game/CloudButton").gameObject);
 		EngineHost.Run(2);
-		CloudTest.AcceptMessage();
+		Screens.AcceptMessage();
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 200));
 		Assert.Equal(7, Hero.level);
 		Assert.Equal(7, new PlayerProfile(PlayerProfile.LOCAL_SAVE_NAME).dataStore.GetValue<int>(DataKey.PlayerLevel));

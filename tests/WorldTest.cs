@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using DorteVan;
 using Seltalio.data;
 using Seltalio.data.strings;
@@ -40,7 +41,7 @@ public class WorldTest
 
 		Explore.Tap(Explore.Centre);
 		Assert.True(EngineHost.RunUntil(() => mountains.currentRegion.regionId == Zone.RegionId.Mountain1GreyTarn, 600));
-		Assert.True(EngineHost.RunUntil(() => NotificationShown(StringDB.Translate("MountainRegion2_Name")), 60));
+		Assert.True(EngineHost.RunUntil(() => UnityEngine.Object.FindObjectsOfType<RegionChangeNotification>().SelectMany(n => n.GetComponentsInChildren<UILabel>()).Any(label => label.text == StringDB.Translate("MountainRegion2_Name")), 60));
 
 		// The portal stands on the way: the hero is taken to the sanctum.
 		Assert.True(EngineHost.RunUntil(() => GameController.world.currentZone.zoneId == Zone.ZoneId.OuterSanctum, 600));
@@ -61,20 +62,5 @@ public class WorldTest
 		EngineHost.Run(60);
 		Assert.Equal(Zone.ZoneId.Mountain1, GameController.world.currentZone.zoneId);
 		Assert.Equal("MountainZone01", SceneManager.GetActiveScene().name);
-	}
-
-	static bool NotificationShown(string title)
-	{
-		foreach (RegionChangeNotification notification in UnityEngine.Object.FindObjectsOfType<RegionChangeNotification>())
-		{
-			foreach (UILabel label in notification.GetComponentsInChildren<UILabel>())
-			{
-				if (label.text == title)
-				{
-					return true;
-				}
-			}
-		}
-		return false;
 	}
 }
