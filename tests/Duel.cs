@@ -32,12 +32,7 @@ public static class Duel
 		Hero.UpdateProfile();
 		Hero.LoadProfile(PlayerProfile.LOCAL_SAVE_NAME);
 		Hero.Restore();
-
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("BeginButton") != null, 120));
-		// Taps during the title's cross-fade are ignored.
-		EngineHost.Run(40);
-		UICamera.SimulateClick(GameObject.Find("BeginButton"));
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+		Screens.Begin();
 		EngineHost.Run(30);
 	}
 
@@ -56,16 +51,17 @@ public static class Duel
 	/// </summary>
 	public static void Swipe(Vector2 direction)
 	{
-		Vector2 centre = new Vector2(Screen.width / 2, Screen.height / 2);
-		Input.FeedTouchBegin(0, centre);
-		UICamera.SimulatePress(null, true);
-		EngineHost.Run(1);
-		Input.FeedTouchMove(0, centre + direction * 300);
-		EngineHost.Run(1);
-		Input.FeedTouchEnd(0);
-		EngineHost.Run(1);
-		UICamera.SimulatePress(null, false);
-		EngineHost.Run(1);
+		Explore.Press(Explore.Centre);
+		Explore.Move(Explore.Centre + direction * 300);
+		Explore.Release();
+	}
+
+	/// <summary>
+	/// A blow that takes the current enemy's remaining life.
+	/// </summary>
+	public static void KillCurrentEnemy()
+	{
+		CombatManager.ApplyHitOnEnemy(new CombatManager.Hit { damage = Mathf.Ceil(CombatManager.currentEnemyLife), strength = CombatManager.Hit.Strength.Normal });
 	}
 
 	public static void SwipeAttack()

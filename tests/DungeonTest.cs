@@ -16,7 +16,7 @@ public class DungeonTest
 
 	static void EnterAndClear()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		DungeonEntranceController door = Object.FindObjectOfType<DungeonEntranceController>();
 		Assert.True(door.open);
 		bool cleared = false;
@@ -26,9 +26,9 @@ public class DungeonTest
 			cleared |= dungeonArgs != null && dungeonArgs.dungeonQuestEventAction == DungeonQuestEventArgs.DungeonQuestEventAction.Clear;
 		};
 
-		LootWorld.StandBeside(door.GetForward().transform.position, 1f);
+		Explore.StandBeside(door.GetForward().transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
-		Accept();
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
 
 		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null, 600));
 		Dungeon dungeon = GameController.world.currentZone.currentDungeon;
@@ -40,27 +40,18 @@ public class DungeonTest
 		foreach (Enemy enemy in dungeon.enemySpawnManager.GetSpawnPoints().Where(point => point.inUse).Select(point => point.enemy).ToList())
 		{
 			EngineHost.RunUntil(() => !CombatManager.isInCombat, 300);
-			LootWorld.StandBeside(enemy.enemyGo.transform.position, 3f);
+			Explore.StandBeside(enemy.enemyGo.transform.position, 3f);
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy && !CombatManager.enemyDamageImmune, 900));
-			CombatManager.Hit killingBlow = new CombatManager.Hit();
-			killingBlow.damage = Mathf.Ceil(CombatManager.currentEnemyLife);
-			killingBlow.strength = CombatManager.Hit.Strength.Normal;
-			CombatManager.ApplyHitOnEnemy(killingBlow);
+			Duel.KillCurrentEnemy();
 		}
 
 		Assert.True(cleared);
 		Assert.Equal(2, dungeon.currentNumberOfEnemiesKilled);
 
 		Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat && GameController.gameStateManager.currentState == GameState.Explore, 900));
-		LootWorld.StandBeside(GameObject.Find("EntranceExitPortal").transform.position, 1f);
+		Explore.StandBeside(GameObject.Find("EntranceExitPortal").transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
-		Accept();
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600));
-	}
-
-	private static void Accept()
-	{
-		UIPopupI popup = UIController.instance.GetTopmostPopup();
-		UICamera.SimulateClick(popup.GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
 	}
 }

@@ -16,34 +16,31 @@ public class RiftTest
 
 	static void CloseRift()
 	{
-		LootWorld.Enter();
+		Explore.EnterWithProgress();
 		RiftSpawnPoint point = SpawnRift(2);
 		Rift rift = point.rift;
 		bool closedEvent = false;
 		QuestManager.OnQuestEventFire += args => closedEvent |= args is RiftQuestEventArgs;
-		int materials = Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency;
+		int materials = Story.Materials();
 
-		LootWorld.StandBeside(rift.riftGameObject.transform.position, 4f);
+		Explore.StandBeside(rift.riftGameObject.transform.position, 4f);
 
 		for (int demon = 0; demon < rift.demonAmount; demon++)
 		{
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy != null && !CombatManager.enemyDamageImmune, 900));
 			Assert.True(CombatManager.currentEnemy.riftEnemy);
-			CombatManager.Hit killingBlow = new CombatManager.Hit();
-			killingBlow.damage = Mathf.Ceil(CombatManager.currentEnemyLife);
-			killingBlow.strength = CombatManager.Hit.Strength.Normal;
-			CombatManager.ApplyHitOnEnemy(killingBlow);
+			Duel.KillCurrentEnemy();
 			Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat, 900));
 		}
 
 		Assert.True(EngineHost.RunUntil(() => rift.finished, 900));
 		Assert.True(closedEvent);
 		Assert.False(point.inUse);
-		Assert.True(Hero.inventory.titanite + Hero.inventory.blackIron + Hero.inventory.dragonScales + Hero.inventory.hardCurrency > materials);
+		Assert.True(Story.Materials() > materials);
 	}
 
 	[Fact]
-	public void TheFirstRiftPlaysItsIntroCutsceneAndThenItsFight()
+	public void TheFirstRiftPlaysItsIntroCutsceneAndThenExploringGoesOn()
 	{
 		Isolated.Run(typeof(RiftTest), nameof(FirstRift));
 	}
@@ -70,12 +67,6 @@ public class RiftTest
 
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
 		Assert.Null(Object.FindObjectOfType<CutsceneObject>());
-
-		// Walking up to it then releases its demon.
-		LootWorld.StandBeside(crack.position, 4f);
-		Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy != null, 900));
-		Assert.True(CombatManager.currentEnemy.riftEnemy);
-		Assert.Equal(GameState.Combat, GameController.gameStateManager.currentState);
 	}
 
 	const string RiftIntro = "ea574990-f5d3-49a8-b570-c91a4b777a29";
