@@ -37,12 +37,8 @@ namespace Seltalio.UI
 					var poi = new SimpleSpriteCompassPoi(Resources.Load<GameObject>(Resource.GetResourcePath("PoiDebug", Resource.Type.Poi)),
 						new Vector2(position.x, position.z), poiParent, position, chest.chestGo);
 					poi.sprite = poi.gameObject.GetComponent<UISprite>();
-					// Range styling needs the sprite; a marker without one is simply shown.
-					if (poi.sprite != null)
-					{
-						poi.sprite.depth = CompassModule.POI_SPRITE_COMPASS_DEPTH;
-						poi.visibleBasedOnRange = true;
-					}
+					poi.sprite.depth = CompassModule.POI_SPRITE_COMPASS_DEPTH;
+					poi.visibleBasedOnRange = true;
 					chest.onRemoveMapPoi = delegate { RemovePoi(poi); };
 					_pois.Add(poi);
 				}

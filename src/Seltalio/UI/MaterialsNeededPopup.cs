@@ -56,11 +56,9 @@ namespace Seltalio.UI
 
 		protected override void SetupData(MaterialBundle payload)
 		{
-			MaterialBundle cost = payload ?? new MaterialBundle();
-
-			int titanite = Mathf.Max(0, cost.titanite - Hero.inventory.titanite);
-			int dragonscale = Mathf.Max(0, cost.dragonscale - Hero.inventory.dragonScales);
-			int blackiron = Mathf.Max(0, cost.blackiron - Hero.inventory.blackIron);
+			int titanite = Mathf.Max(0, payload.titanite - Hero.inventory.titanite);
+			int dragonscale = Mathf.Max(0, payload.dragonscale - Hero.inventory.dragonScales);
+			int blackiron = Mathf.Max(0, payload.blackiron - Hero.inventory.blackIron);
 
 			int missingKinds = 0;
 			missingKinds += ShowRow(_titaniteRow, _titaniteLabel, titanite);
@@ -71,18 +69,9 @@ namespace Seltalio.UI
 			// missing one is passed along.
 			_firstMissing = titanite > 0 ? DataKey.Titanite : dragonscale > 0 ? DataKey.DragonScale : DataKey.BlackIron;
 
-			if (_title != null)
-			{
-				_title.text = missingKinds > 1 ? Strings.UI.MaterialsNeededPopup_Title_plural : Strings.UI.MaterialsNeededPopup_Title;
-			}
-			if (_buyButtonLabel != null)
-			{
-				_buyButtonLabel.text = Strings.UI.MaterialsNeededPopup_BuyButtonLabel;
-			}
-			if (_suggestedPackageLabel != null)
-			{
-				_suggestedPackageLabel.text = Strings.UI.MaterialsNeededPopup_SuggestedPackageLabel;
-			}
+			_title.text = missingKinds > 1 ? Strings.UI.MaterialsNeededPopup_Title_plural : Strings.UI.MaterialsNeededPopup_Title;
+			_buyButtonLabel.text = Strings.UI.MaterialsNeededPopup_BuyButtonLabel;
+			_suggestedPackageLabel.text = Strings.UI.MaterialsNeededPopup_SuggestedPackageLabel;
 		}
 
 		public override void Open()
@@ -94,10 +83,7 @@ namespace Seltalio.UI
 				_bg = ModuleFactory.CreateModule<LeatherBackgroundModule>(gameObject);
 				_bg.SetCloseButtonCallback(() => CloseWithResult(Result.Dismissed));
 
-				if (_buyButton != null)
-				{
-					UIEventListener.Get(_buyButton).onClick += go => BuyClicked();
-				}
+				UIEventListener.Get(_buyButton).onClick += go => BuyClicked();
 			}
 		}
 
@@ -112,14 +98,8 @@ namespace Seltalio.UI
 		/// </summary>
 		private static int ShowRow(GameObject row, UILabel label, int missing)
 		{
-			if (row != null)
-			{
-				row.SetActive(missing > 0);
-			}
-			if (label != null)
-			{
-				label.text = missing.ToString();
-			}
+			row.SetActive(missing > 0);
+			label.text = missing.ToString();
 			return missing > 0 ? 1 : 0;
 		}
 	}

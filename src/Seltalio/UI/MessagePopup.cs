@@ -45,10 +45,7 @@ namespace Seltalio.UI
 			SetText(_acceptLabel, string.IsNullOrEmpty(payload.acceptButtonText) ? Strings.UI.Button_OK : payload.acceptButtonText);
 			SetText(_dismissLabel, payload.dismissButtonText);
 
-			if (_dismissButton != null)
-			{
-				_dismissButton.SetActive(!string.IsNullOrEmpty(payload.dismissButtonText));
-			}
+			_dismissButton.SetActive(!string.IsNullOrEmpty(payload.dismissButtonText));
 		}
 
 		public override void Open()
@@ -60,23 +57,14 @@ namespace Seltalio.UI
 			{
 				_bg = ModuleFactory.CreateModule<LeatherBackgroundModule>(gameObject);
 
-				if (_acceptButton != null)
-				{
-					UIEventListener.Get(_acceptButton).onClick += go => CloseWithResult(Result.Accepted);
-				}
-				if (_dismissButton != null)
-				{
-					UIEventListener.Get(_dismissButton).onClick += go => CloseWithResult(Result.Dismissed);
-				}
+				UIEventListener.Get(_acceptButton).onClick += go => CloseWithResult(Result.Accepted);
+				UIEventListener.Get(_dismissButton).onClick += go => CloseWithResult(Result.Dismissed);
 			}
 		}
 
 		private static void SetText(UILabel label, string text)
 		{
-			if (label != null)
-			{
-				label.text = text ?? string.Empty;
-			}
+			label.text = text ?? string.Empty;
 		}
 	}
 }

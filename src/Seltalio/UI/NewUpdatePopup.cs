@@ -51,18 +51,9 @@ namespace Seltalio.UI
 		{
 			_updateUrl = payload.updateUrl;
 
-			if (_title != null)
-			{
-				_title.text = Strings.NewUpdatePopup_Title;
-			}
-			if (_message != null)
-			{
-				_message.text = payload.updateMessage ?? string.Empty;
-			}
-			if (_updateButtonLabel != null)
-			{
-				_updateButtonLabel.text = Strings.NewUpdatePopup_UpdateButtonLabel;
-			}
+			_title.text = Strings.NewUpdatePopup_Title;
+			_message.text = payload.updateMessage ?? string.Empty;
+			_updateButtonLabel.text = Strings.NewUpdatePopup_UpdateButtonLabel;
 		}
 
 		public override void Open()
@@ -74,10 +65,7 @@ namespace Seltalio.UI
 				_bg = ModuleFactory.CreateModule<LeatherBackgroundModule>(gameObject);
 				_bg.SetCloseButtonCallback(Close);
 
-				if (_updateButton != null)
-				{
-					UIEventListener.Get(_updateButton).onClick += go => UpdateClicked();
-				}
+				UIEventListener.Get(_updateButton).onClick += go => UpdateClicked();
 			}
 		}
 

@@ -25,14 +25,8 @@ namespace Seltalio.UI
 				_bg = ModuleFactory.CreateModule<LeatherBackgroundModule>(gameObject);
 				_bg.SetCloseButtonCallback(() => CloseWithResult(Result.Dismissed));
 
-				if (_acceptButton != null)
-				{
-					UIEventListener.Get(_acceptButton).onClick += go => CloseWithResult(Result.Accepted);
-				}
-				if (_declineButton != null)
-				{
-					UIEventListener.Get(_declineButton).onClick += go => CloseWithResult(Result.Dismissed);
-				}
+				UIEventListener.Get(_acceptButton).onClick += go => CloseWithResult(Result.Accepted);
+				UIEventListener.Get(_declineButton).onClick += go => CloseWithResult(Result.Dismissed);
 			}
 		}
 	}

@@ -27,19 +27,10 @@ namespace Seltalio.UI
 			_kind = kind;
 			_onClicked = onClicked;
 
-			if (_icon != null)
-			{
-				Sprites.SelectSprite(_icon, ShardData.GetIcon(kind));
-				_icon.MakePixelPerfect();
-			}
-			if (_nameLabel != null)
-			{
-				_nameLabel.text = ShardData.GetShortName(kind);
-			}
-			if (_descriptionLabel != null)
-			{
-				_descriptionLabel.text = ShardData.GetShortDescription(kind);
-			}
+			Sprites.SelectSprite(_icon, ShardData.GetIcon(kind));
+			_icon.MakePixelPerfect();
+			_nameLabel.text = ShardData.GetShortName(kind);
+			_descriptionLabel.text = ShardData.GetShortDescription(kind);
 		}
 
 		/// <summary>

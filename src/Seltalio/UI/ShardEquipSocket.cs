@@ -87,11 +87,6 @@ namespace Seltalio.UI
 
 		protected override void ShowShadow(bool show)
 		{
-			if (_shardShadow == null)
-			{
-				return;
-			}
-
 			if (show && shard != null)
 			{
 				Sprites.SelectSprite(_shardShadow, shadows[Mathf.Clamp(shard.tier, 0, shadows.Length - 1)]);
@@ -102,15 +97,9 @@ namespace Seltalio.UI
 
 		private void SetupModel()
 		{
-			Transform holder = _shardHolder != null ? _shardHolder.transform : transform;
 			if (_shardModel == null)
 			{
-				_shardModel = ShardModel.CreateShardModel(holder, shard);
-			}
-
-			if (_shardModel == null)
-			{
-				return;
+				_shardModel = ShardModel.CreateShardModel(_shardHolder.transform, shard);
 			}
 
 			_shardModel.SetupModel(shard, ShardModel.SOCKET_SIZE);
@@ -130,10 +119,7 @@ namespace Seltalio.UI
 
 		private void ShowEmpty(bool show)
 		{
-			if (_emptySocket != null)
-			{
-				_emptySocket.SetActive(show);
-			}
+			_emptySocket.SetActive(show);
 		}
 	}
 }

@@ -38,13 +38,10 @@ namespace Seltalio.UI
 
 			if (_shardModel == null)
 			{
-				_shardModel = ShardModel.CreateShardModel(_shardHolder != null ? _shardHolder.transform : transform, shard);
+				_shardModel = ShardModel.CreateShardModel(_shardHolder.transform, shard);
 			}
 
-			if (_shardModel != null)
-			{
-				_shardModel.SetupModel(shard, modelSize);
-			}
+			_shardModel.SetupModel(shard, modelSize);
 		}
 
 		public void ShowModel(bool show)

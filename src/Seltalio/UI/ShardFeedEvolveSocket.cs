@@ -62,10 +62,7 @@ namespace Seltalio.UI
 
 		public void ShowLock(bool locked)
 		{
-			if (_lock != null)
-			{
-				_lock.SetActive(locked);
-			}
+			_lock.SetActive(locked);
 		}
 
 		/// <summary>
@@ -79,14 +76,8 @@ namespace Seltalio.UI
 			{
 				_shardModel.SetAlpha(alpha);
 			}
-			if (_ghostSprite != null)
-			{
-				_ghostSprite.alpha = alpha;
-			}
-			if (_shardShadow != null)
-			{
-				_shardShadow.alpha = alpha;
-			}
+			_ghostSprite.alpha = alpha;
+			_shardShadow.alpha = alpha;
 		}
 
 		/// <summary>
@@ -107,18 +98,10 @@ namespace Seltalio.UI
 		/// </summary>
 		public void AnimateGhostShard(float offset)
 		{
-			if (_ghostSprite == null)
-			{
-				return;
-			}
-
 			var sequence = DOTween.Sequence();
 			sequence.PrependInterval(offset);
 			sequence.Append(_ghostSprite.transform.DOPunchScale(Vector3.one * 0.1f, 0.5f, 1, 1f).SetEase(Ease.InQuart));
-			if (_ghostSpriteFlash != null)
-			{
-				sequence.Insert(0.1f + offset, DOTween.Punch(() => Vector3.one * _ghostSpriteFlash.alpha, a => _ghostSpriteFlash.alpha = a.x, Vector3.one, 0.2f, 1, 1f));
-			}
+			sequence.Insert(0.1f + offset, DOTween.Punch(() => Vector3.one * _ghostSpriteFlash.alpha, a => _ghostSpriteFlash.alpha = a.x, Vector3.one, 0.2f, 1, 1f));
 		}
 
 		protected override void Refresh()
@@ -157,11 +140,6 @@ namespace Seltalio.UI
 
 		protected override void ShowShadow(bool show)
 		{
-			if (_shardShadow == null)
-			{
-				return;
-			}
-
 			if (show && shard != null)
 			{
 				Sprites.SelectSprite(_shardShadow, shadows[Mathf.Clamp(shard.tier, 0, shadows.Length - 1)]);
@@ -174,12 +152,7 @@ namespace Seltalio.UI
 		{
 			if (_shardModel == null)
 			{
-				_shardModel = ShardModel.CreateShardModel(_shardHolder != null ? _shardHolder.transform : transform, shard);
-			}
-
-			if (_shardModel == null)
-			{
-				return;
+				_shardModel = ShardModel.CreateShardModel(_shardHolder.transform, shard);
 			}
 
 			_shardModel.SetupModel(shard, ShardModel.EVOLVE_SOCKET_SIZE);
@@ -203,10 +176,7 @@ namespace Seltalio.UI
 
 		private void ShowGhostShard(bool show)
 		{
-			if (_ghostSprite != null)
-			{
-				_ghostSprite.gameObject.SetActive(show);
-			}
+			_ghostSprite.gameObject.SetActive(show);
 		}
 	}
 }
