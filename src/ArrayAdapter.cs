@@ -23,6 +23,11 @@ public class ArrayAdapter<T> : ListAdapter
 		return _dataList [index];
 	}
 
+	public override object GetItemObject(int dataIndex)
+	{
+		return GetItem(dataIndex);
+	}
+
 	public virtual void AddItem(T element)
 	{
 		_dataList.Add (element);

@@ -1,8 +1,8 @@
 /// <summary>
-/// Build-wide constants. The analytics account key is left empty: the analytics service is a
-/// stand-in that needs none.
+/// Build-wide constants. The analytics account key is a placeholder: the analytics service is a
+/// stand-in that only needs a key to open its session.
 /// </summary>
 public static class Globals
 {
-	public const string FLURRY_API_KEY = "";
+	public const string FLURRY_API_KEY = "YOUR_FLURRY_API_KEY";
 }

@@ -25,6 +25,11 @@ public abstract class ListAdapter
 	}
 
 	/// <summary>
+	/// The item at dataIndex: a container keeps the item it shows across a data-set change.
+	/// </summary>
+	public abstract object GetItemObject(int dataIndex);
+
+	/// <summary>
 	/// Items of different model types never share a recycled container.
 	/// </summary>
 	public virtual int GetModelType(int dataIndex)

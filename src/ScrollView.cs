@@ -37,9 +37,10 @@ public class ScrollView : MonoBehaviour
 	/// </summary>
 	private readonly SortedDictionary<int, Container> _active = new SortedDictionary<int, Container>();
 	private readonly List<Container> _activeList = new List<Container>();
-	private readonly Dictionary<int, Stack<Container>> _recycled = new Dictionary<int, Stack<Container>>();
+	private readonly Dictionary<int, List<Container>> _recycled = new Dictionary<int, List<Container>>();
 	private readonly Dictionary<int, Container> _measureContainers = new Dictionary<int, Container>();
 	private readonly Dictionary<Container, int> _modelTypes = new Dictionary<Container, int>();
+	private readonly Dictionary<Container, object> _items = new Dictionary<Container, object>();
 	private readonly List<int> _wanted = new List<int>();
 	private readonly List<int> _leaving = new List<int>();
 
@@ -392,18 +393,28 @@ public class ScrollView : MonoBehaviour
 	private Container Bind(int dataIndex)
 	{
 		int modelType = _adapter.GetModelType(dataIndex);
+		object item = _adapter.GetItemObject(dataIndex);
 
 		Container recycled = null;
-		Stack<Container> pool;
+		List<Container> pool;
 		if (_recycled.TryGetValue(modelType, out pool) && pool.Count > 0)
 		{
-			recycled = pool.Pop();
+			// The container that showed this item takes it back, so a container keeps its item
+			// across a data-set change; else the one recycled last.
+			int at = pool.FindIndex(pooled => Equals(_items[pooled], item));
+			if (at < 0)
+			{
+				at = pool.Count - 1;
+			}
+			recycled = pool[at];
+			pool.RemoveAt(at);
 		}
 
 		Container container = _adapter.GetContainer(recycled, dataIndex, false);
 		if (recycled != null && container != recycled)
 		{
 			_modelTypes.Remove(recycled);
+			_items.Remove(recycled);
 			Destroy(recycled.model);
 		}
 
@@ -414,6 +425,7 @@ public class ScrollView : MonoBehaviour
 
 		ParentModel(container);
 		_modelTypes[container] = modelType;
+		_items[container] = item;
 		container.dataIndex = dataIndex;
 		return container;
 	}
@@ -471,13 +483,13 @@ public class ScrollView : MonoBehaviour
 			modelType = 0;
 		}
 
-		Stack<Container> pool;
+		List<Container> pool;
 		if (!_recycled.TryGetValue(modelType, out pool))
 		{
-			pool = new Stack<Container>();
+			pool = new List<Container>();
 			_recycled.Add(modelType, pool);
 		}
-		pool.Push(container);
+		pool.Add(container);
 	}
 
 	private void RecycleAll()
@@ -496,7 +508,7 @@ public class ScrollView : MonoBehaviour
 		{
 			Destroy(container.model);
 		}
-		foreach (Stack<Container> pool in _recycled.Values)
+		foreach (List<Container> pool in _recycled.Values)
 		{
 			foreach (Container container in pool)
 			{
@@ -513,6 +525,7 @@ public class ScrollView : MonoBehaviour
 		_recycled.Clear();
 		_measureContainers.Clear();
 		_modelTypes.Clear();
+		_items.Clear();
 	}
 
 	private void ParentModel(Container container)

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Seltalio.Common.Extensions;
 using Facebook.Unity;
 using GameBackend;
@@ -24,6 +25,12 @@ public class CloudTest
 	}
 
 	[Fact]
+	public void TheCloudGameChosenInTheSettingsIsLoadedAndSaved()
+	{
+		Isolated.Run(typeof(CloudTest), nameof(ChooseCloudGameInSettings));
+	}
+
+	[Fact]
 	public void WithoutFacebookOnThePlatformLoggingOnFails()
 	{
 		Isolated.Run(typeof(CloudTest), nameof(UnsupportedPlatform));
@@ -42,6 +49,15 @@ public class CloudTest
 		Assert.True(AuthService.SignIn("facebook", FacebookSdk.localUserId, "test-token", out player, out session));
 		CloudSaveEntry entry;
 		return CloudSaveService.Get(session, CLOUD_ITEM + FacebookSdk.localUserId, out entry) == CloudSaveResult.Ok ? entry : null;
+	}
+
+	static void SaveOnOtherDevice(PlayerProfile other)
+	{
+		string player;
+		string session;
+		string revision;
+		AuthService.SignIn("facebook", FacebookSdk.localUserId, "other-device", out player, out session);
+		CloudSaveService.Put(session, CLOUD_ITEM + FacebookSdk.localUserId, other.GetProfileData(), 0, null, out revision);
 	}
 
 	static void LinkAndUpload()
@@ -91,11 +107,7 @@ public class CloudTest
 		other.dataStore.SetValue(DataKey.PlayerLevel, 7);
 		other.dataStore.SetValue(DataKey.DeviceName, "Tablet");
 		other.dataStore.SetValue(DataKey.FacebookID, FacebookSdk.localUserId);
-		string player;
-		string session;
-		string revision;
-		AuthService.SignIn("facebook", FacebookSdk.localUserId, "other-device", out player, out session);
-		CloudSaveService.Put(session, CLOUD_ITEM + FacebookSdk.localUserId, other.GetProfileData(), 0, null, out revision);
+		SaveOnOtherDevice(other);
 
 		UICamera.SimulateClick(Screens.TitleButton("FacebookButton"));
 		EngineHost.Run(5);
@@ -115,6 +127,38 @@ public class CloudTest
 		Assert.True(EngineHost.RunUntil(() => Hero.level == 7, 60));
 		Assert.Equal(7, new PlayerProfile(PlayerProfile.LOCAL_SAVE_NAME).dataStore.GetValue<int>(DataKey.PlayerLevel));
 		Assert.True(Cloud.isAuthenticated);
+	}
+
+	static void ChooseCloudGameInSettings()
+	{
+		Application.platform = RuntimePlatform.Android;
+		Screens.BootIntoExplore();
+		List<string> errors = Screens.ErrorsFrom("Cloud", "Hero");
+
+		// Another device saved a level 7 game with 250 gold for the same account.
+		PlayerProfile other = new PlayerProfile((string) null);
+		other.dataStore.SetValue(DataKey.PlayerLevel, 7);
+		other.dataStore.SetValue(DataKey.HardCurrency, 250);
+		other.dataStore.SetValue(DataKey.FacebookID, FacebookSdk.localUserId);
+		SaveOnOtherDevice(other);
+
+		UIController.instance.CreatePopup<SettingsPopup>();
+		EngineHost.Run(2);
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().transform.Find("FacebookButton").gameObject);
+		EngineHost.Run(5);
+		Screens.AcceptMessage();
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is SelectGamePopup, 120));
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().transform.Find("Cloud Game/CloudButton").gameObject);
+		EngineHost.Run(2);
+		Screens.AcceptMessage();
+
+		Assert.True(EngineHost.RunUntil(() => Hero.level == 7, 60));
+		Assert.Equal(250, Hero.inventory.hardCurrency);
+		EngineHost.Run(60);
+		PlayerProfile saved = new PlayerProfile(PlayerProfile.LOCAL_SAVE_NAME);
+		Assert.Equal(7, saved.dataStore.GetValue<int>(DataKey.PlayerLevel));
+		Assert.Equal(250, saved.dataStore.GetValue<int>(DataKey.HardCurrency));
+		Assert.Empty(errors);
 	}
 
 	static void UnsupportedPlatform()

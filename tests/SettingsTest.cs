@@ -86,9 +86,17 @@ public class SettingsTest
 		Assert.True(EngineHost.RunUntil(() => SceneLoader.instance.currentState != SceneLoader.State.IDLE, 5));
 		Assert.True(EngineHost.RunUntil(() => SceneLoader.instance.currentState == SceneLoader.State.IDLE, 120));
 
+		// After a second change the play time still counts one second a second.
+		UICamera.SimulateClick(quality.Find("MediumButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => SceneLoader.instance.currentState != SceneLoader.State.IDLE, 5));
+		Assert.True(EngineHost.RunUntil(() => SceneLoader.instance.currentState == SceneLoader.State.IDLE, 120));
+		float played = Hero.playerProfile.playedTime;
+		EngineHost.Run(300);
+		Assert.InRange(Hero.playerProfile.playedTime - played, 9f, 11f);
+
 		MobileDeviceManager.ApplyPreset(MobileDeviceManager.PresetType.HIGH);
 		MobileDeviceManager.AutoDetect();
-		Assert.Equal(MobileDeviceManager.PresetType.LOW, MobileDeviceManager.CurrentPresetType);
+		Assert.Equal(MobileDeviceManager.PresetType.MEDIUM, MobileDeviceManager.CurrentPresetType);
 	}
 
 	static void QualityOnSmallDevice()
@@ -126,7 +134,7 @@ public class SettingsTest
 			.Where(cell => cell.gameObject.activeInHierarchy)
 			.ToDictionary(cell => cell.transform.Find("Title").GetComponent<UILabel>().text, cell => cell.transform.Find("Data").GetComponent<UILabel>().text);
 		Assert.Equal(SystemInfo.deviceModel, rows["Device Model"]);
-		Assert.StartsWith(Application.version, rows["Version"]);
+		Assert.Equal(Application.version + " - Rev 171 - Built on 2026-12-13 17:46 UTC", rows["Version"]);
 		Assert.Equal("Not logged in to Facebook", rows["Facebook ID"]);
 
 		// The rows further down come into view as the list scrolls.

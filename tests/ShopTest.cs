@@ -1,9 +1,12 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Billing;
+using Flurry;
 using Seltalio.Common;
 using Seltalio.Controllers;
 using Seltalio.data;
+using Seltalio.data.StatisticsDataPoints;
 using Seltalio.data.strings;
 using Seltalio.UI;
 using UnityEngine;
@@ -64,6 +67,10 @@ public class ShopTest
 			UICamera.SimulateClick(hoard.transform.Find("BuyButton").gameObject);
 			EngineHost.Run(2);
 			Assert.Equal(2500, Hero.inventory.hardCurrency);
+			Assert.True(FlurryAgent.sessionOpen);
+			Dictionary<string, string> purchase = FlurryAgent.Logged(StatisticsEventRes.InAppPurchaseEvent_Live).Single();
+			Assert.Equal(StringDB.Translate("Shop_HC_Tier3"), purchase["stat_ProductBought"]);
+			Assert.Equal("4.99 €", purchase["stat_CostOfProduct"]);
 			Assert.IsType<ShopPopup>(UIController.instance.GetTopmostPopup());
 			Assert.Empty(errors);
 		}
@@ -96,6 +103,50 @@ public class ShopTest
 		Assert.Equal(Strings.Shop.Shop_Message_RestoredItems, Screens.MessageText());
 		Assert.True(doubleXp.isOwned);
 		Assert.Empty(errors);
+	}
+
+	[Fact]
+	public void TheDailyVideoPaysOnceADayAndTheLikeItemOpensItsOwnLink()
+	{
+		Isolated.Run(typeof(ShopTest), nameof(Specials));
+	}
+
+	static void Specials()
+	{
+		using (LocalWeb web = new LocalWeb())
+		using (StringWriter console = new StringWriter())
+		{
+			web.Answer("/api/v1/time/utcnow", "\"" + System.DateTime.UtcNow.ToString("yyyy-MM-ddTHH:mm:ssZ") + "\"");
+			Config.webBaseAddress = web.address;
+			Screens.BootIntoExplore(ShopFeatures);
+			List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "Seltalio.Controllers", "UIController");
+			Assert.True(EngineHost.RunUntil(() => AdManager.didInit, 120));
+			Assert.True(UIController.instance.CreateShopPopup(DataKey.Titanite));
+			EngineHost.Run(10);
+			UICamera.SimulateClick(GameObject.Find("SpecialsTab"));
+			EngineHost.Run(2);
+			Assert.Equal(3, Modules().Count());
+
+			UICamera.SimulateClick(Special("Shop_Special_DailyVideo").transform.Find("BuyButton").gameObject);
+			EngineHost.Run(10);
+			Assert.Equal(10, Hero.inventory.hardCurrency);
+			Assert.NotEqual(default(System.DateTime), Hero.playerProfile.dataStore.GetValue<System.DateTime>(DataKey.DailyVideoLastPlayedUTC));
+			Assert.DoesNotContain(Modules(), module => module.transform.Find("Title").GetComponent<UILabel>().text == StringDB.Translate("Shop_Special_DailyVideo"));
+
+			TextWriter output = System.Console.Out;
+			System.Console.SetOut(console);
+			UICamera.SimulateClick(Special("Shop_Special_SeltalioFacebook").transform.Find("BuyButton").gameObject);
+			System.Console.SetOut(output);
+			EngineHost.Run(2);
+			Assert.Equal("Application.OpenURL: https://www.facebook.com/", console.ToString().Trim());
+			Assert.Equal(30, Hero.inventory.hardCurrency);
+			Assert.Empty(errors);
+		}
+	}
+
+	static ShopItemModule Special(string title)
+	{
+		return Modules().Single(module => module.transform.Find("Title").GetComponent<UILabel>().text == StringDB.Translate(title));
 	}
 
 	static IEnumerable<ShopItemModule> Modules()

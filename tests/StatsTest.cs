@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
+using Flurry;
 using Seltalio.Common;
 using Seltalio.data;
 using UnityEngine;
@@ -24,6 +25,7 @@ public class StatsTest
 		{
 			Config.webBaseAddress = web.address;
 			Screens.BootIntoExplore(MapFeature);
+			Assert.True(FlurryAgent.sessionOpen);
 			List<string> errors = Screens.ErrorsFrom("Statistics", "Seltalio.Common.Backend");
 			string folder = Path.Combine(Application.persistentDataPath, "statistics");
 
@@ -36,11 +38,13 @@ public class StatsTest
 
 			// Going to the background saves the session; coming back sends and deletes the file.
 			EngineHost.SendApplicationPause(true);
+			Assert.False(FlurryAgent.sessionOpen);
 			string[] saved = Directory.GetFiles(folder);
 			Assert.Single(saved);
 			string session = File.ReadAllText(saved[0]);
 			Assert.Contains("\"SessionId\"", session);
 			EngineHost.SendApplicationPause(false);
+			Assert.True(FlurryAgent.sessionOpen);
 			Assert.True(UploadsDone(web, folder, 1));
 			Assert.Equal(new KeyValuePair<string, string>("/api/v1/sessionstatistics", session), web.posts.First());
 

@@ -31,6 +31,12 @@ namespace Flurry
 			s_SessionKey = null;
 		}
 
+		/// <summary>The parameters of each event logged under that name, oldest first.</summary>
+		public static List<Dictionary<string, string>> Logged(string eventName)
+		{
+			return s_Events.FindAll(e => e.name == eventName).ConvertAll(e => e.parameters);
+		}
+
 		/// <summary>Ignored while no session is open.</summary>
 		public static void LogEvent(string eventName, IDictionary<string, string> parameters)
 		{

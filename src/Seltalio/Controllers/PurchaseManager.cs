@@ -8,8 +8,9 @@ namespace Seltalio.Controllers
 {
 	/// <summary>
 	/// The game's side of real-money purchases: asks the billing service for prices, purchases and
-	/// restores, checks each receipt and grants the shop item's rewards once per receipt. Receipts
-	/// left in the profile's revalidation queue are checked again by RevalidateQueuedPurchases.
+	/// restores, checks each receipt and grants the shop item's rewards once per receipt, reporting
+	/// the purchase to the statistics. Receipts left in the profile's revalidation queue are checked
+	/// again by RevalidateQueuedPurchases.
 	/// </summary>
 	public class PurchaseManager
 	{
@@ -200,6 +201,7 @@ namespace Seltalio.Controllers
 				return;
 			}
 			item.GrantRewards();
+			StatisticsManager.instance.SendSlunkPurchaseEvent(productId);
 		}
 
 		private static void RemoveFromQueue(string productId, string receipt)

@@ -118,7 +118,7 @@ namespace Seltalio.UI
 						UIController.instance.ClearStackAndPushScreen<ExploreScreen>();
 
 						// reload Hero.playerProfile with the new file name
-						Hero.LoadProfile(Hero.playerProfile.filename);
+						Hero.LoadProfile(Hero.playerProfile.filename, false, false);
 
 						// restore Hero.playerData with newly merged Hero.playerProfile data.
 						Hero.Restore();

@@ -821,7 +821,7 @@ namespace Seltalio.data
 				playerProfile.RemoveChangedHandler(DataKey.MusicEnabled, SetMusic);
 				StaticUpdater.instance.onUpdate -= playerProfile.IncrementPlayTime;
 				StaticUpdater.instance.onUpdate -= playerProfile.IncrementEarnRateEventCurrentTime;
-				StaticUpdater.instance.onUpdate -= CheckForAutosave;
+				StaticUpdater.instance.onLateUpdate -= CheckForAutosave;
 
 				_cloudSyncTimer.Stop();
 			}
@@ -843,6 +843,12 @@ namespace Seltalio.data
 			uiModel.GetComponent<HeroGearUIController>().AttachGearItems();
 			
 
+			// Taken off first: a quality preset change restores again without an unload.
+			playerProfile.RemoveChangedHandler(DataKey.SoundEnabled, SetSound);
+			playerProfile.RemoveChangedHandler(DataKey.MusicEnabled, SetMusic);
+			StaticUpdater.instance.onUpdate -= playerProfile.IncrementPlayTime;
+			StaticUpdater.instance.onUpdate -= playerProfile.IncrementEarnRateEventCurrentTime;
+			StaticUpdater.instance.onLateUpdate -= CheckForAutosave;
 			playerProfile.AddChangedHandler(DataKey.SoundEnabled, SetSound);
 			playerProfile.AddChangedHandler(DataKey.MusicEnabled, SetMusic);
 			SetSound(DataKey.SoundEnabled);
