@@ -120,6 +120,11 @@ public class DebugDashScreen : UIScreen
 		UIController.instance.GoBack();
 	}
 
+	public void CheatsButtonClicked()
+	{
+		UIController.instance.CreatePopup<CheatPopup>();
+	}
+
 
 	public override void Show(object preparePayload = null)
 	{

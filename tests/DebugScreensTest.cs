@@ -9,12 +9,24 @@ using Xunit;
 public class DebugScreensTest
 {
 	/// <summary>
-	/// Opens the debug dashboard and clicks the row of the named debug screen.
+	/// Taps the UI root's debug button, shown as a developer's build leaves it (this build hides it
+	/// under DEBUG_LEVEL_1), which opens the debug dashboard.
+	/// </summary>
+	internal static DebugDashScreen ShowDashboard()
+	{
+		GameObject button = UIController.instance.transform.Find("Camera2DTop/DebugButton").gameObject;
+		button.SetActive(true);
+		UICamera.SimulateClick(button);
+		EngineHost.Run(1);
+		return (DebugDashScreen)UIController.instance.GetTopScreen();
+	}
+
+	/// <summary>
+	/// Opens the debug dashboard and taps the row of the named debug screen.
 	/// </summary>
 	internal static UIScreen Open(string name)
 	{
-		UIController.instance.PushDebugDashScreen();
-		EngineHost.Run(1);
+		ShowDashboard();
 		DebugListItemController row = Object.FindObjectsOfType<DebugListItemController>().First(i => i.displayNameLabel.text == name);
 		UICamera.SimulateClick(row.gameObject);
 		EngineHost.Run(1);
@@ -26,6 +38,11 @@ public class DebugScreensTest
 		return screen.transform.Find(child).GetComponent<T>();
 	}
 
+	internal static void Tap(Component screen, string button)
+	{
+		UICamera.SimulateClick(screen.transform.Find(button).gameObject);
+	}
+
 	[Fact]
 	public void DashboardListsEveryDebugScreenAndOpensTheClickedOne()
 	{
@@ -35,19 +52,20 @@ public class DebugScreensTest
 	static void Dashboard()
 	{
 		Game.Boot();
+		Assert.False(UIController.instance.transform.Find("Camera2DTop/DebugButton").gameObject.activeSelf);
 
-		UIController.instance.PushDebugDashScreen();
-		EngineHost.Run(1);
+		DebugDashScreen dash = ShowDashboard();
 		var names = Object.FindObjectsOfType<DebugListItemController>().Select(i => i.displayNameLabel.text).ToList();
-		Assert.Equal(14, names.Count);
+		Assert.Equal(15, names.Count);
 		Assert.Contains("Hero debug", names);
 		Assert.Contains("Map & compass", names);
+		Assert.Contains("Debug front screen", names);
 
 		UICamera.SimulateClick(Object.FindObjectsOfType<DebugListItemController>().First(i => i.displayNameLabel.text == "Currency debug").gameObject);
 		var screen = Assert.IsType<CurrencyDebugScreen>(UIController.instance.GetTopScreen());
-		screen.CloseButtonClick();
+		Tap(screen, "CloseButton");
 		Assert.Equal(typeof(DebugDashScreen), UIController.instance.GetTopScreenType());
-		UICamera.SimulateClick(UIController.instance.GetTopScreen().transform.Find("CloseButton").gameObject);
+		Tap(dash, "CloseButton");
 		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
 	}
 
@@ -67,9 +85,9 @@ public class DebugScreensTest
 		int earned = Hero.statManager[Stat.TotalBlackIronEarned];
 
 		Find<UIInput>(screen, "_goldInput").value = "250";
-		screen.AddGoldClick();
+		Tap(screen, "AddGoldButton");
 		Find<UIInput>(screen, "_blackIronInput").value = "40";
-		screen.SetBlackIronClick();
+		Tap(screen, "SetBlackIronButton");
 
 		Assert.Equal(gold + 250, Hero.inventory.hardCurrency);
 		Assert.Equal(":" + (gold + 250), Find<UILabel>(screen, "_goldAmountLabel").text);
@@ -95,13 +113,13 @@ public class DebugScreensTest
 
 		Find<UIInput>(screen, "_heroLvlInput").value = "5";
 		Find<UIInput>(screen, "_swordLvlInput").value = "999";
-		screen.ToggleFastCollectLevelUpBonus();
+		Tap(screen, "ToggleFastCollectLevelUpBonusButton");
 
 		Assert.Equal(5, Hero.level);
 		Assert.Equal(LevelCapData.dataSource.sword.maxLevel, Hero.sword.level);
 		Assert.Equal(LevelCapData.dataSource.sword.maxLevel.ToString(), Find<UIInput>(screen, "_swordLvlInput").value);
 		Assert.True(LootManager.debugCollectBigLevelUpPackage);
-		Assert.Equal("Level up bonus fast collect: enabled", Find<UILabel>(screen, "_toggleFastCollectLevelUpBonusLabel").text);
+		Assert.Equal("Level up bonus fast collect: enabled", Find<UILabel>(screen, "ToggleFastCollectLevelUpBonusButton/Label").text);
 	}
 
 	[Fact]
@@ -116,9 +134,9 @@ public class DebugScreensTest
 		var screen = (ShardDebugScreen)Open("Shards");
 		int count = Hero.shardManager.inventory.Count;
 
-		screen.AddShards();
-		screen.UnlockAllSlots();
-		screen.UnlockShardEvolver();
+		Tap(screen, "AddShardsButton");
+		Tap(screen, "UnlockAllSlotsButton");
+		Tap(screen, "UnlockShardEvolverButton");
 
 		Assert.Equal(count + 12, Hero.shardManager.inventory.Count);
 		Assert.Equal(2, Hero.shardManager.inventory.Count(s => s.kind == Shard.Kind.Chaos));
@@ -168,16 +186,27 @@ public class DebugScreensTest
 	{
 		Game.Boot();
 		var screen = (MissionDashboardScreen)Open("Missions dash");
-		screen.UnlockMissions();
+		GameObject unlock = screen.transform.Find("UnlockMissionsButton").gameObject;
+		Assert.True(unlock.activeSelf);
+		Tap(screen, "UnlockMissionsButton");
 		EngineHost.Run(1);
+		Assert.False(unlock.activeSelf);
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("3a99a9c2-7048-4e56-b4cf-7558417b01db"));
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("7994f18d-34a1-414c-bc46-a42b40cdbc62"));
 
-		MainQuestItemHelper row = Object.FindObjectsOfType<MainQuestItemHelper>().First(h => h.gameObject.activeInHierarchy);
-		Assert.Contains(MissionData.easyMissions, m => m.questId == row.quest.questId);
+		Mission second = MissionData.easyMissions[1];
+		Find<UIInput>(screen, "Search").value = second.title.ToUpper();
+		EngineHost.Run(1);
+		MainQuestItemHelper row = Object.FindObjectsOfType<MainQuestItemHelper>().Single(h => h.gameObject.activeInHierarchy);
+		Assert.Equal(second.questId, row.quest.questId);
 		UICamera.SimulateClick(row._loadButton);
-		Assert.Equal(row.quest.questId, Hero.questManager.missionManager.easyMission.questId);
+		Assert.Equal(second.questId, Hero.questManager.missionManager.easyMission.questId);
 		Assert.Equal("Loaded", row.buttonLoadLabel.text);
+
+		// The hard tab stays locked until its own unlock.
+		Tap(screen, "HardTab");
+		Assert.True(unlock.activeSelf);
+		Assert.Equal("Unlock Hard Missions", Find<UILabel>(screen, "UnlockMissionsButton/Label").text);
 	}
 }
 
@@ -192,30 +221,43 @@ public class ServiceDebugScreensTest
 	static void Services()
 	{
 		Game.Boot();
+		var exceptions = Story.CollectExceptions();
 
 		var ads = (AdDebugScreen)DebugScreensTest.Open("Ad debugging");
-		var buttons = ads.GetComponentsInChildren<UIEventTrigger>();
+		var buttons = ads.transform.Find("Grid").GetComponentsInChildren<UIEventTrigger>();
 		Assert.Equal(AdLocations.allAdLocations.Count, buttons.Length);
 		var console = DebugScreensTest.Find<UILabel>(ads, "Console");
 		Assert.Equal(AdManager.GetInfo(), console.text);
 		UICamera.SimulateClick(buttons.First(b => b.GetComponentInChildren<UILabel>().text.EndsWith("dailyVideo")).gameObject);
 		EngineHost.Run(5);
 		Assert.Contains("FinishedWatchingVideo", console.text);
-		ads.CloseButtonClick();
+		DebugScreensTest.Tap(ads, "CloseButton");
 
 		var play = (GooglePlayGamesDebugScreen)DebugScreensTest.Open("Google Play Test");
 		EngineHost.Run(1);
-		play.SignIn();
+		DebugScreensTest.Tap(play, "SignInButton");
 		EngineHost.Run(2);
-		play.CloseButtonClick();
+		Assert.True(Social.localUser.authenticated);
+		DebugScreensTest.Tap(play, "CloseButton");
+
+		var hockey = (HockeyAppDebugScreen)DebugScreensTest.Open("Hockey App Test");
+		DebugScreensTest.Tap(hockey, "CrashButton");
+		Assert.Single(exceptions);
+		exceptions.Clear();
+		DebugScreensTest.Tap(hockey, "CloseButton");
 
 		var cc = (CCDebugScreen)DebugScreensTest.Open("CC debug");
 		Assert.Contains("Quality:" + MobileDeviceManager.CurrentPresetType, DebugScreensTest.Find<UILabel>(cc, "_GraphicsSettings").text);
-		cc.ShowFps();
-		Assert.Equal("Hide Fps", DebugScreensTest.Find<UILabel>(cc, "_fpsInfoLabel").text);
-
-		var hockey = (HockeyAppDebugScreen)DebugScreensTest.Open("Hockey App Test");
-		Assert.Throws<System.NullReferenceException>(() => hockey.Crash());
+		DebugScreensTest.Tap(cc, "ShowFpsButton");
+		Assert.Equal("Hide Fps", DebugScreensTest.Find<UILabel>(cc, "ShowFpsButton/_fpsInfoLabel").text);
+		// The game camera carries the counter that reads the flag.
+		Assert.NotNull(DorteVan.GameCamera.gameObject.GetComponent<RzFPSCounter>());
+		EngineHost.Run(30);
+		// Clear local also switches off the UI root, where the static updater lives.
+		DebugScreensTest.Tap(cc, "ClearLocalButton");
+		EngineHost.Run(2);
+		Assert.False(UIController.instance.gameObject.activeSelf);
+		Assert.Empty(exceptions);
 	}
 }
 
@@ -234,25 +276,25 @@ public class WorldDebugScreensTest
 		var map = (PoiDebugScreen)DebugScreensTest.Open("Map & compass");
 		DebugScreensTest.Find<UIInput>(map, "_xPosInput").value = "12.5";
 		DebugScreensTest.Find<UIInput>(map, "_zPosInput").value = "-3";
-		map.SetHeroPos();
-		map.EnableAllMaps();
+		DebugScreensTest.Tap(map, "SetHeroPosButton");
+		DebugScreensTest.Tap(map, "EnableAllMapsButton");
 		Assert.Equal(new Vector3(12.5f, 0, -3), Hero.ingameModel.transform.position);
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("000a8975-f8c9-4f72-8e5b-80f9b0d63de2"));
-		map.CloseButtonClick();
+		DebugScreensTest.Tap(map, "CloseButton");
 		map = (PoiDebugScreen)DebugScreensTest.Open("Map & compass");
 		Assert.Equal("x:12.5", DebugScreensTest.Find<UILabel>(map, "_xPosLavLabel").text);
-		map.CloseButtonClick();
+		DebugScreensTest.Tap(map, "CloseButton");
 
 		var arena = (DailyQuestDebugScreen)DebugScreensTest.Open("Arena");
-		arena.FastForward();
+		DebugScreensTest.Tap(arena, "FastForwardButton");
 		Assert.Equal("Fast forwarded 1 times.", DebugScreensTest.Find<UILabel>(arena, "_fastForwardLabel").text);
-		arena.CloseButtonClick();
+		DebugScreensTest.Tap(arena, "CloseButton");
 
 		var combat = (CombatDebugScreen)DebugScreensTest.Open("Combat");
-		combat.ToggleGodMode();
+		DebugScreensTest.Tap(combat, "GodModeButton");
 		Assert.True(CombatManager.heroDamageImmune);
-		Assert.Equal("Turn Off", DebugScreensTest.Find<UILabel>(combat, "_godModeLabel").text);
-		combat.CloseButtonClick();
+		Assert.Equal("Turn Off", DebugScreensTest.Find<UILabel>(combat, "GodModeButton/_godModeLabel").text);
+		DebugScreensTest.Tap(combat, "CloseButton");
 
 		var spawnLog = (SpawnLogScreen)DebugScreensTest.Open("Spawnlog");
 		Assert.Equal(SpawnLog.PrintLog(), DebugScreensTest.Find<UILabel>(spawnLog, "_logLabel").text);
@@ -262,7 +304,7 @@ public class WorldDebugScreensTest
 public class CheatScreensTest
 {
 	[Fact]
-	public void CheatPopupUnlocksFeaturesAndSavesAndTheDebugFrontScreenFadesAndResetsHighlights()
+	public void CheatPopupUnlocksFeaturesSavesAndOpensTheDashboardsAndTheDebugFrontScreenFades()
 	{
 		Isolated.Run(typeof(CheatScreensTest), nameof(Cheats));
 	}
@@ -273,28 +315,39 @@ public class CheatScreensTest
 		var logs = new List<string>();
 		Application.logMessageReceived += (c, s, t) => logs.Add(c);
 
-		UIController.instance.CreatePopup<CheatPopup>();
+		DebugDashScreen dash = DebugScreensTest.ShowDashboard();
+		DebugScreensTest.Tap(dash, "CheatsButton");
 		EngineHost.Run(1);
 		var cheats = (CheatPopup)UIController.instance.GetTopmostPopup();
 		Assert.Equal("Profile: saved_game", DebugScreensTest.Find<UILabel>(cheats, "_profileLabel").text);
-		cheats.UnlockAllGameFeatures();
+		DebugScreensTest.Tap(cheats, "UnlockAllGameFeaturesButton");
 		Assert.All(Hero.playerProfile.gameFeatures, f => Assert.True(f.unlocked));
 		string saved = Hero.playerProfile.GetSaveDataFullPath();
 		System.IO.File.Delete(saved);
-		cheats.SaveGame();
+		DebugScreensTest.Tap(cheats, "SaveGameButton");
 		Assert.True(System.IO.File.Exists(saved));
-		UIController.instance.CloseAllPopups();
+		DebugScreensTest.Tap(cheats, "OpenMissionDashButton");
+		Assert.Null(UIController.instance.GetTopmostPopup());
+		Assert.Equal(typeof(MissionDashboardScreen), UIController.instance.GetTopScreenType());
+		DebugScreensTest.Tap(UIController.instance.GetTopScreen(), "CloseButton");
 
-		UIController.instance.PushScreen<FrontScreen_Debug>();
-		var front = (FrontScreen_Debug)UIController.instance.GetTopScreen();
-		front.SetAllFeaturesFirstTime();
+		DebugScreensTest.Tap(dash, "CheatsButton");
+		DebugScreensTest.Tap(cheats, "OpenMainQuestDashButton");
+		Assert.Equal(typeof(MainQuestDashboardScreen), UIController.instance.GetTopScreenType());
+		DebugScreensTest.Tap(UIController.instance.GetTopScreen(), "CloseButton");
+
+		var front = (FrontScreen_Debug)DebugScreensTest.Open("Debug front screen");
+		DebugScreensTest.Tap(front, "SetAllFeaturesFirstTimeButton");
 		Assert.All(Hero.playerProfile.gameFeatures, f => Assert.True(f.firstTime));
 		UIController.instance.CloseAllPopups();
-		front.FadeToBlackClicked();
+		DebugScreensTest.Tap(front, "FadeToBlackButton");
 		EngineHost.Run(15);
 		Assert.DoesNotContain("Fade Completed!!", logs);
 		EngineHost.Run(30);
 		Assert.Contains("Fade Completed!!", logs);
+		// The listened buttons: the update popup opens over the screen.
+		DebugScreensTest.Tap(front, "PopupButton");
+		Assert.IsType<NewUpdatePopup>(UIController.instance.GetTopmostPopup());
 	}
 }
 
@@ -312,7 +365,7 @@ public class SavedGameDebugScreenTest
 		Assert.False(Hero.playerProfile.isTutorialOver);
 		var screen = (SavedGameDebugScreen)DebugScreensTest.Open("Save Game");
 
-		screen.LoadPostTutorialSaveGame();
+		DebugScreensTest.Tap(screen, "LoadPostTutorialSaveGameButton");
 		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300);
 
 		Assert.True(Hero.playerProfile.isTutorialOver);
@@ -335,7 +388,7 @@ public class SavedGameDebugScreenTest
 		Hero.UpdateProfile();
 		var screen = (SavedGameDebugScreen)DebugScreensTest.Open("Save Game");
 
-		screen.LoadEmptyProfile();
+		DebugScreensTest.Tap(screen, "LoadEmptyProfileButton");
 		EngineHost.Run(60);
 
 		Assert.Equal(0, Hero.inventory.titanite);

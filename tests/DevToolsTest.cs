@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Seltalio.data;
 using UnityEngine;
 using Xunit;
@@ -29,10 +30,15 @@ public class DevToolsTest
 		EngineHost.Run(2);
 		Input.FeedKeyTap(KeyCode.T);
 		EngineHost.Run(2);
+		// F puts the camera-path recorder on the game camera, with its path data.
+		Input.FeedKeyTap(KeyCode.F);
+		EngineHost.Run(2);
 		Input.FeedKey(KeyCode.Tab, false);
 
 		Assert.Equal(new Vector3(10, 2, -4), hero.position);
 		Assert.Equal(sword + 1, Hero.sword.level);
+		Assert.NotNull(DorteVan.GameCamera.gameObject.GetComponent<StatsGrabber>());
+		Assert.IsType<StatsGrabberData>(Resources.Load("Data/StatsGrabberData"));
 		Assert.Empty(exceptions);
 	}
 }
@@ -75,6 +81,32 @@ public class TestScenesTest
 public class StressTest
 {
 	[Fact]
+	public void StressTesterKillsDemonsOneFightAfterAnother()
+	{
+		Isolated.Run(typeof(StressTest), nameof(KillSoak));
+	}
+
+	static void KillSoak()
+	{
+		Explore.EnterWithProgress();
+		var exceptions = Story.CollectExceptions();
+		var cc = (CCDebugScreen)DebugScreensTest.Open("CC debug");
+		DebugScreensTest.Tap(cc, "CreateStressTesterButton");
+		var tester = GameObject.Find("Stress Tester").GetComponent<StressTester>();
+		tester.killDemons = true;
+		// Back to the world: the tester fights only while the game explores.
+		DebugScreensTest.Tap(cc, "CloseButton");
+		DebugScreensTest.Tap(UIController.instance.GetTopScreen(), "CloseButton");
+
+		Assert.True(EngineHost.RunUntil(() => tester.state == StressTester.StressState.FIGHTING, 60));
+		Assert.True(EngineHost.RunUntil(() => tester.state == StressTester.StressState.NOTHING, 300));
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+		Assert.True(EngineHost.RunUntil(() => tester.totalKills == 2 && tester.state == StressTester.StressState.NOTHING, 600));
+		Assert.Empty(exceptions);
+	}
+
+
+	[Fact]
 	public void StressTesterKeepsLoadingAreasOneAfterAnother()
 	{
 		Isolated.Run(typeof(StressTest), nameof(SceneSoak));
@@ -84,7 +116,7 @@ public class StressTest
 	{
 		Game.Boot();
 		// Made from the CC debug screen; its IMGUI toggles (drawn, never clicked here) set the flags.
-		((CCDebugScreen)DebugScreensTest.Open("CC debug")).CreateStressTester();
+		DebugScreensTest.Tap(DebugScreensTest.Open("CC debug"), "CreateStressTesterButton");
 		var tester = GameObject.Find("Stress Tester").GetComponent<StressTester>();
 		tester.testScenes = true;
 		EngineHost.Run(2);
@@ -98,5 +130,28 @@ public class StressTest
 		EngineHost.Run(4 * 30);
 		Assert.Equal(1, tester.testedScenes);
 		Assert.True(EngineHost.RunUntil(() => tester.testedScenes == 2, 90));
+	}
+}
+
+public class LoadingTimeTest
+{
+	[Fact]
+	public void LoadingTimeSceneLoadsAnEnemyAndALevelPrefab()
+	{
+		Isolated.Run(typeof(LoadingTimeTest), nameof(Load));
+	}
+
+	static void Load()
+	{
+		Game.Boot();
+		var warnings = new List<string>();
+		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Warning) warnings.Add(c); };
+		// The loading-time test scene carries the timer.
+		new GameObject("LoadingTime").AddComponent<LoadingTime>();
+		EngineHost.Run(2);
+
+		Assert.NotNull(GameObject.Find("EnemyBlocker(Clone)"));
+		Assert.NotNull(GameObject.Find("ZoneLiveTest01a(Clone)/Ground"));
+		Assert.DoesNotContain(warnings, w => w.Contains("ZoneLiveTest01a"));
 	}
 }

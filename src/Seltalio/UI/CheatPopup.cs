@@ -31,9 +31,17 @@ namespace Seltalio.UI
 
 		protected override void SetupData(object payload) { }
 
-		public void OpenMainQuestDash() { }
+		public void OpenMainQuestDash()
+		{
+			UIController.instance.CloseAllPopups();
+			UIController.instance.PushScreen<MainQuestDashboardScreen>();
+		}
 
-		public void OpenMissionDash() { }
+		public void OpenMissionDash()
+		{
+			UIController.instance.CloseAllPopups();
+			UIController.instance.PushScreen<MissionDashboardScreen>();
+		}
 
 		public void SyncData()
 		{

@@ -9,7 +9,8 @@ namespace Seltalio.UI
     /// Debug screen with buttons that trigger test rewards, ads, fades, scene loads and profile
     /// resets.
     /// </summary>
-    public class FrontScreen_Debug : UIScreen
+    [DebugModule("Debug front screen")]
+    public class FrontScreen_Debug : UIDebugScreen
     {
         [SerializeField] GameObject playButton;
         [SerializeField] GameObject resetDataButton;
