@@ -955,7 +955,7 @@ public class GameCutscenes : MonoBehaviour
 			}
 			if(dungeon != null && entrance != null)
 			{
-				if(entrance.entrance.currentStructure.dungeonSize == DungeonData.DungeonSize.Small)
+				if(entrance.entrance.GetDungeonSize() == DungeonData.DungeonSize.Small)
 				{
 					entrance.IntroduceDungeons(null);
 				}

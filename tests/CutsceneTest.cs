@@ -1,9 +1,14 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.RegularExpressions;
 using Cinematics;
 using DorteVan;
 using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.UI;
 using UnityEngine;
+using Object = UnityEngine.Object;
 using Xunit;
 
 public class CutsceneTest
@@ -79,5 +84,105 @@ public class CutsceneTest
 		Assert.True(EngineHost.RunUntil(() => ended, 15));
 		EngineHost.Run(2);
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+	}
+
+	[Fact]
+	public void ZonesLoadedWithEveryFeatureUnlockedPlayTheirIntrosAndEndInExplore()
+	{
+		Isolated.Run(typeof(CutsceneTest), nameof(ZoneTour));
+	}
+
+	static void ZoneTour()
+	{
+		Explore.Enter();
+		List<string> exceptions = Story.CollectExceptions();
+		UIController.instance.CreatePopup<CheatPopup>();
+		EngineHost.Run(1);
+		((CheatPopup)UIController.instance.GetTopmostPopup()).UnlockAllGameFeatures();
+		UIController.instance.CloseAllPopups();
+		var played = new List<string>();
+
+		foreach (Zone.ZoneId zone in new[] { Zone.ZoneId.Forest1, Zone.ZoneId.Swamp1, Zone.ZoneId.OuterSanctum, Zone.ZoneId.InnerSanctum, Zone.ZoneId.Mountain1 })
+		{
+			LevelLoader loader = new GameObject("Gate").AddComponent<LevelLoader>();
+			loader.levelName = Zone.GetZoneInternalName(zone);
+			loader.destinationType = Hero.LevelStartPlacement.DEFAULT_ZONE_CONNECTOR;
+			loader.Execute();
+			// The zone's one-time intros start on arrival or as the hero stands near what they show.
+			for (int frame = 0; frame < 450; frame++)
+			{
+				EngineHost.Run(1);
+				CutsceneObject current = Cutscene.lastCreatedCutscene;
+				if (current != null && current.cutscene != null && !played.Contains(current.cutscene.name))
+				{
+					played.Add(current.cutscene.name);
+				}
+			}
+			Assert.Equal(zone, GameController.world.currentZone.zoneId);
+			Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+			Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+			Assert.Null(Object.FindObjectOfType<CutsceneObject>());
+		}
+		// The forest's fly-in and the destroyed tower, the rebuilt tower's first part, the first lair.
+		Assert.Equal(new[] { "Empty", "DestroyedTower", "TowerCompletion1_cutscene", "1stLairOpens" }, played);
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void EveryCutsceneTheCodeNamesPlaysToItsEndAndGivesTheGameBack()
+	{
+		Isolated.Run(typeof(CutsceneTest), nameof(EveryCutscene));
+	}
+
+	static void EveryCutscene()
+	{
+		string root = AppContext.BaseDirectory;
+		while (!File.Exists(Path.Combine(root, "Game.sln")))
+		{
+			root = Path.GetDirectoryName(root);
+		}
+		var paths = new SortedSet<string>();
+		foreach (string file in Directory.EnumerateFiles(Path.Combine(root, "src"), "*.cs", SearchOption.AllDirectories))
+		{
+			foreach (Match match in Regex.Matches(File.ReadAllText(file), "\"(Cutscenes/[^\"]+)\""))
+			{
+				paths.Add(match.Groups[1].Value);
+			}
+		}
+		Assert.Equal(57, paths.Count);
+
+		Explore.Enter();
+		List<string> exceptions = Story.CollectExceptions();
+		foreach (string path in paths)
+		{
+			bool ended = false;
+			CutsceneObject co = GameCutscenes.PlayGenericCutscene(path, null, null, () => ended = true);
+			Cutscene cutscene = co.GetPlayer().cutscene;
+			Assert.True(cutscene.totalTime > 1f, path);
+			Assert.True(EngineHost.RunUntil(() => ended || cutscene.currentTime > 0f && !cutscene.isPlaying, 600), path);
+			if (!ended)
+			{
+				// The guide's talk and the nemesis duel hold for their callers; two taps skip them.
+				GameObject trap = Object.FindObjectOfType<NpcDialogScreen>().transform.Find("InputTrap").gameObject;
+				UICamera.SimulateClick(trap);
+				EngineHost.Run(1);
+				UICamera.SimulateClick(trap);
+				Assert.True(EngineHost.RunUntil(() => ended, 30), path);
+			}
+			EngineHost.Run(10);
+			Assert.True(exceptions.Count == 0, path + ": " + string.Join("\n", exceptions));
+			Assert.Null(Object.FindObjectOfType<CutsceneObject>());
+			if (cutscene.type == CutsceneType.INGAME)
+			{
+				Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+				Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+			}
+			else
+			{
+				// The duel's cuts leave the state to the nemesis fight that plays them.
+				GameController.gameStateManager.TryExplore();
+				EngineHost.Run(2);
+			}
+		}
 	}
 }
