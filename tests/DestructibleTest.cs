@@ -1,3 +1,4 @@
+using System.Linq;
 using Seltalio.Controllers;
 using Seltalio.data;
 using UnityEngine;
@@ -6,6 +7,8 @@ using ZoneSystem.Spawn;
 
 public class DestructibleTest
 {
+	const string CorpseSpawns = "4d6f4275-7cd6-4dfb-b166-d7e62f73978e";
+
 	[Fact]
 	public void TappingAnUrnBesideTheHeroSmashesItAndFreesItsSpawnPoint()
 	{
@@ -21,7 +24,7 @@ public class DestructibleTest
 	static void SmashUrn()
 	{
 		Explore.EnterWithProgress();
-		DestructibleSpawnPoint point = Spawn(GameController.world.currentZone.destructibleSpawnManager, Destructible.DestructibleType.Urn);
+		DestructibleSpawnPoint point = GameController.world.currentZone.destructibleSpawnManager.GetSpawnPoints().First(p => p.inUse && p.destructibleType == Destructible.DestructibleType.Urn);
 		DestructibleController urn = point.destructible.destructibleController;
 		bool broken = false;
 		QuestManager.OnQuestEventFire += args => broken |= args is DestructibleQuestEventArgs;
@@ -37,10 +40,13 @@ public class DestructibleTest
 
 	static void SmashHealer()
 	{
-		Explore.EnterWithProgress();
+		Explore.Enter(CorpseSpawns);
+		Zone mountains = GameController.world.currentZone;
+		// The zone's corpses and healers stand at its own points, away from the hero.
+		Assert.All(new DestructibleSpawnManager[] { mountains.corpseSpawnManager, mountains.healerSpawnManager }, manager =>
+			Assert.Contains(manager.GetSpawnPoints(), p => p.inUse && p.destructible.destructibleGo != null));
 		Hero.currentLife = Hero.maxLife / 2f;
-		DestructibleSpawnPoint point = Spawn(GameController.world.currentZone.healerSpawnManager, Destructible.DestructibleType.Healer);
-		DestructibleController healer = point.destructible.destructibleController;
+		DestructibleController healer = mountains.healerSpawnManager.GetSpawnPoints().First(p => p.inUse).destructible.destructibleController;
 
 		Explore.StandBeside(healer.transform.position, 1.5f);
 		Explore.Tap(Explore.OnScreen(healer.transform.position + Vector3.up * 0.7f));
@@ -85,21 +91,5 @@ public class DestructibleTest
 		Assert.True(EngineHost.RunUntil(() => !smoke.isPlaying, 30));
 		Assert.True(EngineHost.RunUntil(() => fallen, 300));
 		Assert.Equal(0f, tower.transform.Find("Model").GetComponent<Renderer>().material.GetFloat("_DissolveValue"));
-	}
-
-	/// <summary>
-	/// A point of the zone's spawn data, 25 units in front of the hero, spawning its prop.
-	/// </summary>
-	private static DestructibleSpawnPoint Spawn(DestructibleSpawnManager manager, Destructible.DestructibleType type)
-	{
-		Transform hero = Hero.ingameModel.transform;
-		DestructibleSpawnPoint point = new DestructibleSpawnPoint();
-		point.destructibleType = type;
-		point.spawnPosition = hero.position + hero.forward * 25f;
-		point.spawnScale = Vector3.one;
-		point.destructibleSpawnManager = manager;
-		manager.GetSpawnPoints().Add(point);
-		point.Spawn();
-		return point;
 	}
 }

@@ -71,4 +71,23 @@ public class SpawnTest
 		Assert.All(fury, p => Assert.Contains("Spawned a " + p.enemy.displayName, log));
 		Assert.All(chests, c => Assert.Contains("Spawned a " + c.chest.quality + " chest.", log));
 	}
+
+	[Fact]
+	public void EveryZoneHoldsTheCorpseAndHealerPointsItsSpawnDataAsksFor()
+	{
+		Isolated.Run(typeof(SpawnTest), nameof(CorpsesAndHealers));
+	}
+
+	static void CorpsesAndHealers()
+	{
+		Game.Boot();
+
+		Assert.Equal(5, GameController.world.zones.Count);
+		foreach (Zone zone in GameController.world.zones.Values)
+		{
+			SpawnData.ZoneSpawnInfo info = SpawnData.GetZoneInfo(zone.zoneId);
+			Assert.True(zone.corpseSpawnManager.GetSpawnPoints().Count >= info.corpsesInfo.spawnMin, zone.areaName);
+			Assert.True(zone.healerSpawnManager.GetSpawnPoints().Count >= info.healersInfo.spawnMin, zone.areaName);
+		}
+	}
 }
