@@ -1,4 +1,5 @@
 using System.Linq;
+using Cinematics;
 using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.UI;
@@ -37,13 +38,23 @@ public class DungeonTest
 		Transform start = GameObject.Find("PlayerStartPoint_Dev").transform;
 		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(Hero.ingameModel.transform.position, start.position) < 0.5f, 120));
 
-		foreach (Enemy enemy in dungeon.enemySpawnManager.GetSpawnPoints().Where(point => point.inUse).Select(point => point.enemy).ToList())
+		void Fight(Enemy enemy)
 		{
-			EngineHost.RunUntil(() => !CombatManager.isInCombat, 300);
 			Explore.StandBeside(enemy.enemyGo.transform.position, 3f);
 			Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && CombatManager.currentEnemy == enemy && !CombatManager.enemyDamageImmune, 900));
 			Duel.KillCurrentEnemy();
 		}
+		Fight(dungeon.enemySpawnManager.GetSpawnPoints().Single(point => point.id == "small-1-guard").enemy);
+
+		// Walking into the boss room plays its cutscene; the shard keeper waits at the back.
+		Enemy keeper = dungeon.enemySpawnManager.GetSpawnPoints().Single(point => point.id == "small-1-keeper").enemy;
+		Assert.Equal(EnemyData.EnemyType.ShardKeeper, keeper.type);
+		Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat && GameController.gameStateManager.currentState == GameState.Explore, 900));
+		Explore.StandBeside(GameObject.Find("BossRoom").transform.position, 9f);
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Cinematic && Cutscene.lastCreatedCutscene != null, 300));
+		Assert.Equal("IntroToBossFightCutSceneFury", Cutscene.lastCreatedCutscene.GetPlayer().cutscene.name);
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 900));
+		Fight(keeper);
 
 		Assert.True(cleared);
 		Assert.Equal(2, dungeon.currentNumberOfEnemiesKilled);
