@@ -26,7 +26,7 @@ public class MainQuestTest
 		// Loaded from the quest files that Data/QuestLoadingSettings lists.
 		Assert.Equal(2, QuestData.mainQuestCount);
 		Assert.NotNull(QuestData.FindMainQuestChapter(QuestData.mainQuests[0]));
-		Assert.Contains(TutorialManager.tutorials, t => t.isStartingQuest && t.tutorialId == TutorialManager.TutorialId.Combat);
+		Assert.Single(TutorialManager.tutorials, t => t.isStartingQuest);
 
 		// The saved game is past the tutorial, whose end unlocked gold and activated the first
 		// main quest, and was left in the forest (visited before).
