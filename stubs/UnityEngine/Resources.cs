@@ -50,7 +50,8 @@
 //    - asked as GameObject or a Component type: a blank GameObject named after the path's last part,
 //      carrying the component of that name where a Component type of that name exists in the loaded
 //      assemblies (the game's first), and the asked component; its missing references get
-//      placeholders as in 3.
+//      placeholders as in 3. It logs the path: a warning where the placeholder carries the
+//      game's own component (a view, character or data), a plain line for art.
 //    - asked as a ScriptableObject type or as TextAsset: null (as the engine does).
 //    - asked as another asset type (Texture, Texture2D, Material, Mesh, AudioClip, AnimationClip,
 //      Shader, Font, ...): a blank instance named after the last part (a type with a "<Name>2D"
@@ -610,7 +611,7 @@ namespace UnityEngine
 			}
 			if (WantsGameObject(type))
 			{
-				return BlankPrefab(name, IsComponentType(type) && !type.IsInterface ? type : null);
+				return BlankPrefab(norm, IsComponentType(type) && !type.IsInterface ? type : null);
 			}
 			if (type != typeof(Object))
 			{
@@ -620,7 +621,7 @@ namespace UnityEngine
 			Type named = FindTypeByName(name, typeof(Object));
 			if (named != null && typeof(Component).IsAssignableFrom(named))
 			{
-				return BlankPrefab(name, null);
+				return BlankPrefab(norm, null);
 			}
 			if (named != null && typeof(ScriptableObject).IsAssignableFrom(named))
 			{
@@ -647,11 +648,14 @@ namespace UnityEngine
 					return CreateBlank(EngineType("AudioClip"), name) as Object;
 				}
 			}
-			return BlankPrefab(name, null);
+			return BlankPrefab(norm, null);
 		}
 
-		private static GameObject BlankPrefab(string name, Type asked)
+		// Logs the path it stands in for: a warning where the placeholder carries the game's own
+		// component (a view, character or data that should ship as a file), a plain line for art.
+		private static GameObject BlankPrefab(string norm, Type asked)
 		{
+			string name = LastPart(norm);
 			bool old = EngineHost.s_CreatingAsset;
 			EngineHost.s_CreatingAsset = true;
 			try
@@ -673,6 +677,15 @@ namespace UnityEngine
 				foreach (Component c in added)
 				{
 					AddPlaceholders(c, null);
+				}
+				string message = "Resources: no prefab at \"" + norm + "\"; a blank placeholder stands in";
+				if (added.Exists(c => !Object.Cloner.IsStandIn(c.GetType())))
+				{
+					Debug.LogWarning(message);
+				}
+				else
+				{
+					Debug.Log(message);
 				}
 				return go;
 			}
