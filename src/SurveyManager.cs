@@ -105,7 +105,42 @@ public class SurveyManager
         }
     }
 
+    /// <summary>
+    /// Shows the survey of that id when Initialize's handlers have armed it, and disarms it, so
+    /// each arming shows one survey.
+    /// </summary>
     public void ShowSurvey(SurveyManager.SurveyId surveyId)
     {
+        switch (surveyId)
+        {
+            case SurveyId.ExplorePotion:
+                if (surveySettings.canTriggerPotionSurvey)
+                {
+                    surveySettings.canTriggerPotionSurvey = false;
+                    UIController.instance.CreatePopup<PotionSurvey>();
+                }
+                break;
+            case SurveyId.LoseCombat:
+                if (surveySettings.canTriggerDyingSurvey)
+                {
+                    surveySettings.canTriggerDyingSurvey = false;
+                    UIController.instance.CreatePopup<DyingSurvey>();
+                }
+                break;
+            case SurveyId.WinCombat:
+                if (surveySettings.canTriggerBattleSurvey)
+                {
+                    surveySettings.canTriggerBattleSurvey = false;
+                    UIController.instance.CreatePopup<BattleSurvey>();
+                }
+                break;
+            case SurveyId.ReliQuest:
+                if (surveySettings.canTriggerRelicQuestSurvey)
+                {
+                    surveySettings.canTriggerRelicQuestSurvey = false;
+                    UIController.instance.CreatePopup<RelicQuestSurvey>();
+                }
+                break;
+        }
     }
 }

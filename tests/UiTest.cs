@@ -26,6 +26,12 @@ public class UiTest
 		Isolated.Run(typeof(UiTest), nameof(FadesAndMessages));
 	}
 
+	[Fact]
+	public void TheJournalListsTheCurrentQuestAndItsPopupsShowTheQuestAndClaimAMission()
+	{
+		Isolated.Run(typeof(UiTest), nameof(Journal));
+	}
+
 	static void Popups()
 	{
 		Screens.BootIntoExplore("49806987-7efc-4a00-ad8a-02b9f809dd2d");
@@ -108,5 +114,82 @@ public class UiTest
 		Assert.Contains("Tap the map", texts);
 		Assert.Contains("to see where to go", texts);
 		Assert.Empty(errors);
+	}
+
+	const string JournalFeature = "380d38e7-df9a-44eb-a3e0-6ac19a634231";
+	const string MainQuestFeature = "291d6d42-e6ff-4e8c-b2eb-d22ac0b336d7";
+	const string MissionsFeature = "3a99a9c2-7048-4e56-b4cf-7558417b01db";
+	const string EasyMissionsFeature = "7994f18d-34a1-414c-bc46-a42b40cdbc62";
+	const string BlackIronFeature = "e62bd555-e04a-4c75-aa10-15d72acedb65";
+	const string GoldFeature = "36cceeb7-b199-44d8-88a2-369d71ae8118";
+
+	static void Journal()
+	{
+		Screens.BootIntoExplore(JournalFeature, MainQuestFeature, BlackIronFeature, GoldFeature, EasyMissionsFeature, MissionsFeature);
+		Assert.True(Hero.questManager.ActivateNextMainQuest());
+		MainQuest quest = Hero.questManager.mainQuest;
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "Seltalio.Controllers", "UIController", "MainQuestPopup.");
+		List<string> placeholders = Placeholders();
+
+		UICamera.SimulateClick(GameObject.Find("JournalButton"));
+		EngineHost.Run(5);
+		JournalPopup journal = Assert.IsType<JournalPopup>(UIController.instance.GetTopmostPopup());
+		Assert.Contains(quest.currentObjective.objectivePresentation.GetTitle(), Label(journal, "RelicQuest/Text/Objective"));
+
+		UICamera.SimulateClick(journal.transform.Find("RelicQuest").gameObject);
+		EngineHost.Run(5);
+		MainQuestPopup questPopup = Assert.IsType<MainQuestPopup>(UIController.instance.GetTopmostPopup());
+		Assert.Equal(quest.title, Label(questPopup, "SubTitle"));
+		Assert.Equal(quest.currentObjective.objectivePresentation.GetTitle(), Label(questPopup, "Objective/Description"));
+		UICamera.SimulateClick(questPopup.transform.Find("_PaperBackgroundModule/CloseButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Same(journal, UIController.instance.GetTopmostPopup());
+
+		// The easy mission asks for black iron; with it collected, the mission popup claims it.
+		Mission easy = Hero.questManager.missionManager.easyMission;
+		Hero.inventory.blackIron += 10;
+		Assert.True(easy.isComplete);
+		int gold = Hero.inventory.hardCurrency;
+		UICamera.SimulateClick(journal.transform.Find("Missions/Button").gameObject);
+		EngineHost.Run(5);
+		MissionPopup missions = Assert.IsType<MissionPopup>(UIController.instance.GetTopmostPopup());
+		Transform easyPanel = missions.transform.Find("Missions/Short/_MissionInfoModule");
+		Assert.Equal(easy.objective.objectivePresentation.GetTitle(), Label(missions, "Missions/Short/_MissionInfoModule/Title"));
+		Assert.True(easyPanel.Find("ClaimButton").gameObject.activeSelf);
+		UICamera.SimulateClick(easyPanel.Find("ClaimButton").gameObject);
+		Assert.True(Story.TapThroughLoot(() => UIController.instance.GetTopmostPopup() == missions));
+		Assert.True(Hero.inventory.hardCurrency > gold);
+		Assert.NotSame(easy, Hero.questManager.missionManager.easyMission);
+		Assert.False(easyPanel.Find("ClaimButton").gameObject.activeSelf);
+
+		UICamera.SimulateClick(missions.transform.Find("_PaperBackgroundModule/CloseButton").gameObject);
+		EngineHost.Run(5);
+		UICamera.SimulateClick(journal.transform.Find("_PaperBackgroundModule/CloseButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Null(UIController.instance.GetTopmostPopup());
+		Assert.Empty(errors);
+		Assert.Empty(placeholders);
+	}
+
+	static string Label(Component view, string path)
+	{
+		return view.transform.Find(path).GetComponent<UILabel>().text;
+	}
+
+	/// <summary>
+	/// The paths the engine fills with a blank placeholder carrying the game's own component from
+	/// now on: a view that the program opens without its prefab.
+	/// </summary>
+	static List<string> Placeholders()
+	{
+		List<string> paths = new List<string>();
+		Application.logMessageReceived += (condition, stack, type) =>
+		{
+			if (type == LogType.Warning && condition.Contains("blank placeholder stands in"))
+			{
+				paths.Add(condition);
+			}
+		};
+		return paths;
 	}
 }

@@ -204,6 +204,7 @@ namespace Seltalio.UI
             // MissionComplete breadcrumbs are cleared before the claim.
             Hero.breadcrumbManager.ConsumeAllEvents(GameEventType.MissionComplete);
             Hero.questManager.missionManager.Claim(_mission);
+            Refresh();
         }
 
         private void Refresh()
