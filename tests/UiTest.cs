@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Cinematics;
 using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.UI;
@@ -30,6 +31,30 @@ public class UiTest
 	public void TheJournalListsTheCurrentQuestAndItsPopupsShowTheQuestAndClaimAMission()
 	{
 		Isolated.Run(typeof(UiTest), nameof(Journal));
+	}
+
+	[Fact]
+	public void ThePauseButtonPausesTheFightUntilTheTapToResumeCountsDown()
+	{
+		Isolated.Run(typeof(UiTest), nameof(PauseFight));
+	}
+
+	[Fact]
+	public void TheFirstSwordVisitHighlightsTheForgeAndItsPreviewClosesOnTheLeatherCloseButton()
+	{
+		Isolated.Run(typeof(UiTest), nameof(SwordUpgradePreview));
+	}
+
+	[Fact]
+	public void TheShardPagesShowAShardKindsInfoAndTheMaterialsAnOreStillNeeds()
+	{
+		Isolated.Run(typeof(UiTest), nameof(ShardPages));
+	}
+
+	[Fact]
+	public void TheSettingsPopupNamesItsTogglesQualitiesAndLinksAndClosesOnItsCloseButton()
+	{
+		Isolated.Run(typeof(UiTest), nameof(SettingsLabels));
 	}
 
 	static void Popups()
@@ -116,6 +141,12 @@ public class UiTest
 		Assert.Empty(errors);
 	}
 
+	const string HeroMenuFeature = "a741d8b5-f50c-4e08-9767-6b8854052dcd";
+	const string SwordFeature = "56af9182-4bb4-4f0f-b105-8ce1b232be74";
+	const string ShardSocketsFeature = "421e832a-c622-4a22-ad26-5055bf920271";
+	const string HeroicSocketFeature = "dc2c3f71-9b30-4010-8745-ea2066666f78";
+	const string LifeShardFeature = "a1980405-4137-4fe6-8cfd-45dce117ce2e";
+	const string OreMarketFeature = "c3d98f34-4b41-471e-8547-e90415b07f0f";
 	const string JournalFeature = "380d38e7-df9a-44eb-a3e0-6ac19a634231";
 	const string MainQuestFeature = "291d6d42-e6ff-4e8c-b2eb-d22ac0b336d7";
 	const string MissionsFeature = "3a99a9c2-7048-4e56-b4cf-7558417b01db";
@@ -169,6 +200,124 @@ public class UiTest
 		Assert.Null(UIController.instance.GetTopmostPopup());
 		Assert.Empty(errors);
 		Assert.Empty(placeholders);
+	}
+
+	static void PauseFight()
+	{
+		Duel.EnterWorld();
+		Duel.MeetBlocker();
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
+		List<string> placeholders = Placeholders();
+
+		UICamera.SimulateClick(GameObject.Find("PauseButton"));
+		EngineHost.Run(2);
+		CombatPopup pause = Assert.IsType<CombatPopup>(UIController.instance.GetTopmostPopup());
+		Assert.True(GameWrapper.IsPaused());
+		Assert.True(pause.transform.Find("GamePaused").gameObject.activeSelf);
+		float life = Hero.currentLife;
+		EngineHost.Run(300);
+		Assert.Equal(life, Hero.currentLife);
+
+		// The tap counts down 3, 2, 1, then the fight goes on.
+		UICamera.SimulateClick(pause.transform.Find("TapToResume").gameObject);
+		EngineHost.Run(2);
+		Assert.Equal("3", Label(pause, "Countdown"));
+		Assert.True(GameWrapper.IsPaused());
+		Assert.True(EngineHost.RunUntil(() => !GameWrapper.IsPaused(), 300));
+		Assert.Null(UIController.instance.GetTopmostPopup());
+		Assert.Equal(GameState.Combat, GameController.gameStateManager.currentState);
+		Assert.Empty(errors);
+		Assert.Empty(placeholders);
+	}
+
+	static void SwordUpgradePreview()
+	{
+		Screens.BootIntoExplore(HeroMenuFeature, SwordFeature);
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
+		List<string> placeholders = Placeholders();
+
+		// The sword page is new, so its upgrade buttons are highlighted.
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(5);
+		Transform screen = UIController.instance.GetTopScreen().transform;
+		UICamera.SimulateClick(screen.Find("Buttons/Sword").gameObject);
+		EngineHost.Run(10);
+		MaterialUpgradeModule upgrade = screen.GetComponentInChildren<MaterialUpgradeModule>();
+		UICamera.SimulateClick(upgrade.transform.Find("ButtonSection/StartUpgradeButton").gameObject);
+		EngineHost.Run(5);
+		UpgradePreviewPopup preview = Assert.IsType<UpgradePreviewPopup>(UIController.instance.GetTopmostPopup());
+		Assert.NotEqual("", Label(preview, "Title"));
+
+		UICamera.SimulateClick(preview.transform.Find("_LeatherBackgroundModule/CloseButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Equal(UIPopupI.Result.Dismissed, preview.result);
+		Assert.Null(UIController.instance.GetTopmostPopup());
+		Assert.Equal(GearUpgradeState.Waiting, Hero.sword.upgradeState);
+		Assert.Empty(errors);
+		Assert.Empty(placeholders);
+	}
+
+	static void ShardPages()
+	{
+		Screens.BootIntoExplore(HeroMenuFeature, ShardSocketsFeature, HeroicSocketFeature, LifeShardFeature, OreMarketFeature);
+		ShardOre medium = ShardData.dataSource.superiorShardOre;
+		Hero.inventory.titanite = medium.titaniteCost;
+		Hero.inventory.dragonScales = medium.dragonscaleCost;
+		Hero.inventory.blackIron = medium.blackironCost - 1;
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
+		List<string> placeholders = Placeholders();
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(5);
+		Transform screen = UIController.instance.GetTopScreen().transform;
+
+		// The heroic socket's selector names the life shard; its info shows the kind with a model.
+		UICamera.SimulateClick(screen.Find("_ShardSocketModule/HeroicSocket").gameObject);
+		EngineHost.Run(5);
+		UICamera.SimulateClick(screen.Find("_ShardSocketModule/Selector/LeftInfo/Info").gameObject);
+		EngineHost.Run(5);
+		ShardInfoPopup info = Assert.IsType<ShardInfoPopup>(UIController.instance.GetTopmostPopup());
+		Assert.Equal(ShardData.GetLongName(Shard.Kind.Life), Label(info, "Title"));
+		Assert.NotNull(info.transform.Find("ModelView/Anchor").GetComponentInChildren<ShardModel>());
+		UICamera.SimulateClick(info.transform.Find("_LeatherBackgroundModule/CloseButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Null(UIController.instance.GetTopmostPopup());
+
+		// One black iron short, the superior ore lists what is missing.
+		UICamera.SimulateClick(screen.Find("Buttons/ShardCraft").gameObject);
+		EngineHost.Run(10);
+		MinersMarketContentModule market = screen.GetComponentInChildren<MinersMarketContentModule>();
+		UICamera.SimulateClick(market.transform.Find("Medium/TradeButton").gameObject);
+		EngineHost.Run(5);
+		MaterialsNeededPopup needed = Assert.IsType<MaterialsNeededPopup>(UIController.instance.GetTopmostPopup());
+		Assert.False(needed.transform.Find("Rows/Titanite").gameObject.activeSelf);
+		Assert.True(needed.transform.Find("Rows/BlackIron").gameObject.activeSelf);
+		Assert.Equal("1", Label(needed, "Rows/BlackIron/Amount"));
+		UICamera.SimulateClick(needed.transform.Find("_LeatherBackgroundModule/CloseButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Equal(UIPopupI.Result.Dismissed, needed.result);
+		Assert.Null(UIController.instance.GetTopmostPopup());
+		Assert.Equal(medium.blackironCost - 1, Hero.inventory.blackIron);
+		Assert.Empty(errors);
+		Assert.Empty(placeholders);
+	}
+
+	static void SettingsLabels()
+	{
+		Screens.BootIntoExplore(HeroMenuFeature);
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController", "Translation not found");
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(5);
+		UICamera.SimulateClick(GameObject.Find("SettingsButton"));
+		EngineHost.Run(5);
+		SettingsPopup settings = Assert.IsType<SettingsPopup>(UIController.instance.GetTopmostPopup());
+		Assert.Equal(new[] { "Music", "Sound", "Notifications", "Lowest", "Low", "Medium", "High", "Privacy policy", "Support" },
+			new[] { "MusicLabel", "SoundLabel", "PushLabel", "Quality/SuperLowButton/Label", "Quality/LowButton/Label", "Quality/MediumButton/Label",
+				"Quality/HighButton/Label", "PrivacyButton/Label", "SupportButton/Label" }.Select(path => Label(settings, path)));
+
+		UICamera.SimulateClick(settings.transform.Find("_LeatherBackgroundModule/CloseButton").gameObject);
+		EngineHost.Run(5);
+		Assert.Null(UIController.instance.GetTopmostPopup());
+		Assert.Empty(errors);
 	}
 
 	static string Label(Component view, string path)
