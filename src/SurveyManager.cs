@@ -89,9 +89,10 @@ public class SurveyManager
             {
                 if (!surveySettings.canTriggerPotionSurvey)
                 {
-                    // Same three-step cycle as losses. The survey is only armed if the potion is
-                    // used while in the menu, but the counter advances regardless.
-                    if (surveySettings.currentPotionSurveyInterval == 0 && GameController.gameStateManager.currentState == GameState.Menu)
+                    // Same three-step cycle as losses. The survey (ExplorePotion) is only armed if
+                    // the potion is drunk while exploring, from the potion menu, not in a fight, but
+                    // the counter advances regardless.
+                    if (surveySettings.currentPotionSurveyInterval == 0 && GameController.gameStateManager.currentState == GameState.Explore)
                     {
                         surveySettings.canTriggerPotionSurvey = true;
                     }
