@@ -57,6 +57,12 @@ public class UiTest
 		Isolated.Run(typeof(UiTest), nameof(SettingsLabels));
 	}
 
+	[Fact]
+	public void ARelicFoundInAChestOpensWithThreeTapsAndShowsTheRelic()
+	{
+		Isolated.Run(typeof(UiTest), nameof(RelicChest));
+	}
+
 	static void Popups()
 	{
 		Screens.BootIntoExplore("49806987-7efc-4a00-ad8a-02b9f809dd2d");
@@ -318,6 +324,35 @@ public class UiTest
 		EngineHost.Run(5);
 		Assert.Null(UIController.instance.GetTopmostPopup());
 		Assert.Empty(errors);
+	}
+
+	static void RelicChest()
+	{
+		Screens.BootIntoExplore();
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController", "ChestTriggerUI");
+		List<string> placeholders = Placeholders();
+		// As a main quest hands out its relic while relic keys are held.
+		RelicReward relic = new RelicReward(GuardianData.datasource.guardians[0].id, Relic.Piece.Torso) { isInChest = true, descriptionOverride = "Find the Relic Keys" };
+		bool looted = false;
+		Hero.lootManager.LootItems(new List<Loot> { new Loot(relic, Loot.Importance.Major, Loot.Kind.Generic) }, () => looted = true);
+		CelebrationRelicModule module = null;
+		Assert.True(EngineHost.RunUntil(() => (module = Object.FindObjectOfType<CelebrationRelicModule>()) != null, 300));
+		Assert.Equal("Find the Relic Keys", Label(module, "ChestLabels/Info/Text"));
+		EngineHost.Run(60);
+
+		// Each tap sends a key into the chest; after the third it opens and the relic rises.
+		for (int i = 0; i < 3; i++)
+		{
+			Explore.Tap(Explore.Centre);
+			EngineHost.Run(10);
+		}
+		UIPanel labels = module.transform.Find("Labels").GetComponent<UIPanel>();
+		Assert.True(EngineHost.RunUntil(() => labels.alpha >= 1f, 600));
+		Assert.Equal(relic.displayName, Label(module, "Labels/Title"));
+		Assert.True(Story.TapThroughLoot(() => looted));
+		Assert.Equal(Relic.Piece.Torso, Hero.inventory.relic.piece);
+		Assert.Empty(errors);
+		Assert.Empty(placeholders);
 	}
 
 	static string Label(Component view, string path)
