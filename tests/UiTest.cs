@@ -178,6 +178,17 @@ public class UiTest
 		MainQuestPopup questPopup = Assert.IsType<MainQuestPopup>(UIController.instance.GetTopmostPopup());
 		Assert.Equal(quest.title, Label(questPopup, "SubTitle"));
 		Assert.Equal(quest.currentObjective.objectivePresentation.GetTitle(), Label(questPopup, "Objective/Description"));
+
+		// The quest ends while its popup is open: the loot goes through and the next quest starts.
+		Enemy skulk = new Enemy { corruptionState = 1, tribe = EnemyData.Tribe.Skulk, type = EnemyData.EnemyType.Wanderer,
+			difficulty = EnemyData.Difficulty.Easy, location = new Location(Zone.ZoneId.Forest1, Zone.RegionId.Forest1Overlook) };
+		for (int i = 0; i < 3; i++)
+		{
+			QuestManager.FireQuestEvent(new EnemyQuestEventArgs(skulk, EnemyQuestEventArgs.EnemyQuestEventAction.Kill));
+			EngineHost.Run(5);
+		}
+		QuestManager.FireQuestEvent(new NPCQuestEventArgs(Location.anywhere, NPCQuestEventArgs.NPCQuestEventAction.Talk));
+		Assert.True(Story.TapThroughLoot(() => Hero.questManager.mainQuest != quest && UIController.instance.GetTopmostPopup() == questPopup));
 		UICamera.SimulateClick(questPopup.transform.Find("_PaperBackgroundModule/CloseButton").gameObject);
 		EngineHost.Run(5);
 		Assert.Same(journal, UIController.instance.GetTopmostPopup());
