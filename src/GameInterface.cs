@@ -99,12 +99,14 @@ public static class GameInterface
 	}
 
 	/// <summary>
-	/// Used after a lost fight: the hero gets the respawn health and is placed back at the last
-	/// respawn point (or the nearest waypoint).
+	/// Used after a lost fight: the hero gets the respawn health, leaves combat as a won fight
+	/// does (CommonEnemyFunctions), and is placed back at the last respawn point (or the nearest
+	/// waypoint).
 	/// </summary>
 	public static void RestartGameFromCheckpoint()
 	{
 		Hero.RestoreHealthAfterDeath();
+		PlayerStatus.GetInstance().SetStatus(StatusEnum.Idle);
 		Hero.RespawnPlayer();
 
 		LiMov2 move = GetHeroMovement();

@@ -216,10 +216,14 @@ namespace DorteVan
 			{
 				base.gameObject.tag = MAIN_CAMERA_TAG;
 			}
+			// The hero's hits shake and punch the camera through its parent, found as the orbit
+			// camera's parent or by the name CameraParent (HeroController); it goes across scene
+			// loads with the camera.
 			if (transform.parent == null)
 			{
-				DontDestroyOnLoad(base.gameObject);
+				transform.parent = new GameObject("CameraParent").transform;
 			}
+			DontDestroyOnLoad(transform.root.gameObject);
 		}
 
 		/// <summary>
