@@ -227,7 +227,11 @@ public class RiftController : MonoBehaviour, ICorrupted
     {
         if (_crack)
         {
-            _crack.AddComponent<DisolvingScript>();
+            // As every dissolve is given the material it puts back when done; the dissolved crack
+            // then stays hidden.
+            DisolvingScript disolve = _crack.AddComponent<DisolvingScript>();
+            disolve.oldMaterial = _crack.GetComponent<Renderer>().sharedMaterial;
+            disolve.disableWhenDone = true;
         }
 
         _smoke.Stop();

@@ -17,8 +17,10 @@ public class RiftTest
 	static void CloseRift()
 	{
 		Explore.EnterWithProgress();
+		var exceptions = Story.CollectExceptions();
 		RiftSpawnPoint point = SpawnRift(2);
 		Rift rift = point.rift;
+		Renderer crack = rift.riftGameObject.transform.Find("NormalCrack").GetComponent<Renderer>();
 		bool closedEvent = false;
 		QuestManager.OnQuestEventFire += args => closedEvent |= args is RiftQuestEventArgs;
 		int materials = Story.Materials();
@@ -33,10 +35,13 @@ public class RiftTest
 			Assert.True(EngineHost.RunUntil(() => !CombatManager.isInCombat, 900));
 		}
 
+		// The beaten rift's crack dissolves away.
+		Assert.True(EngineHost.RunUntil(() => crack.GetComponent<DisolvingScript>() != null && crack.material.GetFloat("_DissolveValue") < 0.5f, 300));
 		Assert.True(EngineHost.RunUntil(() => rift.finished, 900));
 		Assert.True(closedEvent);
 		Assert.False(point.inUse);
 		Assert.True(Story.Materials() > materials);
+		Assert.Empty(exceptions);
 	}
 
 	[Fact]
