@@ -15,9 +15,6 @@ public class EffectsTest
 	{
 		Game.Boot();
 		var exceptions = Story.CollectExceptions();
-		// The master scene carries the in-game resource handler, which pools the listed effects.
-		new GameObject("InGameResources").AddComponent<InGameResources>();
-		EngineHost.Run(1);
 
 		GameObjectPool pool = GameObjectPool.GetPool("ParryParticle_TakeDamage");
 		Assert.NotNull(pool);
