@@ -710,9 +710,9 @@ public class CombatAction : BaseAction
 				if (_LastSwipeEvaluation == CombatManager.ParryEvaluation.Early || _LastSwipeEvaluation == CombatManager.ParryEvaluation.Late)
 					earlyOrLate = true;
 			
-				ParryTracking.GetInstance.Add(enemyName, enemyLazyAnim.LastPlayedAnimation, wrongDirection, earlyOrLate);
+				ParryTracking.GetInstance.Add(enemyName, enemyLazyAnim.LastPlayedAnimation, earlyOrLate, wrongDirection);
 				if (wrongDirection || earlyOrLate)
-					ParryTracking.GetInstance.SeltalioTracking(_CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry(), wrongDirection, earlyOrLate);
+					ParryTracking.GetInstance.SeltalioTracking(_CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry(), earlyOrLate, wrongDirection);
 			}
 			// The evaluation goes back to Successful after each enemy hit, so the next miss is
 			// judged on its own.

@@ -115,6 +115,7 @@ public class CombatTest
 		Assert.True(EngineHost.RunUntil(() => combat.GetParryWindowOpened() && combat._CurOpponent.GetCurrentAttack() != null, 240));
 		float life = Hero.currentLife;
 		Vector2 right = Duel.Counter(combat._CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry());
+		string attack = combat.Enemy.GetComponent<LazyAnimationList>().LastPlayedAnimation;
 		evaluations.Clear();
 		Duel.Swipe(new Vector2(-right.x, -right.y));
 		EngineHost.Run(40);
@@ -122,6 +123,17 @@ public class CombatTest
 		Assert.False(parried);
 		Assert.True(Hero.currentLife < life);
 		Assert.Contains(CombatManager.ParryEvaluation.WrongDirection, evaluations);
+
+		// The parry file books the blow as a missed angle, not a missed timing.
+		ParryTracking.GetInstance.Save();
+		ParryTrackingDatabase saved;
+		using (BinaryReader reader = new BinaryReader(File.OpenRead(Application.persistentDataPath + "/ParryTrackingDatabase.info")))
+		{
+			saved = ParryTrackingDatabase.Read(reader);
+		}
+		ParryTrackingDatabase.Fails blow = saved.EnemyList.Find(e => e.DemonType == "BlockerFury").FaildList[attack];
+		Assert.Equal(1, blow.FailedAngle);
+		Assert.Equal(0, blow.FaildTiming);
 		Assert.Empty(exceptions);
 	}
 }
