@@ -20,6 +20,12 @@ public class CombatTest
 	}
 
 	[Fact]
+	public void AfterALostFightTheHeroRunsAgainAndTakesOnTheNextDemon()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(LoseThenFightAgain));
+	}
+
+	[Fact]
 	public void ASwipeTheWrongWayInTheParryWindowLetsTheBlowThrough()
 	{
 		Isolated.Run(typeof(CombatTest), nameof(ParryTheWrongWay));
@@ -40,20 +46,23 @@ public class CombatTest
 		float fullLife = enemy.currentLife;
 
 		float slowestTime = 1f;
+		HashSet<string> effects = new HashSet<string>();
 		for (int i = 0; i < 40 && enemy.currentLife > 0; i++)
 		{
 			Duel.SwipeAttack();
-			EngineHost.Run(22);
+			EngineHost.RunUntil(Duel.NotingEffects(effects, () => false), 22);
 			slowestTime = Mathf.Min(slowestTime, Time.timeScale);
 		}
 		Assert.True(enemy.currentLife <= 0);
 		Assert.True(Duel.Bar("EnemyBox/LifeBar").value < 0.5f);
 		Assert.NotEmpty(damageTexts);
 
-		Assert.True(EngineHost.RunUntil(() => won, 300));
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 600));
+		Assert.True(EngineHost.RunUntil(Duel.NotingEffects(effects, () => won), 300));
+		Assert.True(EngineHost.RunUntil(Duel.NotingEffects(effects, () => GameController.gameStateManager.currentState == GameState.Explore), 600));
 		Assert.True(enemy.enemyController.IsDead);
 		Assert.True(slowestTime < 0.5f, "the killing blow is shown in slow motion");
+		Assert.Contains("Slash_Fire_power", effects);
+		Assert.Contains("KillingEffect", effects);
 		Assert.Empty(exceptions);
 	}
 
@@ -72,11 +81,13 @@ public class CombatTest
 		float life = Hero.currentLife;
 		float enemyLife = enemy.currentLife;
 
+		HashSet<string> effects = new HashSet<string>();
 		for (int i = 0; i < 5; i++)
 		{
 			Assert.True(Duel.ParryNextAttack());
-			EngineHost.Run(20);
+			EngineHost.RunUntil(Duel.NotingEffects(effects, () => false), 20);
 		}
+		Assert.Contains("ParryParticle_Perfect", effects);
 
 		Assert.Equal(life, Hero.currentLife);
 		Assert.Equal(5, perfectParries);
@@ -97,6 +108,47 @@ public class CombatTest
 			successes += attack.SucecfullParrys;
 		}
 		Assert.True(successes >= 5);
+		Assert.Empty(exceptions);
+	}
+
+	static void LoseThenFightAgain()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Duel.CollectCombatExceptions();
+		bool lost = false;
+		CombatManager.onLoseCombat += () => lost = true;
+		// The hero runs off from where he respawns, and stands still where the blocker beats him.
+		Explore.Tap(Explore.Centre);
+		EngineHost.Run(90);
+		Explore.Tap(Explore.Centre);
+		EngineHost.Run(10);
+		Duel.MeetBlocker();
+		Assert.True(EngineHost.RunUntil(() => lost, 3000));
+		CelebrationDefeatItemModule defeat = null;
+		Assert.True(EngineHost.RunUntil(() => (defeat = Object.FindObjectOfType<CelebrationDefeatItemModule>()) != null, 300));
+		EngineHost.Run(60);
+		UICamera.SimulateClick(defeat.transform.Find("InputTrap").gameObject);
+		HealAfterDeathPopup heal = null;
+		Assert.True(EngineHost.RunUntil(() => (heal = Object.FindObjectOfType<HealAfterDeathPopup>()) != null, 300));
+		UICamera.SimulateClick(heal.transform.Find("Content/WatchVideoButton").gameObject);
+		EngineHost.Run(60);
+
+		Vector3 respawned = Hero.ingameModel.transform.position;
+		Explore.Tap(Explore.Centre);
+		EngineHost.Run(30);
+		Assert.Equal(StatusEnum.Moving, PlayerStatus.GetInstance().Status);
+		Assert.True(Vector3.Distance(respawned, Hero.ingameModel.transform.position) > 1f);
+		Explore.Tap(Explore.Centre);
+
+		Enemy next = Duel.MeetBlocker();
+		Assert.Equal(GameState.Combat, GameController.gameStateManager.currentState);
+		Assert.Same(next, CombatManager.currentEnemy);
+		for (int i = 0; i < 40 && next.currentLife > 0; i++)
+		{
+			Duel.SwipeAttack();
+			EngineHost.Run(22);
+		}
+		Assert.True(next.currentLife <= 0);
 		Assert.Empty(exceptions);
 	}
 

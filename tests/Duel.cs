@@ -37,11 +37,12 @@ public static class Duel
 	}
 
 	/// <summary>
-	/// A blocker of the hero's level walks up; combat starts once the hero is in its aggro range.
+	/// A blocker of the hero's level (or the given levels above it) walks up; combat starts once
+	/// the hero is in its aggro range.
 	/// </summary>
-	public static Enemy MeetBlocker()
+	public static Enemy MeetBlocker(int levelsAbove = 0)
 	{
-		Enemy enemy = EnemySpawnManager.SpawnEnemyAtPos(Hero.ingameModel.transform.position + new Vector3(0, 0, 6), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, Hero.level);
+		Enemy enemy = EnemySpawnManager.SpawnEnemyAtPos(Hero.ingameModel.transform.position + new Vector3(0, 0, 6), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, Hero.level + levelsAbove);
 		EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 120);
 		return enemy;
 	}
@@ -112,6 +113,22 @@ public static class Duel
 			}
 		};
 		return exceptions;
+	}
+
+	/// <summary>
+	/// The condition, noting on each frame the pooled effects on show (a pool's copies carry the
+	/// effect's name).
+	/// </summary>
+	public static Func<bool> NotingEffects(HashSet<string> shown, Func<bool> condition)
+	{
+		return () =>
+		{
+			foreach (PooledParticleSystem effect in UnityEngine.Object.FindObjectsOfType<PooledParticleSystem>())
+			{
+				shown.Add(effect.name);
+			}
+			return condition();
+		};
 	}
 
 	public static UISlider Bar(string path)

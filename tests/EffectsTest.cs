@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using DorteVan;
+using Seltalio.data;
 using UnityEngine;
 using Xunit;
 
@@ -39,6 +40,38 @@ public class EffectsTest
 		Assert.False(parry.gameObject.activeSelf);
 		EngineHost.RunUntil(() => spark == null, 60);
 		Assert.True(spark == null);
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void APotionDrunkWithAStaminaShardSocketedLightsTheShardOnTheHero()
+	{
+		Isolated.Run(typeof(EffectsTest), nameof(StaminaShard));
+	}
+
+	static void StaminaShard()
+	{
+		Duel.EnterWorld();
+		var exceptions = Story.CollectExceptions();
+		// The saved game has a brewed potion and a stamina shard in the potion socket.
+		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.UsePotion, true);
+		FeatureUnlockSystem.UseFeature(FeatureUnlockSystem.Features.UsePotion, true);
+		Potion potion = Hero.potionManager.potions[0];
+		potion.Brew();
+		potion.Hurry();
+		Shard stamina = new Shard(Shard.Kind.Stamina, 1);
+		Hero.shardManager.Add(stamina);
+		Hero.shardManager.Equip(stamina);
+		Duel.MeetBlocker();
+		Assert.True(EngineHost.RunUntil(() => Hero.currentLife < Hero.maxLife, 900));
+
+		UICamera.SimulateClick(UIController.instance.GetTopScreen().transform.Find("PotionButton").gameObject);
+		EngineHost.Run(5);
+		Assert.True(Hero.currentLife > Hero.maxLife);
+		ShardParticles shard = Hero.ingameModel.transform.Find("HeroFBX/Angel_Skeleton_grp/ShardRoot").GetComponent<ShardParticles>();
+		ShardParticles.ShardEffect glow = shard.shardEffects.Find(effect => effect.effectId == "ShardStamina");
+		Assert.True(glow.isActive);
+		Assert.Contains(glow.particles, particles => particles.isPlaying);
 		Assert.Empty(exceptions);
 	}
 

@@ -50,6 +50,33 @@ public class EnemyTest
 	}
 
 	[Fact]
+	public void ADemonFourLevelsAboveTheHeroLosesItsArmourPieceByPieceAsItsLifeFalls()
+	{
+		Isolated.Run(typeof(EnemyTest), nameof(BreakArmour));
+	}
+
+	static void BreakArmour()
+	{
+		Duel.EnterWorld();
+		var exceptions = Story.CollectExceptions();
+		Enemy enemy = Duel.MeetBlocker(4);
+		Transform[] armour = enemy.enemyGo.transform.Find("Armor").Cast<Transform>().ToArray();
+		Func<int> worn = () => armour.Count(piece => piece.gameObject.activeSelf);
+		Assert.Equal(3, worn());
+
+		bool fewerWhileAlive = false;
+		for (int i = 0; i < 80 && enemy.currentLife > 0; i++)
+		{
+			Duel.SwipeAttack();
+			EngineHost.Run(22);
+			fewerWhileAlive |= enemy.currentLife > 0 && worn() > 0 && worn() < 3;
+		}
+		Assert.True(fewerWhileAlive);
+		Assert.Equal(0, worn());
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
 	public void ADemonBeatenInAFightDissolvesAndItsKillCountsInTheMission()
 	{
 		Isolated.Run(typeof(EnemyTest), nameof(DefeatDemon));

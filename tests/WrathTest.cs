@@ -46,13 +46,16 @@ public class WrathTest
 		Assert.True(CombatAction.GetInstance()._CurOpponent.GetIsStunned());
 
 		float life = enemy.currentLife;
+		HashSet<string> effects = new HashSet<string>();
 		for (int i = 0; i < 30 && !ended; i++)
 		{
 			Duel.SwipeAttack();
-			EngineHost.Run(20);
+			EngineHost.RunUntil(Duel.NotingEffects(effects, () => false), 20);
 		}
 		Assert.True(ended);
 		Assert.True(enemy.currentLife < life);
+		Assert.Contains("Wrath_HitEffect", effects);
+		Assert.Contains("Slash_Rage", effects);
 		Assert.Contains(WrathManager.WrathStage.WrathStage1, stages);
 		Assert.False(EffectManager.GetInstance._AngelRage);
 
