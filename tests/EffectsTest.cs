@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DorteVan;
 using Seltalio.data;
+using Seltalio.UI;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,7 @@ public class EffectsTest
 		Duel.EnterWorld();
 		var exceptions = Story.CollectExceptions();
 		// The saved game has a brewed potion and a stamina shard in the potion socket.
+		FeatureUnlockSystem.UnlockFeature("e384c990-b7b5-44da-b1c6-ee00bec8892a", true);
 		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.UsePotion, true);
 		FeatureUnlockSystem.UseFeature(FeatureUnlockSystem.Features.UsePotion, true);
 		Potion potion = Hero.potionManager.potions[0];
@@ -73,6 +75,50 @@ public class EffectsTest
 		Assert.True(glow.isActive);
 		Assert.Contains(glow.particles, particles => particles.isPlaying);
 		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void ASwordForgedInTheHeroScreenFlashesOnTheHeroBackInTheWorld()
+	{
+		Isolated.Run(typeof(EffectsTest), nameof(SwordUpgradeFlash));
+	}
+
+	static void SwordUpgradeFlash()
+	{
+		const string sword = "56af9182-4bb4-4f0f-b105-8ce1b232be74";
+		Screens.BootIntoExplore("a741d8b5-f50c-4e08-9767-6b8854052dcd", sword);
+		FeatureUnlockSystem.UseFeature(sword);
+		var exceptions = Story.CollectExceptions();
+		Hero.inventory.titanite = Hero.sword.titaniteToNextLevel;
+
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(5);
+		UICamera.SimulateClick(UIController.instance.GetTopScreen().transform.Find("Buttons/Sword").gameObject);
+		EngineHost.Run(10);
+		Transform forge = Object.FindObjectOfType<MaterialUpgradeModule>().transform;
+		Tap(forge.Find("ButtonSection/StartUpgradeButton"));
+		Tap(UIController.instance.GetTopmostPopup().transform.Find("UpgradeButton"));
+		// The first forge is hurried for free.
+		Tap(forge.Find("ButtonSection/FinishForgeButton"));
+		Tap(forge.Find("ButtonSection/ClaimButton"));
+		Assert.True(EngineHost.RunUntil(() => Hero.sword.level == 2, 120));
+
+		// The flash waits for the world: none shows behind the hero screen.
+		HashSet<string> effects = new HashSet<string>();
+		EngineHost.RunUntil(Duel.NotingEffects(effects, () => false), 30);
+		Assert.DoesNotContain("FX_swordUpgrade", effects);
+		UICamera.SimulateClick(GameObject.Find("CloseStrap"));
+		EngineHost.Run(10);
+		UICamera.SimulateClick(GameObject.Find("CloseStrap"));
+		Assert.True(EngineHost.RunUntil(Duel.NotingEffects(effects, () => effects.Contains("FX_swordUpgrade")), 60));
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+		Assert.Empty(exceptions);
+	}
+
+	static void Tap(Transform button)
+	{
+		UICamera.SimulateClick(button.gameObject);
+		EngineHost.Run(3);
 	}
 
 	[Fact]
