@@ -227,8 +227,8 @@ public class RiftController : MonoBehaviour, ICorrupted
     {
         if (_crack)
         {
-            // As every dissolve is given the material it puts back when done; the dissolved crack
-            // then stays hidden.
+            // Like the enemies' dissolves, it gets the material to put back when done, and the
+            // dissolved crack stays hidden.
             DisolvingScript disolve = _crack.AddComponent<DisolvingScript>();
             disolve.oldMaterial = _crack.GetComponent<Renderer>().sharedMaterial;
             disolve.disableWhenDone = true;

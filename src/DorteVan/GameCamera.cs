@@ -216,8 +216,8 @@ namespace DorteVan
 			{
 				base.gameObject.tag = MAIN_CAMERA_TAG;
 			}
-			// The hero's hits shake and punch the camera through its parent, found as the orbit
-			// camera's parent or by the name CameraParent (HeroController); it goes across scene
+			// Fights shake and punch the camera by moving its parent, which HeroController finds as
+			// the orbit camera's parent or by the name CameraParent; the parent goes across scene
 			// loads with the camera.
 			if (transform.parent == null)
 			{
