@@ -227,7 +227,11 @@ public class RiftController : MonoBehaviour, ICorrupted
     {
         if (_crack)
         {
-            _crack.AddComponent<DisolvingScript>();
+            // Like the enemies' dissolves, it gets the material to put back when done, and the
+            // dissolved crack stays hidden.
+            DisolvingScript disolve = _crack.AddComponent<DisolvingScript>();
+            disolve.oldMaterial = _crack.GetComponent<Renderer>().sharedMaterial;
+            disolve.disableWhenDone = true;
         }
 
         _smoke.Stop();

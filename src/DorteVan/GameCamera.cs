@@ -216,10 +216,14 @@ namespace DorteVan
 			{
 				base.gameObject.tag = MAIN_CAMERA_TAG;
 			}
+			// Fights shake and punch the camera by moving its parent, which HeroController finds as
+			// the orbit camera's parent or by the name CameraParent; the parent goes across scene
+			// loads with the camera.
 			if (transform.parent == null)
 			{
-				DontDestroyOnLoad(base.gameObject);
+				transform.parent = new GameObject("CameraParent").transform;
 			}
+			DontDestroyOnLoad(transform.root.gameObject);
 		}
 
 		/// <summary>
