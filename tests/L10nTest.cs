@@ -1,5 +1,14 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Seltalio.Controllers;
+using Seltalio.data;
 using Seltalio.data.strings;
+using Seltalio.UI;
 using UnityEngine;
 using Xunit;
 
@@ -52,5 +61,212 @@ public class L10nTest
 
 		Assert.Equal("Missing_Term", label.text);
 		Assert.Contains(errors, e => e.Contains("Missing_Term"));
+	}
+
+	[Fact]
+	public void EveryKeyOfTheKeyTablesThePrefabsAndTheLoadedQuestsHasAnEnglishTerm()
+	{
+		Isolated.Run(typeof(L10nTest), nameof(EveryTerm));
+	}
+
+	[Fact]
+	public void TheHeroScreenGreetsInASentenceAndItsXpBarReadsTheLevelAndTheXp()
+	{
+		Isolated.Run(typeof(L10nTest), nameof(HeroScreen));
+	}
+
+	[Fact]
+	public void TutorialHintsReadAsSentences()
+	{
+		Isolated.Run(typeof(L10nTest), nameof(TutorialHints));
+	}
+
+	[Fact]
+	public void ADemonsNameTagAndTheDailyDemonNameTheTribeOnce()
+	{
+		Isolated.Run(typeof(L10nTest), nameof(DemonNames));
+	}
+
+	static List<string> MissingTerms()
+	{
+		List<string> missing = new List<string>();
+		Application.logMessageReceived += (message, stack, type) =>
+		{
+			if (type == LogType.Error && message.StartsWith("Translation not found"))
+			{
+				missing.Add(message);
+			}
+		};
+		return missing;
+	}
+
+	// Story text (quest titles and flavour, the objectives' own lines, bridge texts, boss names)
+	// is named by the quest and enemy data only; the loaded quests below check it.
+	static bool IsStory(Type table, string key)
+	{
+		return table.Name == "MainQuestCustom" || table.Name == "MainQuestBridge" || table.Name == "UniqueDemons"
+			|| (table.Name == "MainQuest" && (key.StartsWith("Title") || key.StartsWith("Flavor")));
+	}
+
+	static IEnumerable<Type> Tables(Type root)
+	{
+		yield return root;
+		foreach (Type nested in root.GetNestedTypes())
+		{
+			yield return nested;
+		}
+	}
+
+	static void EveryTerm()
+	{
+		Game.Boot();
+		Language english = StringDB.currentLanguage;
+		List<string> missing = MissingTerms();
+
+		// The key tables: StringKeys gives each key; the Strings accessors the code reads look
+		// theirs up again, and a missing one logs.
+		foreach (Type table in Tables(typeof(StringKeys)))
+		{
+			foreach (PropertyInfo property in table.GetProperties(BindingFlags.Public | BindingFlags.Static))
+			{
+				string key = (string) property.GetValue(null);
+				if (!IsStory(table, key) && english.GetTerm(key) == null)
+				{
+					missing.Add(table.Name + "." + key);
+				}
+			}
+		}
+		foreach (Type table in Tables(typeof(Strings)))
+		{
+			foreach (PropertyInfo property in table.GetProperties(BindingFlags.Public | BindingFlags.Static))
+			{
+				if (!IsStory(table, property.Name))
+				{
+					property.GetValue(null);
+				}
+			}
+		}
+
+		// The labels the prefabs localize.
+		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources"), "*.json", SearchOption.AllDirectories))
+		{
+			foreach (Match match in Regex.Matches(File.ReadAllText(file), "\"_termKey\":\\s*\"([^\"]+)\""))
+			{
+				if (english.GetTerm(match.Groups[1].Value) == null)
+				{
+					missing.Add(Path.GetFileName(file) + ": " + match.Groups[1].Value);
+				}
+			}
+		}
+
+		// Every quest, tutorial and mission the game loads, with its objectives' titles as the
+		// journal and the notifications show them.
+		List<Quest> quests = new List<Quest>(QuestData.mainQuests);
+		quests.AddRange(TutorialManager.tutorials);
+		quests.AddRange(MissionData.easyMissions.Concat(MissionData.hardMissions).Concat(MissionData.epicMissions));
+		Assert.NotEmpty(MissionData.easyMissions);
+		foreach (Quest quest in quests)
+		{
+			MainQuest mainQuest = quest as MainQuest;
+			if (mainQuest != null)
+			{
+				Assert.NotEmpty(mainQuest.title + mainQuest.flavorText);
+			}
+			foreach (QuestObjectiveAbs objective in quest.questObjectives)
+			{
+				objective.objectivePresentation.GetProgressNotificationText();
+				MainQuestObjectivePresentation presentation = objective.objectivePresentation as MainQuestObjectivePresentation;
+				if (presentation != null && !string.IsNullOrEmpty(presentation.bridgeTextKey))
+				{
+					StringDB.Translate(presentation.bridgeTextKey);
+				}
+			}
+		}
+		Assert.True(missing.Count == 0, string.Join("\n", missing));
+	}
+
+	static void HeroScreen()
+	{
+		// The hero screen is opened for the first time since the hero can be tapped for stats.
+		Screens.BootIntoExplore("a741d8b5-f50c-4e08-9767-6b8854052dcd", "f8254d95-cb56-450c-b970-0625e074f8ce");
+		List<string> missing = MissingTerms();
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(60);
+		TutorialMessageModule message = UnityEngine.Object.FindObjectOfType<TutorialMessageModule>();
+		string[] texts = message.GetComponentsInChildren<UILabel>(true).Select(label => label.text).ToArray();
+		Assert.Contains("Your hero", texts);
+		Assert.Contains("Tap your hero to see the stats.", texts);
+
+		PlayerScreen screen = (PlayerScreen) UIController.instance.GetTopScreen();
+		UICamera.SimulateClick(screen.transform.Find("HeroContainer").gameObject);
+		EngineHost.Run(20);
+		Transform bar = screen.transform.Find("Focus/XpBar");
+		Assert.Equal("Level " + Hero.level, bar.Find("Level").GetComponent<UILabel>().text);
+		Assert.Equal(Hero.xp + " / " + Hero.currentLevelTotalXp + " XP", bar.Find("Xp").GetComponent<UILabel>().text);
+		Assert.Empty(missing);
+	}
+
+	static void TutorialHints()
+	{
+		// A new game is in the tutorial; the guide's hints of its steps show as the game comes to them.
+		Game.Boot();
+		List<string> missing = MissingTerms();
+		Assert.False(Hero.playerProfile.isTutorialOver);
+		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.Running;
+		TutorialManager.ShowTutorialMesages();
+		EngineHost.Run(10);
+		Assert.Equal(new[] { "Run", "Tap to run, drag to steer and tap again to stop." }, HintTexts());
+
+		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.FindTheKeys;
+		TutorialManager.ShowTutorialMesages();
+		EngineHost.Run(10);
+		Assert.Equal(new[] { "Find the relic keys", "Keys found: 0/3" }, HintTexts());
+		Assert.Empty(missing);
+	}
+
+	static string[] HintTexts()
+	{
+		TutorialMessageModule message = UnityEngine.Object.FindObjectOfType<TutorialMessageModule>();
+		return message.GetComponentsInChildren<UILabel>().Select(label => label.text).Where(text => !string.IsNullOrEmpty(text)).ToArray();
+	}
+
+	static void DemonNames()
+	{
+		Explore.Enter(Explore.FurySpawns, "b51e0a6d-0c4d-4e40-b2b7-fe103e13263d");
+		List<string> missing = MissingTerms();
+
+		// The demon on the hero's way shows its tribe and type on its tag as the hero runs up.
+		Enemy enemy = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Find(p => p.id == "mz01-e-path").enemy;
+		Explore.Tap(Explore.Centre);
+		Assert.True(EngineHost.RunUntil(() => enemy.enemyController.GetAggroRange().state == AggroRange.ProximityState.FarProximity, 300));
+		Explore.Tap(Explore.Centre);
+		EnemyNameTag tag = UnityEngine.Object.FindObjectsOfType<EnemyNameTag>().First(t => t.CompareTarget(enemy.enemyController.nameTagPivot));
+		string type = enemy.type == EnemyData.EnemyType.ShardKeeper ? "Shard Keeper" : enemy.type.ToString();
+		Assert.Contains("Fury " + type, tag.GetComponentsInChildren<UILabel>(true).Select(label => label.text));
+
+		DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+		using (LocalWeb web = new LocalWeb())
+		{
+			// The time server answers today, as the arena opens (today counts as won), then tomorrow.
+			Seltalio.Common.Config.webBaseAddress = web.address;
+			DateTime today = DateTime.UtcNow.Date.AddHours(12);
+			web.Answer("/api/v1/time/utcnow", "\"" + today.ToString("s") + "\"");
+			FeatureUnlockSystem.UnlockFeature("ba8819da-c9cf-40da-98e9-cda921ddff04");
+			FeatureUnlockSystem.UnlockFeature("22bcfff7-6110-4a69-9fa3-205ba2a8aaa4");
+			Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return daily.currentState == DailyQuestManager.State.Cooldown; }, 2000));
+			web.Answer("/api/v1/time/utcnow", "\"" + today.AddDays(1).ToString("s") + "\"");
+			daily.Sync();
+			Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return daily.currentState == DailyQuestManager.State.Ready; }, 2000));
+		}
+		string demon = daily.enemyTribe + " Wanderer";
+		// The daily demon's notification follows the journal's announcement.
+		IconTextNotification notification = null;
+		Assert.True(EngineHost.RunUntil(() => (notification = UnityEngine.Object.FindObjectOfType<IconTextNotification>()) != null, 300));
+		Assert.Contains("Defeat the " + demon + " in the Outer Sanctum", notification.GetComponentsInChildren<UILabel>().Select(label => label.text));
+		UICamera.SimulateClick(notification.transform.Find("Background").gameObject);
+		EngineHost.Run(10);
+		DailyQuestPanelReferences panel = UnityEngine.Object.FindObjectOfType<DailyQuestPanelReferences>();
+		Assert.Equal("Defeat the " + demon, panel.objective.text);
+		Assert.Empty(missing);
 	}
 }
