@@ -20,15 +20,46 @@ public static class AnimationPreview
 
 	static float _AnimationPlayDelay = 0.0f;
 
+	const float FRAMES_PER_SECOND = 24f;
+
 	public static void Init()
 	{
 
 	}
 
+	/// <summary>
+	/// Called on every editor frame: poses the model in the clip at the current frame (24 a second,
+	/// as the game's AnimationTimer counts them), fires that frame's key-frame events and steps on;
+	/// past the clip's end the sequence goes on with its next clip, or the preview ends. A model
+	/// without the clip ends the preview.
+	/// </summary>
 	public static void Update()
 	{
 		try
 		{
+			if (IsPlaying())
+			{
+				Animation animation = currentObject.GetComponent<Animation>();
+				AnimationState state = animation[currentRunningAnimatino];
+				state.time = _FrameNumer / FRAMES_PER_SECOND;
+				state.enabled = true;
+				state.weight = 1f;
+				animation.Sample();
+				state.enabled = false;
+				CheckIfShouldTriggerKeyFrameEvent();
+
+				_FrameNumer += 1;
+				if (_FrameNumer / FRAMES_PER_SECOND > state.length)
+				{
+					_FrameNumer = 0;
+					currentRunningAnimatino = string.Empty;
+					if (_AnimationsToPlay.Count > 0)
+					{
+						currentRunningAnimatino = _AnimationsToPlay[0];
+						_AnimationsToPlay.RemoveAt(0);
+					}
+				}
+			}
 		}
 		catch
 		{
@@ -46,6 +77,26 @@ public static class AnimationPreview
 	/// </summary>
 	public static void CheckIfShouldTriggerKeyFrameEvent()
 	{
+		// Commands and their values come in pairs; the model's functions are called as the game
+		// calls them, the preview needing no receiver.
+		foreach (LzAnimationEvent keyFrameEvent in _currentListOfAnimEvents)
+		{
+			if (keyFrameEvent.Frame != (int)_FrameNumer)
+			{
+				continue;
+			}
+			for (int i = 0; i + 1 < keyFrameEvent.ComandAndValue.Count; i += 2)
+			{
+				if (keyFrameEvent.ComandAndValue[i] == "Function")
+				{
+					currentObject.SendMessage(keyFrameEvent.ComandAndValue[i + 1], SendMessageOptions.DontRequireReceiver);
+				}
+				else if (keyFrameEvent.ComandAndValue[i] == "FunctionWithArguments")
+				{
+					currentObject.SendMessage(keyFrameEvent.ComandAndValue[i + 1], keyFrameEvent.otherValues, SendMessageOptions.DontRequireReceiver);
+				}
+			}
+		}
 	}
 
 	/// <summary>

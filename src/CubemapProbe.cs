@@ -46,7 +46,7 @@ if(!backgroundCubemap)
 {
 CopyCubemap(cubemap1, cubemap0);
 }
-MergeCubemap(cubemap1, cubemap1, ref cubemap);
+MergeCubemap(cubemap0, cubemap1, ref cubemap);
 GaussianBlur(ref cubemap, gaussianBlur, mergeCubemapMaterial);
 cubemap0.Destroy();
 cubemap1.Destroy();

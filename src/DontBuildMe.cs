@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 
 /// <summary>
@@ -33,7 +34,8 @@ public class DontBuildMe : MonoBehaviour {
     public static bool UnityVersionLessThan522()
     {
         string unityVersion = Application.unityVersion;
-        // Parts that are not numbers are skipped. This throws if the first part is not numeric.
+        // Each part counts by its leading digits ("2f1" is 2); parts without any are skipped. This
+        // throws if the first part has none.
         string[] versionStrings = unityVersion.Split('.');
 
         List<int> versionsInts = new List<int>(0);
@@ -41,7 +43,7 @@ public class DontBuildMe : MonoBehaviour {
         {
             try
             {
-                int versionInt = int.Parse(versionStrings[i]);
+                int versionInt = int.Parse(new string(versionStrings[i].TakeWhile(char.IsDigit).ToArray()));
                 versionsInts.Add(versionInt);
             }
             catch
@@ -49,10 +51,10 @@ public class DontBuildMe : MonoBehaviour {
             }
         }
 
-        // Only a major version above 5 returns false. Every other path returns true.
-        if (versionsInts[0] > 5)
+        // Major, then minor, then patch decide: 5.6 is newer, 5.2.1 older, 5.2.2 not older.
+        if (versionsInts[0] != 5)
         {
-            return false;
+            return versionsInts[0] < 5;
         }
 
         if (versionsInts.Count < 2)
@@ -60,7 +62,12 @@ public class DontBuildMe : MonoBehaviour {
             return true;
         }
 
-        return true;
+        if (versionsInts[1] != 2)
+        {
+            return versionsInts[1] < 2;
+        }
+
+        return versionsInts.Count < 3 || versionsInts[2] < 2;
     }
     
 }

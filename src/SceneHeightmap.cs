@@ -93,11 +93,79 @@ public class SceneHeightmap : MonoBehaviour
 	[ContextMenu("RenderHeightMap")]
 	void RenderHeightMap()
 	{
+		sceneHeightmap = RenderRegions( 1, RenderTextureFormat.ARGB32, TextureFormat.ARGB32 );
+		SetShaderParams();
 	}
 
 	[ContextMenu("Render Precise HeightMap")]
 	void RenderPreciseHeightMap()
 	{
+		RenderPointBasedHeightMap();
+		SetShaderParams();
+	}
+
+
+	//---------------------------------------------------------------------
+	// Renders the box from above into a texSize square texture, in regions x regions parts: each part
+	// gets an orthographic camera over its own area at the top of the box, looking down through the
+	// box's height, which draws the renderMask layers with the height shader into the part's block of
+	// pixels. Renderers using an excluded material are switched off meanwhile.
+	private Texture2D RenderRegions( int regions, RenderTextureFormat targetFormat, TextureFormat format )
+	{
+		int size = (int)texSize;
+		int block = size / regions;
+		Vector3 regionSize = new Vector3( transform.localScale.x / regions, transform.localScale.y, transform.localScale.z / regions );
+		Vector3 corner = transform.position - transform.localScale * 0.5f;
+		Texture2D heightmap = new Texture2D( size, size, format, false );
+
+		meshRendererEnabledSettings.Clear();
+		foreach ( MeshRenderer meshRenderer in FindObjectsOfType<MeshRenderer>() )
+		{
+			if ( materialsExclude.Contains( meshRenderer.sharedMaterial ) )
+			{
+				meshRendererEnabledSettings.Add( new MeshRendererEnabledSettings( meshRenderer, meshRenderer.enabled ) );
+				meshRenderer.enabled = false;
+			}
+		}
+
+		GameObject cameraObject = new GameObject( "HeightmapCamera" );
+		Camera heightCamera = cameraObject.AddComponent<Camera>();
+		heightCamera.enabled = false;
+		heightCamera.transform.rotation = Quaternion.Euler( 90f, 0f, 0f );
+		heightCamera.orthographic = true;
+		heightCamera.orthographicSize = regionSize.z * 0.5f;
+		heightCamera.aspect = regionSize.x / regionSize.z;
+		heightCamera.nearClipPlane = 0f;
+		heightCamera.farClipPlane = regionSize.y;
+		heightCamera.cullingMask = renderMask.value;
+		heightCamera.clearFlags = CameraClearFlags.SolidColor;
+		heightCamera.backgroundColor = Color.black;
+		RenderTexture target = new RenderTexture( block, block, 24, targetFormat );
+		heightCamera.targetTexture = target;
+
+		for ( int x = 0; x < regions; x++ )
+		{
+			for ( int z = 0; z < regions; z++ )
+			{
+				heightCamera.transform.position = corner + new Vector3( regionSize.x * ( x + 0.5f ), regionSize.y, regionSize.z * ( z + 0.5f ) );
+				heightCamera.RenderWithShader( shader, string.Empty );
+				RenderTexture.active = target;
+				// Rows of the texture run along z, from the box's minimum corner.
+				heightmap.ReadPixels( new Rect( 0, 0, block, block ), x * block, z * block );
+			}
+		}
+		heightmap.Apply();
+
+		RenderTexture.active = null;
+		heightCamera.targetTexture = null;
+		DestroyImmediate( cameraObject );
+		DestroyImmediate( target );
+		foreach ( MeshRendererEnabledSettings settings in meshRendererEnabledSettings )
+		{
+			settings.meshRenderer.enabled = settings.enabled;
+		}
+		meshRendererEnabledSettings.Clear();
+		return heightmap;
 	}
 
 
@@ -279,8 +347,40 @@ public class SceneHeightmap : MonoBehaviour
 
 
 	//---------------------------------------------------------------------
+	// The precise map spans the heights where the zone's points lie: markers at the spawn points of
+	// the scene's zone fit the box between the lowest and the highest one, heightChange beyond each,
+	// and the box is rendered in renderDetail x renderDetail regions at half precision. The markers are
+	// kept (hidden from the render) with saveSpawnPositions.
 	private void RenderPointBasedHeightMap()
 	{
+		string zone = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+		float lowest = float.MaxValue;
+		float highest = float.MinValue;
+		GameObject root = new GameObject( "SpawnPositions" );
+		foreach ( string kind in new[] { "_enemySpawns", "_chestSpawns", "_destructibleSpawns" } )
+		{
+			CreateGameObjects( ref lowest, ref highest, "LevelSpawnData/" + zone + "/" + zone + kind, ref root );
+		}
+		if ( lowest <= highest )
+		{
+			Vector3 position = transform.position;
+			Vector3 scale = transform.localScale;
+			position.y = ( lowest + highest ) * 0.5f;
+			scale.y = highest - lowest + heightChange * 2f;
+			transform.position = position;
+			transform.localScale = scale;
+		}
+
+		root.SetActive( false );
+		sceneHeightmapPrecise = RenderRegions( renderDetail, RenderTextureFormat.ARGBHalf, TextureFormat.RGBAHalf );
+		if ( saveSpawnPositions )
+		{
+			root.SetActive( true );
+		}
+		else
+		{
+			DestroyImmediate( root );
+		}
 	}
 	#endregion
 

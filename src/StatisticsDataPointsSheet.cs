@@ -140,7 +140,7 @@ public class StatisticsDataPointsSheet : TsvSheet
                 // Declare the property.
                 CodeMemberProperty widthProperty = new CodeMemberProperty();
             widthProperty.Attributes =
-                MemberAttributes.Public | MemberAttributes.Final;
+                MemberAttributes.Public | MemberAttributes.Static;
 
                 // Declare get method:
                 CodeMethodReferenceExpression getValueMethodReferenceTrue =

@@ -1,8 +1,13 @@
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using DorteVan.data;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
 using Seltalio.Common;
 using Seltalio.data;
 using UnityEngine;
@@ -235,6 +240,40 @@ public class EditorToolsTest
 		Matrix4x4 worldToMap = Shader.GetGlobalMatrix("_SceneHeightmapInvMatrix");
 		AssertClose(Vector3.zero, worldToMap.MultiplyPoint(new Vector3(-20, -5, 10)));
 		AssertClose(new Vector3(0.5f, 0.5f, 0.5f), worldToMap.MultiplyPoint(new Vector3(10, 5, 40)));
+
+		// The RenderHeightMap menu renders the volume from above into a texture of the tool's size
+		// (the stand-in's camera clears to black), binds it, and gives excluded renderers back.
+		var excluded = new Material(Shader.Find("Seltalio/LightmapReceiver"));
+		var water = new GameObject("Water").AddComponent<MeshRenderer>();
+		water.sharedMaterial = excluded;
+		heightmap.materialsExclude.Add(excluded);
+		heightmap.texSize = SceneHeightmap.TexSize.x128;
+		heightmap.SendMessage("RenderHeightMap");
+		Texture2D rendered = heightmap.sceneHeightmap;
+		Assert.Equal(128, rendered.width);
+		Assert.Equal(128, rendered.height);
+		Assert.Equal(Color.black, rendered.GetPixel(127, 127));
+		Assert.Same(rendered, Shader.GetGlobalTexture("_SceneHeightmapTex"));
+		Assert.True(water.enabled);
+		Assert.Null(GameObject.Find("HeightmapCamera"));
+
+		// The precise map fits the volume around the spawn points of the scene's zone, heightChange
+		// beyond them, and renders it region by region; the markers stay with saveSpawnPositions.
+		var heights = new List<float>();
+		string area = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+		string spawns = "LevelSpawnData/" + area + "/" + area;
+		heights.AddRange(Resources.Load<EnemySpawnData>(spawns + "_enemySpawns").spawnPoints.Select(p => p.spawnPosition.y));
+		heights.AddRange(Resources.Load<ChestSpawnData>(spawns + "_chestSpawns").spawnPoints.Select(p => p.spawnPosition.y));
+		heights.AddRange(Resources.Load<DestructibleSpawnData>(spawns + "_destructibleSpawns").spawnPoints.Select(p => p.spawnPosition.y));
+		Assert.NotEmpty(heights);
+		heightmap.renderDetail = 4;
+		heightmap.saveSpawnPositions = true;
+		heightmap.SendMessage("RenderPreciseHeightMap");
+		Assert.Equal(128, heightmap.sceneHeightmapPrecise.width);
+		Assert.Same(heightmap.sceneHeightmapPrecise, Shader.GetGlobalTexture("_SceneHeightmapPreciseTex"));
+		Assert.Equal((heights.Min() + heights.Max()) / 2, volume.transform.position.y, 3);
+		Assert.Equal(heights.Max() - heights.Min() + 2 * heightmap.heightChange, volume.transform.localScale.y, 3);
+		Assert.Equal(heights.Count, GameObject.Find("SpawnPositions").transform.childCount);
 	}
 
 	[Fact]
@@ -246,43 +285,35 @@ public class EditorToolsTest
 	static void RegionProjection()
 	{
 		Game.Boot();
-		// A 4x4 region map: the west half is Redgrove (red), the east half Overlook (blue).
-		var map = Resources.Load<Texture2D>("ui/textures/regionmap_editortest");
-		map.Resize(4, 4);
-		for (int x = 0; x < 4; x++)
-		{
-			for (int y = 0; y < 4; y++)
-			{
-				map.SetPixel(x, y, x < 2 ? Color.red : Color.blue);
-			}
-		}
-		map.Apply();
-
-		var zone = new GameObject("ForestZone");
+		// The mountain zone: its region map has Stonegate (red) in the south, Grey Tarn (green) in
+		// the north-west and The Gorge (blue) in the north-east.
+		var zone = new GameObject("MountainZone01");
 		var ground = new GameObject("Ground");
 		ground.transform.parent = zone.transform;
-		ground.transform.position = new Vector3(100, 0, 200);
-		ground.AddComponent<MeshFilter>().sharedMesh = Quad(400);
+		ground.AddComponent<MeshFilter>().sharedMesh = Quad(320);
 		ground.AddComponent<MeshRenderer>();
 		var helper = ((GameObject)Object.Instantiate(Resources.Load("Prefabs/EditorTools/ZoneRegionProjection"))).GetComponent<ZoneRegionProjectionHelper>();
 		helper._zone = zone;
 		EngineHost.Run(1);
 
 		helper.CalculateZoneBounds();
-		var west = Zone.RegionId.Anywhere;
-		var east = Zone.RegionId.Anywhere;
-		var outside = Zone.RegionId.Forest1HighDam;
-		helper.GetRegion(ref west, new Vector3(150, 3, 350));
-		helper.GetRegion(ref east, new Vector3(420, 3, 250));
-		helper.GetRegion(ref outside, new Vector3(-50, 0, 350));
+		var south = Zone.RegionId.Anywhere;
+		var northWest = Zone.RegionId.Anywhere;
+		var northEast = Zone.RegionId.Anywhere;
+		var outside = Zone.RegionId.Mountain1Stonegate;
+		helper.GetRegion(ref south, new Vector3(160, 3, 40));
+		helper.GetRegion(ref northWest, new Vector3(60, 3, 280));
+		helper.GetRegion(ref northEast, new Vector3(300, 3, 280));
+		helper.GetRegion(ref outside, new Vector3(-50, 0, 100));
 
-		Assert.Equal(Zone.RegionId.Forest1Redgrove, west);
-		Assert.Equal(Zone.RegionId.Forest1Overlook, east);
+		Assert.Equal(Zone.RegionId.Mountain1Stonegate, south);
+		Assert.Equal(Zone.RegionId.Mountain1GreyTarn, northWest);
+		Assert.Equal(Zone.RegionId.Mountain1TheGorge, northEast);
 		Assert.Equal(Zone.RegionId.Anywhere, outside);
 		// The projector is centred on the zone and covers it.
 		Projector projector = helper.GetComponentInChildren<Projector>();
-		Assert.Equal(new Vector3(300, 50, 400), projector.transform.position);
-		Assert.Equal(200f, projector.orthographicSize);
+		Assert.Equal(new Vector3(160, 50, 160), projector.transform.position);
+		Assert.Equal(160f, projector.orthographicSize);
 	}
 
 	[Fact]
@@ -307,5 +338,174 @@ public class EditorToolsTest
 		// Posed, not playing.
 		Assert.False(state.enabled);
 		Assert.False(animation.isPlaying);
+	}
+
+	/// <summary>
+	/// Counts the key-frame calls the preview makes on the model, with the clip time they came at.
+	/// </summary>
+	public class HitProbe : MonoBehaviour
+	{
+		public readonly List<float> hits = new List<float>();
+
+		void OnHit()
+		{
+			hits.Add(GetComponent<Animation>()["Swing"].time);
+		}
+	}
+
+	[Fact]
+	public void AnimationPreviewPosesTheClipOnTheModelFrameByFrame()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(PreviewClip));
+	}
+
+	static void PreviewClip()
+	{
+		Game.Boot();
+		var model = new GameObject("Blocker");
+		var animation = model.AddComponent<Animation>();
+		animation.AddClip(new AnimationClip { name = "Swing", length = 0.5f }, "Swing");
+		animation.AddClip(new AnimationClip { name = "Slash", length = 0.25f }, "Slash");
+		var probe = model.AddComponent<HitProbe>();
+		var swing = new NodeSys.AnimNode();
+		swing.AttackClip.itemName = "Swing";
+		swing.KeyFrameEvents.Add(new LzAnimationEvent(6, "Function", "OnHit"));
+
+		// The node editor plays the node's clip and updates the preview on each of its frames: the
+		// clip is posed at 24 frames a second, not played, and the hit fires at its frame.
+		AnimationPreview.PlayAnimation("Swing", model, swing);
+		for (int frame = 0; frame <= 12; frame++)
+		{
+			Assert.True(AnimationPreview.IsPlaying());
+			AnimationPreview.Update();
+			EngineHost.Run(1);
+			Assert.Equal(frame / 24f, animation["Swing"].time, 4);
+			Assert.False(animation.isPlaying);
+		}
+		Assert.False(AnimationPreview.IsPlaying());
+		Assert.Equal(new List<float> { 0.25f }, probe.hits);
+
+		// A sequence poses its clips one after the other.
+		var slash = new NodeSys.AnimNode();
+		slash.AttackClip.itemName = "Slash";
+		var sequence = new List<NodeSys.NodePanel> { swing, slash };
+		AnimationPreview.PlaySequenceOnGameObject(sequence, model);
+		for (int frame = 0; frame <= 12; frame++)
+		{
+			AnimationPreview.Update();
+		}
+		Assert.True(AnimationPreview.IsPlaying(sequence));
+		AnimationPreview.Update();
+		AnimationPreview.Update();
+		Assert.Equal(1 / 24f, animation["Slash"].time, 4);
+		for (int frame = 2; frame <= 6; frame++)
+		{
+			AnimationPreview.Update();
+		}
+		Assert.False(AnimationPreview.IsPlaying());
+	}
+
+	[Fact]
+	public void RegeneratedStatisticsCompileWithTheGamesCalls()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(RegenerateStatistics));
+	}
+
+	static void RegenerateStatistics()
+	{
+		Game.Boot();
+		// The data-point sheet lists the statistics the game keeps, one row each.
+		var rows = new List<string> { "Event\tProperty\tDescription\tType\tMixpanel\tFlurry\tStats" };
+		foreach (System.Type group in typeof(Seltalio.data.StatisticsDataPoints.Statistics).GetNestedTypes())
+		{
+			foreach (PropertyInfo property in group.GetProperties(BindingFlags.Public | BindingFlags.Static))
+			{
+				string type = property.PropertyType == typeof(int) ? "int" : property.PropertyType == typeof(bool) ? "bool" : property.PropertyType == typeof(float) ? "float" : "string";
+				rows.Add(group.Name + "\t" + property.Name + "\tKept by the game\t" + type + "\t1\t0\t1");
+			}
+		}
+		string folder = Path.Combine(Application.dataPath, "Scripts");
+		string generated = Path.Combine(folder, "Seltalio", "data", "StatisticsDataPoints");
+		Directory.CreateDirectory(generated);
+		try
+		{
+			using (var server = new SheetServer(200, string.Join("\n", rows)))
+			{
+				Config.webBaseAddress = server.address;
+				GoogleDataSync.SyncStatisticsDataPoints();
+				RunWhileDownloading(() => File.Exists(Path.Combine(generated, "StatisticsEventRes.cs")));
+			}
+
+			// The game reads and writes the statistics through the classes, as CombatManager does.
+			string calls = @"
+				static class GameCalls
+				{
+					static void StartOfBattle(int potions, bool corrupted, float clock)
+					{
+						Seltalio.data.StatisticsDataPoints.Statistics.Battle.stat_countPotionsAvailable = potions;
+						Seltalio.data.StatisticsDataPoints.Statistics.Battle.stat_activeCorruption = corrupted;
+						Seltalio.data.StatisticsDataPoints.Statistics.Battle.stat_gameclockStartofBattle = clock;
+						Seltalio.data.StatisticsDataPoints.Statistics.Battle.stat_opponentType = ""Blocker"";
+						Seltalio.data.StatisticsDataPoints.Statistics.Battle.stat_countParries_direction_L++;
+						bool won = Seltalio.data.StatisticsDataPoints.Statistics.Battle.stat_Win;
+					}
+				}";
+			var references = ((string)System.AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
+				.Concat(new[] { typeof(StatisticsStorage).Assembly.Location, typeof(GameObject).Assembly.Location })
+				.Select(path => MetadataReference.CreateFromFile(path));
+			var compilation = CSharpCompilation.Create("Regenerated",
+				new[] { CSharpSyntaxTree.ParseText(File.ReadAllText(Path.Combine(generated, "Statistics.cs"))), CSharpSyntaxTree.ParseText(calls) },
+				references, new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+			var errors = compilation.GetDiagnostics().Where(d => d.Severity == DiagnosticSeverity.Error).Select(d => d.ToString()).ToList();
+			Assert.Empty(errors);
+		}
+		finally
+		{
+			Directory.Delete(folder, true);
+		}
+	}
+
+	[Fact]
+	public void DontBuildMeUnderUnity56KeepsItsObjectOutOfTheBuild()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(DontBuild));
+	}
+
+	static void DontBuild()
+	{
+		Game.Boot();
+		Assert.StartsWith("5.6", Application.unityVersion);
+		var helper = new GameObject("LevelDesignHelper");
+		helper.AddComponent<DontBuildMe>();
+		Assert.Equal(HideFlags.DontSaveInBuild, helper.hideFlags);
+		// In play it switches its object off.
+		EngineHost.Run(1);
+		Assert.False(helper.activeSelf);
+	}
+
+	[Fact]
+	public void CubemapBakeMergesTheBackgroundAndTheProbePasses()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(CubemapBake));
+	}
+
+	static void CubemapBake()
+	{
+		Game.Boot();
+		new GameObject("Backdrop").AddComponent<DorteVan.BackgroundCamera>();
+		var probe = new GameObject("Probe").AddComponent<CubemapProbe>();
+		probe.cubemap = new Cubemap(32, TextureFormat.ARGB32, false);
+		var areas = new GameObject("CubemapAreas").AddComponent<CubemapAreas>();
+		areas.TestScene = true;
+
+		// The probe's own pass clears to the background colour; where that is opaque the merge takes
+		// the background pass (which the stand-in renders blank), elsewhere the probe's pass.
+		areas.backgroundColor = new Color(0.2f, 0.4f, 0.6f, 1f);
+		areas.SendMessage("BakeAllProbes");
+		Assert.Equal(Color.clear, probe.cubemap.GetPixel(CubemapFace.PositiveX, 5, 5));
+		areas.backgroundColor = new Color(0.2f, 0.4f, 0.6f, 0.5f);
+		areas.SendMessage("BakeAllProbes");
+		Assert.Equal(areas.backgroundColor, probe.cubemap.GetPixel(CubemapFace.NegativeZ, 5, 5));
+		Assert.Null(GameObject.Find("tempCam"));
 	}
 }

@@ -1,8 +1,8 @@
 // Stand-in for the Unity engine's Camera (UnityEngine): renders nothing, but its projection is real: the
 // world/screen/viewport conversions and rays are computed from the transform and a perspective or orthographic
 // projection over the screen (Screen.width/height) or the target texture. Camera.main is the first enabled camera
-// tagged "MainCamera" on an active object. Render only clears the target to the background colour
-// when clearFlags is SolidColor.
+// tagged "MainCamera" on an active object. Render (and RenderWithShader, whose replacement shader draws nothing
+// either) only clears the target to the background colour when clearFlags is SolidColor.
 using System;
 using System.Collections.Generic;
 
@@ -256,6 +256,11 @@ namespace UnityEngine
 			{
 				current = previous;
 			}
+		}
+
+		public void RenderWithShader(Shader shader, string replacementTag)
+		{
+			Render();
 		}
 
 		public bool RenderToCubemap(Cubemap cubemap)

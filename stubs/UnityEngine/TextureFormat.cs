@@ -8,6 +8,7 @@ namespace UnityEngine
 		RGB24 = 3,
 		RGBA32 = 4,
 		ARGB32 = 5,
-		RGB565 = 7
+		RGB565 = 7,
+		RGBAHalf = 17
 	}
 }
