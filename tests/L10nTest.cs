@@ -82,9 +82,15 @@ public class L10nTest
 	}
 
 	[Fact]
-	public void ADemonsNameTagAndTheDailyDemonNameTheTribeOnce()
+	public void ADemonsNameTagNamesItsTribeOnce()
 	{
-		Isolated.Run(typeof(L10nTest), nameof(DemonNames));
+		Isolated.Run(typeof(L10nTest), nameof(NameTag));
+	}
+
+	[Fact]
+	public void TheDailyDemonsNotificationAndPopupNameItsTribeOnce()
+	{
+		Isolated.Run(typeof(L10nTest), nameof(DailyDemon));
 	}
 
 	static List<string> MissingTerms()
@@ -230,7 +236,30 @@ public class L10nTest
 		return message.GetComponentsInChildren<UILabel>().Select(label => label.text).Where(text => !string.IsNullOrEmpty(text)).ToArray();
 	}
 
-	static void DemonNames()
+	// The time server answers the time given to the request the action makes: frames run until the
+	// game has its reply, for up to 30 real seconds; true when it was a success.
+	static bool Served(DateTime time, Action action)
+	{
+		using (LocalWeb web = new LocalWeb())
+		{
+			web.Answer("/api/v1/time/utcnow", "\"" + time.ToString("s") + "\"");
+			Seltalio.Common.Config.webBaseAddress = web.address;
+			bool? successful = null;
+			Action<bool, DailyQuestServer.ServerReply> replied = (ok, reply) => successful = ok;
+			DailyQuestServer.serverReplied += replied;
+			action();
+			System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+			while (successful == null && clock.Elapsed.TotalSeconds < 30)
+			{
+				EngineHost.Run(1);
+				Thread.Sleep(5);
+			}
+			DailyQuestServer.serverReplied -= replied;
+			return successful == true;
+		}
+	}
+
+	static void NameTag()
 	{
 		Explore.Enter(Explore.FurySpawns, "b51e0a6d-0c4d-4e40-b2b7-fe103e13263d");
 		List<string> missing = MissingTerms();
@@ -239,25 +268,30 @@ public class L10nTest
 		Enemy enemy = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Find(p => p.id == "mz01-e-path").enemy;
 		Explore.Tap(Explore.Centre);
 		Assert.True(EngineHost.RunUntil(() => enemy.enemyController.GetAggroRange().state == AggroRange.ProximityState.FarProximity, 300));
-		Explore.Tap(Explore.Centre);
 		EnemyNameTag tag = UnityEngine.Object.FindObjectsOfType<EnemyNameTag>().First(t => t.CompareTarget(enemy.enemyController.nameTagPivot));
 		string type = enemy.type == EnemyData.EnemyType.ShardKeeper ? "Shard Keeper" : enemy.type.ToString();
 		Assert.Contains("Fury " + type, tag.GetComponentsInChildren<UILabel>(true).Select(label => label.text));
+		Assert.Empty(missing);
+	}
 
+	static void DailyDemon()
+	{
+		// Past the tutorial in the mountains, where no demon comes to fight meanwhile.
+		Explore.Enter();
+		List<string> missing = MissingTerms();
+
+		// The time server answers today, as the arena opens (today counts as won), then tomorrow.
 		DailyQuestManager daily = Hero.questManager.dailyQuestManager;
-		using (LocalWeb web = new LocalWeb())
+		DateTime today = DateTime.UtcNow.Date.AddHours(12);
+		Assert.True(Served(today, () =>
 		{
-			// The time server answers today, as the arena opens (today counts as won), then tomorrow.
-			Seltalio.Common.Config.webBaseAddress = web.address;
-			DateTime today = DateTime.UtcNow.Date.AddHours(12);
-			web.Answer("/api/v1/time/utcnow", "\"" + today.ToString("s") + "\"");
 			FeatureUnlockSystem.UnlockFeature("ba8819da-c9cf-40da-98e9-cda921ddff04");
 			FeatureUnlockSystem.UnlockFeature("22bcfff7-6110-4a69-9fa3-205ba2a8aaa4");
-			Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return daily.currentState == DailyQuestManager.State.Cooldown; }, 2000));
-			web.Answer("/api/v1/time/utcnow", "\"" + today.AddDays(1).ToString("s") + "\"");
-			daily.Sync();
-			Assert.True(EngineHost.RunUntil(() => { Thread.Sleep(5); return daily.currentState == DailyQuestManager.State.Ready; }, 2000));
-		}
+		}));
+		Assert.Equal(DailyQuestManager.State.Cooldown, daily.currentState);
+		Assert.True(Served(today.AddDays(1), daily.Sync));
+		Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+
 		string demon = daily.enemyTribe + " Wanderer";
 		// The daily demon's notification follows the journal's announcement.
 		IconTextNotification notification = null;
