@@ -57,6 +57,12 @@ public class UiTest
 		Isolated.Run(typeof(UiTest), nameof(SettingsLabels));
 	}
 
+	[Fact]
+	public void ARelicFoundInAChestOpensWithThreeTapsAndShowsTheRelic()
+	{
+		Isolated.Run(typeof(UiTest), nameof(RelicChest));
+	}
+
 	static void Popups()
 	{
 		Screens.BootIntoExplore("49806987-7efc-4a00-ad8a-02b9f809dd2d");
@@ -172,6 +178,17 @@ public class UiTest
 		MainQuestPopup questPopup = Assert.IsType<MainQuestPopup>(UIController.instance.GetTopmostPopup());
 		Assert.Equal(quest.title, Label(questPopup, "SubTitle"));
 		Assert.Equal(quest.currentObjective.objectivePresentation.GetTitle(), Label(questPopup, "Objective/Description"));
+
+		// The quest ends while its popup is open: the loot goes through and the next quest starts.
+		Enemy skulk = new Enemy { corruptionState = 1, tribe = EnemyData.Tribe.Skulk, type = EnemyData.EnemyType.Wanderer,
+			difficulty = EnemyData.Difficulty.Easy, location = new Location(Zone.ZoneId.Forest1, Zone.RegionId.Forest1Overlook) };
+		for (int i = 0; i < 3; i++)
+		{
+			QuestManager.FireQuestEvent(new EnemyQuestEventArgs(skulk, EnemyQuestEventArgs.EnemyQuestEventAction.Kill));
+			EngineHost.Run(5);
+		}
+		QuestManager.FireQuestEvent(new NPCQuestEventArgs(Location.anywhere, NPCQuestEventArgs.NPCQuestEventAction.Talk));
+		Assert.True(Story.TapThroughLoot(() => Hero.questManager.mainQuest != quest && UIController.instance.GetTopmostPopup() == questPopup));
 		UICamera.SimulateClick(questPopup.transform.Find("_PaperBackgroundModule/CloseButton").gameObject);
 		EngineHost.Run(5);
 		Assert.Same(journal, UIController.instance.GetTopmostPopup());
@@ -318,6 +335,35 @@ public class UiTest
 		EngineHost.Run(5);
 		Assert.Null(UIController.instance.GetTopmostPopup());
 		Assert.Empty(errors);
+	}
+
+	static void RelicChest()
+	{
+		Screens.BootIntoExplore();
+		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController", "ChestTriggerUI");
+		List<string> placeholders = Placeholders();
+		// As a main quest hands out its relic while relic keys are held.
+		RelicReward relic = new RelicReward(GuardianData.datasource.guardians[0].id, Relic.Piece.Torso) { isInChest = true, descriptionOverride = "Find the Relic Keys" };
+		bool looted = false;
+		Hero.lootManager.LootItems(new List<Loot> { new Loot(relic, Loot.Importance.Major, Loot.Kind.Generic) }, () => looted = true);
+		CelebrationRelicModule module = null;
+		Assert.True(EngineHost.RunUntil(() => (module = Object.FindObjectOfType<CelebrationRelicModule>()) != null, 300));
+		Assert.Equal("Find the Relic Keys", Label(module, "ChestLabels/Info/Text"));
+		EngineHost.Run(60);
+
+		// Each tap sends a key into the chest; after the third it opens and the relic rises.
+		for (int i = 0; i < 3; i++)
+		{
+			Explore.Tap(Explore.Centre);
+			EngineHost.Run(10);
+		}
+		UIPanel labels = module.transform.Find("Labels").GetComponent<UIPanel>();
+		Assert.True(EngineHost.RunUntil(() => labels.alpha >= 1f, 600));
+		Assert.Equal(relic.displayName, Label(module, "Labels/Title"));
+		Assert.True(Story.TapThroughLoot(() => looted));
+		Assert.Equal(Relic.Piece.Torso, Hero.inventory.relic.piece);
+		Assert.Empty(errors);
+		Assert.Empty(placeholders);
 	}
 
 	static string Label(Component view, string path)
