@@ -443,7 +443,7 @@ public static class TutorialManager
 				// When there is no nemesis yet, the combat tutorial is activated only so its
 				// objective spawns the tutorial nemesis, which is then parked idle and inert at
 				// the step's location.
-				if (NemesisData.GetNemesis() == null)
+				if (NemesisData.GetNemesis(false) == null)
 				{
 					combatTutorial.Activate();
 					combatTutorial.currentObjective.MakeObjectiveTargetsAvailable();
@@ -464,7 +464,7 @@ public static class TutorialManager
 			case TutorialId.DailyDemon:
 				Hero.levelStartPlacement = Hero.LevelStartPlacement.RESPAWN_POSITION;
 
-				if (NemesisData.GetNemesis() == null)
+				if (NemesisData.GetNemesis(false) == null)
 				{
 					combatTutorial.Activate();
 					combatTutorial.currentObjective.MakeObjectiveTargetsAvailable();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DorteVan.Utility;
 using Seltalio.UI;
 using UnityEngine;
 using ZoneSystem.Spawn;
@@ -11,8 +10,6 @@ namespace Seltalio.data
 	/// </summary>
 	public static class EnemyFactory
 	{
-		private const string ENEMY_PREFAB_PREFIX = "Enemy";
-
 		private static EnemyThemeData _enemyThemeData;
 
 		/// <summary>
@@ -112,12 +109,13 @@ namespace Seltalio.data
 		}
 
 		/// <summary>
-		/// Instantiates the prefab of the enemy's type at its spawn point, under the enemy spawn
-		/// root, with an EnemyController and the enemy's variation applied.
+		/// Instantiates the character package's prefab for the enemy (by unique id, else by type
+		/// and tribe) at its spawn point, under the enemy spawn root, with an EnemyController and
+		/// the enemy's variation applied.
 		/// </summary>
 		public static GameObject CreateEnemyGameObject(Enemy enemy)
 		{
-			string path = OftenUsedObjectsCache.RES_PATH_ENEMY + "/" + ENEMY_PREFAB_PREFIX + enemy.type;
+			string path = CharacterPackage.package.GetCharacter(enemy.type, enemy.tribe, enemy.uniqueID).projectPath.Replace("Assets/Resources/", string.Empty).Replace(".prefab", string.Empty);
 			GameObject enemyGo = SpawnPrefab(path, enemy.spawnPoint, EnemySpawnManager.enemySpawnPointRoot);
 
 			EnemyController controller = enemyGo.GetComponent<EnemyController>();
