@@ -89,9 +89,10 @@ public class SurveyManager
             {
                 if (!surveySettings.canTriggerPotionSurvey)
                 {
-                    // Same three-step cycle as losses. The survey is only armed if the potion is
-                    // used while in the menu, but the counter advances regardless.
-                    if (surveySettings.currentPotionSurveyInterval == 0 && GameController.gameStateManager.currentState == GameState.Menu)
+                    // Same three-step cycle as losses. The survey (ExplorePotion) is only armed if
+                    // the potion is drunk while exploring, from the potion menu, not in a fight, but
+                    // the counter advances regardless.
+                    if (surveySettings.currentPotionSurveyInterval == 0 && GameController.gameStateManager.currentState == GameState.Explore)
                     {
                         surveySettings.canTriggerPotionSurvey = true;
                     }
@@ -105,7 +106,42 @@ public class SurveyManager
         }
     }
 
+    /// <summary>
+    /// Shows the survey of that id when Initialize's handlers have armed it, and disarms it, so
+    /// each arming shows one survey.
+    /// </summary>
     public void ShowSurvey(SurveyManager.SurveyId surveyId)
     {
+        switch (surveyId)
+        {
+            case SurveyId.ExplorePotion:
+                if (surveySettings.canTriggerPotionSurvey)
+                {
+                    surveySettings.canTriggerPotionSurvey = false;
+                    UIController.instance.CreatePopup<PotionSurvey>();
+                }
+                break;
+            case SurveyId.LoseCombat:
+                if (surveySettings.canTriggerDyingSurvey)
+                {
+                    surveySettings.canTriggerDyingSurvey = false;
+                    UIController.instance.CreatePopup<DyingSurvey>();
+                }
+                break;
+            case SurveyId.WinCombat:
+                if (surveySettings.canTriggerBattleSurvey)
+                {
+                    surveySettings.canTriggerBattleSurvey = false;
+                    UIController.instance.CreatePopup<BattleSurvey>();
+                }
+                break;
+            case SurveyId.ReliQuest:
+                if (surveySettings.canTriggerRelicQuestSurvey)
+                {
+                    surveySettings.canTriggerRelicQuestSurvey = false;
+                    UIController.instance.CreatePopup<RelicQuestSurvey>();
+                }
+                break;
+        }
     }
 }
