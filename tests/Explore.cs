@@ -1,3 +1,4 @@
+using System;
 using Seltalio.data;
 using UnityEngine;
 
@@ -84,6 +85,58 @@ public static class Explore
 		hero.position = position + away * distance;
 		hero.forward = -away;
 		EngineHost.Run(5);
+	}
+
+	/// <summary>
+	/// Runs the hero to the spot as a player does: a tap starts the run and drags steer it; a tap
+	/// stops it there. Frames in another state than exploring (a cutscene, a fight) only pass.
+	/// With a condition, the hero waits at the spot until it holds. False when the frames run out.
+	/// </summary>
+	public static bool RunTo(Vector3 spot, float within, int maxFrames, Func<bool> until = null)
+	{
+		Transform hero = Hero.ingameModel.transform;
+		for (int frame = 0; frame < maxFrames; frame += 5)
+		{
+			if (until != null && until())
+			{
+				return true;
+			}
+			Vector3 to = spot - hero.position;
+			to.y = 0f;
+			if (GameController.gameStateManager.currentState == GameState.Explore && PlayerStatus.GetInstance().Status != StatusEnum.Cinematic)
+			{
+				bool running = PlayerStatus.GetInstance().Status == StatusEnum.Moving;
+				Vector3 heading = hero.forward;
+				heading.y = 0f;
+				float angle = Vector3.Angle(heading, to) * Mathf.Sign(Vector3.Cross(heading, to).y);
+				if (to.magnitude < within)
+				{
+					if (running)
+					{
+						Tap(Centre);
+					}
+					if (until == null)
+					{
+						return true;
+					}
+				}
+				else if (!running)
+				{
+					Tap(Centre);
+				}
+				else if (Mathf.Abs(angle) > 6f)
+				{
+					Press(Centre);
+					for (int i = 1; i <= 4; i++)
+					{
+						Move(Centre + new Vector2(Mathf.Clamp(angle, -60f, 60f) * i, 0));
+					}
+					Release();
+				}
+			}
+			EngineHost.Run(5);
+		}
+		return false;
 	}
 
 	// A finger put down where no widget is: the engine reports the touch, NGUI passes the press to its fall-through object.

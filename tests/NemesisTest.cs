@@ -23,8 +23,10 @@ public class NemesisTest
 		Game.Boot();
 		List<string> exceptions = Story.CollectExceptions();
 		// The game saved on this device stopped at the tutorial's Running step, after Xariel had
-		// beaten the hero in the crater; it is continued through the title's Begin.
+		// beaten the hero in the crater (the lost duel's unlocks are saved with it); it is continued
+		// through the title's Begin.
 		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.Running;
+		FeatureUnlockSystem.UnlockFeature("a741d8b5-f50c-4e08-9767-6b8854052dcd");
 		Hero.UpdateProfile();
 		Hero.LoadProfile(PlayerProfile.LOCAL_SAVE_NAME);
 		Hero.Restore();

@@ -1,38 +1,172 @@
+using System;
 using System.Collections.Generic;
+using System.Linq;
+using DorteVan;
 using Seltalio.data;
+using Seltalio.data.strings;
+using Seltalio.UI;
 using UnityEngine;
 using Xunit;
 
 public class TutorialTest
 {
 	[Fact]
-	public void DeliveringTheFirstRelicEndsTheTutorialAndStartsTheMainQuest()
+	public void BeginPlaysTheTutorialFromTheFirstDuelIntoTheTower()
+	{
+		Isolated.Run(typeof(TutorialTest), nameof(NewGame));
+	}
+
+	[Fact]
+	public void TheGuideHandsOverTheFirstRelicAndDeliveringItEndsTheTutorial()
 	{
 		Isolated.Run(typeof(TutorialTest), nameof(FinishTutorial));
+	}
+
+	static string[] Hint()
+	{
+		return UnityEngine.Object.FindObjectOfType<TutorialMessageModule>().GetComponentsInChildren<UILabel>(true).Select(label => label.text).ToArray();
+	}
+
+	static bool Exploring()
+	{
+		return GameController.gameStateManager.currentState == GameState.Explore && PlayerStatus.GetInstance().Status != StatusEnum.Cinematic;
+	}
+
+	// Blocks each blow the enemy opens a parry window for and strikes between the blows.
+	static void Fight(Func<bool> over)
+	{
+		CombatAction combat = CombatAction.GetInstance();
+		for (int i = 0; i < 80 && !over(); i++)
+		{
+			if (EngineHost.RunUntil(() => over() || (combat.GetParryWindowOpened() && combat._CurOpponent.GetCurrentAttack() != null), 60))
+			{
+				if (over())
+				{
+					return;
+				}
+				Duel.Swipe(Duel.Counter(combat._CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry()));
+			}
+			else
+			{
+				Duel.SwipeAttack();
+			}
+			EngineHost.Run(10);
+		}
+	}
+
+	static void NewGame()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		Screens.Begin();
+
+		// Xariel steps up to the hero at the crater and the first duel begins.
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 120));
+		Assert.Equal(TutorialManager.TutorialId.Combat, TutorialManager.currentTutorial.tutorialId);
+		GameObject xariel = NemesisData.GetNemesis(false);
+		Assert.Same(xariel, CombatAction.GetInstance().Enemy);
+		Assert.NotNull(xariel.GetComponent<NemesisController>());
+
+		// Its first blow shows the arrow to block along and the count of blocks to make.
+		CombatAction combat = CombatAction.GetInstance();
+		Assert.True(EngineHost.RunUntil(() => combat.GetParryWindowOpened(), 600));
+		Transform arrows = UIController.instance.GetTopScreen().transform.Find("Tutorial");
+		Assert.True(arrows.Find("ParryLeft").gameObject.activeSelf);
+		Assert.Contains(TutorialManager.currentTutorial.currentObjective.objectivePresentation.GetTitle(), Hint());
+		Assert.Contains("0/2", Hint());
+
+		// Blocking and striking take the duel through its steps; Xariel wins it all the same, as
+		// the cutscene of the lost duel shows.
+		Fight(() => GameController.gameStateManager.currentState == GameState.Cinematic);
+		Assert.Equal(TutorialManager.TutorialId.Combat, TutorialManager.currentTutorial.tutorialId);
+		Assert.True(TutorialManager.currentTutorial.isComplete);
+		Assert.True(EngineHost.RunUntil(() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.Running && Exploring(), 600));
+		Assert.Equal(TutorialManager.TutorialId.Running, TutorialManager.currentTutorial.tutorialId);
+		Assert.Equal(new Vector3(251.267f, 12.252f, 92.618f), Hero.ingameModel.transform.position);
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.RunTutorialTitle), Hint());
+
+		// The hero runs after Xariel, who stops to duel a demon in the arena ahead.
+		NemesisController controller = xariel.GetComponent<NemesisController>();
+		Assert.Equal(NemesisController.State.FOLLOWING_PATH, controller.state);
+		EngineHost.Run(10);
+		Explore.Tap(Explore.Centre);
+		Assert.True(EngineHost.RunUntil(() => !xariel.activeSelf, 300));
+		Assert.True(EngineHost.RunUntil(() => xariel.activeSelf && Exploring(), 900));
+
+		// Down from the crater to the Fall, the arena shows the demon to defeat.
+		Assert.True(Explore.RunTo(new Vector3(205, 12.252f, 110), 4, 1500));
+		Assert.True(Explore.RunTo(new Vector3(30, 0, 110), 2, 3000,
+			() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.DailyDemon && Exploring()));
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.DefeatDemonTutorialTitle), Hint());
+		Assert.InRange(Vector3.Distance(new Vector3(20, 0, 100), Hero.ingameModel.transform.position), 0f, 0.1f);
+		Assert.True(Explore.RunTo(new Vector3(0, 0, 80), 2, 1500, () => GameController.gameStateManager.currentState == GameState.Combat));
+		Fight(() => CombatManager.currentEnemyLife <= 0);
+		Assert.True(Story.TapThroughLoot(() => Exploring() && UIController.instance.GetTopScreenType() == typeof(ExploreScreen)));
+
+		// Xariel waits before the tower; reaching it sends the hero on, and it flees into the tower.
+		Assert.True(Explore.RunTo(new Vector3(100, 4, 166), 2, 3000,
+			() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.RunToTheTower));
+		Assert.True(Story.TapThroughLoot(Exploring));
+		Assert.True(Explore.RunTo(new Vector3(86, 4, 163), 2, 1500, () => GameController.gameStateManager.currentState == GameState.Cinematic));
+		Assert.True(EngineHost.RunUntil(Exploring, 600));
+		Assert.Equal(TutorialManager.TutorialId.EnterInnerSanctumPortal, TutorialManager.currentTutorial.tutorialId);
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.EnterTowerTitle), Hint());
+
+		// The portal it opened takes the hero into the Inner Sanctum, to find the throne room.
+		Assert.True(Explore.RunTo(new Vector3(78, 4, 162), 1, 1500, () => GameController.world.currentZone.zoneId == Zone.ZoneId.InnerSanctum));
+		Assert.True(EngineHost.RunUntil(() => SceneLoader.instance.currentState == SceneLoader.State.IDLE && Exploring(), 600));
+		Assert.Equal(TutorialManager.TutorialId.EnterThroneRoom, Hero.playerProfile.currentTutorialId);
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.GoToThroneDoorTitle), Hint());
+		Assert.Empty(exceptions);
 	}
 
 	static void FinishTutorial()
 	{
 		Game.Boot();
 		List<string> exceptions = Story.CollectExceptions();
+		// The game saved on this device stopped in the Inner Sanctum with the three relic keys
+		// found: the guide waits there with the first relic.
+		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
+		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.NpcRelicTalk;
+		Hero.UpdateProfile();
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
+		Hero.Restore();
+		Screens.Begin();
+		Assert.Equal(Zone.ZoneId.InnerSanctum, GameController.world.currentZone.zoneId);
+		NpcController guide = NPCData.GetNpc().GetComponent<NpcController>();
+		Assert.Equal(NpcController.State.IDLE_STANDING, guide.GetState());
 
-		// The relic the guide hands over at the end of the tutorial.
-		Hero.lootManager.LootItems(new List<Loot> { new Loot(new RelicReward("Arden", Relic.Piece.Torso), Loot.Importance.Major, Loot.Kind.Generic) });
-		Assert.True(Story.TapThroughLoot(() => Hero.inventory.relic != null));
-
-		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.PlaceRelicPiece;
-		TutorialManager.StartTutorial(TutorialManager.TutorialId.PlaceRelicPiece);
-		TutorialManager.ShowTutorialMesages();
-		EngineHost.Run(10);
+		// The hero walks up to the guide, who turns to talk; its last line hands over the relic,
+		// in a chest that three taps open.
+		Assert.True(Explore.RunTo(guide.transform.position, 1, 600, () => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen)));
+		Transform trap = UnityEngine.Object.FindObjectOfType<NpcDialogScreen>().transform.Find("InputTrap");
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			if (trap.gameObject.activeInHierarchy)
+			{
+				UICamera.SimulateClick(trap.gameObject);
+			}
+			return UnityEngine.Object.FindObjectOfType<CelebrationRelicModule>() != null;
+		}, 600));
+		EngineHost.Run(60);
+		for (int i = 0; i < 3; i++)
+		{
+			Explore.Tap(Explore.Centre);
+			EngineHost.Run(10);
+		}
+		Assert.True(Story.TapThroughLoot(() => Hero.inventory.relic != null && Exploring()));
 		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, TutorialManager.currentTutorial.tutorialId);
+		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, Hero.playerProfile.currentTutorialId);
+		Assert.Equal(GuardianGUID.InnerSanctumRoom1_skeleton0, Hero.inventory.relic.skeletonId);
 		Assert.False(Hero.playerProfile.isTutorialOver);
 
-		Hero.DeliverRelic("Arden");
+		// The relic goes to its throne (which the engine scene holds).
+		Hero.DeliverRelic(GuardianGUID.InnerSanctumRoom1_skeleton0);
 		Assert.True(EngineHost.RunUntil(() => Hero.playerProfile.isTutorialOver, 600));
 
 		Assert.True(TutorialManager.IsTutorialCompleted(TutorialManager.TutorialId.PlaceRelicPiece));
 		Assert.False(TutorialManager.tutorialsOn);
-		Assert.Contains(Relic.Piece.Torso, GuardianData.datasource.Find("Arden").skeletonPieces);
+		Assert.Contains(Relic.Piece.Torso, GuardianData.datasource.Find(GuardianGUID.InnerSanctumRoom1_skeleton0).skeletonPieces);
 		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("b51e0a6d-0c4d-4e40-b2b7-fe103e13263d"));
 		Assert.Empty(exceptions);
