@@ -15,6 +15,47 @@ public class NpcDialogTest
 		EngineHost.Run(1);
 	}
 
+	// The game on this device is past the tutorial and was left in the Inner Sanctum, where the
+	// guide keeps its camp.
+	static GameObject EnterInnerSanctum()
+	{
+		Game.Boot();
+		Hero.playerProfile.isTutorialOver = true;
+		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
+		Hero.Restore();
+		Screens.Begin();
+		return NPCData.GetNpc();
+	}
+
+	[Fact]
+	public void TheGuideGoesAboutItsCampAndTalksWhenTheHeroComesUp()
+	{
+		Isolated.Run(typeof(NpcDialogTest), nameof(GuideAtCamp));
+	}
+
+	static void GuideAtCamp()
+	{
+		GameObject guide = EnterInnerSanctum();
+		List<string> exceptions = Story.CollectExceptions();
+		NpcController controller = guide.GetComponent<NpcController>();
+		Assert.NotNull(controller);
+		Assert.True(EngineHost.RunUntil(() => controller.GetState() == NpcController.State.BUSY_IN_CAMP, 300));
+
+		// The hero runs up the stairs to the camp; the guide turns to him and talks.
+		Assert.True(Explore.RunTo(guide.transform.position, 1, 1500, () => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen)));
+		Assert.InRange(Vector3.Distance(guide.transform.position, Hero.ingameModel.transform.position), 0f, 3f);
+		Assert.Equal(GameState.Cinematic, GameController.gameStateManager.currentState);
+		Tap();
+		Assert.Contains("Rest here while you can.", Story.DialogLabel().text);
+		Tap();
+		EngineHost.Run(200);
+		Tap();
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+		Assert.Empty(exceptions);
+	}
+
 	[Fact]
 	public void TalkingToTheGuideTypesEachSectionAndFiresATalkEvent()
 	{
@@ -77,10 +118,7 @@ public class NpcDialogTest
 
 	static void CameraCut()
 	{
-		Explore.Enter();
-		Hero.playerProfile.isTutorialOver = true;
-		GameObject guide = new GameObject("Guide");
-		guide.transform.position = new Vector3(10, 0, 5);
+		GameObject guide = EnterInnerSanctum();
 		bool finished = false;
 
 		// The guide's quest talk, framed by the dialog cutscene anchored at the guide.
