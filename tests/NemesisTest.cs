@@ -3,6 +3,7 @@ using Cinematics;
 using Seltalio.data;
 using UnityEngine;
 using Xunit;
+using ZoneSystem.Spawn;
 
 public class NemesisTest
 {
@@ -16,6 +17,39 @@ public class NemesisTest
 	public void PastTheTutorialNoDuelIsStaged()
 	{
 		Isolated.Run(typeof(NemesisTest), nameof(NoDuelPastTutorial));
+	}
+
+	[Fact]
+	public void AStoryNemesisFightsInItsOwnBodyAndSlipsAwayWhenBeaten()
+	{
+		Isolated.Run(typeof(NemesisTest), nameof(StoryNemesis));
+	}
+
+	static void StoryNemesis()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Story.CollectExceptions();
+		// The game on this device is at the first act's quests.
+		Hero.questManager.ActivateNextMainQuest();
+
+		// Xariel, corrupted once, comes at the hero as the story sends it: in its own body, with
+		// its own attacks.
+		Enemy xariel = EnemySpawnManager.SpawnEnemyAtPos(Hero.ingameModel.transform.position + new Vector3(0, 0, 6), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, Hero.level, EnemyData.Difficulty.Easy, EnemyData.UniqueEnemyIdentifier.NemesisCorruptedState1);
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 120));
+		Assert.NotNull(xariel.enemyGo.GetComponent<NemesisController>());
+		Assert.True(Duel.ParryNextAttack());
+
+		// Beaten, it does not die: it slips away after its cutscene and the hero loots.
+		Duel.KillCurrentEnemy();
+		Assert.True(Story.TapThroughLoot(() => GameController.gameStateManager.currentState == GameState.Explore));
+		Assert.False(xariel.enemyGo.activeSelf);
+
+		// At the veil, the rift's last foe is Xariel in its third state, in the same body.
+		Enemy veiled = EnemySpawnManager.SpawnEnemyAtPos(Hero.ingameModel.transform.position + new Vector3(0, 0, 6), EnemyData.EnemyType.None, EnemyData.Tribe.None, Hero.level, EnemyData.Difficulty.Easy, EnemyData.UniqueEnemyIdentifier.NemesisCorruptedState3);
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 120));
+		Assert.NotNull(veiled.enemyGo.GetComponent<NemesisController>());
+		Assert.True(Duel.ParryNextAttack());
+		Assert.Empty(exceptions);
 	}
 
 	static void TutorialDuel()
