@@ -34,7 +34,8 @@ namespace ZoneSystem.Spawn
 		/// </summary>
 		private void CleanDailyEnemies()
 		{
-			foreach (EnemySpawnPoint spawnPoint in spawnPoints)
+			// A copy: a despawn may refill the zone, which shuffles this list.
+			foreach (EnemySpawnPoint spawnPoint in spawnPoints.ToArray())
 			{
 				if (spawnPoint.isDailySpawnPoint)
 				{
