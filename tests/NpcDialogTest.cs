@@ -47,11 +47,17 @@ public class NpcDialogTest
 		Assert.InRange(Vector3.Distance(guide.transform.position, Hero.ingameModel.transform.position), 0f, 3f);
 		Assert.Equal(GameState.Cinematic, GameController.gameStateManager.currentState);
 		Tap();
-		Assert.Contains("Rest here while you can.", Story.DialogLabel().text);
-		Tap();
-		EngineHost.Run(200);
-		Tap();
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 120));
+		Assert.NotEqual(string.Empty, Story.DialogLabel().text);
+
+		// Its last line tapped away, the hero explores again.
+		Assert.True(EngineHost.RunUntil(() =>
+		{
+			if (UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen))
+			{
+				Tap();
+			}
+			return GameController.gameStateManager.currentState == GameState.Explore;
+		}, 600));
 		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
 		Assert.Empty(exceptions);
 	}

@@ -60,7 +60,9 @@ public class TutorialTest
 		List<string> exceptions = Story.CollectExceptions();
 		Screens.Begin();
 
-		// Xariel steps up to the hero at the crater and the first duel begins.
+		// A few steps into the crater, Xariel faces the hero and the first duel begins.
+		EngineHost.Run(30);
+		Explore.Tap(Explore.Centre);
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 120));
 		Assert.Equal(TutorialManager.TutorialId.Combat, TutorialManager.currentTutorial.tutorialId);
 		GameObject xariel = NemesisData.GetNemesis(false);
