@@ -18,7 +18,7 @@ public class MainQuestTest
 		// Loaded from the quest files that Data/QuestLoadingSettings lists.
 		Assert.Equal(2, QuestData.mainQuestCount);
 		Assert.NotNull(QuestData.FindMainQuestChapter(QuestData.mainQuests[0]));
-		Assert.Contains(TutorialManager.tutorials, t => t.isStartingQuest && t.tutorialId == TutorialManager.TutorialId.None);
+		Assert.Contains(TutorialManager.tutorials, t => t.isStartingQuest && t.tutorialId == TutorialManager.TutorialId.Combat);
 
 		Assert.True(Hero.questManager.ActivateNextMainQuest());
 		MainQuest quest = Hero.questManager.mainQuest;
