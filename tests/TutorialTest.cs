@@ -83,7 +83,6 @@ public class TutorialTest
 		Assert.Equal(TutorialManager.TutorialId.Combat, TutorialManager.currentTutorial.tutorialId);
 		Assert.True(TutorialManager.currentTutorial.isComplete);
 		Assert.True(EngineHost.RunUntil(() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.Running && Exploring(), 600));
-		Assert.Equal(TutorialManager.TutorialId.Running, TutorialManager.currentTutorial.tutorialId);
 		Assert.Equal(new Vector3(251.267f, 12.252f, 92.618f), Hero.ingameModel.transform.position);
 		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.RunTutorialTitle), Hint());
 
@@ -114,7 +113,8 @@ public class TutorialTest
 		Assert.Equal(TutorialManager.TutorialId.EnterInnerSanctumPortal, TutorialManager.currentTutorial.tutorialId);
 		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.EnterTowerTitle), Hint());
 
-		// The portal it opened takes the hero into the Inner Sanctum, to find the throne room.
+		// The portal, open since the demon's defeat, takes the hero into the Inner Sanctum, to find
+		// the throne room.
 		Assert.True(Explore.RunTo(new Vector3(78, 4, 162), 1, 1500, () => GameController.world.currentZone.zoneId == Zone.ZoneId.InnerSanctum));
 		Assert.True(EngineHost.RunUntil(() => SceneLoader.instance.currentState == SceneLoader.State.IDLE && Exploring(), 600));
 		Assert.Equal(TutorialManager.TutorialId.EnterThroneRoom, Hero.playerProfile.currentTutorialId);
