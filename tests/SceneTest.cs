@@ -3,6 +3,7 @@ using DorteVan;
 using Seltalio.data;
 using Seltalio.data.strings;
 using Seltalio.UI;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -43,5 +44,42 @@ public class SceneTest
 		Assert.Equal(1, levelsStarted);
 		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
 		Assert.Null(GameObject.Find("SwampGate"));
+	}
+
+	[Fact]
+	public void TheFirstVisitToAnUnlockedZoneFliesTheCameraOverItAndGivesItBack()
+	{
+		Isolated.Run(typeof(SceneTest), nameof(ZoneIntroFlight));
+	}
+
+	static void ZoneIntroFlight()
+	{
+		Explore.Enter("76675328-3cec-4b53-94df-8e53ea7e1145");
+		List<string> warnings = new List<string>();
+		Application.logMessageReceived += (condition, stack, type) => { if (type == LogType.Warning) warnings.Add(condition); };
+
+		LevelLoader loader = new GameObject("ForestGate").AddComponent<LevelLoader>();
+		loader.levelName = "ForestZone01";
+		loader.destinationType = Hero.LevelStartPlacement.DEFAULT_ZONE_CONNECTOR;
+		loader.Execute();
+		Assert.True(EngineHost.RunUntil(() => ZoneFlight.IsFlying(), 120));
+
+		// The camera flies in over the forest's start point, which the flight's path is placed at.
+		EngineHost.Run(30);
+		Vector3 camera = GameCamera.gameObject.transform.position;
+		Assert.Equal(GameState.Cinematic, GameController.gameStateManager.currentState);
+		Assert.False(LiMov2.GetInstance().enabled);
+		Assert.Equal(15f, camera.x, 2);
+		Assert.InRange(camera.z, -210f, -160f);
+		EngineHost.Run(30);
+		Assert.True(GameCamera.gameObject.transform.position.z > camera.z);
+
+		Assert.True(EngineHost.RunUntil(() => !ZoneFlight.IsFlying(), 200));
+		EngineHost.Run(2);
+		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
+		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+		Assert.True(LiMov2.GetInstance().enabled);
+		Assert.Null(GameObject.Find("ZoneFlightObject"));
+		Assert.DoesNotContain(warnings, w => w.Contains("ZoneFlight"));
 	}
 }
