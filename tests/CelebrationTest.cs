@@ -25,28 +25,11 @@ public class CelebrationTest
 		Isolated.Run(typeof(CelebrationTest), nameof(Victory));
 	}
 
-	/// <summary>
-	/// Stands still until the blocker has beaten the hero, then taps the defeat emblem away.
-	/// </summary>
-	static void LoseAndTapThroughTheDefeat()
-	{
-		bool lost = false;
-		CombatManager.onLoseCombat += () => lost = true;
-		Duel.MeetBlocker();
-		Assert.True(EngineHost.RunUntil(() => lost, 3000));
-
-		CelebrationDefeatItemModule defeat = null;
-		Assert.True(EngineHost.RunUntil(() => (defeat = Object.FindObjectOfType<CelebrationDefeatItemModule>()) != null, 300));
-		EngineHost.Run(60);
-		UICamera.SimulateClick(defeat.transform.Find("InputTrap").gameObject);
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
-	}
-
 	static void DefeatThenHealByVideo()
 	{
 		Duel.EnterWorld();
 		List<string> exceptions = Duel.CollectCombatExceptions();
-		LoseAndTapThroughTheDefeat();
+		Duel.LoseToBlocker();
 
 		HealAfterDeathPopup heal = null;
 		Assert.True(EngineHost.RunUntil(() => (heal = Object.FindObjectOfType<HealAfterDeathPopup>()) != null, 120));
@@ -65,7 +48,7 @@ public class CelebrationTest
 	{
 		Duel.EnterWorld();
 		Hero.playerProfile.isTutorialOver = false;
-		LoseAndTapThroughTheDefeat();
+		Duel.LoseToBlocker();
 		EngineHost.Run(120);
 		Assert.Null(Object.FindObjectOfType<HealAfterDeathPopup>());
 	}

@@ -115,19 +115,12 @@ public class CombatTest
 	{
 		Duel.EnterWorld();
 		List<string> exceptions = Duel.CollectCombatExceptions();
-		bool lost = false;
-		CombatManager.onLoseCombat += () => lost = true;
 		// The hero runs off from where he respawns, and stands still where the blocker beats him.
 		Explore.Tap(Explore.Centre);
 		EngineHost.Run(90);
 		Explore.Tap(Explore.Centre);
 		EngineHost.Run(10);
-		Duel.MeetBlocker();
-		Assert.True(EngineHost.RunUntil(() => lost, 3000));
-		CelebrationDefeatItemModule defeat = null;
-		Assert.True(EngineHost.RunUntil(() => (defeat = Object.FindObjectOfType<CelebrationDefeatItemModule>()) != null, 300));
-		EngineHost.Run(60);
-		UICamera.SimulateClick(defeat.transform.Find("InputTrap").gameObject);
+		Duel.LoseToBlocker();
 		HealAfterDeathPopup heal = null;
 		Assert.True(EngineHost.RunUntil(() => (heal = Object.FindObjectOfType<HealAfterDeathPopup>()) != null, 300));
 		UICamera.SimulateClick(heal.transform.Find("Content/WatchVideoButton").gameObject);

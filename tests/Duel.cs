@@ -48,6 +48,24 @@ public static class Duel
 	}
 
 	/// <summary>
+	/// Stands still until a blocker has beaten the hero, then taps the defeat emblem away, which
+	/// goes back to exploring.
+	/// </summary>
+	public static void LoseToBlocker()
+	{
+		bool lost = false;
+		CombatManager.onLoseCombat += () => lost = true;
+		MeetBlocker();
+		Assert.True(EngineHost.RunUntil(() => lost, 3000));
+
+		CelebrationDefeatItemModule defeat = null;
+		Assert.True(EngineHost.RunUntil(() => (defeat = UnityEngine.Object.FindObjectOfType<CelebrationDefeatItemModule>()) != null, 300));
+		EngineHost.Run(60);
+		UICamera.SimulateClick(defeat.transform.Find("InputTrap").gameObject);
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
+	}
+
+	/// <summary>
 	/// A finger on the screen, outside the buttons, moving 300 pixels in the direction.
 	/// </summary>
 	public static void Swipe(Vector2 direction)

@@ -24,7 +24,7 @@ public class SurveyTest
 	{
 		Duel.EnterWorld();
 		List<string> errors = Screens.ErrorsFrom("Survey", "Seltalio.UI", "UIController");
-		LoseAFight();
+		Duel.LoseToBlocker();
 		global::DyingSurvey survey = null;
 		Assert.True(EngineHost.RunUntil(() => (survey = Object.FindObjectOfType<global::DyingSurvey>()) != null, 300));
 		Assert.Same(survey, UIController.instance.GetTopmostPopup());
@@ -53,18 +53,6 @@ public class SurveyTest
 		Assert.Same(potions, UIController.instance.GetTopmostPopup());
 		Assert.False(Hero.playerProfile.surveySettings.canTriggerPotionSurvey);
 		Assert.Empty(errors);
-	}
-
-	static void LoseAFight()
-	{
-		bool lost = false;
-		CombatManager.onLoseCombat += () => lost = true;
-		Duel.MeetBlocker();
-		Assert.True(EngineHost.RunUntil(() => lost, 3000));
-		CelebrationDefeatItemModule defeat = null;
-		Assert.True(EngineHost.RunUntil(() => (defeat = Object.FindObjectOfType<CelebrationDefeatItemModule>()) != null, 300));
-		EngineHost.Run(60);
-		UICamera.SimulateClick(defeat.transform.Find("InputTrap").gameObject);
 	}
 
 	/// <summary>
