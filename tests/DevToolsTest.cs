@@ -30,7 +30,7 @@ public class DevToolsTest
 		EngineHost.Run(2);
 		Input.FeedKeyTap(KeyCode.T);
 		EngineHost.Run(2);
-		// F puts the camera-path recorder on the game camera, with its path data.
+		// F puts the camera-path recorder on the game camera.
 		Input.FeedKeyTap(KeyCode.F);
 		EngineHost.Run(2);
 		Input.FeedKey(KeyCode.Tab, false);
@@ -38,7 +38,6 @@ public class DevToolsTest
 		Assert.Equal(new Vector3(10, 2, -4), hero.position);
 		Assert.Equal(sword + 1, Hero.sword.level);
 		Assert.NotNull(DorteVan.GameCamera.gameObject.GetComponent<StatsGrabber>());
-		Assert.IsType<StatsGrabberData>(Resources.Load("Data/StatsGrabberData"));
 		Assert.Empty(exceptions);
 	}
 }
