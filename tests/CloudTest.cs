@@ -142,9 +142,7 @@ public class CloudTest
 		other.dataStore.SetValue(DataKey.FacebookID, FacebookSdk.localUserId);
 		SaveOnOtherDevice(other);
 
-		UIController.instance.CreatePopup<SettingsPopup>();
-		EngineHost.Run(2);
-		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().transform.Find("FacebookButton").gameObject);
+		UICamera.SimulateClick(SettingsTest.OpenSettings().transform.Find("FacebookButton").gameObject);
 		EngineHost.Run(5);
 		Screens.AcceptMessage();
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is SelectGamePopup, 120));

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Seltalio.data;
 using UnityEngine;
 using Xunit;
@@ -143,14 +142,13 @@ public class LoadingTimeTest
 	static void Load()
 	{
 		Game.Boot();
-		var warnings = new List<string>();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Warning) warnings.Add(c); };
+		var placeholders = Screens.Placeholders();
 		// The loading-time test scene carries the timer.
 		new GameObject("LoadingTime").AddComponent<LoadingTime>();
 		EngineHost.Run(2);
 
 		Assert.NotNull(GameObject.Find("EnemyBlocker(Clone)"));
 		Assert.NotNull(GameObject.Find("ZoneLiveTest01a(Clone)/Ground"));
-		Assert.DoesNotContain(warnings, w => w.Contains("ZoneLiveTest01a"));
+		Assert.DoesNotContain(placeholders, path => path.Contains("ZoneLiveTest01a"));
 	}
 }

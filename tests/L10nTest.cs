@@ -93,19 +93,6 @@ public class L10nTest
 		Isolated.Run(typeof(L10nTest), nameof(DailyDemon));
 	}
 
-	static List<string> MissingTerms()
-	{
-		List<string> missing = new List<string>();
-		Application.logMessageReceived += (message, stack, type) =>
-		{
-			if (type == LogType.Error && message.StartsWith("Translation not found"))
-			{
-				missing.Add(message);
-			}
-		};
-		return missing;
-	}
-
 	// Story text (quest titles and flavour, the objectives' own lines, bridge texts, boss names)
 	// is named by the quest and enemy data only; the loaded quests below check it.
 	static bool IsStory(Type table, string key)
@@ -127,7 +114,7 @@ public class L10nTest
 	{
 		Game.Boot();
 		Language english = StringDB.currentLanguage;
-		List<string> missing = MissingTerms();
+		List<string> missing = Screens.ErrorsFrom("Translation not found");
 
 		// The key tables: StringKeys gives each key; the Strings accessors the code reads look
 		// theirs up again, and a missing one logs.
@@ -195,7 +182,7 @@ public class L10nTest
 	{
 		// The hero screen is opened for the first time since the hero can be tapped for stats.
 		Screens.BootIntoExplore("a741d8b5-f50c-4e08-9767-6b8854052dcd", "f8254d95-cb56-450c-b970-0625e074f8ce");
-		List<string> missing = MissingTerms();
+		List<string> missing = Screens.ErrorsFrom("Translation not found");
 		UICamera.SimulateClick(GameObject.Find("HeroButton"));
 		EngineHost.Run(60);
 		TutorialMessageModule message = UnityEngine.Object.FindObjectOfType<TutorialMessageModule>();
@@ -216,7 +203,7 @@ public class L10nTest
 	{
 		// A new game is in the tutorial; the guide's hints of its steps show as the game comes to them.
 		Game.Boot();
-		List<string> missing = MissingTerms();
+		List<string> missing = Screens.ErrorsFrom("Translation not found");
 		Assert.False(Hero.playerProfile.isTutorialOver);
 		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.Running;
 		TutorialManager.ShowTutorialMesages();
@@ -262,7 +249,7 @@ public class L10nTest
 	static void NameTag()
 	{
 		Explore.Enter(Explore.FurySpawns, "b51e0a6d-0c4d-4e40-b2b7-fe103e13263d");
-		List<string> missing = MissingTerms();
+		List<string> missing = Screens.ErrorsFrom("Translation not found");
 
 		// The demon on the hero's way shows its tribe and type on its tag as the hero runs up.
 		Enemy enemy = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Find(p => p.id == "mz01-e-path").enemy;
@@ -278,7 +265,7 @@ public class L10nTest
 	{
 		// Past the tutorial in the mountains, where no demon comes to fight meanwhile.
 		Explore.Enter();
-		List<string> missing = MissingTerms();
+		List<string> missing = Screens.ErrorsFrom("Translation not found");
 
 		// The time server answers today, as the arena opens (today counts as won), then tomorrow.
 		DailyQuestManager daily = Hero.questManager.dailyQuestManager;

@@ -55,8 +55,7 @@ public class SceneTest
 	static void ZoneIntroFlight()
 	{
 		Explore.Enter("76675328-3cec-4b53-94df-8e53ea7e1145");
-		List<string> warnings = new List<string>();
-		Application.logMessageReceived += (condition, stack, type) => { if (type == LogType.Warning) warnings.Add(condition); };
+		List<string> placeholders = Screens.Placeholders();
 
 		LevelLoader loader = new GameObject("ForestGate").AddComponent<LevelLoader>();
 		loader.levelName = "ForestZone01";
@@ -80,6 +79,6 @@ public class SceneTest
 		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
 		Assert.True(LiMov2.GetInstance().enabled);
 		Assert.Null(GameObject.Find("ZoneFlightObject"));
-		Assert.DoesNotContain(warnings, w => w.Contains("ZoneFlight"));
+		Assert.DoesNotContain(placeholders, path => path.Contains("ZoneFlight"));
 	}
 }

@@ -87,4 +87,21 @@ public static class Screens
 		};
 		return errors;
 	}
+
+	/// <summary>
+	/// The paths the engine fills with a blank placeholder carrying the game's own component from
+	/// now on: a view or other part that the program loads without its prefab.
+	/// </summary>
+	public static List<string> Placeholders()
+	{
+		List<string> paths = new List<string>();
+		Application.logMessageReceived += (condition, stack, type) =>
+		{
+			if (type == LogType.Warning && condition.Contains("blank placeholder stands in"))
+			{
+				paths.Add(condition);
+			}
+		};
+		return paths;
+	}
 }

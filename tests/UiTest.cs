@@ -166,7 +166,7 @@ public class UiTest
 		Assert.True(Hero.questManager.ActivateNextMainQuest());
 		MainQuest quest = Hero.questManager.mainQuest;
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "Seltalio.Controllers", "UIController", "MainQuestPopup.");
-		List<string> placeholders = Placeholders();
+		List<string> placeholders = Screens.Placeholders();
 
 		UICamera.SimulateClick(GameObject.Find("JournalButton"));
 		EngineHost.Run(5);
@@ -224,7 +224,7 @@ public class UiTest
 		Duel.EnterWorld();
 		Duel.MeetBlocker();
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
-		List<string> placeholders = Placeholders();
+		List<string> placeholders = Screens.Placeholders();
 
 		UICamera.SimulateClick(GameObject.Find("PauseButton"));
 		EngineHost.Run(2);
@@ -251,7 +251,7 @@ public class UiTest
 	{
 		Screens.BootIntoExplore(HeroMenuFeature, SwordFeature);
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
-		List<string> placeholders = Placeholders();
+		List<string> placeholders = Screens.Placeholders();
 
 		// The sword page is new, so its upgrade buttons are highlighted.
 		UICamera.SimulateClick(GameObject.Find("HeroButton"));
@@ -282,7 +282,7 @@ public class UiTest
 		Hero.inventory.dragonScales = medium.dragonscaleCost;
 		Hero.inventory.blackIron = medium.blackironCost - 1;
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController");
-		List<string> placeholders = Placeholders();
+		List<string> placeholders = Screens.Placeholders();
 		UICamera.SimulateClick(GameObject.Find("HeroButton"));
 		EngineHost.Run(5);
 		Transform screen = UIController.instance.GetTopScreen().transform;
@@ -341,7 +341,7 @@ public class UiTest
 	{
 		Screens.BootIntoExplore();
 		List<string> errors = Screens.ErrorsFrom("Seltalio.UI", "UIController", "ChestTriggerUI");
-		List<string> placeholders = Placeholders();
+		List<string> placeholders = Screens.Placeholders();
 		// As a main quest hands out its relic while relic keys are held.
 		RelicReward relic = new RelicReward(GuardianData.datasource.guardians[0].id, Relic.Piece.Torso) { isInChest = true, descriptionOverride = "Find the Relic Keys" };
 		bool looted = false;
@@ -369,22 +369,5 @@ public class UiTest
 	static string Label(Component view, string path)
 	{
 		return view.transform.Find(path).GetComponent<UILabel>().text;
-	}
-
-	/// <summary>
-	/// The paths the engine fills with a blank placeholder carrying the game's own component from
-	/// now on: a view that the program opens without its prefab.
-	/// </summary>
-	static List<string> Placeholders()
-	{
-		List<string> paths = new List<string>();
-		Application.logMessageReceived += (condition, stack, type) =>
-		{
-			if (type == LogType.Warning && condition.Contains("blank placeholder stands in"))
-			{
-				paths.Add(condition);
-			}
-		};
-		return paths;
 	}
 }
