@@ -42,6 +42,8 @@ public class EnemyTest
 		string[] texts = tag.GetComponentsInChildren<UILabel>(true).Select(l => l.text).ToArray();
 		Assert.Contains(enemy.level.ToString(), texts);
 		Assert.Contains(enemy.displayName, texts);
+		// The name gives the tribe once, then the type.
+		Assert.Equal("Fury " + (enemy.type == EnemyData.EnemyType.ShardKeeper ? "Shard Keeper" : enemy.type.ToString()), enemy.displayName);
 
 		// Close by, it turns to the hero and the fight starts.
 		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Combat, 300));

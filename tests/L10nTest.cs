@@ -82,12 +82,6 @@ public class L10nTest
 	}
 
 	[Fact]
-	public void ADemonsNameTagNamesItsTribeOnce()
-	{
-		Isolated.Run(typeof(L10nTest), nameof(NameTag));
-	}
-
-	[Fact]
 	public void TheDailyDemonsNotificationAndPopupNameItsTribeOnce()
 	{
 		Isolated.Run(typeof(L10nTest), nameof(DailyDemon));
@@ -244,21 +238,6 @@ public class L10nTest
 			DailyQuestServer.serverReplied -= replied;
 			return successful == true;
 		}
-	}
-
-	static void NameTag()
-	{
-		Explore.Enter(Explore.FurySpawns, "b51e0a6d-0c4d-4e40-b2b7-fe103e13263d");
-		List<string> missing = Screens.ErrorsFrom("Translation not found");
-
-		// The demon on the hero's way shows its tribe and type on its tag as the hero runs up.
-		Enemy enemy = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Find(p => p.id == "mz01-e-path").enemy;
-		Explore.Tap(Explore.Centre);
-		Assert.True(EngineHost.RunUntil(() => enemy.enemyController.GetAggroRange().state == AggroRange.ProximityState.FarProximity, 300));
-		EnemyNameTag tag = UnityEngine.Object.FindObjectsOfType<EnemyNameTag>().First(t => t.CompareTarget(enemy.enemyController.nameTagPivot));
-		string type = enemy.type == EnemyData.EnemyType.ShardKeeper ? "Shard Keeper" : enemy.type.ToString();
-		Assert.Contains("Fury " + type, tag.GetComponentsInChildren<UILabel>(true).Select(label => label.text));
-		Assert.Empty(missing);
 	}
 
 	static void DailyDemon()
