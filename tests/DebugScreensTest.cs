@@ -373,6 +373,14 @@ public class SavedGameDebugScreenTest
 		Assert.Equal(40, Hero.inventory.titanite);
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
 		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
+
+		// The tutorial's end unlocked its features and activated the first main quest; the next
+		// spawn round puts its targets in the forest.
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("b51e0a6d-0c4d-4e40-b2b7-fe103e13263d"));
+		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
+		Assert.True(Hero.questManager.mainQuest.currentObjective.active);
+		List<ZoneSystem.Spawn.EnemySpawnPoint> forest = GameController.world.FindZone(Zone.ZoneId.Forest1).enemySpawnManager.GetSpawnPoints();
+		Assert.True(EngineHost.RunUntil(() => MainQuestTest.Skulks.All(id => forest.Find(point => point.id == id).enemy?.isCorrupted == true), 900));
 	}
 
 	[Fact]

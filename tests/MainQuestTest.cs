@@ -10,8 +10,7 @@ public class MainQuestTest
 {
 	const string ForestZone = "76675328-3cec-4b53-94df-8e53ea7e1145";
 	const string Gold = "36cceeb7-b199-44d8-88a2-369d71ae8118";
-	const string QuestMain = "b51e0a6d-0c4d-4e40-b2b7-fe103e13263d";
-	static readonly string[] Skulks = { "fz01-e-overlook-1", "fz01-e-overlook-2", "fz01-e-overlook-3" };
+	internal static readonly string[] Skulks = { "fz01-e-overlook-1", "fz01-e-overlook-2", "fz01-e-overlook-3" };
 
 	[Fact]
 	public void MainQuestProgressesThroughItsObjectivesAndMovesToTheNext()
@@ -79,30 +78,6 @@ public class MainQuestTest
 		Assert.Equal(gold + 20, Hero.inventory.hardCurrency);
 		Assert.Equal(66, QuestData.GetGameProgress());
 		Assert.Equal(0, Hero.questManager.mainQuest.currentQuestObjectiveIndex);
-	}
-
-	[Fact]
-	public void TheBundledPostTutorialSaveRunsTheFirstMainQuest()
-	{
-		Isolated.Run(typeof(MainQuestTest), nameof(PostTutorialSave));
-	}
-
-	static void PostTutorialSave()
-	{
-		Game.Boot();
-		var screen = (SavedGameDebugScreen)DebugScreensTest.Open("Save Game");
-
-		screen.LoadPostTutorialSaveGame();
-		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
-
-		// The tutorial's end unlocked its features and activated the first main quest; the next
-		// spawn round puts its targets in the forest.
-		Assert.True(Hero.playerProfile.isTutorialOver);
-		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked(QuestMain));
-		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
-		Assert.True(Hero.questManager.mainQuest.currentObjective.active);
-		List<EnemySpawnPoint> forest = GameController.world.FindZone(Zone.ZoneId.Forest1).enemySpawnManager.GetSpawnPoints();
-		Assert.True(EngineHost.RunUntil(() => Skulks.All(id => forest.Find(point => point.id == id).enemy?.isCorrupted == true), 900));
 	}
 
 	[Fact]
