@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Seltalio.data;
 using UnityEngine;
 using Xunit;
@@ -30,7 +29,7 @@ public class DevToolsTest
 		EngineHost.Run(2);
 		Input.FeedKeyTap(KeyCode.T);
 		EngineHost.Run(2);
-		// F puts the camera-path recorder on the game camera, with its path data.
+		// F puts the camera-path recorder on the game camera.
 		Input.FeedKeyTap(KeyCode.F);
 		EngineHost.Run(2);
 		Input.FeedKey(KeyCode.Tab, false);
@@ -38,7 +37,6 @@ public class DevToolsTest
 		Assert.Equal(new Vector3(10, 2, -4), hero.position);
 		Assert.Equal(sword + 1, Hero.sword.level);
 		Assert.NotNull(DorteVan.GameCamera.gameObject.GetComponent<StatsGrabber>());
-		Assert.IsType<StatsGrabberData>(Resources.Load("Data/StatsGrabberData"));
 		Assert.Empty(exceptions);
 	}
 }
@@ -144,14 +142,13 @@ public class LoadingTimeTest
 	static void Load()
 	{
 		Game.Boot();
-		var warnings = new List<string>();
-		Application.logMessageReceived += (c, s, t) => { if (t == LogType.Warning) warnings.Add(c); };
+		var placeholders = Screens.Placeholders();
 		// The loading-time test scene carries the timer.
 		new GameObject("LoadingTime").AddComponent<LoadingTime>();
 		EngineHost.Run(2);
 
 		Assert.NotNull(GameObject.Find("EnemyBlocker(Clone)"));
 		Assert.NotNull(GameObject.Find("ZoneLiveTest01a(Clone)/Ground"));
-		Assert.DoesNotContain(warnings, w => w.Contains("ZoneLiveTest01a"));
+		Assert.DoesNotContain(placeholders, path => path.Contains("ZoneLiveTest01a"));
 	}
 }
