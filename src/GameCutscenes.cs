@@ -482,8 +482,8 @@ public class GameCutscenes : MonoBehaviour
 	/// Calamity scene: activates Lomor's energy line and fills the other skeletons with a set list
 	/// of pieces, hiding Lomor's skeleton for the scene. When the scene ends it locks three
 	/// features, shows Lomor again, strips every piece from the other skeletons, deactivates the
-	/// line and moves the dialog back to the bottom layer. If no InnerSanctumRoom1 skeleton room
-	/// holds Lomor, LomorControler stays null and the check below throws.
+	/// line and moves the dialog back to the bottom layer. Without Lomor's throne in
+	/// InnerSanctumRoom1 the scene plays with nothing to hide.
 	/// </summary>
 	public static void PlayXarielCalamity(Action callbackOnCutsceneEnd = null, Action onDialogAdvance = null, Action callbackOnFaded = null)
 	{
@@ -554,7 +554,7 @@ public class GameCutscenes : MonoBehaviour
 					}
 				}
 			}
-			if(LomorControler.skeletonController != null)
+			if(LomorControler != null && LomorControler.skeletonController != null)
 			{
 
 				LomorControler.skeletonController.gameObject.SetActive(false);
@@ -586,7 +586,7 @@ public class GameCutscenes : MonoBehaviour
 					{
 						callbackOnCutsceneEnd();
 					}
-					if(LomorControler.skeletonController != null)
+					if(LomorControler != null && LomorControler.skeletonController != null)
 					{
 						LomorControler.skeletonController.gameObject.SetActive(true);
 					}

@@ -11,13 +11,13 @@ using Xunit;
 public class TutorialTest
 {
 	[Fact]
-	public void BeginPlaysTheTutorialFromTheFirstDuelIntoTheTower()
+	public void BeginPlaysTheTutorialFromTheFirstDuelToTheFirstRelic()
 	{
 		Isolated.Run(typeof(TutorialTest), nameof(NewGame));
 	}
 
 	[Fact]
-	public void TheGuideHandsOverTheFirstRelicAndDeliveringItEndsTheTutorial()
+	public void DeliveringTheFirstRelicEndsTheTutorial()
 	{
 		Isolated.Run(typeof(TutorialTest), nameof(FinishTutorial));
 	}
@@ -78,10 +78,11 @@ public class TutorialTest
 		Assert.Contains("0/2", Hint());
 
 		// Blocking and striking take the duel through its steps; Xariel wins it all the same, as
-		// the cutscene of the lost duel shows.
+		// the cutscene of the lost duel shows, and taunts the hero.
 		Fight(() => GameController.gameStateManager.currentState == GameState.Cinematic);
 		Assert.Equal(TutorialManager.TutorialId.Combat, TutorialManager.currentTutorial.tutorialId);
 		Assert.True(TutorialManager.currentTutorial.isComplete);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen) && Story.DialogLabel().text.Contains("Follow me"), 600));
 		Assert.True(EngineHost.RunUntil(() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.Running && Exploring(), 600));
 		Assert.Equal(new Vector3(251.267f, 12.252f, 92.618f), Hero.ingameModel.transform.position);
 		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.RunTutorialTitle), Hint());
@@ -119,37 +120,39 @@ public class TutorialTest
 		Assert.True(EngineHost.RunUntil(() => SceneLoader.instance.currentState == SceneLoader.State.IDLE && Exploring(), 600));
 		Assert.Equal(TutorialManager.TutorialId.EnterThroneRoom, Hero.playerProfile.currentTutorialId);
 		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.GoToThroneDoorTitle), Hint());
-		Assert.Empty(exceptions);
-	}
 
-	static void FinishTutorial()
-	{
-		Game.Boot();
-		List<string> exceptions = Story.CollectExceptions();
-		// The game saved on this device stopped in the Inner Sanctum with the three relic keys
-		// found: the guide waits there with the first relic.
-		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
-		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.NpcRelicTalk;
-		Hero.UpdateProfile();
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
-		Hero.Restore();
-		Screens.Begin();
-		Assert.Equal(Zone.ZoneId.InnerSanctum, GameController.world.currentZone.zoneId);
+		// Down the stairs the throne room's door opens before the hero; Xariel's curse shakes the
+		// tower, and the guide, met at last, sends the hero after the three relic keys.
+		Assert.True(Explore.RunTo(new Vector3(83.5f, -4.966f, -42), 1, 1500, () => GameController.gameStateManager.currentState == GameState.Cinematic));
+		Assert.True(TutorialManager.IsTutorialCompleted(TutorialManager.TutorialId.EnterThroneRoom));
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen) && Story.DialogLabel().text.Contains("Xariel has woken"), 600));
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen) && Story.DialogLabel().text.Contains("old tales"), 1500));
+		Assert.True(Talk(Exploring));
+		Assert.Equal(TutorialManager.TutorialId.FindTheKeys, Hero.playerProfile.currentTutorialId);
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.ArosKeyObjectiveSubtitle) + " 0/3", Hint());
+
+		// A chest in each of the three rooms holds a key; holding a finger on it opens it.
+		Vector3[] chests = { new Vector3(70, -4.966f, -80), new Vector3(130, -4.966f, -70), new Vector3(40, -4.966f, -70) };
+		for (int key = 1; key <= 3; key++)
+		{
+			Assert.True(Explore.RunTo(chests[key - 1], 3, 1500));
+			ChestController chest = UnityEngine.Object.FindObjectsOfType<ChestController>().Single();
+			Assert.Equal(chests[key - 1], chest.transform.position);
+			Explore.Hold(Explore.OnScreen(chest.transform.position + Vector3.up * 0.5f), 45);
+			Assert.True(EngineHost.RunUntil(() => TutorialManager.currentTutorial.questObjectives.Count(objective => objective.complete) == key, 600));
+			Assert.True(Story.TapThroughLoot(() => Exploring() && UIController.instance.GetTopmostPopup() == null));
+			Assert.Contains(StringDB.Translate(StringKeys.Tutorial.ArosKeyObjectiveSubtitle) + " " + key + "/3", Hint());
+		}
+
+		// With the third key the guide waits by the thrones with the first relic; talking to it
+		// hands the relic over, in a chest that three taps open.
+		Assert.True(EngineHost.RunUntil(() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.NpcRelicTalk && Exploring(), 300));
+		Assert.True(EngineHost.RunUntil(() => Hint().Contains(StringDB.Translate(StringKeys.Tutorial.ReturnChestTitle)), 60));
 		NpcController guide = NPCData.GetNpc().GetComponent<NpcController>();
 		Assert.Equal(NpcController.State.IDLE_STANDING, guide.GetState());
-
-		// The hero walks up to the guide, who turns to talk; its last line hands over the relic,
-		// in a chest that three taps open.
+		Assert.True(Explore.RunTo(guide.transform.position + Vector3.left * 8, 1, 1500));
 		Assert.True(Explore.RunTo(guide.transform.position, 1, 600, () => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen)));
-		Transform trap = UnityEngine.Object.FindObjectOfType<NpcDialogScreen>().transform.Find("InputTrap");
-		Assert.True(EngineHost.RunUntil(() =>
-		{
-			if (trap.gameObject.activeInHierarchy)
-			{
-				UICamera.SimulateClick(trap.gameObject);
-			}
-			return UnityEngine.Object.FindObjectOfType<CelebrationRelicModule>() != null;
-		}, 600));
+		Assert.True(Talk(() => UnityEngine.Object.FindObjectOfType<CelebrationRelicModule>() != null));
 		EngineHost.Run(60);
 		for (int i = 0; i < 3; i++)
 		{
@@ -157,9 +160,46 @@ public class TutorialTest
 			EngineHost.Run(10);
 		}
 		Assert.True(Story.TapThroughLoot(() => Hero.inventory.relic != null && Exploring()));
+
+		// The relic is to go on its guardian's throne, which the Inner Sanctum's engine scene holds.
 		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, TutorialManager.currentTutorial.tutorialId);
 		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, Hero.playerProfile.currentTutorialId);
 		Assert.Equal(GuardianGUID.InnerSanctumRoom1_skeleton0, Hero.inventory.relic.skeletonId);
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.DeliverFirstRelicTitle), Hint());
+		Assert.Empty(exceptions);
+	}
+
+	// Taps through the guide's lines, a tap at a time, until the condition holds.
+	static bool Talk(Func<bool> until)
+	{
+		return EngineHost.RunUntil(() =>
+		{
+			if (UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen) && Time.frameCount % 30 == 0)
+			{
+				Transform trap = UnityEngine.Object.FindObjectOfType<NpcDialogScreen>().transform.Find("InputTrap");
+				if (trap.gameObject.activeInHierarchy)
+				{
+					UICamera.SimulateClick(trap.gameObject);
+				}
+			}
+			return until();
+		}, 3000);
+	}
+
+	static void FinishTutorial()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		// The game saved on this device stopped at the relic step, the guide's relic in hand.
+		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
+		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.PlaceRelicPiece;
+		Hero.inventory.relic = new Relic(GuardianGUID.InnerSanctumRoom1_skeleton0, Relic.Piece.Torso);
+		Hero.UpdateProfile();
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
+		Hero.Restore();
+		Screens.Begin();
+		Assert.Equal(Zone.ZoneId.InnerSanctum, GameController.world.currentZone.zoneId);
+		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, TutorialManager.currentTutorial.tutorialId);
 		Assert.False(Hero.playerProfile.isTutorialOver);
 
 		// The relic goes to its throne (which the engine scene holds).
