@@ -121,8 +121,9 @@ public class TutorialTest
 		Assert.Equal(TutorialManager.TutorialId.EnterThroneRoom, Hero.playerProfile.currentTutorialId);
 		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.GoToThroneDoorTitle), Hint());
 
-		// Down the stairs the throne room's door opens before the hero; Xariel's curse shakes the
-		// tower, and the guide, met at last, sends the hero after the three relic keys.
+		// At the foot of the stairs the throne room's door opens as the hero walks up to it;
+		// Xariel's curse shakes the tower, and the guide, met at last, sends the hero after the
+		// three relic keys.
 		Assert.True(Explore.RunTo(new Vector3(83.5f, -4.966f, -42), 1, 1500, () => GameController.gameStateManager.currentState == GameState.Cinematic));
 		Assert.True(TutorialManager.IsTutorialCompleted(TutorialManager.TutorialId.EnterThroneRoom));
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen) && Story.DialogLabel().text.Contains("Xariel has woken"), 600));
