@@ -13,6 +13,42 @@ public class MoveTest
 		Isolated.Run(typeof(MoveTest), nameof(RunClimbSteerStop));
 	}
 
+	[Fact]
+	public void AfterBeginTheCameraOrbitsBehindTheHeroAtItsDistanceAndHeight()
+	{
+		Isolated.Run(typeof(MoveTest), nameof(OrbitAfterBegin));
+	}
+
+	// A new game begins in the Outer Sanctum, whose ground is a flat plane under the hero's feet.
+	static void OrbitAfterBegin()
+	{
+		Game.Boot();
+		Screens.Begin();
+		EngineHost.Run(90);
+		CameraStaysBehindTheHero(20);
+
+		Explore.Tap(Centre);
+		Assert.True(EngineHost.RunUntil(() => PlayerStatus.GetInstance().Status == StatusEnum.Moving, 10));
+		CameraStaysBehindTheHero(20);
+	}
+
+	/// <summary>
+	/// Frame after frame, the camera stands where the orbit puts it: its distance back from the
+	/// hero's centre along the orbit's angles.
+	/// </summary>
+	internal static void CameraStaysBehindTheHero(int frames)
+	{
+		MouseOrbit orbit = MouseOrbit.GetInstance();
+		for (int i = 0; i < frames; i++)
+		{
+			EngineHost.Run(1);
+			Vector3 centre = Hero.ingameModel.transform.position + orbit.OffsetCenterIdle;
+			Vector3 expected = centre + Quaternion.Euler(orbit.GetY(), orbit.GetX(), 0f) * new Vector3(0f, 0f, -orbit.IdleDistance);
+			Vector3 camera = GameCamera.camera.transform.position;
+			Assert.True(Vector3.Distance(expected, camera) < 0.5f, "frame " + i + ": the camera at " + camera + ", the orbit's place " + expected);
+		}
+	}
+
 	static void RunClimbSteerStop()
 	{
 		Explore.Enter();

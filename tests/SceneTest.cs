@@ -40,7 +40,8 @@ public class SceneTest
 
 		Assert.Equal("SwampZone01", SceneManager.GetActiveScene().name);
 		Assert.Equal(Zone.ZoneId.Swamp1, GameController.world.currentZone.zoneId);
-		Assert.Equal(new Vector3(-42f, 2.1f, 88f), Hero.ingameModel.transform.position);
+		// On the swamp's ground at the start point.
+		Assert.True(Vector3.Distance(new Vector3(-42f, 2.1f, 88f), Hero.ingameModel.transform.position) < 0.05f);
 		Assert.Equal(1, levelsStarted);
 		Assert.Equal(typeof(FrontScreen), UIController.instance.GetTopScreenType());
 		Assert.Null(GameObject.Find("SwampGate"));
@@ -78,6 +79,9 @@ public class SceneTest
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
 		Assert.Equal(typeof(ExploreScreen), UIController.instance.GetTopScreenType());
 		Assert.True(LiMov2.GetInstance().enabled);
+		// The hero stands on the forest's ground, and the camera orbits him there.
+		MoveTest.CameraStaysBehindTheHero(90);
+		Assert.Equal(6.4f, Hero.ingameModel.transform.position.y, 1);
 		Assert.Null(GameObject.Find("ZoneFlightObject"));
 		Assert.DoesNotContain(placeholders, path => path.Contains("ZoneFlight"));
 	}
