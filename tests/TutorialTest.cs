@@ -27,6 +27,11 @@ public class TutorialTest
 		return UnityEngine.Object.FindObjectOfType<TutorialMessageModule>().GetComponentsInChildren<UILabel>(true).Select(label => label.text).ToArray();
 	}
 
+	static bool HintShown()
+	{
+		return UnityEngine.Object.FindObjectOfType<TutorialMessageModule>().GetComponent<UIPanel>().alpha == 1f;
+	}
+
 	static bool Exploring()
 	{
 		return GameController.gameStateManager.currentState == GameState.Explore && PlayerStatus.GetInstance().Status != StatusEnum.Cinematic;
@@ -101,14 +106,24 @@ public class TutorialTest
 			() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.DailyDemon && Exploring()));
 		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.DefeatDemonTutorialTitle), Hint());
 		Assert.InRange(Vector3.Distance(new Vector3(20, 0, 100), Hero.ingameModel.transform.position), 0f, 0.1f);
+		// The step's gold is counted as the loot celebrates it: the purse itself takes gold only
+		// once the tutorial unlocks it, at its end.
+		MaterialReward gold = TutorialManager.currentTutorial.questObjectives.SelectMany(objective => objective.rewards).OfType<MaterialReward>().Single();
+		int golds = 0;
+		Hero.lootManager.onCelebrateLoot += (postFadeIn, preFadeOut, finish, loot) => golds += loot.Count(item => item.reward == gold);
 		Assert.True(Explore.RunTo(new Vector3(0, 0, 80), 2, 1500, () => GameController.gameStateManager.currentState == GameState.Combat));
 		Fight(() => CombatManager.currentEnemyLife <= 0);
 		Assert.True(Story.TapThroughLoot(() => Exploring() && UIController.instance.GetTopScreenType() == typeof(ExploreScreen)));
 
-		// Xariel waits before the tower; reaching it sends the hero on, and it flees into the tower.
-		Assert.True(Explore.RunTo(new Vector3(100, 4, 166), 2, 3000,
-			() => TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.RunToTheTower));
-		Assert.True(Story.TapThroughLoot(Exploring));
+		// The demon's defeat ends the step: its gold comes once, with the demon's loot, and the hint
+		// sends the hero on to the tower yard, where Xariel waits and then flees into the tower.
+		Assert.Equal(1, golds);
+		Assert.Equal(TutorialManager.TutorialId.RunToTheTower, TutorialManager.currentTutorial.tutorialId);
+		Assert.True(EngineHost.RunUntil(HintShown, 60));
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.GoToTowerYard), Hint());
+		Assert.True(Explore.RunTo(new Vector3(100, 4, 166), 2, 3000));
+		Assert.True(HintShown());
+		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.GoToTowerYard), Hint());
 		Assert.True(Explore.RunTo(new Vector3(86, 4, 163), 2, 1500, () => GameController.gameStateManager.currentState == GameState.Cinematic));
 		Assert.True(EngineHost.RunUntil(Exploring, 600));
 		Assert.Equal(TutorialManager.TutorialId.EnterInnerSanctumPortal, TutorialManager.currentTutorial.tutorialId);
@@ -167,6 +182,7 @@ public class TutorialTest
 		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, Hero.playerProfile.currentTutorialId);
 		Assert.Equal(GuardianGUID.InnerSanctumRoom1_skeleton0, Hero.inventory.relic.skeletonId);
 		Assert.Contains(StringDB.Translate(StringKeys.Tutorial.DeliverFirstRelicTitle), Hint());
+		Assert.Equal(1, golds);
 		Assert.Empty(exceptions);
 	}
 
