@@ -31,12 +31,14 @@ public class ChestTest
 		ChestController chest = SpawnChestInFront(ChestQuality.Large);
 		int opened = Hero.statManager[Stat.ChestsFound];
 		int materials = Story.Materials();
+		int xp = Hero.xp;
 
 		Explore.Hold(Explore.OnScreen(chest.transform.position + Vector3.up * 0.5f), 45);
 
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length > 0, 600));
 		Assert.Equal(opened + 1, Hero.statManager[Stat.ChestsFound]);
-		Assert.True(Story.Materials() > materials);
+		// A large chest's roll in the (still locked) shard band gives experience instead of materials.
+		Assert.True(Story.Materials() > materials || Hero.xp > xp);
 		Assert.True(EngineHost.RunUntil(() => !chest.gameObject.activeSelf, 300));
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
 		Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<ItemPickup>().Length == 0, 300));
