@@ -175,6 +175,39 @@ public class DailyQuestTest
 	}
 
 	[Fact]
+	public void AFailedTimeRequestKeepsTheWinStreak()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(FailedRequest));
+	}
+
+	static void FailedRequest()
+	{
+		Game.Boot();
+		using (var server = new TimeServer())
+		{
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			DateTime today = DateTime.UtcNow.Date.AddHours(12);
+			server.now = today;
+			Assert.True(OpenArena(server));
+			server.now = today.AddDays(1);
+			Assert.True(server.Answer(daily.Sync));
+			int materials = Story.Materials();
+			FightAndKill(daily);
+			Assert.True(Story.TapThroughLoot(() => Story.Materials() > materials));
+
+			// The next day the first request fails and a second one of the same day is answered.
+			server.now = today.AddDays(2);
+			server.status = 503;
+			Assert.False(server.Answer(daily.Sync));
+			server.status = 200;
+			Assert.True(server.Answer(daily.Sync));
+			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+			Assert.Equal(2, daily.rewardTier);
+			Assert.Equal(EnemyData.EnemyType.Blocker, daily.enemyType);
+		}
+	}
+
+	[Fact]
 	public void TheDailyDemonSpawnsAtTheFallInTheOuterSanctumWhileTheDayIsReady()
 	{
 		Isolated.Run(typeof(DailyQuestTest), nameof(DemonInTheSanctum));
@@ -206,11 +239,11 @@ public class DailyQuestTest
 			Assert.Equal(daily.enemyTribe, demon.tribe);
 			Assert.Equal(new Vector3(0, 0, 80), demon.enemyGo.transform.position);
 
-			// A failed time request takes the demon away.
+			// A failed time request leaves the day's demon at the Fall.
 			server.status = 500;
 			Assert.False(server.Answer(daily.Sync));
-			Assert.Equal(DailyQuestManager.State.NoQuest, daily.currentState);
-			Assert.Null(point.enemy);
+			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+			Assert.NotNull(point.enemy);
 		}
 	}
 

@@ -34,6 +34,12 @@ public class UiTest
 	}
 
 	[Fact]
+	public void TheJournalShowsNoMoreButtonOnTheLockedDailyDemonAndMissions()
+	{
+		Isolated.Run(typeof(UiTest), nameof(LockedJournal));
+	}
+
+	[Fact]
 	public void ThePauseButtonPausesTheFightUntilTheTapToResumeCountsDown()
 	{
 		Isolated.Run(typeof(UiTest), nameof(PauseFight));
@@ -217,6 +223,19 @@ public class UiTest
 		Assert.Null(UIController.instance.GetTopmostPopup());
 		Assert.Empty(errors);
 		Assert.Empty(placeholders);
+	}
+
+	static void LockedJournal()
+	{
+		Screens.BootIntoExplore(JournalFeature);
+		UICamera.SimulateClick(GameObject.Find("JournalButton"));
+		EngineHost.Run(5);
+		JournalPopup journal = Assert.IsType<JournalPopup>(UIController.instance.GetTopmostPopup());
+		foreach (string entry in new[] { "Daily", "Missions" })
+		{
+			Assert.True(journal.transform.Find(entry + "/Locked").gameObject.activeInHierarchy);
+			Assert.False(journal.transform.Find(entry + "/Button").gameObject.activeInHierarchy);
+		}
 	}
 
 	static void PauseFight()

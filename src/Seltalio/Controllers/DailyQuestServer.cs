@@ -154,9 +154,9 @@ namespace Seltalio.Controllers
 
 			public static ServerReply empty
 			{
-				// Listeners get this on a failed sync: day 0, DateTime.MinValue as deadline, and
-				// the device clock as time.
-				get { return new ServerReply {sequenceNumber = 0, serverTime = DateTime.UtcNow, deadline = DateTime.MinValue}; }
+				// Listeners get this on a failed sync: day -1, which leaves the stored day untouched,
+				// DateTime.MinValue as deadline, and the device clock as time.
+				get { return new ServerReply {sequenceNumber = -1, serverTime = DateTime.UtcNow, deadline = DateTime.MinValue}; }
 			}
 		}
 
