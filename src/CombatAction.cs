@@ -194,6 +194,7 @@ public class CombatAction : BaseAction
 		InitBlocker();
 		GetInstance().DiedDuringWrath = false;
 		_SwipeStack.Clear();
+		ResetParryValues();
 		_Running = true;
 		
 		// Turns the hero to face the enemy on the horizontal line between them.
@@ -1016,7 +1017,8 @@ public class CombatAction : BaseAction
 		}
 		
 		
-		// Only the first swipe against each enemy attack is graded. The flag is reset in OnHit.
+		// Only the first swipe against each enemy attack is graded. The flag is reset when the
+		// blow lands (OnHit), when it is parried or dropped (ResetParryValues) and for a new fight.
 		if(_CurrentParryTextBeenHandled == false)
 		{
 			if(isHit)
@@ -1466,6 +1468,9 @@ public class CombatAction : BaseAction
 	public void ResetParryValues()
 	{
 		_ParryOn = false;
+		_ParryToLateWindow = false;
+		_CurrentParryTextBeenHandled = false;
+		_LastSwipeEvaluation = CombatManager.ParryEvaluation.Successful;
 	}
 	//Used to check from Wrath system
 	public bool GetParryWindowOpened()

@@ -31,6 +31,24 @@ public class CombatTest
 		Isolated.Run(typeof(CombatTest), nameof(ParryTheWrongWay));
 	}
 
+	[Fact]
+	public void AfterAParryAWrongWaySwipeAgainstTheNextBlowIsGradedOnItsOwn()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(ParryThenTheWrongWay));
+	}
+
+	[Fact]
+	public void TheFirstBlowOfTheNextFightCarriesNoVerdictFromTheLastFight()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(VerdictLeftInAFinishedFight));
+	}
+
+	[Fact]
+	public void ClosingAScreenInTheWorldAfterAFightPushesNoWrathPrompt()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(CloseAScreenAfterAFight));
+	}
+
 	static void WinByAttacking()
 	{
 		Duel.EnterWorld();
@@ -179,6 +197,88 @@ public class CombatTest
 		ParryTrackingDatabase.Fails blow = saved.EnemyList.Find(e => e.DemonType == "BlockerFury").FaildList[attack];
 		Assert.Equal(1, blow.FailedAngle);
 		Assert.Equal(0, blow.FaildTiming);
+		Assert.Empty(exceptions);
+	}
+
+	static void ParryThenTheWrongWay()
+	{
+		Duel.EnterWorld();
+		List<CombatManager.ParryEvaluation> evaluations = new List<CombatManager.ParryEvaluation>();
+		CombatManager.onParryEvaluation += evaluations.Add;
+		bool parried = false;
+		CombatManager.onPlayerParry += perfect => parried = true;
+		Duel.MeetBlocker();
+		EngineHost.Run(100);
+		Assert.True(Duel.ParryNextAttack());
+		Assert.True(EngineHost.RunUntil(() => parried, 60));
+
+		CombatAction combat = CombatAction.GetInstance();
+		Assert.True(EngineHost.RunUntil(() => combat.GetParryWindowOpened() && combat._CurOpponent.GetCurrentAttack() != null, 240));
+		Vector2 right = Duel.Counter(combat._CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry());
+		evaluations.Clear();
+		Duel.Swipe(-right);
+		EngineHost.Run(40);
+		Assert.Equal(new[] { CombatManager.ParryEvaluation.WrongDirection }, evaluations);
+	}
+
+	static void VerdictLeftInAFinishedFight()
+	{
+		Duel.EnterWorld();
+		List<CombatManager.ParryEvaluation> evaluations = new List<CombatManager.ParryEvaluation>();
+		CombatManager.onParryEvaluation += evaluations.Add;
+		Duel.MeetBlocker();
+		EngineHost.Run(100);
+		CombatAction combat = CombatAction.GetInstance();
+		Assert.True(EngineHost.RunUntil(() => combat.GetParryWindowOpened() && combat._CurOpponent.GetCurrentAttack() != null, 240));
+		// A wrong-way swipe against the blow, and the demon falls before the blow lands.
+		Duel.Swipe(-Duel.Counter(combat._CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry()));
+		Duel.KillCurrentEnemy();
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 900));
+
+		// The next demon's first blow lands with no swipe against it.
+		evaluations.Clear();
+		Duel.MeetBlocker();
+		Assert.True(EngineHost.RunUntil(() => evaluations.Count > 0, 600));
+		Assert.Equal(CombatManager.ParryEvaluation.Successful, evaluations[0]);
+		ParryTracking.GetInstance.Save();
+		ParryTrackingDatabase saved;
+		using (BinaryReader reader = new BinaryReader(File.OpenRead(Application.persistentDataPath + "/ParryTrackingDatabase.info")))
+		{
+			saved = ParryTrackingDatabase.Read(reader);
+		}
+		foreach (ParryTrackingDatabase.Fails blow in saved.EnemyList.Find(e => e.DemonType == "BlockerFury").FaildList.Values)
+		{
+			Assert.Equal(0, blow.FailedAngle);
+		}
+	}
+
+	static void CloseAScreenAfterAFight()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Duel.CollectCombatExceptions();
+		// Wrath is unlocked and not yet tried; the map is open.
+		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.Wrath, true);
+		FeatureUnlockSystem.UnlockFeature("49806987-7efc-4a00-ad8a-02b9f809dd2d", true);
+		UIPanel prompt = Object.FindObjectOfType<TutorialMessageModule>().GetComponent<UIPanel>();
+		Enemy enemy = Duel.MeetBlocker();
+		// In the fight the prompt holds the fight until the portrait is tapped.
+		Assert.True(EngineHost.RunUntil(() => CombatManager.isPaused && prompt.alpha == 1f, 120));
+		UICamera.SimulateClick(GameObject.Find("WrathButton"));
+		for (int i = 0; i < 40 && enemy.currentLife > 0; i++)
+		{
+			Duel.SwipeAttack();
+			EngineHost.Run(22);
+		}
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 900));
+		EngineHost.Run(60);
+
+		UICamera.SimulateClick(GameObject.Find("MapButton"));
+		EngineHost.Run(5);
+		Assert.Equal(typeof(MapScreen), UIController.instance.GetTopScreenType());
+		UICamera.SimulateClick(GameObject.Find("CloseButton"));
+		EngineHost.Run(120);
+		Assert.Equal(0f, prompt.alpha);
+		Assert.False(CombatManager.isPaused);
 		Assert.Empty(exceptions);
 	}
 }

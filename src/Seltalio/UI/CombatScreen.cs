@@ -205,9 +205,9 @@ namespace Seltalio.UI
 
             GameInterface.onGamePause += (paused) =>
             {
-                // Both tutorial checks wait for unpause, so a prompt pushed from here does not
-                // land behind the pause menu.
-                if (!paused)
+                // Both tutorial checks wait for the fight's unpause, so a prompt pushed from here
+                // does not land behind the pause menu; unpauses outside a fight are left alone.
+                if (!paused && CombatManager.isInCombat)
                 {
                     CheckForWrathTutorialTriggerDelayed();
                     CheckAndTriggerPotionTutorial();
