@@ -92,9 +92,9 @@ public class NPCCampNodes : MonoBehaviour
     private bool hasAddedTutorialListener;
 
     // Use this for initialization
-    private void Start()
+    private void Awake()
     {
-        // The last instance to run Start becomes the one Instance.
+        // The last instance to wake becomes the one Instance.
         Instance = this;
         if (!Seltalio.data.Hero.playerProfile.isTutorialOver)
         {

@@ -522,9 +522,8 @@ public class SceneLoader : MonoBehaviour
 			SceneManager.GetActiveScene().name != "CombatTestScene" &&
 			SceneManager.GetActiveScene().name != "CombatWandererTestScene" && GameController.world.ZoneNameExists(sceneName))
 		{
-			GameController.world.ZoneChange(sceneName);
-
-
+			// The level's prefabs stand before the zone is entered, as the objects of a loaded
+			// scene do, so that entering it finds them (the guide's camp).
 			if(aSceneData != null)
 			{
 				for(int i = 0; i < aSceneData.attachedPrefabs.Count; i++)
@@ -534,6 +533,9 @@ public class SceneLoader : MonoBehaviour
 					Instantiate(Resources.Load(path));
 				}
 			}	
+
+			GameController.world.ZoneChange(sceneName);
+
 
 			// For an area named "X" this loads "LevelSpawnData/X/X_CombatPointsSpawns".
 			string resourcePath = "LevelSpawnData/" + GameController.world.currentZone.areaName + "/" + GameController.world.currentZone.areaName + "_CombatPointsSpawns";

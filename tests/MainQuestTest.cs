@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Seltalio.Controllers;
 using Seltalio.data;
+using Seltalio.UI;
 using UnityEngine;
 using Xunit;
 using ZoneSystem.Spawn;
@@ -78,6 +79,100 @@ public class MainQuestTest
 		Assert.Equal(gold + 20, Hero.inventory.hardCurrency);
 		Assert.Equal(66, QuestData.GetGameProgress());
 		Assert.Equal(0, Hero.questManager.mainQuest.currentQuestObjectiveIndex);
+	}
+
+	const string JournalFeature = "380d38e7-df9a-44eb-a3e0-6ac19a634231";
+	const string MainQuestFeature = "291d6d42-e6ff-4e8c-b2eb-d22ac0b336d7";
+	const string MapFeature = "49806987-7efc-4a00-ad8a-02b9f809dd2d";
+	const string WorldMapFeature = "44078044-9e6b-4dbe-945e-8f68c43da05a";
+	const string SanctumMapFeature = "b642b8bd-3734-4143-bb05-f062fcaa5abf";
+	const string ForestMapFeature = "8abf11c5-ab77-46f9-8a84-0487a9e7add8";
+	const string InnerSanctumZone = "49921ffa-88ea-45a5-b8e0-80054f568f11";
+
+	// The first main quest starts and its skulks fall (as the fights report them): its talk with the
+	// guide is the current objective.
+	static void SlaySkulks()
+	{
+		Assert.True(Hero.questManager.ActivateNextMainQuest());
+		Enemy skulk = new Enemy { corruptionState = 1, tribe = EnemyData.Tribe.Skulk, type = EnemyData.EnemyType.Wanderer,
+			difficulty = EnemyData.Difficulty.Easy, location = new Location(Zone.ZoneId.Forest1, Zone.RegionId.Forest1Overlook) };
+		for (int i = 0; i < Skulks.Length; i++)
+		{
+			QuestManager.FireQuestEvent(new EnemyQuestEventArgs(skulk, EnemyQuestEventArgs.EnemyQuestEventAction.Kill));
+			EngineHost.Run(5);
+		}
+		Assert.IsType<NPCObjective>(Hero.questManager.mainQuest.currentObjective);
+	}
+
+	[Fact]
+	public void TheJournalAndQuestPopupNameTheTalkWithTheGuide()
+	{
+		Isolated.Run(typeof(MainQuestTest), nameof(TalkTitle));
+	}
+
+	static void TalkTitle()
+	{
+		Screens.BootIntoExplore(JournalFeature, MainQuestFeature, Gold);
+		SlaySkulks();
+
+		UICamera.SimulateClick(GameObject.Find("JournalButton"));
+		EngineHost.Run(5);
+		JournalPopup journal = Assert.IsType<JournalPopup>(UIController.instance.GetTopmostPopup());
+		Assert.Equal("Report to the guide", journal.transform.Find("RelicQuest/Text/Objective").GetComponent<UILabel>().text.Trim());
+		UICamera.SimulateClick(journal.transform.Find("RelicQuest").gameObject);
+		EngineHost.Run(5);
+		MainQuestPopup questPopup = Assert.IsType<MainQuestPopup>(UIController.instance.GetTopmostPopup());
+		Assert.Equal("Report to the guide", questPopup.transform.Find("Objective/Description").GetComponent<UILabel>().text);
+	}
+
+	// Travels by the world map to the zone, as the player does.
+	static void TravelTo(string button, Zone.ZoneId zone)
+	{
+		UICamera.SimulateClick(GameObject.Find("MapButton"));
+		EngineHost.Run(5);
+		UICamera.SimulateClick(GameObject.Find("MapPanel/WorldMap/" + button));
+		EngineHost.Run(10);
+		UICamera.SimulateClick(Object.FindObjectOfType<ZoneTravelPopup>().transform.Find("ConfirmButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => GameController.world.currentZone.zoneId == zone && SceneLoader.instance.currentState == SceneLoader.State.IDLE, 600));
+		EngineHost.Run(10);
+	}
+
+	[Fact]
+	public void BackInTheInnerSanctumForTheTalkTheGuideStepsOutOfItsCamp()
+	{
+		Isolated.Run(typeof(MainQuestTest), nameof(BackToCamp));
+	}
+
+	// The game was left in the Inner Sanctum; the hero goes to the forest for the skulks and comes
+	// back for the talk.
+	static void BackToCamp()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		Hero.playerProfile.isTutorialOver = true;
+		foreach (string feature in new[] { Gold, MapFeature, WorldMapFeature, SanctumMapFeature, ForestMapFeature, ForestZone, InnerSanctumZone })
+		{
+			FeatureUnlockSystem.UnlockFeature(feature, true);
+			FeatureUnlockSystem.UseFeature(feature);
+		}
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
+		Hero.Restore();
+		Screens.Begin();
+		EngineHost.Run(10);
+		TravelTo("ForestButton", Zone.ZoneId.Forest1);
+		SlaySkulks();
+
+		// The guide leaves its camp for the first node of the way down and turns to the hero.
+		TravelTo("InnerSanctumButton", Zone.ZoneId.InnerSanctum);
+		NpcController guide = NPCData.GetNpc().GetComponent<NpcController>();
+		Assert.Equal(new Vector3(85, 0, -22), guide.transform.position);
+		Assert.Equal(NpcController.State.IDLE_STANDING, guide.GetState());
+		Assert.False(NPCCampNodes.Instance.IsInCamp(guide));
+		Vector3 toHero = Hero.ingameModel.transform.position - guide.transform.position;
+		Vector3 facing = guide.transform.forward;
+		toHero.y = facing.y = 0f;
+		Assert.InRange(Vector3.Angle(facing, toHero), 0f, 5f);
+		Assert.Empty(exceptions);
 	}
 
 	[Fact]
