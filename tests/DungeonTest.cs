@@ -65,4 +65,54 @@ public class DungeonTest
 		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600));
 	}
+
+	[Theory]
+	[InlineData("Lava", "small-1")]
+	[InlineData("Ruin", "small-1")]
+	[InlineData("Lava", "medium-1")]
+	[InlineData("Ruin", "medium-1")]
+	[InlineData("Lava", "large-1")]
+	[InlineData("Ruin", "large-1")]
+	public void TheHeroRunsFromALairsStartToItsBossRoomOnFoot(string theme, string layout)
+	{
+		System.AppDomain.CurrentDomain.SetData(nameof(DungeonTest), theme + " " + layout);
+		Isolated.Run(typeof(DungeonTest), nameof(RunToTheBossRoom));
+	}
+
+	// The entrance opens on the asked layout in the asked tile set (as the debug tool sets a theme); the hero runs
+	// through the layout's tiles in turn, fighting whoever stops him, and never drops below the floor.
+	static void RunToTheBossRoom()
+	{
+		string[] lair = ((string)System.AppDomain.CurrentDomain.GetData(nameof(DungeonTest))).Split(' ');
+		Explore.EnterWithProgress();
+		DungeonEntranceController door = Object.FindObjectOfType<DungeonEntranceController>();
+		door.entrance.theme = System.Enum.Parse<DungeonData.DungeonTheme>(lair[0]);
+		door.entrance.currentStructure = DungeonData.GetDungeonStructure(lair[1]);
+		Explore.StandBeside(door.GetForward().transform.position, 1f);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null, 600));
+		Assert.Equal("Dungeon" + lair[0], SceneManager.GetActiveScene().name);
+		Transform start = GameObject.Find("PlayerStartPoint_Dev").transform;
+		Transform hero = Hero.ingameModel.transform;
+		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(hero.position, start.position) < 0.5f, 120));
+
+		float lowest = hero.position.y;
+		bool Reached(Vector3 spot)
+		{
+			lowest = Mathf.Min(lowest, hero.position.y);
+			if (CombatManager.isInCombat && !CombatManager.enemyDamageImmune)
+			{
+				Duel.KillCurrentEnemy();
+			}
+			Vector3 to = spot - hero.position;
+			to.y = 0f;
+			return to.magnitude < 3f || GameController.gameStateManager.currentState == GameState.Cinematic;
+		}
+		foreach (DungeonTile tile in door.entrance.currentStructure.dungeonTiles)
+		{
+			Assert.True(Explore.RunTo(tile.tilePosition, 3f, 1500, () => Reached(tile.tilePosition)), string.Join(" ", lair) + " stopped at " + hero.position + ", lowest " + lowest);
+		}
+		Assert.True(lowest > -0.1f, "fell to " + lowest);
+	}
 }
