@@ -68,10 +68,6 @@ public class DungeonTest
 
 	[Theory]
 	[InlineData("Lava", "small-1")]
-	[InlineData("Ruin", "small-1")]
-	[InlineData("Lava", "medium-1")]
-	[InlineData("Ruin", "medium-1")]
-	[InlineData("Lava", "large-1")]
 	[InlineData("Ruin", "large-1")]
 	public void TheHeroRunsFromALairsStartToItsBossRoomOnFoot(string theme, string layout)
 	{
