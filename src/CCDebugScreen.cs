@@ -135,7 +135,7 @@ public class CCDebugScreen : UIDebugScreen
 		}
 
 		string device = "(" + Screen.width + "/" + Screen.height + ") " + Screen.dpi + " dpi, " + MobileDeviceManager.GetCurrentDeviceType() + " Quality:" + MobileDeviceManager.CurrentPresetType;
-		_GraphicsSettings.text += MobileDeviceManager.GetCurrentDeviceType();
+		_GraphicsSettings.text = MobileDeviceManager.GetCurrentDeviceType();
 		_GraphicsSettings.text += "(" + AndroidCategorizer.score + " " + AndroidCategorizer.category + ")";
  		_GraphicsSettings.text += "\n ";
 		_GraphicsSettings.text += "(" + Screen.width + "/" + Screen.height + ")\n ";

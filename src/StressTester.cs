@@ -122,6 +122,10 @@ public class StressTester : MonoBehaviour
                     }break;
                 }
 
+                // Wrath unlocked but never used pauses the fight on "Tap your portrait": tap it.
+                if (Seltalio.data.CombatManager.isPaused)
+                    ((CombatScreen)UIController.instance.GetTopScreen()).WrathClicked();
+
                 // Don't attack if we have a pending weapon
                 if (CombatAction.GetInstance().DisableAttackingForTime > 0f)
                     return;

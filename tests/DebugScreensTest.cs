@@ -259,6 +259,22 @@ public class ServiceDebugScreensTest
 		Assert.False(UIController.instance.gameObject.activeSelf);
 		Assert.Empty(exceptions);
 	}
+
+	[Fact]
+	public void CcScreenDeviceReportStandsOnceAfterRefreshes()
+	{
+		Isolated.Run(typeof(ServiceDebugScreensTest), nameof(DeviceReport));
+	}
+
+	static void DeviceReport()
+	{
+		Game.Boot();
+		var cc = (CCDebugScreen)DebugScreensTest.Open("CC debug");
+		string report = DebugScreensTest.Find<UILabel>(cc, "_GraphicsSettings").text;
+		DebugScreensTest.Tap(cc, "ToggleDisplayParryTextButton");
+		DebugScreensTest.Tap(cc, "ToggleDisplayParryTextButton");
+		Assert.Equal(report, DebugScreensTest.Find<UILabel>(cc, "_GraphicsSettings").text);
+	}
 }
 
 public class WorldDebugScreensTest

@@ -14,10 +14,7 @@ public class DevToolsTest
 	{
 		Game.Boot();
 		var exceptions = Story.CollectExceptions();
-		// The combat test scene carries the cheat-key tool.
-		new GameObject("DebugTools").AddComponent<DebugTools>();
-		EngineHost.Run(1);
-
+		// The game camera carries the cheat-key tool.
 		Transform hero = Hero.ingameModel.transform;
 		hero.position = new Vector3(10, 2, -4);
 		int sword = Hero.sword.level;
@@ -84,10 +81,8 @@ public class StressTest
 		Isolated.Run(typeof(StressTest), nameof(KillSoak));
 	}
 
-	static void KillSoak()
+	static StressTester StartKillSoak()
 	{
-		Explore.EnterWithProgress();
-		var exceptions = Story.CollectExceptions();
 		var cc = (CCDebugScreen)DebugScreensTest.Open("CC debug");
 		DebugScreensTest.Tap(cc, "CreateStressTesterButton");
 		var tester = GameObject.Find("Stress Tester").GetComponent<StressTester>();
@@ -95,11 +90,42 @@ public class StressTest
 		// Back to the world: the tester fights only while the game explores.
 		DebugScreensTest.Tap(cc, "CloseButton");
 		DebugScreensTest.Tap(UIController.instance.GetTopScreen(), "CloseButton");
+		return tester;
+	}
+
+	static void KillSoak()
+	{
+		Explore.EnterWithProgress();
+		var exceptions = Story.CollectExceptions();
+		StressTester tester = StartKillSoak();
 
 		Assert.True(EngineHost.RunUntil(() => tester.state == StressTester.StressState.FIGHTING, 60));
 		Assert.True(EngineHost.RunUntil(() => tester.state == StressTester.StressState.NOTHING, 300));
 		Assert.Equal(GameState.Explore, GameController.gameStateManager.currentState);
 		Assert.True(EngineHost.RunUntil(() => tester.totalKills == 2 && tester.state == StressTester.StressState.NOTHING, 600));
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void StressTesterTapsThroughTheWrathPromptOnceAllFeaturesAreUnlocked()
+	{
+		Isolated.Run(typeof(StressTest), nameof(WrathSoak));
+	}
+
+	static void WrathSoak()
+	{
+		Explore.EnterWithProgress();
+		var exceptions = Story.CollectExceptions();
+		// The cheat popup unlocks Wrath, never tried: each fight stops on "Tap your portrait".
+		DebugDashScreen dash = DebugScreensTest.ShowDashboard();
+		DebugScreensTest.Tap(dash, "CheatsButton");
+		EngineHost.Run(1);
+		DebugScreensTest.Tap(UIController.instance.GetTopmostPopup(), "UnlockAllGameFeaturesButton");
+		UIController.instance.CloseAllPopups();
+		DebugScreensTest.Tap(dash, "CloseButton");
+		StressTester tester = StartKillSoak();
+
+		Assert.True(EngineHost.RunUntil(() => tester.totalKills == 2 && tester.state == StressTester.StressState.NOTHING, 900));
 		Assert.Empty(exceptions);
 	}
 
