@@ -42,8 +42,9 @@ public class NpcDialogTest
 		Assert.NotNull(controller);
 		Assert.True(EngineHost.RunUntil(() => controller.GetState() == NpcController.State.BUSY_IN_CAMP, 300));
 
-		// The hero runs up the stairs to the camp; the guide turns to him and talks.
-		Assert.True(Explore.RunTo(guide.transform.position, 1, 1500, () => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen)));
+		// The hero runs up the stairs to the camp until the guide calls him over; the guide turns to him and talks.
+		Assert.True(Explore.RunTo(guide.transform.position, 1, 1500, () => Hero.ingameModel.GetComponent<LiMov2>().RunningToObject == guide));
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen), 300));
 		Assert.InRange(Vector3.Distance(guide.transform.position, Hero.ingameModel.transform.position), 0f, 3f);
 		Assert.Equal(GameState.Cinematic, GameController.gameStateManager.currentState);
 		Tap();
