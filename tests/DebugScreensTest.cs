@@ -379,6 +379,8 @@ public class SavedGameDebugScreenTest
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("b51e0a6d-0c4d-4e40-b2b7-fe103e13263d"));
 		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
 		Assert.True(Hero.questManager.mainQuest.currentObjective.active);
+		// The save's copy of the quest titles its talk with the guide as the quest data does.
+		Assert.Equal("Report to the guide", Hero.questManager.mainQuest.questObjectives[1].objectivePresentation.GetTitle());
 		List<ZoneSystem.Spawn.EnemySpawnPoint> forest = GameController.world.FindZone(Zone.ZoneId.Forest1).enemySpawnManager.GetSpawnPoints();
 		Assert.True(EngineHost.RunUntil(() => MainQuestTest.Skulks.All(id => forest.Find(point => point.id == id).enemy?.isCorrupted == true), 900));
 	}
