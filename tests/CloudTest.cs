@@ -25,6 +25,12 @@ public class CloudTest
 	}
 
 	[Fact]
+	public void TheChoiceNamesItsGamesAndKeepingThisDevicesGameStartsIt()
+	{
+		Isolated.Run(typeof(CloudTest), nameof(KeepLocalGame));
+	}
+
+	[Fact]
 	public void TheCloudGameChosenInTheSettingsIsLoadedAndSaved()
 	{
 		Isolated.Run(typeof(CloudTest), nameof(ChooseCloudGameInSettings));
@@ -126,6 +132,36 @@ public class CloudTest
 
 		Assert.True(EngineHost.RunUntil(() => Hero.level == 7, 60));
 		Assert.Equal(7, new PlayerProfile(PlayerProfile.LOCAL_SAVE_NAME).dataStore.GetValue<int>(DataKey.PlayerLevel));
+		Assert.True(Cloud.isAuthenticated);
+	}
+
+	static void KeepLocalGame()
+	{
+		Application.platform = RuntimePlatform.Android;
+		Game.Boot();
+		PlayerProfile other = new PlayerProfile((string) null);
+		other.dataStore.SetValue(DataKey.PlayerLevel, 7);
+		other.dataStore.SetValue(DataKey.FacebookID, FacebookSdk.localUserId);
+		SaveOnOtherDevice(other);
+
+		UICamera.SimulateClick(Screens.TitleButton("FacebookButton"));
+		EngineHost.Run(5);
+		Screens.AcceptMessage();
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is SelectGamePopup, 120));
+
+		// Each side says whose game it is, and its button what it does.
+		Transform choice = UIController.instance.GetTopmostPopup().transform;
+		Assert.Equal(Strings.UI.SelectGamePopup_Select, choice.Find("Local Game/LocalButton/Label").GetComponent<UILabel>().text);
+		Assert.Equal(Strings.UI.SelectGamePopup_Select, choice.Find("Cloud Game/CloudButton/Label").GetComponent<UILabel>().text);
+		Assert.Equal(Strings.UI.SelectGamePopup_CurrentGame, choice.Find("Local Game/Heading").GetComponent<UILabel>().text);
+		Assert.Equal(Strings.UI.SelectGamePopup_CloudGame, choice.Find("Cloud Game/Heading").GetComponent<UILabel>().text);
+
+		UICamera.SimulateClick(choice.Find("Local Game/LocalButton").gameObject);
+		EngineHost.Run(2);
+		Assert.Equal(Strings.UI.Prompt_KeepLocalGame, Screens.MessageText());
+		Screens.AcceptMessage();
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
+		Assert.Equal(1, Hero.level);
 		Assert.True(Cloud.isAuthenticated);
 	}
 

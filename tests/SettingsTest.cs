@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Seltalio.data;
 using Seltalio.UI;
@@ -29,6 +30,12 @@ public class SettingsTest
 	public void FiveTapsOnTheVersionOpenTheSupportPage()
 	{
 		Isolated.Run(typeof(SettingsTest), nameof(SupportPage));
+	}
+
+	[Fact]
+	public void TheSupportPageCopiesItsRows()
+	{
+		Isolated.Run(typeof(SettingsTest), nameof(CopySupportInfo));
 	}
 
 	internal static UIPopupI OpenSettings()
@@ -113,6 +120,30 @@ public class SettingsTest
 		Assert.Equal(before, MobileDeviceManager.CurrentPresetType);
 		Assert.Equal((int) before, PlayerPrefs.GetInt("CC_QualitySetting"));
 		Assert.Equal(SceneLoader.State.IDLE, SceneLoader.instance.currentState);
+	}
+
+	static void CopySupportInfo()
+	{
+		Game.Boot();
+		List<string> logged = new List<string>();
+		Application.logMessageReceived += (message, stack, type) => logged.Add(message);
+		GameObject version = OpenSettings().transform.Find("VersionButton").gameObject;
+		for (int i = 0; i < 5; i++)
+		{
+			UICamera.SimulateClick(version);
+		}
+		EngineHost.Run(2);
+		Transform copy = UIController.instance.GetTopmostPopup().transform.Find("CopyButton");
+		UILabel label = copy.Find("Label").GetComponent<UILabel>();
+		Assert.Equal("Copy", label.text);
+
+		UICamera.SimulateClick(copy.gameObject);
+		Assert.Contains(logged, line => line.StartsWith("Copied to the clipboard:") && line.Contains("Device Model: " + SystemInfo.deviceModel));
+		Assert.Equal("Text Copied", label.text);
+		Assert.False(copy.GetComponent<Collider>().enabled);
+		EngineHost.Run(40);
+		Assert.Equal("Copy", label.text);
+		Assert.True(copy.GetComponent<Collider>().enabled);
 	}
 
 	static void SupportPage()
