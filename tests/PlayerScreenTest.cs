@@ -17,6 +17,34 @@ public class PlayerScreenTest
 		Isolated.Run(typeof(PlayerScreenTest), nameof(HeroScreen));
 	}
 
+	[Fact]
+	public void TheHeroStandsStillOnTheHeroScreenAndASidewaysDragTurnsHim()
+	{
+		Isolated.Run(typeof(PlayerScreenTest), nameof(TurnHero));
+	}
+
+	static void TurnHero()
+	{
+		Screens.BootIntoExplore(HeroMenuFeature);
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(5);
+		GameObject hero = UIController.instance.GetTopScreen().transform.Find("HeroContainer").gameObject;
+		Vector3 facing = Hero.uiModel.transform.localEulerAngles;
+		EngineHost.Run(120);
+		Assert.Equal(facing, Hero.uiModel.transform.localEulerAngles);
+
+		UICamera.SimulatePress(hero, true);
+		for (int i = 0; i < 5; i++)
+		{
+			UICamera.SimulateDrag(hero, new Vector2(30, 0));
+			EngineHost.Run(1);
+		}
+		UICamera.SimulatePress(hero, false);
+		Vector3 turned = Hero.uiModel.transform.localEulerAngles;
+		Assert.True(Mathf.Abs(Mathf.DeltaAngle(facing.y, turned.y)) > 30f);
+		Assert.Equal(facing.z, turned.z, 3);
+	}
+
 	static void HeroScreen()
 	{
 		Screens.BootIntoExplore(HeroMenuFeature, SwordFeature, ArmorFeature);

@@ -56,6 +56,12 @@ public class ProgressTest
 	}
 
 	[Fact]
+	public void TheMinersMarketOnTheHeroScreenOffersTheFirstSmallOreForFree()
+	{
+		Isolated.Run(typeof(ProgressTest), nameof(FreeOre));
+	}
+
+	[Fact]
 	public void PotionsBrewHurryUnlockAndHealWhenDrunk()
 	{
 		Isolated.Run(typeof(ProgressTest), nameof(Potions));
@@ -314,6 +320,19 @@ public class ProgressTest
 		Assert.Equal(5, Hero.inventory.blackIron);
 		Assert.True(medium.IsRecharging());
 		Assert.Empty(errors);
+	}
+
+	static void FreeOre()
+	{
+		Screens.BootIntoExplore("a741d8b5-f50c-4e08-9767-6b8854052dcd", "c3d98f34-4b41-471e-8547-e90415b07f0f");
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(5);
+		Click(UIController.instance.GetTopScreen(), "Buttons/ShardCraft");
+		EngineHost.Run(10);
+		var market = UnityEngine.Object.FindObjectOfType<MinersMarketContentModule>();
+		Transform free = market.transform.Find("Small/TradeButton/Cost/Free");
+		Assert.True(free.gameObject.activeInHierarchy);
+		Assert.Equal("Free", free.GetComponent<UILabel>().text);
 	}
 
 	static void OreRefused()
