@@ -25,6 +25,12 @@ public class CelebrationTest
 		Isolated.Run(typeof(CelebrationTest), nameof(Victory));
 	}
 
+	[Fact]
+	public void TheDebugLootBigCelebratesEveryItemUpToThePotionBottle()
+	{
+		Isolated.Run(typeof(CelebrationTest), nameof(LootBigWithPotion));
+	}
+
 	static void DefeatThenHealByVideo()
 	{
 		Duel.EnterWorld();
@@ -76,6 +82,26 @@ public class CelebrationTest
 		}, 1200));
 		Assert.Equal(new List<string> { "CelebrationVictoryItemModule", "CelebrationLootItemModule" }, shown);
 		Assert.Null(Object.FindObjectOfType<CelebrationPopup>());
+		Assert.Empty(exceptions);
+	}
+
+	static void LootBigWithPotion()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		var front = (FrontScreen_Debug)DebugScreensTest.Open("Debug front screen");
+		DebugScreensTest.Tap(front, "LootBigButton");
+
+		HashSet<string> titles = new HashSet<string>();
+		Assert.True(Story.TapThroughLoot(() =>
+		{
+			foreach (CelebrationLootItemModule module in Object.FindObjectsOfType<CelebrationLootItemModule>())
+			{
+				titles.Add(module.transform.Find("Title").GetComponent<UILabel>().text);
+			}
+			return Object.FindObjectOfType<CelebrationPopup>() == null;
+		}, 3000));
+		Assert.Contains("Potion bottle", titles);
 		Assert.Empty(exceptions);
 	}
 }
