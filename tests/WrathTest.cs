@@ -18,6 +18,12 @@ public class WrathTest
 		Isolated.Run(typeof(WrathTest), nameof(WrathNotCharged));
 	}
 
+	[Fact]
+	public void TheFirstWrathPromptWaitsForAFullMeter()
+	{
+		Isolated.Run(typeof(WrathTest), nameof(FirstWrathPrompt));
+	}
+
 	static void UnleashWrath()
 	{
 		Duel.EnterWorld(wrath: true);
@@ -87,5 +93,22 @@ public class WrathTest
 		Assert.False(CombatManager.IsWrathActive());
 		Assert.Equal(charge, CombatManager.GetCurrentWrathNormalized());
 		Assert.False(EffectManager.GetInstance._AngelRage);
+	}
+
+	static void FirstWrathPrompt()
+	{
+		Duel.EnterWorld();
+		// The wings cutscene has unlocked wrath, not yet tried; the hero's meter is empty.
+		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.Wrath, true);
+		Assert.Equal(0, Hero.playerProfile.dataStore.GetValue<int>(DataKey.HeroWrathPoints));
+		Duel.MeetBlocker();
+
+		// The prompt holds the fight on the wrath button, which is live.
+		Assert.True(EngineHost.RunUntil(() => CombatManager.isPaused, 120));
+		GameObject button = GameObject.Find("WrathButton");
+		Assert.True(button.GetComponent<Collider>().enabled);
+		UICamera.SimulateClick(button);
+		Assert.True(CombatManager.IsWrathActive());
+		Assert.False(CombatManager.isPaused);
 	}
 }

@@ -84,7 +84,8 @@ namespace Seltalio.data
 
 		/// <summary>
 		/// A new fight: the swipe chain restarts and the meter is read from the profile (or filled
-		/// when the data says to precharge).
+		/// when the data says to precharge, or while wrath is unlocked but never tried, as the
+		/// fight's prompt asks for the wrath button at once).
 		/// </summary>
 		public void InitCombat()
 		{
@@ -97,7 +98,7 @@ namespace Seltalio.data
 				return;
 			}
 
-			if (data.prechargeWrath)
+			if (data.prechargeWrath || (FeatureUnlockSystem.IsGameFeatureUnlocked(FeatureUnlockSystem.Features.Wrath) && !FeatureUnlockSystem.IsGameFeatureUsed(FeatureUnlockSystem.Features.Wrath)))
 			{
 				SetPoints(data.maxWrathPoints);
 			}
