@@ -25,6 +25,27 @@ public class WorldTest
 		Isolated.Run(typeof(WorldTest), nameof(ClosedPortal));
 	}
 
+	[Fact]
+	public void AMapTripIntoTheMountainsWithNoWaypointFoundThereLandsTheHeroAtTheirStartPoint()
+	{
+		Isolated.Run(typeof(WorldTest), nameof(MapTripWithoutWaypoints));
+	}
+
+	// A new game after the tutorial stands in the sanctum; the world map offers the unlocked mountains.
+	static void MapTripWithoutWaypoints()
+	{
+		Screens.BootIntoExplore("49806987-7efc-4a00-ad8a-02b9f809dd2d", "44078044-9e6b-4dbe-945e-8f68c43da05a", "c59fa493-578e-4d64-bb05-cb394e9b0bad", "10ff37bb-28f8-4c0e-b4ef-4670b12d033e");
+		UICamera.SimulateClick(GameObject.Find("MapButton"));
+		EngineHost.Run(5);
+		UICamera.SimulateClick(GameObject.Find("MapPanel/WorldMap/MountainButton"));
+		EngineHost.Run(10);
+		UICamera.SimulateClick(UnityEngine.Object.FindObjectOfType<ZoneTravelPopup>().transform.Find("ConfirmButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => GameController.world.currentZone.zoneId == Zone.ZoneId.Mountain1 && GameController.gameStateManager.currentState == GameState.Explore, 900));
+		EngineHost.Run(30);
+		Vector3 start = UnityEngine.Object.FindObjectOfType<PlayerStartPoint>().transform.position;
+		Assert.True(Vector3.Distance(start, Hero.ingameModel.transform.position) < 0.5f, "the hero at " + Hero.ingameModel.transform.position);
+	}
+
 	static void CrossRegionAndPortal()
 	{
 		Explore.Enter(Notifications);
