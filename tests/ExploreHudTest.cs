@@ -12,6 +12,7 @@ public class ExploreHudTest
 	const string CompassFeature = "987541f4-49bb-4fbd-9107-a404b098ef17";
 	const string NotificationsFeature = "ba8819da-c9cf-40da-98e9-cda921ddff04";
 	const string MapFeature = "49806987-7efc-4a00-ad8a-02b9f809dd2d";
+	const string MaterialsGoldFeature = "36cceeb7-b199-44d8-88a2-369d71ae8118";
 
 	[Fact]
 	public void ExploringShowsTheUnlockedButtonsBreadcrumbsAndTheCompassHeading()
@@ -23,6 +24,27 @@ public class ExploreHudTest
 	public void NameTagsFollowTheirTargetAndGoBackToThePoolAfterFadingOut()
 	{
 		Isolated.Run(typeof(ExploreHudTest), nameof(NameTags));
+	}
+
+	[Fact]
+	public void TheLevelUpButtonPaysTheLevelsGold()
+	{
+		Isolated.Run(typeof(ExploreHudTest), nameof(LevelUpGold));
+	}
+
+	static void LevelUpGold()
+	{
+		Screens.BootIntoExplore(HeroMenuFeature, MaterialsGoldFeature);
+		GameObject collect = UIController.instance.GetTopScreen().transform.Find("CollectLevelUpButton").gameObject;
+		Assert.False(collect.activeSelf);
+		int gold = Hero.inventory.hardCurrency;
+		Hero.lootManager.LootItems(new List<Loot> { new Loot(new MaterialReward(MaterialReward.MaterialType.Experience, Hero.GetTotalXp(1) + 5), Loot.Importance.Minor, Loot.Kind.Generic) });
+		Assert.True(EngineHost.RunUntil(() => collect.activeInHierarchy, 900));
+
+		UICamera.SimulateClick(collect);
+		Assert.True(EngineHost.RunUntil(() => Hero.inventory.hardCurrency > gold, 600));
+		Assert.Equal(gold + 10, Hero.inventory.hardCurrency);
+		Assert.Equal(Hero.level, Hero.lastCollectedLevel);
 	}
 
 	static void Hud()
