@@ -1,6 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using Seltalio.Controllers;
 using Seltalio.data;
+using Seltalio.UI;
+using UnityEngine;
 using Xunit;
 
 public class MissionTest
@@ -10,6 +13,7 @@ public class MissionTest
 	const string HardMissions = "fe84f28a-371e-483e-adac-54a51b8b690c";
 	const string BlackIron = "e62bd555-e04a-4c75-aa10-15d72acedb65";
 	const string HardCurrency = "36cceeb7-b199-44d8-88a2-369d71ae8118";
+	const string Notifications = "ba8819da-c9cf-40da-98e9-cda921ddff04";
 
 	[Fact]
 	public void ClaimingTheFirstEasyMissionGrantsItsRewardAndUnlocksTheHardTier()
@@ -69,5 +73,34 @@ public class MissionTest
 		Hero.questManager.missionManager.LoadMission(MissionData.epicMissions[0], Mission.Difficulty.Epic);
 		Assert.NotSame(MissionData.epicMissions[0], Hero.questManager.missionManager.epicMission);
 		Assert.Equal(MissionData.epicMissions[0].questId, Hero.questManager.missionManager.epicMission.questId);
+	}
+
+	[Fact]
+	public void ClaimingFromTheMissionPanelShowsTheHardTiersFirstMissionBesideIt()
+	{
+		Isolated.Run(typeof(MissionTest), nameof(ClaimInPanel));
+	}
+
+	static void ClaimInPanel()
+	{
+		Screens.BootIntoExplore(Notifications, BlackIron, HardCurrency, EasyMissions, Missions);
+		MissionManager missions = Hero.questManager.missionManager;
+
+		// The black iron completes the easy mission; its notification opens the mission panel.
+		Hero.inventory.blackIron += 10;
+		IconTextNotification notification = null;
+		Assert.True(EngineHost.RunUntil(() => (notification = Object.FindObjectsOfType<IconTextNotification>().FirstOrDefault(n => n.name.Contains("MissionComplete"))) != null, 300));
+		UICamera.SimulateClick(notification.transform.Find("Background").gameObject);
+		EngineHost.Run(5);
+		MissionPopup popup = Assert.IsType<MissionPopup>(UIController.instance.GetTopmostPopup());
+		Transform hard = popup.transform.Find("Missions/Medium/_MissionInfoModule");
+		Assert.Equal("[No missions available]", hard.Find("Title").GetComponent<UILabel>().text);
+
+		UICamera.SimulateClick(popup.transform.Find("Missions/Short/_MissionInfoModule/ClaimButton").gameObject);
+		Assert.True(Story.TapThroughLoot(() => UIController.instance.GetTopmostPopup() == popup));
+
+		// The claim unlocked the hard tier: its panel shows the new mission and its progress.
+		Assert.Equal(missions.hardMission.objective.objectivePresentation.GetTitle(), hard.Find("Title").GetComponent<UILabel>().text);
+		Assert.Equal("0/8", hard.Find("ProgressBar/Label").GetComponent<UILabel>().text);
 	}
 }

@@ -39,6 +39,22 @@ namespace Seltalio.UI
 			_shortMission.SetMission(_missions != null ? _missions.shortMission : null, true);
 			_mediumMission.SetMission(_missions != null ? _missions.mediumMission : null, true);
 			_longMission.SetMission(_missions != null ? _missions.longMission : null, true);
+
+			Hero.questManager.missionManager.onNewMission += ReceiveNewMission;
+		}
+
+		public override void Close()
+		{
+			Hero.questManager.missionManager.onNewMission -= ReceiveNewMission;
+			base.Close();
+		}
+
+		// A mission rolled while the popup is open (a claim's replacement or the next tier's first
+		// mission) shows in its tier's panel.
+		private void ReceiveNewMission(Mission mission)
+		{
+			MissionInfoModule module = mission.missionDifficulty == Mission.Difficulty.Easy ? _shortMission : mission.missionDifficulty == Mission.Difficulty.Hard ? _mediumMission : _longMission;
+			module.SetMission(mission);
 		}
 
 		private void LoadRequiredModules()
