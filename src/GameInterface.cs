@@ -99,14 +99,14 @@ public static class GameInterface
 	}
 
 	/// <summary>
-	/// Used after a lost fight: the hero gets the respawn health, leaves combat as a won fight
-	/// does (CommonEnemyFunctions), and is placed back at the last respawn point (or the nearest
-	/// waypoint).
+	/// Used after a lost fight: the hero gets the respawn health and is placed back at the last
+	/// respawn point (or the nearest waypoint). He keeps the combat status until the defeat closes
+	/// and the game explores again (CombatScreen), so a demon beside the respawn point does not
+	/// start a fight that the still-running combat state refuses.
 	/// </summary>
 	public static void RestartGameFromCheckpoint()
 	{
 		Hero.RestoreHealthAfterDeath();
-		PlayerStatus.GetInstance().SetStatus(StatusEnum.Idle);
 		Hero.RespawnPlayer();
 
 		LiMov2 move = GetHeroMovement();

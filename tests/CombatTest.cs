@@ -26,6 +26,12 @@ public class CombatTest
 	}
 
 	[Fact]
+	public void ADemonBesideTheRespawnPointFightsTheHealedHeroAgainOnTheCombatScreen()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(LoseThenHealBesideTheDemon));
+	}
+
+	[Fact]
 	public void ASwipeTheWrongWayInTheParryWindowLetsTheBlowThrough()
 	{
 		Isolated.Run(typeof(CombatTest), nameof(ParryTheWrongWay));
@@ -160,6 +166,24 @@ public class CombatTest
 			EngineHost.Run(22);
 		}
 		Assert.True(next.currentLife <= 0);
+		Assert.Empty(exceptions);
+	}
+
+	static void LoseThenHealBesideTheDemon()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Duel.CollectCombatExceptions();
+		// The hero respawns where he stood, in reach of the demon that beat him.
+		Duel.LoseToBlocker();
+		HealAfterDeathPopup heal = null;
+		Assert.True(EngineHost.RunUntil(() => (heal = Object.FindObjectOfType<HealAfterDeathPopup>()) != null, 300));
+		UICamera.SimulateClick(heal.transform.Find("Content/WatchVideoButton").gameObject);
+		List<System.Type> screensHitOn = new List<System.Type>();
+		CombatManager.onHitPlayer += hit => screensHitOn.Add(UIController.instance.GetTopScreenType());
+		EngineHost.Run(300);
+		Assert.NotEmpty(screensHitOn);
+		Assert.All(screensHitOn, screen => Assert.Equal(typeof(CombatScreen), screen));
+		Assert.Equal(GameState.Combat, GameController.gameStateManager.currentState);
 		Assert.Empty(exceptions);
 	}
 

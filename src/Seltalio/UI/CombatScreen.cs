@@ -582,6 +582,8 @@ namespace Seltalio.UI
 				UIController.instance.StartDefeatAnimation(GameInterface.RestartGameFromCheckpoint, () =>
 				{
 					GameController.gameStateManager.TryExplore(true);
+					// Out of combat status only now, as a won fight leaves it after exploring.
+					PlayerStatus.GetInstance().SetStatus(StatusEnum.Idle);
 					// The heal-after-death offer appears only after the tutorial is over and when
 					// an ad is available.
 					if (Hero.playerProfile.isTutorialOver && AdManager.AdAvailable(AdLocations.afterDeathVideo.id)) UIController.instance.CreateHealAfterDeathPopup();
