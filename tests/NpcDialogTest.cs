@@ -42,8 +42,11 @@ public class NpcDialogTest
 		Assert.NotNull(controller);
 		Assert.True(EngineHost.RunUntil(() => controller.GetState() == NpcController.State.BUSY_IN_CAMP, 300));
 
-		// The hero runs up the stairs to the camp until the guide calls him over; the guide turns to him and talks.
-		Assert.True(Explore.RunTo(guide.transform.position, 1, 1500, () => Hero.ingameModel.GetComponent<LiMov2>().RunningToObject == guide));
+		// The hero runs up the stairs towards the camp, then straight on until the guide calls him
+		// over (a drag then would cut the run to the guide); the guide turns to him and talks.
+		Assert.True(Explore.RunTo(guide.transform.position, 8, 1500));
+		Explore.Tap(Explore.Centre);
+		Assert.True(EngineHost.RunUntil(() => Hero.ingameModel.GetComponent<LiMov2>().RunningToObject == guide, 300));
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(NpcDialogScreen), 300));
 		Assert.InRange(Vector3.Distance(guide.transform.position, Hero.ingameModel.transform.position), 0f, 3f);
 		Assert.Equal(GameState.Cinematic, GameController.gameStateManager.currentState);
