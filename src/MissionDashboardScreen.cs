@@ -41,17 +41,13 @@ public class MissionDashboardScreen : UIDebugScreen
    
 
 	/// <summary>
-	/// Show always resets the highlight to Easy but leaves _curentMissionDifiiculty as it is, so it
-	/// can disagree with a difficulty picked earlier.
+	/// Show always opens on the Easy tab, whichever difficulty was picked before.
 	/// </summary>
 	public override void Show(object payload)
 	{
 		base.Show(payload);
-		if (_adaptor == null)
-		{
-			
-			_adaptor = new MissionDashAdaptor(MissionData.easyMissions, _missionItemPrefab, this);
-		}
+		_curentMissionDifiiculty = Mission.Difficulty.Easy;
+		_adaptor = new MissionDashAdaptor(MissionData.easyMissions, _missionItemPrefab, this);
 
 		_easyButtonBackGround.color = Color.grey;
 		_hardButtonBackGround.color = Color.white;
@@ -63,6 +59,7 @@ public class MissionDashboardScreen : UIDebugScreen
 		// unlock button as the only way forward.
 		if (FeatureUnlockSystem.IsGameFeatureUnlocked("3a99a9c2-7048-4e56-b4cf-7558417b01db") == true)
 		{
+			_scrollView.gameObject.SetActive(true);
 			_scrollView.SetAdapter(_adaptor);
 			_unlockMissionsButton.SetActive(false);
 			_scrollViewCollider.SetActive(true);

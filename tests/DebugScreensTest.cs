@@ -208,6 +208,38 @@ public class DebugScreensTest
 		Assert.True(unlock.activeSelf);
 		Assert.Equal("Unlock Hard Missions", Find<UILabel>(screen, "UnlockMissionsButton/Label").text);
 	}
+
+	[Fact]
+	public void MissionDashboardReopensOnTheEasyTabItNames()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(MissionDashReopened));
+	}
+
+	static void MissionDashReopened()
+	{
+		Game.Boot();
+		var screen = (MissionDashboardScreen)Open("Missions dash");
+		Tap(screen, "HardTab");
+		Tap(screen, "CloseButton");
+		Tap(UIController.instance.GetTopScreen(), "CloseButton");
+		screen = (MissionDashboardScreen)Open("Missions dash");
+		Assert.Equal("Unlock Easy Missions", Find<UILabel>(screen, "UnlockMissionsButton/Label").text);
+
+		Tap(screen, "UnlockMissionsButton");
+		EngineHost.Run(1);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("7994f18d-34a1-414c-bc46-a42b40cdbc62"));
+		Assert.False(FeatureUnlockSystem.IsGameFeatureUnlocked("fe84f28a-371e-483e-adac-54a51b8b690c"));
+
+		// Left on the locked hard tab, the screen reopens with the easy list, whose rows load as easy.
+		Tap(screen, "HardTab");
+		Tap(screen, "CloseButton");
+		Tap(UIController.instance.GetTopScreen(), "CloseButton");
+		screen = (MissionDashboardScreen)Open("Missions dash");
+		EngineHost.Run(1);
+		MainQuestItemHelper row = Object.FindObjectsOfType<MainQuestItemHelper>().First(h => h.gameObject.activeInHierarchy);
+		UICamera.SimulateClick(row._loadButton);
+		Assert.Equal(row.quest.questId, Hero.questManager.missionManager.easyMission.questId);
+	}
 }
 
 public class ServiceDebugScreensTest
