@@ -66,6 +66,34 @@ public class DungeonTest
 		Assert.True(EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600));
 	}
 
+	[Fact]
+	public void TheLairsMapOffersTheWayOutWithTheLeaveMessage()
+	{
+		Isolated.Run(typeof(DungeonTest), nameof(LeaveFromTheMap));
+	}
+
+	// Inside, the map shows the lair's own plan; its globe button asks to leave.
+	static void LeaveFromTheMap()
+	{
+		Explore.EnterWithProgress();
+		FeatureUnlockSystem.UnlockFeature("49806987-7efc-4a00-ad8a-02b9f809dd2d");
+		Explore.StandBeside(Object.FindObjectOfType<DungeonEntranceController>().GetForward().transform.position, 1f);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null && GameController.gameStateManager.currentState == GameState.Explore, 600));
+
+		UICamera.SimulateClick(GameObject.Find("MapButton"));
+		EngineHost.Run(5);
+		Assert.Equal("Fury Lair", GameObject.Find("Banner/Name").GetComponent<UILabel>().text);
+		UICamera.SimulateClick(GameObject.Find("GlobeButton"));
+		EngineHost.Run(5);
+		Transform popup = ((Component)UIController.instance.GetTopmostPopup()).transform;
+		Assert.Equal("Leave the Lair", popup.Find("Title").GetComponent<UILabel>().text);
+		Assert.Equal("You can come back later.", popup.Find("Info/LeaveMessage").GetComponent<UILabel>().text);
+		UICamera.SimulateClick(popup.Find("AcceptButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600));
+	}
+
 	[Theory]
 	[InlineData("Lava", "small-1")]
 	[InlineData("Ruin", "large-1")]
