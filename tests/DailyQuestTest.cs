@@ -418,4 +418,54 @@ public class DailyQuestTest
 			Assert.InRange(daily.remainingTime.TotalSeconds, 55, 60);
 		}
 	}
+
+	[Fact]
+	public void TheDailyPopupSaysItIsConnectingOnceTheDayRunsOut()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(PopupConnecting));
+	}
+
+	static void PopupConnecting()
+	{
+		Game.Boot();
+		using (var server = new TimeServer())
+		{
+			DailyQuestManager daily = Hero.questManager.dailyQuestManager;
+			DateTime today = DateTime.UtcNow.Date.AddHours(12);
+			server.now = today;
+			Assert.True(OpenArena(server));
+			server.now = today.Date.AddDays(2).AddSeconds(-1);
+			Assert.True(server.Answer(daily.Sync));
+			UIController.instance.CreateDailyQuestPopup();
+			EngineHost.Run(5);
+			DailyQuestPanelReferences panel = UnityEngine.Object.FindObjectOfType<DailyQuestPanelReferences>();
+			Assert.Equal("Time left:", panel.remainingTimePrefix.text);
+
+			// The day's second runs out before the next answer: the countdown gives way to a notice.
+			Thread.Sleep(1200);
+			EngineHost.Run(40);
+			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
+			Assert.Equal("Connecting...", panel.remainingTimePrefix.text);
+			Assert.True(panel.remainingTimePrefix.gameObject.activeInHierarchy);
+		}
+	}
+
+	[Fact]
+	public void TheDailyPopupNamesItsFiveDays()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(PopupDays));
+	}
+
+	static void PopupDays()
+	{
+		Game.Boot();
+		using (var server = new TimeServer())
+		{
+			Assert.True(OpenArena(server));
+			UIController.instance.CreateDailyQuestPopup();
+			EngineHost.Run(5);
+			DailyQuestPanelReferences panel = UnityEngine.Object.FindObjectOfType<DailyQuestPanelReferences>();
+			Assert.Equal(new[] { "Day 1", "Day 2", "Day 3", "Day 4", "Day 5" }, panel.dailyLabels.Select(l => l.text));
+		}
+	}
 }
