@@ -212,13 +212,7 @@ public class CombatTest
 		Assert.Contains(CombatManager.ParryEvaluation.WrongDirection, evaluations);
 
 		// The parry file books the blow as a missed angle, not a missed timing.
-		ParryTracking.GetInstance.Save();
-		ParryTrackingDatabase saved;
-		using (BinaryReader reader = new BinaryReader(File.OpenRead(Application.persistentDataPath + "/ParryTrackingDatabase.info")))
-		{
-			saved = ParryTrackingDatabase.Read(reader);
-		}
-		ParryTrackingDatabase.Fails blow = saved.EnemyList.Find(e => e.DemonType == "BlockerFury").FaildList[attack];
+		ParryTrackingDatabase.Fails blow = SavedBlockerFails()[attack];
 		Assert.Equal(1, blow.FailedAngle);
 		Assert.Equal(0, blow.FaildTiming);
 		Assert.Empty(exceptions);
@@ -264,15 +258,21 @@ public class CombatTest
 		Duel.MeetBlocker();
 		Assert.True(EngineHost.RunUntil(() => evaluations.Count > 0, 600));
 		Assert.Equal(CombatManager.ParryEvaluation.Successful, evaluations[0]);
-		ParryTracking.GetInstance.Save();
-		ParryTrackingDatabase saved;
-		using (BinaryReader reader = new BinaryReader(File.OpenRead(Application.persistentDataPath + "/ParryTrackingDatabase.info")))
-		{
-			saved = ParryTrackingDatabase.Read(reader);
-		}
-		foreach (ParryTrackingDatabase.Fails blow in saved.EnemyList.Find(e => e.DemonType == "BlockerFury").FaildList.Values)
+		foreach (ParryTrackingDatabase.Fails blow in SavedBlockerFails().Values)
 		{
 			Assert.Equal(0, blow.FailedAngle);
+		}
+	}
+
+	/// <summary>
+	/// The parry file as the game saves it: the Fury blocker's failed blows by attack.
+	/// </summary>
+	static Dictionary<string, ParryTrackingDatabase.Fails> SavedBlockerFails()
+	{
+		ParryTracking.GetInstance.Save();
+		using (BinaryReader reader = new BinaryReader(File.OpenRead(Application.persistentDataPath + "/ParryTrackingDatabase.info")))
+		{
+			return ParryTrackingDatabase.Read(reader).EnemyList.Find(e => e.DemonType == "BlockerFury").FaildList;
 		}
 	}
 

@@ -420,7 +420,7 @@ public class DailyQuestTest
 	}
 
 	[Fact]
-	public void TheDailyPopupSaysItIsConnectingOnceTheDayRunsOut()
+	public void TheDailyPopupNamesItsDaysAndSaysItIsConnectingOnceTheDayRunsOut()
 	{
 		Isolated.Run(typeof(DailyQuestTest), nameof(PopupConnecting));
 	}
@@ -440,6 +440,7 @@ public class DailyQuestTest
 			EngineHost.Run(5);
 			DailyQuestPanelReferences panel = UnityEngine.Object.FindObjectOfType<DailyQuestPanelReferences>();
 			Assert.Equal("Time left:", panel.remainingTimePrefix.text);
+			Assert.Equal(new[] { "Day 1", "Day 2", "Day 3", "Day 4", "Day 5" }, panel.dailyLabels.Select(l => l.text));
 
 			// The day's second runs out before the next answer: the countdown gives way to a notice.
 			Thread.Sleep(1200);
@@ -447,25 +448,6 @@ public class DailyQuestTest
 			Assert.Equal(DailyQuestManager.State.Ready, daily.currentState);
 			Assert.Equal("Connecting...", panel.remainingTimePrefix.text);
 			Assert.True(panel.remainingTimePrefix.gameObject.activeInHierarchy);
-		}
-	}
-
-	[Fact]
-	public void TheDailyPopupNamesItsFiveDays()
-	{
-		Isolated.Run(typeof(DailyQuestTest), nameof(PopupDays));
-	}
-
-	static void PopupDays()
-	{
-		Game.Boot();
-		using (var server = new TimeServer())
-		{
-			Assert.True(OpenArena(server));
-			UIController.instance.CreateDailyQuestPopup();
-			EngineHost.Run(5);
-			DailyQuestPanelReferences panel = UnityEngine.Object.FindObjectOfType<DailyQuestPanelReferences>();
-			Assert.Equal(new[] { "Day 1", "Day 2", "Day 3", "Day 4", "Day 5" }, panel.dailyLabels.Select(l => l.text));
 		}
 	}
 }
