@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Cinematics;
 using Seltalio.Controllers;
 using Seltalio.data;
 using Seltalio.UI;
@@ -24,7 +25,7 @@ public class MainQuestTest
 		Game.Boot();
 
 		// Loaded from the quest files that Data/QuestLoadingSettings lists.
-		Assert.Equal(2, QuestData.mainQuestCount);
+		Assert.Equal(3, QuestData.mainQuestCount);
 		Assert.NotNull(QuestData.FindMainQuestChapter(QuestData.mainQuests[0]));
 		Assert.Single(TutorialManager.tutorials, t => t.isStartingQuest);
 
@@ -68,7 +69,7 @@ public class MainQuestTest
 		}
 		Assert.True(objective.complete);
 		Assert.Equal(1, quest.currentQuestObjectiveIndex);
-		Assert.Equal(33, QuestData.GetGameProgress());
+		Assert.Equal(25, QuestData.GetGameProgress());
 
 		// As the NPC dialog does when a talk ends; its loot hands out the talk's gold.
 		int gold = Hero.inventory.hardCurrency;
@@ -77,7 +78,7 @@ public class MainQuestTest
 
 		Assert.True(quest.isComplete);
 		Assert.Equal(gold + 20, Hero.inventory.hardCurrency);
-		Assert.Equal(66, QuestData.GetGameProgress());
+		Assert.Equal(50, QuestData.GetGameProgress());
 		Assert.Equal(0, Hero.questManager.mainQuest.currentQuestObjectiveIndex);
 	}
 
@@ -185,10 +186,106 @@ public class MainQuestTest
 	{
 		Game.Boot();
 
-		Hero.questManager.SetMainQuest(QuestData.mainQuests[1]);
+		Hero.questManager.SetMainQuest(QuestData.mainQuests[2]);
 		Assert.Null(Hero.questManager.nextMainQuest);
 		Assert.False(Hero.questManager.ActivateNextMainQuest());
-		Assert.Equal("mainquest-1-2", Hero.questManager.mainQuest.questId);
-		Assert.Equal("mainquest-1-1", Hero.questManager.previousMainQuest.questId);
+		Assert.Equal("mainquest-1-3", Hero.questManager.mainQuest.questId);
+		Assert.Equal("mainquest-1-2", Hero.questManager.previousMainQuest.questId);
+	}
+
+	const string TowerRoomEel = "c4a80fbb-545c-4124-98ac-893939593e96";
+	const string Act1Complete = "ccbf3736-59b2-432c-88da-bf5477834094";
+	const string ThroneRoomDoor = "2f0cc2e3-7a89-4797-a3e8-773cae37e6a3";
+
+	[Fact]
+	public void TheChainEndsWithXarielsDuelInTheInnerSanctumAndTheActsEnding()
+	{
+		Isolated.Run(typeof(MainQuestTest), nameof(Finale));
+	}
+
+	// The game was saved in the forest at the urns' quest; the hero smashes Redgrove's urns, goes to
+	// the Inner Sanctum and meets Xariel there.
+	static void Finale()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		Hero.playerProfile.isTutorialOver = true;
+		foreach (string feature in new[] { Gold, JournalFeature, MainQuestFeature, MapFeature, WorldMapFeature, SanctumMapFeature, ForestMapFeature, ForestZone, InnerSanctumZone, ThroneRoomDoor })
+		{
+			FeatureUnlockSystem.UnlockFeature(feature, true);
+			FeatureUnlockSystem.UseFeature(feature);
+		}
+		Hero.questManager.SetMainQuest(QuestData.mainQuests[1]);
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Forest1);
+		Hero.Restore();
+		Screens.Begin();
+		EngineHost.Run(10);
+		foreach (DestructibleSpawnPoint point in GameController.world.currentZone.destructibleSpawnManager.GetSpawnPoints().Where(p => p.id.StartsWith("fz01-d-redgrove")).ToList())
+		{
+			DestructibleController urn = point.destructible.destructibleController;
+			Explore.StandBeside(urn.transform.position, 1.5f);
+			Explore.Tap(Explore.OnScreen(urn.transform.position + Vector3.up * 0.6f));
+			Assert.True(EngineHost.RunUntil(() => urn.destructed, 120));
+			Assert.True(Story.TapThroughLoot(() => GameController.gameStateManager.currentState == GameState.Explore && !point.inUse, 600));
+		}
+		Assert.True(Story.TapThroughLoot(() => Hero.questManager.mainQuest.questId == "mainquest-1-3"));
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked(TowerRoomEel));
+
+		// Xariel waits in the Inner Sanctum; the first close approach plays the act's last duel in.
+		TravelTo("InnerSanctumButton", Zone.ZoneId.InnerSanctum);
+		Enemy xariel = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Find(point => point.id == "is-xariel").enemy;
+		Assert.True(xariel.isNemesis);
+		List<string> played = new List<string>();
+		CutsceneObject seen = Cutscene.lastCreatedCutscene;
+		System.Func<bool> noting(System.Func<bool> condition) => () =>
+		{
+			CutsceneObject current = Cutscene.lastCreatedCutscene;
+			if (current != null && current != seen && current.cutscene != null)
+			{
+				seen = current;
+				played.Add(current.cutscene.name);
+			}
+			return condition();
+		};
+		Assert.True(Explore.RunTo(xariel.enemyGo.transform.position, 2f, 1500, noting(() => CombatManager.isInCombat && CombatManager.currentEnemy == xariel && !CombatManager.enemyDamageImmune)));
+		Assert.Equal(new[] { "EndOfAct1Intro" }, played);
+
+		// The duel is fought by swipes; won, the act's ending plays and the quest's gold is paid.
+		int gold = Hero.inventory.hardCurrency;
+		for (int swipe = 0; swipe < 300 && xariel.currentLife > 0; swipe++)
+		{
+			if (!CombatAction.GetInstance().GetParryWindowOpened() || !Duel.ParryNextAttack())
+			{
+				Duel.SwipeAttack();
+			}
+			EngineHost.Run(22);
+		}
+		Assert.True(Story.TapThroughLoot(noting(() => GameController.gameStateManager.currentState == GameState.Explore && FeatureUnlockSystem.IsGameFeatureUnlocked(Act1Complete)), 3000));
+		EngineHost.RunUntil(noting(() => false), 300);
+		Assert.Equal(new[] { "EndOfAct1Intro", "EndOfAct1" }, played);
+		Assert.Equal(gold + 50, Hero.inventory.hardCurrency);
+
+		// The journal shows the act ended, with no quest to open from its entry, in this session and
+		// after a restart (which clears the finished quest).
+		for (int run = 0; run < 2; run++)
+		{
+			UICamera.SimulateClick(GameObject.Find("JournalButton"));
+			EngineHost.Run(5);
+			JournalPopup journal = Assert.IsType<JournalPopup>(UIController.instance.GetTopmostPopup());
+			Assert.True(journal.transform.Find("RelicQuest/ActEnded").gameObject.activeSelf);
+			Assert.False(journal.transform.Find("RelicQuest/Text").gameObject.activeSelf);
+			UICamera.SimulateClick(journal.transform.Find("RelicQuest").gameObject);
+			EngineHost.Run(5);
+			Assert.Same(journal, UIController.instance.GetTopmostPopup());
+			UIController.instance.CloseAllPopups();
+			EngineHost.Run(5);
+			if (run == 0)
+			{
+				Hero.UpdateProfile();
+				Hero.LoadProfile(Hero.playerProfile.filename, false, false);
+				Assert.Null(Hero.questManager.mainQuest);
+			}
+		}
+		Assert.Empty(exceptions);
 	}
 }

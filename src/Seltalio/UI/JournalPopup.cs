@@ -472,6 +472,11 @@ namespace Seltalio.UI
 
 		public void MainQuestClicked()
 		{
+			// Once the act has ended the entry shows no quest, so there is none to open.
+			if (FeatureUnlockSystem.IsGameFeatureUnlocked("ccbf3736-59b2-432c-88da-bf5477834094"))
+			{
+				return;
+			}
 			StatisticsDataPoints.Statistics.RelicQuestEvent_Live.CountRelicQuestsOpen++;
             UIController.instance.CreateMainQuestPopup(null);
 			// Using the feature clears its highlight, so the flash does not play the next time the
