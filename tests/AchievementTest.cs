@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using GooglePlayGames;
 using Seltalio.data;
 using UnityEngine;
@@ -18,6 +20,38 @@ public class AchievementTest
 	public void OnADesktopNoAchievementIsTrackedOrReported()
 	{
 		Isolated.Run(typeof(AchievementTest), nameof(Desktop));
+	}
+
+	[Fact]
+	public void TitaniteCollectedBeforeARestartStillCountsTowardsItsAchievement()
+	{
+		AppContext.SetData("AchievementTest.save", Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N")));
+		Isolated.Run(typeof(AchievementTest), nameof(CollectBeforeRestart));
+		Isolated.Run(typeof(AchievementTest), nameof(CollectAfterRestart));
+	}
+
+	// Both starts use the same save folder.
+	static void BootAndroid()
+	{
+		Application.platform = RuntimePlatform.Android;
+		EngineHost.PersistentDataPath = (string) AppContext.GetData("AchievementTest.save");
+		new GameObject("StartUp").AddComponent<StartUp>();
+		EngineHost.Run(30);
+	}
+
+	static void CollectBeforeRestart()
+	{
+		BootAndroid();
+		Hero.inventory.titanite += 6;
+		Hero.UpdateProfile();
+	}
+
+	static void CollectAfterRestart()
+	{
+		BootAndroid();
+		Assert.Equal(6, Hero.inventory.titanite);
+		Hero.inventory.titanite += 6;
+		Assert.True(PlayGamesPlatform.Instance.GetAchievement(TitaniteGatherer).IsUnlocked);
 	}
 
 	static void Android()
