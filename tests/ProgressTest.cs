@@ -189,12 +189,17 @@ public class ProgressTest
 		Assert.Equal("SwordAnchorHand", Hero.sword.ingameModel.transform.parent.name);
 		Assert.True(Hero.ingameController.CheckSword());
 
-		// Three armor levels share a mesh; the fourth brings the next tier on both models.
-		Hero.armor.LevelUp();
-		Hero.armor.LevelUp();
-		Hero.armor.LevelUp();
+		// Three armor levels share a mesh; the fourth brings the next tier on both models. Each
+		// helmet level, the fourth too, sits on the hero's head.
+		for (int i = 0; i < 3; i++)
+		{
+			Hero.armor.LevelUp();
+			Hero.helmet.LevelUp();
+			EngineHost.Run(5);
+		}
 		Hero.sword.LevelUp();
 		EngineHost.Run(10);
+		Assert.True(Hero.helmet.ingameModel.transform.IsChildOf(hero.transform));
 		Assert.Equal("armor_tier02(Clone)", HeroGearIngameController.currentArmor.name);
 		Assert.True(HeroGearIngameController.currentArmor.transform.IsChildOf(hero.transform));
 		Assert.Equal("armor_tier02(Clone)", HeroGearUIController.currentArmor.name);
