@@ -115,8 +115,8 @@ public class HeroGearCinematicController : MonoBehaviour
 						boneList.LinkUpBones(1);
 					}
 
-					// The material cycles within a tier: with 3 cinematic materials, level 5 gives
-					// index 4 % 3 = 1.
+					// The index wraps at the number of cinematic materials: with one for each of
+					// the 24 levels, level 5 gives index 4 % 24 = 4.
 					int materialIndex = levelIndex % Seltalio.UI.GearAssets.Count(Seltalio.data.GearType.Armor, Seltalio.UI.GearAssets.Placement.Cinematic);
 
 					bool alreadyHaveMaterial = false;
