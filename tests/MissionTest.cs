@@ -103,4 +103,41 @@ public class MissionTest
 		Assert.Equal(missions.hardMission.objective.objectivePresentation.GetTitle(), hard.Find("Title").GetComponent<UILabel>().text);
 		Assert.Equal("0/8", hard.Find("ProgressBar/Label").GetComponent<UILabel>().text);
 	}
+
+	[Fact]
+	public void BlackIronCollectedBeforeARestartStillCountsTowardsTheEasyMission()
+	{
+		System.AppContext.SetData("MissionTest.save", System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N")));
+		Isolated.Run(typeof(MissionTest), nameof(CollectBeforeRestart));
+		Isolated.Run(typeof(MissionTest), nameof(CollectAfterRestart));
+	}
+
+	// Both starts use the same save folder.
+	static void BootWithSave()
+	{
+		EngineHost.PersistentDataPath = (string) System.AppContext.GetData("MissionTest.save");
+		new GameObject("StartUp").AddComponent<StartUp>();
+		EngineHost.Run(30);
+	}
+
+	static void CollectBeforeRestart()
+	{
+		BootWithSave();
+		FeatureUnlockSystem.UnlockFeature(BlackIron);
+		FeatureUnlockSystem.UnlockFeature(EasyMissions);
+		FeatureUnlockSystem.UnlockFeature(Missions);
+		Hero.inventory.blackIron += 6;
+		Hero.UpdateProfile();
+	}
+
+	static void CollectAfterRestart()
+	{
+		BootWithSave();
+		UIController.instance.CreateMissionPopup(new MissionsBundle { shortMission = Hero.questManager.missionManager.easyMission });
+		EngineHost.Run(5);
+		Transform easy = UIController.instance.GetTopmostPopup().transform.Find("Missions/Short/_MissionInfoModule");
+		Assert.Equal("6/10", easy.Find("ProgressBar/Label").GetComponent<UILabel>().text);
+		Hero.inventory.blackIron += 4;
+		Assert.True(Hero.questManager.missionManager.easyMission.isComplete);
+	}
 }
