@@ -10,6 +10,7 @@ public class PlayerScreenTest
 	const string HeroMenuFeature = "a741d8b5-f50c-4e08-9767-6b8854052dcd";
 	const string SwordFeature = "56af9182-4bb4-4f0f-b105-8ce1b232be74";
 	const string ArmorFeature = "32a2e3a6-0da5-478a-b3b0-dc01d852b490";
+	const string ShardFeature = "421e832a-c622-4a22-ad26-5055bf920271";
 
 	[Fact]
 	public void TheHeroScreenSlidesInUnlockedGearPagesAndZoomsOnTheHeroStats()
@@ -21,6 +22,24 @@ public class PlayerScreenTest
 	public void TheHeroStandsStillOnTheHeroScreenAndASidewaysDragTurnsHim()
 	{
 		Isolated.Run(typeof(PlayerScreenTest), nameof(TurnHero));
+	}
+
+	[Fact]
+	public void OnALowMemoryDeviceTheHeroScreenLoadsTheShardSelectorBackground()
+	{
+		Isolated.Run(typeof(PlayerScreenTest), nameof(LowMemoryHeroScreen));
+	}
+
+	static void LowMemoryHeroScreen()
+	{
+		SystemInfo.systemMemorySize = 512;
+		Screens.BootIntoExplore(HeroMenuFeature, ShardFeature);
+		List<string> exceptions = Story.CollectExceptions();
+		UICamera.SimulateClick(GameObject.Find("HeroButton"));
+		EngineHost.Run(5);
+		Assert.Empty(exceptions);
+		Transform background = UIController.instance.GetTopScreen().transform.Find("_ShardSocketModule/ShardSelectorPanel/_ShardSelectorModule/SelectorBackgroundPanel/selectorbackground");
+		Assert.NotNull(background.GetComponent<UITexture>().mainTexture);
 	}
 
 	static void TurnHero()
