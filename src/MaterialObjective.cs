@@ -140,6 +140,7 @@ public class MaterialObjective : QuestObjective<MaterialQuestEventArgs>
 			switch (configQuestEvent.materialQuestEventActionSource)
 			{
 				case MaterialQuestEventArgs.MaterialQuestEventActionSource.Any:
+					sourceOk = true;
 					break;
 				case MaterialQuestEventArgs.MaterialQuestEventActionSource.ShardEvolving:
 					if (FeatureUnlockSystem.IsGameFeatureUnlocked("dc2c3f71-9b30-4010-8745-ea2066666f78") // Titanite Shard

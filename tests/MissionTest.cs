@@ -14,6 +14,8 @@ public class MissionTest
 	const string BlackIron = "e62bd555-e04a-4c75-aa10-15d72acedb65";
 	const string HardCurrency = "36cceeb7-b199-44d8-88a2-369d71ae8118";
 	const string Notifications = "ba8819da-c9cf-40da-98e9-cda921ddff04";
+	const string EpicMissions = "98eaeb9b-568a-4bec-b5e8-569041ccf8cd";
+	const string Titanite = "3d8a8641-a690-4df7-9ae6-7001c24da99e";
 
 	[Fact]
 	public void ClaimingTheFirstEasyMissionGrantsItsRewardAndUnlocksTheHardTier()
@@ -102,5 +104,32 @@ public class MissionTest
 		// The claim unlocked the hard tier: its panel shows the new mission and its progress.
 		Assert.Equal(missions.hardMission.objective.objectivePresentation.GetTitle(), hard.Find("Title").GetComponent<UILabel>().text);
 		Assert.Equal("0/8", hard.Find("ProgressBar/Label").GetComponent<UILabel>().text);
+	}
+
+	[Fact]
+	public void ClaimingTheEpicMissionRollsTheNextEpicMissionIntoItsPanel()
+	{
+		Isolated.Run(typeof(MissionTest), nameof(ClaimEpic));
+	}
+
+	static void ClaimEpic()
+	{
+		Screens.BootIntoExplore(Notifications, Titanite, EpicMissions, Missions);
+
+		// The epic tier's first mission asks for titanite; the titanite completes it.
+		Assert.Equal("6a7e2494-4169-44ba-b99e-d1c731055cb8", Hero.questManager.missionManager.epicMission.questId);
+		Hero.inventory.titanite += 25;
+		IconTextNotification notification = null;
+		Assert.True(EngineHost.RunUntil(() => (notification = Object.FindObjectsOfType<IconTextNotification>().FirstOrDefault(n => n.name.Contains("MissionComplete"))) != null, 300));
+		UICamera.SimulateClick(notification.transform.Find("Background").gameObject);
+		EngineHost.Run(5);
+		MissionPopup popup = Assert.IsType<MissionPopup>(UIController.instance.GetTopmostPopup());
+		UICamera.SimulateClick(popup.transform.Find("Missions/Long/_MissionInfoModule/ClaimButton").gameObject);
+		Assert.True(Story.TapThroughLoot(() => UIController.instance.GetTopmostPopup() == popup));
+
+		// Its replacement, a titanite mission like any other of the pool, shows in the epic panel.
+		Transform epic = popup.transform.Find("Missions/Long/_MissionInfoModule");
+		Assert.Equal("Collect 25 titanite", epic.Find("Title").GetComponent<UILabel>().text);
+		Assert.Equal("0/25", epic.Find("ProgressBar/Label").GetComponent<UILabel>().text);
 	}
 }
