@@ -1,5 +1,8 @@
+using System.Linq;
 using Seltalio.data;
+using Seltalio.UI;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class DevToolsTest
@@ -129,6 +132,38 @@ public class StressTest
 		Assert.Empty(exceptions);
 	}
 
+	[Fact]
+	public void ADemonStillDissolvingWhenTheHeroEntersALairIsGoneWhenHeLeaves()
+	{
+		Isolated.Run(typeof(StressTest), nameof(LairRightAfterAKill));
+	}
+
+	// The dungeon soak's steps, a player's way: a demon is killed and the hero walks into a lair
+	// before it has dissolved, then comes back out into the zone.
+	static void LairRightAfterAKill()
+	{
+		Explore.EnterWithProgress();
+		var exceptions = Story.CollectExceptions();
+		Enemy demon = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().First(point => point.enemy?.enemyGo != null).enemy;
+		Explore.StandBeside(demon.enemyGo.transform.position, 3f);
+		Assert.True(EngineHost.RunUntil(() => CombatManager.isInCombat && !CombatManager.enemyDamageImmune, 900));
+		Duel.KillCurrentEnemy();
+		Assert.True(Story.TapThroughLoot(() => GameController.gameStateManager.currentState == GameState.Explore));
+
+		Explore.StandBeside(Object.FindObjectOfType<DungeonEntranceController>().GetForward().transform.position, 1f);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null && GameController.gameStateManager.currentState == GameState.Explore, 600));
+		Explore.StandBeside(GameObject.Find("EntranceExitPortal").transform.position, 1f);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
+		bool left = EngineHost.RunUntil(() => !Hero.isInsideDungeon && SceneManager.GetActiveScene().name == GameController.world.currentZone.areaName, 600);
+
+		Assert.Empty(exceptions);
+		Assert.True(left);
+		Assert.DoesNotContain(GameController.world.currentZone.enemySpawnManager.GetSpawnPoints(), point => point.enemy == demon);
+		Assert.NotEmpty(Object.FindObjectsOfType<ChestController>());
+	}
 
 	[Fact]
 	public void StressTesterKeepsLoadingAreasOneAfterAnother()

@@ -492,7 +492,7 @@ namespace ZoneSystem.Spawn
 			// should have a matching destroy.
 			Hero.questManager.OnQuestObjectiveProgress += HandleQuestObjectiveProgress;
 
-			foreach (EnemySpawnPoint enemySpawnPoint in _enemySpawnData.spawnPoints) {
+			foreach (EnemySpawnPoint enemySpawnPoint in _enemySpawnData.spawnPoints.ToArray()) {
 				if (enemySpawnPoint.inUse) {
                     // Enemies that died while no visuals existed are despawned here instead of
                     // being shown.
