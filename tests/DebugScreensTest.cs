@@ -164,6 +164,7 @@ public class DebugScreensTest
 
 		var rows = Object.FindObjectsOfType<MainQuestItemHelper>().Where(h => h.gameObject.activeInHierarchy).ToList();
 		Assert.Equal(QuestData.mainQuests.Count, rows.Count);
+		Assert.All(rows, row => Assert.Equal("Load", row.buttonLoadLabel.text));
 
 		MainQuest second = QuestData.mainQuests[1];
 		Find<UIInput>(screen, "Search").value = second.title.ToUpper();
