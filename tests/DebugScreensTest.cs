@@ -123,6 +123,31 @@ public class DebugScreensTest
 	}
 
 	[Fact]
+	public void HeroLevelTypedInTheHeroScreenOpensTheTowerRoomOfThatLevel()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(HeroLevelOpensTowerRoom));
+	}
+
+	// Reaching level 3 on a main quest opens the first tower room and its map, as a level-up in
+	// play does.
+	static void HeroLevelOpensTowerRoom()
+	{
+		Game.Boot();
+		Tap(Open("Save Game"), "LoadPostTutorialSaveGameButton");
+		EngineHost.Run(1);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(ExploreScreen), 300));
+		Assert.Equal(1, Hero.level);
+		Assert.False(FeatureUnlockSystem.IsGameFeatureUnlocked(Seltalio.data.FeatureUnlock.FeatureUnlockSystemRes.TowerRoom1));
+		var screen = (XpDebugScreen)Open("Hero debug");
+
+		Find<UIInput>(screen, "_heroLvlInput").value = "3";
+
+		Assert.Equal(3, Hero.level);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked(Seltalio.data.FeatureUnlock.FeatureUnlockSystemRes.TowerRoom1));
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked(Seltalio.data.FeatureUnlock.FeatureUnlockSystemRes.MapTowerRoom1));
+	}
+
+	[Fact]
 	public void ShardScreenGrantsShardsAndUnlocksSlots()
 	{
 		Isolated.Run(typeof(DebugScreensTest), nameof(Shards));

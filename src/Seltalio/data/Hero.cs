@@ -234,15 +234,17 @@ namespace Seltalio.data
 				return;
 
 			var ds = playerProfile.dataStore;
+			bool levelUp = lvl > ds.GetValue<int>(DataKey.PlayerLevel);
 
-			if (lvl > ds.GetValue<int>(DataKey.PlayerLevel))
+			ds.SetValue(DataKey.PlayerLevel, lvl);
+			ds.SetValue(DataKey.CurrentExp, 0);
+
+			if (levelUp)
 			{
 				OnLevelUp.SafeInvoke();
 				QuestManager.FireQuestEvent(new HeroQuestEventArgs(HeroQuestEventArgs.HeroQuestEventAction.LevelUp, level));
 			}
 
-			ds.SetValue(DataKey.PlayerLevel, lvl);
-			ds.SetValue(DataKey.CurrentExp, 0);
 			OnExperienceGained.SafeInvoke();
 		}
 
