@@ -148,6 +148,30 @@ public class DebugScreensTest
 	}
 
 	[Fact]
+	public void FastCollectedLevelUpBonusPaysForTheLevelReached()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(FastLevelUpBonus));
+	}
+
+	static void FastLevelUpBonus()
+	{
+		Explore.EnterWithProgress();
+		var screen = (XpDebugScreen)Open("Hero debug");
+		Tap(screen, "ToggleFastCollectLevelUpBonusButton");
+		Tap(screen, "LevelUpButton");
+		GameObject collect = UIController.instance.GetTopScreen().transform.Find("CollectLevelUpButton").gameObject;
+		Assert.True(Story.TapThroughLoot(() => collect.activeInHierarchy));
+		int gold = Hero.inventory.hardCurrency;
+
+		UICamera.SimulateClick(collect);
+		Story.TapThroughLoot(() => UIController.instance.GetTopmostPopup() == null, 300);
+
+		// One level's bonus, folded into a single reward.
+		Assert.Equal(gold + RewardData.dataSource.GetLevelupGoldReward(2), Hero.inventory.hardCurrency);
+		Assert.Equal(2, Hero.lastCollectedLevel);
+	}
+
+	[Fact]
 	public void ShardScreenGrantsShardsAndUnlocksSlots()
 	{
 		Isolated.Run(typeof(DebugScreensTest), nameof(Shards));

@@ -553,13 +553,12 @@ namespace Seltalio.data
             List<Loot> loot = new List<Loot>();
 
             // Debug path: folds every uncollected level into one celebrated reward titled with the
-            // current level. The loop starts at 1 and stops before the level difference, so it
-            // sums levels lastCollected+1 through level-1. Example: lastCollected 3, level 6 sums
-            // the rewards for levels 4 and 5.
+            // current level: it sums levels lastCollected+1 through level. Example: lastCollected
+            // 3, level 6 sums the rewards for levels 4, 5 and 6.
             if (debugCollectBigLevelUpPackage)
             {
                 int sum = 0;
-                for (int i = 1; i < Hero.level - Hero.lastCollectedLevel; i++)
+                for (int i = 1; i <= Hero.level - Hero.lastCollectedLevel; i++)
                 {
                     sum += RewardData.dataSource.GetLevelupGoldReward(Hero.lastCollectedLevel + i);
                 }
