@@ -123,6 +123,55 @@ public class DebugScreensTest
 	}
 
 	[Fact]
+	public void HeroLevelTypedInTheHeroScreenOpensTheTowerRoomOfThatLevel()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(HeroLevelOpensTowerRoom));
+	}
+
+	// Reaching level 3 on a main quest opens the first tower room and its map, as a level-up in
+	// play does.
+	static void HeroLevelOpensTowerRoom()
+	{
+		Game.Boot();
+		Tap(Open("Save Game"), "LoadPostTutorialSaveGameButton");
+		EngineHost.Run(1);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(ExploreScreen), 300));
+		Assert.Equal(1, Hero.level);
+		Assert.False(FeatureUnlockSystem.IsGameFeatureUnlocked(Seltalio.data.FeatureUnlock.FeatureUnlockSystemRes.TowerRoom1));
+		var screen = (XpDebugScreen)Open("Hero debug");
+
+		Find<UIInput>(screen, "_heroLvlInput").value = "3";
+
+		Assert.Equal(3, Hero.level);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked(Seltalio.data.FeatureUnlock.FeatureUnlockSystemRes.TowerRoom1));
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked(Seltalio.data.FeatureUnlock.FeatureUnlockSystemRes.MapTowerRoom1));
+	}
+
+	[Fact]
+	public void FastCollectedLevelUpBonusPaysForTheLevelReached()
+	{
+		Isolated.Run(typeof(DebugScreensTest), nameof(FastLevelUpBonus));
+	}
+
+	static void FastLevelUpBonus()
+	{
+		Explore.EnterWithProgress();
+		var screen = (XpDebugScreen)Open("Hero debug");
+		Tap(screen, "ToggleFastCollectLevelUpBonusButton");
+		Tap(screen, "LevelUpButton");
+		GameObject collect = UIController.instance.GetTopScreen().transform.Find("CollectLevelUpButton").gameObject;
+		Assert.True(Story.TapThroughLoot(() => collect.activeInHierarchy));
+		int gold = Hero.inventory.hardCurrency;
+
+		UICamera.SimulateClick(collect);
+		Story.TapThroughLoot(() => UIController.instance.GetTopmostPopup() == null, 300);
+
+		// One level's bonus, folded into a single reward.
+		Assert.Equal(gold + RewardData.dataSource.GetLevelupGoldReward(2), Hero.inventory.hardCurrency);
+		Assert.Equal(2, Hero.lastCollectedLevel);
+	}
+
+	[Fact]
 	public void ShardScreenGrantsShardsAndUnlocksSlots()
 	{
 		Isolated.Run(typeof(DebugScreensTest), nameof(Shards));
@@ -164,6 +213,7 @@ public class DebugScreensTest
 
 		var rows = Object.FindObjectsOfType<MainQuestItemHelper>().Where(h => h.gameObject.activeInHierarchy).ToList();
 		Assert.Equal(QuestData.mainQuests.Count, rows.Count);
+		Assert.All(rows, row => Assert.Equal("Load", row.buttonLoadLabel.text));
 
 		MainQuest second = QuestData.mainQuests[1];
 		Find<UIInput>(screen, "Search").value = second.title.ToUpper();
