@@ -1,7 +1,9 @@
 using System.Linq;
 using Cinematics;
 using Seltalio.Controllers;
+using Seltalio.Common.Extensions;
 using Seltalio.data;
+using Seltalio.data.strings;
 using Seltalio.UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -67,6 +69,29 @@ public class DungeonTest
 	}
 
 	[Fact]
+	public void EnteringALairCoversTheLoadWithItsLoadingScreen()
+	{
+		Isolated.Run(typeof(DungeonTest), nameof(LairLoadingScreen));
+	}
+
+	// The accepted entrance puts up the loading screen with the lair's art and name until the lair stands.
+	static void LairLoadingScreen()
+	{
+		Explore.EnterWithProgress();
+		DungeonEntrance entrance = Object.FindObjectOfType<DungeonEntranceController>().entrance;
+		Explore.StandBeside(Object.FindObjectOfType<DungeonEntranceController>().GetForward().transform.position, 1f);
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
+		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
+
+		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(LoadingScreen), 30));
+		Transform loadingScreen = GameObject.Find("_LoadingScreen").transform;
+		Assert.Equal(Dungeon.GetLoadingTexture(entrance.theme), loadingScreen.Find("Zone Loading Group/Background").GetComponent<UITexture>().mainTexture.name);
+		Assert.Equal(StringDB.Translate(StringKeys.UI.LoadingScreen_Enter).Populate(entrance.GetDungeonName()),
+			loadingScreen.Find("Zone Loading Group/Title").GetComponent<UILabel>().text);
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null && UIController.instance.GetTopScreenType() == typeof(ExploreScreen), 600));
+	}
+
+	[Fact]
 	public void TheLairsMapOffersTheWayOutWithTheLeaveMessage()
 	{
 		Isolated.Run(typeof(DungeonTest), nameof(LeaveFromTheMap));
@@ -80,7 +105,7 @@ public class DungeonTest
 		Explore.StandBeside(Object.FindObjectOfType<DungeonEntranceController>().GetForward().transform.position, 1f);
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopmostPopup() is DungeonPopup, 300));
 		UICamera.SimulateClick(UIController.instance.GetTopmostPopup().GetComponentsInChildren<Transform>(true).First(child => child.name == "AcceptButton").gameObject);
-		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null && GameController.gameStateManager.currentState == GameState.Explore, 600));
+		Assert.True(EngineHost.RunUntil(() => GameObject.Find("RandomDungeon") != null && UIController.instance.GetTopScreenType() == typeof(ExploreScreen), 600));
 
 		UICamera.SimulateClick(GameObject.Find("MapButton"));
 		EngineHost.Run(5);
