@@ -56,6 +56,39 @@ public class DestructibleTest
 	}
 
 	[Fact]
+	public void TheSecondMainQuestsRedgroveUrnsLookCorrupted()
+	{
+		Isolated.Run(typeof(DestructibleTest), nameof(CorruptedUrns));
+	}
+
+	// The saved game was left in the forest during the first main quest; its skulks fall and the guide is told
+	// (as the fights and the talk report them), and the second one asks for Redgrove's urns.
+	static void CorruptedUrns()
+	{
+		Game.Boot();
+		Hero.playerProfile.isTutorialOver = true;
+		FeatureUnlockSystem.UnlockFeature("36cceeb7-b199-44d8-88a2-369d71ae8118", true);
+		Assert.True(Hero.questManager.ActivateNextMainQuest());
+		FeatureUnlockSystem.UnlockFeature("76675328-3cec-4b53-94df-8e53ea7e1145");
+		FeatureUnlockSystem.UseFeature("76675328-3cec-4b53-94df-8e53ea7e1145");
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Forest1);
+		Hero.Restore();
+		Screens.Begin();
+		Enemy skulk = new Enemy { corruptionState = 1, tribe = EnemyData.Tribe.Skulk, type = EnemyData.EnemyType.Wanderer,
+			difficulty = EnemyData.Difficulty.Easy, location = new Location(Zone.ZoneId.Forest1, Zone.RegionId.Forest1Overlook) };
+		foreach (string id in MainQuestTest.Skulks)
+		{
+			QuestManager.FireQuestEvent(new EnemyQuestEventArgs(skulk, EnemyQuestEventArgs.EnemyQuestEventAction.Kill));
+		}
+		QuestManager.FireQuestEvent(new NPCQuestEventArgs(Location.anywhere, NPCQuestEventArgs.NPCQuestEventAction.Talk));
+		Assert.True(Story.TapThroughLoot(() => Hero.questManager.mainQuest.questId == "mainquest-1-2"));
+
+		var urns = GameController.world.currentZone.destructibleSpawnManager.GetSpawnPoints().Where(p => p.inUse && p.destructibleType == Destructible.DestructibleType.Urn).Select(p => p.destructible).ToList();
+		Assert.Equal(5, urns.Count);
+		Assert.All(urns, urn => Assert.True(urn.isCorrupted && urn.destructibleGo.transform.Find("Model").GetComponent<Renderer>().sharedMaterial.name.StartsWith("DestructibleCorrupted")));
+	}
+
+	[Fact]
 	public void SmashingEverySpikeOfACorruptionTowersClumpsDissolvesTheTower()
 	{
 		Isolated.Run(typeof(DestructibleTest), nameof(SmashTower));
