@@ -230,4 +230,91 @@ public class TutorialTest
 		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("b51e0a6d-0c4d-4e40-b2b7-fe103e13263d"));
 		Assert.Empty(exceptions);
 	}
+
+	[Fact]
+	public void AfterTheTutorialTheMapTakesTheHeroToTheForestOfTheFirstMainQuest()
+	{
+		Isolated.Run(typeof(TutorialTest), nameof(OnToTheForest));
+	}
+
+	// The saved game stopped at the relic step; the relic goes on its throne, and the hero, sent to
+	// Woodfall's Overlook by the first main quest, travels there by the map.
+	static void OnToTheForest()
+	{
+		Game.Boot();
+		List<string> exceptions = Story.CollectExceptions();
+		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
+		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.PlaceRelicPiece;
+		Hero.inventory.relic = new Relic(GuardianGUID.InnerSanctumRoom1_skeleton0, Relic.Piece.Torso);
+		Hero.UpdateProfile();
+		// The guardian's throne stands in the throne room, as the engine scene holds it.
+		GuardianData.Guardian guardian = GuardianData.datasource.Find(GuardianGUID.InnerSanctumRoom1_skeleton0);
+		SkeletonThroneController throne = null;
+		GameController.world.onActivateZone += () =>
+		{
+			throne = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Thrones/SkeletonThrone")).GetComponent<SkeletonThroneController>();
+			throne.skeletonId = guardian.id;
+			throne.transform.position = guardian.position;
+		};
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
+		Hero.Restore();
+		Screens.Begin();
+
+		// At the throne the hero places the relic, takes its loot and hears the guide out.
+		Assert.True(Explore.RunTo(guardian.playerSpawnPosition, 1, 1500));
+		throne.ThroneClick();
+		Assert.True(Talk(() =>
+		{
+			if (UIController.instance.GetTopScreenType() == typeof(RelicSummaryScreen))
+			{
+				UICamera.SimulateClick(UnityEngine.Object.FindObjectOfType<RelicSummaryScreen>().transform.Find("ContinueButton").gameObject);
+			}
+			foreach (CelebrationItemModule module in UnityEngine.Object.FindObjectsOfType<CelebrationItemModule>())
+			{
+				UICamera.SimulateClick(module.transform.Find("InputTrap").gameObject);
+			}
+			return Hero.playerProfile.isTutorialOver && Exploring() && UIController.instance.GetTopScreenType() == typeof(ExploreScreen);
+		}));
+		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
+
+		// The map offers the forest; the first entry flies the camera over it.
+		GameObject map = GameObject.Find("MapButton");
+		Assert.NotNull(map);
+		UICamera.SimulateClick(map);
+		EngineHost.Run(5);
+		UICamera.SimulateClick(GameObject.Find("MapPanel/WorldMap/ForestButton"));
+		EngineHost.Run(10);
+		UICamera.SimulateClick(UnityEngine.Object.FindObjectOfType<ZoneTravelPopup>().transform.Find("ConfirmButton").gameObject);
+		Assert.True(EngineHost.RunUntil(() => ZoneFlight.IsFlying(), 900));
+		Assert.Equal(Zone.ZoneId.Forest1, GameController.world.currentZone.zoneId);
+		Assert.True(EngineHost.RunUntil(() => !ZoneFlight.IsFlying() && Exploring(), 900));
+
+		// Among the quest's skulks on the Overlook, one of them takes the hero on.
+		List<Enemy> skulks = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Where(point => MainQuestTest.Skulks.Contains(point.id)).Select(point => point.enemy).ToList();
+		Assert.Equal(3, skulks.Count);
+		Assert.True(Explore.RunTo(new Vector3(48, 6.4f, -135), 2, 1500, () => CombatManager.isInCombat));
+		Assert.Contains(CombatManager.currentEnemy, skulks);
+		Assert.Equal(Zone.RegionId.Forest1Overlook, CombatManager.currentEnemy.location.regionId);
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
+	public void EveryTutorialObjectiveHasATitle()
+	{
+		Isolated.Run(typeof(TutorialTest), nameof(ObjectiveTitles));
+	}
+
+	// The titles the hints, notifications and celebrations take from the tutorial's objectives.
+	static void ObjectiveTitles()
+	{
+		Game.Boot();
+		foreach (Tutorial tutorial in TutorialManager.tutorials)
+		{
+			foreach (QuestObjectiveAbs objective in tutorial.questObjectives)
+			{
+				string title = objective.objectivePresentation.GetTitle();
+				Assert.False(string.IsNullOrEmpty(title) || title == "UNKNOWN TITLE", tutorial.tutorialId + ": " + title);
+			}
+		}
+	}
 }
