@@ -450,4 +450,51 @@ public class DailyQuestTest
 			Assert.True(panel.remainingTimePrefix.gameObject.activeInHierarchy);
 		}
 	}
+
+	[Fact]
+	public void TheDailyPopupsTravelTakesTheHeroToTheFallsWaypointFromAnotherZoneAndWithinTheSanctum()
+	{
+		Isolated.Run(typeof(DailyQuestTest), nameof(TravelToTheFall));
+	}
+
+	static void TravelToTheFall()
+	{
+		Explore.Enter();
+		List<string> errors = Screens.ErrorsFrom("Cannot determine the nearest waypoint");
+		using (var server = new TimeServer())
+		{
+			server.now = DateTime.UtcNow.Date.AddHours(12);
+			Assert.True(OpenArena(server));
+			server.now = server.now.AddDays(1);
+			Assert.True(server.Answer(Hero.questManager.dailyQuestManager.Sync));
+
+			// From the mountains the trip names the Fall and today's demon, and ends at the Fall's waypoint.
+			ZoneTravelPopup travel = TapDailyTravel();
+			Assert.Equal(GameController.world.FindZone(Zone.ZoneId.OuterSanctum).displayName + ", The Fall", travel.transform.Find("Content/Info").GetComponent<UILabel>().text);
+			Assert.Equal("Daily Demon", travel.transform.Find("Content/Daily").GetComponent<UILabel>().text);
+			UICamera.SimulateClick(travel.transform.Find("ConfirmButton").gameObject);
+			Assert.True(EngineHost.RunUntil(() => GameController.world.currentZone.zoneId == Zone.ZoneId.OuterSanctum && GameController.gameStateManager.currentState == GameState.Explore, 600));
+			EngineHost.Run(10);
+			WayPoint fall = WayPointData.FindWaypointsForRegion(Zone.ZoneId.OuterSanctum, Zone.RegionId.OuterSanctumTheFall).Single();
+			Transform hero = Hero.ingameModel.transform;
+			Assert.True(Vector3.Distance(fall.position, hero.position) < 0.1f);
+
+			// From the sanctum's start point the same button teleports the hero back there.
+			Hero.Teleport(new Vector3(251.267f, 12.252f, 92.618f), Quaternion.identity);
+			EngineHost.Run(5);
+			UICamera.SimulateClick(TapDailyTravel().transform.Find("ConfirmButton").gameObject);
+			EngineHost.Run(10);
+			Assert.True(Vector3.Distance(fall.position, hero.position) < 0.1f);
+		}
+		Assert.Empty(errors);
+	}
+
+	static ZoneTravelPopup TapDailyTravel()
+	{
+		UIController.instance.CreateDailyQuestPopup();
+		EngineHost.Run(5);
+		UICamera.SimulateClick(UnityEngine.Object.FindObjectOfType<DailyQuestPanelReferences>().travelButton);
+		EngineHost.Run(10);
+		return UnityEngine.Object.FindObjectOfType<ZoneTravelPopup>();
+	}
 }

@@ -27,7 +27,8 @@ public class WaypointTest
 		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(hero.position, gate.position) < 1.3f, 120));
 		Assert.True(EngineHost.RunUntil(() => Vector3.Distance(hero.position, gate.position) > 5f, 120));
 		Assert.False(gate.discovered);
-		Assert.Empty(Hero.playerProfile.discoveredWaypoints);
+		// Only the Fall's waypoint, which the game marks discovered when the sanctum loads at the start.
+		Assert.Equal(new[] { "OuterSanctumTheFallArena" }, Hero.playerProfile.discoveredWaypoints);
 	}
 
 	static void DiscoverAndTeleport()
@@ -60,5 +61,36 @@ public class WaypointTest
 		Transform teleportFx = shrine.wayPointController.transform.Find("FX_WaypointTeleport(Clone)");
 		Assert.NotNull(teleportFx);
 		Assert.True(teleportFx.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void TheFallsWaypointShowsOnTheOuterSanctumsMapAndItsTravelTeleportsThere()
+	{
+		Isolated.Run(typeof(WaypointTest), nameof(SanctumWaypoint));
+	}
+
+	static void SanctumWaypoint()
+	{
+		Screens.BootIntoExplore("49806987-7efc-4a00-ad8a-02b9f809dd2d");
+		Assert.Equal(Zone.ZoneId.OuterSanctum, GameController.world.currentZone.zoneId);
+		Transform hero = Hero.ingameModel.transform;
+		Assert.True(Vector3.Distance(hero.position, new Vector3(0, 0, 110)) > 100f);
+
+		// The map zooms from the world into the sanctum, where the Fall's waypoint is marked.
+		UICamera.SimulateClick(GameObject.Find("MapButton"));
+		EngineHost.Run(5);
+		UICamera.SimulateClick(GameObject.Find("MapPanel/WorldMap/SanctumButton"));
+		EngineHost.Run(2);
+		Transform poi = GameObject.Find("MapPanel/Pois").transform.Find("PoiWaypointMap(Clone)");
+		UICamera.SimulateClick(poi.gameObject);
+		EngineHost.Run(10);
+		ZoneTravelPopup popup = Object.FindObjectOfType<ZoneTravelPopup>();
+		Assert.Equal(GameController.world.currentZone.displayName + ", The Fall", popup.transform.Find("Content/Info").GetComponent<UILabel>().text);
+		UICamera.SimulateClick(popup.transform.Find("ConfirmButton").gameObject);
+		EngineHost.Run(30);
+
+		// The hero stands on the Fall's ground at the waypoint, in its region.
+		Assert.True(EngineHost.RunUntil(() => GameController.world.regionTracker.currentRegion != null && GameController.world.regionTracker.currentRegion.regionId == Zone.RegionId.OuterSanctumTheFall, 300));
+		Assert.True(Vector3.Distance(new Vector3(0, 0, 110), hero.position) < 0.1f);
 	}
 }
