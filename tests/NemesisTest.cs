@@ -120,6 +120,8 @@ public class NemesisTest
 	static void NoDuelPastTutorial()
 	{
 		Duel.EnterWorld();
+		// The continued game starts at the Fall's waypoint; the hero sets out from the crater.
+		Hero.Teleport(Locator.FindSceneLocator("CraterCenter").transform.position, Quaternion.identity);
 		Explore.Tap(Explore.Centre);
 		Assert.True(EngineHost.RunUntil(() => Hero.ingameModel.transform.position.z > 170f, 600));
 		Explore.Tap(Explore.Centre);
