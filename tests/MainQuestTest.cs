@@ -133,7 +133,11 @@ public class MainQuestTest
 		EngineHost.Run(5);
 		UICamera.SimulateClick(GameObject.Find("MapPanel/WorldMap/" + button));
 		EngineHost.Run(10);
-		UICamera.SimulateClick(Object.FindObjectOfType<ZoneTravelPopup>().transform.Find("ConfirmButton").gameObject);
+		ZoneTravelPopup popup = Object.FindObjectOfType<ZoneTravelPopup>();
+		// Where the main quest leads, the popup says so.
+		Transform mainQuest = popup.transform.Find("Content/MainQuest");
+		Assert.True(!mainQuest.gameObject.activeSelf || mainQuest.GetComponent<UILabel>().text == "Main Quest");
+		UICamera.SimulateClick(popup.transform.Find("ConfirmButton").gameObject);
 		Assert.True(EngineHost.RunUntil(() => GameController.world.currentZone.zoneId == zone && SceneLoader.instance.currentState == SceneLoader.State.IDLE, 600));
 		EngineHost.Run(10);
 	}
