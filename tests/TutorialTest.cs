@@ -247,26 +247,24 @@ public class TutorialTest
 		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.PlaceRelicPiece;
 		Hero.inventory.relic = new Relic(GuardianGUID.InnerSanctumRoom1_skeleton0, Relic.Piece.Torso);
 		Hero.UpdateProfile();
-		// The guardian's throne stands in the throne room, as the engine scene holds it.
 		GuardianData.Guardian guardian = GuardianData.datasource.Find(GuardianGUID.InnerSanctumRoom1_skeleton0);
-		SkeletonThroneController throne = null;
-		GameController.world.onActivateZone += () =>
-		{
-			throne = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Thrones/SkeletonThrone")).GetComponent<SkeletonThroneController>();
-			throne.skeletonId = guardian.id;
-			throne.transform.position = guardian.position;
-		};
 		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
 		Hero.Restore();
 		Screens.Begin();
 
-		// At the throne the hero places the relic, takes its loot and hears the guide out.
+		// The guardian's throne stands in the throne room the hero entered; there he places the
+		// relic, takes its loot and hears the guide out.
+		SkeletonRoom room = (SkeletonRoom)GameController.world.currentZone.regions.Find(region => region.regionId == guardian.roomRegionId);
+		SkeletonThroneController throne = room.skeletonThroneControllers.Single(controller => controller.skeletonId == guardian.id);
+		Assert.Equal(guardian.position, throne.transform.position);
 		Assert.True(Explore.RunTo(guardian.playerSpawnPosition, 1, 1500));
 		throne.ThroneClick();
+		bool summary = false;
 		Assert.True(Talk(() =>
 		{
 			if (UIController.instance.GetTopScreenType() == typeof(RelicSummaryScreen))
 			{
+				summary = true;
 				UICamera.SimulateClick(UnityEngine.Object.FindObjectOfType<RelicSummaryScreen>().transform.Find("ContinueButton").gameObject);
 			}
 			foreach (CelebrationItemModule module in UnityEngine.Object.FindObjectsOfType<CelebrationItemModule>())
@@ -275,6 +273,8 @@ public class TutorialTest
 			}
 			return Hero.playerProfile.isTutorialOver && Exploring() && UIController.instance.GetTopScreenType() == typeof(ExploreScreen);
 		}));
+		Assert.True(summary);
+		Assert.True(throne.transform.Find("Skeleton/Torso").gameObject.activeSelf);
 		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
 
 		// The map offers the forest; the first entry flies the camera over it.
