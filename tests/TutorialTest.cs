@@ -252,13 +252,13 @@ public class TutorialTest
 		Hero.Restore();
 		Screens.Begin();
 
-		// The guardian's throne stands in the throne room the hero entered; there he places the
-		// relic, takes its loot and hears the guide out.
+		// The guardian's throne stands in the throne room the hero entered; there a tap on it places
+		// the relic, and he takes its loot and hears the guide out.
 		SkeletonRoom room = (SkeletonRoom)GameController.world.currentZone.regions.Find(region => region.regionId == guardian.roomRegionId);
 		SkeletonThroneController throne = room.skeletonThroneControllers.Single(controller => controller.skeletonId == guardian.id);
 		Assert.Equal(guardian.position, throne.transform.position);
 		Assert.True(Explore.RunTo(guardian.playerSpawnPosition, 1, 1500));
-		throne.ThroneClick();
+		Explore.Tap(Explore.OnScreen(throne.transform.position + Vector3.up * 0.5f));
 		bool summary = false;
 		Assert.True(Talk(() =>
 		{
