@@ -464,20 +464,21 @@ public class ProgressTest
 		Assert.Empty(errors);
 	}
 
+	// The saved game was left in the Inner Sanctum with the throne room open; the hero loots
+	// experience and Arden's left leg, walks to Arden's throne and taps it.
 	static void Relic()
 	{
-		Game.Boot();
-		Hero.lootManager.LootItems(new List<Loot> { new Loot(new MaterialReward(MaterialReward.MaterialType.Experience, Hero.GetTotalXp(1) + Hero.GetTotalXp(2)), Loot.Importance.Major, Loot.Kind.Generic) });
-		Assert.Equal(3, Hero.level);
-		Hero.currentLife = 5;
-		var throne = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Thrones/SkeletonThrone")).GetComponent<SkeletonThroneController>();
+		var throne = EnterThroneRoom("Arden");
 		var guardian = GuardianData.datasource.Find(throne.skeletonId);
-		Hero.lootManager.LootItems(new List<Loot> { new Loot(new RelicReward(throne.skeletonId, Seltalio.data.Relic.Piece.LeftLeg), Loot.Importance.Major, Loot.Kind.Generic) });
+		LootAll(new MaterialReward(MaterialReward.MaterialType.Experience, Hero.GetTotalXp(1) + Hero.GetTotalXp(2)), new RelicReward(throne.skeletonId, Seltalio.data.Relic.Piece.LeftLeg));
+		Assert.Equal(3, Hero.level);
 		Assert.Equal(Seltalio.data.Relic.Piece.LeftLeg, Hero.inventory.relic.piece);
 		Assert.Equal(1, GameController.world.level);
 
-		throne.ThroneClick();
-		EngineHost.Run(90);
+		WalkTo(throne);
+		Hero.currentLife = 5;
+		TapThrone(throne);
+		EngineHost.Run(30);
 		Assert.Contains(Seltalio.data.Relic.Piece.LeftLeg, guardian.skeletonPieces);
 		Assert.Equal(Hero.maxLife, Hero.currentLife);
 		Assert.Equal(3, GameController.world.level);
@@ -498,24 +499,68 @@ public class ProgressTest
 		Assert.True(Hero.ingameModel.activeSelf);
 	}
 
+	// With the other guardian's relic, Arden's throne takes no tap (SkeletonRunToDissabler turns its
+	// tap off); with Arden's skull a tap places it, and a second tap is refused with an error.
 	static void RelicRefused()
 	{
-		Game.Boot();
+		var throne = EnterThroneRoom("Arden");
 		var errors = Errors();
-		var throne = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/Thrones/SkeletonThrone")).GetComponent<SkeletonThroneController>();
 		var guardian = GuardianData.datasource.Find(throne.skeletonId);
-		Hero.lootManager.LootItems(new List<Loot> { new Loot(new RelicReward(throne.skeletonId + "-other", Seltalio.data.Relic.Piece.Skull), Loot.Importance.Major, Loot.Kind.Generic) });
-		throne.ThroneClick();
-		EngineHost.Run(60);
+		LootAll(new RelicReward(GuardianGUID.InnerSanctumRoom1_skeleton0, Seltalio.data.Relic.Piece.Skull));
+		WalkTo(throne);
+		TapThrone(throne);
+		Assert.False(throne.transform.Find("TapTrigger").gameObject.activeSelf);
 		Assert.Empty(guardian.skeletonPieces);
+		Assert.Empty(GuardianData.datasource.Find(GuardianGUID.InnerSanctumRoom1_skeleton0).skeletonPieces);
+		Assert.Empty(errors);
 
-		Hero.lootManager.LootItems(new List<Loot> { new Loot(new RelicReward(throne.skeletonId, Seltalio.data.Relic.Piece.Skull), Loot.Importance.Major, Loot.Kind.Generic) });
-		throne.ThroneClick();
-		EngineHost.Run(60);
-		throne.ThroneClick();
-		EngineHost.Run(60);
+		LootAll(new RelicReward(throne.skeletonId, Seltalio.data.Relic.Piece.Skull));
+		Assert.True(EngineHost.RunUntil(() => throne.transform.Find("TapTrigger").gameObject.activeSelf, 150));
+		TapThrone(throne);
+		TapThrone(throne);
 		Assert.Equal(new List<Seltalio.data.Relic.Piece> { Seltalio.data.Relic.Piece.Skull }, guardian.skeletonPieces);
-		Assert.Equal(2, errors.Count);
+		Assert.Single(errors);
+		Assert.Contains("Tried to add Skull twice", errors[0]);
+	}
+
+	// The game on this device is past the tutorial and was left in the Inner Sanctum, its throne room
+	// open; returns the guardian's throne in the room.
+	static SkeletonThroneController EnterThroneRoom(string guardianId)
+	{
+		Game.Boot();
+		Hero.playerProfile.isTutorialOver = true;
+		foreach (string feature in new[] { "49921ffa-88ea-45a5-b8e0-80054f568f11", "2f0cc2e3-7a89-4797-a3e8-773cae37e6a3" })
+		{
+			FeatureUnlockSystem.UnlockFeature(feature, true);
+			FeatureUnlockSystem.UseFeature(feature);
+		}
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
+		Hero.Restore();
+		Screens.Begin();
+		EngineHost.Run(10);
+		var guardian = GuardianData.datasource.Find(guardianId);
+		var room = (SkeletonRoom)GameController.world.currentZone.regions.Find(region => region.regionId == guardian.roomRegionId);
+		return room.skeletonThroneControllers.Find(controller => controller.skeletonId == guardianId);
+	}
+
+	static void LootAll(params Reward[] rewards)
+	{
+		bool looted = false;
+		Hero.lootManager.LootItems(new List<Loot>(Array.ConvertAll(rewards, reward => new Loot(reward, Loot.Importance.Major, Loot.Kind.Generic))), () => looted = true);
+		Assert.True(Story.TapThroughLoot(() => looted));
+	}
+
+	// The hero runs up to the guardian's throne and stops a few steps short of it (there the tap that
+	// stops him, at the screen's centre, falls on the floor, not on the throne).
+	static void WalkTo(SkeletonThroneController throne)
+	{
+		Assert.True(Explore.RunTo(GuardianData.datasource.Find(throne.skeletonId).playerSpawnPosition + Vector3.forward * 3, 1, 1500));
+	}
+
+	static void TapThrone(SkeletonThroneController throne)
+	{
+		Explore.Tap(Explore.OnScreen(throne.transform.position + Vector3.up * 0.5f));
+		EngineHost.Run(60);
 	}
 
 	static void Experience()
