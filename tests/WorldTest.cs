@@ -84,4 +84,33 @@ public class WorldTest
 		Assert.Equal(Zone.ZoneId.Mountain1, GameController.world.currentZone.zoneId);
 		Assert.Equal("MountainZone01", SceneManager.GetActiveScene().name);
 	}
+
+	[Fact]
+	public void TheInnerSanctumsPortalOpensWithTheTutorialsEndAndTakesTheHeroToTheOuterSanctum()
+	{
+		Isolated.Run(typeof(WorldTest), nameof(InnerSanctumPortal));
+	}
+
+	// The game was left in the Inner Sanctum past the tutorial; its portal opens with the feature the
+	// tutorial's end unlocks, and the hero walks through it to the Outer Sanctum.
+	static void InnerSanctumPortal()
+	{
+		Game.Boot();
+		Hero.playerProfile.isTutorialOver = true;
+		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
+		FeatureUnlockSystem.UseFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
+		Hero.Restore();
+		Screens.Begin();
+		EngineHost.Run(10);
+		ZonePortal portal = UnityEngine.Object.FindObjectsOfType<ZonePortal>().Single(p => p.zone == Zone.ZoneId.OuterSanctum);
+		Assert.False(portal.zoneTriggerObject.activeSelf);
+
+		FeatureUnlockSystem.UnlockFeature("fe15a339-aa93-418c-9454-83fce2845c25", true);
+		Assert.True(portal.zoneTriggerObject.activeSelf);
+		Assert.True(Explore.RunTo(portal.transform.position, 1, 1500, () => GameController.world.currentZone.zoneId == Zone.ZoneId.OuterSanctum));
+		Assert.True(EngineHost.RunUntil(() => GameController.gameStateManager.currentState == GameState.Explore, 300));
+		Assert.Equal("OuterSanctum", SceneManager.GetActiveScene().name);
+		Assert.Equal(Zone.ZoneId.InnerSanctum, Hero.previousLevel);
+	}
 }
