@@ -650,7 +650,7 @@ public class QuestManager {
     private void FinishAct1(QuestObjectiveAbs objective, List<Loot> lootItems) {
         //celebrate in the next available shop and show loot summary
         if (objective.queuedLoot) {
-            Hero.lootManager.QueueLoot(lootItems);
+            Hero.lootManager.QueueLoot(lootItems, ClaimMainQuest);
         }
         else {
             RunAct1Ending(() => 
