@@ -268,9 +268,11 @@ public class MainQuestTest
 		EngineHost.RunUntil(noting(() => false), 300);
 		Assert.Equal(new[] { "EndOfAct1Intro", "EndOfAct1" }, played);
 		Assert.Equal(gold + 50, Hero.inventory.hardCurrency);
+		// Its loot taken, the finished quest is claimed: nothing leads to it any more.
+		Assert.True(Story.TapThroughLoot(() => Hero.questManager.mainQuest == null));
 
 		// The journal shows the act ended, with no quest to open from its entry, in this session and
-		// after a restart (which clears the finished quest).
+		// after a restart.
 		for (int run = 0; run < 2; run++)
 		{
 			UICamera.SimulateClick(GameObject.Find("JournalButton"));
@@ -290,52 +292,6 @@ public class MainQuestTest
 				Assert.Null(Hero.questManager.mainQuest);
 			}
 		}
-		Assert.Empty(exceptions);
-	}
-
-	[Fact]
-	public void OnceTheActHasEndedTheMapNoLongerLeadsToTheInnerSanctum()
-	{
-		Isolated.Run(typeof(MainQuestTest), nameof(AfterTheAct));
-	}
-
-	// The game was saved in the Inner Sanctum at Xariel's duel; the hero wins it, the act ends,
-	// and he travels to the forest.
-	static void AfterTheAct()
-	{
-		Game.Boot();
-		List<string> exceptions = Story.CollectExceptions();
-		Hero.playerProfile.isTutorialOver = true;
-		foreach (string feature in new[] { Gold, MapFeature, WorldMapFeature, SanctumMapFeature, ForestMapFeature, ForestZone, InnerSanctumZone, ThroneRoomDoor, TowerRoomEel })
-		{
-			FeatureUnlockSystem.UnlockFeature(feature, true);
-			FeatureUnlockSystem.UseFeature(feature);
-		}
-		Hero.questManager.SetMainQuest(QuestData.mainQuests[2]);
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
-		Hero.Restore();
-		Screens.Begin();
-		EngineHost.Run(10);
-		Enemy xariel = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints().Find(point => point.id == "is-xariel").enemy;
-		Assert.True(Explore.RunTo(xariel.enemyGo.transform.position, 2f, 1500, () => CombatManager.isInCombat && CombatManager.currentEnemy == xariel && !CombatManager.enemyDamageImmune));
-		for (int swipe = 0; swipe < 300 && xariel.currentLife > 0; swipe++)
-		{
-			if (!CombatAction.GetInstance().GetParryWindowOpened() || !Duel.ParryNextAttack())
-			{
-				Duel.SwipeAttack();
-			}
-			EngineHost.Run(22);
-		}
-		Assert.True(Story.TapThroughLoot(() => GameController.gameStateManager.currentState == GameState.Explore && FeatureUnlockSystem.IsGameFeatureUnlocked(Act1Complete) && Object.FindObjectOfType<CelebrationPopup>() == null, 3000));
-
-		// The finished quest is left behind, as a restart leaves it: the Inner Sanctum's travel
-		// popup names no main quest.
-		TravelTo("ForestButton", Zone.ZoneId.Forest1);
-		UICamera.SimulateClick(GameObject.Find("MapButton"));
-		EngineHost.Run(5);
-		UICamera.SimulateClick(GameObject.Find("MapPanel/WorldMap/InnerSanctumButton"));
-		EngineHost.Run(10);
-		Assert.False(Object.FindObjectOfType<ZoneTravelPopup>().transform.Find("Content/MainQuest").gameObject.activeSelf);
 		Assert.Empty(exceptions);
 	}
 }
