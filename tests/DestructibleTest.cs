@@ -66,14 +66,7 @@ public class DestructibleTest
 	static void CorruptedUrns()
 	{
 		Game.Boot();
-		Hero.playerProfile.isTutorialOver = true;
-		FeatureUnlockSystem.UnlockFeature("36cceeb7-b199-44d8-88a2-369d71ae8118", true);
-		Assert.True(Hero.questManager.ActivateNextMainQuest());
-		FeatureUnlockSystem.UnlockFeature("76675328-3cec-4b53-94df-8e53ea7e1145");
-		FeatureUnlockSystem.UseFeature("76675328-3cec-4b53-94df-8e53ea7e1145");
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Forest1);
-		Hero.Restore();
-		Screens.Begin();
+		MainQuestTest.ContinueInTheForest();
 		Enemy skulk = new Enemy { corruptionState = 1, tribe = EnemyData.Tribe.Skulk, type = EnemyData.EnemyType.Wanderer,
 			difficulty = EnemyData.Difficulty.Easy, location = new Location(Zone.ZoneId.Forest1, Zone.RegionId.Forest1Overlook) };
 		foreach (string id in MainQuestTest.Skulks)

@@ -61,14 +61,7 @@ public class EnemyTest
 	static void CorruptedLook()
 	{
 		Game.Boot();
-		Hero.playerProfile.isTutorialOver = true;
-		FeatureUnlockSystem.UnlockFeature("36cceeb7-b199-44d8-88a2-369d71ae8118", true);
-		Assert.True(Hero.questManager.ActivateNextMainQuest());
-		FeatureUnlockSystem.UnlockFeature("76675328-3cec-4b53-94df-8e53ea7e1145");
-		FeatureUnlockSystem.UseFeature("76675328-3cec-4b53-94df-8e53ea7e1145");
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Forest1);
-		Hero.Restore();
-		Screens.Begin();
+		MainQuestTest.ContinueInTheForest();
 
 		var points = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints();
 		Enemy clean = EnemySpawnManager.SpawnEnemyAtPos(Hero.ingameModel.transform.position + new Vector3(0, 0, 40), EnemyData.EnemyType.Wanderer, EnemyData.Tribe.Skulk, Hero.level);

@@ -29,16 +29,7 @@ public class MainQuestTest
 		Assert.NotNull(QuestData.FindMainQuestChapter(QuestData.mainQuests[0]));
 		Assert.Single(TutorialManager.tutorials, t => t.isStartingQuest);
 
-		// The saved game is past the tutorial, whose end unlocked gold and activated the first
-		// main quest, and was left in the forest (visited before).
-		Hero.playerProfile.isTutorialOver = true;
-		FeatureUnlockSystem.UnlockFeature(Gold, true);
-		Assert.True(Hero.questManager.ActivateNextMainQuest());
-		FeatureUnlockSystem.UnlockFeature(ForestZone);
-		FeatureUnlockSystem.UseFeature(ForestZone);
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Forest1);
-		Hero.Restore();
-		Screens.Begin();
+		ContinueInTheForest();
 		MainQuest quest = Hero.questManager.mainQuest;
 		Assert.Equal("mainquest-1-1", quest.questId);
 		QuestObjectiveAbs objective = quest.currentObjective;
@@ -80,6 +71,20 @@ public class MainQuestTest
 		Assert.Equal(gold + 20, Hero.inventory.hardCurrency);
 		Assert.Equal(50, QuestData.GetGameProgress());
 		Assert.Equal(0, Hero.questManager.mainQuest.currentQuestObjectiveIndex);
+	}
+
+	// The saved game is past the tutorial, whose end unlocked gold and activated the first main quest,
+	// and was left in the forest (visited before); it is continued from the title.
+	internal static void ContinueInTheForest()
+	{
+		Hero.playerProfile.isTutorialOver = true;
+		FeatureUnlockSystem.UnlockFeature(Gold, true);
+		Assert.True(Hero.questManager.ActivateNextMainQuest());
+		FeatureUnlockSystem.UnlockFeature(ForestZone);
+		FeatureUnlockSystem.UseFeature(ForestZone);
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Forest1);
+		Hero.Restore();
+		Screens.Begin();
 	}
 
 	const string JournalFeature = "380d38e7-df9a-44eb-a3e0-6ac19a634231";

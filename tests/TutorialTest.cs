@@ -16,12 +16,6 @@ public class TutorialTest
 		Isolated.Run(typeof(TutorialTest), nameof(NewGame));
 	}
 
-	[Fact]
-	public void DeliveringTheFirstRelicEndsTheTutorial()
-	{
-		Isolated.Run(typeof(TutorialTest), nameof(FinishTutorial));
-	}
-
 	static string[] Hint()
 	{
 		return UnityEngine.Object.FindObjectOfType<TutorialMessageModule>().GetComponentsInChildren<UILabel>(true).Select(label => label.text).ToArray();
@@ -203,36 +197,8 @@ public class TutorialTest
 		}, 3000);
 	}
 
-	static void FinishTutorial()
-	{
-		Game.Boot();
-		List<string> exceptions = Story.CollectExceptions();
-		// The game saved on this device stopped at the relic step, the guide's relic in hand.
-		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
-		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.PlaceRelicPiece;
-		Hero.inventory.relic = new Relic(GuardianGUID.InnerSanctumRoom1_skeleton0, Relic.Piece.Torso);
-		Hero.UpdateProfile();
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
-		Hero.Restore();
-		Screens.Begin();
-		Assert.Equal(Zone.ZoneId.InnerSanctum, GameController.world.currentZone.zoneId);
-		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, TutorialManager.currentTutorial.tutorialId);
-		Assert.False(Hero.playerProfile.isTutorialOver);
-
-		// The relic goes to its throne (which the engine scene holds).
-		Hero.DeliverRelic(GuardianGUID.InnerSanctumRoom1_skeleton0);
-		Assert.True(EngineHost.RunUntil(() => Hero.playerProfile.isTutorialOver, 600));
-
-		Assert.True(TutorialManager.IsTutorialCompleted(TutorialManager.TutorialId.PlaceRelicPiece));
-		Assert.False(TutorialManager.tutorialsOn);
-		Assert.Contains(Relic.Piece.Torso, GuardianData.datasource.Find(GuardianGUID.InnerSanctumRoom1_skeleton0).skeletonPieces);
-		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
-		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("b51e0a6d-0c4d-4e40-b2b7-fe103e13263d"));
-		Assert.Empty(exceptions);
-	}
-
 	[Fact]
-	public void AfterTheTutorialTheMapTakesTheHeroToTheForestOfTheFirstMainQuest()
+	public void DeliveringTheFirstRelicEndsTheTutorialAndTheMapTakesTheHeroToTheForest()
 	{
 		Isolated.Run(typeof(TutorialTest), nameof(OnToTheForest));
 	}
@@ -251,6 +217,8 @@ public class TutorialTest
 		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
 		Hero.Restore();
 		Screens.Begin();
+		Assert.Equal(TutorialManager.TutorialId.PlaceRelicPiece, TutorialManager.currentTutorial.tutorialId);
+		Assert.False(Hero.playerProfile.isTutorialOver);
 
 		// The guardian's throne stands in the throne room the hero entered; there a tap on it places
 		// the relic, and he takes its loot and hears the guide out.
@@ -275,7 +243,11 @@ public class TutorialTest
 		}));
 		Assert.True(summary);
 		Assert.True(throne.transform.Find("Skeleton/Torso").gameObject.activeSelf);
+		Assert.True(TutorialManager.IsTutorialCompleted(TutorialManager.TutorialId.PlaceRelicPiece));
+		Assert.False(TutorialManager.tutorialsOn);
+		Assert.Contains(Relic.Piece.Torso, guardian.skeletonPieces);
 		Assert.Equal("mainquest-1-1", Hero.questManager.mainQuest.questId);
+		Assert.True(FeatureUnlockSystem.IsGameFeatureUnlocked("b51e0a6d-0c4d-4e40-b2b7-fe103e13263d"));
 
 		// The map offers the forest; the first entry flies the camera over it.
 		GameObject map = GameObject.Find("MapButton");
