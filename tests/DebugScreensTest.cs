@@ -483,15 +483,9 @@ public class SavedGameDebugScreenTest
 		Assert.True(EngineHost.RunUntil(() => MainQuestTest.Skulks.All(id => forest.Find(point => point.id == id).enemy?.isCorrupted == true), 900));
 
 		// The tutorial's last loot left the map and the forest open: once the zone's loading is
-		// over, the map button offers the travel to the forest.
+		// over, the map takes the hero to the forest.
 		Assert.True(EngineHost.RunUntil(() => UIController.instance.GetTopScreenType() == typeof(ExploreScreen), 300));
-		GameObject map = GameObject.Find("MapButton");
-		Assert.NotNull(map);
-		UICamera.SimulateClick(map);
-		EngineHost.Run(5);
-		UICamera.SimulateClick(GameObject.Find("MapPanel/WorldMap/ForestButton"));
-		EngineHost.Run(10);
-		Assert.NotNull(Object.FindObjectOfType<ZoneTravelPopup>());
+		MainQuestTest.TravelTo("ForestButton", Zone.ZoneId.Forest1);
 	}
 
 	[Fact]

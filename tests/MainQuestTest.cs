@@ -132,7 +132,7 @@ public class MainQuestTest
 	}
 
 	// Travels by the world map to the zone, as the player does.
-	static void TravelTo(string button, Zone.ZoneId zone)
+	internal static void TravelTo(string button, Zone.ZoneId zone)
 	{
 		UICamera.SimulateClick(GameObject.Find("MapButton"));
 		EngineHost.Run(5);
