@@ -284,6 +284,7 @@ public class MainQuestTest
 			EngineHost.Run(5);
 			JournalPopup journal = Assert.IsType<JournalPopup>(UIController.instance.GetTopmostPopup());
 			Assert.True(journal.transform.Find("RelicQuest/ActEnded").gameObject.activeSelf);
+			Assert.Equal("Act 1 complete", journal.transform.Find("RelicQuest/ActEnded").GetComponent<UILabel>().text);
 			Assert.False(journal.transform.Find("RelicQuest/Text").gameObject.activeSelf);
 			UICamera.SimulateClick(journal.transform.Find("RelicQuest").gameObject);
 			EngineHost.Run(5);
