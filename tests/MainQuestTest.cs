@@ -159,16 +159,7 @@ public class MainQuestTest
 	{
 		Game.Boot();
 		List<string> exceptions = Story.CollectExceptions();
-		Hero.playerProfile.isTutorialOver = true;
-		foreach (string feature in new[] { Gold, MapFeature, WorldMapFeature, SanctumMapFeature, ForestMapFeature, ForestZone, InnerSanctumZone })
-		{
-			FeatureUnlockSystem.UnlockFeature(feature, true);
-			FeatureUnlockSystem.UseFeature(feature);
-		}
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
-		Hero.Restore();
-		Screens.Begin();
-		EngineHost.Run(10);
+		Screens.ContinueIn(Zone.ZoneId.InnerSanctum, Gold, MapFeature, WorldMapFeature, SanctumMapFeature, ForestMapFeature, ForestZone, InnerSanctumZone);
 		TravelTo("ForestButton", Zone.ZoneId.Forest1);
 		SlaySkulks();
 
@@ -218,17 +209,8 @@ public class MainQuestTest
 	{
 		Game.Boot();
 		List<string> exceptions = Story.CollectExceptions();
-		Hero.playerProfile.isTutorialOver = true;
-		foreach (string feature in new[] { Gold, JournalFeature, MainQuestFeature, MapFeature, WorldMapFeature, SanctumMapFeature, ForestMapFeature, ForestZone, InnerSanctumZone, ThroneRoomDoor })
-		{
-			FeatureUnlockSystem.UnlockFeature(feature, true);
-			FeatureUnlockSystem.UseFeature(feature);
-		}
 		Hero.questManager.SetMainQuest(QuestData.mainQuests[1]);
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.Forest1);
-		Hero.Restore();
-		Screens.Begin();
-		EngineHost.Run(10);
+		Screens.ContinueIn(Zone.ZoneId.Forest1, Gold, JournalFeature, MainQuestFeature, MapFeature, WorldMapFeature, SanctumMapFeature, ForestMapFeature, ForestZone, InnerSanctumZone, ThroneRoomDoor);
 		foreach (DestructibleSpawnPoint point in GameController.world.currentZone.destructibleSpawnManager.GetSpawnPoints().Where(p => p.id.StartsWith("fz01-d-redgrove")).ToList())
 		{
 			DestructibleController urn = point.destructible.destructibleController;

@@ -528,16 +528,7 @@ public class ProgressTest
 	static SkeletonThroneController EnterThroneRoom(string guardianId)
 	{
 		Game.Boot();
-		Hero.playerProfile.isTutorialOver = true;
-		foreach (string feature in new[] { "49921ffa-88ea-45a5-b8e0-80054f568f11", "2f0cc2e3-7a89-4797-a3e8-773cae37e6a3" })
-		{
-			FeatureUnlockSystem.UnlockFeature(feature, true);
-			FeatureUnlockSystem.UseFeature(feature);
-		}
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
-		Hero.Restore();
-		Screens.Begin();
-		EngineHost.Run(10);
+		Screens.ContinueIn(Zone.ZoneId.InnerSanctum, "49921ffa-88ea-45a5-b8e0-80054f568f11", "2f0cc2e3-7a89-4797-a3e8-773cae37e6a3");
 		var guardian = GuardianData.datasource.Find(guardianId);
 		var room = (SkeletonRoom)GameController.world.currentZone.regions.Find(region => region.regionId == guardian.roomRegionId);
 		return room.skeletonThroneControllers.Find(controller => controller.skeletonId == guardianId);

@@ -30,6 +30,24 @@ public static class Screens
 	}
 
 	/// <summary>
+	/// The booted game's save is past the tutorial, with the given features unlocked and seen, and
+	/// was left in that zone; it is restored and continued from the title as the start does.
+	/// </summary>
+	public static void ContinueIn(Zone.ZoneId zone, params string[] features)
+	{
+		Hero.playerProfile.isTutorialOver = true;
+		foreach (string feature in features)
+		{
+			FeatureUnlockSystem.UnlockFeature(feature);
+			FeatureUnlockSystem.UseFeature(feature);
+		}
+		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, zone);
+		Hero.Restore();
+		Begin();
+		EngineHost.Run(10);
+	}
+
+	/// <summary>
 	/// The title's button of that name, once the splash has cross-faded into it (taps during the
 	/// cross-fade are ignored).
 	/// </summary>

@@ -96,13 +96,7 @@ public class WorldTest
 	static void InnerSanctumPortal()
 	{
 		Game.Boot();
-		Hero.playerProfile.isTutorialOver = true;
-		FeatureUnlockSystem.UnlockFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
-		FeatureUnlockSystem.UseFeature("49921ffa-88ea-45a5-b8e0-80054f568f11");
-		Hero.playerProfile.SetHeroPlacement(Vector3.zero, Quaternion.identity, Zone.ZoneId.InnerSanctum);
-		Hero.Restore();
-		Screens.Begin();
-		EngineHost.Run(10);
+		Screens.ContinueIn(Zone.ZoneId.InnerSanctum, "49921ffa-88ea-45a5-b8e0-80054f568f11");
 		ZonePortal portal = UnityEngine.Object.FindObjectsOfType<ZonePortal>().Single(p => p.zone == Zone.ZoneId.OuterSanctum);
 		Assert.False(portal.zoneTriggerObject.activeSelf);
 
