@@ -116,6 +116,7 @@ public static class AnimationPreview
 		currentObject = aGameObject;
 
 		//save the animation names we want to trigger
+		_AnimationsToPlay.Clear();
 		for(int iCount=0; iCount < NodeList.Count; iCount++)
 		{
 			// Every node in the list is cast to AnimNode, so any other panel type throws here. An
