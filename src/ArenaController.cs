@@ -82,6 +82,11 @@ public class ArenaController : MonoBehaviour
                 dailySpawns[i].onDespawn -= DeactivateArena;
             }
     }
+    void OnDestroy()
+    {
+        CombatManager.onLoseCombat -= CombatLost;
+        CombatManager.onWinCombat -= CombatWon;
+    }
     void Update()
     {
         UpdateFade();
@@ -364,7 +369,8 @@ public class ArenaController : MonoBehaviour
         CombatManager.onLoseCombat -= CombatLost;
         CombatManager.onWinCombat -= CombatWon;
         // On a loss the champion's aggro circle is shown again so the hero can re-engage.
-        controller.ToggleAggroCircle(true, true, true);
+        if (controller != null)
+            controller.ToggleAggroCircle(true, true, true);
     }
     public void CombatWon()
     {
