@@ -475,11 +475,13 @@ public class BaseAction : MonoBehaviour
                     laneAnimator.CrossFade("wrathStunned");
 			break;
             case ActionType.ConcussionEnd:
-                // The speed is set before the existence check, so indexing a model without
-                // wrathStunnedEnd happens before the guard that would skip it.
-                laneAnimator["wrathStunnedEnd"].speed = 1.25f;
+                // The speed is set only after the existence check, so a model without
+                // wrathStunnedEnd skips the clip.
                 if (laneAnimator.Exists("wrathStunnedEnd"))
+                {
+                    laneAnimator["wrathStunnedEnd"].speed = 1.25f;
                     laneAnimator.Play("wrathStunnedEnd");
+                }
 			break;
             case ActionType.DemonFury:
                 // Fury is only restarted when not already playing, so repeated requests do not
