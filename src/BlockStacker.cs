@@ -11,7 +11,7 @@ public class BlockStacker : MonoBehaviour {
   [UnityEngine.ContextMenu("Generate")]
   void Generate() {
     if (blockParent != null) {
-      Destroy(blockParent);
+      if (Application.isPlaying) Destroy(blockParent); else DestroyImmediate(blockParent);
     }
     blockParent = new GameObject("Blocks");
     
