@@ -21,8 +21,7 @@ public class BlurPostFx : PostFx {
 	{
 		DestroyImmediate(_mat);
 		if (buffer != null) {
-			buffer.Release();
-			DestroyImmediate(buffer);
+			RenderTexture.ReleaseTemporary(buffer);
 			buffer = null;
 		}
 	}
