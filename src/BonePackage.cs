@@ -53,9 +53,9 @@ public class BonePackage : ScriptableObject
 		{
 			int boneIndex = boneNames.IndexOf(boneName);
 
-			// boneTransforms is filled in boneNamesInHeriarchy order, so the position found in
-			// boneNames is used as an index into it too.
-			if (boneTransforms.Count > 0)
+			// boneTransforms is filled in boneNamesInHeriarchy order, parallel to boneNames; a name
+			// past its end falls back to the bone number.
+			if (boneIndex < boneTransforms.Count)
 			{
 				Transform bone = boneTransforms[boneIndex];
 				if(bone != null)
