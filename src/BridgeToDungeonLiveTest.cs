@@ -63,7 +63,9 @@ public class BridgeToDungeonLiveTest : MonoBehaviour {
         }
 
 
-        d.isCorrupted = setCorrupted;
+        if (d != null) {
+            d.isCorrupted = setCorrupted;
+        }
 		
 		// Dungeon manually set after hack above
 		GameController.world.currentZone.currentDungeon = d;
