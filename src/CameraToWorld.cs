@@ -6,8 +6,9 @@ public class CameraToWorld : MonoBehaviour {
 void Start() {
 }
 void Update() {
-// Camera.current can be null here, and then the global matrix keeps its last value.
-if(Camera.current != null)
-Shader.SetGlobalMatrix("_CameraToWorld", Camera.current.cameraToWorldMatrix);
+// Camera.current is usually null here, so fall back to the main camera; with neither, the global matrix keeps its last value.
+Camera cam = Camera.current != null ? Camera.current : Camera.main;
+if(cam != null)
+Shader.SetGlobalMatrix("_CameraToWorld", cam.cameraToWorldMatrix);
 }
 }
