@@ -288,6 +288,10 @@ public class ChestController : MonoBehaviour, ICorrupted, IVisualCue
         {
             DissolvRenderers[i].material.SetFloat("_DissolveValue", 1);
         }
+        for (int i = 0; i < FadeRenderers.Count; i++)
+        {
+            FadeRenderers[i].material.SetFloat("_FadeAmount", 1);
+        }
         for (int i = 0; i < Colliders.Count; i++)
         {
             Colliders[i].enabled = true;
