@@ -222,9 +222,9 @@ public class ChestTrigger : MonoBehaviour
 
 
                 // Layer 9 (mask 512) and layer 18 are excluded from the ray. The "Ignore Raycast"
-                // layer index is ORed in directly as a number, not shifted.
+                // layer is shifted into the mask as well.
                 int layerMask = 512;
-                layerMask |= LayerMask.NameToLayer("Ignore Raycast");
+                layerMask |= 1 << LayerMask.NameToLayer("Ignore Raycast");
 
                 layerMask |= (1 << 18);
                 layerMask = ~layerMask;
