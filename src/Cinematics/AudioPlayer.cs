@@ -166,9 +166,9 @@ namespace Cinematics
 		
 		void Update()
 		{
-			// Popup checks run only during a cinematic, so outside one, held sounds are released
-			// only when the next cinematic starts.
-			if (PlayerStatus.GetInstance().Status == StatusEnum.Cinematic)
+			// Popup checks run during a cinematic, and outside one while sounds are held, so held
+			// sounds are released once no popup remains.
+			if (PlayerStatus.GetInstance().Status == StatusEnum.Cinematic || delaySounds)
 				CheckForPopups();
 
 			UpdateFadeValues();
