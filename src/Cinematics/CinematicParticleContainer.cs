@@ -93,15 +93,15 @@ namespace Cinematics
 					myParticleEmitter.Add(pe);
 				}
 				
-				// GetComponentsInChildren includes the root itself, so root components end up
-				// listed twice and are simulated twice per step.
+				// GetComponentsInChildren includes the root itself, so root components already
+				// listed above are skipped here.
 				ParticleSystem[] subps = myRoot.GetComponentsInChildren<ParticleSystem>();
 				ParticleEmitter[] subpe = myRoot.GetComponentsInChildren<ParticleEmitter>();
 				
 				if(subps != null)
 				{
 					for(int i = 0; i < subps.Length; i++){
-						if(subps[i] != null){
+						if(subps[i] != null && subps[i] != ps){
 							myParticleSystem.Add(subps[i]);
 						}
 					}
@@ -110,7 +110,7 @@ namespace Cinematics
 				if(subpe != null)
 				{
 					for(int i = 0; i < subpe.Length; i++){
-                        if (subpe[i] != null)
+                        if (subpe[i] != null && subpe[i] != pe)
                         {
 							myParticleEmitter.Add(subpe[i]);
 						}
@@ -140,9 +140,12 @@ namespace Cinematics
 					rotation = aRotation;
 					scale = aScale;
 		
-					myRoot.transform.position = position;
-					myRoot.transform.rotation = rotation;
-					myRoot.transform.localScale = scale;
+					if(myRoot != null)
+					{
+						myRoot.transform.position = position;
+						myRoot.transform.rotation = rotation;
+						myRoot.transform.localScale = scale;
+					}
 
 					float previusFrame 	= previusFrameValue;
 					// Zeroing the previous frame makes StepTo see a change and rebuild the effect
@@ -500,10 +503,10 @@ namespace Cinematics
 		{
 			for(int i = 0; i < particles.Count; i++)
 			{
-				// Particles whose keyframe is gone are dropped from the list without CleanUp, so
-				// their spawned object remains.
+				// Particles whose keyframe is gone are cleaned up and dropped from the list.
 				if(!frames.Contains(particles[i].myFrame))
 				{
+					particles[i].CleanUp();
 					particles.RemoveAt(i);
 					i--;
 				}
