@@ -215,9 +215,13 @@ namespace Cinematics {
 				
 				// If not found, create one
 				if (tOut == null) {
-					// The new track keeps its default target type, so it may not match the type of
+					// The new track takes the target type, name, scene reference and motion type of
 					// the track being merged in.
 					tOut = new Track(this);
+					tOut.targetType = t.targetType;
+					tOut.name = t.name;
+					tOut.sceneDataRef = t.sceneDataRef;
+					tOut.motionType = t.motionType;
 					this.tracks.Add(tOut);
 				}
 				
@@ -390,10 +394,12 @@ namespace Cinematics {
 					}
 				}
 				// Compare 
-				if (t.frames != null && t.frames.Count > 0) {
-					curFrame = t.frames[t.frames.Count-1].frameNumber;
-					if (curFrame > lastTime) {
-						lastTime = curFrame;
+				if (t.frameEvents != null) {
+					for (int e = 0; e < t.frameEvents.Count; e++) {
+						curFrame = t.frameEvents[e].frameNumber;
+						if (curFrame > lastTime) {
+							lastTime = curFrame;
+						}
 					}
 				}
 			}
