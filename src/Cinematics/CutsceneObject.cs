@@ -201,8 +201,10 @@ namespace Cinematics {
 		public void SetDialogDelegates(Action onDialogAdvance)
 		{
 		    if (this.player == null || this.player.cutscene == null) {
-				// If player is null then cutscene is null, so this branch throws.
-				cutscene.onDialogAdvance += onDialogAdvance;
+				// If player is null then cutscene is null, so there is nothing to register on.
+				if (cutscene != null) {
+					cutscene.onDialogAdvance += onDialogAdvance;
+				}
 			} else {
 				this.player.cutscene.onDialogAdvance += onDialogAdvance;
 			}
