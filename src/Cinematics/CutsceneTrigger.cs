@@ -200,7 +200,7 @@ namespace Cinematics
 
             if (cutsceneObject != null)
             {
-                cutsceneObject.GotoLabel(lable, true, true);
+                cutsceneObject.GotoLabel(lable, play, allowSounds);
             }
 
 
