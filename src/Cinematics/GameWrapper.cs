@@ -601,7 +601,7 @@ namespace Cinematics {
 				posOffset = k2.transform.position + (k2.transform.position - u2.transform.position) / 2f;
 				posOffset -= dst.transform.position;
 			}
-			dst.transform.position = newPos + posOffset;
+			dst.transform.position = newPos - posOffset;
 			dst.transform.rotation = src.transform.rotation;
 		}
 		
