@@ -221,8 +221,13 @@ namespace Cinematics
 			}
 			else
 			{
-                // Throws if the object has no MeshRenderer among its children.
-                var ds = obj.GetComponentInChildren<MeshRenderer>().AddComponent<DisolvingScript>();
+                // Does nothing if the object has no MeshRenderer among its children.
+                var meshRenderer = obj.GetComponentInChildren<MeshRenderer>();
+                if (meshRenderer == null)
+                {
+                    return;
+                }
+                var ds = meshRenderer.AddComponent<DisolvingScript>();
 				ds._TimeUntilStartDisolving = 0;
 				ds._DisolveSpeed = .35f;
 			}
@@ -280,8 +285,14 @@ namespace Cinematics
 									break;
 
 								case AnimationMode.CROSSFADE:
-									// Relies on a CROSSFADE frame having an earlier animation
-									// frame before it; animationFrame2 is null otherwise.
+									// Without an earlier animation frame to fade out of, the clip
+									// is played directly.
+									if (animationFrame2 == null)
+									{
+										GameWrapper.PlayAnimation(track.GetTargetObject(), animationFrame.animation,
+											animationTime, animationFrame.loopAnimation);
+										break;
+									}
 									GameWrapper.CrossFadeAnimation(track.GetTargetObject(), animationFrame.animation, animationFrame2.animation,
 										animationTime, animationFrame.crossfadeTime, animationFrame.loopAnimation);
 									break;
