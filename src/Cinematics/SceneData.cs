@@ -69,6 +69,7 @@ namespace Cinematics {
 					
 					// Find game reference and populate it in cutscene object...
 					gameObjects[i].value = GameWrapper.FindGameReference(cutscene, cutsceneObj, i, name, gameObjects[i].isStatic);
+					return gameObjects[i].value;
 				}
 			}
 			
@@ -176,10 +177,9 @@ namespace Cinematics {
 			// Merge all scene object references
 			for (int i = 0; i < sceneData.gameObjects.Count; i++) {
 				GameObjectSlot s = sceneData.gameObjects[i];
-				// For an existing name, value is written back to the incoming slot itself, so this
-				// instance's slot is left unchanged.
+				// For an existing name, this instance's slot takes the incoming value.
 				if (HasGameObjectName(s.name)) {
-					s.value = sceneData.gameObjects[i].value;
+					SetGameObject(s.name, s.value);
 				} else {
 					this.gameObjects.Add (s);
 				}
