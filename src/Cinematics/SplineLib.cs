@@ -74,7 +74,7 @@ namespace Cinematics
             // Adds a segment at the beggining of the curve
             q[0] = p[0] - (p[1] - p[0]);
             // and a segment at the end of the curve
-            q[q.Length - 1] = p[p.Length - 1] + (p[p.Length - 2] - p[p.Length - 1]);
+            q[q.Length - 1] = p[p.Length - 1] + (p[p.Length - 1] - p[p.Length - 2]);
             System.Array.Copy(p, 0, q, 1, p.Length);
             return q;
         }
@@ -184,7 +184,7 @@ namespace Cinematics
             // Adds a segment at the beggining of the curve
             q[0] = p[0] - (p[1] - p[0]);
             // and a segment at the end of the curve
-            q[q.Length - 1] = p[p.Length - 1] + (p[p.Length - 2] - p[p.Length - 1]);
+            q[q.Length - 1] = p[p.Length - 1] + (p[p.Length - 1] - p[p.Length - 2]);
             System.Array.Copy(p, 0, q, 1, p.Length);
             return q;
         }
