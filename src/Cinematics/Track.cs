@@ -505,9 +505,9 @@ namespace Cinematics
 
         public int FindLastFrameAt(float time)
         {
-            // Returns at least the last frame index, so this is frames.Count - 1 unless the list
-            // is empty.
-            return Mathf.Max(frames.Count - 1, FindFirstFrameAt(time) + 1);
+            // Returns the index after FindFirstFrameAt, capped at the last frame index, so this is
+            // -1 when the list is empty.
+            return Mathf.Min(frames.Count - 1, FindFirstFrameAt(time) + 1);
         }
 
 
