@@ -54,6 +54,12 @@ public class Clump
         Clear();
 
         List<Transform> pivots = new List<Transform>(subdestructiblePivots);
+		if(_central != null)
+		{
+			_central.OnDestruct -= HandleClumpDestruct;
+			GameObject.Destroy(_central.gameObject);
+			_central = null;
+		}
 		if(centralSubdestructiblePrefab != null)
 		{
 			_central = CreateSubdestructible(centralSubdestructiblePrefab, pivots[0], "Central");
