@@ -662,7 +662,7 @@ public class CombatAction : BaseAction
 					CheckForHeroOpponentDamage();
 				}
 			}
-			else if (_Hero.GetCurrentEvent().GetName() != HeroController.STATE_PARRY || _Hero.NextHit.killingBlow)
+			else if (_Hero.GetCurrentEvent().GetName() != HeroController.STATE_PARRY || (_Hero.NextHit != null && _Hero.NextHit.killingBlow))
 			{
 				CheckForHeroOpponentDamage();
 
