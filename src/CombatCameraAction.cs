@@ -543,11 +543,11 @@ public class CombatCameraAction : BaseAction
 		// themselves.
 		if(originalCameraOffset.x != 1.7770f)
 		{
-			originalCameraOffsetTemp = originalCameraOffset;
+			if(timerToResetCameraSettings == -1) originalCameraOffsetTemp = originalCameraOffset;
 			originalCameraOffset = new Vector2(1.7770f, 0.5270f);
-			originalTargetOffsetTemp = TargetOffset;
+			if(timerToResetCameraSettings == -1) originalTargetOffsetTemp = TargetOffset;
 			TargetOffset = new Vector2(0.16f, 0.45f);
-			DistanceForTweakingTemp = DistanceForTweaking;
+			if(timerToResetCameraSettings == -1) DistanceForTweakingTemp = DistanceForTweaking;
 
 			timerToResetCameraSettings = 0.7f;
 		}
@@ -557,12 +557,12 @@ public class CombatCameraAction : BaseAction
 	{
 		if(originalCameraOffset.x != -0.0777f)
 		{
-			originalCameraOffsetTemp = originalCameraOffset;
+			if(timerToResetCameraSettings == -1) originalCameraOffsetTemp = originalCameraOffset;
 			originalCameraOffset = new Vector2(-0.0777f, 0.42770f);
-			originalTargetOffsetTemp = TargetOffset;
+			if(timerToResetCameraSettings == -1) originalTargetOffsetTemp = TargetOffset;
 			TargetOffset = new Vector2(0.16f, 1.95f);
+			if(timerToResetCameraSettings == -1) DistanceForTweakingTemp = DistanceForTweaking;
 			timerToResetCameraSettings = 0.9f;
-			DistanceForTweakingTemp = DistanceForTweaking;
 			// The left hit moves the camera back by 25% of the saved distance.
 			DistanceForTweaking = DistanceForTweakingTemp * 1.25f;
 		}
