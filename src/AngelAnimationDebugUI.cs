@@ -195,6 +195,10 @@ public class AngelAnimationDebugUI : MonoBehaviour {
     {
         float PreviousEasyRadiusForParry = CombatAction.GetInstance().EasyRadiusForParry;
         float PreviousEasyAngelForPerfectParry = CombatAction.GetInstance().EasyAngelForPerfectParry;
+        float PreviousMediumRadiusForParry = CombatAction.GetInstance().MediumRadiusForParry;
+        float PreviousMediumAngelForPerfectParry = CombatAction.GetInstance().MediumAngelForPerfectParry;
+        float PreviousHardRadiusForParry = CombatAction.GetInstance().HardRadiusForParry;
+        float PreviousHardAngelForPerfectParry = CombatAction.GetInstance().HardAngelForPerfectParry;
 
         GUILayout.TextArea("Demon Level: " + Seltalio.data.CombatManager.currentEnemy.level, new GUILayoutOption[] { GUILayout.Width(100) });
         GUILayout.Space(100);
@@ -218,12 +222,11 @@ public class AngelAnimationDebugUI : MonoBehaviour {
         GUILayout.EndVertical();
         GUILayout.EndHorizontal();
 
-        // The medium and hard values are compared against the easy values taken before editing,
-        // not their own previous values, so attacks are reset whenever any tier differs from easy,
-        // even when nothing was changed this frame.
+        // Each tier is compared with its own values taken before editing, so attacks are reset
+        // only after a change.
         if (PreviousEasyRadiusForParry != CombatAction.GetInstance().EasyRadiusForParry || PreviousEasyAngelForPerfectParry != CombatAction.GetInstance().EasyAngelForPerfectParry ||
-            PreviousEasyRadiusForParry != CombatAction.GetInstance().MediumRadiusForParry || PreviousEasyAngelForPerfectParry != CombatAction.GetInstance().MediumAngelForPerfectParry ||
-            PreviousEasyRadiusForParry != CombatAction.GetInstance().HardRadiusForParry || PreviousEasyAngelForPerfectParry != CombatAction.GetInstance().HardAngelForPerfectParry)
+            PreviousMediumRadiusForParry != CombatAction.GetInstance().MediumRadiusForParry || PreviousMediumAngelForPerfectParry != CombatAction.GetInstance().MediumAngelForPerfectParry ||
+            PreviousHardRadiusForParry != CombatAction.GetInstance().HardRadiusForParry || PreviousHardAngelForPerfectParry != CombatAction.GetInstance().HardAngelForPerfectParry)
         {
             CombatAction.GetInstance().ResetAttacks();
         }
@@ -266,8 +269,8 @@ public class AngelAnimationDebugUI : MonoBehaviour {
     }
 
     /// <summary>
-    /// Returns true only on the frame Toggle is pressed and leaves the flip to the caller. That
-    /// early return skips EndHorizontal, so the layout group is left open on that frame.
+    /// Returns true only on the frame Toggle is pressed and leaves the flip to the caller. The
+    /// layout group is closed before that early return.
     /// </summary>
     private bool NiceButton(bool aValue, string aCaption)
     {
@@ -276,6 +279,7 @@ public class AngelAnimationDebugUI : MonoBehaviour {
 
         if (GUILayout.Button("Toggle", new GUILayoutOption[] { GUILayout.Height(75), GUILayout.Width(150) }))
         {
+            GUILayout.EndHorizontal();
             return true;
         }
 

@@ -523,6 +523,7 @@ public class CombatEffectsDebugUI : MonoBehaviour
 
         if (GUILayout.Button("Toggle", GUILayout.Height(75), GUILayout.Width(150)))
         {
+            GUILayout.EndHorizontal();
             return true;
         }
 

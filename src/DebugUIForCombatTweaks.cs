@@ -265,6 +265,10 @@ public class DebugUIForCombatTweaks:MonoBehaviour
 		
 		float e_Radius = CombatAction.GetInstance().EasyRadiusForParry;
 		float e_Angel = CombatAction.GetInstance().EasyAngelForPerfectParry;
+		float m_Radius = CombatAction.GetInstance().MediumRadiusForParry;
+		float m_Angel = CombatAction.GetInstance().MediumAngelForPerfectParry;
+		float h_Radius = CombatAction.GetInstance().HardRadiusForParry;
+		float h_Angel = CombatAction.GetInstance().HardAngelForPerfectParry;
 
 		
 		GUILayout.TextArea("Demon Level: " + CombatManager.currentEnemy.level,GUILayout.Width (100));
@@ -288,14 +292,14 @@ public class DebugUIForCombatTweaks:MonoBehaviour
 		
 		
 		
-		// Every level is compared with the easy values taken before the buttons, so attacks reset
-		// whenever the three levels differ, not only after a change.
+		// Every level is compared with its own values taken before the buttons, so attacks reset
+		// only after a change.
 		if(e_Radius != CombatAction.GetInstance().EasyRadiusForParry ||
 			e_Angel != CombatAction.GetInstance().EasyAngelForPerfectParry||
-			e_Radius != CombatAction.GetInstance().MediumRadiusForParry ||
-			e_Angel != CombatAction.GetInstance().MediumAngelForPerfectParry||
-			e_Radius != CombatAction.GetInstance().HardRadiusForParry ||
-			e_Angel != CombatAction.GetInstance().HardAngelForPerfectParry)
+			m_Radius != CombatAction.GetInstance().MediumRadiusForParry ||
+			m_Angel != CombatAction.GetInstance().MediumAngelForPerfectParry||
+			h_Radius != CombatAction.GetInstance().HardRadiusForParry ||
+			h_Angel != CombatAction.GetInstance().HardAngelForPerfectParry)
 		{
 			CombatAction.GetInstance().ResetAttacks();
 		}
@@ -334,13 +338,14 @@ public class DebugUIForCombatTweaks:MonoBehaviour
 
 	/// <summary>
 	/// Returns true only on the frame Toggle is pressed; the caller flips the value. It returns
-	/// early, so EndHorizontal is skipped on that frame.
+	/// early, closing the horizontal group first.
 	/// </summary>
 	bool NiceButton(bool aValue, string aCaption)
 	{
 		GUILayout.BeginHorizontal(GUI.skin.box, GUILayout.Width(350));
 		if (GUILayout.Button("Toggle", GUILayout.Height (75),GUILayout.Width(150)))
 		{
+			GUILayout.EndHorizontal();
 			return true;
 		}	 
 		GUILayout.Label(aCaption + ": " + aValue);
