@@ -34,12 +34,12 @@ public class DeleteInRelease : MonoBehaviour {
                     {
                         Debug.Log(t.Name);
 
-                        MonoBehaviour[] monos = FindObjectsOfType(t) as MonoBehaviour[];
+                        Object[] monos = FindObjectsOfType(t);
                         for (int j = 0; j < monos.Length; j++)
                         {
-                            if (monos[j] != null)
+                            if (monos[j] != null && monos[j] is Component)
                             {
-                                DestroyImmediate(monos[j].gameObject);
+                                DestroyImmediate(((Component)monos[j]).gameObject);
                             }
                         }
                     }
