@@ -370,6 +370,7 @@ public class DestructibleController : MonoBehaviour, ICorrupted, IVisualCue
         {
             PlayerStatus.GetInstance().Status = StatusEnum.Idle;
         }
+        _dissolveState = DissolveState.Waiting;
         for (int j = 0; j < DissolvRenderers.Count; j++)
         {
             // A value of 1 is the fully solid starting look.
