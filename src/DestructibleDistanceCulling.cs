@@ -17,6 +17,8 @@ public class DestructibleDistanceCulling : MonoBehaviour
         // manager has set it.
         if(root == null)
             root = ZoneSystem.Spawn.DestructibleSpawnManager.destructibleSpawnRoot;
+        if(root == null)
+            return;
 
         // Each frame, children farther than 70 units from the hero are deactivated and nearer ones
         // reactivated. A child exactly 70 units away counts as near.
