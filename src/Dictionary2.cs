@@ -95,7 +95,7 @@ public class Dictionary2<T,U>
         for(int i = 0; i < this._occupiedSlots; i++)
         {
             int hashChunk = this._keys[i].GetHashCode();
-            if(hashChunk == hash)
+            if(hashChunk == hash && EqualityComparer<T>.Default.Equals(this._keys[i], item))
             {
                 return i;
             }
