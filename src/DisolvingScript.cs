@@ -11,6 +11,7 @@ public class DisolvingScript : MonoBehaviour {
     public float _DisolveSpeed = .3f;
 
     private bool _finishDissolve;
+    private bool _materialRestored;
 
     public System.Action callback;
     public GameObject Enemy;
@@ -153,9 +154,13 @@ public class DisolvingScript : MonoBehaviour {
     void DestroyThis()
     {
         // oldMaterial is cleared afterwards so a later OnDisable does not run DestroyThis again.
-        renderer.material = oldMaterial;
-        oldMaterial = null;
-        if (callback != null) callback();
+        if (!_materialRestored)
+        {
+            _materialRestored = true;
+            renderer.material = oldMaterial;
+            oldMaterial = null;
+            if (callback != null) callback();
+        }
         if (disableWhenDone)
         {
             NGUITools.SetActive(this.gameObject, false);
