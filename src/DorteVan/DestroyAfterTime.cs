@@ -39,11 +39,12 @@ public class DestroyAfterTime : MonoBehaviour {
 					enabled = false;
 				}
 				}else{
-					// When destoryThis is false this component stays enabled, so particleEffect is
-					// spawned again each frame after the timer runs out.
+					// When destoryThis is false this component is disabled after the timer runs out,
+					// so particleEffect is spawned only once.
 					if(objectToDestroy != null){
 						Destroy(objectToDestroy);
 					}
+					enabled = false;
 				}
 		}
 
