@@ -35,7 +35,7 @@ namespace DorteVan
         private GameObject _helmet;
         private GameObject _sword;
 
-        private bool _renderersShown;
+        private bool _renderersShown = true;
 
         private Vector3 position;
         private Quaternion rotation;
@@ -373,9 +373,11 @@ namespace DorteVan
                     }
                 }
 
-                // Throws if no armour has loaded yet, and touches only the armour's root renderer,
-                // not the shadow child.
-                HeroGearIngameController.currentArmor.GetComponent<Renderer>().enabled = this._renderersShown;
+                // Touches only the armour's root renderer, not the shadow child.
+                if (HeroGearIngameController.currentArmor != null)
+                {
+                    HeroGearIngameController.currentArmor.GetComponent<Renderer>().enabled = this._renderersShown;
+                }
 
                 for (int i = 0; i < _misc.Length; i++)
                 {
@@ -441,6 +443,11 @@ namespace DorteVan
         /// </summary>
         public bool CheckSword()
         {
+            if (this._sword == null)
+            {
+                return this.swordIsInHands;
+            }
+
             if (this.swordIsInHands)
             {
                 if (this._sword.transform.parent != this._swordAnchorHand)
