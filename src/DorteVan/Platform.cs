@@ -6,6 +6,11 @@ namespace DorteVan
 	{
 		Vector3 _prevPos = Vector3.zero;
 
+		void Start()
+		{
+			_prevPos = transform.position;
+		}
+
 		void OnDrawGizmosSelected()
 		{
 			Gizmos.DrawWireCube(transform.position + Vector3.up, transform.localScale);
