@@ -107,6 +107,7 @@ namespace DorteVan {
 		private float _delayTimer = 0.0f;
 		private bool _playerInArea = false;
 		private float _pressTime = 0;
+		private bool _inDisable = false;
 		
 		public int gameObjectComponentNumber;
 		
@@ -190,7 +191,9 @@ namespace DorteVan {
 			}
 			// Shares teardown with destruction. If inputType is ON_DESTROY, this also calls
 			// ExecuteTrigger on every disable.
+			_inDisable = true;
 			this.OnDestroy ();			
+			_inDisable = false;
 		}
 			
 		private bool wantsTouchInput {
@@ -221,7 +224,11 @@ namespace DorteVan {
 				Messenger<Vector2>.RemoveListener(Messenger.MessageType.HOLD_DOWN, TouchPressMessage);
 			}
 			if(inputType == TriggerInputType.ON_DESTROY){
-				this.ExecuteTrigger ();
+				if(_inDisable){
+					this.ExecuteTrigger ();
+				} else {
+					this.ExecuteTriggerAction ();
+				}
 			}
 	    }
 		
@@ -513,6 +520,7 @@ namespace DorteVan {
 		/// </summary>
 		private void TouchPressMessage(Vector2 inputPos) {
 			if( inputType == TriggerInputType.SCREEN_AREA_HOLD_AND_RAYCAST
+			   || inputType == TriggerInputType.SCREEN_AREA
 			)
 			{
 				if(_triggerButtonState == TriggerButtonState.UP)
