@@ -80,9 +80,9 @@ namespace DorteVan
 
         public static void ExecuteTrigger(string globalName)
         {
-            // A registered but destroyed trigger is skipped here; a null entry would throw on the
-            // gameObject access.
-            if (_triggers.ContainsKey(globalName) && _triggers[globalName].gameObject != null)
+            // A registered but destroyed trigger is skipped here; destroyed triggers compare equal
+            // to null.
+            if (_triggers.ContainsKey(globalName) && _triggers[globalName] != null)
             {
                 _triggers[globalName].ExecuteTrigger();
             }
