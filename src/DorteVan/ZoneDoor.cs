@@ -24,16 +24,9 @@ namespace DorteVan
             else
                 cutsceneObject.GotoLabel("Closed", false, true);
 
-            // Only onZoneUnlock is removed in OnDestroy, and the feature-lock lambda stays
-            // attached to the static event.
+            // Both onZoneUnlock and the feature-lock handler are removed in OnDestroy.
             GameController.world.onZoneUnlock += Unlock;
-            FeatureUnlockSystem.onFeatureLock   += (string type) =>
-            {
-                if (zone == Zone.ZoneId.InnerSanctum && type == "49921ffa-88ea-45a5-b8e0-80054f568f11")
-                {
-                    cutsceneObject.GotoLabel("Closed",false,true);
-                }
-            };
+            FeatureUnlockSystem.onFeatureLock   += OnFeatureLock;
 
             cameraMotion.onCutsceneEnded += () =>
             {
@@ -44,6 +37,15 @@ namespace DorteVan
         {
             if (GameController.world != null)
                 GameController.world.onZoneUnlock -= Unlock;
+            FeatureUnlockSystem.onFeatureLock -= OnFeatureLock;
+        }
+
+        private void OnFeatureLock (string type)
+        {
+            if (zone == Zone.ZoneId.InnerSanctum && type == "49921ffa-88ea-45a5-b8e0-80054f568f11")
+            {
+                cutsceneObject.GotoLabel("Closed",false,true);
+            }
         }
         
         private void Unlock (Zone.ZoneId zoneId)
