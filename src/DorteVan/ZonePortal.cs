@@ -154,8 +154,11 @@ namespace DorteVan
             {
                 _open = true;
                 StartCoroutine(FadePortalVisibility());
-                // Unlike Start, zoneTriggerObject is not null-checked here.
-                zoneTriggerObject.SetActive(true);
+                // As in Start, zoneTriggerObject may be unset.
+                if (zoneTriggerObject != null)
+                {
+                    zoneTriggerObject.SetActive(true);
+                }
 
                 // Camera motion is skipped during a cinematic and for the sanctum zones.
                 if (PlayerStatus.GetInstance().Status != StatusEnum.Cinematic && cameraMotion != null && zone != Zone.ZoneId.InnerSanctum && zone != Zone.ZoneId.OuterSanctum)
@@ -182,7 +185,10 @@ namespace DorteVan
             {
                 _open = false;
                 StartCoroutine(FadeOutPortalVisibility());
-                zoneTriggerObject.SetActive(false);
+                if (zoneTriggerObject != null)
+                {
+                    zoneTriggerObject.SetActive(false);
+                }
                 // enable/disable game objects
                 for (int i = 0; i < gameObjects.Length; i++)
                 {
