@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using System.Collections;
 
@@ -110,9 +111,9 @@ namespace DorteVan.data
 				if (full_parts == 2)
 				{
 					float val = 0.0f;
-					// Parsing uses the current culture, so on devices that use a decimal comma
-					// "0.8" may fail and the default is kept.
-					bool success = float.TryParse(parts[1], out val);
+					// Parsing uses the invariant culture, so "0.8" is read the same on every
+					// device.
+					bool success = float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out val);
 					if (success == true)
 					{
 						// Import can change a key's stored type, which then breaks a later
@@ -125,7 +126,7 @@ namespace DorteVan.data
 				{
 					float val1 = 0.0f;
 					float val2 = 0.0f;
-					bool success = float.TryParse(parts[1], out val1) && float.TryParse(parts[2], out val2);
+					bool success = float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out val1) && float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out val2);
 					if (success == true)
 					{
 						this._dataTabel[parts[0]] = new Vector2(val1, val2);
@@ -138,7 +139,7 @@ namespace DorteVan.data
 					float val2 = 0.0f;
 					float val3 = 0.0f;
 
-					bool success = float.TryParse(parts[1], out val1) && float.TryParse(parts[2], out val2) && float.TryParse(parts[3], out val3);
+					bool success = float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out val1) && float.TryParse(parts[2], NumberStyles.Float, CultureInfo.InvariantCulture, out val2) && float.TryParse(parts[3], NumberStyles.Float, CultureInfo.InvariantCulture, out val3);
 					if (success == true)
 					{
 						this._dataTabel[parts[0]] = new Vector3(val1, val2, val3);
