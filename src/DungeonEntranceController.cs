@@ -360,6 +360,7 @@ public class DungeonEntranceController : MonoBehaviour, ICorrupted
         if (this.entrance.currentStructure.dungeonSize == DungeonData.DungeonSize.Small)
         {
             _introducingDungeons = true;
+            callback.SafeInvoke();
             return;
         }
 
