@@ -146,7 +146,8 @@ public class DungeonLoader : MonoBehaviour {
     }
 
     // Finds any object named LavaWater in the scene.
-    if (GameObject.Find("LavaWater") != null) {
+    if (GameObject.Find("LavaWater") != null
+      && randomDungeonGo.transform.FindChild("Boss_1x1_TestDungeon(Clone)") != null) {
       GameObject.Find("LavaWater").transform.parent 
         = randomDungeonGo.transform.FindChild("Boss_1x1_TestDungeon(Clone)").transform.FindChild("Geometry").transform;
     }
