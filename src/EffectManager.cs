@@ -79,10 +79,9 @@ public class EffectManager : Singleton<EffectManager> {
     {        
         if (aRage)
         {
-            // The lookup runs only when none of the three objects is cached yet. After AngelRage
-            // has cached BodyRage, ShardRoot is never looked up here and the shard effect below is
-            // skipped.
-            if (WeaponRage == null && BodyRage == null && ShardRoot == null)
+            // The lookup runs whenever ShardRoot is not cached yet, including after AngelRage
+            // has cached BodyRage.
+            if (ShardRoot == null)
             {
                 try
                 {
@@ -585,9 +584,19 @@ public class EffectManager : Singleton<EffectManager> {
         }
 
         var resource = ResourcePool.Load("Effects", path);
-        // InstantiatePrefab returns null while isActive is false, so with overrideActivator true
-        // and isActive false, instance is null and the next uses throw.
-        var instance = this.InstantiatePrefab(resource, position, rotation);
+        // InstantiatePrefab returns null while isActive is false, so isActive is held on for this
+        // call when overrideActivator is true.
+        bool wasActive = this.isActive;
+        GameObject instance;
+        try
+        {
+            this.isActive = wasActive || overrideActivator;
+            instance = this.InstantiatePrefab(resource, position, rotation);
+        }
+        finally
+        {
+            this.isActive = wasActive;
+        }
         // Fixed coordinates replace the spawn position axis by axis, and relative offsets are then
         // added on top. For example, a fixed Y of 0 and a relative Y of 0.5 give a Y of 0.5
         // whatever the spawn height.

@@ -54,16 +54,7 @@ public class EffectsTest
 	{
 		Duel.EnterWorld();
 		var exceptions = Story.CollectExceptions();
-		// The saved game has a brewed potion and a stamina shard in the potion socket.
-		FeatureUnlockSystem.UnlockFeature("e384c990-b7b5-44da-b1c6-ee00bec8892a", true);
-		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.UsePotion, true);
-		FeatureUnlockSystem.UseFeature(FeatureUnlockSystem.Features.UsePotion, true);
-		Potion potion = Hero.potionManager.potions[0];
-		potion.Brew();
-		potion.Hurry();
-		Shard stamina = new Shard(Shard.Kind.Stamina, 1);
-		Hero.shardManager.Add(stamina);
-		Hero.shardManager.Equip(stamina);
+		BrewAPotionAndSocketAStaminaShard();
 		Duel.MeetBlocker();
 		Assert.True(EngineHost.RunUntil(() => Hero.currentLife < Hero.maxLife, 900));
 
@@ -74,6 +65,51 @@ public class EffectsTest
 		ShardParticles.ShardEffect glow = shard.shardEffects.Find(effect => effect.effectId == "ShardStamina");
 		Assert.True(glow.isActive);
 		Assert.Contains(glow.particles, particles => particles.isPlaying);
+		Assert.Empty(exceptions);
+	}
+
+	// The saved game gets a brewed potion and a stamina shard in the potion socket.
+	static void BrewAPotionAndSocketAStaminaShard()
+	{
+		FeatureUnlockSystem.UnlockFeature("e384c990-b7b5-44da-b1c6-ee00bec8892a", true);
+		FeatureUnlockSystem.UnlockFeature(FeatureUnlockSystem.Features.UsePotion, true);
+		FeatureUnlockSystem.UseFeature(FeatureUnlockSystem.Features.UsePotion, true);
+		Potion potion = Hero.potionManager.potions[0];
+		potion.Brew();
+		potion.Hurry();
+		Shard stamina = new Shard(Shard.Kind.Stamina, 1);
+		Hero.shardManager.Add(stamina);
+		Hero.shardManager.Equip(stamina);
+	}
+
+	[Fact]
+	public void APotionDrunkAfterAWrathStillLightsTheShardOnTheHero()
+	{
+		Isolated.Run(typeof(EffectsTest), nameof(ShardAfterWrath));
+	}
+
+	static void ShardAfterWrath()
+	{
+		Duel.EnterWorld(wrath: true);
+		var exceptions = Story.CollectExceptions();
+		BrewAPotionAndSocketAStaminaShard();
+		bool ended = false;
+		CombatManager.onWrathEnd += () => ended = true;
+		Duel.MeetBlocker();
+		for (int i = 0; i < 40 && CombatManager.GetCurrentWrathNormalized() < 1f; i++)
+		{
+			Duel.ParryNextAttack();
+			EngineHost.Run(20);
+		}
+		Assert.True(EngineHost.RunUntil(() => Duel.Bar("PlayerBox/WrathBar/Bar").value > 0.99f, 200));
+		UICamera.SimulateClick(GameObject.Find("WrathButton"));
+		Assert.True(EngineHost.RunUntil(() => ended, 3000));
+		Assert.True(EngineHost.RunUntil(() => Hero.currentLife < Hero.maxLife, 900));
+
+		UICamera.SimulateClick(UIController.instance.GetTopScreen().transform.Find("PotionButton").gameObject);
+		EngineHost.Run(5);
+		ShardParticles shard = Hero.ingameModel.transform.Find("HeroFBX/Angel_Skeleton_grp/ShardRoot").GetComponent<ShardParticles>();
+		Assert.True(shard.shardEffects.Find(effect => effect.effectId == "ShardStamina").isActive);
 		Assert.Empty(exceptions);
 	}
 
