@@ -499,7 +499,7 @@ public class EnemyController : MonoBehaviour, ICorrupted
     {
         // _allowAggro becomes true only in Start, so the ForceUpdateAggro call from the first
         // OnEnable, which runs before Start, does nothing.
-        if (!_allowAggro)
+        if (!_allowAggro || _aggroRange == null)
         {
             return;
         }
