@@ -144,7 +144,7 @@ public class EnemyCorruption : MonoBehaviour
 			if (bodyRenderer.sharedMaterial == bodyMaterial)
 			{
 				bodyRenderer.sharedMaterial = _OldReplacedMaterial;
-				for (int i = 0; i < _particleFxGo.Length; ++i)
+				for (int i = 0; _particleFxGo != null && i < _particleFxGo.Length; ++i)
 				{
 					Destroy(_particleFxGo[i]);
 				}
