@@ -86,9 +86,9 @@ public class EnemyFootSliderDetecter : MonoBehaviour {
 		}
 		
 		
-		// The buffer stores averages rather than raw positions, so the average smooths itself over
+		// The buffer stores raw positions, so the average smooths the foot's movement over
 		// ten frames.
-		_AvreagePositionList[_CurrentIndexCounter] = _AvreagePosition;
+		_AvreagePositionList[_CurrentIndexCounter] = _transform.position;
 		
 		_CurrentIndexCounter++;
 		if(_CurrentIndexCounter > 9)
