@@ -334,7 +334,7 @@ public struct EnemyGear{
 							armorInUse.Add(myArmorPices[value]);
 						}
 					}
-					else if (value >= myArmorPices.Count)
+					else if (value >= myArmorPices.Count && value - myArmorPices.Count < myArmorMustHavePices.Count)
 					{
 						
 						myArmorMustHavePices[value - myArmorPices.Count].myCurrentHp = myArmorMustHavePices[value - myArmorPices.Count].myTotalHp;
