@@ -21,9 +21,20 @@ if(!PrerequisitesOk)
 return;
 }
 List<EnemySpawnPoint> spawnPoints = new List<EnemySpawnPoint>(Seltalio.data.GameController.world.currentZone.enemySpawnManager.GetSpawnPoints());
-// At or below the limit nothing is hidden or shown in this frame.
+// At or below the limit every current enemy is shown.
 if(spawnPoints.Count <= maxEnemyRender)
 {
+for(int i = 0; i < spawnPoints.Count; ++i)
+{
+if(spawnPoints[i] != null && spawnPoints[i].enemy != null && spawnPoints[i].enemy.enemyGo != null)
+{
+MeshRenderersToggle shown;
+if(_renderersToggles.TryGetValue(spawnPoints[i].enemy.enemyGo.GetHashCode(), out shown))
+{
+shown.SetStateAll(true);
+}
+}
+}
 return;
 }
 for(int i = 0; i < spawnPoints.Count; ++i)
@@ -40,8 +51,8 @@ _renderersToggles[j].SetStateAll(false);
 }
 }
 float maxDistance = 10;
-// This gives a cosine threshold. A fieldOfView of 60 gives cos(300°), which is 0.5.
-float fov = Mathf.Cos(GetComponent<Camera>().fieldOfView / 2 * maxDistance * Mathf.Deg2Rad);
+// This gives a cosine threshold. A fieldOfView of 60 gives cos(30°), which is about 0.87.
+float fov = Mathf.Cos(GetComponent<Camera>().fieldOfView / 2 * Mathf.Deg2Rad);
 MeshRenderersToggle[] spawnPointsSortedMrt = FovSorted(fov);
 IComparer myComparer = new ComparerMrt();
 System.Array.Sort(spawnPointsSortedMrt, myComparer);
@@ -68,9 +79,15 @@ public MeshRenderersToggle[] FovSorted(float focalLength)
 Matrix4x4 myMatrix = Matrix4x4.identity;
 myMatrix.SetTRS(this.transform.position, this.transform.rotation, Vector3.one);
 List<MeshRenderersToggle> ret = new List<MeshRenderersToggle>(0);
+List<int> stale = new List<int>(0);
 foreach(var i in _renderersToggles)
 {
 MeshRenderersToggle mrt = i.Value;
+if(mrt.gameObject == null)
+{
+stale.Add(i.Key);
+continue;
+}
 Vector3 vectorDistance = mrt.gameObject.transform.position - this.transform.position;
 // Height is ignored, so only horizontal direction and distance count.
 vectorDistance[1] = 0;
@@ -81,6 +98,10 @@ if(dotProduct > focalLength)
 mrt.viewDistance = vectorDistance.magnitude;
 ret.Add(mrt);
 }
+}
+for(int k = 0; k < stale.Count; ++k)
+{
+_renderersToggles.Remove(stale[k]);
 }
 return ret.ToArray();
 }
