@@ -187,8 +187,8 @@ public class EnemyVariation : MonoBehaviour
                     }
                 }
 
-                // Only the first armour group is tinted; with an empty armors array this throws.
-                for (int j = 0; j < armors[0].avalableGear.myArmorPices.Count; j++)
+                // Only the first armour group is tinted; with an empty armors array no armour is tinted.
+                for (int j = 0; armors.Length > 0 && j < armors[0].avalableGear.myArmorPices.Count; j++)
                 {
                     Renderer _renderer = armors[0].avalableGear.myArmorPices[j].myArmor.GetComponent<Renderer>();
                     if (_renderer != null && _renderer.sharedMaterial != null)
@@ -198,7 +198,7 @@ public class EnemyVariation : MonoBehaviour
                     }
                 }
 
-                for (int j = 0; j < armors[0].avalableGear.myArmorMustHavePices.Count; j++)
+                for (int j = 0; armors.Length > 0 && j < armors[0].avalableGear.myArmorMustHavePices.Count; j++)
                 {
                     Renderer _renderer = armors[0].avalableGear.myArmorMustHavePices[j].myArmor.GetComponent<Renderer>();
                     if (_renderer != null && _renderer.sharedMaterial != null)
@@ -399,7 +399,7 @@ public class EnemyVariation : MonoBehaviour
 	{
 		// Sets up the same variation id again so the restored armour matches what broke; nemesis
 		// enemies are skipped.
-		if(HasArmor() && !_EnemyController.enemy.isNemesis){
+		if(HasArmor() && !enemyController.enemy.isNemesis){
 			armorVaiationId = armors[activeArmor].avalableGear.SetUpGear(maxHp, armorCoverage, armorVaiationId);
 		}
 	}
