@@ -268,9 +268,9 @@ public class EnergyLines : MonoBehaviour
         }
         else
         {
-            // The deactivate path needs both renderer groups; with no renderer2 nothing happens
-            // here.
-            if (renderer1 != null && renderer1.Length > 0 && renderer2 != null && renderer2.Length > 0 && prepareDeactivate)
+            // The deactivate path needs the first renderer group; without renderer2 the fallback
+            // material stands in for mat2.
+            if (renderer1 != null && renderer1.Length > 0 && prepareDeactivate)
             {
                 if (preInitializationPerformed == false)
                 {
@@ -285,16 +285,23 @@ public class EnergyLines : MonoBehaviour
                             renderer1[i].sharedMaterial = mat;
                         }
                     }
-                    for (int i = 0; i < renderer2.Length; i++)
+                    if (renderer2 != null && renderer2.Length > 0)
                     {
-                        if (i == 0)
+                        for (int i = 0; i < renderer2.Length; i++)
                         {
-                            mat2 = renderer2[i].material;
+                            if (i == 0)
+                            {
+                                mat2 = renderer2[i].material;
+                            }
+                            else
+                            {
+                                renderer2[i].sharedMaterial = mat2;
+                            }
                         }
-                        else
-                        {
-                            renderer2[i].sharedMaterial = mat2;
-                        }
+                    }
+                    else
+                    {
+                        mat2 = new Material(Shader.Find("Release/Diffuse"));
                     }
 
 
@@ -342,15 +349,18 @@ public class EnergyLines : MonoBehaviour
                             if (deactivate)
                             {
                                 scrollData.active = false;
-                                deactivate = false;
-                                prepareDeactivate = false;
-                                fade = false;
                             }
                             scrollData.Scroll += scrollData.scrollSpeed * Time.deltaTime * alpha;
                         }
                         mat.SetVector(scrollData.materialProperty, scrollData.Scroll);
                         mat2.SetVector(scrollData.materialProperty, scrollData.Scroll);
                     }
+                }
+                if (deactivate && Array.TrueForAll(scrollDatas, s => !s.active))
+                {
+                    deactivate = false;
+                    prepareDeactivate = false;
+                    fade = false;
                 }
             }
         }
