@@ -95,6 +95,7 @@ public class FadableAudioSource : MonoBehaviour
 		// that way.
 		StopCoroutine("Fade");
 		StartCoroutine("Fade", FadeType.FadeIn);
+		Play();
 	}
 	
 	public void Play(float delay = 0)
