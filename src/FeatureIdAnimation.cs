@@ -47,13 +47,14 @@ public class FeatureIdAnimation : MonoBehaviour
                     }
                     if (setAnimation)
                     {
-                        // Setting the time and then calling Play followed by Stop applies the pose
+                        // Setting the time and then calling Play, Sample and Stop applies the pose
                         // at setAnimationTime without leaving the animation running.
                         AnimationState state = animationComponent[animationName];
                         if (state != null)
                         {
                             state.time = setAnimationTime;
-                            animationComponent.Play();
+                            animationComponent.Play(animationName);
+                            animationComponent.Sample();
                             animationComponent.Stop();
                         }
                     }
