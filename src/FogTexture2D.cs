@@ -51,6 +51,7 @@ public class FogTexture2D : MonoBehaviour
 	private Color fogColorFG;
 
 	private float[] ranges;
+	private float[] baseRanges;					//cull distances before the multiplier is applied
 
 	bool _hasInit = false;
 
@@ -276,11 +277,14 @@ public class FogTexture2D : MonoBehaviour
 				}
 				// Layer 14 culls just past the fog end so hidden objects are not drawn.
 				ranges[14] = RenderSettingsGameProxy.fogEndDistance+10;
-				// These scale the cached array each frame, so with multiplier not 1 they grow or
-				// shrink every frame.
-				ranges[15] = ranges[15] * multiplier;
-				ranges[16] = ranges[16] * multiplier;
-				ranges[17] = ranges[17] * multiplier;
+				// These scale the original distances, kept once before any multiplier is applied.
+				if(baseRanges==null)
+				{
+					baseRanges = (float[])ranges.Clone();
+				}
+				ranges[15] = baseRanges[15] * multiplier;
+				ranges[16] = baseRanges[16] * multiplier;
+				ranges[17] = baseRanges[17] * multiplier;
 				
 				DorteVan.GameCamera.camera.layerCullDistances = ranges;
 			}
