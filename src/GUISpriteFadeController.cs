@@ -107,22 +107,22 @@ public class GUISpriteFadeController {
 		{
 			if(guiFaderSprite.Alpha>0)
 			{
+				float deltaTime = Event.current.type==EventType.Repaint ? TimeHandler.GetInstance().DeltaTime : 0;
 				if(guiFaderSprite.TimeBeforeFade>0)
 				{
-					guiFaderSprite.TimeBeforeFade-=TimeHandler.GetInstance().DeltaTime;
+					guiFaderSprite.TimeBeforeFade-=deltaTime;
 				}
 				else
 				{
-					guiFaderSprite.TimeToFade-=TimeHandler.GetInstance().DeltaTime;
-					// Alpha equals the time left, so fading is linear; e.g. TimeToFade 3 goes from
-					// 3 to 0 over 3 s, and divided by 3 gives opacity 1 to 0.
-					guiFaderSprite.Alpha=guiFaderSprite.TimeToFade;
+					// Alpha scales with the time left, so it falls linearly to 0 when TimeToFade ends.
+					guiFaderSprite.Alpha=guiFaderSprite.TimeToFade>deltaTime ? guiFaderSprite.Alpha*(guiFaderSprite.TimeToFade-deltaTime)/guiFaderSprite.TimeToFade : 0;
+					guiFaderSprite.TimeToFade-=deltaTime;
 				}
-				_CurrentAlphaColor.a		= guiFaderSprite.Alpha/3;
+				_CurrentAlphaColor.a		= guiFaderSprite.Alpha;
 				
 				GUI.color					= _CurrentAlphaColor;
 				
-				guiFaderSprite.BlinkCounter+=TimeHandler.GetInstance().DeltaTime;
+				guiFaderSprite.BlinkCounter+=deltaTime;
 				if(guiFaderSprite.BlinkCounter > guiFaderSprite.BlinkTime && guiFaderSprite.BlinkTime !=0)
 				{
 					guiFaderSprite.IsVisible	=!guiFaderSprite.IsVisible;
