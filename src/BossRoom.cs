@@ -29,7 +29,8 @@ public class BossRoom : MonoBehaviour
 
                     var cutsceneobject = GameCutscenes.PlayDungeonBossCutScene(ref intertextbuilder, NpcDialogData.Category.Any);
 
-                    cutsceneobject.placeCameraBehindHero = true;
+                    if (cutsceneobject != null)
+                        cutsceneobject.placeCameraBehindHero = true;
 
                     // The dialog opens only when the cutscene call filled in intermediate text.
                     if (intertextbuilder != string.Empty)

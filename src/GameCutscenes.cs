@@ -1256,8 +1256,8 @@ public class GameCutscenes : MonoBehaviour
 	/// there is no dungeon. A Xariel (nemesis) spawn point returns at once: the first time its flag
 	/// is still highlighted it plays the matching reveal scene and marks the flag used, and after
 	/// that it plays the regular combat intro. Otherwise the last ShardKeeper found chooses a
-	/// cutscene by tribe. usedDialog is always set to empty. When nothing matches, the skip button
-	/// is still added with a null cutscene.
+	/// cutscene by tribe. usedDialog is always set to empty. When nothing matches, no skip button
+	/// is shown and null is returned.
 	/// </summary>
 	public static CutsceneObject PlayDungeonBossCutScene(ref string usedDialog, NpcDialogData.Category category = NpcDialogData.Category.Any, Action dialogFinishAction = null, string dialogKey = "", bool autoDialog = true)
 	{
@@ -2939,6 +2939,10 @@ public class GameCutscenes : MonoBehaviour
 	/// </summary>
 	private static void AddSkipButton(CutsceneObject co, NpcDialogData.Category category = NpcDialogData.Category.Any, Action dialogFinishAction = null, string dialogKey = "", bool autoDialog = true, bool overrideDialog = false)
 	{
+		if (co == null)
+		{
+			return;
+		}
 		if (co.cutscene.usingDialog && !overrideDialog)
 		{
 			category = co.cutscene.dialogCategory;

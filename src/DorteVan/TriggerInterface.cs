@@ -95,7 +95,8 @@ namespace DorteVan
                         Cinematics.CutsceneObject cutscene = GameCutscenes.PlayDungeonBossCutScene(ref temp, Seltalio.data.NpcDialogData.Category.Any, null, string.Empty, true);
                         // Set after the cutscene object is created, inside the fade callback, so
                         // it applies once the fade finishes.
-                        cutscene.placeCameraBehindHero = true;
+                        if (cutscene != null)
+                            cutscene.placeCameraBehindHero = true;
                     }, true, true);
                     break;
             }
