@@ -166,15 +166,16 @@ public class GameHandler : MonoBehaviour
 		
 		this.timeHandler = TimeHandler.GetInstance();
 
-        // This rule is the reverse of the one on level load, where DungeonLava counts as not being
+        // This rule is the same as the one on level load, where these scenes count as not being
         // in the upper world.
-        if (UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == "DungeonLava")
+        string currentLevel = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
+        if (currentLevel == "DungeonLava" || currentLevel == "DungeonRuin" || currentLevel == "DungeonLiveTestNewAngel" || currentLevel == "CombatEffectsTestScene" || currentLevel == "EnemyTweakScene" || currentLevel == "CombatTestScene" || currentLevel == "CombatWandererTestScene")
         {
-            Singleton<OftenUsedObjectsCache>.GetInstance.IsUpperWorld = true;
+            Singleton<OftenUsedObjectsCache>.GetInstance.IsUpperWorld = false;
         }
         else
         {
-            Singleton<OftenUsedObjectsCache>.GetInstance.IsUpperWorld = false;
+            Singleton<OftenUsedObjectsCache>.GetInstance.IsUpperWorld = true;
         }
 
         if (SingletonMono<CombatController>.GetInstance() == null)
