@@ -130,7 +130,7 @@ public class GearHeatEffect : MonoBehaviour
 			// For a newly added component, Start runs later and appends this supplied material
 			// instead of the copy MiniUpdate made. The held material is destroyed when heat runs
 			// out, including a supplied one.
-			if(materialToUse != null)
+			if(materialToUse != null && System.Array.IndexOf(allRenderers[i].sharedMaterials, ghe.myHeatMaterial) < 0)
 			{
 				ghe.myHeatMaterial = materialToUse;
 			}
@@ -164,7 +164,7 @@ public class GearHeatEffect : MonoBehaviour
 			
 			ghe.MiniUpdate();
 			
-			if(materialToUse != null)
+			if(materialToUse != null && System.Array.IndexOf(allSkins[i].sharedMaterials, ghe.myHeatMaterial) < 0)
 			{
 				ghe.myHeatMaterial = materialToUse;
 			}
