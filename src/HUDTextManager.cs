@@ -79,24 +79,44 @@ public class HUDTextManager : MonoBehaviour
 		CombatManager.onCombatStart += CombatInit;
 		CombatManager.onCombatEnd += CombatEnd;
 
-		// These Start handlers are lambdas and are never unsubscribed; they use texts created in
-		// CombatInit, so firing before the first unlocked combat hits null fields.
-		CombatManager.onWrathShardBonusXpChanged += (int xp) =>
+		// These Start handlers use texts created in CombatInit, so they skip events that arrive
+		// before the first unlocked combat.
+		CombatManager.onWrathShardBonusXpChanged += ShardBonusXpChanged;
+		CombatManager.onWrathShardBonusDamageChanged += ShardBonusDamageChanged;
+		CombatManager.onWrathStageChange += WrathStageChanged;
+	}
+
+	void ShardBonusXpChanged(int xp)
+	{
+		if (_shardBonusText == null)
 		{
+			return;
+		}
+
 			// Passing the previous id back lets the text reuse that entry, so the id is stored
 			// again on each change.
 			_xpBonusHudId = _shardBonusText.Add(
 				"[F5C84B]XP Bonus [ffdc91][size=1.2]" + xp, new Color32(255, 255, 255, 255), 0.5f, -10, _xpBonusHudId);
-		};
+	}
 		
-		CombatManager.onWrathShardBonusDamageChanged += (float dmg) =>
+	void ShardBonusDamageChanged(float dmg)
+	{
+		if (_shardBonusText == null)
 		{
+			return;
+		}
+
 			_shardBonusText.Add(
 				"[F5C84B]DMG Bonus [ffdc91][size=1.2]" + dmg.RoundToInt(), new Color32(255, 255, 255, 255), 0.5f, -10);
-		};
+	}
 
-		CombatManager.onWrathStageChange += (WrathManager.WrathStage stage) =>
+	void WrathStageChanged(WrathManager.WrathStage stage)
+	{
+		if (_centerBigText == null)
 		{
+			return;
+		}
+
 			string text = string.Empty;
 			switch (stage)
 			{
@@ -122,7 +142,24 @@ public class HUDTextManager : MonoBehaviour
 			}
 
 			_centerBigText.Add(text + "!", new Color32(245, 200, 75, 255), 0.0f, -10);
-		};
+	}
+
+	[UsedImplicitly]
+	void OnDestroy()
+	{
+		CombatManager.onCombatStart -= CombatInit;
+		CombatManager.onCombatEnd -= CombatEnd;
+		CombatManager.onWrathShardBonusXpChanged -= ShardBonusXpChanged;
+		CombatManager.onWrathShardBonusDamageChanged -= ShardBonusDamageChanged;
+		CombatManager.onWrathStageChange -= WrathStageChanged;
+
+		CombatManager.onHitEnemy -= DamageReceived;
+		CombatManager.onHitPlayer -= HeroDamageReceived;
+		CombatManager.onPlayerHealed -= HeroHealingReceived;
+		CombatManager.onPlayerParry -= Parry;
+		CombatManager.onWrathStart -= Wrath;
+		CombatManager.onWrathChargedUp -= ShowWrathChargeUp;
+		CombatManager.onParryEvaluation -= EvaluateParry;
 	}
 
 	void CombatInit()
