@@ -305,7 +305,7 @@ public class HeroController
         #region ErrorCheck
         // Assumes the current opponent is a BlockerOpponent. When it is in a flying node and the
         // next queued node is not "Flying Down", its next parry kickback is dropped.
-        if (((BlockerOpponent)CombatAction.GetInstance()._CurOpponent).GetCurrentEvent() != null && ((BlockerOpponent)CombatAction.GetInstance()._CurOpponent).GetCurrentEvent().GetAnimNode() != null && ((BlockerOpponent)CombatAction.GetInstance()._CurOpponent).GetCurrentEvent().GetAnimNode().name.Contains("Flying") && CombatAction.GetInstance()._CurOpponent.GetEventStack().Peek().GetAnimNode().name != "Flying Down")
+        if (((BlockerOpponent)CombatAction.GetInstance()._CurOpponent).GetCurrentEvent() != null && ((BlockerOpponent)CombatAction.GetInstance()._CurOpponent).GetCurrentEvent().GetAnimNode() != null && ((BlockerOpponent)CombatAction.GetInstance()._CurOpponent).GetCurrentEvent().GetAnimNode().name.Contains("Flying") && CombatAction.GetInstance()._CurOpponent.GetEventStack().Peek() != null && CombatAction.GetInstance()._CurOpponent.GetEventStack().Peek().GetAnimNode().name != "Flying Down")
         {
             CombatAction.GetInstance()._CurOpponent.RemoveNextParryKickback();
         }
