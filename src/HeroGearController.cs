@@ -42,13 +42,24 @@ public class HeroGearController : MonoBehaviour
 		{
 			this._attached = true;
 
-			// A missing gear item throws here and skips later subscriptions, but the refresh calls
-			// below still run.
+			// A missing gear item is skipped so the other items are still subscribed, and the
+			// refresh calls below still run.
 			try
 			{
-				Seltalio.data.Hero.sword.onUpdateModel += this.UpdateSword;
-				Seltalio.data.Hero.helmet.onUpdateModel += this.UpdateHelmet;
-				Seltalio.data.Hero.armor.onUpdateModel += this.UpdateArmor;
+				if (Seltalio.data.Hero.sword != null)
+				{
+					Seltalio.data.Hero.sword.onUpdateModel += this.UpdateSword;
+				}
+
+				if (Seltalio.data.Hero.helmet != null)
+				{
+					Seltalio.data.Hero.helmet.onUpdateModel += this.UpdateHelmet;
+				}
+
+				if (Seltalio.data.Hero.armor != null)
+				{
+					Seltalio.data.Hero.armor.onUpdateModel += this.UpdateArmor;
+				}
 			}
 			catch (Exception e)
 			{
