@@ -147,7 +147,10 @@ public class InputManager : Singleton<InputManager>
         DistanceToCountAsClick = hyp * 3;
 
         // Touches are first classified, then the finished ones are sent in the same frame.
-        HandleTouchInput();
+        if (Input.touchSupported)
+            HandleTouchInput();
+        else
+            HandleMouseInput();
 
         HandleReadyTouchEvents();
 

@@ -33,6 +33,12 @@ namespace UnityEngine
 
 		public static bool simulateMouseWithTouches { get; set; }
 
+		// The touches fed below stand for a touch screen.
+		public static bool touchSupported
+		{
+			get { return true; }
+		}
+
 		public static Vector3 mousePosition
 		{
 			get
