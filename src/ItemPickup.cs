@@ -140,7 +140,7 @@ public class ItemPickup : MonoBehaviour
 
 		switch(config.animationType2) {
 		case SecondaryAnimationType.SPIN:
-			_transform.RotateAround(_transform.position, Vector3.up, TimeHandler.GetInstance().Time * config.spinSpeed);
+			_transform.RotateAround(_transform.position, Vector3.up, TimeHandler.GetInstance().DeltaTime * config.spinSpeed);
 			break;
 		case SecondaryAnimationType.FACE_CAMERA:
 			// Needs a camera tagged MainCamera.
