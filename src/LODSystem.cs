@@ -92,9 +92,9 @@ public class LodSystem : MonoBehaviour
                 // When the camera is almost still, only 4 entries are checked per frame in turn;
                 // with 20 entries every one is rechecked every 5 frames.
                 const int count = 4;
-                for (int i = 0; i < count; i++)
+                for (int i = 0; i < count && LodData.Count > 0; i++)
                 {
-                    // An empty LodData list makes this index out of range.
+                    // Entries are taken in turn, wrapping back to zero at the end of the list.
                     float sqrdDistToObj = Vector3.SqrMagnitude(LodData[_nextIndex].LodBounds.ClosestPoint(GameCamera.camera.transform.position) - GameCamera.camera.transform.position);
                     CalculateLOD(sqrdDistToObj, LodData[_nextIndex]);
                     _nextIndex++;
