@@ -60,7 +60,7 @@ public class LODTextureCreator : MonoBehaviour {
 	/// </summary>
 	public GameObject[] allLodObjects()
 	{
-		if (allObjects.Count > 0)
+		if (allObjects != null && allObjects.Count > 0)
 		{
 			return allObjects.ToArray();
 		}
@@ -257,8 +257,8 @@ public class LODTextureCreator : MonoBehaviour {
 				            exclude = true;
 				        }
 				    }
-				    // An excluded object ends the walk over that root's remaining descendants.
-				    if (exclude) { break; }
+				    // An excluded object is skipped, and the walk goes on over the root's other descendants.
+				    if (exclude) { continue; }
 					
 					tempNewList.Add(trans.gameObject);
 				}
@@ -374,10 +374,7 @@ public class LODTextureCreator : MonoBehaviour {
                 Material[] currentMatsM = objectsToGetTextureFrom[mts].GetComponent<MeshRenderer>().sharedMaterials;
                 for (int s = 0; s < objectsToGetTextureFrom[mts].GetComponent<MeshRenderer>().sharedMaterials.Length; s++)
                 {
-                    if (currentMatsM[s] != null)
-                    {
-                        objectShaders.Add(currentMatsM[s].shader);
-                    }
+                    objectShaders.Add(currentMatsM[s] != null ? currentMatsM[s].shader : null);
                 }
                 objectsToGetTextureFrom[mts].GetComponent<MeshRenderer>().sharedMaterials = currentMatsM;
                 savedData.objectShaders = objectShaders.ToArray();
@@ -560,12 +557,15 @@ public class LODTextureCreator : MonoBehaviour {
 					            var currentTangents = mesh.tangents;
 					            var currentNormals = mesh.normals;
 					            var currentUvs = mesh.uv;
-					            // Only the triangles of the last submesh are read.
-					            var currentTriangles = mesh.GetTriangles(subMeshCount - 1);// Per submesh
+					            // The triangles of every submesh are read.
+					            for (int sm = 0; sm < subMeshCount; sm++)
+					            {
+					            var currentTriangles = mesh.GetTriangles(sm);// Per submesh
 					            
 					            for (int t = 0; t < currentTriangles.Length; t++) 
 					            {
 					                recalculatedTriangles.Add(currentTriangles[t]);
+					            }
 					            }
 					            
 					            for (int t = 0; t < recalculatedTriangles.ToArray().Length; t = t + 3)
