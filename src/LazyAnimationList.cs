@@ -107,18 +107,18 @@ public class LazyAnimationList : MonoBehaviour
 
     // Switches clip speeds only when the pause state changes. Unpausing resets every clip to speed
     // 1, so any custom speed is lost.
-    if (anim != null && isPaused != _isPaused)
+    if (targetAnim != null && isPaused != _isPaused)
     {
       if (isPaused)
       {
-        foreach (AnimationState state in anim)
+        foreach (AnimationState state in targetAnim)
         {
           state.speed = 0f;
         }
       }
       else
       {
-        foreach (AnimationState state in anim)
+        foreach (AnimationState state in targetAnim)
         {
           state.speed = 1f;
         }
@@ -142,7 +142,7 @@ public class LazyAnimationList : MonoBehaviour
     // A value of -1 means no slowdown is active. Speed drops linearly from the original to the
     // 0.05 floor, then rises back. The turning point is half the time plus the offset. E.g. time 1
     // s and offset 0 gives 0.5 s down and 0.5 s up.
-    if (_SlowDownResetTimer != -1.0f)
+    if (_SlowDownResetTimer != -1.0f && !isPaused)
     {
       _SlowDownResetTimer -= Time.deltaTime;
       float addedHalfTime = _SlowDownHalfTime + _OffsetMidPoint;
@@ -174,22 +174,28 @@ public class LazyAnimationList : MonoBehaviour
       if (_SlowDownResetTimer < 0f)
       {
         targetAnim[_CurrentAnimationName].speed = _CurrentAnimationOriginalSpeed;
-        _CurrentAnimationOriginalSpeed = 0f;
         _SlowDownResetTimer = -1.0f;
-        _CurrentAnimationName = string.Empty;
+        if (_SlowDownResetTimerLinear == -1.0f)
+        {
+          _CurrentAnimationOriginalSpeed = 0f;
+          _CurrentAnimationName = string.Empty;
+        }
       }
     }
     // Holds a fixed speed for the whole time, then restores the original speed.
-    if (_SlowDownResetTimerLinear != -1.0f)
+    if (_SlowDownResetTimerLinear != -1.0f && !isPaused)
     {
       _SlowDownResetTimerLinear -= Time.deltaTime;
       targetAnim[_CurrentAnimationName].speed = _SlowDownSpeed;
       if (_SlowDownResetTimerLinear < 0f)
       {
         targetAnim[_CurrentAnimationName].speed = _CurrentAnimationOriginalSpeed;
-        _CurrentAnimationOriginalSpeed = 0f;
         _SlowDownResetTimerLinear = -1.0f;
-        _CurrentAnimationName = string.Empty;
+        if (_SlowDownResetTimer == -1.0f)
+        {
+          _CurrentAnimationOriginalSpeed = 0f;
+          _CurrentAnimationName = string.Empty;
+        }
         _SlowDownSpeed = 1f;
       }
     }
@@ -207,8 +213,11 @@ public class LazyAnimationList : MonoBehaviour
     if (aSlowdownTime == 0.0f)
       return;
 
+    if ((_SlowDownResetTimer == -1.0f && _SlowDownResetTimerLinear == -1.0f) || _CurrentAnimationName != aAnimationName)
+    {
+      _CurrentAnimationOriginalSpeed = targetAnim[aAnimationName].speed;
+    }
     _CurrentAnimationName = aAnimationName;
-    _CurrentAnimationOriginalSpeed = targetAnim[_CurrentAnimationName].speed;
     _SlowDownResetTimer = aSlowdownTime;
     _SlowDownHalfTime = aSlowdownTime / 2.0f;
     _OffsetMidPoint = aOffsetMidPoint;
@@ -219,8 +228,11 @@ public class LazyAnimationList : MonoBehaviour
     if (aSlowdownTime == 0.0f)
       return;
     _SlowDownSpeed = aSpeed;
+    if ((_SlowDownResetTimer == -1.0f && _SlowDownResetTimerLinear == -1.0f) || _CurrentAnimationName != aAnimationName)
+    {
+      _CurrentAnimationOriginalSpeed = targetAnim[aAnimationName].speed;
+    }
     _CurrentAnimationName = aAnimationName;
-    _CurrentAnimationOriginalSpeed = targetAnim[_CurrentAnimationName].speed;
     _SlowDownResetTimerLinear = aSlowdownTime;
     _SlowDownHalfTime = aSlowdownTime / 2.0f;
   }
@@ -490,8 +502,7 @@ public class LazyAnimationList : MonoBehaviour
     targetAnim.Stop();
     for (int i = _AnimationTimers.Count - 1; i >= 0; --i)
     {
-      // Compares timer names with the component's object name, not with a clip name.
-      if (_AnimationTimers[i].AnimationName == anim.name)
+      if (targetAnim.clip != null && _AnimationTimers[i].AnimationName == targetAnim.clip.name)
       {
         _AnimationTimers.RemoveAt(i);
       }

@@ -251,8 +251,11 @@ public class UiTest
 		Assert.True(GameWrapper.IsPaused());
 		Assert.True(pause.transform.Find("GamePaused").gameObject.activeSelf);
 		float life = Hero.currentLife;
+		AnimationState heroClip = Hero.ingameModel.transform.Find("HeroFBX").GetComponent<Animation>().Cast<AnimationState>().First(state => state.enabled);
+		float heroClipTime = heroClip.time;
 		EngineHost.Run(300);
 		Assert.Equal(life, Hero.currentLife);
+		Assert.Equal(heroClipTime, heroClip.time);
 
 		// The tap counts down 3, 2, 1, then the fight goes on.
 		UICamera.SimulateClick(pause.transform.Find("TapToResume").gameObject);
