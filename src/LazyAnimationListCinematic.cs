@@ -70,16 +70,16 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 			}
 		}
 
-		if(GetComponent<Animation>() != null){
+		if(_TargetGameObject.GetComponent<Animation>() != null){
 			// Speeds are only written when the pause state changes, so speeds set elsewhere
 			// survive between toggles.
 			if(isPause != _isPaused){
 				if(isPause){
-					foreach(AnimationState aniState in GetComponent<Animation>()){
+					foreach(AnimationState aniState in _TargetGameObject.GetComponent<Animation>()){
 						aniState.speed = 0;
 					}
 				}else{
-					foreach(AnimationState aniState in GetComponent<Animation>()){
+					foreach(AnimationState aniState in _TargetGameObject.GetComponent<Animation>()){
 						aniState.speed = 1;
 					}
 				}
@@ -97,7 +97,7 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 			}
 		}
 
-		if(_SlowDownResetTimer != -1){
+		if(_SlowDownResetTimer != -1 && !isPause){
 
 
 			_SlowDownResetTimer -= Time.deltaTime;
@@ -135,15 +135,17 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 			// On expiry the saved speed is restored and the -1 sentinel turns this block off.
 			if(_SlowDownResetTimer < 0){
 				_TargetGameObject.GetComponent<Animation>()[_CurrentAnimationName].speed = _CurrentAnimationOriginalSpeed;
-				_CurrentAnimationOriginalSpeed = 0;
 				_SlowDownResetTimer = -1;
 				
-				_CurrentAnimationName = string.Empty;
+				if(_SlowDownResetTimerLinear == -1){
+					_CurrentAnimationOriginalSpeed = 0;
+					_CurrentAnimationName = string.Empty;
+				}
 				
 			}
 		}
 		
-		if(_SlowDownResetTimerLinear != -1){
+		if(_SlowDownResetTimerLinear != -1 && !isPause){
 
 			_SlowDownResetTimerLinear -= Time.deltaTime;
 			// Holds a fixed speed for the whole window instead of easing.
@@ -151,10 +153,12 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 			
 			if(_SlowDownResetTimerLinear < 0){
 				_TargetGameObject.GetComponent<Animation>()[_CurrentAnimationName].speed = _CurrentAnimationOriginalSpeed;
-				_CurrentAnimationOriginalSpeed = 0;
 				_SlowDownResetTimerLinear = -1;
 				
-				_CurrentAnimationName = string.Empty;
+				if(_SlowDownResetTimer == -1){
+					_CurrentAnimationOriginalSpeed = 0;
+					_CurrentAnimationName = string.Empty;
+				}
 				_SlowDownSpeed = 1f;
 			}
 		}
@@ -180,8 +184,9 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 		if(aSlowdownTime == 0)
 			return;
 
+		if((_SlowDownResetTimer == -1 && _SlowDownResetTimerLinear == -1) || _CurrentAnimationName != aAnimationName)
+			_CurrentAnimationOriginalSpeed = _TargetGameObject.GetComponent<Animation>()[aAnimationName].speed;
 		_CurrentAnimationName = aAnimationName;
-		_CurrentAnimationOriginalSpeed = _TargetGameObject.GetComponent<Animation>()[_CurrentAnimationName].speed;
 
 		_SlowDownResetTimer = aSlowdownTime;
 		_SlowDownHalfTime = aSlowdownTime / 2;
@@ -193,8 +198,9 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 			return;
 
 		_SlowDownSpeed = aSpeed;
+		if((_SlowDownResetTimer == -1 && _SlowDownResetTimerLinear == -1) || _CurrentAnimationName != aAnimationName)
+			_CurrentAnimationOriginalSpeed = _TargetGameObject.GetComponent<Animation>()[aAnimationName].speed;
 		_CurrentAnimationName = aAnimationName;
-		_CurrentAnimationOriginalSpeed = _TargetGameObject.GetComponent<Animation>()[_CurrentAnimationName].speed;
 	
 		_SlowDownResetTimerLinear = aSlowdownTime;
 		_SlowDownHalfTime = aSlowdownTime / 2;
@@ -434,7 +440,7 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 	public void Stop() {
 		_TargetGameObject.GetComponent<Animation>().Stop();
 		for (int i = _AnimationTimers.Count - 1; i >= 0; --i) {
-			if (_AnimationTimers[i].AnimationName == GetComponent<Animation>().name)
+			if (_TargetGameObject.GetComponent<Animation>().clip != null && _AnimationTimers[i].AnimationName == _TargetGameObject.GetComponent<Animation>().clip.name)
 				_AnimationTimers.RemoveAt(i);
 		}
 	}
