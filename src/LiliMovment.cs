@@ -47,6 +47,7 @@ public class LiliMovment : SingletonMono<LiliMovment>
 	private Vector3 _prevPosition = Vector3.zero;
 	private float _MovingTimeCounter = -1;
 	private int _RaycastFrameCounter = 0;
+	private bool _listenersStarted = false;
 	private Vector3 targetForward = new Vector3(1, 0, 0);
 	
 	void Awake() 
@@ -76,6 +77,17 @@ public class LiliMovment : SingletonMono<LiliMovment>
 		
 		CharControll = GetComponent<CharacterController>();
 		_MouseOrbit = GameCamera.gameObject.GetComponent<MouseOrbit>();
+		_listenersStarted = true;
+	}
+	
+	private void OnEnable()
+	{
+		if (!_listenersStarted)
+			return;
+		Messenger<Vector2, Vector2>.AddListener(Messenger.MessageType.DELTA_POSITION, DeltaPositionMessage);
+		Messenger.AddListener(Messenger.MessageType.PLAYER_STOP, StopMessage);
+		Messenger.AddListener(Messenger.MessageType.ALL_TOUCHES_RELEASED, AllToucesReleased);
+		Messenger<Vector2>.AddListener(Messenger.MessageType.TOUCH_RELEASED, TouchReleasedMessage);
 	}
 	
 	private void OnDisable()
