@@ -43,11 +43,12 @@ public class LocalToUV2 : MonoBehaviour {
 			CreateMatrix();
 			matrixCreated = true;
 		}
-		for (int i = 0; i < receiverMaterials.Length; ++i) {
-			// The materials are shared, so every renderer using them receives this object's
-			// matrix.
-			receiverMaterials[i].SetMatrix("localToUV2", localToUV2);
-		}
+		// The matrix is set per renderer, so objects sharing materials keep their own matrix.
+		MeshRenderer lmRenderer = gameObject.GetComponent<MeshRenderer>();
+		MaterialPropertyBlock block = new MaterialPropertyBlock();
+		lmRenderer.GetPropertyBlock(block);
+		block.SetMatrix("localToUV2", localToUV2);
+		lmRenderer.SetPropertyBlock(block);
 	}
 
 	Matrix4x4 TransformationMatrix(Vector3[] coordsOne, Vector3[] coordsTwo) {

@@ -189,7 +189,9 @@ public class EditorToolsTest
 		floor.AddComponent<LocalToUV2>();
 		EngineHost.Run(1);
 
-		Matrix4x4 toUV2 = receiver.GetMatrix("localToUV2");
+		var block = new MaterialPropertyBlock();
+		renderer.GetPropertyBlock(block);
+		Matrix4x4 toUV2 = block.GetMatrix("localToUV2");
 		AssertClose(new Vector3(0.5f, 0.5f, 0), toUV2.MultiplyPoint(new Vector3(0, 0, 0)));
 		AssertClose(new Vector3(1f, 0.5f, 0), toUV2.MultiplyPoint(new Vector3(4, 0, 0)));
 		AssertClose(new Vector3(0.5f, 1f, 0), toUV2.MultiplyPoint(new Vector3(0, 0, 4)));

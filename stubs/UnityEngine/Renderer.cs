@@ -7,6 +7,7 @@ namespace UnityEngine
 	{
 		private Material[] m_Materials = new Material[0];
 		private bool m_Enabled = true;
+		private MaterialPropertyBlock m_PropertyBlock = new MaterialPropertyBlock();
 
 		public Renderer()
 		{
@@ -25,6 +26,18 @@ namespace UnityEngine
 		public bool isVisible
 		{
 			get { return m_Enabled && gameObject != null && gameObject.activeInHierarchy; }
+		}
+
+		// Per-renderer material values over the shared materials'.
+		public void GetPropertyBlock(MaterialPropertyBlock properties)
+		{
+			properties.CopyFrom(m_PropertyBlock);
+		}
+
+		public void SetPropertyBlock(MaterialPropertyBlock properties)
+		{
+			m_PropertyBlock = new MaterialPropertyBlock();
+			m_PropertyBlock.CopyFrom(properties);
 		}
 
 		public Material sharedMaterial
