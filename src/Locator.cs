@@ -34,18 +34,24 @@ public class Locator : MonoBehaviour
         {
             _locatorList = new Dictionary<string, Locator>(0);
         }
-        // Dictionary.Add throws on a duplicate key, so two markers with the same object name, or
-        // re-enabling one, raises an exception.
-        _locatorList.Add(gameObject.name, this);
+        // A marker registered under an existing object name replaces the earlier entry.
+        _locatorList[gameObject.name] = this;
     }
 
     void OnDestroy()
     {
         if (_locatorList != null)
         {
-            // Destroying any single marker clears the whole registry, not just its own entry.
-            _locatorList.Clear();
-            _locatorList = null;
+            // Destroying a marker removes only its own entry.
+            Locator existing;
+            if (_locatorList.TryGetValue(gameObject.name, out existing) && existing == this)
+            {
+                _locatorList.Remove(gameObject.name);
+            }
+            if (_locatorList.Count == 0)
+            {
+                _locatorList = null;
+            }
         }
     }
 }
