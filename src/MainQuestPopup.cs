@@ -365,9 +365,10 @@ public class MainQuestPopup : UIPopupI
         LogStuff("LoopGlow");
 
         // The fade-in runs once, while the scale pulses between 1 and 1.2 forever (-1 loops,
-        // Yoyo). Nothing here kills that loop.
-        DOTween.To(a => sp.alpha = a, 0, 1, 0.5f).SetEase(Ease.InQuart);
-        DOTween.To(s => sp.transform.localScale = s * Vector3.one, 1, 1.2f, 0.7f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+        // Yoyo). Any earlier glow tweens on this sprite are killed before the new ones start.
+        DOTween.Kill(sp);
+        DOTween.To(a => sp.alpha = a, 0, 1, 0.5f).SetEase(Ease.InQuart).SetTarget(sp);
+        DOTween.To(s => sp.transform.localScale = s * Vector3.one, 1, 1.2f, 0.7f).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear).SetTarget(sp);
     }
 
     public void ForceCompleteObjective()

@@ -25,6 +25,16 @@ namespace DG.Tweening
 			return t;
 		}
 
+		/// <summary>The target that DOTween.Kill(target) finds the tween by.</summary>
+		public static T SetTarget<T>(this T t, object target) where T : Tween
+		{
+			if (t != null && t.active)
+			{
+				t.target = target;
+			}
+			return t;
+		}
+
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
 		{
 			if (t != null && t.active)
