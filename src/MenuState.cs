@@ -47,7 +47,7 @@ public class MenuState : AbstractGameState
 
 	public override void EnterState()
 	{
-		// Entry checks for a sound player, but exit assumes one exists.
+		// Entry and exit both check for a sound player.
 		if (Singleton<SoundManager>.GetInstance.GetSoundPlayer() != null)
 		{
 			Singleton<SoundManager>.GetInstance.GetSoundPlayer().SetSoundCategory(SoundCategory.CATEGORY_GUI);
@@ -57,7 +57,10 @@ public class MenuState : AbstractGameState
 
 	public override void ExitState()
 	{
-		Singleton<SoundManager>.GetInstance.GetSoundPlayer().SetSoundCategory(SoundCategory.CATEGORY_UNDEFINED);
-		Singleton<SoundManager>.GetInstance.SetVolume(SoundValues.SOUND_VALUE_NAMES.Explore_Volume);
+		if (Singleton<SoundManager>.GetInstance.GetSoundPlayer() != null)
+		{
+			Singleton<SoundManager>.GetInstance.GetSoundPlayer().SetSoundCategory(SoundCategory.CATEGORY_UNDEFINED);
+			Singleton<SoundManager>.GetInstance.SetVolume(SoundValues.SOUND_VALUE_NAMES.Explore_Volume);
+		}
 	}
 }
