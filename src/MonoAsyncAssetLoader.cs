@@ -30,7 +30,7 @@ public class MonoAsyncAssetLoader : MonoBehaviour
         {
             _sourceObject.progress = request.progress;
             // Progress is copied to the source every frame until the request completes.
-            yield return request;
+            yield return null;
 	    }
         _sourceObject.progress = 1;
 
