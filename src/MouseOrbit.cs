@@ -363,11 +363,13 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 		}
 		
 		
-		// When running uphill, a target pitch outside [UpHillMinLimitY, MaxLimitY] is pushed up by
+		// When running uphill, a target pitch outside [UpHillMinLimitY, MaxLimitY] is moved back by
 		// RotationSpeedY degrees per second (12 with the default) until it is back in range.
 		if(IsRunningUpHill){
-			if (_TargetY < UpHillMinLimitY || _TargetY > MaxLimitY) {
+			if (_TargetY < UpHillMinLimitY) {
 				_TargetY += RotationSpeedY * Time.deltaTime;
+			} else if (_TargetY > MaxLimitY) {
+				_TargetY -= RotationSpeedY * Time.deltaTime;
 			}
 		}
 		
@@ -412,7 +414,9 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 		Messenger<Vector2, Vector2>.RemoveListener(Messenger.MessageType.DELTA_POSITION, DeltaPositionMessage);
 		Messenger.RemoveListener(Messenger.MessageType.RESET_CAMERA, ResetCameraMessage);
 
-		SingletonMono<MouseOrbit>._instance = null;
+		if (SingletonMono<MouseOrbit>._instance == this) {
+			SingletonMono<MouseOrbit>._instance = null;
+		}
 	}
 
 	public float verticalStiffness = 8;
