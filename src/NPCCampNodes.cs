@@ -250,6 +250,9 @@ public class NPCCampNodes : MonoBehaviour
                 {
                     var p = new PatrolPoint();
                     p.position = targetPosition;
+                    PatrolPoint previousLast = pathTo.patrolPoints[pathTo.patrolPoints.Count - 1];
+                    p.onPointReachedTriggers = previousLast.onPointReachedTriggers;
+                    previousLast.onPointReachedTriggers = new Trigger2[0];
                     pathTo.patrolPoints.Add(p);
                 }
             }
