@@ -216,11 +216,11 @@ public class NemesisCombatController : MonoBehaviour {
         if (!hasStartedCombat) {
                 // Adds this object as a message listener on the loaded player if one exists,
                 // otherwise on the cutscene itself.
-                if (cutsceneObj.GetPlayer() != null)
+                if (cutsceneObj != null && cutsceneObj.GetPlayer() != null)
                 {
                     cutsceneObj.GetPlayer().cutscene.messageListeners.Add(gameObject);
                 }
-                else
+                else if (cutsceneObj != null)
                 {
                     cutsceneObj.cutscene.messageListeners.Add(gameObject);
                 }
