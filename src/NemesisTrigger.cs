@@ -29,7 +29,10 @@ public class NemesisTrigger : MonoBehaviour
 		if (TutorialManager.tutorialsOn && !Seltalio.data.Hero.playerProfile.isTutorialOver)
 		{
 			FindNemesis();
-			_nemesisSpawnPoint.Despawn();
+			if (_nemesisSpawnPoint != null)
+			{
+				_nemesisSpawnPoint.Despawn();
+			}
 		}
 	}
 
