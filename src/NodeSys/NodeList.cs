@@ -116,14 +116,14 @@ namespace NodeSys
 		}
 
 		/// <summary>
-		/// Cancels link mode by dropping the last entry, which is the placeholder added by "Add
+		/// Cancels link mode by dropping the placeholder added by "Add
 		/// Link".
 		/// </summary>
 		public void ClearNew()
 		{
 			wantsLink = NodeLinkType.NONE;
 			if(nodeList.Count > 0)
-				nodeList.RemoveAt(nodeList.Count-1);
+				nodeList.Remove(NodePanel.Empty);
 		}
 		
 		/// <summary>
