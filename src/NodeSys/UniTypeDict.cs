@@ -246,15 +246,16 @@ public class UniTypeDict {
 
     private byte[] ToBytes(bool value) {
 
-        // Serialize writes at the current position without clearing the stream, and ToArray
-        // returns the whole buffer no matter where Seek leaves it, so the bytes stored for a key
-        // depend on what the stream already held.
+        // Each write starts from a fresh, empty stream, and ToArray returns the whole buffer no
+        // matter where Seek leaves it, so the bytes stored for a key hold only this value.
+        stream = new MemoryStream();
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
         return stream.ToArray();
     }
 
     private byte[] ToBytes(int value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -262,6 +263,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(float value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -269,6 +271,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(double value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -276,6 +279,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(string value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -283,6 +287,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(Vector2 value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -290,6 +295,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(Vector3 value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -297,6 +303,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(Vector4 value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -304,6 +311,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(Quaternion value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
@@ -311,6 +319,7 @@ public class UniTypeDict {
     }
 
     private byte[] ToBytes(S_KeyFrame[] value) {
+        stream = new MemoryStream();
 
         formatter.Serialize(stream, value);
         stream.Seek(0, SeekOrigin.Begin);
