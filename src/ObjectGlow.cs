@@ -16,6 +16,7 @@ public class ObjectGlow : MonoBehaviour {
 	/// Starts true so the first frame that doesn't see the hero switches the effect off once.
 	/// </summary>
 	private bool _Flashing = true;
+	private bool _Counted = false;
 	public bool isVisible;
 	private GameObject _Knight;
 
@@ -73,11 +74,12 @@ public class ObjectGlow : MonoBehaviour {
 						_Flashing = true;
 						isVisible = true;
 						GlowCameraOptimizer.ActiveGlows++;
+						_Counted = true;
 					}
 				}
 				if ( (_Flashing) && (!hittingKnight) ) {
 					ho.FlashingOff();
-					GlowCameraOptimizer.ActiveGlows--;
+					if (_Counted) GlowCameraOptimizer.ActiveGlows--;
 					_Flashing = false;
 					isVisible = false;
 				}
@@ -88,7 +90,7 @@ public class ObjectGlow : MonoBehaviour {
 			        ho.FlashingOff();
 					_Flashing = false;
 					isVisible = false;
-					GlowCameraOptimizer.ActiveGlows--;
+					if (_Counted) GlowCameraOptimizer.ActiveGlows--;
 				}
 			}
 		}
