@@ -61,10 +61,10 @@ public class OuterSanctumRubleToggler : MonoBehaviour
     }
 
     /// <summary>
-    /// Unsubscribing on disable also stops runtime unlocks once CheckPath disables this component.
+    /// Unsubscribes on destroy, so runtime unlocks still arrive after CheckPath disables this component.
     /// Start does not run again to subscribe.
     /// </summary>
-    private void OnDisable()
+    private void OnDestroy()
     {
         FeatureUnlockSystem.onFeatureUnlock -= Unlock;
     }
