@@ -99,7 +99,7 @@ public class ParryWindowScreen : MonoBehaviour {
                     // the swipe angle gets an extra 180 degrees.
                     if (HitParry.transform.forward.z > 0.0f)
                     {
-                        HitParry.transform.Rotate(HitParry.transform.right, 3.1415927f);
+                        HitParry.transform.Rotate(HitParry.transform.right, 180.0f, Space.World);
                         _Invert += 180.0f;
                     }
                     HitParry.transform.Rotate(new Vector3(0.0f, _Instance.CurrentSwipe.Angle + 90.0f + _Invert, 0.0f));
