@@ -69,10 +69,13 @@ public class ParticlesToLocal : MonoBehaviour
         else
         {
             var pos = Vector3.SmoothDamp(oldTransform.position, transform.position, ref smoothPosVel, delayTime);
-            // Smoothing Euler angles component-wise can spin the long way round near 0/360
-            // degrees.
-            var rot = Vector3.SmoothDamp(oldTransform.rotation.eulerAngles, transform.rotation.eulerAngles,
-                ref smoothRotVel, delayTime);
+            // Each Euler angle is smoothed along the shortest way round 0/360 degrees.
+            var fromRot = oldTransform.rotation.eulerAngles;
+            var toRot = transform.rotation.eulerAngles;
+            var rot = new Vector3(
+                Mathf.SmoothDampAngle(fromRot.x, toRot.x, ref smoothRotVel.x, delayTime),
+                Mathf.SmoothDampAngle(fromRot.y, toRot.y, ref smoothRotVel.y, delayTime),
+                Mathf.SmoothDampAngle(fromRot.z, toRot.z, ref smoothRotVel.z, delayTime));
 
             oldTransform.position = pos;
             oldTransform.rotation = Quaternion.Euler(rot);
