@@ -207,9 +207,9 @@ public class PatrolPointAI : MonoBehaviour
         {
             _paused = false;
 
-            // Always switches to DemonWalk1, not WalkAction.
-            bool update = (_currentAnim != BaseAction.ActionType.DemonWalk1);
-            _currentAnim = BaseAction.ActionType.DemonWalk1;
+            // Switches to the configured WalkAction.
+            bool update = (_currentAnim != WalkAction);
+            _currentAnim = WalkAction;
             if (update == true)
             {
                 ExecAnim();
@@ -258,7 +258,7 @@ public class PatrolPointAI : MonoBehaviour
         {
             BaseAction.PlayAnim(_animationPlayerGameObject, node, false, aBlendTime: 0.3f);
 
-            if (_currentAnim == BaseAction.ActionType.DemonWalk1)
+            if (_currentAnim == WalkAction)
             {
                 _animationPlayerGameObject.GetComponent<Animation>()[node.AttackClip.itemName]
                     .speed = WalkingSpeed * enemyAnimationWalkSpeed;
