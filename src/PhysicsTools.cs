@@ -13,9 +13,8 @@ public static class PhysicsTools
 		int num2 = -1;
 		for (int i = 0; i < array.Length; i++)
 		{
-			// The operands are compared as booleans, not as transforms, so this does not test for
-			// equality with the caller's transform.
-			if (!(bool)array[i].transform != (bool)transform)
+			// Hits on the caller's own transform are skipped.
+			if (array[i].transform != transform)
 			{
 				if (!(array[i].collider.sharedMaterial == null))
 				{
@@ -49,7 +48,7 @@ public static class PhysicsTools
 		int num2 = -1;
 		for (int i = 0; i < array.Length; i++)
 		{
-			if (!(bool)array[i].transform != (bool)transform)
+			if (array[i].transform != transform)
 			{
 				if (!(array[i].collider.sharedMaterial == null))
 				{
@@ -84,7 +83,7 @@ public static class PhysicsTools
 		int num2 = -1;
 		for (int i = 0; i < array.Length; i++)
 		{
-			if (!(bool)array[i].transform != (bool)transform)
+			if (array[i].transform != transform)
 			{
 				if (!(array[i].collider.sharedMaterial == null))
 				{
