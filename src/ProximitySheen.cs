@@ -26,6 +26,8 @@ public class ProximitySheen : MonoBehaviour {
 	public Texture onClickTexture;
 	private Texture _originalTexture;
 	public Texture _originalTexture2;
+	private Texture[] _originalTextures;
+	private Texture[] _originalTextures2;
 	private float _resetTimerForTexture;
 
 	void Start () {
@@ -65,6 +67,8 @@ public class ProximitySheen : MonoBehaviour {
 		// the flash texture.
 		if(_resetTimerForTexture <= 0)
 		{
+			_originalTextures = new Texture[childRenderers.Length];
+			_originalTextures2 = new Texture[childRenderers.Length];
 			for(int i = 0; i < childRenderers.Length; i++)
 			{
 				Material[] curMaterials;
@@ -74,10 +78,12 @@ public class ProximitySheen : MonoBehaviour {
 				curMaterials = childRenderers[i].materials;
 				
 				_originalTexture = curMaterials[curMaterials.Length - 1].mainTexture;
+				_originalTextures[i] = _originalTexture;
 				
 				curMaterials[curMaterials.Length - 1].mainTexture = onClickTexture;
 				
 				_originalTexture2 = curMaterials[curMaterials.Length - 1].GetTexture("_BlendTex");
+				_originalTextures2[i] = _originalTexture2;
 				
 				curMaterials[curMaterials.Length - 1].SetTexture("_BlendTex", onClickTexture);
 			}
@@ -100,9 +106,9 @@ public class ProximitySheen : MonoBehaviour {
 							
 							curMaterials = childRenderers[i].materials;
 							
-							curMaterials[curMaterials.Length - 1].mainTexture = _originalTexture;
+							curMaterials[curMaterials.Length - 1].mainTexture = _originalTextures[i];
 							
-							curMaterials[curMaterials.Length - 1].SetTexture("_BlendTex", _originalTexture2);
+							curMaterials[curMaterials.Length - 1].SetTexture("_BlendTex", _originalTextures2[i]);
 	
 				}
 			}
