@@ -64,9 +64,9 @@ public static class RenderSettingsGameProxy
 		{
 			float scaledValue = value * MobileDeviceManager.CurrentSettings.FogMultiplier;
 
-            // Pushes the end out so start stays below end. fogEndDistance is unscaled while
-            // scaledValue is scaled, so the two only match when the multiplier is 1.
-            if( scaledValue > fogEndDistance)
+            // Pushes the end out so start stays below end. Both sides of the comparison are
+            // in scaled units.
+            if( scaledValue > RenderSettings.fogEndDistance)
                 RenderSettings.fogEndDistance = scaledValue + 10.0f;
 			RenderSettings.fogStartDistance = scaledValue;
 		}
@@ -85,7 +85,7 @@ public static class RenderSettingsGameProxy
             float scaledValue = Mathf.Max( 11, value * MobileDeviceManager.CurrentSettings.FogMultiplier );
 
             // Pulls start back to ten units below the new end, so the end never drops below start.
-            if (scaledValue < fogStartDistance)
+            if (scaledValue < RenderSettings.fogStartDistance)
                 RenderSettings.fogStartDistance = scaledValue - 10.0f;
 			RenderSettings.fogEndDistance = scaledValue;
 		}

@@ -236,6 +236,13 @@ public class RenderingTest
 		Assert.Equal(50f, GameCamera.camera.layerCullDistances[14], 3);
 		Assert.Equal(40f, GameCamera.camera.layerCullDistances[17], 3);
 
+		// A look whose fog starts near its end keeps both distances, scaled alike.
+		zoneLook.FogStart = 130;
+		zoneLook.Execute();
+		EngineHost.Run(3);
+		Assert.Equal(120f, RenderSettings.fogEndDistance, 3);
+		Assert.Equal(104f, RenderSettings.fogStartDistance, 3);
+
 		// Leaving the level puts the default shaders back on the shared materials.
 		Object.Destroy(shift.gameObject);
 		EngineHost.Run(1);
