@@ -263,7 +263,7 @@ public class RiftController : MonoBehaviour, ICorrupted
     private void Lose()
     {
         // Captured before Disconnect and cleanup change the global state.
-        bool completingRiftWhileInNemesisFight = GameInterface.CurrentNemesisGO != null;
+        bool completingRiftWhileInNemesisFight = GameInterface.CurrentNemesisGO != null || GameInterface.CompletetRiftInNemesisCombat;
 
         _currentEnemyIndex = -1;
         Disconnect();
