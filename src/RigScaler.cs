@@ -264,7 +264,7 @@ public class RigScaler : MonoBehaviour
         {
             if (scaleData.boneDatas[currentBoneData.boneDataChildren[j]].scaledBone != null)
             {
-                if (scaleData.useAlternativePositionMethod)
+                if (scaleData.useAlternativePositionMethod && currentBoneData.scaledBone != null)
                 {
                     // The alternative method places a child at its stored localPosition in the
                     // parent copy's space, so parent scaling spreads children apart.
