@@ -389,8 +389,8 @@ public class RunToObject : MonoBehaviour {
         }
 
         if (ingoreIfAlreadyTarget) {
-            // Also true when RunToSteepAngle is null and the hero has no target.
-            if (LiMov2.GetInstance().RunningToObject == this.gameObject || LiMov2.GetInstance().RunningToObject == RunToSteepAngle) {
+            // Drops the tap when the hero already runs to this object or its RunToSteepAngle point.
+            if (LiMov2.GetInstance().RunningToObject == this.gameObject || (RunToSteepAngle != null && LiMov2.GetInstance().RunningToObject == RunToSteepAngle)) {
                 return;
             }
         }
@@ -631,16 +631,17 @@ public class RunToObject : MonoBehaviour {
             if (distanceToAlphaBlend2 > 1)
                 distanceToAlphaBlend2 = 1f;
 
-            if (runningtoEffectRenderer == null) {
-                runningtoEffectRenderer = effectToModify.GetComponent<Renderer>();
+            Renderer effectRenderer = (spawnedRunningEffect != null) ? runningToSpawnedEffectRenderer : runningtoEffectRenderer;
+            if (effectRenderer == null) {
+                effectRenderer = effectToModify.GetComponent<Renderer>();
             }
 
-            if (runningtoEffectRenderer != null) {
-                if (runningtoEffectRenderer.sharedMaterial != null) {
-                    Color runningToEffectColor = runningtoEffectRenderer.sharedMaterial.GetColor("_TintColor");
+            if (effectRenderer != null) {
+                if (effectRenderer.sharedMaterial != null) {
+                    Color runningToEffectColor = effectRenderer.sharedMaterial.GetColor("_TintColor");
                     runningToEffectColor.a = distanceToAlphaBlend2;
 
-                    runningtoEffectRenderer.sharedMaterial.SetColor("_TintColor", runningToEffectColor);
+                    effectRenderer.sharedMaterial.SetColor("_TintColor", runningToEffectColor);
                 } else {
                     Debug.LogError("Running to effect has no shared material", effectToModify);
                 }
