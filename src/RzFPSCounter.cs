@@ -52,6 +52,11 @@ public class RzFPSCounter : MonoBehaviour
 				}
 			}
 		}
+		else
+		{
+			lastInterval = Time.realtimeSinceStartup;
+			frames = 0;
+		}
 	}
 
 
