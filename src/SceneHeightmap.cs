@@ -268,7 +268,10 @@ public class SceneHeightmap : MonoBehaviour
 		// The previous tester is replaced so only one exists.
 		if ( heightTester != null )
 		{
-			Destroy( heightTester );
+			if ( Application.isPlaying )
+				Destroy( heightTester );
+			else
+				DestroyImmediate( heightTester );
 		}
 		
 		heightTester = GameObject.CreatePrimitive( PrimitiveType.Plane );
@@ -324,8 +327,8 @@ public class SceneHeightmap : MonoBehaviour
 				if ( i > 0 && j - 1 >= 0 )
 				{
 					triangles.Add( (i-1) * num + j ); 
-					triangles.Add( i * num + (j - 1) );
 					triangles.Add( i * num + j );
+					triangles.Add( i * num + (j - 1) );
 				} 
 			}
 		}
@@ -336,7 +339,10 @@ public class SceneHeightmap : MonoBehaviour
 		mesh.RecalculateNormals();
 		
 		// Remove the collider.
-		Destroy( heightTester.GetComponent<MeshCollider>() );
+		if ( Application.isPlaying )
+			Destroy( heightTester.GetComponent<MeshCollider>() );
+		else
+			DestroyImmediate( heightTester.GetComponent<MeshCollider>() );
 		
 		// Replaces the plane's built-in mesh with the generated grid.
 		mf.sharedMesh = mesh;
