@@ -225,7 +225,7 @@ namespace Seltalio.Common.Backend
 				if (_session.SessionValues == null)
 					_session.SessionValues = new JObject();
 
-				var jsonValue = JToken.FromObject(value);
+				var jsonValue = value == null ? JValue.CreateNull() : JToken.FromObject(value);
 
 				_session.SessionValues[name] = jsonValue;
 				isDirty = true;
