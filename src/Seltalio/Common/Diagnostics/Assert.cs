@@ -117,13 +117,13 @@ namespace Seltalio.Common.Diagnostics
 		}
 
 		/// <summary>
-		/// Compares references. Two boxed equal numbers or two separately built equal strings fail
-		/// here.
+		/// Compares values with object.Equals. Two boxed equal numbers or two separately built equal
+		/// strings pass here.
 		/// </summary>
 		[System.Diagnostics.Conditional("ASSERTS_ENABLED")]
 		public static void AreEqual(object a, object b)
 		{
-			if (a != b)
+			if (!object.Equals(a, b))
 			{
 				Debug.LogError("Assert failed: Expected value of " + b + " but was " + a);
 				FailAssert();
