@@ -242,8 +242,8 @@ namespace Seltalio.Common.Facebook.Internal
 					{
 						token            = AccessToken.Create(accessToken),
 						isCancelled      = wasCanceled,
-						declinedPermissions  = accessToken.declinedPermissions,
-						grantedPermissions   = accessToken.permissions.Except(currentPermissions).ToArray()
+						declinedPermissions  = (accessToken != null) ? accessToken.declinedPermissions : new string[0],
+						grantedPermissions   = (accessToken != null) ? accessToken.permissions.Except(currentPermissions).ToArray() : new string[0]
 					};
 					request.isDone = true;
 				}
