@@ -233,7 +233,7 @@ public class QuestManager {
     }
 
     private bool PreviousMainQuestExists() {
-        return _mainQuestIndex >= 0;
+        return _mainQuestIndex > 0;
     }
 
     public bool HasMainQuest() {
