@@ -76,6 +76,33 @@ public class ShopTest
 		}
 	}
 
+	// Two cash items numbered on from the shop's own five, the later one sent first.
+	const string TwoItemCatalogue = "[{\"in_app_purchase_id\": \"gold_chest\", \"name_localization_key\": \"Shop_HC_Tier3\", " +
+		"\"icon_sprite_id\": \"Shop_icon_shop_crate_gold\", \"is_consumable\": 1, \"category\": 2, \"reward_amount\": 5000, " +
+		"\"reward_type\": 4, \"price_type\": 5, \"price\": 0, \"sort_index\": 6}, " +
+		"{\"in_app_purchase_id\": \"gold_hoard\", \"name_localization_key\": \"Shop_HC_Tier3\", " +
+		"\"icon_sprite_id\": \"Shop_icon_shop_crate_gold\", \"is_consumable\": 1, \"category\": 2, \"reward_amount\": 2500, " +
+		"\"reward_type\": 4, \"price_type\": 5, \"price\": 0, \"sort_index\": 5}]";
+
+	[Fact]
+	public void TheCataloguesItemsAreListedInSortOrderWhateverOrderTheyArriveIn()
+	{
+		Isolated.Run(typeof(ShopTest), nameof(CatalogueOrder));
+	}
+
+	static void CatalogueOrder()
+	{
+		using (LocalWeb web = new LocalWeb())
+		{
+			web.Answer("/api/v2/storeitems", TwoItemCatalogue);
+			Config.webBaseAddress = web.address;
+			Screens.BootIntoExplore(ShopFeatures);
+			Assert.True(EngineHost.RunUntil(() => PurchaseManager.instance != null, 300));
+			List<string> ids = Shop.instance.shopItems.Select(item => item.inappPurchaseID).ToList();
+			Assert.Equal(new[] { "gold_hoard", "gold_chest" }, ids.Skip(5));
+		}
+	}
+
 	[Fact]
 	public void RestoringFindsNothingOnANewAccountAndGivesBackTheDoubleXpItOwns()
 	{

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text;
 using JetBrains.Annotations;
 using Seltalio.Common.Extensions;
@@ -89,9 +90,9 @@ namespace Seltalio.Controllers
 		}
 
 		/// <summary>
-		/// Converts one catalogue entry into a ShopItem and inserts it at its sort_index.
-		/// List.Insert throws if sort_index exceeds the current list count, so entries must arrive
-		/// in an order where each index is already reachable. An index of 0 always works.
+		/// Converts one catalogue entry into a ShopItem and inserts it at its sort_index among the
+		/// shop data's own items. Entries are passed in ascending sort_index order, and an index
+		/// past the end of the list appends.
 		/// </summary>
 		private void AddShopItem(RemoteItem remoteItem)
 		{
@@ -117,13 +118,13 @@ namespace Seltalio.Controllers
 			switch (category)
 			{
 				case RemoteCategory.Shop:
-					_shop.shopItems.Insert(remoteItem.sort_index, shopItem);
+					_shop.shopItems.Insert(Math.Min(remoteItem.sort_index, _shop.shopItems.Count), shopItem);
 					break;
 				case RemoteCategory.Materials:
-					_shop.materialsItems.Insert(remoteItem.sort_index, shopItem);
+					_shop.materialsItems.Insert(Math.Min(remoteItem.sort_index, _shop.materialsItems.Count), shopItem);
 					break;
 				case RemoteCategory.Specials:
-					_shop.specialsItems.Insert(remoteItem.sort_index, shopItem);
+					_shop.specialsItems.Insert(Math.Min(remoteItem.sort_index, _shop.specialsItems.Count), shopItem);
 					break;
 				default:
 					Log.Error("Unhandled category in remote item: " + category);
@@ -246,7 +247,7 @@ namespace Seltalio.Controllers
 						// malformed JSON leaves the previous items in place. An exception thrown
 						// partway through adding items leaves the shop partly filled.
 						_shop.Reset();
-						foreach (RemoteItem remoteItem in remoteItems)
+						foreach (RemoteItem remoteItem in remoteItems.OrderBy(item => item.sort_index))
 						{
 							AddShopItem(remoteItem);
 						}
