@@ -48,7 +48,7 @@ namespace Seltalio.UI
 			}
 			else if(_isFocusingOnObject){
 				_isRunningRepositionSticky = false;
-				return NudgePosition(cameraBeingUsed, pos, hitBounds, focusCenter, offsetX, offsetZ, objWhichNeedToBeOnScreen, leftSideObstacle);
+				return NudgePosition(cameraBeingUsed, pos, hitBounds, true, offsetX, offsetZ, objWhichNeedToBeOnScreen, leftSideObstacle);
 			}
 			_isRunningRepositionSticky = false;
 			return pos;
