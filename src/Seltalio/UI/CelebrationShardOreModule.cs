@@ -160,6 +160,11 @@ namespace Seltalio.UI
 		IEnumerator AnimateIntro ()
 		{
 			NotifyBegin ();
+			if (_model == null) {
+				NotifyShowNext ();
+				NotifyFinish ();
+				yield break;
+			}
 			UIAudio.Play ("UI_ShardOreShown");
 
 			TweenAlpha oreFade = TweenAlpha.Begin (_oreLabels.gameObject, _introDuration, 1.0f);
