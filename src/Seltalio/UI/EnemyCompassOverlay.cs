@@ -45,7 +45,7 @@ namespace Seltalio.UI
 					
 					// The enemy holds this callback so it can remove its own compass marker when
 					// it dies or is removed.
-					es.enemy.onRemoveMapPoi = delegate { RemovePoi(poi); };
+					es.enemy.onRemoveMapPoi += delegate { RemovePoi(poi); };
 					
 					_pois.Add(poi);
 				}          

@@ -41,9 +41,8 @@ namespace Seltalio.UI
 					MapPOI poi = new MapPOI(Resource.GetResourcePath(poiName, Resource.Type.Poi), new Vector2(enemy.enemyGo.transform.position.x, enemy.enemyGo.transform.position.z), poiParent);
 					_pois.Add(poi);
 					
-					// A second call to Populate replaces this callback, so the enemy only ever
-					// removes its newest marker.
-					enemy.onRemoveMapPoi = delegate { RemovePoi(poi); };
+					// Added beside the compass marker's callback, so the enemy removes both markers.
+					enemy.onRemoveMapPoi += delegate { RemovePoi(poi); };
 				}          
 			}
 			base.Populate();
