@@ -40,10 +40,15 @@ namespace Seltalio.UI
 			_levelLabel.text = enemy.level.ToString();
 			_levelLabel.color = DifficultyData.GetColor(enemy);
 
-			// Daily enemies keep whatever the mission, relic and corruption icons were showing
-			// before.
+			// Daily enemies show no mission, relic or corruption icons.
 			if (enemy.isDaily)
 			{
+				_missionIcon.SetActive(false);
+				_relicQuestIcon.SetActive(false);
+				foreach (UISprite sprite in _corruption)
+				{
+					sprite.gameObject.SetActive(false);
+				}
 				return;
 			}
 
