@@ -114,6 +114,16 @@ namespace UnityEngine
 			}
 		}
 
+		// Playing and still to emit; false from Stop on, while the particles live on.
+		public bool isEmitting
+		{
+			get
+			{
+				Advance();
+				return m_State == State.Playing && (loop || m_Time < startDelay + duration);
+			}
+		}
+
 		public void Play()
 		{
 			Play(true);

@@ -92,7 +92,7 @@ namespace Seltalio.UI
 				_feedParticleBeams [(int)selection].Stop ();
 			}
 			// Big shard effects run only while a master is inserted and at least one feed beam is
-			// alive.
+			// emitting.
 			ActivateBigShardEffects(IsAnyBeamActive() && _masterShard.gameObject.activeInHierarchy);
 			_highlightedButton.SetActive (IsAllBeamsActive() && _masterShard.gameObject.activeInHierarchy);
 			int xp = 0;
@@ -136,9 +136,9 @@ namespace Seltalio.UI
 			bool active = false;
 			foreach (var beam in _feedParticleBeams)
 			{
-				// IsAlive is still true while a stopped system has live particles, so this can lag
-				// a Stop by the particle lifetime.
-				active = active || beam.IsAlive();
+				// isEmitting turns false as soon as a system is stopped, even while its particles
+				// are still alive.
+				active = active || beam.isEmitting;
 			}
 			return active;    
 		}
@@ -149,7 +149,7 @@ namespace Seltalio.UI
 			bool active = true;
 			foreach (var beam in _feedParticleBeams)
 			{
-				active = active && beam.IsAlive();
+				active = active && beam.isEmitting;
 			}
 			return active;  
 		}
