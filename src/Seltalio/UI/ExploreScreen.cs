@@ -823,6 +823,7 @@ namespace Seltalio.UI
 			// The button fades out over 0.2 seconds before the refresh decides whether it should
 			// stay visible.
 			levelButtonSeq.Append(DOTween.To(a => wid.alpha = a, 1f, 0f, 0.2f).SetEase(Ease.InOutSine));
+			levelButtonSeq.AppendCallback(() => _collectLevelUpLeftGO.SetActive(false));
 			levelButtonSeq.AppendCallback(RefreshLevelUpCollectionButton);
 			
 			
