@@ -110,6 +110,7 @@ namespace Seltalio.UI
                                 }
                                 else
                                 {
+                                    _animating = true;
                                     StartCoroutine(AnimateFade());
                                 }
 
@@ -297,6 +298,7 @@ namespace Seltalio.UI
                         }
                         else
                         {
+                            _animating = true;
                             StartCoroutine(AnimateFade());
                         }
                     },
