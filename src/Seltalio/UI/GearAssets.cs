@@ -122,8 +122,7 @@ public class GearAssets : ScriptableObject
     private static void DoneLoadingShadowMesh(UnityEngine.Object loaded)
     {
         GearAssetsLoader loader = package.loading[(int)LoadingDefines.SHADOW_LOADER];
-        // The shadow mesh is cached as an instance, and each callback gets a further copy of it.
-        loaded = UnityEngine.Object.Instantiate(loaded);
+        // The loaded shadow mesh is cached, and each callback gets its own copy of it.
         loader.loadedMesh = loaded as GameObject;
         loader.isLoading = false;
         for (int i = 0; i < loader.armorSuccessCallbacks.Count; i++)
@@ -139,9 +138,9 @@ public class GearAssets : ScriptableObject
 
     private static void FailedLoadingShadowMesh()
     {
-        // Unlike the armor path, isLoading is not reset here, so later shadow requests only queue
-        // until a load succeeds.
+        // As on the armor path, isLoading is reset here, so later shadow requests start a new load.
         GearAssetsLoader loader = package.loading[(int)LoadingDefines.SHADOW_LOADER];
+        loader.isLoading = false;
         for (int i = 0; i < loader.armorFailCallbacks.Count; i++)
         {
             if (loader.armorFailCallbacks[i] != null)
