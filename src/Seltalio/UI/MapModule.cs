@@ -232,14 +232,13 @@ namespace Seltalio.UI {
                 followerTex.height = (p.mapHeight + TILE_MARGIN).RoundToInt();
                 followerTex.width = ((p.panelWidth - p.mapWidth) / 2f).FloorToInt();
                 // The -1 here and the +1 on the right side shift each strip one pixel outward.
-                // Left holds the smallest X, but the map is later rotated 180 degrees, so the
-                // signs are mirrored against the usual screen sense.
-                pos.x = (-1 + p.left + p.tileSizeX / 2f + followerTex.width / 2f);
+                // Left holds the smallest X, and the whole map is turned 180 degrees afterwards.
+                pos.x = (-1 + p.left - p.tileSizeX / 2f - followerTex.width / 2f);
             } else if (side == Side.Right) {
                 followerGO.name = "RightMargin";
                 followerTex.height = (p.mapHeight + TILE_MARGIN).RoundToInt();
                 followerTex.width = ((p.panelWidth - p.mapWidth) / 2f).FloorToInt();
-                pos.x = (1 + p.right - p.tileSizeX / 2f - followerTex.width / 2f);
+                pos.x = (1 + p.right + p.tileSizeX / 2f + followerTex.width / 2f);
             }
             SetEmptyTileSettings(followerTex, _dungeonTileColor);
             followerGO.gameObject.transform.localPosition = pos;
