@@ -237,6 +237,13 @@ namespace Seltalio.UI
                     // fade midway.
                     yield return StartCoroutine(Flash());
                 }
+                else if (layout == Layout.Small)
+                {
+                    // Small layout without enough owned skips the flash but still raises the
+                    // blink event and runs the fade so every event is raised.
+                    OnBlinkStart.SafeInvoke();
+                    yield return StartCoroutine(FadeInMaterial());
+                }
 
                 if (layout == Layout.Large)
                 {
