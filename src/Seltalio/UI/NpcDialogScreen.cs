@@ -176,9 +176,13 @@ namespace Seltalio.UI
 					int n = 0;
 					while (lineLength > _maxCharactersPerLine)
 					{
-						// Cuts at the last space within the limit. A long unbroken word gives -1
-						// and Substring throws.
+						// Cuts at the last space within the limit. Without a usable space the line
+						// is cut at the limit.
 						int cutIdx = line.LastIndexOf(' ', _maxCharactersPerLine - 1);
+						if (cutIdx <= 0)
+						{
+							cutIdx = _maxCharactersPerLine;
+						}
 						string subString = line.Substring(0, cutIdx).Trim();
 						lines.Insert(i + n, subString);
 						// The remainder keeps its leading space; the length is measured again and
