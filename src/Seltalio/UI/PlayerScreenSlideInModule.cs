@@ -335,12 +335,11 @@ namespace Seltalio.UI
             if (_transitioning)
                 return;
 
-            // Set even for non-Override transitions, which start no tween and so never reach
+            // Set only for Override transitions, which start the tween that reaches
             // FinishAnimateOut.
-            _transitioning = true;
-
             if (transType == TransitionType.Override)
             {
+                _transitioning = true;
                 EventDelegate.Add(_positionTween.onFinished, FinishAnimateOut, true);
                 _positionTween.Play(false);
             }
