@@ -452,15 +452,15 @@ namespace Seltalio.UI
         private void Update() {
 
             if(_autoIncreaseActive){
-                // Auto-increase has no clamp on the shader value, so it keeps rising past 1; only
-                // _currentValue stops following once it is above the max.
+                // Auto-increase clamps the shader value at 1, so _currentValue never goes above
+                // the max.
                 valueOfBar.text = (int)_currentValue + "/" + _maxValue;
                 if (_currentValue <= _maxValue)
                 {
                     _currentValue = (_sliderFilledSprite.material.GetFloat(shaderSliderName)) * _maxValue;
 
                 }
-                float newIncrease =  _sliderFilledSprite.material.GetFloat(shaderSliderName) + _sliderIncreaser * Time.deltaTime;
+                float newIncrease =  Mathf.Min(1f, _sliderFilledSprite.material.GetFloat(shaderSliderName) + _sliderIncreaser * Time.deltaTime);
                 _sliderChangeFillsprite.material.SetFloat(shaderSliderName, newIncrease);
                 _sliderFilledSprite.material.SetFloat(shaderSliderName, newIncrease);
             }
