@@ -107,7 +107,7 @@ namespace Seltalio.UI
 				rewardAmount.alpha = 1f;
 			}
 
-			// This highlight color is always overwritten below: Mission sets its own color, and
+			// The highlighted style uses the enabled or disabled color: Mission sets its own color, and
 			// every other style gets the neutral color.
 			if (style == Style.UnlockableHighlighted)
 			{
@@ -115,7 +115,7 @@ namespace Seltalio.UI
 					? disabledRewardTextColor
 					: enabledRewardTextColor;
 			}
-			if (style == Style.Mission)
+			else if (style == Style.Mission)
 			{
 				rewardAmount.color = _missionRewardTextColor;
 				rewardAmount.effectColor = _missionShadowTextColor;
