@@ -53,14 +53,14 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 
 	/// <summary>
 	/// Landing positions are icon bounds centres in this transform's space, moved to world space
-	/// through the parent.
+	/// through this transform.
 	/// </summary>
 	public Vector3 titaniteLandingPos
 	{
 		get
 		{
 			var bounds1 = _titaniteIcon.CalculateBounds(transform);
-			return transform.parent.TransformPoint(bounds1.center);
+			return transform.TransformPoint(bounds1.center);
 		}
 	}
 
@@ -69,7 +69,7 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 		get
 		{
 			var bounds2 = _dragonScaleIcon.CalculateBounds(transform);
-			return transform.parent.TransformPoint(bounds2.center);
+			return transform.TransformPoint(bounds2.center);
 		}
 	}
 
@@ -78,7 +78,7 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 		get
 		{
 			var bounds3 = _blackIronIcon.CalculateBounds(transform);
-			return transform.parent.TransformPoint(bounds3.center);
+			return transform.TransformPoint(bounds3.center);
 		}
 	}
 
@@ -87,7 +87,7 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 		get
 		{
 			var bounds3 = _hardCurrencyIcon.CalculateBounds(transform);
-			return transform.parent.TransformPoint(bounds3.center);
+			return transform.TransformPoint(bounds3.center);
 		}
 	}
 	
