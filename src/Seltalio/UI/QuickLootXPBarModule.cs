@@ -61,6 +61,8 @@ public class QuickLootXPBarModule : QuickLootBaseBarModule
 
 				_xpBar.value = _xp / _totalXp;
 				UpdateUI();
+
+				onLevelUp.SafeInvoke(_heroLevel);
 				
 			}
 			else
