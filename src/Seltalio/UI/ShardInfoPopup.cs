@@ -41,6 +41,7 @@ namespace Seltalio.UI
             if (_shardModel)
             {
                 Destroy(_shardModel);
+                _shardModel = null;
             }
         }
 
