@@ -45,6 +45,7 @@ namespace Seltalio.UI
 		private float _increaseProgress;
 		private float _increaseProgressNextLevel;
 		private float _evolveProgress;
+		private bool _immediateIncrease;
 
 		private Action _evolveFinishAction;
 		
@@ -72,6 +73,7 @@ namespace Seltalio.UI
 			// The shard is copied so later changes to the caller's instance do not shift the
 			// values the animation compares against.
 			_masterShard = new data.Shard(master);
+			_totalIncreaseXP = 0;
 			_phase = AnimationPhase.Master;
 			
 			SetFinalValues();
@@ -108,18 +110,20 @@ namespace Seltalio.UI
 			}
 
 			int xpLevel;
+			int startLevel = _lastFinalLevel;
 			
 			if (_masterShard != null)
 			{
 				// The amount already shown becomes the new starting point, so a second call
 				// animates on from where the bar stands instead of from zero.
-				_lastTotalIncreaseXP = Mathf.RoundToInt(_currentIncreaseXP);
-				_lastFinalLevel = data.ShardData.GetLevelForCombinedXp(_masterShard.combinedXp + _lastTotalIncreaseXP, out xpLevel);
+				_lastTotalIncreaseXP = (_phase == AnimationPhase.Master || (_phase == AnimationPhase.Increase && !Mathf.Approximately(_totalIncreaseXP - _lastTotalIncreaseXP, 0.0f))) ? Mathf.RoundToInt(_currentIncreaseXP) : _totalIncreaseXP;
+				startLevel = Mathf.Min(data.ShardData.GetLevelForCombinedXp(_masterShard.combinedXp + _lastTotalIncreaseXP, out xpLevel), data.Shard.MaxLevel());
 			}
 			
 			_totalIncreaseXP = increaseXP;
 			_increaseProgress = 0;
 			SetFinalValues();
+			_lastFinalLevel = startLevel;
 
 			// True only when the xp to animate differs from the amount already shown; listeners
 			// use it to tell whether anything will move.
@@ -150,8 +154,13 @@ namespace Seltalio.UI
 			{
 				onAnimateIncrease.SafeInvoke(wasUpdated);
 				
-				_increaseProgress = 1.0f;
+				_immediateIncrease = true;
 				AnimateIncrease();
+				if (_increaseProgressNextLevel < 1.0f)
+				{
+					AnimateIncrease();
+				}
+				_immediateIncrease = false;
 			}
 		}
 		
@@ -303,7 +312,7 @@ namespace Seltalio.UI
 					levelXP = _finalXP;
 				}
 				
-				_increaseProgress = Mathf.Clamp01(_increaseProgress + Time.deltaTime*SPEED_MULTIPLIER);
+				_increaseProgress = _immediateIncrease ? 1.0f : Mathf.Clamp01(_increaseProgress + Time.deltaTime*SPEED_MULTIPLIER);
 				
 				_currentIncreaseXP = Mathf.SmoothStep(_lastTotalIncreaseXP, levelXP, _increaseProgress);
 				// Divided by the old level's total, so a level-up ends with the bar exactly full.
@@ -335,7 +344,7 @@ namespace Seltalio.UI
 				// it starts at the full total, so this stage finishes quickly.
 				int nextLevelXP = (_finalLevel > _lastFinalLevel) ? 0 : data.ShardData.GetTotalXpForLevel(_finalLevel);
 
-				_increaseProgressNextLevel = Mathf.Clamp01(_increaseProgressNextLevel + Time.deltaTime*SPEED_MULTIPLIER);
+				_increaseProgressNextLevel = _immediateIncrease ? 1.0f : Mathf.Clamp01(_increaseProgressNextLevel + Time.deltaTime*SPEED_MULTIPLIER);
 				
 				_currentIncreaseXP = Mathf.SmoothStep(nextLevelXP, _finalXP, _increaseProgressNextLevel);
 				_increaseProgressBar.value = _currentIncreaseXP / data.ShardData.GetTotalXpForLevel(_finalLevel);
