@@ -15,10 +15,9 @@ namespace Seltalio.UI
 
         private void Update()
         {
-            // Integer division halves the screen size before scaling, so odd widths lose half a
-            // pixel.
-            float midScreenWidth = Screen.width / 2 * UIRoot.GetPixelSizeAdjustment(gameObject);
-            float midScreenHeight = Screen.height / 2 * UIRoot.GetPixelSizeAdjustment(gameObject);
+            // Screen centre in pixels, as ScreenPointToRay expects.
+            float midScreenWidth = Screen.width / 2f;
+            float midScreenHeight = Screen.height / 2f;
 
             RaycastHit hit;
             // Only colliders on layer 30 are hit by this ray.
