@@ -206,11 +206,11 @@ public class SupportPopup : UIPopupI
     }
 
     /// <summary>
-    /// Reports "Yes" only when /bin/bash exists as a directory.
+    /// Reports "Yes" only when /bin/bash exists.
     /// </summary>
     private string CheckForJailbrokenDevice()
     {
-        bool isJailbroken = Directory.Exists("/bin/bash");
+        bool isJailbroken = File.Exists("/bin/bash") || Directory.Exists("/bin/bash");
         return isJailbroken ? "Yes" : "No";
     }
 
