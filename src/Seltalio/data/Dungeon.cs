@@ -114,9 +114,8 @@ namespace Seltalio.data
 			_riftSpawnManager.oneShotSpawn = true;
 			_riftSpawnManager.targetTribe = tribe;
 			riftSpawnManager = _riftSpawnManager;
-			// Subscribes on construction but unsubscribes in LeaveArea, so a dungeon that is left
-			// and entered again no longer counts kills.
-			QuestManager.OnQuestEventFire += HandleQuestEvent;
+			// Kill counting is subscribed in EnterArea and unsubscribed in LeaveArea, so only the
+			// dungeon the hero is in counts kills.
 		}
 
 		public override string displayName
@@ -276,6 +275,9 @@ namespace Seltalio.data
 			// Entry time is taken from played time, so LeaveArea adds time played in the dungeon
 			// to the dungeon statistic.
 			enterZoneTimeStamp = Hero.playerProfile.playedTime;
+
+			QuestManager.OnQuestEventFire -= HandleQuestEvent;
+			QuestManager.OnQuestEventFire += HandleQuestEvent;
 
 			// Locations are set before spawning so that spawned content carries this dungeon's
 			// location.
