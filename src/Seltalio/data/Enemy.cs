@@ -391,9 +391,9 @@ namespace Seltalio.data
 
 		private void SetupController()
 		{
-			// The controller reference survives DestroyVisual, so it is reused if already set and
-			// looked up only the first time.
-			if(enemyController == null)
+			// The controller reference survives DestroyVisual, so it is reused only while it still
+			// belongs to the current game object and looked up again otherwise.
+			if(enemyController == null || enemyController.gameObject != enemyGo)
 			{
 				enemyController = enemyGo.GetComponent<EnemyController>();
 			}
