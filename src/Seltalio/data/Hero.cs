@@ -308,13 +308,15 @@ namespace Seltalio.data
 			isAlive = true;
             
 			// In the DailyDemon tutorial, the respawn point comes from the tutorial's spawn data.
-			// Control then always ends in the Teleport below, even after a waypoint teleport.
+			// If the tutorial has none, the hero goes to the stored respawn point or the nearest waypoint.
 			if (levelStartPlacement == LevelStartPlacement.RESPAWN_POSITION)
 			{
 				if (TutorialManager.currentTutorial != null && TutorialManager.currentTutorial.tutorialId == TutorialManager.TutorialId.DailyDemon)
 				{
-					// Checks if there's a the spawn-position for the current tutorial. The method then sets the respawnPosition.
-					if (!SetSpawnPointForTutorial(true, out respawnPosition, out respawnRotation))
+					// Checks if there's a the spawn-position for the current tutorial. If found, it becomes the respawnPosition.
+					Vector3 tutorialPosition;
+					Quaternion tutorialRotation;
+					if (!SetSpawnPointForTutorial(true, out tutorialPosition, out tutorialRotation))
 					{
 						if (WayPointData.waypoints.Count < 1 || isInsideDungeon)
 						{
@@ -324,7 +326,10 @@ namespace Seltalio.data
 						{
 							TeleportToNearestWaypoint();
 						}
+						return;
 					}
+					respawnPosition = tutorialPosition;
+					respawnRotation = tutorialRotation;
 				}
 				Teleport(respawnPosition, respawnRotation);
 				return;
