@@ -217,8 +217,9 @@ namespace Seltalio.data
             }
             set
             {
-                // Every assignment counts as a found relic, including clearing it with null.
-                Hero.statManager[Stat.TotalRelicsFound] += 1;
+                // Every non-null assignment counts as a found relic; clearing it with null does not.
+                if (value != null)
+                    Hero.statManager[Stat.TotalRelicsFound] += 1;
                 _currentRelic = value;
                 if (_currentRelic == null)
                 {
