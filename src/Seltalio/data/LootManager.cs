@@ -443,10 +443,10 @@ namespace Seltalio.data
                             Hero.shardManager.Add(shardReward2.shard);
                         break;
                     case RewardType.PotionBottle:
-                        // Marks the first amount potions as full; the list must contain at least
-                        // amount entries or indexing throws.
-                        List<Potion> unfinishedPotions = Hero.potionManager.potions.Where(potion => potion.state != Potion.PotionState.Brewing || !(potion.state == Potion.PotionState.Full)).ToList();
-                        for (int i = 0; i < loot.reward.amount; ++i)
+                        // Marks up to amount empty or brewing potions as full; full, locked and
+                        // disabled potions are left as they are.
+                        List<Potion> unfinishedPotions = Hero.potionManager.potions.Where(potion => potion.state == Potion.PotionState.Empty || potion.state == Potion.PotionState.Brewing).ToList();
+                        for (int i = 0; i < loot.reward.amount && i < unfinishedPotions.Count; ++i)
                             unfinishedPotions[i].state = Potion.PotionState.Full;
                         break;
                     case RewardType.RelicKey:
@@ -789,8 +789,8 @@ namespace Seltalio.data
                         pointBudget %= lootData.dragonScalePointValue;
                     }
 
-                    // A fractional leftover below one point ends the loop.
-                    if (pointBudget < 1.0f)
+                    // A leftover below one point or below the titanite point value ends the loop.
+                    if (pointBudget < 1.0f || pointBudget < lootData.titanitePointValue)
                         pointBudget = 0.0f;
 
                     // With zero titanite weight, a remainder too small for black iron could never
