@@ -86,7 +86,7 @@ namespace Seltalio.data
                 // so find Nemesis gameObject from the zone
                 ZoneSystem.Spawn.EnemySpawnPoint nemesisSpawnPoint = null;
                 // Guarded against a zone without a spawn manager; GetNemesis makes the same lookup
-                // without this guard.
+                // with the same guard.
                 if (GameController.world.currentZone.enemySpawnManager != null)
                 {
                     var spawnPoints = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints();
@@ -145,9 +145,10 @@ namespace Seltalio.data
             {
                 // this is to handle in the case of if Nemesis is not in the current zone cached.
                 // so find Nemesis gameObject from the zone
-                var spawnPoints = GameController.world.currentZone.enemySpawnManager.GetSpawnPoints();
+                var spawnManager = GameController.world.currentZone.enemySpawnManager;
+                var spawnPoints = spawnManager != null ? spawnManager.GetSpawnPoints() : null;
                 ZoneSystem.Spawn.EnemySpawnPoint nemesisSpawnPoint = null;
-                for (int i = 0; i < spawnPoints.Count; i++)
+                for (int i = 0; spawnPoints != null && i < spawnPoints.Count; i++)
                 {
                     if (spawnPoints[i].enemy != null && spawnPoints[i].enemy.enemyGo != null && spawnPoints[i].enemy.isNemesis)
                     {
