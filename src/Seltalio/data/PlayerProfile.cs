@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.IO;
 
@@ -756,9 +757,39 @@ namespace Seltalio.data
 				writer.Write(data);
 			}
 		}
+		/// <summary>
+		/// Save chunks hold only the game's own types, Unity value types, and the core library's
+		/// primitives, strings, dates and generic collections of these; a modified file naming any
+		/// other type is refused.
+		/// </summary>
+		private sealed class SaveDataBinder : SerializationBinder
+		{
+			public override Type BindToType(string assemblyName, string typeName)
+			{
+				Type type = Type.GetType(typeName + ", " + assemblyName);
+				if (type == null || !IsAllowed(type))
+				{
+					throw new SerializationException("Unexpected type in save data: " + typeName);
+				}
+				return type;
+			}
+
+			private static bool IsAllowed(Type type)
+			{
+				if (type.IsArray)
+					return IsAllowed(type.GetElementType());
+				if (typeof(Delegate).IsAssignableFrom(type) || (type.IsGenericType && !type.GetGenericArguments().All(IsAllowed)))
+					return false;
+				return type.Assembly == typeof(PlayerProfile).Assembly || (type.Namespace == "UnityEngine" && type.IsValueType)
+					|| type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(DateTime) || type == typeof(TimeSpan)
+					|| type.Namespace == "System.Collections.Generic";
+			}
+		}
+
 		private void ReadQuestStats(BinaryReader reader)
 		{
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new SaveDataBinder();
 			int length = reader.ReadInt32();
 			byte[] data = reader.ReadBytes(length);
 			using (MemoryStream ms = new MemoryStream(data))
@@ -850,6 +881,7 @@ namespace Seltalio.data
 				using (MemoryStream ms = new MemoryStream(data))
 				{
 					BinaryFormatter formatter = new BinaryFormatter();
+					formatter.Binder = new SaveDataBinder();
 					_mainQuest = formatter.Deserialize(ms) as MainQuest;
 				}
 			}
@@ -863,6 +895,7 @@ namespace Seltalio.data
 			using (MemoryStream ms = new MemoryStream(data2))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new SaveDataBinder();
 				List<KeyValuePair<string, List<Relic.Piece>>> serializeableQS = formatter.Deserialize(ms) as List<KeyValuePair<string, List<Relic.Piece>>>;
 				this.guardianRelicPieces = serializeableQS.ToDictionary();
 			}
@@ -898,6 +931,7 @@ namespace Seltalio.data
 			using (MemoryStream ms = new MemoryStream(data))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new SaveDataBinder();
 				_surveySettings = formatter.Deserialize(ms) as SurveySettings;
 			}
 		}
@@ -975,6 +1009,7 @@ namespace Seltalio.data
 				using (MemoryStream ms = new MemoryStream(data))
 				{
 					BinaryFormatter formatter = new BinaryFormatter();
+					formatter.Binder = new SaveDataBinder();
 					return formatter.Deserialize(ms) as Mission;
 				}
 			}
@@ -1011,6 +1046,7 @@ namespace Seltalio.data
 			using (MemoryStream ms = new MemoryStream(data))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new SaveDataBinder();
 				_gpgsAchievements = formatter.Deserialize(ms) as List<GPGSAchievement>;
 			}
 		}
@@ -1099,6 +1135,7 @@ namespace Seltalio.data
 		private void ReadShards(BinaryReader reader)
 		{
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new SaveDataBinder();
 			int length = reader.ReadInt32();
 			byte[] data = reader.ReadBytes(length);
 			using (MemoryStream ms = new MemoryStream(data))
@@ -1155,6 +1192,7 @@ namespace Seltalio.data
 		{
 			_isBrewingPotions = reader.ReadBoolean();
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new SaveDataBinder();
 			int length = reader.ReadInt32();
 			byte[] data = reader.ReadBytes(length);
 			using (MemoryStream ms = new MemoryStream(data))
@@ -1187,6 +1225,7 @@ namespace Seltalio.data
 		private void ReadIAP(System.IO.BinaryReader reader)
 		{
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new SaveDataBinder();
 			int length = reader.ReadInt32();
 			byte[] data = reader.ReadBytes(length);
 			using (MemoryStream ms = new MemoryStream(data))
@@ -1250,6 +1289,7 @@ namespace Seltalio.data
 		private void ReadGameFeatures(System.IO.BinaryReader reader)
 		{
 			BinaryFormatter formatter = new BinaryFormatter();
+			formatter.Binder = new SaveDataBinder();
 			int length = reader.ReadInt32();
 			byte[] data = reader.ReadBytes(length);
 			using (MemoryStream ms = new MemoryStream(data))
@@ -1285,6 +1325,7 @@ namespace Seltalio.data
 			using (MemoryStream ms = new MemoryStream(data))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new SaveDataBinder();
 				activatedWaypoints = formatter.Deserialize(ms) as List<string>;
 			}
 			
@@ -1293,6 +1334,7 @@ namespace Seltalio.data
 			using (MemoryStream ms = new MemoryStream(data))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
+				formatter.Binder = new SaveDataBinder();
 				discoveredWaypoints = formatter.Deserialize(ms) as List<string>;
 			}
 		}
