@@ -34,10 +34,9 @@ namespace Seltalio.data
         /// <returns></returns>
         public static float GetGameProgress()
         {
-            // Integer arithmetic: 7 of 30 objectives gives 700 / 30 = 23, not 23.33. Zero
-            // objectives (the fallback quests never add to the total) throws a divide-by-zero
-            // exception.
-            return Hero.playerProfile.totalAmountOfMainQuestObjCompleted * 100 / _totatlAmountOfObjectives;
+            // Float arithmetic: 7 of 30 objectives gives 23.33. Zero objectives (the fallback
+            // quests never add to the total) gives 0.
+            return _totatlAmountOfObjectives == 0 ? 0f : Hero.playerProfile.totalAmountOfMainQuestObjCompleted * 100f / _totatlAmountOfObjectives;
         }
 		
 		public static int mainQuestCount { get { return _mainQuests.Count; } }
