@@ -28,6 +28,12 @@ namespace Seltalio.data
 		[OptionalField]
 		public int eventFireCount = 1;
 
+		[OnDeserializing]
+		private void SetDefaultEventFireCount(StreamingContext context)
+		{
+			this.eventFireCount = 1;
+		}
+
 		/// <summary>
 		/// This list is not saved, so it can be null after a load. That is why DespawnTargets and
 		/// RegisterTargetSpawnPoint check for null.
