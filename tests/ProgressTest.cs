@@ -44,6 +44,12 @@ public class ProgressTest
 	}
 
 	[Fact]
+	public void EvolvingAShardOneLevelBelowTheCapWithTopLevelFeedersStopsAtTheCap()
+	{
+		Isolated.Run(typeof(ProgressTest), nameof(EvolveToTheCap));
+	}
+
+	[Fact]
 	public void TheSmallOreCostsAVideoAndBreaksIntoAShardTheMediumOreCostsMaterials()
 	{
 		Isolated.Run(typeof(ProgressTest), nameof(Ore));
@@ -242,15 +248,7 @@ public class ProgressTest
 		Assert.Equal(life, Hero.maxLife);
 
 		FeatureUnlockSystem.UnlockFeature("9a27b00e-e07e-485e-9441-6d7653fd3abd", true);
-		Hero.inventory.titanite = Hero.shardManager.evolveCost;
-		var evolver = ModuleFactory.CreateModule<ShardEvolvingContentModule>(UIController.instance.uiRoot.gameObject);
-		evolver.Show();
-		EngineHost.Run(2);
-		PickForEvolve(evolver, "Sockets/MasterPanel/Master", master);
-		PickForEvolve(evolver, "Sockets/Feed1Panel/Feed1", feeds[0]);
-		PickForEvolve(evolver, "Sockets/Feed2Panel/Feed2", feeds[1]);
-		PickForEvolve(evolver, "Sockets/Feed3Panel/Feed3", feeds[2]);
-		Click(evolver, "Bottom/EvolveButton");
+		PickAndEvolve(master, feeds);
 		Click(Popup<ShardEvolvePopup>(), "ConfirmButton");
 		EngineHost.Run(200);
 
@@ -278,6 +276,42 @@ public class ProgressTest
 		Assert.Equal(0, shards[0].currentXp);
 		Assert.Equal(Hero.shardManager.evolveCost - 1, Hero.inventory.titanite);
 		Assert.Single(errors);
+	}
+
+	// The evolver screen, paid for, with the master and three feeds picked and Evolve tapped.
+	static void PickAndEvolve(Shard master, Shard[] feeds)
+	{
+		Hero.inventory.titanite = Hero.shardManager.evolveCost;
+		var evolver = ModuleFactory.CreateModule<ShardEvolvingContentModule>(UIController.instance.uiRoot.gameObject);
+		evolver.Show();
+		EngineHost.Run(2);
+		PickForEvolve(evolver, "Sockets/MasterPanel/Master", master);
+		PickForEvolve(evolver, "Sockets/Feed1Panel/Feed1", feeds[0]);
+		PickForEvolve(evolver, "Sockets/Feed2Panel/Feed2", feeds[1]);
+		PickForEvolve(evolver, "Sockets/Feed3Panel/Feed3", feeds[2]);
+		Click(evolver, "Bottom/EvolveButton");
+	}
+
+	static void EvolveToTheCap()
+	{
+		Game.Boot();
+		FeatureUnlockSystem.UnlockFeature("a1980405-4137-4fe6-8cfd-45dce117ce2e", true);
+		FeatureUnlockSystem.UnlockFeature("9a27b00e-e07e-485e-9441-6d7653fd3abd", true);
+		int cap = Shard.MaxLevel();
+		var master = new Shard(Shard.Kind.Life, cap - 1);
+		var feeds = new[] { new Shard(Shard.Kind.Life, cap), new Shard(Shard.Kind.Life, cap), new Shard(Shard.Kind.Life, cap) };
+		Hero.shardManager.Add(master);
+		foreach (var feed in feeds)
+		{
+			Hero.shardManager.Add(feed);
+		}
+		PickAndEvolve(master, feeds);
+		Assert.Equal(master.GetEffectValueDisplay(cap), Label(Popup<ShardEvolvePopup>(), "Info/After"));
+		Click(Popup<ShardEvolvePopup>(), "ConfirmButton");
+		EngineHost.Run(200);
+
+		Assert.Equal(cap, master.level);
+		Assert.Equal(0, master.currentXp);
 	}
 
 	static void Ore()

@@ -100,7 +100,7 @@ namespace Seltalio.UI
 
             // The level is worked out from the main shard's combined XP plus the increase. The
             // after-stat is shown only when this level is above the current one.
-            int newLevel = ShardData.GetLevelForCombinedXp(shard.combinedXp + _increaseXP);
+            int newLevel = Mathf.Min(ShardData.GetLevelForCombinedXp(shard.combinedXp + _increaseXP), Shard.MaxLevel());
             StringDB.SetText(_evolvePrompt, Strings.UI.ShardEvolvePopup_UpgradePrompt, shard.longName);
             StringDB.SetText(_beforeStat, shard.effectValueDisplay);
             StringDB.SetText(_beforeStatName, shard.GetStatEffectShortName());

@@ -277,7 +277,7 @@ return kindComparison;
             }
             
             //level up the shard until the xp from all shards has been consumed
-            while (combinedContributionXp >= remainingXpToNextLevel)
+            while (!IsMaxLevel() && combinedContributionXp >= remainingXpToNextLevel)
             {
                 combinedContributionXp -= remainingXpToNextLevel;
                 // Xp is cleared before level rises so the setter validates zero against the new
