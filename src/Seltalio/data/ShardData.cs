@@ -113,7 +113,7 @@ namespace Seltalio.data
 
         /// <summary>
         /// Levels below 10 are tier 0, 10 to 19 tier 1, 20 to 29 tier 2 and 30 to 39 tier 3; level
-        /// 40 and above also returns 0.
+        /// 40 and above stays in tier 3, the top one of the four-entry mesh and sprite tables.
         /// </summary>
         public static int GetTierForLevel(int level)
         {
@@ -133,7 +133,7 @@ namespace Seltalio.data
             {
                 return 3;
             }
-            return 0;
+            return 3;
         }
 
         public static string GetLongName(Shard.Kind kind)
