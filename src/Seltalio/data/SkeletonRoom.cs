@@ -41,7 +41,8 @@ namespace Seltalio.data
             {
                 // The true argument also includes inactive children, because the incomplete room
                 // may be hidden when the area is entered.
-                skeletonThroneControllers.AddRange(throneRoomControllers[i].incompleteRoom.GetComponentsInChildren<SkeletonThroneController>(true));
+                skeletonThroneControllers.AddRange(throneRoomControllers[i].incompleteRoom.GetComponentsInChildren<SkeletonThroneController>(true)
+                    .Where(controller => !skeletonThroneControllers.Contains(controller)).ToArray());
             }
             foreach (SkeletonThroneController skeletonController in skeletonThroneControllers)
             {
