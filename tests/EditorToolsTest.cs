@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -135,6 +136,26 @@ public class EditorToolsTest
 			Assert.Equal(6, RewardData.dataSource.skeletons.Count);
 			Assert.Equal(2, RewardData.dataSource.GetLevelupGoldReward(1));
 			Assert.Contains("gid=245784918", server.requests[0]);
+		}
+	}
+
+	[Fact]
+	public void BalanceSheetSyncReadsDotDecimalsOnADeviceWithCommaDecimals()
+	{
+		Isolated.Run(typeof(EditorToolsTest), nameof(BalanceSheetSyncWithCommaDecimals));
+	}
+
+	static void BalanceSheetSyncWithCommaDecimals()
+	{
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+		try
+		{
+			BalanceSheetSync();
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
 		}
 	}
 

@@ -4,6 +4,7 @@ namespace Seltalio.data
 {
 	using System;
 	using System.Collections.Generic;
+	using System.Globalization;
 	using UnityEngine;
 	
 	/// <summary>
@@ -40,7 +41,7 @@ namespace Seltalio.data
 						float floatVal;
 						// Only text with a dot is tried as float. '%' is stripped without scaling,
 						// so "12.5%" gives 12.5f and "50%" gives int 50.
-						if ( text.Contains(".") && float.TryParse(text.Replace("%", string.Empty), out floatVal) )
+						if ( text.Contains(".") && float.TryParse(text.Replace("%", string.Empty), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out floatVal) )
 						{
 							rowCells[colIndex] = floatVal;
 						}
