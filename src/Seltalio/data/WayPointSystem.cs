@@ -203,14 +203,14 @@ namespace Seltalio.data
             // Link each instantiated controller with its waypoint data.
             if (_waypointsRoot != null)
             {
-                var waypointControllersLoaded = _waypointsRoot.GetComponentsInChildren<WayPointController>().ToList();
+                var waypointControllersLoaded = _waypointsRoot.GetComponentsInChildren<WayPointController>(true).ToList();
                 for (int i = 0; i < waypointControllersLoaded.Count; i++)
                 {
                     var waypointsController = waypointControllersLoaded[i];
 
                     // Pairs by index, which relies on this instance listing controllers in the
-                    // same order as the prefab scan above. This scan skips inactive children while
-                    // the prefab scan includes them, so an inactive controller shifts the pairing.
+                    // same order as the prefab scan above. Both scans include inactive children,
+                    // so an inactive controller keeps its place in the pairing.
                     waypointsController.waypoint = waypoints[i];
                     waypointsController.waypoint.wayPointController = waypointsController;
                 }
