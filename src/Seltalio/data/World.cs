@@ -230,7 +230,7 @@ namespace Seltalio.data
                             Zone.RegionId.InnerSanctumRoom1),
                          new SkeletonRoom(string.Empty, Color.blue,
                             Zone.RegionId.InnerSanctumRoom2),
-                         new SkeletonRoom(string.Empty, Color.blue,
+                         new SkeletonRoom(string.Empty, Color.green,
                         Zone.RegionId.InnerSanctumRoom3)
                     },
                     regionMap = new RegionMapData
