@@ -157,7 +157,7 @@ public class SetFakeCausticsData : MonoBehaviour
 			MeshRenderer component = combineRoot.GetChild(i).GetComponent<MeshRenderer>();
 			MeshFilter component2 = combineRoot.GetChild(i).GetComponent<MeshFilter>();
 			int lightmapIndex = component.lightmapIndex;
-			if (lightmapIndex < array.Length)
+			if (lightmapIndex >= 0 && lightmapIndex < array.Length)
 			{
 				if (array[lightmapIndex] == null)
 				{
