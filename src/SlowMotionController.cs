@@ -93,6 +93,7 @@ public class SlowMotionController : MonoBehaviour
                 _IsParryTellSlowMotionActive = false;
                 _Restoring = false;
                 Time.timeScale = 1;
+                iTween.Resume();
             }
         }
 
@@ -126,6 +127,7 @@ public class SlowMotionController : MonoBehaviour
 			_IsParryTellSlowMotionActive = false;
 			_Restoring = false;
             Time.timeScale = 1;
+            iTween.Resume();
 		}
 	}
 
