@@ -106,6 +106,10 @@ public class SoundManager : Singleton<SoundManager>
                 }
             }
 
+            if (tempRealSounds.Count == 0)
+            {
+                return null;
+            }
             int tempSoundListIndex = 0;
             // A SoundListIndex of -1 means pick at random each time. Any other value is a
             // round-robin cursor stored on the shared SoundData, so every caller advances the same
@@ -197,6 +201,10 @@ public class SoundManager : Singleton<SoundManager>
     public void ReInit()
     {
         _Initialised = false;
+        if (!Active && _SoundPlayer != null)
+        {
+            _SoundPlayer.SetVolumeModifier(1f);
+        }
         Active = true;
     }
 
