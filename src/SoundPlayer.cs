@@ -139,9 +139,8 @@ public class SoundPlayer : MonoBehaviour
 		if (firstEnter)
 		{
 			firstEnter											= false;
-			// The coroutine waits one frame here, not timeDelay seconds, as Unity treats a yielded
-			// float like null.
-			yield return timeDelay;
+			// The coroutine waits timeDelay seconds here.
+			yield return new WaitForSeconds(timeDelay);
 		}
 
 		Play(clip, volume, soundOrigin, aRandomPitch, aType, aRandomStartValue, aCategory, is3dSound, useSpecificTime);
