@@ -11,11 +11,16 @@ public class SpawnEffectOnEnable : MonoBehaviour
 		// A null or empty name spawns nothing.
 		if (effect != null && effect != string.Empty)
 		{
-			GameObject effectGameObject = Singleton<EffectManager>.GetInstance.PlayEffect(effect, transform.position, transform.rotation.eulerAngles, false);
+			GameObject effectGameObject = spawnedEffect = Singleton<EffectManager>.GetInstance.PlayEffect(effect, transform.position, transform.rotation.eulerAngles, false);
 
 			if (effectGameObject != null)
 				effectGameObject.transform.parent = transform;
 		}
+	}
+
+	private void OnDisable()
+	{
+		OnDissable();
 	}
 
 	private void OnDissable()
