@@ -186,7 +186,7 @@ public class Speaker3D : MonoBehaviour
             }
         }
 
-        if (PlayType == PlayTypeEnum.LOOP)
+        if (PlayType == PlayTypeEnum.LOOP || PlayType == PlayTypeEnum.LOOP_2D)
         {
             if (RandomDelay != 0)
             {
