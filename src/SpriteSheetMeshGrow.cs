@@ -35,8 +35,10 @@ public class SpriteSheetMeshGrow : MonoBehaviour {
 		framesPerSecond = uvAnimationTileX * uvAnimationTileY / LifeTime * Cycles;
 
 		// Curves are sampled with remaining-life ratio, so 1 is the start and 0 the end.
-		float scale = ScaleCurve.Evaluate(_lifeTime/LifeTime);
-		transform.localScale = _OriginalScale * scale;
+		if(_OriginalScale != Vector3.zero){
+			float scale = ScaleCurve.Evaluate(_lifeTime/LifeTime);
+			transform.localScale = _OriginalScale * scale;
+		}
 	}
 
 	// Update is called once per frame
