@@ -81,6 +81,12 @@ public class StatisticsDataPointsSheet : TsvSheet
 			flurry = BoolCell( subTable.NextCell() );
 			seltalioStats = BoolCell( subTable.NextCell() );
 			
+			// A row with an empty or unlisted type, such as a blank row, is skipped.
+			if ( GetTypeFromString(type) == null )
+			{
+				continue;
+			}
+			
 			// Keeps first-seen order without duplicates; each name becomes one nested class and
 			// one key constant.
 			if ( !eventNames.Contains(eventName) )

@@ -447,6 +447,8 @@ public class EditorToolsTest
 				rows.Add(group.Name + "\t" + property.Name + "\tKept by the game\t" + type + "\t1\t0\t1");
 			}
 		}
+		// A blank row between the statistics is passed over.
+		rows.Insert(2, "\t\t\t\t\t\t");
 		string folder = Path.Combine(Application.dataPath, "Scripts");
 		string generated = Path.Combine(folder, "Seltalio", "data", "StatisticsDataPoints");
 		Directory.CreateDirectory(generated);
