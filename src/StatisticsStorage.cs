@@ -113,7 +113,7 @@ public class StatisticsStorage
             _data.Add(eventName, new Dictionary<string, object>());
         Dictionary<string, object> eventData = _data[eventName];
         if (!eventData.ContainsKey(propertyName))
-            eventData.Add(propertyName, Activator.CreateInstance(typeof(T)));
+            eventData.Add(propertyName, typeof(T).IsValueType || typeof(T).GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(typeof(T)) : null);
 
         return (T)eventData[propertyName];        
     }
