@@ -511,9 +511,8 @@ public static class StatisticsUtility
 		
 		var battleData = cachedData.Where (pair => pair.Key.Equals ("Potions")).ToList();
 
-		// This counts the "Potions" entries in the aggregate data, not the points stored under
-		// them.
-		return battleData.Count;
+		// This counts the points stored under the "Potions" entries in the aggregate data.
+		return battleData.Sum(pair => pair.Value.Count());
 	}
 
 	public static string  ConvertDictionaryToString(Dictionary<string, object> eventData)

@@ -447,6 +447,11 @@ public class ProgressTest
 		Assert.Equal(Potion.PotionState.Full, potions[1].state);
 		Assert.Equal(Potion.PotionState.Locked, potions[2].state);
 		Assert.Equal(100 - hurryGold - unlockCost, Hero.inventory.hardCurrency);
+
+		// Both drinks count in the potions statistic.
+		UICamera.SimulateClick(PotionButton(popup, 1));
+		Assert.Equal(Potion.PotionState.Empty, potions[1].state);
+		Assert.Equal(2, StatisticsUtility.GetDataForNumberOfPotionsUsed());
 		Assert.Empty(errors);
 	}
 
