@@ -101,7 +101,10 @@ public class StatsGrabber : MonoBehaviour {
                 }
             }
             else
+            {
                 _isPlaying = false;
+                PlayerStatus.GetInstance().SetStatus(StatusEnum.Idle);
+            }
         }
     }
 
