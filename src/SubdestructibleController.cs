@@ -64,6 +64,7 @@ public class SubdestructibleController : MonoBehaviour {
     private LineRenderer _lr;
     private Coroutine _bounceCoroutine;
     private Vector3 normalScale = Vector3.one;
+    private Vector3 _restScale = Vector3.one;
     #endregion
 
     private Action<SubdestructibleController> bin;
@@ -91,6 +92,7 @@ public class SubdestructibleController : MonoBehaviour {
         // The authored scale becomes the rest size that bounces, breathing and Restore all work
         // from.
         normalScale = hideObject.transform.localScale;
+        _restScale = normalScale;
         StartCoroutine(AnimateBreath());
     }
 
@@ -151,8 +153,8 @@ public class SubdestructibleController : MonoBehaviour {
 	        destructed = false;
 	        _currentInteractionCount = 0;
 	        hideObject.SetActive(true);
-	        // Grows back to normalScale, which keeps any shrink from earlier bounces rather than
-	        // the authored size.
+	        // Grows back to the authored size captured in Start.
+	        normalScale = _restScale;
 	        StartCoroutine(AnimateShrink(true));
 			foreach(var collider in GetComponentsInChildren<Collider>()) {
 	        	collider.enabled = true;
@@ -184,7 +186,7 @@ public class SubdestructibleController : MonoBehaviour {
 		_lr.useWorldSpace = false;
 
 		// Add points
-		var from = transform.localPosition;
+		var from = Vector3.zero;
 		from.y += ATTACHMENT_Y_OFFSET;
 
 		// Points are in the attachment's local space, which Reset makes match this object's, so
