@@ -5,13 +5,18 @@ using UnityEngine.SceneManagement;
 
 public class SwordShadowFollow : MonoBehaviour
 {
-   private Scene _qualityScene = SceneManager.GetSceneByName("QualityTestScene");
+   private Scene _qualityScene;
 
 
    [UsedImplicitly]
    private void LateUpdate()
    {
       // Does nothing in QualityTestScene.
+      if (!_qualityScene.IsValid())
+      {
+         _qualityScene = SceneManager.GetSceneByName("QualityTestScene");
+      }
+
       if (SceneManager.GetActiveScene() == _qualityScene)
       {
          return;

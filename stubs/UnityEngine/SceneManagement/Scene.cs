@@ -34,6 +34,12 @@ namespace UnityEngine.SceneManagement
 			}
 		}
 
+		// A scene that is loaded (a default Scene is not).
+		public bool IsValid()
+		{
+			return Record != null;
+		}
+
 		public static bool operator ==(Scene lhs, Scene rhs)
 		{
 			return lhs.m_Handle == rhs.m_Handle;
