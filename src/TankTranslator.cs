@@ -23,7 +23,7 @@ public class TankTranslator : MonoBehaviour {
 		
 		if(_translation != Vector3.zero)
 		{
-			transform.Translate( _translation ) ;
+			transform.Translate( _translation, Space.World ) ;
 			
 			if(TrailTranslationEnabled)
 			{
