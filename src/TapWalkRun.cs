@@ -18,11 +18,14 @@ public class TapWalkRun : MonoBehaviour
 	private void Start () 
 	{
 		_TargetIndicator = GameObject.Find("TargetLight");
-		
-		Messenger<Vector2>.AddListener(Messenger.MessageType.TOUCH_RELEASED, TouchReleasedMessage);
-		Messenger.AddListener(Messenger.MessageType.PLAYER_STOP, StopMessage);
 
 		_TargetPosition = transform.position;	
+	}
+	
+	private void OnEnable()
+	{
+		Messenger<Vector2>.AddListener(Messenger.MessageType.TOUCH_RELEASED, TouchReleasedMessage);
+		Messenger.AddListener(Messenger.MessageType.PLAYER_STOP, StopMessage);
 	}
 	
 	private void OnDisable()
