@@ -81,16 +81,16 @@ public class TutorialCutsceneController : MonoBehaviour
                                 UIController.instance.PushTutorialMessage(StringDB.Translate(StringKeys.Tutorial.DefeatDemonTutorialTitle), StringDB.Translate(StringKeys.Tutorial.DefeatDemonTutorialSubtitle), false);
                                 
                                 Hero.UpdateProfile();
-                                GameController.gameStateManager.TryExplore(false);
                             }
+                            GameController.gameStateManager.TryExplore(false);
                         });
                     }
                     break;
 
                 case CutsceneId.XarielRunsIntoTheTower:
                     // The cutscene plays only when the profile is at DailyDemon or RunToTheTower.
-                    // Without an inner sanctum portal in the scene nothing plays, but TryCinematic
-                    // has already been entered.
+                    // Without an inner sanctum portal in the scene nothing plays and the game
+                    // returns to explore.
                     if (TutorialManager.currentTutorial != null && !Hero.playerProfile.isTutorialOver)
                     {
                         if (Hero.playerProfile.currentTutorialId == TutorialManager.TutorialId.DailyDemon ||
@@ -126,6 +126,10 @@ public class TutorialCutsceneController : MonoBehaviour
                                     GameController.gameStateManager.TryExplore(false);
                                 });
 
+                            }
+                            else
+                            {
+                                GameController.gameStateManager.TryExplore(false);
                             }
                         }
                     }
@@ -195,8 +199,8 @@ public class TutorialCutsceneController : MonoBehaviour
                                     TutorialManager.StageHeroCameraPos(TutorialManager.TutorialId.DailyDemon);
                                     
                                     Hero.UpdateProfile();
-                                    GameController.gameStateManager.TryExplore(false);
                                 }
+                                GameController.gameStateManager.TryExplore(false);
                             }, 
                             NpcDialogData.Category.Any, null, string.Empty, true, null,
                                 () =>
