@@ -601,7 +601,10 @@ public partial class UIController : MonoBehaviour
             }
 
             OnlineData.Update();
-            _osNotificationManager.StartUp();   // this will re-register notifications if accepted
+            if (_osNotificationManager != null)
+            {
+                _osNotificationManager.StartUp();   // this will re-register notifications if accepted
+            }
 		}
     }
     #endregion
@@ -639,7 +642,11 @@ public partial class UIController : MonoBehaviour
     /// <param name="gameEvent">The game event that has occurred.</param>
     private void OnGameEventFired(GameEvent gameEvent)
     {
-        _screenManager.GetTopScreen().OnEventFired(gameEvent);
+        UIScreen topScreen = _screenManager.GetTopScreenType() != null ? _screenManager.GetTopScreen() : null;
+        if (topScreen != null)
+        {
+            topScreen.OnEventFired(gameEvent);
+        }
     }
     #endregion
 
