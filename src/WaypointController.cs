@@ -1,5 +1,6 @@
 #region Unity
 
+using System.Linq;
 using DG.Tweening;
 using JetBrains.Annotations;
 using Seltalio.Common.Timer;
@@ -183,9 +184,9 @@ public class WayPointController : MonoBehaviour
             Seltalio.data.Hero.questManager.mainQuest.currentObjective != null)
         {
             // Only the objective's first event argument is checked; an objective with an empty
-            // questEventArgs list would throw here.
+            // questEventArgs list shows no cue.
             WaypointQuestEventArgs wpqea =
-                Seltalio.data.Hero.questManager.mainQuest.currentObjective.questEventArgs[0] as WaypointQuestEventArgs;
+                Seltalio.data.Hero.questManager.mainQuest.currentObjective.questEventArgs.FirstOrDefault() as WaypointQuestEventArgs;
             EnableVisualCue(wpqea != null && wpqea.wayPoint.Equals(waypoint));
         }
         else

@@ -32,7 +32,7 @@ namespace Seltalio.UI
 			{  
 				// Only the first event-args entry is checked. Any other type casts to null, and
 				// then no marker is added.
-				Seltalio.data.RelicQuestEventArgs relicQuestEventArgs = Seltalio.data.Hero.questManager.mainQuest.currentObjective.questEventArgs[0] as Seltalio.data.RelicQuestEventArgs;
+				Seltalio.data.RelicQuestEventArgs relicQuestEventArgs = System.Linq.Enumerable.FirstOrDefault(Seltalio.data.Hero.questManager.mainQuest.currentObjective.questEventArgs) as Seltalio.data.RelicQuestEventArgs;
                 if (relicQuestEventArgs != null
 					&& relicQuestEventArgs.relicQuestEventAction == Seltalio.data.RelicQuestEventArgs.RelicQuestEventAction.RelicEquipped)
 				{   

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Linq;
 using Seltalio.data;
 
 namespace Seltalio.UI {
@@ -15,7 +16,7 @@ public class ThroneOverlay : BaseMapOverlay {
 
         if (GameController.world.currentZone.zoneId == Zone.ZoneId.InnerSanctum && Hero.questManager.mainQuest != null) {
             // Only the first event is checked; other event types cast to null, leaving no marker.
-            RelicQuestEventArgs questEvent = Hero.questManager.mainQuest.currentObjective.questEventArgs [0] as RelicQuestEventArgs;
+            RelicQuestEventArgs questEvent = Hero.questManager.mainQuest.currentObjective.questEventArgs.FirstOrDefault () as RelicQuestEventArgs;
             if (questEvent != null && questEvent.relicQuestEventAction == RelicQuestEventArgs.RelicQuestEventAction.TARGET) {
                 Vector3 position = GuardianData.datasource.guardians.Find (guardian => guardian.id == Hero.inventory.relic.skeletonId).position;
                 // World x and z become the map coordinates; y is dropped.
