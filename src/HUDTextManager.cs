@@ -152,14 +152,7 @@ public class HUDTextManager : MonoBehaviour
 		CombatManager.onWrathShardBonusXpChanged -= ShardBonusXpChanged;
 		CombatManager.onWrathShardBonusDamageChanged -= ShardBonusDamageChanged;
 		CombatManager.onWrathStageChange -= WrathStageChanged;
-
-		CombatManager.onHitEnemy -= DamageReceived;
-		CombatManager.onHitPlayer -= HeroDamageReceived;
-		CombatManager.onPlayerHealed -= HeroHealingReceived;
-		CombatManager.onPlayerParry -= Parry;
-		CombatManager.onWrathStart -= Wrath;
-		CombatManager.onWrathChargedUp -= ShowWrathChargeUp;
-		CombatManager.onParryEvaluation -= EvaluateParry;
+		UnsubscribeCombatTexts();
 	}
 
 	void CombatInit()
@@ -222,6 +215,11 @@ public class HUDTextManager : MonoBehaviour
 
 		// Every handler added in CombatInit is removed here so a later combat does not add
 		// duplicates.
+		UnsubscribeCombatTexts();
+	}
+
+	void UnsubscribeCombatTexts()
+	{
 		CombatManager.onHitEnemy -= DamageReceived;
 		CombatManager.onHitPlayer -= HeroDamageReceived;
 		CombatManager.onPlayerHealed -= HeroHealingReceived;

@@ -93,19 +93,13 @@ namespace UnityEngine
 			return to * t + from * (1f - t);
 		}
 
-		// A critically damped spring towards target, as Vector3.SmoothDamp, on one value.
-		public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime)
-		{
-			Vector3 velocity = new Vector3(currentVelocity, 0f, 0f);
-			float output = Vector3.SmoothDamp(new Vector3(current, 0f, 0f), new Vector3(target, 0f, 0f), ref velocity, smoothTime).x;
-			currentVelocity = velocity.x;
-			return output;
-		}
-
-		// SmoothDamp for degrees, along the shortest way round.
+		// Vector3.SmoothDamp's spring on one angle in degrees, along the shortest way round.
 		public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
 		{
-			return SmoothDamp(current, current + DeltaAngle(current, target), ref currentVelocity, smoothTime);
+			Vector3 velocity = new Vector3(currentVelocity, 0f, 0f);
+			float output = Vector3.SmoothDamp(new Vector3(current, 0f, 0f), new Vector3(current + DeltaAngle(current, target), 0f, 0f), ref velocity, smoothTime).x;
+			currentVelocity = velocity.x;
+			return output;
 		}
 
 		// Shortest signed difference from current to target in degrees, -180..180.
