@@ -274,7 +274,7 @@ public class ZoneFlight : MonoBehaviour
 
                     // Wraps the index so the zone's paths loop for as long as the state machine
                     // keeps cycling.
-                    if (_pathIdx == _currentPath.paths.Length)
+                    if (_pathIdx >= _currentPath.paths.Length)
                         _pathIdx = 0;
 
                     GameObject csObj = new GameObject("ZoneFlightObject");
