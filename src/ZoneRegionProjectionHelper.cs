@@ -171,7 +171,7 @@ public class ZoneRegionProjectionHelper : MonoBehaviour
 
 		// we don't want to get the displaced bounds from a level using baked static geometry
 		// we use the naive approach in this case using the world space bounds
-		if (rendererList[0].isPartOfStaticBatch)
+		if (rendererList.Length > 0 && rendererList[0].isPartOfStaticBatch)
 			originalzoneRotation = Quaternion.Euler(0,0,0);
 
 		if(colliderBased)
@@ -182,7 +182,7 @@ public class ZoneRegionProjectionHelper : MonoBehaviour
 				// BoxCollider.bounds is a world-space axis-aligned box, so the zone is unrotated
 				// first to get extents in its own frame rather than the box enclosing the rotated
 				// collider.
-				if(!rendererList[0].isPartOfStaticBatch)
+				if(!(rendererList.Length > 0 && rendererList[0].isPartOfStaticBatch))
 					zone.transform.rotation = Quaternion.Euler(0,0,0);
 				result = zoneCollider.bounds ;
 				// Restores the rotation captured above, which is identity in the static-batched
@@ -198,7 +198,7 @@ public class ZoneRegionProjectionHelper : MonoBehaviour
 
 		// create a new system to calulcate our bounds
 		result = new Bounds(Vector3.zero, Vector3.zero);
-		if (rendererList[0].isPartOfStaticBatch)
+		if (rendererList.Length > 0 && rendererList[0].isPartOfStaticBatch)
 		{
 			result = rendererList[0].bounds;
 			for (int i = 1; i < rendererList.Length; ++i)

@@ -337,6 +337,17 @@ public class EditorToolsTest
 		Projector projector = helper.GetComponentInChildren<Projector>();
 		Assert.Equal(new Vector3(160, 50, 160), projector.transform.position);
 		Assert.Equal(160f, projector.orthographicSize);
+
+		// A zone measured by its box collider alone, without renderers.
+		var boxZone = new GameObject("BoxZone");
+		BoxCollider box = boxZone.AddComponent<BoxCollider>();
+		box.center = new Vector3(100, 0, 100);
+		box.size = new Vector3(200, 10, 200);
+		helper._zone = boxZone;
+		helper.colliderBased = true;
+		helper.CalculateZoneBounds();
+		Assert.Equal(new Vector3(100, 50, 100), projector.transform.position);
+		Assert.Equal(100f, projector.orthographicSize);
 	}
 
 	[Fact]
