@@ -316,6 +316,27 @@ public class DailyQuestTest
 			// After the win the demon leaves and the arena goes dark.
 			Assert.True(Story.TapThroughLoot(() => GameController.gameStateManager.currentState == GameState.Explore, 600));
 			Assert.True(EngineHost.RunUntil(() => !point.inUse && !flames.isPlaying && glow.color == dark, 600));
+
+			// The hero stays on the demon's spot as three more days come; so close, no demon
+			// appears. Once he steps back it comes, and the one retry still waiting replaces it
+			// once at most.
+			Explore.StandBeside(point.spawnPosition, 3f);
+			for (int day = 0; day < 3; day++)
+			{
+				server.now = server.now.AddDays(1);
+				Assert.True(server.Answer(daily.Sync));
+			}
+			Assert.Null(point.enemy);
+			Explore.StandBeside(point.spawnPosition, 40f);
+			Assert.True(EngineHost.RunUntil(() => point.enemy != null, 600));
+			var demons = new List<GameObject> { point.enemy.enemyGo };
+			for (int frame = 0; frame < 900; frame++)
+			{
+				EngineHost.Run(1);
+				if (point.enemy != null && !demons.Contains(point.enemy.enemyGo))
+					demons.Add(point.enemy.enemyGo);
+			}
+			Assert.True(demons.Count <= 2);
 		}
 		Assert.Empty(exceptions);
 	}

@@ -11,6 +11,9 @@ namespace ZoneSystem.Spawn
 	{
 		private bool _dailyStateChangeSuppressed;
 		private bool _inCombat;
+		private bool _spawning;
+		private bool _retryPending;
+		private bool _retryOwed;
 
 		public DailyEnemySpawnManager(string areaName, ZoneId zoneId) : base(areaName, zoneId, false)
 		{
@@ -123,10 +126,23 @@ namespace ZoneSystem.Spawn
 			// exists.
 			if (state == DailyQuestManager.State.Ready && !HaveDailyEnemy ())
 			{
-				Timer.ExecuteWithDelay (10f, () => {
-					ReceiveDailyQuestStateChange (Hero.questManager.dailyQuestState);
-				});
+				ScheduleDailyRetry ();
 			}
+		}
+
+		private void ScheduleDailyRetry()
+		{
+			if (!_spawning || _retryPending)
+				return;
+			_retryPending = true;
+			Timer.ExecuteWithDelay (10f, () => {
+				_retryPending = false;
+				if (!_spawning) {
+					_retryOwed = true;
+					return;
+				}
+				ReceiveDailyQuestStateChange (Hero.questManager.dailyQuestState);
+			});
 		}
 
 		public override void StartSpawning()
@@ -134,6 +150,12 @@ namespace ZoneSystem.Spawn
 			// Clears leftovers before subscribing; StopSpawning removes the same handlers to avoid
 			// duplicate subscriptions.
 			RemoveAllSpawns();
+			_spawning = true;
+			if (_retryOwed)
+			{
+				_retryOwed = false;
+				ScheduleDailyRetry();
+			}
 			CombatManager.onCombatStart += ReceiveCombatStart;
 			CombatManager.onWinCombat += ReceiveCombatEnd;
 			CombatManager.onLoseCombat += ReceiveCombatEnd;
@@ -145,6 +167,7 @@ namespace ZoneSystem.Spawn
 		public override void StopSpawning()
 		{
 			base.StopSpawning();
+			_spawning = false;
 			CombatManager.onCombatStart -= ReceiveCombatStart;
 			CombatManager.onWinCombat -= ReceiveCombatEnd;
 			CombatManager.onLoseCombat -= ReceiveCombatEnd;
