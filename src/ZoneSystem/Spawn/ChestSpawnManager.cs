@@ -147,7 +147,7 @@ namespace ZoneSystem.Spawn
 				{
 					spawnCount = _chestSpawnData.spawnPoints.Count;
 				}
-				else
+				else if (spawnInfo != null)
 				{
 					// Fills up to spawnMax minus live chests, at least spawnMin minus live, at
 					// most the point count. E.g. max 5, min 2, live 1, 10 points gives 4.
@@ -199,7 +199,7 @@ namespace ZoneSystem.Spawn
 		private void HandleDespawn(SpawnPoint spawnpoint)
 		{
 			// Refills only while spawning and when live chests drop below the zone minimum.
-			if (spawningState && totalSpawns < SpawnData.GetZoneInfo(_zoneId).chestsInfo.spawnMin)
+			if (spawningState && spawnInfo != null && totalSpawns < SpawnData.GetZoneInfo(_zoneId).chestsInfo.spawnMin)
 			{
 				CreateSpawn(true);
 			}

@@ -52,7 +52,7 @@ namespace ZoneSystem.Spawn {
 
                 // A timer is made only for zones with a positive interval, so spawnTimer can be
                 // null.
-                if(!isDungeon && spawnInfo.spawnInterval > 0) {
+                if(!isDungeon && spawnInfo != null && spawnInfo.spawnInterval > 0) {
                     // Create and setup timer
                     spawnTimer = new Timer(spawnInfo.spawnInterval, false);
                     spawnTimer.SetName(areaName + " DestructibleTimer");
@@ -120,7 +120,7 @@ namespace ZoneSystem.Spawn {
 
                 if(_isDungeon) {
                     spawnsToAdd = _destructibleSpawnData.spawnPoints.Count;
-                } else {
+                } else if(spawnInfo != null) {
                     // Top up toward spawnMax but never below spawnMin, capped by the point count.
                     // Example: max 8, min 3, 5 live, 20 points gives Clamp(3, -2, 20) = 3. If the
                     // lower bound exceeds the upper, Mathf.Clamp returns the lower one.
@@ -168,7 +168,7 @@ namespace ZoneSystem.Spawn {
         private void HandleDespawn(SpawnPoint spawnpoint) {
             // Keeps the zone at spawnMin after an object is removed; does nothing once spawning
             // has stopped.
-            if(spawningState && totalSpawns < spawnInfo.spawnMin) {
+            if(spawningState && spawnInfo != null && totalSpawns < spawnInfo.spawnMin) {
                 CreateSpawn(true);
             }
         }

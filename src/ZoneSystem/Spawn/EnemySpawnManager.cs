@@ -159,7 +159,7 @@ namespace ZoneSystem.Spawn
 					// Dungeons ignore the zone limits and try to fill every point.
 					maxSpawns = _enemySpawnData.spawnPoints.Count;
 				}
-				else
+				else if (spawnInfo != null)
 				{
 					// Clamp(value, min, max): with spawnMax 10, spawnMin 4, totalSpawns 3 and 20
 					// points, this gives Clamp(7, 1, 20) = 7. If the points cannot cover spawnMax,
@@ -239,7 +239,7 @@ namespace ZoneSystem.Spawn
 		{
 			// Only zone managers subscribe to this, in the constructor. A kill or despawn refills
 			// toward spawnMin while spawning is on.
-			if (spawningState && totalSpawns < spawnInfo.spawnMin) {
+			if (spawningState && spawnInfo != null && totalSpawns < spawnInfo.spawnMin) {
 				CreateSpawn (true);
 			}
 		}
