@@ -121,6 +121,7 @@ namespace ZoneSystem.Spawn
 		{
 			base.RemoveAllSpawns();
 
+			if (dungeonEntranceSpawnData != null)
 			foreach (DungeonEntrance entrance in dungeonEntranceSpawnData.dungeonEntrances)
 			{
 				CloseEntrance(entrance);
@@ -155,9 +156,12 @@ namespace ZoneSystem.Spawn
 
 			RandomizeByTribe(dungeonEntrances);
 
-			// This throws if the zone has no spawn info, unlike the constructor, which checks for
-			// null.
-			int spawnMax = SpawnData.GetZoneInfo(_zoneId).dungeonInfo.spawnMax;
+			// Nothing is opened if the zone has no spawn info, matching the constructor, which
+			// checks for null.
+			SpawnData.ZoneSpawnInfo zoneSpawnInfo = SpawnData.GetZoneInfo(_zoneId);
+			if (zoneSpawnInfo == null || zoneSpawnInfo.dungeonInfo == null)
+				return;
+			int spawnMax = zoneSpawnInfo.dungeonInfo.spawnMax;
 			
 			foreach (DungeonEntrance entrance in dungeonEntrances)
 			{
@@ -464,7 +468,8 @@ namespace ZoneSystem.Spawn
                                                         locationId.dungeonSize, 
                                                         enemy.tribe, 
                                                         out enemyQuestEventArgs.questEventLocation.spawnPointId,
-                                                        corruptionState);
+                                                        corruptionState,
+                                                        enemyQuestEventArgs);
                 
                 if (entrance != null)
 				{
@@ -482,17 +487,18 @@ namespace ZoneSystem.Spawn
 
 		/// <summary>
 		/// An open entrance of the exact size is reused with a new tribe. Otherwise a random one
-		/// that fits is chosen, and entranceId is empty when none fits.
+		/// that fits is chosen, and entranceId is empty when none fits. Entrances that another
+		/// quest holds are left to it.
 		/// </summary>
 		DungeonEntrance OpenEntrance(Zone.RegionId regionId, DungeonData.DungeonSize size, EnemyData.Tribe tribe, 
-                                    out string entranceId, int corruptionState)
+                                    out string entranceId, int corruptionState, QuestEventArgs owner)
 		{
 			List<DungeonEntrance> opened = GetOpenEntrancesByRegion(regionId);
 
 			// If we have an entrance of the same size, use it!
 			foreach (DungeonEntrance entrance in opened)
 			{
-				if (entrance.currentStructure.dungeonSize == size)
+				if (entrance.currentStructure.dungeonSize == size && !HeldByAnother(entrance, owner))
 				{
 					// Closing before reopening lets the tribe change and resets totalSpawns, so
 					// the reopen is counted once.
@@ -500,7 +506,7 @@ namespace ZoneSystem.Spawn
 						CloseEntrance(entrance);
 
 					entrance.ChooseTribe(tribe);
-					OpenEntrance(entrance, corruptionState);
+					OpenEntrance(entrance, corruptionState, size);
 
 					entranceId = entrance.dungeonEntranceId;
 
@@ -510,6 +516,7 @@ namespace ZoneSystem.Spawn
 
 
 			var entrances = GetEntrances(size, regionId);
+			entrances.RemoveAll(entrance => HeldByAnother(entrance, owner));
 
 			DungeonEntrance result = null;
 			if (entrances.Count > 0)
@@ -558,9 +565,10 @@ namespace ZoneSystem.Spawn
 				}
 				else
 				{
-					// Find returns null for an unknown id, and the loop below would then
-					// dereference null.
-					entrances.Add(spawnPoints.Find(entrance => entrance.dungeonEntranceId == entranceId));
+					// Find returns null for an unknown id, which is not added to the list.
+					DungeonEntrance found = spawnPoints.Find(entrance => entrance.dungeonEntranceId == entranceId);
+					if (found != null)
+						entrances.Add(found);
 				}
 
 				entrances.Shuffle();
@@ -573,7 +581,7 @@ namespace ZoneSystem.Spawn
 					// it gets it reopened if it was closed, and the method returns true.
 					if (_questEntrances.Values.Contains(entrance))
 					{
-						if (_questEntrances.ContainsKey(owner) && _questEntrances[owner] == entrance)
+						if (owner != null && _questEntrances.ContainsKey(owner) && _questEntrances[owner] == entrance)
 						{
 							if (!entrance.opened)
 								OpenEntrance(entrance, corruptionState, location.dungeonSize);
@@ -609,6 +617,11 @@ namespace ZoneSystem.Spawn
 			}
 
 			return false;
+		}
+
+		bool HeldByAnother(DungeonEntrance entrance, QuestEventArgs owner)
+		{
+			return _questEntrances.Any(pair => pair.Value == entrance && !pair.Key.Equals(owner));
 		}
 
 		private void CloseEntranceForObjective(QuestEventArgs owner)
