@@ -82,10 +82,18 @@ namespace ZoneSystem.Spawn
 		private void HandleDespawn(SpawnPoint spawnpoint)
 		{
 			// Refills only while spawning is on and the count is below the zone minimum.
-			if (spawningState && totalSpawns < SpawnData.GetZoneInfo(_zoneId).riftsInfo.spawnMin)
+			if (spawningState && spawnInfo != null && totalSpawns < SpawnData.GetZoneInfo(_zoneId).riftsInfo.spawnMin)
 			{
 				CreateSpawn(true);
 			}
+		}
+
+		private void DespawnWithoutRefill(RiftSpawnPoint point)
+		{
+			bool wasSpawning = spawningState;
+			spawningState = false;
+			point.Despawn();
+			spawningState = wasSpawning;
 		}
 
 		public override void CreateSpawn (bool singleSpawn)
@@ -102,6 +110,10 @@ namespace ZoneSystem.Spawn
 				if(_isDungeon)
 				{
 					maxSpawn = _riftSpawnData.spawnPoints.Count;
+				}
+				else if (spawnInfo == null)
+				{
+					maxSpawn = 0;
 				}
 				else
 				{
@@ -193,7 +205,7 @@ namespace ZoneSystem.Spawn
 		{
 			foreach (RiftSpawnPoint spawnPoint in spawnPoints)
 			{
-				spawnPoint.Despawn();
+				DespawnWithoutRefill(spawnPoint);
 				spawnPoint.riftSpawnManager = this;
 				spawnPoint.Spawn(riftConfig);
 			}
@@ -271,7 +283,7 @@ namespace ZoneSystem.Spawn
 						// placed.
 						area.ClearRangeForSpawn(point, null, new List<Type>() { typeof(EnemySpawnManager)  });
 					}
-					point.Despawn(); 
+					DespawnWithoutRefill(point);
 					point.riftSpawnManager = this;
 					point.Spawn(riftConfig);
 					riftQuestEventArgs.RegisterTargetSpawnPoint(point);
