@@ -94,51 +94,51 @@ public class SetFakeCausticsData : MonoBehaviour
 		{
 			foreach (MeshRenderer meshRenderer in this.root.GetComponentsInChildren<MeshRenderer>())
 			{
-				foreach (Material value in meshRenderer.sharedMaterials)
+				foreach (Material material in meshRenderer.sharedMaterials)
 				{
-					if (value == this.relevantMaterial)
+					if (material == this.relevantMaterial)
 					{
-						MeshFilter component = meshRenderer.gameObject.GetComponent<MeshFilter>();
-						if (!(component == null) && !(component.sharedMesh == null))
+						MeshFilter meshFilter = meshRenderer.gameObject.GetComponent<MeshFilter>();
+						if (!(meshFilter == null) && !(meshFilter.sharedMesh == null))
 						{
-							Mesh sharedMesh = component.sharedMesh;
+							Mesh sharedMesh = meshFilter.sharedMesh;
 							if (sharedMesh != null)
 							{
 								Vector3[] vertices = sharedMesh.vertices;
 								Vector3[] normals = sharedMesh.normals;
-								Vector4[] array = new Vector4[vertices.Length];
+								Vector4[] causticData = new Vector4[vertices.Length];
 								for (int k = 0; k < vertices.Length; k++)
 								{
-									Vector4 vector = default(Vector4);
+									Vector4 vertexData = default(Vector4);
 									// Position relative to root is used for the mask lookup; the
 									// plain world position is used for the projected coordinates.
-									Matrix4x4 matrix4x = this.root.worldToLocalMatrix * meshRenderer.transform.localToWorldMatrix;
-									Vector3 vector2 = matrix4x.MultiplyPoint3x4(vertices[k]);
+									Matrix4x4 meshToRoot = this.root.worldToLocalMatrix * meshRenderer.transform.localToWorldMatrix;
+									Vector3 rootLocalPosition = meshToRoot.MultiplyPoint3x4(vertices[k]);
 									Vector3 position = meshRenderer.transform.localToWorldMatrix.MultiplyPoint3x4(vertices[k]);
 									// Height above root plus yOffset, e.g. vertex y 3, root y 1,
 									// offset 0 gives 2.
-									float num = position.y - this.root.position.y + this.yOffset;
+									float height = position.y - this.root.position.y + this.yOffset;
 									// Maps root-local x and z into 0..1 mask UVs centred on root;
 									// with worldSize 50, x = 12.5 gives u = 0.75.
-									Vector2 vector3 = new Vector2(vector2.x / this.worldSize.x + 0.5f, vector2.z / this.worldSize.y + 0.5f);
-									Color pixelBilinear = this.mask.GetPixelBilinear(vector3.x, vector3.y);
+									Vector2 maskUv = new Vector2(rootLocalPosition.x / this.worldSize.x + 0.5f, rootLocalPosition.z / this.worldSize.y + 0.5f);
+									Color maskColor = this.mask.GetPixelBilinear(maskUv.x, maskUv.y);
 									// Shifts the sample point by half the height in x and against
 									// z, a fixed slant for the projected pattern.
-									vector.x = position.x + num * 0.5f;
-									vector.y = position.z - num * 0.5f;
+									vertexData.x = position.x + height * 0.5f;
+									vertexData.y = position.z - height * 0.5f;
 									// Strength fades linearly with height: with lightRange 15 and
 									// height 6 it is 0.6, zero at 15 and above, full below root;
 									// then scaled by the mask green channel.
-									vector.z = Mathf.Max(0f, (this.lightRange - Mathf.Max(0f, num)) / this.lightRange) * pixelBilinear.g;
+									vertexData.z = Mathf.Max(0f, (this.lightRange - Mathf.Max(0f, height)) / this.lightRange) * maskColor.g;
 									// Lighting term from the world normal against the reversed
 									// light direction; negative where the surface faces away.
-									vector.w = Vector3.Dot(-this.lightDirection, meshRenderer.transform.TransformDirection(normals[k]));
-									array[k] = vector;
+									vertexData.w = Vector3.Dot(-this.lightDirection, meshRenderer.transform.TransformDirection(normals[k]));
+									causticData[k] = vertexData;
 								}
-								this.dataMeshes.Add(new DataMesh(component, array, component.transform.parent));
+								this.dataMeshes.Add(new DataMesh(meshFilter, causticData, meshFilter.transform.parent));
 								// Baked objects are moved under this transform; the old parent is
 								// kept so the next bake can restore it.
-								component.transform.parent = base.transform;
+								meshFilter.transform.parent = base.transform;
 							}
 						}
 					}
@@ -150,70 +150,70 @@ public class SetFakeCausticsData : MonoBehaviour
 	private void CombineMeshesRaw(Transform combineRoot)
 	{
 		// One bucket per lightmap; renderers with a higher lightmap index are skipped.
-		CombineMeshData[] array = new CombineMeshData[LightmapSettings.lightmaps.Length];
+		CombineMeshData[] lightmapBuckets = new CombineMeshData[LightmapSettings.lightmaps.Length];
 		for (int i = 0; i < combineRoot.childCount; i++)
 		{
 			// Every child must have both a MeshRenderer and a MeshFilter.
-			MeshRenderer component = combineRoot.GetChild(i).GetComponent<MeshRenderer>();
-			MeshFilter component2 = combineRoot.GetChild(i).GetComponent<MeshFilter>();
-			int lightmapIndex = component.lightmapIndex;
-			if (lightmapIndex >= 0 && lightmapIndex < array.Length)
+			MeshRenderer meshRenderer = combineRoot.GetChild(i).GetComponent<MeshRenderer>();
+			MeshFilter meshFilter = combineRoot.GetChild(i).GetComponent<MeshFilter>();
+			int lightmapIndex = meshRenderer.lightmapIndex;
+			if (lightmapIndex >= 0 && lightmapIndex < lightmapBuckets.Length)
 			{
-				if (array[lightmapIndex] == null)
+				if (lightmapBuckets[lightmapIndex] == null)
 				{
-					GameObject gameObject = new GameObject("Raw Combined: " + lightmapIndex);
-					gameObject.transform.position = combineRoot.transform.position;
-					gameObject.transform.rotation = combineRoot.transform.rotation;
-					array[lightmapIndex] = new CombineMeshData(component2, component, gameObject.transform);
+					GameObject combinedObject = new GameObject("Raw Combined: " + lightmapIndex);
+					combinedObject.transform.position = combineRoot.transform.position;
+					combinedObject.transform.rotation = combineRoot.transform.rotation;
+					lightmapBuckets[lightmapIndex] = new CombineMeshData(meshFilter, meshRenderer, combinedObject.transform);
 				}
 				else
 				{
-					array[lightmapIndex].AddComponents(component2, component);
+					lightmapBuckets[lightmapIndex].AddComponents(meshFilter, meshRenderer);
 				}
 			}
 		}
-		for (int j = 0; j < array.Length; j++)
+		for (int j = 0; j < lightmapBuckets.Length; j++)
 		{
-			if (array[j] != null)
+			if (lightmapBuckets[j] != null)
 			{
-				CombineInstance[] array2 = new CombineInstance[array[j].meshFilters.Count];
-				for (int k = 0; k < array[j].meshFilters.Count; k++)
+				CombineInstance[] combineInstances = new CombineInstance[lightmapBuckets[j].meshFilters.Count];
+				for (int k = 0; k < lightmapBuckets[j].meshFilters.Count; k++)
 				{
-					array2[k].mesh = array[j].meshFilters[k].mesh;
-					Vector2[] array3 = array2[k].mesh.uv2;
-					bool flag = true;
+					combineInstances[k].mesh = lightmapBuckets[j].meshFilters[k].mesh;
+					Vector2[] uvs = combineInstances[k].mesh.uv2;
+					bool hasUv2 = true;
 					// Without a second UV set, the first set is rewritten with the lightmap scale
 					// and offset instead.
-					if (array3.Length == 0)
+					if (uvs.Length == 0)
 					{
-						array3 = array2[k].mesh.uv;
-						flag = false;
+						uvs = combineInstances[k].mesh.uv;
+						hasUv2 = false;
 					}
-					for (int l = 0; l < array3.Length; l++)
+					for (int l = 0; l < uvs.Length; l++)
 					{
 						// Bakes lightmapScaleOffset into the UVs so the combined mesh needs no
 						// per-renderer offset: u * scale.x + offset.z.
-						array3[l].x = array3[l].x * array[j].meshRenderers[k].lightmapScaleOffset.x + array[j].meshRenderers[k].lightmapScaleOffset.z;
-						array3[l].y = array3[l].y * array[j].meshRenderers[k].lightmapScaleOffset.y + array[j].meshRenderers[k].lightmapScaleOffset.w;
+						uvs[l].x = uvs[l].x * lightmapBuckets[j].meshRenderers[k].lightmapScaleOffset.x + lightmapBuckets[j].meshRenderers[k].lightmapScaleOffset.z;
+						uvs[l].y = uvs[l].y * lightmapBuckets[j].meshRenderers[k].lightmapScaleOffset.y + lightmapBuckets[j].meshRenderers[k].lightmapScaleOffset.w;
 					}
-					if (flag)
+					if (hasUv2)
 					{
-						array2[k].mesh.uv2 = array3;
+						combineInstances[k].mesh.uv2 = uvs;
 					}
 					else
 					{
-						array2[k].mesh.uv = array3;
+						combineInstances[k].mesh.uv = uvs;
 					}
-					array2[k].transform = array[j].combineRoot.worldToLocalMatrix * array[j].meshFilters[k].transform.localToWorldMatrix;
+					combineInstances[k].transform = lightmapBuckets[j].combineRoot.worldToLocalMatrix * lightmapBuckets[j].meshFilters[k].transform.localToWorldMatrix;
 					// Source objects are destroyed once their mesh is queued; the combined mesh
 					// replaces them.
-					UnityEngine.Object.Destroy(array[j].meshFilters[k].gameObject);
+					UnityEngine.Object.Destroy(lightmapBuckets[j].meshFilters[k].gameObject);
 				}
-				array[j].combinedMeshFilter.mesh = new Mesh();
-				array[j].combinedMeshFilter.mesh.CombineMeshes(array2);
-				array[j].combineRoot.parent = combineRoot;
+				lightmapBuckets[j].combinedMeshFilter.mesh = new Mesh();
+				lightmapBuckets[j].combinedMeshFilter.mesh.CombineMeshes(combineInstances);
+				lightmapBuckets[j].combineRoot.parent = combineRoot;
 			}
 		}
-		array = null;
+		lightmapBuckets = null;
 	}
 }
