@@ -207,19 +207,19 @@ public class ShadowCam : MonoBehaviour
 		}
 		if (this.sun == null)
 		{
-			GameObject gameObject = GameObject.Find("Sun");
-			if (gameObject != null)
+			GameObject sunObject = GameObject.Find("Sun");
+			if (sunObject != null)
 			{
-				this.sun = gameObject.transform;
+				this.sun = sunObject.transform;
 			}
 		}
 		if (this.sun == null)
 		{
-			GameObject gameObject2 = new GameObject("__Sun");
-			gameObject2.transform.position = Vector3.up * 40f;
-			gameObject2.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
-			gameObject2.AddComponent<SunVector>();
-			this.sun = gameObject2.transform;
+			GameObject newSun = new GameObject("__Sun");
+			newSun.transform.position = Vector3.up * 40f;
+			newSun.transform.rotation = Quaternion.Euler(90f, 0f, 0f);
+			newSun.AddComponent<SunVector>();
+			this.sun = newSun.transform;
 		}
 	}
 }
