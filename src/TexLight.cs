@@ -174,29 +174,29 @@ public class TexLight : SingletonMono<TexLight>
 	{
 		if (Application.isPlaying && GameCamera._instance != null)
 		{
-			Vector3 normalized = GameCamera.gameObject.transform.forward;
-			normalized.y = 0f;
-			normalized = Vector3.Normalize(normalized);
+			Vector3 flatForward = GameCamera.gameObject.transform.forward;
+			flatForward.y = 0f;
+			flatForward = Vector3.Normalize(flatForward);
 			// Targets a point ahead of the game camera by half the smaller light extent, ignoring
 			// pitch.
-			Vector3 vector = GameCamera.gameObject.transform.position + normalized * Mathf.Min(this._lightScale.x, this._lightScale.z) * 0.5f;
-			float num = Vector3.Distance(vector, base.transform.position);
+			Vector3 targetPosition = GameCamera.gameObject.transform.position + flatForward * Mathf.Min(this._lightScale.x, this._lightScale.z) * 0.5f;
+			float distance = Vector3.Distance(targetPosition, base.transform.position);
 			// Moves only when over 8 units off, snapping x and z to whole units, truncated toward
 			// zero, to limit re-renders.
-			if (num > 8f)
+			if (distance > 8f)
 			{
-				vector.x = (float)((int)vector.x);
-				vector.z = (float)((int)vector.z);
-				base.transform.position = vector;
+				targetPosition.x = (float)((int)targetPosition.x);
+				targetPosition.z = (float)((int)targetPosition.z);
+				base.transform.position = targetPosition;
 			}
 		}
 	}
 
 	public Matrix4x4 GetLightboxMatrix()
 	{
-		Matrix4x4 identity = Matrix4x4.identity;
+		Matrix4x4 matrix = Matrix4x4.identity;
 		// Rotation changes with Time.time, so the matrix is different every call.
-		identity.SetTRS(Vector3.zero, Quaternion.Euler(Time.time, Time.time * 0.2f, Time.time * 0.7f), Vector3.one * 100f);
-		return identity;
+		matrix.SetTRS(Vector3.zero, Quaternion.Euler(Time.time, Time.time * 0.2f, Time.time * 0.7f), Vector3.one * 100f);
+		return matrix;
 	}
 }
