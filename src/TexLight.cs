@@ -185,8 +185,8 @@ public class TexLight : SingletonMono<TexLight>
 			// zero, to limit re-renders.
 			if (distance > 8f)
 			{
-				targetPosition.x = (float)((int)targetPosition.x);
-				targetPosition.z = (float)((int)targetPosition.z);
+				targetPosition.x = (int)targetPosition.x;
+				targetPosition.z = (int)targetPosition.z;
 				base.transform.position = targetPosition;
 			}
 		}
