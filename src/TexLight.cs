@@ -50,7 +50,7 @@ public class TexLight : SingletonMono<TexLight>
 		base.GetComponent<Camera>().clearFlags = CameraClearFlags.SolidColor;
 		base.GetComponent<Camera>().backgroundColor = Color.black;
 		base.GetComponent<Camera>().cullingMask = HIDDEN_LAYER_BITMASK;
-		base.GetComponent<Camera>().depth = -5f;
+		base.GetComponent<Camera>().depth = DEPTH;
 		base.GetComponent<Camera>().farClipPlane = 100f;
 		base.GetComponent<Camera>().orthographic = true;
 		// Half the larger horizontal extent, so the square view covers the whole light box.
