@@ -279,7 +279,7 @@ public class SceneHeightmap : MonoBehaviour
 		heightTester.transform.localScale = Vector3.one;
 		
 		MeshRenderer renderer = heightTester.GetComponent<MeshRenderer>();
-		MeshFilter mf = heightTester.GetComponent<MeshFilter>();
+		MeshFilter meshFilter = heightTester.GetComponent<MeshFilter>();
 		
 		float toWidth = (float)texSize;
 		float toHeight = (float)texSize;
@@ -292,11 +292,11 @@ public class SceneHeightmap : MonoBehaviour
 		
 		// The grid is always 128x128 vertices whatever texSize is. That gives 16384 vertices,
 		// within 16-bit indices.
-		int num = 128;
-		Vector3 addX = transform.localScale / num;
+		int gridSize = 128;
+		Vector3 addX = transform.localScale / gridSize;
 		// Half a step offsets vertices to cell centres, e.g. scale x 100 gives a step of 0.78125
 		// and a first vertex 0.390625 past the minimum corner.
-		Vector3 add = transform.localScale / num / 2;
+		Vector3 add = transform.localScale / gridSize / 2;
 		add.y = 0;
 		addX.y = transform.localScale.y;
 		
@@ -306,29 +306,29 @@ public class SceneHeightmap : MonoBehaviour
 		activeVector.x -= transform.localScale.x / 2;
 		activeVector.z -= transform.localScale.z / 2;
 		
-		for( int i = 0; i < num; i++ )
+		for( int i = 0; i < gridSize; i++ )
 		{
-			for( int j = 0; j < num; j++ )
+			for( int j = 0; j < gridSize; j++ )
 			{
-				// i runs along x and j along z, so vertex (i,j) has index i*num + j.
+				// i runs along x and j along z, so vertex (i,j) has index i*gridSize + j.
 				vertices.Add( activeVector + add + new Vector3( addX.x * i, 0, addX.z * j ) );
 				// All UVs are zero, so the material has to work without texture coordinates.
 				uv.Add( new Vector2( 0, 0 ) );
 				
 				// Each quad between rows i-1 and i gets one triangle here at column j and one
 				// below at column j+1, giving 2*127*127 = 32258 triangles.
-				if ( i > 0 && j + 1 < num )
+				if ( i > 0 && j + 1 < gridSize )
 				{
-					triangles.Add( (i-1) * num + j ); 
-					triangles.Add( (i-1) * num + (j + 1) );
-					triangles.Add( i * num + j );
+					triangles.Add( (i-1) * gridSize + j ); 
+					triangles.Add( (i-1) * gridSize + (j + 1) );
+					triangles.Add( i * gridSize + j );
 				} 
 				
 				if ( i > 0 && j - 1 >= 0 )
 				{
-					triangles.Add( (i-1) * num + j ); 
-					triangles.Add( i * num + j );
-					triangles.Add( i * num + (j - 1) );
+					triangles.Add( (i-1) * gridSize + j ); 
+					triangles.Add( i * gridSize + j );
+					triangles.Add( i * gridSize + (j - 1) );
 				} 
 			}
 		}
@@ -345,7 +345,7 @@ public class SceneHeightmap : MonoBehaviour
 			DestroyImmediate( heightTester.GetComponent<MeshCollider>() );
 		
 		// Replaces the plane's built-in mesh with the generated grid.
-		mf.sharedMesh = mesh;
+		meshFilter.sharedMesh = mesh;
 		// Null if the asset is missing at this path.
 		renderer.sharedMaterial = Resources.Load( "Art/Effects/FBX/Materials/HeightTest" ) as Material;
 		heightTester.name = "HeightTester";
