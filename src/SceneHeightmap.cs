@@ -281,9 +281,6 @@ public class SceneHeightmap : MonoBehaviour
 		MeshRenderer renderer = heightTester.GetComponent<MeshRenderer>();
 		MeshFilter meshFilter = heightTester.GetComponent<MeshFilter>();
 		
-		float toWidth = (float)texSize;
-		float toHeight = (float)texSize;
-		
 		Mesh mesh = new Mesh();
 		mesh.name = "ScriptedMesh";
 		List<Vector3> vertices = new List<Vector3>();
