@@ -87,7 +87,7 @@ namespace DorteVan
 				return;
 			}
 			GameObject prefab = Resources.Load<GameObject>(PREFAB_PATH);
-			GameObject cameraObject = prefab != null ? (GameObject)Instantiate(prefab) : new GameObject("GameCamera");
+			GameObject cameraObject = prefab != null ? Instantiate(prefab) : new GameObject("GameCamera");
 			cameraObject.name = "GameCamera";
 			if (cameraObject.GetComponent<GameCamera>() == null)
 			{

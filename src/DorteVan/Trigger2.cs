@@ -536,7 +536,7 @@ namespace DorteVan {
 							if(triggerColliders.Count > 0)
 							{
 								for(int i = 0; i < triggerColliders.Count; ++i) {
-									if(lastCustomHit != null && ((Component)lastCustomHit).gameObject.Equals(triggerColliders[i]))
+									if(lastCustomHit != null && lastCustomHit.gameObject.Equals(triggerColliders[i]))
 									{
 										this.WorldPositionPresseded = lastCustomHitPoint;
 										passedTest = true;
