@@ -71,8 +71,7 @@ public class SoundDataList :  ScriptableObject
 
         if (soundData.ContainsKey(aType))
         {
-            SoundData tempToReturn = soundData[aType] as SoundData;
-            return tempToReturn;
+            return soundData[aType];
         }
 
         return null;
@@ -89,8 +88,7 @@ public class SoundDataList :  ScriptableObject
 
         if (animationEventSoundData.ContainsKey(aName))
         {
-            SoundData tempToReturn = animationEventSoundData[aName] as SoundData;
-            return tempToReturn;
+            return animationEventSoundData[aName];
         }
 
         return null;
