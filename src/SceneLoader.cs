@@ -471,7 +471,7 @@ public class SceneLoader : MonoBehaviour
 				// Heap size in bytes divided by one million, e.g. 52,000,000 bytes logs as 52.000
 				// MB.
 				uint bytes = UnityEngine.Profiler.usedHeapSize;
-				float result = (float)bytes / 1000000.0f;
+				float result = bytes / 1000000.0f;
 				Debug.Log("Memory usage (MB): " + result.ToString("0.000"));
 
 

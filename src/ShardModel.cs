@@ -59,7 +59,7 @@ public class ShardModel : MonoBehaviour
 	{
 		GameObject shardModelPrefab = Resources.Load<GameObject>(Resource.GetResourcePath("ShardModel", Resource.Type.Shard));
 
-		GameObject go = (GameObject)UnityEngine.Object.Instantiate(shardModelPrefab);
+		GameObject go = UnityEngine.Object.Instantiate(shardModelPrefab);
 		// Instantiate does not return null here, so a prefab that fails to load fails at the call
 		// above instead.
 		if (go == null)

@@ -57,7 +57,7 @@ public class ShardOreController : MonoBehaviour
 	{
 		GameObject shardModelPrefab = Resources.Load<GameObject>(Resource.GetResourcePath("ShardModel", Resource.Type.Shard));
 
-		GameObject g = (GameObject)UnityEngine.Object.Instantiate(shardModelPrefab);
+		GameObject g = UnityEngine.Object.Instantiate(shardModelPrefab);
 		if (g == null)
 		{
 			return;

@@ -31,7 +31,7 @@ public class SplitHandler : MonoBehaviour
             {
                 // Samples raycastCount points with t=i/count; with 10 rays t runs 0 to 0.9, so the
                 // release point is not cast.
-                Ray ray = camera.ScreenPointToRay(Vector3.Lerp(start, end, (float)i / (float)raycastCount));
+                Ray ray = camera.ScreenPointToRay(Vector3.Lerp(start, end, (float)i / raycastCount));
                 RaycastHit raycastHit;
                 
                 if (Physics.Raycast(ray, out raycastHit))

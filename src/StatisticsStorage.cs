@@ -194,7 +194,7 @@ public class StatisticsStorage
 
 
             StorageData d = JsonConvert.DeserializeObject<StorageData>(jsonData, settings);
-            _data = (Dictionary<string, Dictionary<string, object>>)d.currentEventData;
+            _data = d.currentEventData;
             _aggregateData = d.aggregateData;
         }
     }

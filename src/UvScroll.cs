@@ -10,7 +10,7 @@ public class UvScroll : MonoBehaviour
 	void Start ()
 	{
 		// Uses its own material copy, so other renderers sharing the original don't scroll.
-		mat = UnityEngine.Object.Instantiate(GetComponent<Renderer>().material) as Material;
+		mat = UnityEngine.Object.Instantiate(GetComponent<Renderer>().material);
 		GetComponent<Renderer>().material = mat;
 	}
 
