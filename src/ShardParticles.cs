@@ -160,7 +160,7 @@ public class ShardParticles : MonoBehaviour {
 					for(int l=0; l<shardEffects[i].prefabParticles.Count; l++)
 					{
 						// Instantiate
-						GameObject go = (GameObject)GameObject.Instantiate(shardEffects[i].prefabParticles[l]);	
+						GameObject go = GameObject.Instantiate(shardEffects[i].prefabParticles[l]);	
 				
 						// Check if its there
 						if(go != null)
@@ -204,7 +204,7 @@ public class ShardParticles : MonoBehaviour {
 					{
 						// Each call creates a new material copy so the colour can be set without
 						// changing the shared asset.
-						newAlphaMaterial = (Material)Instantiate(shardEffects[i].useMaterial);
+						newAlphaMaterial = Instantiate(shardEffects[i].useMaterial);
 						newAlphaMaterial.SetColor(shardEffects[i].colorName, shardEffects[i].entireHeroEffectColor);
 					}
 					GearHeatEffect.SetHeatEffectToMeshes(mainHero, shardEffects[i].entireHeroEffectColor, 0, 100, 100, newAlphaMaterial);

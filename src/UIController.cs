@@ -618,7 +618,7 @@ public partial class UIController : MonoBehaviour
 
     public void PlayPlaceholderCutscene(string titleOfCutscene, int seconds, Action onCutsceneFinish)
     {
-        GameObject placeHolderCutscene = Instantiate(placeHolderCutscenePrefab) as GameObject;
+        GameObject placeHolderCutscene = Instantiate(placeHolderCutscenePrefab);
 
         if (placeHolderCutscene != null)
         {
@@ -668,7 +668,7 @@ public partial class UIController : MonoBehaviour
             if (_instance == null)
             {
                 GameObject uiRoot = Resources.Load<GameObject>("ui/ui");
-                _instance = (Instantiate(uiRoot) as GameObject).GetComponent<UIController>();
+                _instance = Instantiate(uiRoot).GetComponent<UIController>();
                 _instance.gameObject.name = "_ui";
                 _instance.transform.SetAsFirstSibling();
             }
@@ -1324,7 +1324,7 @@ public partial class UIController : MonoBehaviour
 
     public Camera CreateRTCam(Camera sourceCam)
     {
-        GameObject go = Instantiate(sourceCam.gameObject) as GameObject;
+        GameObject go = Instantiate(sourceCam.gameObject);
 
         if (go == null)
         {

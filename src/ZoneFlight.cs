@@ -282,7 +282,7 @@ public class ZoneFlight : MonoBehaviour
                     _cutsceneObject.cutscene = _currentPath.GetCutscene(_pathIdx);
                     _cutsceneObject.sceneData = new Cinematics.SceneData();
 
-                    _cutsceneObject.sceneData.SetGameObject("GameCamera", (GameCamera.gameObject as GameObject));
+                    _cutsceneObject.sceneData.SetGameObject("GameCamera", GameCamera.gameObject);
 
                     // A cutscene with a stored anchor name plays relative to that scene object,
                     // and if the object is not found the anchor stays unset.
@@ -413,7 +413,7 @@ public class ZoneFlight : MonoBehaviour
             _cutsceneObject.cutscene  = _currentPath.GetCutscene(_pathIdx);
             _cutsceneObject.sceneData = new Cinematics.SceneData();
 
-            _cutsceneObject.sceneData.SetGameObject("GameCamera", (GameCamera.gameObject as GameObject));
+            _cutsceneObject.sceneData.SetGameObject("GameCamera", GameCamera.gameObject);
 
             if (_cutsceneObject.cutscene.lastUsedAnchorName != null && _cutsceneObject.cutscene.lastUsedAnchorName != string.Empty)
             {
