@@ -204,8 +204,7 @@ public class StatisticsStorage
     {
         if (_data.ContainsKey(eventName))
         {
-            string text = JsonConvert.SerializeObject(_data[eventName]);
-            return text;
+            return JsonConvert.SerializeObject(_data[eventName]);
         }
         return string.Empty;
     }
