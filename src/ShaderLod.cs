@@ -65,27 +65,27 @@ public class ShaderLod : MonoBehaviour
 
 	private void Start()
 	{
-		Renderer[] array;
+		Renderer[] renderers;
 		if (this.includeChildObjects)
 		{
-			array = base.gameObject.GetComponentsInChildren<Renderer>();
+			renderers = base.gameObject.GetComponentsInChildren<Renderer>();
 		}
 		else
 		{
 			// Without child objects only this object's renderer is used; it must have one.
-			array = new Renderer[]
+			renderers = new Renderer[]
 			{
 				base.GetComponent<Renderer>()
 			};
 		}
-		foreach (Renderer renderer in array)
+		foreach (Renderer renderer in renderers)
 		{
 			Material[] sharedMaterials = renderer.sharedMaterials;
 			if (sharedMaterials != null && sharedMaterials.Length > 0)
 			{
-				for (int num = 0; num < sharedMaterials.Length; num++)
+				for (int i = 0; i < sharedMaterials.Length; i++)
 				{
-					if (sharedMaterials[num] == null || sharedMaterials[num].shader == null)
+					if (sharedMaterials[i] == null || sharedMaterials[i].shader == null)
 					{
 					}
 				}

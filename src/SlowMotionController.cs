@@ -23,9 +23,9 @@ public class SlowMotionController : MonoBehaviour
         {
             if (instance == null)
             {
-                var obj = new GameObject();
-                instance = obj.AddComponent<SlowMotionController>();
-                obj.name = "singleton";
+                var singletonObject = new GameObject();
+                instance = singletonObject.AddComponent<SlowMotionController>();
+                singletonObject.name = "singleton";
             }
             return instance;
         }

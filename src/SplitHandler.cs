@@ -25,7 +25,7 @@ public class SplitHandler : MonoBehaviour
             end = Input2.mousePosition;
             Camera camera = Camera.main;
             float nearClipPlane = camera.nearClipPlane;
-            Vector3 vector3 = camera.ScreenToWorldPoint(new Vector3(end.x, end.y, nearClipPlane)) - camera.ScreenToWorldPoint(new Vector3(start.x, start.y, nearClipPlane));
+            Vector3 swipeDirection = camera.ScreenToWorldPoint(new Vector3(end.x, end.y, nearClipPlane)) - camera.ScreenToWorldPoint(new Vector3(start.x, start.y, nearClipPlane));
             
             for (int i = 0; i < raycastCount; i++)
             {
@@ -38,7 +38,7 @@ public class SplitHandler : MonoBehaviour
                 {
                     // Plane holds the swipe direction and the view ray, passing through the hit
                     // point.
-                    Plane plane = new Plane(Vector3.Normalize(Vector3.Cross(vector3, ray.direction)), raycastHit.point);
+                    Plane plane = new Plane(Vector3.Normalize(Vector3.Cross(swipeDirection, ray.direction)), raycastHit.point);
                     // Each hitting ray sends its own message, so one object may get Split several
                     // times per swipe.
                     raycastHit.collider.SendMessage("Split", new Plane[] { plane }, SendMessageOptions.DontRequireReceiver);

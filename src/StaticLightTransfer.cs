@@ -22,10 +22,10 @@ public class StaticLightTransfer : MonoBehaviour
 	public void SetActive(bool active)
 	{
 		// Toggles every instance in the scene, not just this one.
-		StaticLightTransfer[] array = GameObject.FindObjectsOfType<StaticLightTransfer>();
-		for (int i = 0; i < array.Length; i++)
+		StaticLightTransfer[] transfers = GameObject.FindObjectsOfType<StaticLightTransfer>();
+		for (int i = 0; i < transfers.Length; i++)
 		{
-			array[i].active = active;
+			transfers[i].active = active;
 		}
 	}
 

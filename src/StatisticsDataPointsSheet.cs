@@ -305,15 +305,15 @@ public class StatisticsDataPointsSheet : TsvSheet
 	/// </summary>
 	public static string CleanStringAndRemoveWhiteSpaces( string dirtyString )
 	{
-		var regex = new HashSet<char>(" ?&^$#@!()+-,:;<>’'-_*");
+		var charsToRemove = new HashSet<char>(" ?&^$#@!()+-,:;<>’'-_*");
 		var cleanedString = new StringBuilder(dirtyString.Length);
-		char b;
+		char character;
 		for ( int i = 0; i < dirtyString.Length; i++ )
 		{
-			b = dirtyString[i];
-			if ( !regex.Contains(b) )
+			character = dirtyString[i];
+			if ( !charsToRemove.Contains(character) )
 			{
-				cleanedString.Append(b);
+				cleanedString.Append(character);
 			}
 		}
 
