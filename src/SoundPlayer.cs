@@ -166,10 +166,10 @@ public class SoundPlayer : MonoBehaviour
 	{
 		if (clip != null)
 		{
-			GameObject gameObject								= new GameObject("Audio: " + clip.name);
-			gameObject.transform.position 						= position;
-			gameObject.transform.parent							= transform;
-			AudioSource source									= gameObject.AddComponent<AudioSource>();
+			GameObject audioObject								= new GameObject("Audio: " + clip.name);
+			audioObject.transform.position 						= position;
+			audioObject.transform.parent							= transform;
+			AudioSource source									= audioObject.AddComponent<AudioSource>();
 
 			if (randomPitch)
 			{
@@ -189,8 +189,8 @@ public class SoundPlayer : MonoBehaviour
 				source.spatialBlend 							= 1.0f;
 				source.minDistance								= 5.0f;
 				source.maxDistance								= 50.0f;
-				gameObject.transform.parent						= is3dSound.transform;
-				gameObject.transform.position					= is3dSound.transform.position;
+				audioObject.transform.parent						= is3dSound.transform;
+				audioObject.transform.position					= is3dSound.transform.position;
 			}
 
 			if ( aCategory == SoundCategory.CATEGORY_MUSIC || aCategory == SoundCategory.CATEGORY_UI )
@@ -215,7 +215,7 @@ public class SoundPlayer : MonoBehaviour
 			source.Play();
 			// One-shot sounds destroy themselves after the clip length; their entries are removed
 			// once the source reads as null.
-			Destroy(gameObject, clip.length);
+			Destroy(audioObject, clip.length);
 			
 			return source;
 		}
@@ -239,13 +239,13 @@ public class SoundPlayer : MonoBehaviour
 			return null;
 		}
 
-		GameObject gameObject									= new GameObject("Audio: " + loop.name);
-		if( gameObject.transform != null )
+		GameObject audioObject									= new GameObject("Audio: " + loop.name);
+		if( audioObject.transform != null )
 		{
-			gameObject.transform.parent = transform;
+			audioObject.transform.parent = transform;
 		}
 		float newVolume											= GetVolume(volume, aCategory);
-		AudioSource source										= gameObject.AddComponent<AudioSource>();
+		AudioSource source										= audioObject.AddComponent<AudioSource>();
 		if ( source != null )
 		{
 			SetSource ( ref source, loop, newVolume );
