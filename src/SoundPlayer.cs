@@ -269,8 +269,7 @@ public class SoundPlayer : MonoBehaviour
 
 	public AudioSource PlayVoiceOver(AudioClip voiceOver, float volume, SoundType aType, float aRandomStartValue, SoundCategory aCategory, GameObject is3dSound)
 	{
-		AudioSource source										= Play(voiceOver, transform, volume, aType, aRandomStartValue, aCategory, is3dSound);
-		return source;
+		return Play(voiceOver, transform, volume, aType, aRandomStartValue, aCategory, is3dSound);
 	}
 
 	public void StopSound(AudioSource toStop, bool calledFromUpdateAudio = false)
