@@ -133,16 +133,12 @@ public class SceneLoader : MonoBehaviour
 
 	public static bool AddToBuildSettingsIfUserWantsTo(SceneLoaderData data, bool showDialog = true)
 	{
-		bool result = false;
-
-		return result;
+		return false;
 	}
 
 	public static bool ReplaceBuildSettingsIfUserWantsTo(List<SceneData> replaceingFiles, List<SceneData> replacedFiles, bool showDialog = true) 
 	{
-		bool result = false;
-
-		return result;
+		return false;
 	}
 	#endregion
 

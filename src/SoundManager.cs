@@ -731,14 +731,12 @@ public class SoundManager : Singleton<SoundManager>
 
     public SoundData GetSoundData(string aSoundEventName)
     {
-        SoundData newSoundData = soundDataList.GetSoundData(aSoundEventName);
-        return newSoundData;
+        return soundDataList.GetSoundData(aSoundEventName);
     }
 
     public SoundData GetSoundData(SoundType aSoundType)
     {
-        SoundData newSoundData = soundDataList.GetSoundData(aSoundType);
-        return newSoundData;
+        return soundDataList.GetSoundData(aSoundType);
     }
 
     public void IsLoading(bool isLoading)

@@ -9,8 +9,7 @@ namespace DorteVan
 		public static MethodInfo[] GetMethods(Type type)
 		{
 			// Only public static methods are returned.
-			MethodInfo[] methods = type.GetMethods(BindingFlags.Public|BindingFlags.Static);
-			return methods;
+			return type.GetMethods(BindingFlags.Public|BindingFlags.Static);
 		}
 	}
 }

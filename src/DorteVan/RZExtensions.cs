@@ -193,9 +193,7 @@ namespace DorteVan
             if (dot * distanceToStartPoint > distanceFromLine) {
                 return aEndPoint;
             }
-            Vector3 result = aStartPoint + directionVectorToLineNorm * dot * distanceToStartPoint;
-
-            return result;
+            return aStartPoint + directionVectorToLineNorm * dot * distanceToStartPoint;
         }
 
         public static void UnloadUnusedAssetsOnLowEnd()
