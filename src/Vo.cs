@@ -195,38 +195,38 @@ public class ParryTrackingDatabase
 	public void Add(string aDemonType, string aDemonAttack, bool failedTiming, bool failedAngle)
 	{
 		// Linear search; if several entries share a type, the last one wins.
-		int num = -1;
+		int enemyIndex = -1;
 		for (int i = 0; i < this.EnemyList.Count; i++)
 		{
 			if (this.EnemyList[i].DemonType == aDemonType)
 			{
-				num = i;
+				enemyIndex = i;
 			}
 		}
-		if (num == -1)
+		if (enemyIndex == -1)
 		{
-			ParryTrackingDatabase.Enemy item = new ParryTrackingDatabase.Enemy();
-			item.DemonType = aDemonType;
-			this.EnemyList.Add(item);
-			num = this.EnemyList.Count - 1;
+			ParryTrackingDatabase.Enemy enemy = new ParryTrackingDatabase.Enemy();
+			enemy.DemonType = aDemonType;
+			this.EnemyList.Add(enemy);
+			enemyIndex = this.EnemyList.Count - 1;
 		}
-		if (!this.EnemyList[num].FaildList.ContainsKey(aDemonAttack))
+		if (!this.EnemyList[enemyIndex].FaildList.ContainsKey(aDemonAttack))
 		{
-			this.EnemyList[num].FaildList.Add(aDemonAttack, new ParryTrackingDatabase.Fails());
+			this.EnemyList[enemyIndex].FaildList.Add(aDemonAttack, new ParryTrackingDatabase.Fails());
 		}
 		// Timing and angle failures can both count on the same call; a success is counted only
 		// when neither failed.
 		if (failedTiming)
 		{
-			this.EnemyList[num].FaildList[aDemonAttack].FaildTiming++;
+			this.EnemyList[enemyIndex].FaildList[aDemonAttack].FaildTiming++;
 		}
 		if (failedAngle)
 		{
-			this.EnemyList[num].FaildList[aDemonAttack].FailedAngle++;
+			this.EnemyList[enemyIndex].FaildList[aDemonAttack].FailedAngle++;
 		}
 		if (!failedAngle && !failedTiming)
 		{
-			this.EnemyList[num].FaildList[aDemonAttack].SucecfullParrys++;
+			this.EnemyList[enemyIndex].FaildList[aDemonAttack].SucecfullParrys++;
 		}
 	}
 
