@@ -269,8 +269,7 @@ public partial class UIController : MonoBehaviour
         };
 
 #if DEBUG_LEVEL_1
-        bool b = false;
-        _debugButton.SetActive(b);
+        _debugButton.SetActive(false);
 #endif
     }
 
