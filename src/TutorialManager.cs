@@ -949,23 +949,23 @@ public static class TutorialManager
 		}
 	}
 	
-	private static void MainQuestOnQuestObjectiveComplete(QuestObjectiveAbs obj)
+	private static void MainQuestOnQuestObjectiveComplete(QuestObjectiveAbs objective)
 	{
 		// The relic steps hand out their loot from HandleRelicPlacement instead, with their own
 		// NPC callbacks, so they are skipped here to avoid granting it twice.
 		if (_currentTutorial.tutorialId != TutorialId.PlaceRelicPiece && 
 		    _currentTutorial.tutorialId != TutorialId.NpcRelicTalk)
 		{
-			HandleTutorialObjectiveLoot(obj);
+			HandleTutorialObjectiveLoot(objective);
 		}
 	}
 	
-	public static void HandleTutorialObjectiveLoot(QuestObjectiveAbs obj, Action onFinishLooting = null, Action majorLootPostFadeInAction = null, Action majorLootPreFadeOutAction = null)
+	public static void HandleTutorialObjectiveLoot(QuestObjectiveAbs objective, Action onFinishLooting = null, Action majorLootPostFadeInAction = null, Action majorLootPreFadeOutAction = null)
 	{
 		// Clearing the delegate drops every handler on this objective, including the one
 		// StartTutorial or an earlier call attached, so the finished objective stops feeding
 		// QuestEventArgConsumed.
-		obj.questEventArgConsumed = null;
+		objective.questEventArgConsumed = null;
 
 		objectiveCompleted.SafeInvoke();
 
@@ -986,7 +986,7 @@ public static class TutorialManager
 			}
 		}
 
-		List<Reward> rewardsList = obj.rewards;
+		List<Reward> rewardsList = objective.rewards;
 
 		foreach (Reward reward in rewardsList)
 		{
@@ -1002,7 +1002,7 @@ public static class TutorialManager
 				if (reward is RelicKeyReward)
 				{
 					r.titleOverride = Strings.UI.Celebration_Title_RelicKey;
-					r.descriptionOverride = obj.objectivePresentation.GetTitle();
+					r.descriptionOverride = objective.objectivePresentation.GetTitle();
 					r.showCheckMark = true;
 				
 					RelicKeyReward relicKeyReward = reward as RelicKeyReward;
@@ -1109,7 +1109,7 @@ public static class TutorialManager
 
 		// Queued loot is used only when there is something to show and the objective asks for it;
 		// an empty list still goes through LootItems so rewardsAction runs.
-		if (loots.Count > 0 && obj.queuedLoot == true)
+		if (loots.Count > 0 && objective.queuedLoot == true)
 		{
 			Hero.lootManager.QueueLoot(loots, rewardsAction, majorLootPostFadeInAction, majorLootPreFadeOutAction);
 		}
