@@ -24,24 +24,24 @@ namespace DorteVan
             }
         }
 
-        public void SetState(bool b)
+        public void SetState(bool isActive)
         {
             // The symbols are toggled only when the state actually changes, so repeated calls with
             // the same value do nothing.
-            if(_isActive != b)
+            if(_isActive != isActive)
             {
                 if (inactiveSymbol != null)
                 {
-                    inactiveSymbol.SetActive(!b);
+                    inactiveSymbol.SetActive(!isActive);
                 }
 
                 if (activeSymbol != null)
                 {
-                    activeSymbol.SetActive(b);
+                    activeSymbol.SetActive(isActive);
                 }
             }
 			
-            _isActive = b;
+            _isActive = isActive;
         }
     }
 }

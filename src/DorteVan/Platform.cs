@@ -25,11 +25,11 @@ namespace DorteVan
 			// The hero counts as on the platform within twice the platform scale on X and Z.
 			if(dist.x < transform.localScale.x * 2.0f && dist.y < transform.localScale.z * 2.0f)
 			{
-				Vector3 p = transform.position - _prevPos;
+				Vector3 movement = transform.position - _prevPos;
 				// The hero is carried only while the platform rises; a downward or flat move gives
 				// a factor of zero.
-				float f = Mathf.Clamp01(p.y);
-				go.transform.position += p * 2.5f * f;
+				float riseFactor = Mathf.Clamp01(movement.y);
+				go.transform.position += movement * 2.5f * riseFactor;
 			}
 			_prevPos = transform.position;
 		}
