@@ -18,13 +18,13 @@ public class SetShaderMatrix : MonoBehaviour
 	/// </summary>
 	private void InstantiateRelevantMaterials()
 	{
-		MeshRenderer[] componentsInChildren = this.localSpace.GetComponentsInChildren<MeshRenderer>();
+		MeshRenderer[] meshRenderers = this.localSpace.GetComponentsInChildren<MeshRenderer>();
 		Material sharedMaterial = base.GetComponent<Renderer>().sharedMaterial;
 		// Reading .material creates the instance for this renderer.
 		Material material = base.GetComponent<Renderer>().material;
-		for (int i = 0; i < componentsInChildren.Length; i++)
+		for (int i = 0; i < meshRenderers.Length; i++)
 		{
-			Material[] sharedMaterials = componentsInChildren[i].sharedMaterials;
+			Material[] sharedMaterials = meshRenderers[i].sharedMaterials;
 			if (sharedMaterials != null)
 			{
 				for (int j = 0; j < sharedMaterials.Length; j++)
@@ -35,7 +35,7 @@ public class SetShaderMatrix : MonoBehaviour
 					}
 				}
 				// sharedMaterials returns a copy, so the edited array must be assigned back.
-				componentsInChildren[i].sharedMaterials = sharedMaterials;
+				meshRenderers[i].sharedMaterials = sharedMaterials;
 			}
 		}
 	}
