@@ -22,17 +22,17 @@ public class SkeletonRelicChecklist : MonoBehaviour
     /// </summary>
     void Update()
     {
-        bool temp = true;
+        bool everyCompleted = true;
         // An empty array counts as all completed.
         for (int i = 0; i < skeletons.Length; i++)
         {
             // Reads the isCompleted property, which may itself fire each skeleton's own trigger.
-            temp = temp & skeletons[i].isCompleted;
+            everyCompleted = everyCompleted & skeletons[i].isCompleted;
         }
 
-        if (temp != allCompleted)
+        if (everyCompleted != allCompleted)
         {
-            allCompleted = temp;
+            allCompleted = everyCompleted;
             OnCompleteTrigger();
         }
 

@@ -136,11 +136,11 @@ public class StatsGrabber : MonoBehaviour {
 
             // Elements are copied into the working list because playback removes them, which would
             // otherwise empty the stored asset path.
-            List<StatsGrabberData.PosRotData> _p = _StatsGrabberData.GetPath(Seltalio.data.GameController.world.currentZone.zoneId);
+            List<StatsGrabberData.PosRotData> storedPath = _StatsGrabberData.GetPath(Seltalio.data.GameController.world.currentZone.zoneId);
 
             _currentPath.Clear();
-            for (int i = 0; i < _p.Count; i++)
-                _currentPath.Add(_p[i]);
+            for (int i = 0; i < storedPath.Count; i++)
+                _currentPath.Add(storedPath[i]);
         }
         GUILayout.EndHorizontal();
 
