@@ -121,15 +121,15 @@ public class ParryTracking : Singleton<ParryTracking>
 
 	private void PostScore(string demonName, string animationName, int TimingFails, int AngleFails, int totalParrys)
 	{
-		string str = "http://www.parrystats.example/fantasy/addparry.php?";
+		string url = "http://www.parrystats.example/fantasy/addparry.php?";
 		// Values are appended without URL encoding, so names containing '&', '=' or spaces change
 		// the query.
-		str = str + "DemonName=" + demonName;
-		str = str + "&Animation=" + animationName;
-		str = str + "&TimingFails=" + TimingFails;
-		str = str + "&AngleFails=" + AngleFails;
-		str = str + "&SucecfullParrys=" + totalParrys;
-		WWW www = new WWW(str);
+		url = url + "DemonName=" + demonName;
+		url = url + "&Animation=" + animationName;
+		url = url + "&TimingFails=" + TimingFails;
+		url = url + "&AngleFails=" + AngleFails;
+		url = url + "&SucecfullParrys=" + totalParrys;
+		WWW www = new WWW(url);
 		// The coroutine is not started through StartCoroutine, so the request is created but
 		// WaitForRequest never runs its body.
 		this.WaitForRequest(www);
@@ -156,9 +156,9 @@ public class ParryTracking : Singleton<ParryTracking>
 		{
 			for (Dictionary<string, ParryTrackingDatabase.Fails>.Enumerator enumerator = this.parryTrackingData.EnemyList[i].FaildList.GetEnumerator(); enumerator.MoveNext();)
 			{
-				KeyValuePair<string, ParryTrackingDatabase.Fails> current = enumerator.Current;
+				KeyValuePair<string, ParryTrackingDatabase.Fails> attackFails = enumerator.Current;
 				// Sends one request per enemy type and attack pair.
-				this.PostScore(this.parryTrackingData.EnemyList[i].DemonType, current.Key, current.Value.FaildTiming, current.Value.FailedAngle, current.Value.SucecfullParrys);
+				this.PostScore(this.parryTrackingData.EnemyList[i].DemonType, attackFails.Key, attackFails.Value.FaildTiming, attackFails.Value.FailedAngle, attackFails.Value.SucecfullParrys);
 			}
 		}
 	}
