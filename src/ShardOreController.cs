@@ -57,21 +57,21 @@ public class ShardOreController : MonoBehaviour
 	{
 		GameObject shardModelPrefab = Resources.Load<GameObject>(Resource.GetResourcePath("ShardModel", Resource.Type.Shard));
 
-		GameObject g = UnityEngine.Object.Instantiate(shardModelPrefab);
-		if (g == null)
+		GameObject shardObject = UnityEngine.Object.Instantiate(shardModelPrefab);
+		if (shardObject == null)
 		{
 			return;
 		}
 
-		g.transform.parent = _shardAnchor;
-		g.transform.Reset();
+		shardObject.transform.parent = _shardAnchor;
+		shardObject.transform.Reset();
 
-		Vector3 pos = g.transform.localPosition;
+		Vector3 pos = shardObject.transform.localPosition;
 		// The shard starts offset at -0.2 and slides to 0 when revealed.
 		pos.x = -0.2f;
-		g.transform.localPosition = pos;
+		shardObject.transform.localPosition = pos;
 
-		_shardModel = g.GetComponent<ShardModel>();
+		_shardModel = shardObject.GetComponent<ShardModel>();
 
 		_shardModel.SetupModel(shard, Vector3.one);
 

@@ -143,10 +143,10 @@ public class VolumeFog : SingletonMono<VolumeFog>
 
 				Shader.SetGlobalVector("_VolFog_Scale", scale);
 				
-				Color cs = color;
+				Color fogColor = color;
 				// Alpha is the length of rgb; white gives about 1.73.
-				cs.a = new Vector3(color.r, color.g, color.b).magnitude;
-				Shader.SetGlobalColor("_VolFog_Color", cs);
+				fogColor.a = new Vector3(color.r, color.g, color.b).magnitude;
+				Shader.SetGlobalColor("_VolFog_Color", fogColor);
 
                 // With the default falloff of 6 this is 80 / 6, about 13.3.
                 Shader.SetGlobalFloat("_VolFog_NearDist", FOG_FARCLIP / nearFalloff);
