@@ -339,9 +339,9 @@ public class StressTester : MonoBehaviour
             sceneKillsLeft = 0;
         }
 
-        bool test = corrupted ? (sceneCorruptedKillsLeft > 0) : (sceneKillsLeft > 0) ;
+        bool hasKillsLeft = corrupted ? (sceneCorruptedKillsLeft > 0) : (sceneKillsLeft > 0) ;
 
-        if(test)
+        if(hasKillsLeft)
         {
             if(corrupted)
                 sceneCorruptedKillsLeft--;
