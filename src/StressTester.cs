@@ -349,15 +349,15 @@ public class StressTester : MonoBehaviour
                 sceneKillsLeft--;
 
             // Inside a dungeon, its own spawn manager replaces the zone's.
-            ZoneSystem.Spawn.EnemySpawnManager spawnObj =Seltalio.data.GameController.world.currentZone.enemySpawnManager;
+            ZoneSystem.Spawn.EnemySpawnManager spawnManager =Seltalio.data.GameController.world.currentZone.enemySpawnManager;
 
             if (Seltalio.data.GameController.world.currentZone.currentDungeon != null)
             {
-                spawnObj =Seltalio.data.GameController.world.currentZone.currentDungeon.enemySpawnManager;
+                spawnManager =Seltalio.data.GameController.world.currentZone.currentDungeon.enemySpawnManager;
             }
             // These features are unlocked only when nothing has spawned yet, and each unlock is
             // skipped if it is already active.
-            if (spawnObj.totalSpawns == 0)
+            if (spawnManager.totalSpawns == 0)
             {
                 if (!FeatureUnlockSystem.IsGameFeatureUnlocked("28c639cd-399f-42f5-8946-23a14337076e"))
                     FeatureUnlockSystem.UnlockFeature("28c639cd-399f-42f5-8946-23a14337076e", true);
@@ -366,9 +366,9 @@ public class StressTester : MonoBehaviour
                 if (!FeatureUnlockSystem.IsGameFeatureUnlocked("2bd8f113-0c7e-4378-82ec-98e949db626b"))
                     FeatureUnlockSystem.UnlockFeature("2bd8f113-0c7e-4378-82ec-98e949db626b", true);
             }
-            for (int i = 0; i < spawnObj.totalSpawns; i++)
+            for (int i = 0; i < spawnManager.totalSpawns; i++)
             {
-                ZoneSystem.Spawn.EnemySpawnPoint spawnPoint = spawnObj.GetSpawnPoints()[i];
+                ZoneSystem.Spawn.EnemySpawnPoint spawnPoint = spawnManager.GetSpawnPoints()[i];
                 Seltalio.data.Enemy enemy = spawnPoint.enemy;
                 if (enemy == null || enemy.enemyGo == null)
                 {
