@@ -170,12 +170,12 @@ public class SceneHeightmap : MonoBehaviour
 
 
 	//---------------------------------------------------------------------
-	private void CreateGameObjects( ref float lowest, ref float highest, string position, ref GameObject root )
+	private void CreateGameObjects( ref float lowest, ref float highest, string resourcePath, ref GameObject root )
 	{
-		// position is a Resources path, and the type of the loaded asset picks the spawn list. A
+		// resourcePath is a Resources path, and the type of the loaded asset picks the spawn list. A
 		// missing or unknown asset creates nothing. lowest and highest only widen, so callers must
 		// seed them with extreme values, and root must be set when any points exist.
-		Object spawnObj = Resources.Load( position );
+		Object spawnObj = Resources.Load( resourcePath );
 		if ( spawnObj != null )
 		{
 			// Create Scoring spawnpoints.
@@ -199,14 +199,14 @@ public class SceneHeightmap : MonoBehaviour
 			else if ( spawnObj is ChestSpawnData )
 			{
 				// Loads the same path a second time and casts it to the type already tested.
-				ChestSpawnData postData = (ChestSpawnData)Resources.Load( position );
-				if ( postData != null )
+				ChestSpawnData spawnData = (ChestSpawnData)Resources.Load( resourcePath );
+				if ( spawnData != null )
 				{
-					for ( int i = 0; i < postData.spawnPoints.Count; i++ )
+					for ( int i = 0; i < spawnData.spawnPoints.Count; i++ )
 					{
 						GameObject marker = GameObject.CreatePrimitive( PrimitiveType.Sphere );
 						marker.name = i.ToString();
-						marker.transform.position = postData.spawnPoints[i].spawnPosition;
+						marker.transform.position = spawnData.spawnPoints[i].spawnPosition;
 						marker.transform.parent = root.transform;
 						
 						if ( marker.transform.position.y < lowest )
@@ -218,14 +218,14 @@ public class SceneHeightmap : MonoBehaviour
 			}
 			else if ( spawnObj is DestructibleSpawnData )
 			{
-				DestructibleSpawnData postData = (DestructibleSpawnData)Resources.Load( position );
-				if ( postData != null )
+				DestructibleSpawnData spawnData = (DestructibleSpawnData)Resources.Load( resourcePath );
+				if ( spawnData != null )
 				{
-					for ( int i = 0; i < postData.spawnPoints.Count; i++ )
+					for ( int i = 0; i < spawnData.spawnPoints.Count; i++ )
 					{
 						GameObject marker = GameObject.CreatePrimitive( PrimitiveType.Sphere );
 						marker.name = i.ToString();
-						marker.transform.position = postData.spawnPoints[i].spawnPosition;
+						marker.transform.position = spawnData.spawnPoints[i].spawnPosition;
 						marker.transform.parent = root.transform;
 						
 						if ( marker.transform.position.y < lowest )
@@ -237,14 +237,14 @@ public class SceneHeightmap : MonoBehaviour
 			}
 			else if ( spawnObj is EnemySpawnData )
 			{
-				EnemySpawnData postData = (EnemySpawnData)Resources.Load( position );
-				if ( postData != null )
+				EnemySpawnData spawnData = (EnemySpawnData)Resources.Load( resourcePath );
+				if ( spawnData != null )
 				{
-					for ( int i = 0; i < postData.spawnPoints.Count; i++ )
+					for ( int i = 0; i < spawnData.spawnPoints.Count; i++ )
 					{
 						GameObject marker = GameObject.CreatePrimitive( PrimitiveType.Sphere );
 						marker.name = i.ToString();
-						marker.transform.position = postData.spawnPoints[i].spawnPosition;
+						marker.transform.position = spawnData.spawnPoints[i].spawnPosition;
 						marker.transform.parent = root.transform;
 						
 						if ( marker.transform.position.y < lowest )
