@@ -626,19 +626,19 @@ namespace Seltalio.data
 			case ZoneId.Mountain1 :
 				// Channels are 0-255 values divided by 255 into Unity's 0-1 range, e.g. 70/255 ≈
 				// 0.275.
-				return new Color(((float)70 / (float)255), ((float)120 / (float)255), ((float)190 / (float)255));
+				return new Color((70f / 255f), (120f / 255f), (190f / 255f));
 			
 			case ZoneId.Swamp1 :
-				return new Color(((float)100 / (float)255), ((float)110 / (float)255), ((float)35 / (float)255));
+				return new Color((100f / 255f), (110f / 255f), (35f / 255f));
 			
 			case ZoneId.Forest1 :
-				return new Color(((float)124 / (float)255), ((float)172 / (float)255), ((float)28 / (float)255));
+				return new Color((124f / 255f), (172f / 255f), (28f / 255f));
 			
 			case ZoneId.InnerSanctum :
-				return new Color(((float)80 / (float)255), ((float)62 / (float)255), ((float)146 / (float)255));
+				return new Color((80f / 255f), (62f / 255f), (146f / 255f));
 			
 			case ZoneId.OuterSanctum :
-				return new Color(((float)204 / (float)255), ((float)68 / (float)255), ((float)0 / (float)255));
+				return new Color((204f / 255f), (68f / 255f), (0f / 255f));
 			
 			default :
 				return Color.white;
