@@ -369,7 +369,7 @@ public class QuestManager {
         var lootItems = new List<Loot> ();
 
         foreach (var reward in questObjectiveAbs.rewards) {
-            var abstractReward = reward as Reward;
+            var abstractReward = reward;
             // Relic keys are relabelled for the celebration, using the objective's title as
             // description and the reward's name as content.
             if (reward is RelicKeyReward) {

@@ -118,7 +118,7 @@ namespace Seltalio.data {
                 // Positions outside the map bounds count as no region.
                 var c = _regionMap.GetPixel(Mathf.RoundToInt(mapPos.x), Mathf.RoundToInt(mapPos.y));
                 for (int i = 0; i < GameController.world.currentZone.regions.Count; i++) {
-                    Region region = (Region)GameController.world.currentZone.regions[i];
+                    Region region = GameController.world.currentZone.regions[i];
 
                     if (region.mapColor == c) {
                         if (currentRegion != region) {

@@ -240,7 +240,7 @@ namespace Seltalio.Common.Facebook.Internal
 			if (publishLogInRequest != null)
 			{
 				withPublishPermissions = true;
-				defaultAudience = (int)publishLogInRequest.defaultAudience;
+				defaultAudience = publishLogInRequest.defaultAudience;
 			}
 
 			// Permissions are sent as one comma-separated string, for example
