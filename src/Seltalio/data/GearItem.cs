@@ -175,12 +175,8 @@ namespace Seltalio.data
 			bool newCapReached = false;
 			bool newUpgradeAvailable = false;
 
-			int newHeroLevel = 0;
-			int newGearLevel = 0;
-
-			foreach(int caps in LevelCapData.dataSource.player.caps) {
-				if(Hero.level == caps) {
-					newHeroLevel = Hero.level;
+			foreach(int cap in LevelCapData.dataSource.player.caps) {
+				if(Hero.level == cap) {
 					newCapReached = CAP_UNLOCKED;
 					break;
 				}
@@ -188,9 +184,8 @@ namespace Seltalio.data
 
 			// This compares the current gear level to the caps and does not check whether the cap
 			// is still in force.
-			foreach(int caps in _gearCap.caps) {
-				if(level == caps) {
-					newGearLevel = level;
+			foreach(int cap in _gearCap.caps) {
+				if(level == cap) {
 					newUpgradeAvailable = NEW_UPGRADE_AVAILABLE;
 					break;
 				}
