@@ -102,28 +102,28 @@ namespace Seltalio.data
 
 		protected override int CompareToValues(InGameEntity other)
 		{
-			int num = base.CompareToValues(other);
-			if (num == 0 && other is Destructible)
+			int result = base.CompareToValues(other);
+			if (result == 0 && other is Destructible)
 			{
 				Destructible destructible = (Destructible)other;
 				// Any on either side matches every type, so a quest target of Any counts every
 				// smashed prop of any kind.
-				bool flag = this.type == destructible.type || this.type == Destructible.DestructibleType.Any || destructible.type == Destructible.DestructibleType.Any;
+				bool typeMatches = this.type == destructible.type || this.type == Destructible.DestructibleType.Any || destructible.type == Destructible.DestructibleType.Any;
 				// The unique identifier follows the same rule: equal values, or Any on either
 				// side, still compare as equal.
-				bool flag2 = this.uniqueID == destructible.uniqueID || this.uniqueID == Destructible.UniqueDestructibleIdentifier.Any || destructible.uniqueID == Destructible.UniqueDestructibleIdentifier.Any;
-				if (flag && flag2)
+				bool uniqueIdMatches = this.uniqueID == destructible.uniqueID || this.uniqueID == Destructible.UniqueDestructibleIdentifier.Any || destructible.uniqueID == Destructible.UniqueDestructibleIdentifier.Any;
+				if (typeMatches && uniqueIdMatches)
 				{
-					num = 0;
+					result = 0;
 				}
 				else
 				{
 					// A mismatch returns -1 whichever way round the two are compared, so this is
 					// only good for equality tests, not for sorting.
-					num = -1;
+					result = -1;
 				}
 			}
-			return num;
+			return result;
 		}
 
 		public override string ToString()

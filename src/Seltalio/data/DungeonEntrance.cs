@@ -335,26 +335,26 @@ namespace Seltalio.data
 
 		protected override int CompareToValues(InGameEntity other)
 		{
-			int num = base.CompareToValues(other);
-			if (num == 0 && other is DungeonEntrance)
+			int result = base.CompareToValues(other);
+			if (result == 0 && other is DungeonEntrance)
 			{
 				DungeonEntrance dungeonEntrance = (DungeonEntrance)other;
 				// Two entrances compare equal only when id, type, unique identifier and position
 				// all match; any other combination returns -1.
-				bool flag = this._dungeonEntranceId.Equals(dungeonEntrance.dungeonEntranceId);
-				bool flag2 = this.dungeonType == dungeonEntrance.dungeonType;
-				bool flag3 = this.uniqueID == dungeonEntrance.uniqueID;
-				bool flag4 = this.position == dungeonEntrance.position;
-				if (flag && flag2 && flag3 && flag4)
+				bool idMatches = this._dungeonEntranceId.Equals(dungeonEntrance.dungeonEntranceId);
+				bool typeMatches = this.dungeonType == dungeonEntrance.dungeonType;
+				bool uniqueIdMatches = this.uniqueID == dungeonEntrance.uniqueID;
+				bool positionMatches = this.position == dungeonEntrance.position;
+				if (idMatches && typeMatches && uniqueIdMatches && positionMatches)
 				{
-					num = 0;
+					result = 0;
 				}
 				else
 				{
-					num = -1;
+					result = -1;
 				}
 			}
-			return num;
+			return result;
 		}
 
 		private NameTag _cachedNameTag
