@@ -90,46 +90,46 @@ namespace Seltalio.data
 		/// </summary>
 		public static DungeonStructure GetDungeonStructure(string guid)
 		{
-			foreach (DungeonStructure item in DungeonData.smallDungeons)
+			foreach (DungeonStructure structure in DungeonData.smallDungeons)
 			{
-				if (item.id == guid)
+				if (structure.id == guid)
 				{
-					return item;
+					return structure;
 				}
 			}
-			foreach (DungeonStructure item2 in DungeonData.mediumDungeons)
+			foreach (DungeonStructure structure in DungeonData.mediumDungeons)
 			{
-				if (item2.id == guid)
+				if (structure.id == guid)
 				{
-					return item2;
+					return structure;
 				}
 			}
-			foreach (DungeonStructure item3 in DungeonData.largeDungeons)
+			foreach (DungeonStructure structure in DungeonData.largeDungeons)
 			{
-				if (item3.id == guid)
+				if (structure.id == guid)
 				{
-					return item3;
+					return structure;
 				}
 			}
-			foreach (DungeonStructure item4 in DungeonData.smallDungeons)
+			foreach (DungeonStructure structure in DungeonData.smallDungeons)
 			{
-				if (item4.dungeonName == guid)
+				if (structure.dungeonName == guid)
 				{
-					return item4;
+					return structure;
 				}
 			}
-			foreach (DungeonStructure item5 in DungeonData.mediumDungeons)
+			foreach (DungeonStructure structure in DungeonData.mediumDungeons)
 			{
-				if (item5.dungeonName == guid)
+				if (structure.dungeonName == guid)
 				{
-					return item5;
+					return structure;
 				}
 			}
-			foreach (DungeonStructure item6 in DungeonData.largeDungeons)
+			foreach (DungeonStructure structure in DungeonData.largeDungeons)
 			{
-				if (item6.dungeonName == guid)
+				if (structure.dungeonName == guid)
 				{
-					return item6;
+					return structure;
 				}
 			}
 			return null;
@@ -223,8 +223,7 @@ namespace Seltalio.data
 			// which asset is loaded. The "as" cast returns null when the asset is missing or of
 			// another type.
 			string name = "DorteVan/DungeonStructures_" + dungeonSize + "dungeons";
-			object obj = Resources.Load(name);
-			return obj as DungeonDataObject;
+			return Resources.Load(name) as DungeonDataObject;
 		}
 
 		public static bool IsDungeonSizeUnlocked(DungeonData.DungeonSize size)
