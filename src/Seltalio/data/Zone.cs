@@ -824,18 +824,18 @@ namespace Seltalio.data
 		{
 			if (this.currentDungeon.entrance != null)
 			{
-				Transform transform = this.currentDungeon.entrance.dungeonEntranceController.exitPosition;
-				if (transform == null)
+				Transform exitTransform = this.currentDungeon.entrance.dungeonEntranceController.exitPosition;
+				if (exitTransform == null)
 				{
-					Transform transform2 = this.currentDungeon.entrance.dungeonEntranceGo.transform;
-					Vector3 position = new Vector3(transform2.position.x, Hero.ingameModel.transform.position.y, transform2.position.z);
-					position += transform2.forward * 3f;
-					Vector3 euler = new Vector3(Hero.ingameModel.transform.localEulerAngles.x, transform2.localEulerAngles.y, Hero.ingameModel.transform.localEulerAngles.z);
+					Transform entranceTransform = this.currentDungeon.entrance.dungeonEntranceGo.transform;
+					Vector3 position = new Vector3(entranceTransform.position.x, Hero.ingameModel.transform.position.y, entranceTransform.position.z);
+					position += entranceTransform.forward * 3f;
+					Vector3 euler = new Vector3(Hero.ingameModel.transform.localEulerAngles.x, entranceTransform.localEulerAngles.y, Hero.ingameModel.transform.localEulerAngles.z);
 					Hero.SetNextSpawnPoint(position, Quaternion.Euler(euler), 180f);
 				}
 				else
 				{
-					Hero.SetNextSpawnPoint(transform.position, transform.rotation);
+					Hero.SetNextSpawnPoint(exitTransform.position, exitTransform.rotation);
 				}
 			}
 		}
