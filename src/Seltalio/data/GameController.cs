@@ -154,9 +154,9 @@ namespace Seltalio.data
 			}
 		}
 
-		private static void OnEnterGameState(GameState obj)
+		private static void OnEnterGameState(GameState gameState)
 		{
-			switch (obj)
+			switch (gameState)
 			{
 				case GameState.Menu:
 					GameInterface.SetPauseStopRender(true);

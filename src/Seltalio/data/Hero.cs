@@ -153,9 +153,9 @@ namespace Seltalio.data
 		{
 			LoadProfile("saved_game");
 
-			var obj = Resources.Load("Data/TutorialSpawnPointData");
-			if (obj != null)
-				tutorialSpawnPoints = ((TutorialSpawnPointData) obj).tutorialSpawnPoints;
+			var spawnPointAsset = Resources.Load("Data/TutorialSpawnPointData");
+			if (spawnPointAsset != null)
+				tutorialSpawnPoints = ((TutorialSpawnPointData) spawnPointAsset).tutorialSpawnPoints;
 			
 			uiModel = NGUITools.AddChild(UIController.instance.ui3DPool, Resources.Load<GameObject>("Prefabs/UIHero"));
 			// Layer 21 is the layer the UI hero model is rendered on. All of its children get the

@@ -95,16 +95,16 @@ namespace Seltalio.data
 		/// <param name="id">Identifier of cell like "B4"</param>
 		protected int IntCell( string id )
 		{
-			object obj = ParseCell(id);
+			object cellValue = ParseCell(id);
 			
-			if ( obj is float )
+			if ( cellValue is float )
 			{
 				// Mathf.RoundToInt rounds halves to even: 2.5 gives 2, 3.5 gives 4.
-				return Mathf.RoundToInt( (float)obj );
+				return Mathf.RoundToInt( (float)cellValue );
 			}
-			else if ( obj is int )
+			else if ( cellValue is int )
 			{
-				return (int)obj;
+				return (int)cellValue;
 			}
 			else
 			{
@@ -120,15 +120,15 @@ namespace Seltalio.data
 		/// <param name="id">Identifier of cell like "B4"</param>
 		protected float FloatCell( string id )
 		{
-			object obj = ParseCell(id);
+			object cellValue = ParseCell(id);
 			
-			if ( obj is int )
+			if ( cellValue is int )
 			{
-				return (int)obj;
+				return (int)cellValue;
 			}
-			else if ( obj is float )
+			else if ( cellValue is float )
 			{
-				return (float)obj;
+				return (float)cellValue;
 			}
 			else
 			{
@@ -144,15 +144,15 @@ namespace Seltalio.data
 		/// <param name="id">Identifier of cell like "B4"</param>
 		public bool BoolCell( string id )
 		{
-			object obj = ParseCell(id);
+			object cellValue = ParseCell(id);
 			
 			// Compared as text, so int 1 and "true" match, but "TRUE" or "yes" log a warning and
 			// give false.
-			if ( obj.ToString() == "1" || obj.ToString() == "true" )
+			if ( cellValue.ToString() == "1" || cellValue.ToString() == "true" )
 			{
 				return true;
 			}
-			else if ( obj.ToString() == "0" ||  obj.ToString() == string.Empty || obj.ToString() == "false" || obj.ToString() == "\r" )
+			else if ( cellValue.ToString() == "0" ||  cellValue.ToString() == string.Empty || cellValue.ToString() == "false" || cellValue.ToString() == "\r" )
 			{
 				return false;
 			}
