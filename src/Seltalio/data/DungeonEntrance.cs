@@ -122,7 +122,7 @@ namespace Seltalio.data
 			// The theme is chosen evenly from every value of the enum, so adding a theme also
 			// makes it eligible here.
 			theme = (DungeonData.DungeonTheme)values.GetValue(KRandom.Range(0, values.Length));
-			List<DorteVan.DungeonStructure> list = new List<DorteVan.DungeonStructure>();
+			List<DorteVan.DungeonStructure> matchingStructures = new List<DorteVan.DungeonStructure>();
 			foreach (string guid in potentialDungeonGUIDs)
 			{
 				DorteVan.DungeonStructure dungeonStructure = DungeonData.GetDungeonStructure(guid);
@@ -130,16 +130,16 @@ namespace Seltalio.data
 				// taken as well, so one layout can be added twice and be chosen more often.
 				if (sizeRequirement == DungeonData.DungeonSize.Any && DungeonData.IsDungeonSizeUnlocked(dungeonStructure.dungeonSize))
 				{
-					list.Add(dungeonStructure);
+					matchingStructures.Add(dungeonStructure);
 				}
 				if (dungeonStructure.dungeonSize == sizeRequirement)
 				{
-					list.Add(dungeonStructure);
+					matchingStructures.Add(dungeonStructure);
 				}
 			}
-			if (list.Count > 0)
+			if (matchingStructures.Count > 0)
 			{
-				currentStructure = list.GetRandomElement<DorteVan.DungeonStructure>();
+				currentStructure = matchingStructures.GetRandomElement<DorteVan.DungeonStructure>();
 			}
 			else
 			{
@@ -202,10 +202,10 @@ namespace Seltalio.data
 				// chosen.
 				if (tribe == EnemyData.Tribe.Any || tribe == EnemyData.Tribe.None)
 				{
-					List<EnemyData.Tribe> list = ((IEnumerable<EnemyData.Tribe>)Enum.GetValues(typeof(EnemyData.Tribe))).ToList<EnemyData.Tribe>();
-					list.Remove(EnemyData.Tribe.Any);
-					list.Remove(EnemyData.Tribe.None);
-					tribe = list.GetRandomElement<EnemyData.Tribe>();
+					List<EnemyData.Tribe> tribes = ((IEnumerable<EnemyData.Tribe>)Enum.GetValues(typeof(EnemyData.Tribe))).ToList<EnemyData.Tribe>();
+					tribes.Remove(EnemyData.Tribe.Any);
+					tribes.Remove(EnemyData.Tribe.None);
+					tribe = tribes.GetRandomElement<EnemyData.Tribe>();
 				}
 			}
 		}
