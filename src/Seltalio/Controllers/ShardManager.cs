@@ -104,19 +104,19 @@ public class ShardManager {
   }
 
   SocketTuple GetSocket( Shard.ShardSocketType socketType ) {
-    SocketTuple s = null;
+    SocketTuple socket = null;
     switch( socketType ) {
       case Shard.ShardSocketType.Heroic:
-        s = _heroicSocket;
+        socket = _heroicSocket;
         break;
       case Shard.ShardSocketType.Potion:
-        s = _potionSocket;
+        socket = _potionSocket;
         break;
       case Shard.ShardSocketType.Wrath:
-        s = _wrathSocket;
+        socket = _wrathSocket;
         break;
     }
-    return s;
+    return socket;
   }
 
   public Shard GetEquippedShard( Shard.ShardSocketType socketType ) {
