@@ -47,9 +47,8 @@ namespace Seltalio.Controllers
 		/// </summary>
 		public static int CalculateSequenceNumber(DateTime date)
 		{
-			var t = date - _dawnbringerEra;
-			var sequenceNumber = ((float)t.TotalMinutes / DEADLINE_MINUTES).FloorToInt();
-			return sequenceNumber;
+			var timeSinceEra = date - _dawnbringerEra;
+			return ((float)timeSinceEra.TotalMinutes / DEADLINE_MINUTES).FloorToInt();
 		}
 
 		public static void Sync()
