@@ -377,28 +377,28 @@ namespace Seltalio.data
         
 		private static void FireGearUpgradeNotification(GameEvent gameEvent)
 		{
-			string text = string.Empty, subtitle = string.Empty;
+			string title = string.Empty, subtitle = string.Empty;
 			NotificationManager.Category category = NotificationManager.Category.NotSet;
 			ContentType contentType = ContentType.None;
 			SpriteID spriteID = SpriteID.None;
 			switch (gameEvent.gameEventType)
 			{
 				case GameEventType.ArmorForgingCompleted:
-					text = Strings.GEAR_UPGRADE_ARMOR_FINISHED;
+					title = Strings.GEAR_UPGRADE_ARMOR_FINISHED;
 					subtitle = Strings.GEAR_UPGRADE_ARMOR_FINISHED_Subtitle;
 					category = NotificationManager.Category.ArmorForging;
 					contentType = ContentType.Armor;
 					spriteID = SpriteID.HighResAtlas_sidebar_icon_armor;
 					break;
 				case GameEventType.HelmetForgingCompleted:
-					text = Strings.GEAR_UPGRADE_HELMET_FINISHED;
+					title = Strings.GEAR_UPGRADE_HELMET_FINISHED;
 					subtitle = Strings.GEAR_UPGRADE_HELMET_FINISHED_Subtitle;
 					category = NotificationManager.Category.HelmetForging;
 					contentType = ContentType.Helmet;
 					spriteID = SpriteID.HighResAtlas_sidebar_icon_helmet;
 					break;
 				case GameEventType.SwordForgingCompleted:
-					text = Strings.GEAR_UPGRADE_SWORD_FINISHED;
+					title = Strings.GEAR_UPGRADE_SWORD_FINISHED;
 					subtitle = Strings.GEAR_UPGRADE_SWORD_FINISHED_Subtitle;
 					category = NotificationManager.Category.SwordForging;
 					contentType = ContentType.Sword;
@@ -406,13 +406,13 @@ namespace Seltalio.data
 					break;
 			}
 
-			if (!string.IsNullOrEmpty(text))
+			if (!string.IsNullOrEmpty(title))
 			{
 				UIController.instance.CreateGearNotification
 					(
 						new[] {category},
 						() => UIController.instance.ShowPlayerScreen(contentType),
-						text.ToTitleCase(),
+						title.ToTitleCase(),
 						subtitle,
 						spriteID,
 						gameEvent.gameEventType
@@ -445,13 +445,13 @@ namespace Seltalio.data
 			{
 				Location questLoc = questManager.mainQuest.currentObjective.location;
 				Location entranceLoc = de.location;
-				bool val = true;
-				val &= questLoc.regionId == entranceLoc.regionId;
-				val &= questLoc.zoneId == entranceLoc.zoneId;
+				bool matches = true;
+				matches &= questLoc.regionId == entranceLoc.regionId;
+				matches &= questLoc.zoneId == entranceLoc.zoneId;
 				// The quest's spawn point id is compared with the dungeon entrance id. This
 				// assumes the quest has a current objective with a location.
-				val &= questLoc.spawnPointId == de.dungeonEntranceId;
-				return val;
+				matches &= questLoc.spawnPointId == de.dungeonEntranceId;
+				return matches;
 			}
 
 			return false;
