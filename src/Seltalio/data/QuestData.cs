@@ -26,7 +26,7 @@ namespace Seltalio.data
         /// <summary>
         /// Total Amount Of Objectives
         /// </summary>
-        private static int _totatlAmountOfObjectives = 0;
+        private static int _totalAmountOfObjectives = 0;
 
         /// <summary>
         /// Get progress of the game in percentages
@@ -36,7 +36,7 @@ namespace Seltalio.data
         {
             // Float arithmetic: 7 of 30 objectives gives 23.33. Zero objectives (the fallback
             // quests never add to the total) gives 0.
-            return _totatlAmountOfObjectives == 0 ? 0f : Hero.playerProfile.totalAmountOfMainQuestObjCompleted * 100f / _totatlAmountOfObjectives;
+            return _totalAmountOfObjectives == 0 ? 0f : Hero.playerProfile.totalAmountOfMainQuestObjCompleted * 100f / _totalAmountOfObjectives;
         }
 		
 		public static int mainQuestCount { get { return _mainQuests.Count; } }
@@ -100,7 +100,7 @@ namespace Seltalio.data
 								// Quest numbers are one-based within a chapter and reset to 1
 								// after each MainQuest chapter.
 								questNumber++;
-								_totatlAmountOfObjectives += mainQuest.questObjectives.Count;
+								_totalAmountOfObjectives += mainQuest.questObjectives.Count;
 							}
 							else if ( chapter.questType == QuestType.Tutorial )
 							{
