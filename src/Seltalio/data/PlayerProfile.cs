@@ -495,7 +495,7 @@ namespace Seltalio.data
 						}
 						else if (chunkSignature == PlayerProfile.SURVEY_SETTINGS_CHUNK_SIGNATURE)
 						{
-							ReadSurverySettings(reader);
+							ReadSurveySettings(reader);
 						}
 						else if (chunkSignature == PlayerProfile.GPGS_ACHIEVEMENTS)
 						{
@@ -924,7 +924,7 @@ namespace Seltalio.data
 			}
 		}
 
-		private void ReadSurverySettings(BinaryReader reader)
+		private void ReadSurveySettings(BinaryReader reader)
 		{
 			int length = reader.ReadInt32();
 			byte[] data = reader.ReadBytes(length);
