@@ -294,7 +294,7 @@ namespace Seltalio.Controllers
                 // And for each category: Try to show all notifications in that category.
                 for (int i = 0; i < CATEGORY_PRIORITIES.Count; i++)
                 {
-                    List<NotificationData> list = _notificationQueue.FindAll(notificationData =>
+                    List<NotificationData> categoryQueue = _notificationQueue.FindAll(notificationData =>
                     {
                         foreach (Category cat in notificationData.categories)
                         {
@@ -306,7 +306,7 @@ namespace Seltalio.Controllers
 
 					// Stops at the first category that actually shows something, so at most one
 					// notification starts per call.
-					if (ProcessNotificationQueue(list, CATEGORY_PRIORITIES[i].ToString()))
+					if (ProcessNotificationQueue(categoryQueue, CATEGORY_PRIORITIES[i].ToString()))
 						return;
                 }
 
