@@ -61,18 +61,18 @@ namespace Seltalio.data
 
         public NpcDialog Get(Category category, string key = null)
         {
-            var list = GetListForCategory(category);
+            var dialogs = GetListForCategory(category);
             if (string.IsNullOrEmpty(key))
             {
                 // An empty or null key returns a random entry from the list.
-                return list.GetRandomElement();
+                return dialogs.GetRandomElement();
             }
             else
             {
-                foreach (var d in list)
+                foreach (var dialog in dialogs)
                 {
-                    if (d.key == key)
-                        return d;
+                    if (dialog.key == key)
+                        return dialog;
                 }
                 // No entry with a matching key gives null; the first match wins when keys repeat.
                 return null;
@@ -91,10 +91,10 @@ namespace Seltalio.data
 
         public bool HasKey(Category category, string key)
         {
-            var list = GetListForCategory(category);
-            foreach (var d in list)
+            var dialogs = GetListForCategory(category);
+            foreach (var dialog in dialogs)
             {
-                if (d.key == key)
+                if (dialog.key == key)
                     return true;
             }
             return false;
