@@ -324,8 +324,7 @@ namespace Seltalio.data
                 modifier *= 2.0f;
             }
 
-            var retValue = xp * modifier;
-            return retValue;
+            return xp * modifier;
         }
 
         /// <summary>
