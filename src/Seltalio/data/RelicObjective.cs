@@ -17,8 +17,7 @@ namespace Seltalio.data {
                 GuardianData.Guardian guardian = GuardianData.datasource.Find(((RelicQuestEventArgs)_questEventArgs[0]).relic.skeletonId);
                 if (guardian != null)
                 {
-                    Location loc = new Location(guardian.zoneId, guardian.roomRegionId);
-                    return loc;
+                    return new Location(guardian.zoneId, guardian.roomRegionId);
                 }
                 return Location.anywhere;
             }
