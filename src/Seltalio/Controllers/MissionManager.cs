@@ -194,15 +194,13 @@ namespace Seltalio.Controllers
 					break;
 			}
 
-			var mission = missions.Find(delegate(Mission mission1) {
-				return (mission1.questId == id);
+			return missions.Find(delegate(Mission mission) {
+				return (mission.questId == id);
 			});
-
-			return mission;
 		}
 
 		Mission RollMission(Mission.Difficulty difficulty, Mission currentMission, string featureId, string firstMissionID, List<Mission> pool) {
-			Mission m = null;
+			Mission rolledMission = null;
 
 			// Must have an unlocked category
 			if (FeatureUnlockSystem.IsGameFeatureUnlocked(featureId)) { 
@@ -211,7 +209,7 @@ namespace Seltalio.Controllers
 				// null.
 				if (FeatureUnlockSystem.IsGameFeatureHighlighted(featureId)) {
 					FeatureUnlockSystem.UseFeature(featureId, true);
-					m = FindMissionWithID(difficulty, firstMissionID);
+					rolledMission = FindMissionWithID(difficulty, firstMissionID);
 				} else {
 					// Find out if there is any missions in the pool where any of these indicators aren't true.
 					var validPool = pool.FindAll((mission) => {
@@ -225,18 +223,18 @@ namespace Seltalio.Controllers
 					if (validPool.Count > 0) {
 						// Find a new mission while avoiding the previous one.
 						do {
-							m = validPool.GetRandomElement();
-						} while (currentMission != null && validPool.Count > 1 && m.questId == currentMission.questId);
+							rolledMission = validPool.GetRandomElement();
+						} while (currentMission != null && validPool.Count > 1 && rolledMission.questId == currentMission.questId);
 					}
 				}
 			} 
 			
-			if (m != null) {
+			if (rolledMission != null) {
 				// The slot gets a copy, so changing its tier or zone never touches the pool entry.
-				m = m.Clone();
-				m.missionDifficulty = difficulty;
+				rolledMission = rolledMission.Clone();
+				rolledMission.missionDifficulty = difficulty;
 			}
-			return m;
+			return rolledMission;
 		}
 
 		private void SelectNewMission(Mission.Difficulty missionDifficulty)
