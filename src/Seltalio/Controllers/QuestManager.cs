@@ -257,7 +257,7 @@ public class QuestManager {
             
             //Find the current chapter and quest
             Chapter chapter = QuestData.FindMainQuestChapter(mainQuest);
-            Quest quest = chapter.quests.Find(quest1 => quest1.questId == mainQuest.questId);
+            Quest quest = chapter.quests.Find(chapterQuest => chapterQuest.questId == mainQuest.questId);
             int questIndex = chapter.quests.IndexOf(quest);
 
             //Find the previous relic objective
@@ -407,9 +407,9 @@ public class QuestManager {
                     materialReward.descriptionOverride = mainQuest.title;
                     materialReward.showCheckMark = true;
 
-                    var ro = ((mainQuest.currentObjective as RelicObjective));
-                    var re = ro.questEventArgs[0] as RelicQuestEventArgs;
-                    var isBoss = (re.relic.piece == Relic.Piece.Skull);
+                    var relicObjective = ((mainQuest.currentObjective as RelicObjective));
+                    var relicArgs = relicObjective.questEventArgs[0] as RelicQuestEventArgs;
+                    var isBoss = (relicArgs.relic.piece == Relic.Piece.Skull);
                     materialReward.amount = RewardData.dataSource.GetRelicGoldReward(mainQuest.chapter, isBoss);
                 }
             } else if (reward is RelicReward) {
@@ -571,7 +571,7 @@ public class QuestManager {
         forwardDir.y = 0f;
         
         // This is a small lift above the throne anchor.
-        var npcRos = throneAnchorPos + new Vector3(0f, 0.01f, 0f);
+        var cutscenePos = throneAnchorPos + new Vector3(0f, 0.01f, 0f);
         var skeletonRot = Quaternion.LookRotation(forwardDir, Vector3.up);
 
 
@@ -637,7 +637,7 @@ public class QuestManager {
             Hero.inventory.relic.piece,
             relicGo,
             false,
-            npcRos,
+            cutscenePos,
             skeletonRot,
             placeAction,
             NpcDialogData.Category.Any,
