@@ -890,9 +890,9 @@ namespace Seltalio.data
 				_mainQuest = null;
 			}
 
-			int length2 = reader.ReadInt32();
-			byte[] data2 = reader.ReadBytes(length2);
-			using (MemoryStream ms = new MemoryStream(data2))
+			int relicPiecesLength = reader.ReadInt32();
+			byte[] relicPiecesData = reader.ReadBytes(relicPiecesLength);
+			using (MemoryStream ms = new MemoryStream(relicPiecesData))
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
 				formatter.Binder = new SaveDataBinder();
