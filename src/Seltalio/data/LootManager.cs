@@ -438,9 +438,9 @@ namespace Seltalio.data
                             Hero.shardManager.Add(new Shard(shardReward.shardKind, shardReward.shardLevel, 0));
                         break;
                     case RewardType.ShardOre:
-                        ShardOreReward shardReward2 = loot.reward as ShardOreReward;
-                        if (shardReward2 != null)
-                            Hero.shardManager.Add(shardReward2.shard);
+                        ShardOreReward shardOreReward = loot.reward as ShardOreReward;
+                        if (shardOreReward != null)
+                            Hero.shardManager.Add(shardOreReward.shard);
                         break;
                     case RewardType.PotionBottle:
                         // Marks up to amount empty or brewing potions as full; full, locked and
