@@ -306,7 +306,7 @@ namespace Seltalio.Common.Backend
 						var fileName = Path.GetFileName(file);
 
 						// Ignore files whose names aren't sortable timestamps
-						DateTime lol; if (!TimeUtility.TryParseSortableNumber(fileName, out lol)) continue;
+						DateTime timestamp; if (!TimeUtility.TryParseSortableNumber(fileName, out timestamp)) continue;
 
 						// Time window stuffs
 						if (maximumSendTime > 0)
