@@ -38,13 +38,13 @@ namespace Seltalio.Controllers
             GameController.gameStateManager.onEnterState += EnteredState;
         }
 
-        private void EnteredState (GameState gs)
+        private void EnteredState (GameState gameState)
         {
             foreach (var activeNameTags in _nameTagUsedPool.Values)
             {
                 foreach (var nameTag in activeNameTags)
                 {
-                    nameTag.CinematicHide(gs == GameState.Cinematic);
+                    nameTag.CinematicHide(gameState == GameState.Cinematic);
                 }
             }
         }
