@@ -467,28 +467,28 @@ namespace Seltalio.data
 				return false;
 			}
 
-			bool hasObj = mq.currentObjective.location.zoneId == zone.zoneId;
+			bool matches = mq.currentObjective.location.zoneId == zone.zoneId;
 			if (region != null)
 			{
 				// A region of Anywhere on the objective matches every region. A null region skips
 				// the region check.
-				hasObj &= mq.currentObjective.location.regionId == region.regionId ||
+				matches &= mq.currentObjective.location.regionId == region.regionId ||
 				          mq.currentObjective.location.regionId == Zone.RegionId.Anywhere;
 			}
-			return hasObj;
+			return matches;
 		}
 
 		public static bool HasRelicQuest(Enemy e)
 		{
 			if (questManager.HasMainQuest())
 			{
-				var eventObj = questManager.mainQuest.currentObjective as EnemyObjective;
-				if (eventObj != null)
+				var enemyObjective = questManager.mainQuest.currentObjective as EnemyObjective;
+				if (enemyObjective != null)
 				{
-					foreach (var qev in eventObj.questEventArgs)
+					foreach (var eventArgs in enemyObjective.questEventArgs)
 					{
-						var evarg = qev as EnemyQuestEventArgs;
-						if (evarg.enemy.Equals(e))
+						var enemyArgs = eventArgs as EnemyQuestEventArgs;
+						if (enemyArgs.enemy.Equals(e))
 						{
 							return true;
 						}
@@ -501,9 +501,9 @@ namespace Seltalio.data
 
 		public static bool HasDailyChallenge(Zone zone, Region region)
 		{
-			var currentZone = zone.zoneId == Zone.ZoneId.OuterSanctum;
-			var currentRegion = region == null || region.regionId == Zone.RegionId.OuterSanctumTheFall;
-			return currentZone && currentRegion && questManager.HasDailyQuest();
+			var inDailyZone = zone.zoneId == Zone.ZoneId.OuterSanctum;
+			var inDailyRegion = region == null || region.regionId == Zone.RegionId.OuterSanctumTheFall;
+			return inDailyZone && inDailyRegion && questManager.HasDailyQuest();
 		}
 
 		public static bool HasMission(Enemy e)
@@ -516,17 +516,17 @@ namespace Seltalio.data
 			return hasMission;
 		}
 
-		private static bool HasMission(Mission mis, Enemy e)
+		private static bool HasMission(Mission mission, Enemy e)
 		{
 			// Only an active mission counts. Only the first event argument of the current
 			// objective is checked.
-			if (mis == null || !mis.objective.active)
+			if (mission == null || !mission.objective.active)
 			{
 				return false;
 			}
 
-			var evarg0 = mis.currentObjective.questEventArgs[0] as EnemyQuestEventArgs;
-			return evarg0 != null && evarg0.enemy.Equals(e);
+			var enemyArgs = mission.currentObjective.questEventArgs[0] as EnemyQuestEventArgs;
+			return enemyArgs != null && enemyArgs.enemy.Equals(e);
 		}
 
 		public static bool HasMission(Zone zone, Region region)
@@ -544,20 +544,20 @@ namespace Seltalio.data
 			return hasMission;
 		}
 
-		private static bool HasMission(Mission mis, Zone.ZoneId zoneId, Zone.RegionId regionId)
+		private static bool HasMission(Mission mission, Zone.ZoneId zoneId, Zone.RegionId regionId)
 		{
-			if (mis == null || !mis.objective.active)
+			if (mission == null || !mission.objective.active)
 			{
 				return false;
 			}
 
-			var hasMis = mis.currentObjective.location.zoneId == zoneId;
+			var matches = mission.currentObjective.location.zoneId == zoneId;
 			if (regionId != Zone.RegionId.None)
 			{
-				hasMis &= mis.currentObjective.location.regionId == regionId ||
-				          mis.currentObjective.location.regionId == Zone.RegionId.Anywhere;
+				matches &= mission.currentObjective.location.regionId == regionId ||
+				          mission.currentObjective.location.regionId == Zone.RegionId.Anywhere;
 			}
-			return hasMis;
+			return matches;
 		}
 
 		public static bool HasMission(DungeonEntrance de)
