@@ -82,11 +82,11 @@ namespace Seltalio.data.strings
 
 			GenerateInternals(false);
 			
-			TermData tmpTerm;
-			// TryGetValue leaves tmpTerm null on a miss, which callers use as the not-found
+			TermData term;
+			// TryGetValue leaves term null on a miss, which callers use as the not-found
 			// signal.
-			_termDict.TryGetValue(key.GetHashCode(), out tmpTerm);
-			return tmpTerm;
+			_termDict.TryGetValue(key.GetHashCode(), out term);
+			return term;
 		}
 		
 		public List<string> keys
