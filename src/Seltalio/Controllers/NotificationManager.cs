@@ -536,10 +536,10 @@ namespace Seltalio.Controllers
         {
             // Iterates over a snapshot of the queue. The active notification is included, since it
             // stays queued until it finishes.
-            NotificationData[] thisList = _notificationQueue.ToArray();
-            foreach (NotificationData n in thisList)
+            NotificationData[] snapshot = _notificationQueue.ToArray();
+            foreach (NotificationData notification in snapshot)
             {
-                bool hasCategory = Array.Exists(n.categories,
+                bool hasCategory = Array.Exists(notification.categories,
                                                 notificationCategory => notificationCategory == category);
                 if (hasCategory)
                     return true;
