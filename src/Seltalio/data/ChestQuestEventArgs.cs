@@ -78,7 +78,7 @@ namespace Seltalio.data
                     }
                     // Removes corruption only outside dungeons and only when both the event's
                     // chest and the spawned chest are in corruption state 1.
-                    if (!(questEventLocation is DungeonLocation) && chest.corruptionState == 1 && chestSpawnPoint.chest.corruptionState == 1)
+                    if (!(questEventLocation is DungeonLocation) && chest.corruptionState == InGameEntity.CORRUPTED && chestSpawnPoint.chest.corruptionState == InGameEntity.CORRUPTED)
                     {
                         chestSpawnPoint.chest.SetCorruption(false);
                     }

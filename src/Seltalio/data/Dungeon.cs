@@ -208,11 +208,11 @@ namespace Seltalio.data
 			int corruptionState = 0;
 			if (isCorrupted)
 			{
-				corruptionState = 1;
+				corruptionState = InGameEntity.CORRUPTED;
 			}
 			else
 			{
-				corruptionState = 2;
+				corruptionState = InGameEntity.NOT_CORRUPTED;
 			}
 			bool corruptionStateMatches = args.corruptionState == corruptionState || args.corruptionState == 0;
 

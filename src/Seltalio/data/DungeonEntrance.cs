@@ -159,7 +159,7 @@ namespace Seltalio.data
 				{
 					dungeonEntranceController.OpenDungeon();
 					// Corruption is only applied while opening; a value of 1 means corrupted.
-					if (corruptionState == 1)
+					if (corruptionState == CORRUPTED)
 					{
 						dungeonEntranceController.EnableCorruption();
 					}
@@ -248,7 +248,7 @@ namespace Seltalio.data
 			Dungeon dungeon = new Dungeon(currentStructure.dungeonName, _dungeonEntranceId, tribe, currentStructure.dungeonSize, theme, this);
 			dungeon.zoneId = GameController.world.currentZone.zoneId;
 			dungeon.regionId = location.regionId;
-			dungeon.isCorrupted = (corruptionState == 1);
+			dungeon.isCorrupted = (corruptionState == CORRUPTED);
 			currentZone.currentDungeon = dungeon;
 			GameController.world.currentZone.EnterDungeon(null);
 			UIController.instance.StartCoroutine(LoadDungeon());

@@ -379,7 +379,7 @@ namespace Seltalio.data
 			SetUpCallBacks();
 			
 			// Only state 1 shows corruption visuals; every other value disables them.
-			if (corruptionState == 1)
+			if (corruptionState == CORRUPTED)
 			{
 				enemyController.EnableCorruption();
 			}

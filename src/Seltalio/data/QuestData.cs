@@ -188,7 +188,7 @@ namespace Seltalio.data
 		            new ChestQuestEventArgs(
 			            new Chest()
 				            {
-					            corruptionState = 1,
+					            corruptionState = InGameEntity.CORRUPTED,
 					            quality = ChestQuality.Any,
 					            location = new Location( Zone.ZoneId.Forest1, Zone.RegionId.Forest1Overlook )
 				            },
@@ -209,7 +209,7 @@ namespace Seltalio.data
 				new EnemyQuestEventArgs(
 					new Enemy
 					{
-						corruptionState = 1,
+						corruptionState = InGameEntity.CORRUPTED,
 						tribe = EnemyData.Tribe.Fury,
 						uniqueID = EnemyData.UniqueEnemyIdentifier.NotSet,
 						difficulty = EnemyData.Difficulty.Any,
@@ -234,7 +234,7 @@ namespace Seltalio.data
 		            new EnemyQuestEventArgs(
 			            new Enemy()
 				            {
-					            corruptionState = 1,
+					            corruptionState = InGameEntity.CORRUPTED,
 					            tribe = EnemyData.Tribe.Skulk,
 					            uniqueID = EnemyData.UniqueEnemyIdentifier.NotSet,
 					            difficulty = EnemyData.Difficulty.Any,
@@ -258,7 +258,7 @@ namespace Seltalio.data
 				new EnemyQuestEventArgs(
 					new Enemy
 					{
-						corruptionState = 1,
+						corruptionState = InGameEntity.CORRUPTED,
 						tribe = EnemyData.Tribe.Fury,
 						uniqueID = EnemyData.UniqueEnemyIdentifier.NotSet,
 						difficulty = EnemyData.Difficulty.Any,
@@ -306,7 +306,7 @@ namespace Seltalio.data
 				new DestructibleQuestEventArgs(
 					new Destructible
 					{
-						corruptionState = 1,
+						corruptionState = InGameEntity.CORRUPTED,
 						location = new Location(Zone.ZoneId.Mountain1, Zone.RegionId.Mountain1GreyTarn),
 						type = Destructible.DestructibleType.Urn,
 					}, DestructibleQuestEventArgs.DestructibleQuestEventAction.Break) { eventFireCount = 15 }
@@ -326,7 +326,7 @@ namespace Seltalio.data
 				new EnemyQuestEventArgs(
 					new Enemy()
 					{
-						corruptionState = 1,
+						corruptionState = InGameEntity.CORRUPTED,
 						tribe = EnemyData.Tribe.Fury,
 						uniqueID = EnemyData.UniqueEnemyIdentifier.NotSet,
 						difficulty = EnemyData.Difficulty.Any,
@@ -350,7 +350,7 @@ namespace Seltalio.data
 				new EnemyQuestEventArgs(
 					new Enemy()
 					{
-						corruptionState = 1,
+						corruptionState = InGameEntity.CORRUPTED,
 						tribe = EnemyData.Tribe.Skulk,
 						uniqueID = EnemyData.UniqueEnemyIdentifier.NotSet,
 						difficulty = EnemyData.Difficulty.Any,
@@ -379,7 +379,7 @@ namespace Seltalio.data
 				new EnemyQuestEventArgs(
 					new Enemy()
 					{
-						corruptionState = 1,
+						corruptionState = InGameEntity.CORRUPTED,
 						tribe = EnemyData.Tribe.Reaver,
 						uniqueID = EnemyData.UniqueEnemyIdentifier.NotSet,
 						difficulty = EnemyData.Difficulty.Any,

@@ -38,7 +38,7 @@ namespace Seltalio.data
                 var wayPoint = new WayPoint
                 {
                     name = waypointsTransform.gameObject.name,
-                    corruptionState = 2,
+                    corruptionState = InGameEntity.NOT_CORRUPTED,
                     displayName =
                         !string.IsNullOrEmpty(waypointControllers[i].nameKey)
                             ? waypointControllers[i].nameKey.Translate()
