@@ -499,23 +499,23 @@ namespace Seltalio.data
 		{
 			var shardData = ShardData.dataSource;
 
-			var col0 = 'D';
-			var col1 = 'E';
-			var col2 = 'F';
-			var col3 = 'G';
-			var col4 = 'H';
-			var col5 = 'I';
+			var lifeColumn = 'D';
+			var mightColumn = 'E';
+			var staminaColumn = 'F';
+			var rageColumn = 'G';
+			var wisdomColumn = 'H';
+			var chaosColumn = 'I';
 
 			// Each shard type takes one column from D to I, with start, increase and exponent on
 			// rows 13 to 15.
 			var row = 13;
 
-			shardData.lifeInfo.SyncStats(ImportShard(col0.ToString(), row));
-			shardData.mightInfo.SyncStats(ImportShard(col1.ToString(), row));
-			shardData.staminaInfo.SyncStats(ImportShard(col2.ToString(), row));
-			shardData.rageInfo.SyncStats(ImportShard(col3.ToString(), row));
-			shardData.wisdomInfo.SyncStats(ImportShard(col4.ToString(), row));
-			shardData.chaosInfo.SyncStats(ImportShard(col5.ToString(), row));
+			shardData.lifeInfo.SyncStats(ImportShard(lifeColumn.ToString(), row));
+			shardData.mightInfo.SyncStats(ImportShard(mightColumn.ToString(), row));
+			shardData.staminaInfo.SyncStats(ImportShard(staminaColumn.ToString(), row));
+			shardData.rageInfo.SyncStats(ImportShard(rageColumn.ToString(), row));
+			shardData.wisdomInfo.SyncStats(ImportShard(wisdomColumn.ToString(), row));
+			shardData.chaosInfo.SyncStats(ImportShard(chaosColumn.ToString(), row));
 
 			shardData.xpA = FloatCell("D16");
 			shardData.xpB = FloatCell("D17");
