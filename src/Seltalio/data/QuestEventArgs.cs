@@ -69,28 +69,28 @@ namespace Seltalio.data
             int returnInt = 0;
             
             Type type = this.GetType();
-            Type type2;
+            Type otherType;
             
             if (other != null)
             {
-                type2 = other.GetType();
+                otherType = other.GetType();
             }
 			else
             {
                 return -1;
             }
 
-            if (type2.IsSubclassOf(type))
+            if (otherType.IsSubclassOf(type))
             {
 				returnInt = -1;
             }
-            else if (type.IsSubclassOf(type2))
+            else if (type.IsSubclassOf(otherType))
             {
                 returnInt = 1;
             }
-            else if (type != type2)
+            else if (type != otherType)
             {
-                returnInt = string.Compare(type.FullName, type2.FullName, StringComparison.Ordinal);
+                returnInt = string.Compare(type.FullName, otherType.FullName, StringComparison.Ordinal);
             }
 
             return returnInt;
