@@ -329,8 +329,8 @@ namespace Seltalio.data
 
         public static int GetLevelForCombinedXp(int totalXp)
         {
-            int IGNORE;
-            return GetLevelForCombinedXp(totalXp, out IGNORE);
+            int remainderXp;
+            return GetLevelForCombinedXp(totalXp, out remainderXp);
         }
 
         /// <summary>
