@@ -102,12 +102,10 @@ namespace Seltalio.UI
 					distanceToPos = Vector3.Distance(hitBounds.center, objWhichNeedToBeOnScreenBounds.center) + hitBounds.size.x + visibleBoundsOffset;
 				}
 				
-				Vector3 tempPos = pos + new Vector3(distanceToPos, 0f, 0f);
-				return tempPos;
+				return pos + new Vector3(distanceToPos, 0f, 0f);
 			}else{
 				Vector3 newPos = GetObjectCameraFocusCenter(cameraBeingUsed, _gameObjectStickedTo, offsetX, offsetZ);
-				Vector3 tempPos = new Vector3(newPos.x, pos.y, GetObjectCameraFocusCenter(cameraBeingUsed, _gameObjectStickedTo, offsetX, offsetZ).z);
-				return tempPos;
+				return new Vector3(newPos.x, pos.y, GetObjectCameraFocusCenter(cameraBeingUsed, _gameObjectStickedTo, offsetX, offsetZ).z);
 			}
 		}
 
@@ -123,8 +121,8 @@ namespace Seltalio.UI
 			_isFocusingOnObject = false;
 		}
 
-		public static void SetAttachedGameObject(GameObject obj){
-			_gameObjectStickedTo = obj;
+		public static void SetAttachedGameObject(GameObject target){
+			_gameObjectStickedTo = target;
 		}
     }
 }
