@@ -212,7 +212,7 @@ namespace Seltalio.UI
       }
       else
       {
-        _lootGameObject = Object.Instantiate(data.LootManager.GetPrefabForLoot(_loot)) as GameObject;
+        _lootGameObject = Object.Instantiate(data.LootManager.GetPrefabForLoot(_loot));
         _lootGameObject.transform.parent = _modelParent;
         _lootGameObject.transform.Reset();
         // Default scale for every non-potion model. Relic keys and shards replace it below.

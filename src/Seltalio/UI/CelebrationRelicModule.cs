@@ -111,7 +111,7 @@ namespace Seltalio.UI
 
     private void SetupModel()
     {
-      _model = Object.Instantiate(_relicChestPrefab) as GameObject;
+      _model = Object.Instantiate(_relicChestPrefab);
 
       // Change parent of new object
       var modelTransform = _model.transform;

@@ -108,7 +108,7 @@ namespace Seltalio.UI
             if (_showOnlyArmor == true) { return; }
 
             // Create a new sword
-            _sword = Instantiate(data.Hero.sword.uiModel) as GameObject;
+            _sword = Instantiate(data.Hero.sword.uiModel);
 
             // Make sure the sword created successfully
             if (_sword != null)
@@ -143,7 +143,7 @@ namespace Seltalio.UI
             if (_showOnlyArmor == true) { return; }
 
             // Create a new helmet
-            _helmet = Instantiate(data.Hero.helmet.uiModel) as GameObject;
+            _helmet = Instantiate(data.Hero.helmet.uiModel);
             
             // Make sure the helmet created successfully
             if (_helmet != null)

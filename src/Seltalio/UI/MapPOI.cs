@@ -15,7 +15,7 @@ namespace Seltalio.UI
         {
             sticky = false;
             // The 2D coordinates are taken as world x and z, so the marker is placed at y 0.
-            this._gameObject = UnityEngine.Object.Instantiate(poiPrefab, new Vector3(coord.x, 0, coord.y), Quaternion.identity) as GameObject;
+            this._gameObject = UnityEngine.Object.Instantiate(poiPrefab, new Vector3(coord.x, 0, coord.y), Quaternion.identity);
 			_worldCoordinates2D = coord;
 			// Bounds are measured before the object is parented or rescaled, so width and height
 			// describe the prefab as it was spawned.
@@ -34,7 +34,7 @@ namespace Seltalio.UI
 			sticky = false;
 			// Here the coordinates are kept as given and passed to Instantiate as a 2D position.
 			this._worldCoordinates2D = (Vector2)new Vector3(coord.x, coord.y, 0);
-			this._gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(resource), _worldCoordinates2D, Quaternion.identity) as GameObject;
+			this._gameObject = UnityEngine.Object.Instantiate(Resources.Load<GameObject>(resource), _worldCoordinates2D, Quaternion.identity);
 			
 			CalculateBounds();
             if (_gameObject != null)
@@ -51,8 +51,8 @@ namespace Seltalio.UI
 		public MapPOI(GameObject poiPrefab, Vector2 coord, GameObject poiParent, GameObject stickyPoiPrefab, GameObject stickyPoiParent)
         {
             sticky = false;
-			this._gameObject = UnityEngine.Object.Instantiate(poiPrefab, new Vector3(coord.x, 0, coord.y), Quaternion.identity) as GameObject;
-			this._modelSticky = UnityEngine.Object.Instantiate(stickyPoiPrefab, new Vector3(coord.x, 0, coord.y), Quaternion.identity) as GameObject;
+			this._gameObject = UnityEngine.Object.Instantiate(poiPrefab, new Vector3(coord.x, 0, coord.y), Quaternion.identity);
+			this._modelSticky = UnityEngine.Object.Instantiate(stickyPoiPrefab, new Vector3(coord.x, 0, coord.y), Quaternion.identity);
 			_worldCoordinates2D = coord;
 			CalculateBounds();
 			

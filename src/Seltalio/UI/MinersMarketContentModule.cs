@@ -68,14 +68,14 @@ namespace Seltalio.UI
             {
                 // The prefab's own scale is read before reparenting and put back afterwards, so
                 // the model keeps its authored scale under this transform.
-                GameObject obj = (GameObject) Object.Instantiate(_smallPrefab);
+                GameObject obj = Object.Instantiate(_smallPrefab);
                 Vector3 scale = obj.transform.localScale;
                 obj.transform.parent = transform;
                 obj.transform.localScale = scale;
                 _smallModel = obj.transform;
             }
             {
-                GameObject obj = (GameObject) Object.Instantiate(_mediumPrefab);
+                GameObject obj = Object.Instantiate(_mediumPrefab);
                 Vector3 scale = obj.transform.localScale;
                 obj.transform.parent = transform;
                 obj.transform.localScale = scale;

@@ -450,7 +450,7 @@ namespace Seltalio.UI {
 		}
 
 		public static T InstantiateObject<T> (Transform parent = null, string prefabNameOverride = "") where T : Component  {
-			GameObject instanceObj = (GameObject)GameObject.Instantiate(LoadPrefab<T>(prefabNameOverride));
+			GameObject instanceObj = GameObject.Instantiate(LoadPrefab<T>(prefabNameOverride));
 			// Parents first and then resets the transform, so the instance sits at the parent's
 			// origin with a local scale of one.
 			instanceObj.transform.parent = parent;
