@@ -917,8 +917,8 @@ namespace Seltalio.UI {
                     var texture2D = Resources.Load(_mapData.textureName) as Texture2D;
 
                     _zoneMapTexture.mainTexture = texture2D;
-                    _zoneMapTexture.width = Mathf.RoundToInt((float)_mapData.mapWidgetSize.x);
-                    _zoneMapTexture.height = Mathf.RoundToInt((float)_mapData.mapWidgetSize.y);
+                    _zoneMapTexture.width = Mathf.RoundToInt(_mapData.mapWidgetSize.x);
+                    _zoneMapTexture.height = Mathf.RoundToInt(_mapData.mapWidgetSize.y);
                     _currentMapMode = MapMode.Zone;
                     worldMap.SetActive(false);
                     zoneMap.SetActive(true);

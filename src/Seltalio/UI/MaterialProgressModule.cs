@@ -105,7 +105,7 @@ namespace Seltalio.UI
             _amountNeeded = amountNeeded;
             // With amountNeeded 0 this divides 0 by 0 and gives NaN; FillUpProgressBar uses its
             // own guarded ratio instead.
-            float progressValue = (float)_amountPresent / (float)_amountNeeded;
+            float progressValue = (float)_amountPresent / _amountNeeded;
             bool sufficient = _amountPresent >= _amountNeeded;
             
             SetIcons(materialType);
@@ -214,7 +214,7 @@ namespace Seltalio.UI
                 // dividing by zero.
                 int effectiveAmountPresent = _amountNeeded <= 0 ? 1 : _amountPresent;
                 int effectiveAmountNeeded = _amountNeeded <= 0 ? 1 : _amountNeeded;
-                float progressValue = (float)effectiveAmountPresent / (float)effectiveAmountNeeded;
+                float progressValue = (float)effectiveAmountPresent / effectiveAmountNeeded;
                 AnimationCurve curve = AnimationCurve.EaseInOut(0f, 0f, progressFillDuration, progressValue);
                 progressRedGlow.alpha = 1f;
                 // Hides the blue fill when nothing is owned, so a zero-width fill sprite is not

@@ -33,7 +33,7 @@ namespace Seltalio.UI
 
 		public static float GetScreenHeightCompensation(float referenceScreenHeight)
 		{
-			return (float)screenHeight / referenceScreenHeight;
+			return screenHeight / referenceScreenHeight;
 		}
 
 		[UsedImplicitly]
