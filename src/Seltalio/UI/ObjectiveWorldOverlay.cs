@@ -32,7 +32,7 @@ namespace Seltalio.UI
 
         protected override void CreateObjectivePOI(QuestObjectiveAbs objective, string poiName)
         {
-            var zoneId = (Zone.ZoneId) (objective.location != null ? objective.location.zoneId : Zone.ZoneId.None);
+            var zoneId = objective.location != null ? objective.location.zoneId : Zone.ZoneId.None;
             // Unlike the zone map, there is no current-zone filter; any unlocked zone with an
             // incomplete objective gets a marker.
             if (zoneId != Zone.ZoneId.None && zoneId != Zone.ZoneId.Anywhere && FeatureUnlockSystem.IsGameFeatureUnlocked(Zone.GetMapFeature(zoneId))

@@ -107,8 +107,8 @@ namespace Seltalio.UI
         {
             // An objective without a location is treated as zone None, which the check below
             // rejects.
-            var zoneId = (Zone.ZoneId) (objective.location != null ? objective.location.zoneId : Zone.ZoneId.None);
-            var regionId = (Zone.RegionId) (objective.location != null ? objective.location.regionId : Zone.RegionId.None);
+            var zoneId = objective.location != null ? objective.location.zoneId : Zone.ZoneId.None;
+            var regionId = objective.location != null ? objective.location.regionId : Zone.RegionId.None;
             // Objectives with no concrete zone and region, or whose zone map is still locked, or
             // that are already complete, get no marker.
             if (zoneId != Zone.ZoneId.None && zoneId != Zone.ZoneId.Anywhere && regionId != Zone.RegionId.None &&

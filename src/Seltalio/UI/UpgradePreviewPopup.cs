@@ -352,7 +352,7 @@ namespace Seltalio.UI
 			Material previousTextureType = _modelDisplayArea.material;
 			_modelDisplayArea.material = null;
 			
-			previousTextureType.mainTexture = UIController.instance.StartRTCamForWidget(_modelDisplayArea, rtCam) as Texture;
+			previousTextureType.mainTexture = UIController.instance.StartRTCamForWidget(_modelDisplayArea, rtCam);
 			_modelDisplayArea.material = previousTextureType;
 			
 			GameObject model = _gearItem.upgradeModel;
