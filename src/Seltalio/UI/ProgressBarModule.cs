@@ -33,7 +33,7 @@ namespace Seltalio.UI
         private float _offsetHolderX = 0f;
         private float _offsetHolderY = 0f;
 
-        private Vector3 _testVector3;
+        private Vector3 _pointOnCircle;
 
         private bool _isItASphereBar = false;
         private bool labelIsActivated = true;
@@ -91,8 +91,8 @@ namespace Seltalio.UI
                 if(debugSprite != null){
                     angle = angleOnRightSide;
                     // The result is the same for every sprite child, so the loop only matters if
-                    // at least one UISprite child exists. Without one, _testVector3 stays zero.
-                    _testVector3 = GetPositionOnCircle(angle, parentItemScale.localScale.y / 2,
+                    // at least one UISprite child exists. Without one, _pointOnCircle stays zero.
+                    _pointOnCircle = GetPositionOnCircle(angle, parentItemScale.localScale.y / 2,
                         (parentItemScale.localPosition.x + parentItemScale.localScale.x / 2), attachRightSide.getlocalOffsetY());
 
 
@@ -120,21 +120,21 @@ namespace Seltalio.UI
                 // the centre meets the rim.
                 if(angle >=0)
                 {
-                    tangentPoint1 = new Vector2(_testVector3.x, _testVector3.y + _sliderFilledSprite.transform.localScale.y/2);
-                    tangentPoint2 = new Vector2(_testVector3.x + _sliderFilledSprite.transform.localScale.x/2, _testVector3.y + _sliderFilledSprite.transform.localScale.y/2);
+                    tangentPoint1 = new Vector2(_pointOnCircle.x, _pointOnCircle.y + _sliderFilledSprite.transform.localScale.y/2);
+                    tangentPoint2 = new Vector2(_pointOnCircle.x + _sliderFilledSprite.transform.localScale.x/2, _pointOnCircle.y + _sliderFilledSprite.transform.localScale.y/2);
                     // If the edge line misses the circle, this returns NaN and the NaN carries
                     // into the position.
                     intersectingPoint = FindLineCircleIntersections(center, (parentItemScale.localScale.x / 2), tangentPoint1, tangentPoint2);
                 }
                 else
                 {
-                    tangentPoint1 = new Vector2(_testVector3.x, _testVector3.y - _sliderFilledSprite.transform.localScale.y/2);
-                    tangentPoint2 = new Vector2(_testVector3.x + _sliderFilledSprite.transform.localScale.x/2, _testVector3.y - _sliderFilledSprite.transform.localScale.y/2);
+                    tangentPoint1 = new Vector2(_pointOnCircle.x, _pointOnCircle.y - _sliderFilledSprite.transform.localScale.y/2);
+                    tangentPoint2 = new Vector2(_pointOnCircle.x + _sliderFilledSprite.transform.localScale.x/2, _pointOnCircle.y - _sliderFilledSprite.transform.localScale.y/2);
                     intersectingPoint = FindLineCircleIntersections(center, (parentItemScale.localScale.x / 2), tangentPoint1, tangentPoint2);
                 }
 
                 newLocalPosX = intersectingPoint.x + nestedOffsetX;
-                newLocalPosY = (_testVector3.y + nestedOffsetY);
+                newLocalPosY = (_pointOnCircle.y + nestedOffsetY);
             }
             initiateSettings(anchor, newLocalPosX, newLocalPosY);
         }
@@ -268,8 +268,8 @@ namespace Seltalio.UI
                                 {
                                     // Half the width difference between background and fill, used
                                     // to centre the fill inside a sphere background.
-                                    float newYheight = (_background.localScale.x - _filling.localScale.x) / 2;
-                                    child.transform.localPosition = new Vector3(-localPosX - (_filling.localScale.x) - _fillingHolderX - newYheight, localPosY + _fillingHolderY, 0);
+                                    float halfWidthDifference = (_background.localScale.x - _filling.localScale.x) / 2;
+                                    child.transform.localPosition = new Vector3(-localPosX - (_filling.localScale.x) - _fillingHolderX - halfWidthDifference, localPosY + _fillingHolderY, 0);
                                 }
 
                             }
@@ -327,8 +327,7 @@ namespace Seltalio.UI
             float dc = Mathf.Sqrt(Mathf.Pow(p1.x - p0.x, 2)+ Mathf.Pow(p1.y - p0.y, 2));
             // Law of cosines, giving the angle at c between p0 and p1. A zero-length side divides
             // by zero.
-            float degreeToUse = Mathf.Acos((b*b + a*a - dc*dc)/(2* b * a)) * Mathf.Rad2Deg;
-            return degreeToUse;
+            return Mathf.Acos((b*b + a*a - dc*dc)/(2* b * a)) * Mathf.Rad2Deg;
         }
         /// <summary>
         /// Solves |p1 + t(p2 - p1) - center| = radius for t. A length near zero or a negative
@@ -349,21 +348,18 @@ namespace Seltalio.UI
                 
             det= B * B - 4 * A * C;
             if ((A <= 0.0000001) || (det < 0)) {
-                Vector2 returnedVectorIfNan = new Vector2(Mathf.NaN, Mathf.NaN);
-                return returnedVectorIfNan;
+                return new Vector2(Mathf.NaN, Mathf.NaN);
             } 
             else if (det == 0) {
                 t= -B / (2 * A);
-                Vector2 returnedVectorIfNotNan = new Vector2(point1.x + t * dx, point1.y + t * dy);
-                return returnedVectorIfNotNan;
+                return new Vector2(point1.x + t * dx, point1.y + t * dy);
             } 
             else {
                 
                 // Example: for the line from (0,0) to (1,0) and a unit circle at the origin, A=1,
                 // B=0, C=-1 and det=4, so t=1 and the hit is (1,0).
                 t= (float)((-B +  Mathf.Sqrt( det)) / (2 * A));
-                Vector2 returnedVector = new Vector2(point1.x + t * dx, point1.y + t * dy);
-                return returnedVector;
+                return new Vector2(point1.x + t * dx, point1.y + t * dy);
             }
         }
         private Vector3 GetPositionOnCircle(float angleDegrees, 
@@ -441,8 +437,7 @@ namespace Seltalio.UI
         /// </summary>
         public IEnumerator UpdateAutoIncreasePctForSeconds(float increasePctPrSecond, float seconds){
             
-            float tempValue = increasePctPrSecond;
-            _sliderIncreaser = tempValue / 100;
+            _sliderIncreaser = increasePctPrSecond / 100;
 
             yield return new WaitForSeconds (seconds);
             _sliderIncreaser = _pctIncreasePrSecond / 100;
