@@ -51,7 +51,7 @@ namespace Seltalio.UI
 			_panel.alpha = 0f;
 			// Text shorter than longTextMinCharCount uses the short duration. With the defaults,
 			// 39 characters stay 3s and 40 stay 5s.
-			float num = (_message.text.Length < longTextMinCharCount) ? shortTextOnScreenDuration : longTextOnScreenDuration;
+			float onScreenDuration = (_message.text.Length < longTextMinCharCount) ? shortTextOnScreenDuration : longTextOnScreenDuration;
 			// Showing again kills the running sequence so two fades never drive the same panel
 			// alpha.
 			if (_sequence != null)
@@ -63,7 +63,7 @@ namespace Seltalio.UI
 			{
 				_panel.alpha = alpha;
 			}, 0f, 1f, fadeInDuration));
-			_sequence.AppendInterval(num);
+			_sequence.AppendInterval(onScreenDuration);
 			_sequence.Append(DOTween.To(delegate(float alpha)
 			{
 				_panel.alpha = alpha;
