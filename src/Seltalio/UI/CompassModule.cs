@@ -358,14 +358,13 @@ namespace Seltalio.UI
 
         private static float Angle(Vector2 center, Vector2 p1)
         {
-            Vector2 p2 = Vector2.zero;
-            p2.x = center.x;
-            p2.y = center.y + COMPASS_RADIUS;
+            Vector2 compassTop = Vector2.zero;
+            compassTop.x = center.x;
+            compassTop.y = center.y + COMPASS_RADIUS;
 
             // The atan2 result is doubled and made absolute, so the returned value is not a plain
             // bearing.
-            float result = Mathf.Abs((float) (Mathf.Atan2(p1.y - p2.y, p1.x - p2.x) * 180 / Mathf.PI) * 2);
-            return result;
+            return Mathf.Abs((float) (Mathf.Atan2(p1.y - compassTop.y, p1.x - compassTop.x) * 180 / Mathf.PI) * 2);
         }
         
         /// <summary>
