@@ -283,10 +283,10 @@ namespace Seltalio.UI
 		/// </summary>
 		private static void AnimateCheckmark(UISprite check, UISprite flashSprite)
 		{
-			Transform transform = check.transform;
+			Transform checkTransform = check.transform;
 
 			Sequence seq = DOTween.Sequence();
-			seq.Append(transform.DOScale(Vector3.one * 2f, 0.5f)
+			seq.Append(checkTransform.DOScale(Vector3.one * 2f, 0.5f)
 								.From()
 								.SetEase(Ease.InQuart));
 			seq.Insert(0f, DOTween.To(x => check.alpha = x, 0f, 1f, 0.5f)
