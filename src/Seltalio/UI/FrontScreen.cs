@@ -238,12 +238,12 @@ namespace Seltalio.UI
 
         private void LoadTextures()
         {
-            var gameObject = transform.FindChild("Screen Elements").FindChild("Logo").gameObject;
-            if (gameObject != null)
+            var logo = transform.FindChild("Screen Elements").FindChild("Logo").gameObject;
+            if (logo != null)
             {
-                Texture tex = gameObject.GetComponent<UITexture>().mainTexture;
+                Texture tex = logo.GetComponent<UITexture>().mainTexture;
                 tex = (Texture)Resources.Load("OnDemandResources/logo");
-                gameObject.GetComponent<UITexture>().mainTexture = tex;
+                logo.GetComponent<UITexture>().mainTexture = tex;
             }
         }
 
@@ -253,10 +253,10 @@ namespace Seltalio.UI
         /// </summary>
         private void UnloadTextures()
         {
-            var gameObject = transform.FindChild("Screen Elements").FindChild("Logo").gameObject;
-            if (gameObject != null)
+            var logo = transform.FindChild("Screen Elements").FindChild("Logo").gameObject;
+            if (logo != null)
             {
-                gameObject.GetComponent<UITexture>().mainTexture = null;
+                logo.GetComponent<UITexture>().mainTexture = null;
                 Resources.UnloadUnusedAssets();
             }
 

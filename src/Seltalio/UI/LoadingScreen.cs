@@ -141,11 +141,11 @@ namespace Seltalio.UI
         /// </summary>
         private void UnloadTextures()
         {
-            GameObject splashGouObject = transform.FindChild("Splash").FindChild("background").gameObject;
+            GameObject splashBackground = transform.FindChild("Splash").FindChild("background").gameObject;
 
-            if (splashGouObject != null)
+            if (splashBackground != null)
             {
-                UITexture uiTexture = splashGouObject.GetComponent<UITexture>();
+                UITexture uiTexture = splashBackground.GetComponent<UITexture>();
                 uiTexture.mainTexture = null;
                 // Called a second time at the end, after the banners and background are also
                 // cleared.
@@ -178,13 +178,13 @@ namespace Seltalio.UI
                 _zoneLoadingGroup.transform.FindChild("BottomBanner").GetComponent<UITexture>().mainTexture = tex;
             }
 
-            GameObject splashGouObject = transform.FindChild("Splash").FindChild("background").gameObject;
+            GameObject splashBackground = transform.FindChild("Splash").FindChild("background").gameObject;
 
-            if (splashGouObject != null)
+            if (splashBackground != null)
             {
-                Texture splashTexture = splashGouObject.GetComponent<UITexture>().mainTexture;
+                Texture splashTexture = splashBackground.GetComponent<UITexture>().mainTexture;
                 splashTexture = Resources.Load("OnDemandResources/native_splash_landscape") as Texture;
-                splashGouObject.GetComponent<UITexture>().mainTexture = splashTexture;
+                splashBackground.GetComponent<UITexture>().mainTexture = splashTexture;
             }
         }
     }
