@@ -443,12 +443,12 @@ namespace Seltalio.UI
 
 			textSection.alpha = 0;
 
-			var t = TweenAlpha.Begin(buttonHighlight, FLASH_DURATION, 1);
+			var highlightFadeIn = TweenAlpha.Begin(buttonHighlight, FLASH_DURATION, 1);
 
-			t.from = 0;
-			t.delay = FLASH_DELAY;
+			highlightFadeIn.from = 0;
+			highlightFadeIn.delay = FLASH_DELAY;
 
-			t.SetOnFinished(() =>
+			highlightFadeIn.SetOnFinished(() =>
 			{
 				Sprites.SelectSprite(iconFrame, SpriteID.HighResAtlas_mainquest_questgiver_frame);
 
@@ -457,14 +457,14 @@ namespace Seltalio.UI
 				// object's tween is still finishing.
 				Common.Timer.Timer.ExecuteNextFrame(() =>
 				{
-					var t2 = TweenAlpha.Begin(
+					var highlightFadeOut = TweenAlpha.Begin(
 						buttonHighlight,
 						FLASH_DURATION, 0);
-					t2.SetOnFinished(() =>
+					highlightFadeOut.SetOnFinished(() =>
 					{
-						var t3 = TweenAlpha.Begin(textSection.gameObject, 1, 1);
-						t3.from = 0;
-						t3.method = UITweener.Method.EaseInOut;
+						var textFadeIn = TweenAlpha.Begin(textSection.gameObject, 1, 1);
+						textFadeIn.from = 0;
+						textFadeIn.method = UITweener.Method.EaseInOut;
 					});
 				});
 			});
