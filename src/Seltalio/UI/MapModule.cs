@@ -522,8 +522,8 @@ namespace Seltalio.UI {
                     // A grid cell gets a filler tile only when no room tile sits on the same
                     // rounded position. Each cell checks every tile, so the cost grows with cells
                     // times tiles.
-                    foreach (Vector3 vector3 in pos) {
-                        if (posX == Mathf.RoundToInt(vector3.x) && posY == Mathf.RoundToInt(vector3.y)) {
+                    foreach (Vector3 roomTilePos in pos) {
+                        if (posX == Mathf.RoundToInt(roomTilePos.x) && posY == Mathf.RoundToInt(roomTilePos.y)) {
                             add = false;
                         }
                     }
