@@ -68,18 +68,18 @@ namespace Seltalio.UI
             {
                 // The prefab's own scale is read before reparenting and put back afterwards, so
                 // the model keeps its authored scale under this transform.
-                GameObject obj = Object.Instantiate(_smallPrefab);
-                Vector3 scale = obj.transform.localScale;
-                obj.transform.parent = transform;
-                obj.transform.localScale = scale;
-                _smallModel = obj.transform;
+                GameObject model = Object.Instantiate(_smallPrefab);
+                Vector3 scale = model.transform.localScale;
+                model.transform.parent = transform;
+                model.transform.localScale = scale;
+                _smallModel = model.transform;
             }
             {
-                GameObject obj = Object.Instantiate(_mediumPrefab);
-                Vector3 scale = obj.transform.localScale;
-                obj.transform.parent = transform;
-                obj.transform.localScale = scale;
-                _mediumModel = obj.transform;
+                GameObject model = Object.Instantiate(_mediumPrefab);
+                Vector3 scale = model.transform.localScale;
+                model.transform.parent = transform;
+                model.transform.localScale = scale;
+                _mediumModel = model.transform;
             }
 
             // Centered once right away so the models do not show at the prefab position for a

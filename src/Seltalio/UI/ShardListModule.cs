@@ -227,11 +227,11 @@ namespace Seltalio.UI
 			// another shard.
 			if (_shardModel == null)
 			{
-				GameObject obj = NGUITools.AddChild(_shardHolder, _shardModelPrefab);
-				_shardModel = obj.GetComponent<ShardModel>();
-				obj.SetLayerRecursively(_shardHolder.layer);
+				GameObject modelObject = NGUITools.AddChild(_shardHolder, _shardModelPrefab);
+				_shardModel = modelObject.GetComponent<ShardModel>();
+				modelObject.SetLayerRecursively(_shardHolder.layer);
 				// Scale 100 brings the model up to the size of the UI space it sits in.
-				obj.transform.localScale = new Vector3(100.0f,100.0f,100.0f);
+				modelObject.transform.localScale = new Vector3(100.0f,100.0f,100.0f);
 			}
 			_shardModel.SetupModel(shard, ShardModel.SELECTOR_SIZE);
 
