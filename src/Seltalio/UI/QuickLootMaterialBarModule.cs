@@ -59,8 +59,8 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 	{
 		get
 		{
-			var bounds1 = _titaniteIcon.CalculateBounds(transform);
-			return transform.TransformPoint(bounds1.center);
+			var bounds = _titaniteIcon.CalculateBounds(transform);
+			return transform.TransformPoint(bounds.center);
 		}
 	}
 
@@ -68,8 +68,8 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 	{
 		get
 		{
-			var bounds2 = _dragonScaleIcon.CalculateBounds(transform);
-			return transform.TransformPoint(bounds2.center);
+			var bounds = _dragonScaleIcon.CalculateBounds(transform);
+			return transform.TransformPoint(bounds.center);
 		}
 	}
 
@@ -77,8 +77,8 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 	{
 		get
 		{
-			var bounds3 = _blackIronIcon.CalculateBounds(transform);
-			return transform.TransformPoint(bounds3.center);
+			var bounds = _blackIronIcon.CalculateBounds(transform);
+			return transform.TransformPoint(bounds.center);
 		}
 	}
 
@@ -86,8 +86,8 @@ public class QuickLootMaterialBarModule : QuickLootBaseBarModule
 	{
 		get
 		{
-			var bounds3 = _hardCurrencyIcon.CalculateBounds(transform);
-			return transform.TransformPoint(bounds3.center);
+			var bounds = _hardCurrencyIcon.CalculateBounds(transform);
+			return transform.TransformPoint(bounds.center);
 		}
 	}
 	
