@@ -818,8 +818,8 @@ namespace Seltalio.UI
 
 		private void OnShardInListClicked(GameObject sender)
 		{
-			var component = sender.GetComponent<ShardListModule>();
-			var shard = component.shard;
+			var listModule = sender.GetComponent<ShardListModule>();
+			var shard = listModule.shard;
 			// A shard already sitting in an evolve socket cannot be placed again. Clicking it from
 			// its own socket removes it, and from any other socket the click does nothing.
 			if (!shard.equippedInEvolveSocket)
