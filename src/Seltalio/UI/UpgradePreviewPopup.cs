@@ -349,11 +349,11 @@ namespace Seltalio.UI
 			
 			// The material is cleared and set again after its texture changes, which makes the
 			// widget take up the new texture.
-			Material previousTextureType = _modelDisplayArea.material;
+			Material displayMaterial = _modelDisplayArea.material;
 			_modelDisplayArea.material = null;
 			
-			previousTextureType.mainTexture = UIController.instance.StartRTCamForWidget(_modelDisplayArea, rtCam);
-			_modelDisplayArea.material = previousTextureType;
+			displayMaterial.mainTexture = UIController.instance.StartRTCamForWidget(_modelDisplayArea, rtCam);
+			_modelDisplayArea.material = displayMaterial;
 			
 			GameObject model = _gearItem.upgradeModel;
 			
