@@ -54,10 +54,10 @@ namespace Seltalio.UI
 		/// </summary>
 		public static CelebrationShardOreModule Prepare (GameObject parent, ShardOreReward reward)
 		{
-			CelebrationShardOreModule e = ModuleFactory.CreateModule<CelebrationShardOreModule> (parent, string.Empty);
-			e._reward = reward;
-			e.SetupModel ();
-			return e;
+			CelebrationShardOreModule module = ModuleFactory.CreateModule<CelebrationShardOreModule> (parent, string.Empty);
+			module._reward = reward;
+			module.SetupModel ();
+			return module;
 		}
 
 		public override UIController.LightType lightType
@@ -95,13 +95,13 @@ namespace Seltalio.UI
 			base.Show (preparePayload);
 
 			_hoverParticleSystems.ForEach ((ParticleSystem ps) => {
-				var e = ps.emission;
-				e.enabled = true;
+				var emission = ps.emission;
+				emission.enabled = true;
 			});
 
 			// Random hover particles stay off until ShardRevealedCallback enables them.
-			var re = _randomHoverParticles.emission;
-			re.enabled = false;
+			var randomEmission = _randomHoverParticles.emission;
+			randomEmission.enabled = false;
 			_hoverParticles.SetActive (true);
 			_endParticles.SetActive (false);
 
@@ -204,8 +204,8 @@ namespace Seltalio.UI
 		void ShardRevealedCallback ()
 		{
 			TweenAlpha.Begin (_zoomingObjects, 1.0f, 1.0f);
-			var c = _randomHoverParticles.emission;
-			c.enabled = true;
+			var randomEmission = _randomHoverParticles.emission;
+			randomEmission.enabled = true;
 			_title.text = _reward.shard.longName;
 			_info.text = _reward.shard.shortDescription;
 
@@ -239,15 +239,15 @@ namespace Seltalio.UI
 			UIAudio.Play ("UI_ShardZoomOut");
 
 			_hoverParticleSystems.ForEach ((ParticleSystem ps) => {
-				var e = ps.emission;
-				e.enabled = false;
+				var emission = ps.emission;
+				emission.enabled = false;
 				ClampParticleLifeTime(ps);
 			});
 
 			_endParticles.SetActive (true);
 
-			var re = _randomHoverParticles.emission;
-			re.enabled = false;
+			var randomEmission = _randomHoverParticles.emission;
+			randomEmission.enabled = false;
 			ClampParticleLifeTime (_randomHoverParticles);
 
 			TweenScale zoom = TweenScale.Begin (_zoomingObjects, _endDuration, Vector3.zero);
@@ -279,8 +279,8 @@ namespace Seltalio.UI
 		/// </summary>
 		void ClampParticleLifeTime (ParticleSystem ps)
 		{
-			var e = ps.emission;
-			e.enabled = false;
+			var emission = ps.emission;
+			emission.enabled = false;
 			ParticleSystem.Particle[] particles = new ParticleSystem.Particle[ps.particleCount];
 			int count = ps.GetParticles (particles);
 			for (int i = 0; i < count; i++) {
