@@ -11,8 +11,7 @@ namespace Seltalio.UI
 	{
 		public static CelebrationVictoryItemModule Prepare (GameObject parent)
 		{
-			CelebrationVictoryItemModule e = ModuleFactory.CreateModule<CelebrationVictoryItemModule> (parent, string.Empty);
-			return e;
+			return ModuleFactory.CreateModule<CelebrationVictoryItemModule> (parent, string.Empty);
 		}
 
 		[SerializeField] private GameObject emblem;

@@ -166,7 +166,7 @@ namespace Seltalio.UI
             // Fades fully in or out in about 0.35 seconds.
             _mainPanel.alpha = Mathf.MoveTowards(_mainPanel.alpha, faded ? 0 : 1, (1f / FADE_RATE) * Time.deltaTime);
 			
-            var v = _scrollView.transform.localPosition;
+            var stripPosition = _scrollView.transform.localPosition;
 	
             var camRotation = DorteVan.GameCamera.gameObject.transform.rotation;
             if (Hero.isInsideDungeon)
@@ -179,7 +179,7 @@ namespace Seltalio.UI
             float deltaAngle = Mathf.DeltaAngle(_previuousAngle, camRotation.eulerAngles.y);
            
 
-            v.x = v.x - ONE_DEGREE_WIDTH_IN_PIXELS * deltaAngle;
+            stripPosition.x = stripPosition.x - ONE_DEGREE_WIDTH_IN_PIXELS * deltaAngle;
             // A jump wider than the visible clip region rebuilds the compass from scratch rather
             // than scrolling.
             if (Mathf.Abs(ONE_DEGREE_WIDTH_IN_PIXELS * deltaAngle) > _scrollView.rootPanel.baseClipRegion.z)
@@ -195,9 +195,9 @@ namespace Seltalio.UI
 
             var clip = (Vector4) _scrollView.rootPanel.clipOffset;
             // A lerp factor of 1 puts the panel straight at the target position.
-            _scrollView.rootPanel.transform.localPosition = Vector3.Lerp(_scrollView.rootPanel.transform.localPosition, v, 1f);
-            v = _scrollView.rootPanel.transform.localPosition;
-            clip.x = -v.x;
+            _scrollView.rootPanel.transform.localPosition = Vector3.Lerp(_scrollView.rootPanel.transform.localPosition, stripPosition, 1f);
+            stripPosition = _scrollView.rootPanel.transform.localPosition;
+            clip.x = -stripPosition.x;
             _scrollView.rootPanel.clipOffset = clip;
             _previuousAngle = camRotation.eulerAngles.y;
             _player2DPos.x = Hero.ingameModel.transform.localPosition.x;
@@ -468,8 +468,7 @@ namespace Seltalio.UI
             {
                 // Reuses a recycled container when one is available; the degree label content is
                 // not set here.
-                var myContainer = recycledContainer ?? new Container(_degreePrefab);
-                return myContainer;
+                return recycledContainer ?? new Container(_degreePrefab);
             }
         }
 }
