@@ -549,31 +549,31 @@ namespace Seltalio.UI {
             var panelWidth = _uiMapPanel.finalClipRegion.z;
             var panelHeight = _uiMapPanel.finalClipRegion.w;
 
-            MapPayload p = new MapPayload();
-            p.bottom = bottom;
-            p.left = left;
-            p.right = right;
-            p.top = top;
-            p.mapHeight = mapHeight;
-            p.mapWidth = mapWidth;
-            p.panelWidth = panelWidth;
-            p.panelHeight = panelHeight;
-            p.tileSizeX = width;
-            p.tileSizeY = height;
+            MapPayload payload = new MapPayload();
+            payload.bottom = bottom;
+            payload.left = left;
+            payload.right = right;
+            payload.top = top;
+            payload.mapHeight = mapHeight;
+            payload.mapWidth = mapWidth;
+            payload.panelWidth = panelWidth;
+            payload.panelHeight = panelHeight;
+            payload.tileSizeX = width;
+            payload.tileSizeY = height;
 
             var scrollView = _uiMapPanel.GetComponent<UIScrollView>();
             scrollView.movement = UIScrollView.Movement.Unrestricted;
 
             // Narrower than the view: side strips pad it, and scrolling is limited to vertical.
             if (mapWidth < panelWidth) {
-                AddMarginTile(Side.Left, mapOffsetHolder, p);
-                AddMarginTile(Side.Right, mapOffsetHolder, p);
+                AddMarginTile(Side.Left, mapOffsetHolder, payload);
+                AddMarginTile(Side.Right, mapOffsetHolder, payload);
                 scrollView.movement = UIScrollView.Movement.Vertical;
             }
 
             if (mapHeight < panelHeight) {
-                AddMarginTile(Side.Top, mapOffsetHolder, p);
-                AddMarginTile(Side.Bottom, mapOffsetHolder, p);
+                AddMarginTile(Side.Top, mapOffsetHolder, payload);
+                AddMarginTile(Side.Bottom, mapOffsetHolder, payload);
                 // Smaller than the view both ways: all four strips are added and Custom movement
                 // with a zero vector turns dragging off.
                 if (scrollView.movement == UIScrollView.Movement.Vertical) {
