@@ -44,9 +44,9 @@ namespace Seltalio.UI
                 // removed in Hide, and setting its state changes nothing shown.
                 if(_potionIndex == -1)
                 {
-                    Potion p = new Potion(Potion.PotionState.Empty);
-                    p.state = Potion.PotionState.Locked;
-                    return p;
+                    Potion placeholder = new Potion(Potion.PotionState.Empty);
+                    placeholder.state = Potion.PotionState.Locked;
+                    return placeholder;
                 }
 				return Hero.potionManager.potions[_potionIndex];
 			}

@@ -283,14 +283,14 @@ namespace Seltalio.UI {
         /// pixels; without it, SetPixel changes are not shown on screen.
         /// </summary>
         public static Texture2D CreateTinyColoredTexture (Color col) {
-            Texture2D t = new Texture2D(2,2, TextureFormat.RGBA32, false);
+            Texture2D texture = new Texture2D(2,2, TextureFormat.RGBA32, false);
             for(int y = 0; y < 2; ++y) {
                 for(int x = 0; x < 2; ++x) {
-                    t.SetPixel(x, y, col);
+                    texture.SetPixel(x, y, col);
                 }
             }
-            t.Apply();
-            return t;
+            texture.Apply();
+            return texture;
         }
 
 

@@ -33,8 +33,8 @@ namespace Seltalio.UI
             // Braces in the description become NGUI colour markup: "{" opens the highlight colour
             // and "}" closes it with "[-]". For example, "a {b} c" shows b in the highlight
             // colour.
-            var d = _shard.longDescription.Replace("{", "[{0}]".Populate(highlightColor.ToHexString())).Replace("}", "[-]");
-            StringDB.SetText(descriptionLabel, "[" + _normalTextColor.ToHexString() + "]" + d);
+            var description = _shard.longDescription.Replace("{", "[{0}]".Populate(highlightColor.ToHexString())).Replace("}", "[-]");
+            StringDB.SetText(descriptionLabel, "[" + _normalTextColor.ToHexString() + "]" + description);
 
             // A model left from an earlier payload is removed here, so BringToFront builds one for
             // the new shard.
@@ -51,14 +51,14 @@ namespace Seltalio.UI
             {
                 Destroy(_shardModel);
             }
-            var m = NGUITools.AddChild(modelAnchor.gameObject, _shardModelPrefab);
-            m.SetLayerRecursively(modelAnchor.gameObject.layer);
-            m.GetComponent<ShardModel>().SetupModel(shard, ShardModel.INFOSCREEN_SIZE);
+            var model = NGUITools.AddChild(modelAnchor.gameObject, _shardModelPrefab);
+            model.SetLayerRecursively(modelAnchor.gameObject.layer);
+            model.GetComponent<ShardModel>().SetupModel(shard, ShardModel.INFOSCREEN_SIZE);
             // The model is centred first and then scaled to fit the widget, using the mid 3D
             // camera.
-            m.transform.CenterOnWidget(UIController.instance.camera3DMid, modelView);
-            m.transform.FitToWidget(UIController.instance.camera3DMid, modelView, 1f);
-            _shardModel = m;
+            model.transform.CenterOnWidget(UIController.instance.camera3DMid, modelView);
+            model.transform.FitToWidget(UIController.instance.camera3DMid, modelView, 1f);
+            _shardModel = model;
         }
 
         public override void Open()

@@ -13,9 +13,9 @@ namespace Seltalio.UI
         {
             // The enabled colour comes from the prefab's sprite when it has one. Otherwise it
             // stays white.
-            UISprite spr = gameObject.GetComponent<UISprite>();
-            if (spr)
-                enabledOverlayColor = spr.color;
+            UISprite sprite = gameObject.GetComponent<UISprite>();
+            if (sprite)
+                enabledOverlayColor = sprite.color;
         }
  
         #endregion Public Constructors
