@@ -257,7 +257,7 @@ namespace Seltalio.UI
         /// The parameter lets this method be used directly as a FeatureUnlockSystem.onFeatureUse
         /// handler. Its value is ignored.
         /// </summary>
-        public void RefreshHighlights(string f = "")
+        public void RefreshHighlights(string gameFeatureId = "")
         {
             // This feature id must match the one used in ClaimUpgrade. Claiming the sword marks
             // the feature as used, and that ends this tutorial highlighting.
