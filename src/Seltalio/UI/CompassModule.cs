@@ -53,7 +53,7 @@ namespace Seltalio.UI
         private Vector2 _player2DPos = Vector2.zero;
         private UIPanel _mainPanel;
         private float _previousOffset;
-        private float _previuousAngle;
+        private float _previousAngle;
         [SerializeField] private ScrollView _scrollView;
         public bool faded = true;
         [SerializeField] private UILabel headingLabel;
@@ -112,7 +112,7 @@ namespace Seltalio.UI
             {
                 angle *= Quaternion.Euler(new Vector3(0, 180f, 0f));
             }
-            _previuousAngle = angle.eulerAngles.y;
+            _previousAngle = angle.eulerAngles.y;
             if(_degreeList.Count == 0)
             {
                 for(int i = 0; i < 36; i++)
@@ -125,7 +125,7 @@ namespace Seltalio.UI
             _scrollView.SetAdapter(_adapter);
 
             int degreeIndex = SetCompassAngle(angle.eulerAngles.y);
-            _previuousAngle = angle.eulerAngles.y;
+            _previousAngle = angle.eulerAngles.y;
             // Remainder inside the current 10-degree item, in pixels; for example, 47 degrees
             // selects index 4 (40) and gives an offset of (47-40)*4 = 28.
             float positionOffset = (angle.eulerAngles.y - (degreeIndex * PREFAB_DEGREE_REPRESENTATION)) * ONE_DEGREE_WIDTH_IN_PIXELS;
@@ -176,7 +176,7 @@ namespace Seltalio.UI
 
             // DeltaAngle gives the shortest signed difference, so crossing 359 to 0 moves the
             // strip 1 degree, not 359.
-            float deltaAngle = Mathf.DeltaAngle(_previuousAngle, camRotation.eulerAngles.y);
+            float deltaAngle = Mathf.DeltaAngle(_previousAngle, camRotation.eulerAngles.y);
            
 
             stripPosition.x = stripPosition.x - ONE_DEGREE_WIDTH_IN_PIXELS * deltaAngle;
@@ -199,7 +199,7 @@ namespace Seltalio.UI
             stripPosition = _scrollView.rootPanel.transform.localPosition;
             clip.x = -stripPosition.x;
             _scrollView.rootPanel.clipOffset = clip;
-            _previuousAngle = camRotation.eulerAngles.y;
+            _previousAngle = camRotation.eulerAngles.y;
             _player2DPos.x = Hero.ingameModel.transform.localPosition.x;
             _player2DPos.y = Hero.ingameModel.transform.localPosition.z;
 
