@@ -212,7 +212,7 @@ namespace Seltalio.UI
 			_timer.Start();
 		}
 
-		private void ReceiveClick(GameObject obj)
+		private void ReceiveClick(GameObject background)
 		{
 			// A tap skips the rest of the wait and slides out at once.
 			onClickNotification.SafeInvoke();

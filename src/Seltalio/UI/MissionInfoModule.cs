@@ -191,7 +191,7 @@ namespace Seltalio.UI
             }
         }
 
-        private void Claim(GameObject obj)
+        private void Claim(GameObject button)
         {
             // The claim button only shows for complete missions, but the check guards any other
             // way of clicking it.
