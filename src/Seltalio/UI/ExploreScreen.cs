@@ -338,9 +338,9 @@ namespace Seltalio.UI
 			// Queued pickups and their spawned objects are discarded. The bar is set from current
 			// life on the next Show anyway.
 			_hpPickupQueue.Clear();
-			foreach (Transform t in _healAnchor.transform)
+			foreach (Transform child in _healAnchor.transform)
 			{
-				t.gameObject.Destroy();
+				child.gameObject.Destroy();
 			}
 
 			base.Hide();

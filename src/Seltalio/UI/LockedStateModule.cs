@@ -68,10 +68,10 @@ namespace Seltalio.UI
         [ContextMenu("Physics")]
         private void ActivatePhysics()
         {
-            foreach (var t in _rigidbodies) {
-                t.isKinematic = false;
-                t.velocity = Vector3.zero;
-                t.angularVelocity = Vector3.zero;
+            foreach (var body in _rigidbodies) {
+                body.isKinematic = false;
+                body.velocity = Vector3.zero;
+                body.angularVelocity = Vector3.zero;
             }
         }
 
