@@ -228,9 +228,9 @@ namespace Seltalio.UI
 			{
 				currentOverDriveDur += Time.unscaledDeltaTime;
 				// Overshoots past 1 on the last frame; Mathf.Lerp clamps, so the value stays at 0.
-				float newVal = Mathf.Lerp(2f, 0f, currentOverDriveDur / overDriveDur);
+				float overdrive = Mathf.Lerp(2f, 0f, currentOverDriveDur / overDriveDur);
 
-				mat.SetFloat("_overdrive", newVal);
+				mat.SetFloat("_overdrive", overdrive);
 				
 				yield return null;
 			}
@@ -257,10 +257,10 @@ namespace Seltalio.UI
 			{
 				float size = Mathf.Lerp(startSize, endSize, curDuration /
 					duration);
-				float aSize = Mathf.Lerp (abramsStartSize, abramsEndSize, curDuration / duration);
+				float flareSize = Mathf.Lerp (abramsStartSize, abramsEndSize, curDuration / duration);
 				
 				_bigShardFlare.scaleFactor = size;
-				_bigShardAbramsFlare.scaleFactor = aSize;
+				_bigShardAbramsFlare.scaleFactor = flareSize;
 				curDuration += Time.unscaledDeltaTime;
 				yield return null;
 			}
@@ -396,11 +396,11 @@ namespace Seltalio.UI
 			// value.
 			while (currentDur < dissolveDuration)
 			{
-				float newVal = Mathf.Lerp(1f, 0f, currentDur / dissolveDuration);
+				float dissolve = Mathf.Lerp(1f, 0f, currentDur / dissolveDuration);
 			
 				foreach (var mat in mats)
 				{
-					mat.SetFloat("_Dissolve", newVal);
+					mat.SetFloat("_Dissolve", dissolve);
 				}
 			
 				currentDur += Time.unscaledDeltaTime;
@@ -449,11 +449,11 @@ namespace Seltalio.UI
 			{
 				// _Clipping ramps 0 to 1 to reveal the beams; the end value is forced to 1 after
 				// the loop.
-				float newVal = currentDur / beamStartDuration;
+				float clipping = currentDur / beamStartDuration;
 			
 				foreach (var mat in mats)
 				{
-					mat.SetFloat("_Clipping", newVal);
+					mat.SetFloat("_Clipping", clipping);
 				}
 			
 				currentDur += Time.unscaledDeltaTime;
@@ -492,11 +492,11 @@ namespace Seltalio.UI
 			{
 				// Beam end ramps _Clipping from -1 to 0, so the fade-out runs on the negative side
 				// of the range.
-				float newVal = -1f + currentDur / beamEndDuration;
+				float clipping = -1f + currentDur / beamEndDuration;
 			
 				foreach (var mat in mats)
 				{
-					mat.SetFloat("_Clipping", newVal);
+					mat.SetFloat("_Clipping", clipping);
 				}
 			
 				currentDur += Time.unscaledDeltaTime;

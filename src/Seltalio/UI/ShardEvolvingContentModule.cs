@@ -1078,8 +1078,8 @@ namespace Seltalio.UI
 				currentOverDriveDur += Time.unscaledDeltaTime;
 				// Overdrive falls linearly from 2 to 0 over 2.5 seconds, so at 1.25 seconds it is
 				// 1. It is set to exactly 0 afterwards because the last frame can stop short.
-				var newVal = Mathf.Lerp(2f, 0f, currentOverDriveDur / 2.5f);
-				_masterSocket.SetOverdrive(newVal);
+				var overdrive = Mathf.Lerp(2f, 0f, currentOverDriveDur / 2.5f);
+				_masterSocket.SetOverdrive(overdrive);
 				yield return null;
 			}
 			_masterSocket.SetOverdrive(0f);
@@ -1106,9 +1106,9 @@ namespace Seltalio.UI
 			while (curDuration < duration)
 			{
 				var size = Mathf.Lerp(startSize, endSize, curDuration / duration);
-				var aSize = Mathf.Lerp(abramsStartSize, abramsEndSize, curDuration / duration);
+				var flareSize = Mathf.Lerp(abramsStartSize, abramsEndSize, curDuration / duration);
 				_bigShardFlare.scaleFactor = size;
-				_bigShardAbramsFlare.scaleFactor = aSize;
+				_bigShardAbramsFlare.scaleFactor = flareSize;
 				curDuration += Time.unscaledDeltaTime;
 				yield return null;
 			}
@@ -1165,9 +1165,9 @@ namespace Seltalio.UI
 			{
 				// The dissolve goes from 1 to 0 over DISSOLVE_DURATION in unscaled time. It is
 				// forced to 0 at the end because the loop can exit before reaching it.
-				var newVal = Mathf.Lerp(1f, 0f, currentDur / DISSOLVE_DURATION);
+				var dissolve = Mathf.Lerp(1f, 0f, currentDur / DISSOLVE_DURATION);
 				foreach (var socket in _feedSockets) {
-					socket.SetDissolve(newVal);
+					socket.SetDissolve(dissolve);
 				}
 
 				currentDur += Time.unscaledDeltaTime;
@@ -1202,10 +1202,10 @@ namespace Seltalio.UI
 
 			while (currentDur < BEAM_START_DURATION)
 			{
-				var newVal = currentDur / BEAM_START_DURATION;
+				var clipping = currentDur / BEAM_START_DURATION;
 				foreach (Material mat in mats)
 				{
-					mat.SetFloat("_Clipping", newVal);
+					mat.SetFloat("_Clipping", clipping);
 				}
 				currentDur += Time.unscaledDeltaTime;
 				yield return null;
@@ -1227,11 +1227,11 @@ namespace Seltalio.UI
 			while (currentDur < BEAM_START_DURATION)
 			{
 				// The clipping value runs from -1 up to 0, the mirror of BeamStart's 0 to 1 ramp.
-				var newVal = -1f + currentDur / BEAM_END_DURATION;
+				var clipping = -1f + currentDur / BEAM_END_DURATION;
 
 				foreach (var mat in mats)
 				{
-					mat.SetFloat("_Clipping", newVal);
+					mat.SetFloat("_Clipping", clipping);
 				}
 
 				currentDur += Time.unscaledDeltaTime;
