@@ -266,13 +266,13 @@ namespace Seltalio.UI {
 
             // Furthest X the view centre may reach to the right: half the map minus half the clip
             // width, corrected by the clip centre X.
-            var rigthMax = (mapWidth * 0.5f - _uiMapPanel.baseClipRegion.z * 0.5f) - _uiMapPanel.baseClipRegion.x;
+            var rightMax = (mapWidth * 0.5f - _uiMapPanel.baseClipRegion.z * 0.5f) - _uiMapPanel.baseClipRegion.x;
             var leftMax = -(mapWidth * 0.5f) + _uiMapPanel.baseClipRegion.z * 0.5f - _uiMapPanel.baseClipRegion.x;
 
             var topMax = (mapHeight * 0.5f - _uiMapPanel.baseClipRegion.w * 0.5f) - _uiMapPanel.baseClipRegion.y;
             var bottomMax = -(mapHeight * 0.5f) + _uiMapPanel.baseClipRegion.w * 0.5f - _uiMapPanel.baseClipRegion.y;
 
-            float x = Mathf.Clamp(poiTransform.localPosition.x, leftMax, rigthMax);
+            float x = Mathf.Clamp(poiTransform.localPosition.x, leftMax, rightMax);
             float y = Mathf.Clamp(poiTransform.localPosition.y, bottomMax, topMax);
 
             // NGUI scrolling moves the panel one way and the clip offset the opposite way by the
@@ -676,28 +676,28 @@ namespace Seltalio.UI {
         /// edge is tested only on its own side of zero.
         /// </summary>
         private bool IsStickyVisible(MapPOI poi) {
-            var retVal = true;
+            var isVisible = true;
 
 
             var localPos = new Vector2 { x = poi.gameObject.transform.localPosition.x - _uiMapPanel.clipOffset.x, y = poi.gameObject.transform.localPosition.y - _uiMapPanel.clipOffset.y };
 
             if (localPos.x > _stickyPoiPanel.baseClipRegion.z * 0.5f - _stickyPoiPanel.baseClipRegion.x - poi.width * 0.5f && localPos.x > 0) {
-                retVal = false;
+                isVisible = false;
             }
             if (localPos.x < -_stickyPoiPanel.baseClipRegion.z * 0.5f + _stickyPoiPanel.baseClipRegion.x - poi.width * 0.5f && localPos.x < 0) {
-                retVal = false;
+                isVisible = false;
             }
             if (localPos.y > 0) {
                 if (localPos.y > _stickyPoiPanel.baseClipRegion.w * 0.5f - _stickyPoiPanel.baseClipRegion.y + poi.height * 0.5f) {
-                    retVal = false;
+                    isVisible = false;
                 }
             }
             if (localPos.y < 0) {
                 if (localPos.y < -_stickyPoiPanel.baseClipRegion.w * 0.5f + _stickyPoiPanel.baseClipRegion.y - poi.height * 0.5f) {
-                    retVal = false;
+                    isVisible = false;
                 }
             }
-            return retVal;
+            return isVisible;
         }
 
         /// <summary>
@@ -770,9 +770,7 @@ namespace Seltalio.UI {
 
                     overlay.Populate();
 
-                    var gepois = overlay.GetPois();
-
-                    foreach (var poi in gepois) {
+                    foreach (var poi in overlay.GetPois()) {
                         poi.onCenterPoiOnMap = CenterMapOnPoi;
                     }
                 }
@@ -975,15 +973,15 @@ namespace Seltalio.UI {
         /// tests match what is visible.
         /// </summary>
         public void SetMapSize(Vector2 size) {
-            var temp = new Vector4();
-            temp = _uiMapPanel.baseClipRegion;
-            temp.z = size.x;
-            temp.w = size.y;
-            _uiMapPanel.baseClipRegion = temp;
-            temp = _stickyPoiPanel.baseClipRegion;
-            temp.z = size.x;
-            temp.w = size.y;
-            _stickyPoiPanel.baseClipRegion = temp;
+            var clipRegion = new Vector4();
+            clipRegion = _uiMapPanel.baseClipRegion;
+            clipRegion.z = size.x;
+            clipRegion.w = size.y;
+            _uiMapPanel.baseClipRegion = clipRegion;
+            clipRegion = _stickyPoiPanel.baseClipRegion;
+            clipRegion.z = size.x;
+            clipRegion.w = size.y;
+            _stickyPoiPanel.baseClipRegion = clipRegion;
             _mapDragWidget.width = Mathf.RoundToInt(size.x);
             _mapDragWidget.height = Mathf.RoundToInt(size.y);
         }
@@ -1077,14 +1075,14 @@ namespace Seltalio.UI {
             }
 
             var middleRot = Vector3.zero;
-            var cammy = DorteVan.GameCamera.gameObject.transform.localEulerAngles;
+            var cameraAngles = DorteVan.GameCamera.gameObject.transform.localEulerAngles;
 
             // The arrow turns against the camera yaw. Dungeons add 180 degrees because the dungeon
             // map is rotated 180.
             if (Hero.isInsideDungeon || debugMapDungeon) {
-                middleRot.z = -cammy.y - 180;
+                middleRot.z = -cameraAngles.y - 180;
             } else {
-                middleRot.z = -cammy.y;
+                middleRot.z = -cameraAngles.y;
             }
 
             _myLocation.SetRotation(middleRot);
