@@ -537,9 +537,9 @@ namespace Seltalio.UI
                 }
                 else if (_sliderChangeFillsprite.material.GetFloat(shaderSliderName) > _sliderFilledSprite.material.GetFloat(shaderSliderName))
                 {
-                    float hello = _sliderChangeFillsprite.material.GetFloat(shaderSliderName) - sliderSpeedIncreaseDecrease * Time.deltaTime;
+                    float underlayValue = _sliderChangeFillsprite.material.GetFloat(shaderSliderName) - sliderSpeedIncreaseDecrease * Time.deltaTime;
 
-                    _sliderChangeFillsprite.material.SetFloat(shaderSliderName, hello);
+                    _sliderChangeFillsprite.material.SetFloat(shaderSliderName, underlayValue);
                 }
                 else {
 
