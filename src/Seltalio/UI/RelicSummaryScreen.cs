@@ -65,11 +65,11 @@ namespace Seltalio.UI {
                     SkeletonRoom skeletonRegion = region as SkeletonRoom;
                     if (skeletonRegion != null)
                     {
-                        foreach (SkeletonThroneController s in skeletonRegion.skeletonThroneControllers)
+                        foreach (SkeletonThroneController throne in skeletonRegion.skeletonThroneControllers)
                         {
-                            if (s.skeletonId == Hero.inventory.relic.skeletonId)
+                            if (throne.skeletonId == Hero.inventory.relic.skeletonId)
                             {
-                                defeatedSkeleton = s;
+                                defeatedSkeleton = throne;
                                 break;
                             }
                         }
@@ -143,7 +143,7 @@ namespace Seltalio.UI {
                 _fading = false;
             });
             // Filled now and read by the delayed callback, which runs after the fade-out.
-            List<GameObject> childs = new List<GameObject>();
+            List<GameObject> children = new List<GameObject>();
             List<MaterialSwapper> materialSwaps = new List<MaterialSwapper>();
             //Find defeated skeleton
             //we wrote 'next level' and 'relic' in finish screen, but its not reset yet, so find guardian using id
@@ -155,11 +155,11 @@ namespace Seltalio.UI {
                     SkeletonRoom skeletonRegion = region as SkeletonRoom;
                     if (skeletonRegion != null)
                     {
-                        foreach (SkeletonThroneController s in skeletonRegion.skeletonThroneControllers)
+                        foreach (SkeletonThroneController throne in skeletonRegion.skeletonThroneControllers)
                         {
-                            if (s.skeletonId == Hero.inventory.relic.skeletonId)
+                            if (throne.skeletonId == Hero.inventory.relic.skeletonId)
                             {
-                                GameObject relicPiece = s.skeletonController.GetRelicPieceGo(Hero.inventory.relic);
+                                GameObject relicPiece = throne.skeletonController.GetRelicPieceGo(Hero.inventory.relic);
                                 MaterialSwapper swapper =relicPiece.GetComponent<MaterialSwapper>();
                                 if (swapper != null)
                                 {
@@ -169,11 +169,11 @@ namespace Seltalio.UI {
                                 // objects go with their parent when it is destroyed.
                                 for (int i = 0; i < relicPiece.transform.childCount; i++)
                                 {
-                                    childs.Add(relicPiece.transform.GetChild(i).gameObject);
+                                    children.Add(relicPiece.transform.GetChild(i).gameObject);
                                 }
-                                for (int i = 0; i < childs.Count; i++)
+                                for (int i = 0; i < children.Count; i++)
                                 {
-                                    foreach (ParticleSystem pa in childs[i].GetComponentsInChildren<ParticleSystem>())
+                                    foreach (ParticleSystem pa in children[i].GetComponentsInChildren<ParticleSystem>())
                                     {
                                         // Particles are stopped now but the objects are destroyed
                                         // only after the fade, so the effect dies out while the
@@ -192,9 +192,9 @@ namespace Seltalio.UI {
             Timer.ExecuteWithDelay(RelicSummaryScreen.FADE_DURATION, () =>
             {
                 Hero.ingameModel.SetActive(true);
-                for (int i = 0; i < childs.Count; i++)
+                for (int i = 0; i < children.Count; i++)
                 {
-                    GameObject.Destroy(childs[i]);
+                    GameObject.Destroy(children[i]);
                 }
                 for (int i = 0; i < materialSwaps.Count; i++)
                 {
