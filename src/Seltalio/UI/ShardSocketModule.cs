@@ -326,8 +326,8 @@ namespace Seltalio.UI
 
         private void OnShardInListClicked(GameObject sender)
         {
-            var slm = sender.GetComponent<ShardListModule>();
-            var shard = slm.shard;
+            var listModule = sender.GetComponent<ShardListModule>();
+            var shard = listModule.shard;
             var currentSocket = GetSocket(shard.relevantSocketType);
             // Tapping the shard already in its socket unequips it; any other shard is equipped,
             // shown in the socket and the selector closes.

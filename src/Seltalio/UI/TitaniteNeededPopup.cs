@@ -77,9 +77,9 @@ namespace Seltalio.UI
 			{
 				_model = NGUITools.AddChild(_modelParent.gameObject, _titaniteLootPrefab).transform;
 				SetupModel();
-				WaterBob wb = _model.gameObject.AddComponent<WaterBob>();
-				wb.directionAnimate = WaterBob.AnimateDirection.AnimatePositionY;
-				wb.animateAmount = 30f;
+				WaterBob bob = _model.gameObject.AddComponent<WaterBob>();
+				bob.directionAnimate = WaterBob.AnimateDirection.AnimatePositionY;
+				bob.animateAmount = 30f;
 			}
 		}
 		
