@@ -387,9 +387,9 @@ namespace Seltalio.UI
 			Vector3 totalTravel = new Vector3(0, 80f, 0);
 			Vector3 startOffset = Vector3.zero;
 
-			QuickLootModule qlm = QuickLootModule.Prepare(_healAnchor, RewardType.Health, amountHealed, totalTravel, startOffset, 0f);
+			QuickLootModule pickup = QuickLootModule.Prepare(_healAnchor, RewardType.Health, amountHealed, totalTravel, startOffset, 0f);
 
-			qlm.inventoryReady = true;
+			pickup.inventoryReady = true;
 
 			// The life fraction is captured at heal time, not read when the animation ends. With
 			// several heals queued, the bar therefore steps through each intermediate value in
@@ -397,22 +397,22 @@ namespace Seltalio.UI
 			float lifeTarget = Hero.currentLife / Hero.maxLife;
 			// Starting to shrink, rather than finishing, both frees the slot for the next pickup
 			// and moves the bar. The next pickup can therefore overlap the fade-out of this one.
-			qlm.OnBeginShrink += (qlm2) =>
+			pickup.OnBeginShrink += (shrinking) =>
 			{
 				_readyForHealthPickup = true;
 				_targetLifeBar = lifeTarget;
 
 				ShowNextHealthPickup();
 			};
-			qlm.OnFinish += (qlm2) =>
+			pickup.OnFinish += (finished) =>
 			{
-				qlm2.gameObject.Destroy();
+				finished.gameObject.Destroy();
 
 				onAnimationComplete.SafeInvoke();
 			};
 
-			_hpPickupQueue.Enqueue(qlm);
-			qlm.Hide();
+			_hpPickupQueue.Enqueue(pickup);
+			pickup.Hide();
 
 			ShowNextHealthPickup();
 		}
@@ -423,8 +423,8 @@ namespace Seltalio.UI
 			// pickup's OnBeginShrink, or reset on Show.
 			if (_readyForHealthPickup && _hpPickupQueue.Count > 0)
 			{
-				QuickLootModule qlm = _hpPickupQueue.Dequeue();
-				qlm.Show();
+				QuickLootModule pickup = _hpPickupQueue.Dequeue();
+				pickup.Show();
 				
 				_readyForHealthPickup = false;
 			}
@@ -817,12 +817,12 @@ namespace Seltalio.UI
 		public void CollectLevelUpRewardClicked()
 		{
 			Hero.lootManager.LootLevelUp();
-			UIWidget wid = _collectLevelUpLeftGO.GetComponent<UIWidget>();
+			UIWidget buttonWidget = _collectLevelUpLeftGO.GetComponent<UIWidget>();
 			
 			Sequence levelButtonSeq = DOTween.Sequence();
 			// The button fades out over 0.2 seconds before the refresh decides whether it should
 			// stay visible.
-			levelButtonSeq.Append(DOTween.To(a => wid.alpha = a, 1f, 0f, 0.2f).SetEase(Ease.InOutSine));
+			levelButtonSeq.Append(DOTween.To(a => buttonWidget.alpha = a, 1f, 0f, 0.2f).SetEase(Ease.InOutSine));
 			levelButtonSeq.AppendCallback(() => _collectLevelUpLeftGO.SetActive(false));
 			levelButtonSeq.AppendCallback(RefreshLevelUpCollectionButton);
 			
@@ -993,12 +993,12 @@ namespace Seltalio.UI
 				{
 					_collectLevelUpLeftGO.SetActive(true);
 					
-					UIWidget wid = _collectLevelUpLeftGO.GetComponent<UIWidget>();
-					wid.alpha = 0f;
+					UIWidget buttonWidget = _collectLevelUpLeftGO.GetComponent<UIWidget>();
+					buttonWidget.alpha = 0f;
 					
 					var seq = DOTween.Sequence();
 					seq.AppendInterval(0.2f);
-					seq.Append(DOTween.To(a => wid.alpha = a, 0f, 1f, 0.3f).SetEase(Ease.InOutSine));
+					seq.Append(DOTween.To(a => buttonWidget.alpha = a, 0f, 1f, 0.3f).SetEase(Ease.InOutSine));
 					seq.AppendCallback(() => _collectLevelUpLeftGO.Highlight());
 					
 					
