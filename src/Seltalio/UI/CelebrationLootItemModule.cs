@@ -446,12 +446,12 @@ namespace Seltalio.UI
         // duration. For example, 0.5 seconds gives 0.4 seconds, so particles are gone before the
         // finish notification.
         var particles = new ParticleSystem.Particle[ps.particleCount];
-        var res = ps.GetParticles(particles);
-        for (int i = 0; i < res; i++)
+        var count = ps.GetParticles(particles);
+        for (int i = 0; i < count; i++)
         {
           particles[i].lifetime = Mathf.Clamp(particles[i].lifetime, 0, _endDuration * 0.8f);
         }
-        ps.SetParticles(particles, res);
+        ps.SetParticles(particles, count);
       });
 
       yield return new WaitForSeconds(_endDuration);

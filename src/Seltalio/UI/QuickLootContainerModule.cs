@@ -424,11 +424,11 @@ namespace Seltalio.UI
         {
             // Icons already in flight are pointed again at the landing positions of the bar that
             // just appeared.
-            _lootModules.ForEach((qlm)=>{
-                if (CanProcessItem(qlm.itemType))
+            _lootModules.ForEach((lootModule)=>{
+                if (CanProcessItem(lootModule.itemType))
                 {
-                    qlm.inventoryReady = true;
-                    qlm.destination = GetLootDestination(qlm.itemType);
+                    lootModule.inventoryReady = true;
+                    lootModule.destination = GetLootDestination(lootModule.itemType);
                 }
             });
 

@@ -185,10 +185,10 @@ namespace Seltalio.UI
 
             if (show)
             {
-                var ev = shard.tier;
+                var tier = shard.tier;
                 // The shadow sprite depends on the shard tier, so ShowShadow(true) requires a
                 // shard to be held.
-                _shardShadow.SelectSprite(shadows[ev]);
+                _shardShadow.SelectSprite(shadows[tier]);
                 _shardShadow.MakePixelPerfect();
             }
             _shardShadow.gameObject.SetActive(show);
