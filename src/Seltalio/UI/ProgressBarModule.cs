@@ -145,8 +145,8 @@ namespace Seltalio.UI
         /// </summary>
         private void initiateSettings(UIAnchor.Side anchor){
            
-            Transform _background = _sliderBackgroundSprite.transform;
-            Transform _filling = _sliderFilledSprite.transform;
+            Transform background = _sliderBackgroundSprite.transform;
+            Transform filling = _sliderFilledSprite.transform;
 
             // Once the label is hidden it stays hidden, because this path never turns it back on.
             if (!labelIsActivated) {
@@ -166,8 +166,8 @@ namespace Seltalio.UI
                             if (sliderText != null) {
                                 child.localEulerAngles = new Vector3(0, 0, 0);
                                 // The label's z of -1 puts it in front of the bar graphics.
-                                child.transform.localPosition = new Vector3((-_filling.transform.localScale.x / 2
-                                    - (-_filling.localPosition.x * 2) - child.transform.localScale.x)
+                                child.transform.localPosition = new Vector3((-filling.transform.localScale.x / 2
+                                    - (-filling.localPosition.x * 2) - child.transform.localScale.x)
                                     + _labelOffsetX, (_offsetHolderY - _labelOffsetY), -1);
                             }
                             else if (sliderText == null && fillingImage != null) {
@@ -179,7 +179,7 @@ namespace Seltalio.UI
 
                                 }
                                 else
-                                    child.transform.localPosition = new Vector3(-(_offsetHolderX) - _filling.localScale.x - _fillingHolderX, _offsetHolderY, 0);
+                                    child.transform.localPosition = new Vector3(-(_offsetHolderX) - filling.localScale.x - _fillingHolderX, _offsetHolderY, 0);
                             }
                             else if (sliderText == null) {
                                 if(!_isItASphereBar)
@@ -188,7 +188,7 @@ namespace Seltalio.UI
                                     child.localPosition = new Vector3(-_offsetHolderX, _offsetHolderY , 0);
                                 }
                                 else
-                                    child.transform.localPosition = new Vector3(-(_offsetHolderX) - _background.localScale.x, _offsetHolderY , 0);
+                                    child.transform.localPosition = new Vector3(-(_offsetHolderX) - background.localScale.x, _offsetHolderY , 0);
 
                             }
                         }
@@ -206,7 +206,7 @@ namespace Seltalio.UI
                                     + sliderText.printedSize.x + _labelOffsetX, _offsetHolderY + _labelOffsetY, -1);
                             }
                             else if (sliderText == null && fillingImage != null) {
-                                child.transform.localPosition = new Vector3(_background.localPosition.x, _offsetHolderY, 0);
+                                child.transform.localPosition = new Vector3(background.localPosition.x, _offsetHolderY, 0);
                             }
                             else if (sliderText == null) {
                                 
@@ -230,8 +230,8 @@ namespace Seltalio.UI
         private void initiateSettings(UIAnchor.Side anchor, float localPosX, float localPosY){
             _sliderChangeFillsprite.material.SetFloat(shaderSliderName, (_currentValue / _maxValue));
 
-            Transform _background = _sliderBackgroundSprite.transform;
-            Transform _filling = _sliderFilledSprite.transform;
+            Transform background = _sliderBackgroundSprite.transform;
+            Transform filling = _sliderFilledSprite.transform;
 
             if (!labelIsActivated) {
                 
@@ -251,7 +251,7 @@ namespace Seltalio.UI
                             if(sliderText != null){
 
                                 child.localEulerAngles = new Vector3(0, 0, 0);
-                                child.transform.localPosition = new Vector3((_filling.localPosition.x - (child.transform.localScale.x * 2) - _labelOffsetX), localPosY - _labelOffsetY, -1);
+                                child.transform.localPosition = new Vector3((filling.localPosition.x - (child.transform.localScale.x * 2) - _labelOffsetX), localPosY - _labelOffsetY, -1);
                             }
                             else if (sliderText == null && fillingImage != null){
 
@@ -268,8 +268,8 @@ namespace Seltalio.UI
                                 {
                                     // Half the width difference between background and fill, used
                                     // to centre the fill inside a sphere background.
-                                    float halfWidthDifference = (_background.localScale.x - _filling.localScale.x) / 2;
-                                    child.transform.localPosition = new Vector3(-localPosX - (_filling.localScale.x) - _fillingHolderX - halfWidthDifference, localPosY + _fillingHolderY, 0);
+                                    float halfWidthDifference = (background.localScale.x - filling.localScale.x) / 2;
+                                    child.transform.localPosition = new Vector3(-localPosX - (filling.localScale.x) - _fillingHolderX - halfWidthDifference, localPosY + _fillingHolderY, 0);
                                 }
 
                             }
@@ -281,7 +281,7 @@ namespace Seltalio.UI
                                     child.localPosition = new Vector3(-localPosX , localPosY, 0);
                                 }
                                 else
-                                    child.transform.localPosition = new Vector3(-localPosX -_background.localScale.x -_fillingHolderX , localPosY , 0);
+                                    child.transform.localPosition = new Vector3(-localPosX -background.localScale.x -_fillingHolderX , localPosY , 0);
                                 
                             }
                         }
@@ -293,7 +293,7 @@ namespace Seltalio.UI
                         foreach (Transform child in transform) {
                             UILabel sliderText = child.GetComponent<UILabel>();
                             if(sliderText != null){
-                                child.transform.localPosition = new Vector3(_filling.localPosition.x + child.transform.localScale.x * 2 + _labelOffsetX, localPosY + _labelOffsetY, -1);
+                                child.transform.localPosition = new Vector3(filling.localPosition.x + child.transform.localScale.x * 2 + _labelOffsetX, localPosY + _labelOffsetY, -1);
                             }
                             else if (sliderText == null && child.GetComponent<UITexture>()){
                                 child.transform.localPosition = new Vector3(localPosX + _fillingHolderX, localPosY + _fillingHolderY, 0);
@@ -316,10 +316,10 @@ namespace Seltalio.UI
         /// z 0 and depth 1 give the fill z 1 and the underlay z 2.
         /// </summary>
         void ArrangeDepthOfUnderlay(int depth) {
-            Vector3 _toTheRight = new Vector3(_sliderChangeFillsprite.transform.localPosition.x,_sliderChangeFillsprite.transform.localPosition.y, _sliderChangeFillsprite.transform.localPosition.z + (depth + 1));
-            Vector3 _toTheLeft = new Vector3(_sliderChangeFillsprite.transform.localPosition.x,_sliderChangeFillsprite.transform.localPosition.y, _sliderChangeFillsprite.transform.localPosition.z + depth);
-            _sliderFilledSprite.transform.localPosition = _toTheLeft;
-            _sliderChangeFillsprite.transform.localPosition = _toTheRight;
+            Vector3 underlayPosition = new Vector3(_sliderChangeFillsprite.transform.localPosition.x,_sliderChangeFillsprite.transform.localPosition.y, _sliderChangeFillsprite.transform.localPosition.z + (depth + 1));
+            Vector3 fillPosition = new Vector3(_sliderChangeFillsprite.transform.localPosition.x,_sliderChangeFillsprite.transform.localPosition.y, _sliderChangeFillsprite.transform.localPosition.z + depth);
+            _sliderFilledSprite.transform.localPosition = fillPosition;
+            _sliderChangeFillsprite.transform.localPosition = underlayPosition;
         }
         private float GetAngleDegreeForPosition (Vector2 c, Vector2 p0, Vector2 p1){
             float a = Mathf.Sqrt(Mathf.Pow(c.x - p0.x, 2) + Mathf.Pow(c.y - p0.y, 2));
