@@ -179,14 +179,14 @@ namespace Seltalio.UI {
         /// smaller than the panel leaves no bare gap. The strip is centred on the grid midpoint and
         /// moved only along the axis of its side.
         /// </summary>
-        void AddMarginTile(Side side, GameObject parent, MapPayload p) {
+        void AddMarginTile(Side side, GameObject parent, MapPayload payload) {
             var followerGO = NGUITools.AddChild(parent);
 
             UITexture followerTex = NGUITools.AddChild<UITexture>(followerGO);
 
             var pos = Vector3.zero;
-            pos.x = Mathf.Lerp(p.left, p.right, 0.5f);
-            pos.y = Mathf.Lerp(p.top, p.bottom, 0.5f);
+            pos.x = Mathf.Lerp(payload.left, payload.right, 0.5f);
+            pos.y = Mathf.Lerp(payload.top, payload.bottom, 0.5f);
 
             if (side == Side.Top) {
                 followerGO.name = "TopMargin";
@@ -194,16 +194,16 @@ namespace Seltalio.UI {
                 // an even number so the half-height used for centring stays a whole pixel.
                 // Example: panel 600 and map 463 give 68.5, which rounds to 68 and stays 68; a
                 // result of 69 becomes 70.
-                var height = Mathf.RoundToInt((p.panelHeight - p.mapHeight) / 2f);
+                var height = Mathf.RoundToInt((payload.panelHeight - payload.mapHeight) / 2f);
                 if (height % 2 == 1) {
                     ++height;
                 }
                 followerTex.height = height;
-                followerTex.width = p.panelWidth.FloorToInt();
+                followerTex.width = payload.panelWidth.FloorToInt();
                 // Places the strip above the topmost tile row. The tile and strip half-heights are
                 // taken from the row centre and the result is made even. Top is the smallest row
                 // Y, and the whole map is turned 180 degrees afterwards.
-                var posy = (p.top - p.tileSizeY / 2f - followerTex.height / 2f).FloorToInt();
+                var posy = (payload.top - payload.tileSizeY / 2f - followerTex.height / 2f).FloorToInt();
                 if (posy % 2 == 1) {
                     ++posy;
                 }
@@ -212,15 +212,15 @@ namespace Seltalio.UI {
                 followerGO.name = "BottomMargin";
                 // Uses floor where the top margin uses round, so the two strips can differ by up
                 // to two pixels when the free space is odd. Both heights are still forced even.
-                var height = Mathf.FloorToInt((p.panelHeight - p.mapHeight) / 2f);
+                var height = Mathf.FloorToInt((payload.panelHeight - payload.mapHeight) / 2f);
                 if (height % 2 == 1) {
                     ++height;
                 }
                 followerTex.height = height;
-                followerTex.width = p.panelWidth.FloorToInt();
+                followerTex.width = payload.panelWidth.FloorToInt();
                 // Mirrors the top strip: it is pushed past the bottom row by half a tile plus half
                 // the strip, then made even.
-                var posy = (p.bottom + p.tileSizeY / 2f + followerTex.height / 2f).FloorToInt();
+                var posy = (payload.bottom + payload.tileSizeY / 2f + followerTex.height / 2f).FloorToInt();
                 if (posy % 2 == 1) {
                     ++posy;
                 }
@@ -229,16 +229,16 @@ namespace Seltalio.UI {
                 followerGO.name = "LeftMargin";
                 // Side strips span the map height plus TILE_MARGIN, so they also cover the 2-pixel
                 // overlap given to filler tiles.
-                followerTex.height = (p.mapHeight + TILE_MARGIN).RoundToInt();
-                followerTex.width = ((p.panelWidth - p.mapWidth) / 2f).FloorToInt();
+                followerTex.height = (payload.mapHeight + TILE_MARGIN).RoundToInt();
+                followerTex.width = ((payload.panelWidth - payload.mapWidth) / 2f).FloorToInt();
                 // The -1 here and the +1 on the right side shift each strip one pixel outward.
                 // Left holds the smallest X, and the whole map is turned 180 degrees afterwards.
-                pos.x = (-1 + p.left - p.tileSizeX / 2f - followerTex.width / 2f);
+                pos.x = (-1 + payload.left - payload.tileSizeX / 2f - followerTex.width / 2f);
             } else if (side == Side.Right) {
                 followerGO.name = "RightMargin";
-                followerTex.height = (p.mapHeight + TILE_MARGIN).RoundToInt();
-                followerTex.width = ((p.panelWidth - p.mapWidth) / 2f).FloorToInt();
-                pos.x = (1 + p.right + p.tileSizeX / 2f + followerTex.width / 2f);
+                followerTex.height = (payload.mapHeight + TILE_MARGIN).RoundToInt();
+                followerTex.width = ((payload.panelWidth - payload.mapWidth) / 2f).FloorToInt();
+                pos.x = (1 + payload.right + payload.tileSizeX / 2f + followerTex.width / 2f);
             }
             SetEmptyTileSettings(followerTex, _dungeonTileColor);
             followerGO.gameObject.transform.localPosition = pos;
