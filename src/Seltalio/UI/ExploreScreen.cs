@@ -438,18 +438,18 @@ namespace Seltalio.UI
 			_playerLifeBar.value = Mathf.MoveTowards(_playerLifeBar.value, _targetLifeBar, Time.deltaTime / HEALTH_FULL_CHANGE_DURATION);
 		}
 
-		public static void LockGameEventTypeBreadcrumb(GameEventType get)
+		public static void LockGameEventTypeBreadcrumb(GameEventType gameEventType)
 		{
-			_lockedGameEventBreadcrumbs.AddDistinct(get);
+			_lockedGameEventBreadcrumbs.AddDistinct(gameEventType);
 		}
 
-		public static void UnlockGameEventTypeBreadcrumb(GameEventType get)
+		public static void UnlockGameEventTypeBreadcrumb(GameEventType gameEventType)
 		{
 			// Removing a type that is not locked is harmless. Listeners are notified either way.
-			_lockedGameEventBreadcrumbs.Remove(get);
+			_lockedGameEventBreadcrumbs.Remove(gameEventType);
 			if (_gameEventTypeUnlocked != null)
 			{
-				_gameEventTypeUnlocked(get);
+				_gameEventTypeUnlocked(gameEventType);
 			}
 		}
 
@@ -1451,10 +1451,10 @@ namespace Seltalio.UI
 		/// A breadcrumb shows only when the event type is not locked and the manager has at least
 		/// one pending event. Locks are static and shared by every instance.
 		/// </summary>
-		private bool ShouldShowBreadcrumb(GameEventType get)
+		private bool ShouldShowBreadcrumb(GameEventType gameEventType)
 		{
 			// the event must not be in our locked events, and there must be pending events to show
-			return !_lockedGameEventBreadcrumbs.Contains(get) && Hero.breadcrumbManager.GetEventCount(get) > 0;
+			return !_lockedGameEventBreadcrumbs.Contains(gameEventType) && Hero.breadcrumbManager.GetEventCount(gameEventType) > 0;
 		}
 
 		private bool ShouldShowBreadcrumb(IEnumerable<GameEventType> gameEventTypes)
