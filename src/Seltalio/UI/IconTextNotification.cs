@@ -120,7 +120,7 @@ namespace Seltalio.UI
 				// earlier show cannot fire again.
 				_positionTween.onFinished.Clear();
 			}
-			var tween = TweenPosition.Begin(gameObject, 0.5f, new Vector3(0f, -110f, 0f));
+			var tween = TweenPosition.Begin(gameObject, SLIDE_DURATION, new Vector3(0f, -110f, 0f));
 			tween.from = Vector3.zero;
 			tween.to = new Vector3(0f, -110f, 0f);
 			_positionTween = tween;
