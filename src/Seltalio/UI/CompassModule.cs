@@ -49,7 +49,7 @@ namespace Seltalio.UI
         /// Also kept public so other code can reach the panel.
         /// </summary>
         [SerializeField] public UIPanel _compassPanel;
-        private Vector2 _intersection1 = Vector2.zero;
+        private Vector2 _otherIntersection = Vector2.zero;
         private Vector2 _player2DPos = Vector2.zero;
         private UIPanel _mainPanel;
         private float _previousOffset;
@@ -209,7 +209,7 @@ namespace Seltalio.UI
                     for(int t = 0; t < poiList.Count; t++)
                     {
                         CompassPoi poi = poiList[t];
-                        FindLineCircleIntersections ( _player2DPos.x, _player2DPos.y, COMPASS_RADIUS, _player2DPos, poi.worldCoordinates2D, out _intersection, out _intersection1);
+                        FindLineCircleIntersections ( _player2DPos.x, _player2DPos.y, COMPASS_RADIUS, _player2DPos, poi.worldCoordinates2D, out _intersection, out _otherIntersection);
                         UpdatePoiPosAndState(Angle(new Vector2(_player2DPos.x, _player2DPos.y), _intersection), 
                                                                poi, true);
                     }
