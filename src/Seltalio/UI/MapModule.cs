@@ -912,9 +912,7 @@ namespace Seltalio.UI {
                     // The zone texture is loaded by name and sized from the map data.
                     // CenterMapOnPlayer comes after sizing because the clamp reads the texture
                     // size.
-                    var texture2D = Resources.Load(_mapData.textureName) as Texture2D;
-
-                    _zoneMapTexture.mainTexture = texture2D;
+                    _zoneMapTexture.mainTexture = Resources.Load(_mapData.textureName) as Texture2D;
                     _zoneMapTexture.width = Mathf.RoundToInt(_mapData.mapWidgetSize.x);
                     _zoneMapTexture.height = Mathf.RoundToInt(_mapData.mapWidgetSize.y);
                     _currentMapMode = MapMode.Zone;

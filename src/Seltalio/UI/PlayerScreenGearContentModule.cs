@@ -112,9 +112,7 @@ namespace Seltalio.UI
 		/// </summary>
 		public void SetupContent(ContentType content)
 		{
-			var currentContent = content;
-
-			switch (currentContent)
+			switch (content)
 			{
 				case ContentType.Sword:
 				{

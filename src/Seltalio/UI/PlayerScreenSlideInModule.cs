@@ -147,9 +147,7 @@ namespace Seltalio.UI
             _helmetButtonTab.SetActive(false);
             _armorButtonTab.SetActive(false);
 
-            var currentType = type;
-
-            switch (currentType)
+            switch (type)
             {
                 case ContentType.ShardCraft:
                 {
