@@ -35,22 +35,22 @@ public class DifficultyData : ScriptableObject
 	/// </summary>
 	public static int GetIndexBasedOnLevelDifference(int heroLevel, int enemyLevel)
 	{
-		int num = enemyLevel - heroLevel;
-		int num2 = -1;
+		int levelDifference = enemyLevel - heroLevel;
+		int difficultyIndex = -1;
 		// An empty list gives a count of 0 and a returned index of -1, which callers would then
 		// use as a list index.
 		int count = DifficultyData.data.difficultyLevels.Count;
 		for (int i = 0; i < count; i++)
 		{
-			if (num <= DifficultyData.data.difficultyLevels[i].levelThreshold)
+			if (levelDifference <= DifficultyData.data.difficultyLevels[i].levelThreshold)
 			{
-				num2 = i;
+				difficultyIndex = i;
 				break;
 			}
 		}
-		if (num2 > -1)
+		if (difficultyIndex > -1)
 		{
-			return num2;
+			return difficultyIndex;
 		}
 		return DifficultyData.data.difficultyLevels.Count - 1;
 	}
@@ -68,14 +68,14 @@ public class DifficultyData : ScriptableObject
 
 	public static int GetIndexForColor(Seltalio.data.Enemy enemy)
 	{
-		int num = DifficultyData.GetIndexBasedOnLevelDifference(Seltalio.data.Hero.level, enemy.level);
+		int difficultyIndex = DifficultyData.GetIndexBasedOnLevelDifference(Seltalio.data.Hero.level, enemy.level);
 		// Named or corrupted enemies show the colour one tier harder; the clamp keeps the last
 		// tier from running past the end of the list.
 		if (enemy.useCustomDisplayName || enemy.isCorrupted)
 		{
-			num++;
+			difficultyIndex++;
 		}
-		return num.Clamp(0, DifficultyData.data.difficultyLevels.Count - 1);
+		return difficultyIndex.Clamp(0, DifficultyData.data.difficultyLevels.Count - 1);
 	}
 
 	[Serializable]
