@@ -117,20 +117,20 @@ public class DestructibleController : MonoBehaviour, ICorrupted, IVisualCue
 
     public void EnableCorruption()
 	{
-		DestructibleCorruption component = base.gameObject.GetComponent<DestructibleCorruption>();
-		if (component != null)
+		DestructibleCorruption corruption = base.gameObject.GetComponent<DestructibleCorruption>();
+		if (corruption != null)
 		{
-			component.Process();
+			corruption.Process();
 			isCorrupted = true;
 		}
 	}
 
 	public void DisableCorruption()
 	{
-		DestructibleCorruption component = base.gameObject.GetComponent<DestructibleCorruption>();
-		if (component != null)
+		DestructibleCorruption corruption = base.gameObject.GetComponent<DestructibleCorruption>();
+		if (corruption != null)
 		{
-			component.Reset();
+			corruption.Reset();
 			isCorrupted = false;
 		}
 	}
@@ -391,10 +391,10 @@ public class DestructibleController : MonoBehaviour, ICorrupted, IVisualCue
         {
             SheenEffectScript.SetSheenActive(true);
         }
-        DestructibleCorruption component = base.gameObject.GetComponent<DestructibleCorruption>();
-        if (component != null)
+        DestructibleCorruption corruption = base.gameObject.GetComponent<DestructibleCorruption>();
+        if (corruption != null)
         {
-            component.Reset();
+            corruption.Reset();
         }
         if (ObjectToDisableWhenTriggered != null)
         {
