@@ -24,8 +24,8 @@ public class DistanceDisabler : MonoBehaviour
 			{
 				for (int i = 0; i < _transform.childCount; i++)
 				{
-					float num = Vector3.Distance(_transform.GetChild(i).transform.position, Hero.ingameModel.transform.position);
-					if (num > 10f && _transform.GetChild(i).gameObject.activeSelf)
+					float distanceToHero = Vector3.Distance(_transform.GetChild(i).transform.position, Hero.ingameModel.transform.position);
+					if (distanceToHero > 10f && _transform.GetChild(i).gameObject.activeSelf)
 					{
 						_transform.GetChild(i).gameObject.SetActive(false);
 					}
