@@ -174,7 +174,7 @@ public class EffectManager : Singleton<EffectManager> {
             case EffectEnum.SliceEndWrath:
 
                 // This pool is fetched but not used in this case.
-                GameObjectPool poolWrath = GameObjectPool.GetPool("Slash_Rage");                
+                GameObjectPool.GetPool("Slash_Rage");                
                 SlashEffectScript.DoSlice(aRotation);
                 SlashEffectMeshScript.DoSlice(aRotation, true);
 
@@ -198,13 +198,13 @@ public class EffectManager : Singleton<EffectManager> {
 						
                     if (wEnd != null)
                     {
-                        GameObject obj = wEnd.GetInstance(aPosition).gameObject;
-                        obj.transform.LookAt(GameCamera.camera.transform.position);
+                        GameObject endingEffect = wEnd.GetInstance(aPosition).gameObject;
+                        endingEffect.transform.LookAt(GameCamera.camera.transform.position);
                         // RotateAround is applied twice with the same angle, so the effect ends up
                         // turned by twice aRotation about its own forward axis; for aRotation 30
                         // it is 60 degrees after facing the camera.
-                        obj.transform.RotateAround(obj.transform.position, obj.transform.forward, aRotation);
-                        obj.transform.RotateAround(obj.transform.position, obj.transform.forward, aRotation);
+                        endingEffect.transform.RotateAround(endingEffect.transform.position, endingEffect.transform.forward, aRotation);
+                        endingEffect.transform.RotateAround(endingEffect.transform.position, endingEffect.transform.forward, aRotation);
                     }
                     else
                     {
@@ -428,9 +428,9 @@ public class EffectManager : Singleton<EffectManager> {
 			GameObjectPool pool = GameObjectPool.GetPool(wrathHitEffectName);
 			if (pool != null)
 			{
-				GameObject obj = pool.GetInstance(aEffectPosition).gameObject;
-				obj.transform.LookAt(GameCamera.camera.transform.position);
-				obj.transform.forward = -obj.transform.forward;
+				GameObject hitEffect = pool.GetInstance(aEffectPosition).gameObject;
+				hitEffect.transform.LookAt(GameCamera.camera.transform.position);
+				hitEffect.transform.forward = -hitEffect.transform.forward;
 			}
 		}
     }
@@ -457,11 +457,11 @@ public class EffectManager : Singleton<EffectManager> {
         GameObjectPool pool = GameObjectPool.GetPool(wrathPreHitEffectName);
         if (pool != null)
         {
-            GameObject obj = pool.GetInstance(aEffectPosition).gameObject;
-            obj.transform.LookAt(GameCamera.camera.transform.position);
+            GameObject preHitEffect = pool.GetInstance(aEffectPosition).gameObject;
+            preHitEffect.transform.LookAt(GameCamera.camera.transform.position);
             // Assigning forward to itself changes nothing, so unlike the other hit effects this
             // one stays facing the camera after LookAt.
-            obj.transform.forward = obj.transform.forward;
+            preHitEffect.transform.forward = preHitEffect.transform.forward;
         }
     }
 	
@@ -517,8 +517,7 @@ public class EffectManager : Singleton<EffectManager> {
         EffectData data = EffectPackage.GetByName(particleName);
         if (data != null) 
         {
-            Quaternion quaternion = Quaternion.Euler(rotation);
-            return this.ExecuteEffectData(data, position, quaternion, overrideActivator);
+            return this.ExecuteEffectData(data, position, Quaternion.Euler(rotation), overrideActivator);
         }
         return null;        
     }
@@ -532,16 +531,16 @@ public class EffectManager : Singleton<EffectManager> {
                 GameObjectPool pool = GameObjectPool.GetPool(particleName);
                 if (pool != null)
                 {
-                    GameObject obj = pool.GetInstance(aParent.transform.position).gameObject;
+                    GameObject pooledEffect = pool.GetInstance(aParent.transform.position).gameObject;
                     // The pool's parent is recorded before re-parenting, presumably so the
                     // instance can be put back under it on return; the position is copied and the
                     // instance is attached to aParent only when it does not force world space.
-                    obj.GetComponent<PooledParticleSystem>().OriginalParent = obj.transform.parent;
+                    pooledEffect.GetComponent<PooledParticleSystem>().OriginalParent = pooledEffect.transform.parent;
 
-                    if (!obj.GetComponent<PooledParticleSystem>().ForceWorldSpace)
+                    if (!pooledEffect.GetComponent<PooledParticleSystem>().ForceWorldSpace)
                     {
-                        obj.transform.position = aParent.transform.position;
-                        obj.transform.parent = aParent;
+                        pooledEffect.transform.position = aParent.transform.position;
+                        pooledEffect.transform.parent = aParent;
                     }
                 }
             }
@@ -747,12 +746,12 @@ public class EffectManager : Singleton<EffectManager> {
         return InstantiatePrefab(UnityEngine.Resources.Load(path), position, rotation);
     }
 
-    public GameObject InstantiatePrefab(UnityEngine.Object obj, Vector3 position, Quaternion rotation)
+    public GameObject InstantiatePrefab(UnityEngine.Object prefab, Vector3 position, Quaternion rotation)
     {
         if (!isActive) return null;
-        // Instantiate with a null obj (for example, a Resources path that does not exist) throws;
-        // a non-GameObject asset makes objr null and the parenting below throws.
-        GameObject objr = UnityEngine.Object.Instantiate(obj, position, rotation) as GameObject;
+        // Instantiate with a null prefab (for example, a Resources path that does not exist) throws;
+        // a non-GameObject asset makes instance null and the parenting below throws.
+        GameObject instance = UnityEngine.Object.Instantiate(prefab, position, rotation) as GameObject;
 
         // The shared "Effects" parent is created lazily here. dummyGo and SnowStepEffect use
         // _EffectParentGameObject without creating it, so they need an instantiation to have
@@ -762,9 +761,9 @@ public class EffectManager : Singleton<EffectManager> {
             _EffectParentGameObject = new GameObject("Effects");
         }
 
-        objr.transform.parent = _EffectParentGameObject.transform;
+        instance.transform.parent = _EffectParentGameObject.transform;
 
-        return objr;
+        return instance;
     }
 
     public void StartBloodEffectOnEnemy(string aLastAttackState, GameObject enemy = null, GameObject overrideBone = null, string killingEffect = "KillingEffect")
@@ -800,10 +799,10 @@ public class EffectManager : Singleton<EffectManager> {
 					GameObjectPool KillingEffect = GameObjectPool.GetPool(killingEffect);
 					if (KillingEffect != null)
 					{
-						GameObject obj = KillingEffect.GetInstance(killEffect.transform.position).gameObject;
+						GameObject bloodEffect = KillingEffect.GetInstance(killEffect.transform.position).gameObject;
 
-						obj.GetComponent<PooledParticleSystem>().FollowObject = killEffect.transform;
-						obj.transform.rotation = enemy.transform.rotation;
+						bloodEffect.GetComponent<PooledParticleSystem>().FollowObject = killEffect.transform;
+						bloodEffect.transform.rotation = enemy.transform.rotation;
 			
                         // The blood is swung 30 degrees around the enemy's vertical axis, to one
                         // side for right-side attacks and to the other for up and left-side
@@ -815,16 +814,16 @@ public class EffectManager : Singleton<EffectManager> {
 						{
 							// A 0 degree rotation has no effect; only the 180 degree roll in the
 							// left-side branch flips the effect.
-							obj.transform.Rotate(obj.transform.forward, 0, Space.Self);
-							obj.transform.RotateAround(enemy.transform.position, Vector3.up, -rotationSpeed);
+							bloodEffect.transform.Rotate(bloodEffect.transform.forward, 0, Space.Self);
+							bloodEffect.transform.RotateAround(enemy.transform.position, Vector3.up, -rotationSpeed);
 						}
 						if (HeroController.STATE_ATTACK_UP == aLastAttackState ||
 						   HeroController.STATE_ATTACK_LEFT_UP == aLastAttackState ||
 						   HeroController.STATE_ATTACK_LEFT == aLastAttackState ||
 						   HeroController.STATE_ATTACK_LEFT_DOWN == aLastAttackState)
 						{
-							obj.transform.Rotate(obj.transform.forward, 180, Space.Self);
-							obj.transform.RotateAround(enemy.transform.position, Vector3.up, rotationSpeed);
+							bloodEffect.transform.Rotate(bloodEffect.transform.forward, 180, Space.Self);
+							bloodEffect.transform.RotateAround(enemy.transform.position, Vector3.up, rotationSpeed);
 						}
 					}
 				}
@@ -909,8 +908,8 @@ public class EffectManager : Singleton<EffectManager> {
         GameObjectPool pool = GameObjectPool.GetPool("Dissolve Smoke");
         if (pool != null)
         {
-            GameObject obj = pool.GetInstance(aPos).gameObject;
-            obj.GetComponent<PooledParticleSystem>().FollowObject = aFollow;
+            GameObject smoke = pool.GetInstance(aPos).gameObject;
+            smoke.GetComponent<PooledParticleSystem>().FollowObject = aFollow;
         }
     }
 
