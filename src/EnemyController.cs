@@ -429,17 +429,17 @@ public class EnemyController : MonoBehaviour, ICorrupted
 
     public void ExecAggressiveStance(bool shouldBreakCurrentAnimation)
     {
-        // Random.Range with ints excludes the upper bound, so num is 0..254. Values below 96 pick
+        // Random.Range with ints excludes the upper bound, so furyRoll is 0..254. Values below 96 pick
         // DemonFury, which is 96 out of 255 or about 38%. The roll is made before the null check,
         // so it is drawn even when nothing plays.
-        int num = UnityEngine.Random.Range(0, 255);
+        int furyRoll = UnityEngine.Random.Range(0, 255);
         if (CombatSequenceNodePack == null)
         {
             return;
         }
         if (!enemyLazyAnim.isPlaying || shouldBreakCurrentAnimation)
         {
-            if (num < 96)
+            if (furyRoll < 96)
             {
                 NodeSys.AnimNode node = CombatSequenceNodePack.GetNodeForBaseAction(BaseAction.ActionType.DemonFury);
                 enemyLazyAnim.CrossFade(node.AttackClip.itemName, node.KeyFrameEvents, 0.3f);
@@ -456,14 +456,14 @@ public class EnemyController : MonoBehaviour, ICorrupted
     {
         // Same roll as ExecAggressiveStance: about 38% DemonFury, otherwise the plain idle clip.
         // This one never interrupts a playing animation and uses Play rather than a crossfade.
-        int num = UnityEngine.Random.Range(0, 255);
+        int furyRoll = UnityEngine.Random.Range(0, 255);
         if (CombatSequenceNodePack == null)
         {
             return;
         }
         if (!enemyLazyAnim.isPlaying)
         {
-            if (num < 96)
+            if (furyRoll < 96)
             {
                 NodeSys.AnimNode node = CombatSequenceNodePack.GetNodeForBaseAction(BaseAction.ActionType.DemonFury);
                 enemyLazyAnim.Play(node.AttackClip.itemName, node.KeyFrameEvents);
@@ -586,7 +586,7 @@ public class EnemyController : MonoBehaviour, ICorrupted
     private void OnDrawGizmos()
     {
         Gizmos.color = Color.yellow;
-        if (enemy != null && enemy.corruptionState == (int)EnemyData.CorruptionState.Corrupted)
+        if (enemy != null && enemy.corruptionState == EnemyData.CorruptionState.Corrupted)
         {
             Gizmos.color = Color.black;
         }
