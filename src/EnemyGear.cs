@@ -175,13 +175,13 @@ public struct EnemyGear{
 				myArmorPices[i].myArmor.GetComponent<Renderer>().sharedMaterial = myArmorPices[i].originalMaterial;
 				
 				// Remove dissolving script
-				DisolvingScript disScript = myArmorPices[i].myArmor.GetComponent<DisolvingScript>() as DisolvingScript;
+				DisolvingScript disScript = myArmorPices[i].myArmor.GetComponent<DisolvingScript>();
 				if (disScript != null)
 				{
 					UnityEngine.Object.Destroy(disScript);
 				}
 
-				FadeInDisolvingScript fadeScript = myArmorPices[i].myArmor.GetComponent<FadeInDisolvingScript>() as FadeInDisolvingScript;
+				FadeInDisolvingScript fadeScript = myArmorPices[i].myArmor.GetComponent<FadeInDisolvingScript>();
 				if (fadeScript != null)
 				{
 					UnityEngine.Object.Destroy(fadeScript);
@@ -197,13 +197,13 @@ public struct EnemyGear{
 				myArmorMustHavePices[i].myArmor.GetComponent<Renderer>().sharedMaterial = myArmorMustHavePices[i].originalMaterial;
 				
 				// Remove dissolving script
-				DisolvingScript disScript = myArmorMustHavePices[i].myArmor.GetComponent<DisolvingScript>() as DisolvingScript;
+				DisolvingScript disScript = myArmorMustHavePices[i].myArmor.GetComponent<DisolvingScript>();
 				if (disScript != null)
 				{
 					UnityEngine.Object.Destroy(disScript);
 				}
 				
-				FadeInDisolvingScript fadeScript = myArmorMustHavePices[i].myArmor.GetComponent<FadeInDisolvingScript>() as FadeInDisolvingScript;
+				FadeInDisolvingScript fadeScript = myArmorMustHavePices[i].myArmor.GetComponent<FadeInDisolvingScript>();
 				if (fadeScript != null)
 				{
 					UnityEngine.Object.Destroy(fadeScript);
@@ -510,8 +510,8 @@ public struct EnemyGear{
 			{
 				if (!destroyedArmor.Contains(armorInUse[i]))
 				{
-					SkinnedMeshRenderer test = armorInUse[i].myArmor.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
-					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", test.rootBone.position, false);
+					SkinnedMeshRenderer armorRenderer = armorInUse[i].myArmor.GetComponent<SkinnedMeshRenderer>();
+					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", armorRenderer.rootBone.position, false);
 					Singleton<SoundManager>.GetInstance.Play(SoundType.BLOCKER_ARMOR_BREAKING, true, false );
 				}
 			}
@@ -523,8 +523,8 @@ public struct EnemyGear{
 			{
 				if (myArmorPices[i].myArmor.activeInHierarchy)
 				{
-					SkinnedMeshRenderer test = myArmorPices[i].myArmor.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
-					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", test.rootBone.position, false);
+					SkinnedMeshRenderer armorRenderer = myArmorPices[i].myArmor.GetComponent<SkinnedMeshRenderer>();
+					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", armorRenderer.rootBone.position, false);
 					Singleton<SoundManager>.GetInstance.Play(SoundType.BLOCKER_ARMOR_BREAKING, true, false );
 				}
 			}
@@ -533,8 +533,8 @@ public struct EnemyGear{
 			{
 				if (myArmorMustHavePices[i].myArmor.activeInHierarchy)
 				{
-					SkinnedMeshRenderer test = myArmorMustHavePices[i].myArmor.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
-					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", test.rootBone.position, false);
+					SkinnedMeshRenderer armorRenderer = myArmorMustHavePices[i].myArmor.GetComponent<SkinnedMeshRenderer>();
+					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", armorRenderer.rootBone.position, false);
 					Singleton<SoundManager>.GetInstance.Play(SoundType.BLOCKER_ARMOR_BREAKING, true, false );
 				}
 			}
@@ -599,8 +599,8 @@ public struct EnemyGear{
 				// A piece reaching exactly zero HP stays on; it breaks only below zero.
 				if(myArmorPices[i].myCurrentHp < 0.0f)
 				{
-					SkinnedMeshRenderer test = myArmorPices[i].myArmor.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
-					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", test.rootBone.position, false);
+					SkinnedMeshRenderer armorRenderer = myArmorPices[i].myArmor.GetComponent<SkinnedMeshRenderer>();
+					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", armorRenderer.rootBone.position, false);
 					Singleton<SoundManager>.GetInstance.Play(SoundType.BLOCKER_ARMOR_BREAKING, true, false );
 					myArmorPices[i].myArmor.SetActive(false);
 				}
@@ -618,8 +618,8 @@ public struct EnemyGear{
 				myArmorMustHavePices[i].myCurrentHp -= damage;
 				if(myArmorMustHavePices[i].myCurrentHp < 0.0f)
 				{
-					SkinnedMeshRenderer test = myArmorMustHavePices[i].myArmor.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
-					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", test.rootBone.position, false);
+					SkinnedMeshRenderer armorRenderer = myArmorMustHavePices[i].myArmor.GetComponent<SkinnedMeshRenderer>();
+					Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", armorRenderer.rootBone.position, false);
 					Singleton<SoundManager>.GetInstance.Play(SoundType.BLOCKER_ARMOR_BREAKING, true, false );
 					myArmorMustHavePices[i].myArmor.SetActive(false);
 				}
@@ -660,8 +660,8 @@ public struct EnemyGear{
 				{
 					if(!destroyedArmor.Contains(armorInUse[i]))
 					{
-						SkinnedMeshRenderer test = armorInUse[i].myArmor.GetComponent<SkinnedMeshRenderer>() as SkinnedMeshRenderer;
-						Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", test.rootBone.position, false);
+						SkinnedMeshRenderer armorRenderer = armorInUse[i].myArmor.GetComponent<SkinnedMeshRenderer>();
+						Singleton<EffectManager>.GetInstance.PlayEffect("ArmorBreakSpark", armorRenderer.rootBone.position, false);
 						Singleton<SoundManager>.GetInstance.Play(SoundType.BLOCKER_ARMOR_BREAKING, true, false );
 						destroyedArmor.Add(armorInUse[i]);
 						armorInUse[i].myArmor.SetActive(false);
