@@ -101,7 +101,7 @@ public class DestructibleCorruption : MonoBehaviour
         if (particleFxLocator != null && corruptionParticleFx != null)
         {
             // Parenting to the locator makes the effect follow the prop.
-            _particleFxGo = UnityEngine.Object.Instantiate(corruptionParticleFx, particleFxLocator.transform.position, particleFxLocator.transform.rotation) as GameObject;
+            _particleFxGo = UnityEngine.Object.Instantiate(corruptionParticleFx, particleFxLocator.transform.position, particleFxLocator.transform.rotation);
             _particleFxGo.transform.parent = particleFxLocator.transform;
         }
     }
@@ -116,7 +116,7 @@ public class DestructibleCorruption : MonoBehaviour
         // the prop's disappearance.
         if (_isCorrupted && onDestroyParticleFx != null)
         {
-            _particleFxGo = UnityEngine.Object.Instantiate(onDestroyParticleFx, particleFxLocator.transform.position, particleFxLocator.transform.rotation) as GameObject;
+            _particleFxGo = UnityEngine.Object.Instantiate(onDestroyParticleFx, particleFxLocator.transform.position, particleFxLocator.transform.rotation);
         }
     }
 
