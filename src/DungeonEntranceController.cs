@@ -160,7 +160,7 @@ public class DungeonEntranceController : MonoBehaviour, ICorrupted
     {
         // Init runs from Awake, so the proximity handlers and the trigger exist before Start and
         // before any other component's Start subscribes through the onXxxProximity events.
-        _aggroRange = GetComponent<AggroRange>() as AggroRange;
+        _aggroRange = GetComponent<AggroRange>();
         _aggroRange.OnFarProximity += OnFarProximity;
         _aggroRange.OnLeaveProximity += OnLeaveProximity;
         _aggroRange.OnNearProximity += OnNearProximity;
