@@ -70,7 +70,7 @@ public class EffectPackage : ScriptableObject
 				// called on it.
 				if (!String.IsNullOrEmpty(path))
 				{
-					poolScript.Init(EffectPackage.effectPackage.list[i].name, Resources.Load(path) as GameObject, (int)EffectPackage.effectPackage.list[i].poolCount, (float)EffectPackage.effectPackage.list[i].duration);
+					poolScript.Init(EffectPackage.effectPackage.list[i].name, Resources.Load(path) as GameObject, (int)EffectPackage.effectPackage.list[i].poolCount, EffectPackage.effectPackage.list[i].duration);
 				}
 			}
 		}
