@@ -57,7 +57,7 @@ public class EnemyCorruption : MonoBehaviour
 	[ContextMenu("Test Corrupted")]
 	public void TestCorrupted()
 	{
-		EnemyVariation enemyVariation = gameObject.GetComponent<EnemyVariation>() as EnemyVariation;
+		EnemyVariation enemyVariation = gameObject.GetComponent<EnemyVariation>();
 		if(enemyVariation != null)
 			Process(enemyVariation, true);
 	}
@@ -110,9 +110,9 @@ public class EnemyCorruption : MonoBehaviour
 		// above.
 		if(enemyVariation.BodyRenderer.GetComponents<FadeInDisolvingScript>() != null)
 		{
-			Material OldMaterial = enemyVariation.BodyRenderer.sharedMaterial as Material;
+			Material oldMaterial = enemyVariation.BodyRenderer.sharedMaterial;
 			foreach(FadeInDisolvingScript instance in enemyVariation.BodyRenderer.GetComponents<FadeInDisolvingScript>()){
-				instance.SetOldMaterial(OldMaterial);
+				instance.SetOldMaterial(oldMaterial);
 			}
 		}
 		
@@ -170,9 +170,9 @@ public class EnemyCorruption : MonoBehaviour
 			{
 				// Each effect is spawned at its locator and parented to it so it follows that
 				// bone.
-				GameObject gameObject = Instantiate(corruptionParticles[i].particleEffect, corruptionParticles[i].locator.transform.position, corruptionParticles[i].locator.transform.rotation) as GameObject;
-				gameObject.transform.parent = corruptionParticles[i].locator.transform;
-				_particleFxGo[i] = gameObject;
+				GameObject particleFx = Instantiate(corruptionParticles[i].particleEffect, corruptionParticles[i].locator.transform.position, corruptionParticles[i].locator.transform.rotation);
+				particleFx.transform.parent = corruptionParticles[i].locator.transform;
+				_particleFxGo[i] = particleFx;
 			}
 		}
 	}
