@@ -677,7 +677,7 @@ public class EnemyVariation : MonoBehaviour
 	/// </summary>
 	Material InstantiateMaterialAndMove(Material disolveMaterial, Material currentMaterial)
 	{
-		Material newMaterial = (Material)Instantiate(disolveMaterial);
+		Material newMaterial = Instantiate(disolveMaterial);
 		newMaterial.SetTexture("_MainTex", currentMaterial.GetTexture("_MainTex"));
 		if (currentMaterial.HasProperty("_Mask"))
         {
