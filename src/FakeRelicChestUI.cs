@@ -31,7 +31,7 @@ public class FakeRelicChestUI : MonoBehaviour
 
 	private void LoadChest()
 	{
-		GameObject chest = Instantiate (relicChestPrefab) as GameObject;
+		GameObject chest = Instantiate (relicChestPrefab);
 		
 		// Layer 30 is applied to the whole chest hierarchy.
 		chest.SetLayerRecursively (30);

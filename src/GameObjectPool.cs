@@ -44,7 +44,7 @@ public class GameObjectPool : MonoBehaviour
 		}
 		for (int i = 0; i < count; i++)
 		{
-			GameObject copy = Instantiate(prefab) as GameObject;
+			GameObject copy = Instantiate(prefab);
 			copy.name = prefab.name;
 			copy.transform.parent = transform;
 			copy.SetActive(false);

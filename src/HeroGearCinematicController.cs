@@ -237,7 +237,7 @@ public class HeroGearCinematicController : MonoBehaviour
 
 		if (Seltalio.data.Hero.sword != null && Seltalio.data.Hero.sword.uiModel != null)
 		{
-			this._sword = GameObject.Instantiate(Seltalio.data.Hero.sword.uiModel) as GameObject;
+			this._sword = GameObject.Instantiate(Seltalio.data.Hero.sword.uiModel);
 			HeroGearCinematicController._cinematicSword = this._sword;
 
 			if (this._sword != null)
@@ -279,7 +279,7 @@ public class HeroGearCinematicController : MonoBehaviour
 		
 		if (Seltalio.data.Hero.helmet != null && Seltalio.data.Hero.helmet.ingameModel != null)
 		{
-			this._helmet = GameObject.Instantiate(Seltalio.data.Hero.helmet.ingameModel) as GameObject;
+			this._helmet = GameObject.Instantiate(Seltalio.data.Hero.helmet.ingameModel);
 			
 			if (this._helmet != null)
 			{

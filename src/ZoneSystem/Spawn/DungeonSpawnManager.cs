@@ -370,7 +370,7 @@ namespace ZoneSystem.Spawn
 					Debug.LogWarning("Attempted to load a dungeon root for " + _areaName + ". It has none.");
 					return;
 				}
-				_dungeonEntrancesRoot = UnityEngine.Object.Instantiate(prefab) as GameObject;
+				_dungeonEntrancesRoot = UnityEngine.Object.Instantiate(prefab);
 				_dungeonEntrancesRoot.name = _areaName + "_DungeonsEntrances";
 				_dungeonEntrancesRoot.transform.parent = GameController.persistentRoot.transform;
 				_dungeonEntrancesRoot.transform.Reset();
