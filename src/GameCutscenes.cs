@@ -1975,7 +1975,7 @@ public class GameCutscenes : MonoBehaviour
 	private static void ActivateRelicEffect(Relic.Piece relicPice, GameObject relicItem)
 	{
 		//Instantiate rune effect on the relic item
-		GameObject go = null;
+		GameObject runeEffect = null;
 		if (relicItem.transform.parent != null)
 		{
 			// pose01 to pose03 are the only placements checked.
@@ -1985,7 +1985,7 @@ public class GameCutscenes : MonoBehaviour
 				if (relicItem.transform.parent.name.Contains(placement)) //Do this check better later on
 				{
 					string runeItem = "Art/Effects/RelicPiceGlitter/FX_relicGlitter" + relicPice + placement;
-					go = (GameObject)Instantiate(Resources.Load<GameObject>(runeItem));
+					runeEffect = Instantiate(Resources.Load<GameObject>(runeItem));
 				}
 			}
 		}
@@ -1993,12 +1993,12 @@ public class GameCutscenes : MonoBehaviour
 		{
 			Debug.LogError("No parent on delivered relic pice");
 		}
-		if(go != null)
+		if(runeEffect != null)
 		{
-			go.transform.parent 		= relicItem.transform;
-			go.transform.localScale 	= Vector3.one;
-	 		go.transform.localPosition 	= Vector3.zero;
-	 		go.transform.rotation 		= new Quaternion();
+			runeEffect.transform.parent 		= relicItem.transform;
+			runeEffect.transform.localScale 	= Vector3.one;
+	 		runeEffect.transform.localPosition 	= Vector3.zero;
+	 		runeEffect.transform.rotation 		= new Quaternion();
 		}
 		//Simple Glow Shader on own object
  		MaterialSwapper matSwap = relicItem.AddComponent<MaterialSwapper>();
