@@ -14,9 +14,9 @@ public class InsideDungeonObjectSpawner : MonoBehaviour {
 			// The corrupted effect is used for corrupted dungeons and when the hero has a relic
 			// quest for this entrance.
 			if (Seltalio.data.GameController.world.currentZone.currentDungeon.isCorrupted || Seltalio.data.Hero.HasRelicQuest(Seltalio.data.GameController.world.currentZone.currentDungeon.entrance)) {
-				effect = (GameObject) Instantiate(corruptedEffect);
+				effect = Instantiate(corruptedEffect);
 			} else {
-				effect = (GameObject) Instantiate(normalEffect);
+				effect = Instantiate(normalEffect);
 			}
 			if (overrideParent == null) {
 				effect.transform.parent = this.transform;
