@@ -73,9 +73,9 @@ public class ItemPickup : MonoBehaviour
 			{
 				GameObject newPickup = null;
 				if(playWithoutIcon){
-					newPickup = Instantiate( Resources.Load<GameObject>( config.modelPathNoIcon ), position, Quaternion.identity ) as GameObject;
+					newPickup = Instantiate( Resources.Load<GameObject>( config.modelPathNoIcon ), position, Quaternion.identity );
 				} else {
-					newPickup = Instantiate( Resources.Load<GameObject>( config.modelPath ), position, Quaternion.identity ) as GameObject;
+					newPickup = Instantiate( Resources.Load<GameObject>( config.modelPath ), position, Quaternion.identity );
 				}
 				float x = UnityEngine.Random.Range( -1.0f, 1.0f );
 				// The offset is scaled by scatterMultiplier again below, so height grows with its
@@ -83,14 +83,14 @@ public class ItemPickup : MonoBehaviour
 				float y = UnityEngine.Random.Range( 0.5f, 1.0f ) * scatterMultiplier * 0.5f;
 				float z = UnityEngine.Random.Range( -1.0f, 1.0f );
 				
-				ItemPickup p = newPickup.GetComponent<ItemPickup>();
+				ItemPickup pickup = newPickup.GetComponent<ItemPickup>();
 				
-				if( p == null )
-					p = newPickup.AddComponent<ItemPickup>();
+				if( pickup == null )
+					pickup = newPickup.AddComponent<ItemPickup>();
 				
-				p.config = config;
+				pickup.config = config;
 				// This stores an absolute world target, not a relative offset.
-				p.SetScatterOffset( position + ( new Vector3( x, y, z ) * scatterMultiplier ) );
+				pickup.SetScatterOffset( position + ( new Vector3( x, y, z ) * scatterMultiplier ) );
 				
 				// Each copy plays its own spawn sound.
 				Singleton<SoundManager>.GetInstance.PlaySoundEvent( config.spawnSound );
