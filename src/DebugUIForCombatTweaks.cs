@@ -360,8 +360,6 @@ public class DebugUIForCombatTweaks:MonoBehaviour
 		GUILayout.BeginHorizontal();
 		GUILayout.BeginVertical();
 		
-		var moveAmount = .05f;
-		
 		GUILayout.Space(100);
 		
 		// Unpausing clears the stun and advances the opponent; pausing pushes a stun state so the
@@ -465,7 +463,6 @@ public class DebugUIForCombatTweaks:MonoBehaviour
 	
 	void AttackDamageFactor()
 	{
-		var moveAmount	= 0.05f;
 
 	}
 	void CameraTweakUI()
