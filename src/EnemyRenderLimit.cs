@@ -50,7 +50,6 @@ _renderersToggles.Add(j, new MeshRenderersToggle(spawnPoints[i].enemy.enemyGo));
 _renderersToggles[j].SetStateAll(false);
 }
 }
-float maxDistance = 10;
 // This gives a cosine threshold. A fieldOfView of 60 gives cos(30°), which is about 0.87.
 float fov = Mathf.Cos(GetComponent<Camera>().fieldOfView / 2 * Mathf.Deg2Rad);
 MeshRenderersToggle[] spawnPointsSortedMrt = FovSorted(fov);
