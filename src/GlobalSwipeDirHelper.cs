@@ -63,12 +63,12 @@ public class GlobalSwipeDirHelper
 
     public static bool CheckIfSwipeIsBetweenAngels(SwipeEntry aSwipe, float aLowAngle, float aHighAngle, bool aSwipeIsDown, out float DistanceFromCenter)
     {
-        bool flag = false;
+        bool isBetween;
         // A low bound greater than the high bound means the range wraps through 0. For example,
         // low 300 and high 30 become 300 to 390, and an angle of 10 is tested as 370.
         if (aLowAngle > aHighAngle)
         {
-            float num = aHighAngle + 360f;
+            float wrappedHighAngle = aHighAngle + 360f;
             float angle = aSwipe.Angle;
             // Angles below 180 are lifted by 360 so they land on the wrapped side of the range.
             if (angle < 180f)
@@ -77,14 +77,14 @@ public class GlobalSwipeDirHelper
             }
             // DistanceFromCenter is measured from the midpoint of the range. For 300 to 390 the
             // midpoint is 345, so an angle of 370 gives 25.
-            DistanceFromCenter = Mathf.Abs((num - aLowAngle) / 2f + aLowAngle - angle);
-            if (angle >= aLowAngle && angle <= num)
+            DistanceFromCenter = Mathf.Abs((wrappedHighAngle - aLowAngle) / 2f + aLowAngle - angle);
+            if (angle >= aLowAngle && angle <= wrappedHighAngle)
             {
-                flag = true;
+                isBetween = true;
             }
             else
             {
-                flag = false;
+                isBetween = false;
             }
         }
         else
@@ -92,13 +92,13 @@ public class GlobalSwipeDirHelper
             DistanceFromCenter = Mathf.Abs((aHighAngle - aLowAngle) / 2f + aLowAngle - aSwipe.Angle);
             if (aSwipe.Angle >= aLowAngle && aSwipe.Angle <= aHighAngle)
             {
-                flag = true;
+                isBetween = true;
             }
             else
             {
-                flag = false;
+                isBetween = false;
             }
         }
-        return flag;
+        return isBetween;
     }
 }
