@@ -412,7 +412,7 @@ public class HeroController
                 // parry frame, and the hero clip starts from zero.
                 if (timeToPlay < 0)
                 {
-                    bool hasSetToFrame = CombatAction.GetInstance()._CurOpponent.SetToAttackParryFrameMinusTime(rightParryFrameInFrames * FRAMETIME);
+                    CombatAction.GetInstance()._CurOpponent.SetToAttackParryFrameMinusTime(rightParryFrameInFrames * FRAMETIME);
                     lzAnim["parryRightAttack"].time = 0;
                     lzAnim.Play("parryRightAttack");
                     #region Sounds
@@ -466,7 +466,7 @@ public class HeroController
                 // opponent is rewound instead, and the hero clip starts at zero.
                 if (timeToPlay < 0)
                 {
-                    bool hasSetToFrame = CombatAction.GetInstance()._CurOpponent.SetToAttackParryFrameMinusTime(rightParryFrameInFrames * FRAMETIME);
+                    CombatAction.GetInstance()._CurOpponent.SetToAttackParryFrameMinusTime(rightParryFrameInFrames * FRAMETIME);
                     lzAnim["parryLeftAttack"].time = 0;
                     lzAnim.Play("parryLeftAttack");
                     #region Sounds
@@ -515,7 +515,7 @@ public class HeroController
                 // A negative value rewinds the opponent, and the hero clip starts from zero.
                 if (timeToPlay < 0)
                 {
-                    bool hasSetToFrame = CombatAction.GetInstance()._CurOpponent.SetToAttackParryFrameMinusTime(rightParryFrameInFrames * FRAMETIME);
+                    CombatAction.GetInstance()._CurOpponent.SetToAttackParryFrameMinusTime(rightParryFrameInFrames * FRAMETIME);
                     lzAnim["parryMiddleAttack"].time = 0;
                     lzAnim.Play("parryMiddleAttack");
                     #region Sounds
