@@ -214,8 +214,6 @@ public class InputManager : Singleton<InputManager>
             _MouseButtonDown = false;
             _IsAllowedToSendSwipe = false;
             float distance = Vector2.Distance(_MouseTouchEvent.myStartPosition, Input2.mousePosition);
-            Vector2 screenSize = new Vector2(Screen.width / 100.0f, Screen.height / 100.0f);
-            float hyp = Vector2.Distance(new Vector2(0, 0), screenSize);
             // Only a release that stays under both thresholds becomes a click; a longer release
             // that never became a swipe is not sent at all.
             if (distance < DistanceToCountAsSwipe && distance < DistanceToCountAsClick)
@@ -255,8 +253,6 @@ public class InputManager : Singleton<InputManager>
                 if (_IsAllowedToSendSwipe && _TimeBetweenSwipes <= 0 && Input2.GetMouseButton(0) )
                 {
                     float distance = Vector2.Distance(_MouseTouchEvent.myStartPosition, Input2.mousePosition);
-                    Vector2 screenSize = new Vector2(Screen.width / 100.0f, Screen.height / 100.0f);
-                    float hyp = Vector2.Distance(new Vector2(0, 0), screenSize);
                     if (distance >= DistanceToCountAsSwipe)
                     {
                         TouchEvent lTouchEvent = new TouchEvent(_MouseTouchEvent);
@@ -440,8 +436,6 @@ public class InputManager : Singleton<InputManager>
             if (_ActiveTouches[i].myTouchId == anTouch.fingerId)
             {
                 float distance = Vector2.Distance(_ActiveTouches[i].myStartPosition, anTouch.position);
-                Vector2 screenSize = new Vector2(Screen.width / 100.0f, Screen.height / 100.0f);
-                float hyp = Vector2.Distance(new Vector2(0, 0), screenSize);
                 if (_IsAllowedToSendPush && distance < DistanceToCountAsSwipe && distance < DistanceToCountAsClick)
                 {
                     TouchEvent lTouchEvent = new TouchEvent(_ActiveTouches[i]);
@@ -478,8 +472,6 @@ public class InputManager : Singleton<InputManager>
                         continue;
 
                     float distance = Vector2.Distance(_ActiveTouches[i].myStartPosition, anTouch.position);
-                    Vector2 screenSize = new Vector2(Screen.width / 100.0f, Screen.height / 100.0f);
-                    float hyp = Vector2.Distance(new Vector2(0, 0), screenSize);
                     if (distance >= DistanceToCountAsSwipe)
                     {
                         TouchEvent lTouchEvent = new TouchEvent(_ActiveTouches[i]);
