@@ -2576,8 +2576,7 @@ public class GameCutscenes : MonoBehaviour
 				sceneLoadedMethodReturnValue = false;
 			}
 
-			Scene scene = SceneManager.GetActiveScene();
-			if (scene.name == Zone.GetZoneInternalName(Zone.ZoneId.OuterSanctum))
+			if (SceneManager.GetActiveScene().name == Zone.GetZoneInternalName(Zone.ZoneId.OuterSanctum))
 			{
 				if (FeatureUnlockSystem.IsGameFeatureUnlocked("1a25bcb1-86f4-4319-a32d-7d6acd4c9b4e") && !FeatureUnlockSystem.IsGameFeatureUsed("1a25bcb1-86f4-4319-a32d-7d6acd4c9b4e"))
 				{
@@ -2608,8 +2607,7 @@ public class GameCutscenes : MonoBehaviour
 			}
 		}
 		
-		Scene scene2 = SceneManager.GetActiveScene();
-		if(scene2.name == Zone.GetZoneInternalName(Zone.ZoneId.Forest1) && FeatureUnlockSystem.IsGameFeatureUnlocked("76675328-3cec-4b53-94df-8e53ea7e1145") && !FeatureUnlockSystem.IsGameFeatureUsed("76675328-3cec-4b53-94df-8e53ea7e1145"))
+		if(SceneManager.GetActiveScene().name == Zone.GetZoneInternalName(Zone.ZoneId.Forest1) && FeatureUnlockSystem.IsGameFeatureUnlocked("76675328-3cec-4b53-94df-8e53ea7e1145") && !FeatureUnlockSystem.IsGameFeatureUsed("76675328-3cec-4b53-94df-8e53ea7e1145"))
 		{
 			setToCinematicMode = true;
 		}
@@ -2631,13 +2629,11 @@ public class GameCutscenes : MonoBehaviour
 	{
 		if (setToCinematicMode)
 		{
-			Scene scene = SceneManager.GetActiveScene();
-			if(scene.name == Zone.GetZoneInternalName(Zone.ZoneId.Forest1) && FeatureUnlockSystem.IsGameFeatureUnlocked("76675328-3cec-4b53-94df-8e53ea7e1145") && !FeatureUnlockSystem.IsGameFeatureUsed("76675328-3cec-4b53-94df-8e53ea7e1145"))
+			if(SceneManager.GetActiveScene().name == Zone.GetZoneInternalName(Zone.ZoneId.Forest1) && FeatureUnlockSystem.IsGameFeatureUnlocked("76675328-3cec-4b53-94df-8e53ea7e1145") && !FeatureUnlockSystem.IsGameFeatureUsed("76675328-3cec-4b53-94df-8e53ea7e1145"))
 			{
 				FeatureUnlockSystem.UseFeature("76675328-3cec-4b53-94df-8e53ea7e1145");
 				UIInterface.FadeFromColor(Color.black, FadeDuration);
-				Scene scene2 = SceneManager.GetActiveScene();
-				ZoneFlight.BeginZoneFlight(scene2.name, true, true);
+				ZoneFlight.BeginZoneFlight(SceneManager.GetActiveScene().name, true, true);
 				LiMov2.GetInstance().enabled = false;
 			}
 
@@ -2725,7 +2721,7 @@ public class GameCutscenes : MonoBehaviour
 			// The original callback is captured in a local because the ref parameter is about to
 			// be overwritten. Calling callbackOnCutsceneEnd inside the lambda would recurse into
 			// the new callback instead.
-			Action temp = callbackOnCutsceneEnd;
+			Action originalCallback = callbackOnCutsceneEnd;
 			callbackOnCutsceneEnd = () =>
             {
                 if (ArenaController.ourInstance != null)
@@ -2733,9 +2729,9 @@ public class GameCutscenes : MonoBehaviour
                     ArenaController.ourInstance.SpawnJumperDemon();
                 }
 
-                if (temp != null)
+                if (originalCallback != null)
                 {
-                    temp();
+                    originalCallback();
                 }
             };
 		}
