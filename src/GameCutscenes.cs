@@ -1441,14 +1441,14 @@ public class GameCutscenes : MonoBehaviour
 			return co;
 		}
 
-		InsideTile it = spawnPoint.enemy.enemyGo.GetComponent<InsideTile>();
+		InsideTile insideTile = spawnPoint.enemy.enemyGo.GetComponent<InsideTile>();
 		GameObject starterTile = null;
 		// Anchors to the tile the boss stands on when it has one, otherwise to the boss object
 		// itself. The scene is raised 0.5 units, then lowered 0.6 in InnerSanctum or 0.4 in Ruin
 		// dungeons, for a net of -0.1 or +0.1.
-		if(it != null && it.Tile != null)
+		if(insideTile != null && insideTile.Tile != null)
 		{
-			starterTile = it.Tile;
+			starterTile = insideTile.Tile;
 		}
 		else
 		{
