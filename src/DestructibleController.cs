@@ -446,11 +446,11 @@ public class DestructibleController : MonoBehaviour, ICorrupted, IVisualCue
         }
         else
         {
-            UIWidget visualCueWidget2 = _visualCueController.visualCueWidget;
+            UIWidget visualCueWidget = _visualCueController.visualCueWidget;
             _visualCueTweener = DOTween.To(delegate(float a)
             {
-                visualCueWidget2.alpha = a;
-            }, visualCueWidget2.alpha, 0f, 0.5f).OnComplete(delegate
+                visualCueWidget.alpha = a;
+            }, visualCueWidget.alpha, 0f, 0.5f).OnComplete(delegate
             {
                 _tutorialHandUI.SetActive(false);
                 if (_tutorialPanel != null)
