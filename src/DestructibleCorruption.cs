@@ -79,10 +79,10 @@ public class DestructibleCorruption : MonoBehaviour
 			{
 				if (targetMeshRenderersDissolve[j] != null)
 				{
-					Material[] sharedMaterials2 = targetMeshRenderersDissolve[j].sharedMaterials;
-					_origDestructibleMaterialsDissolve[j] = sharedMaterials2[0];
-					sharedMaterials2[0] = bodyMaterialDissolve;
-					targetMeshRenderersDissolve[j].sharedMaterials = sharedMaterials2;
+					Material[] dissolveMaterials = targetMeshRenderersDissolve[j].sharedMaterials;
+					_origDestructibleMaterialsDissolve[j] = dissolveMaterials[0];
+					dissolveMaterials[0] = bodyMaterialDissolve;
+					targetMeshRenderersDissolve[j].sharedMaterials = dissolveMaterials;
 				}
 			}
 		}
@@ -144,9 +144,9 @@ public class DestructibleCorruption : MonoBehaviour
 			{
 				if (targetMeshRenderersDissolve[j] != null)
 				{
-					Material[] sharedMaterials2 = targetMeshRenderersDissolve[j].sharedMaterials;
-					sharedMaterials2[0] = _origDestructibleMaterialsDissolve[j];
-					targetMeshRenderersDissolve[j].sharedMaterials = sharedMaterials2;
+					Material[] dissolveMaterials = targetMeshRenderersDissolve[j].sharedMaterials;
+					dissolveMaterials[0] = _origDestructibleMaterialsDissolve[j];
+					targetMeshRenderersDissolve[j].sharedMaterials = dissolveMaterials;
 				}
 			}
 			_origDestructibleMaterialsDissolve = null;
