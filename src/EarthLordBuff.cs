@@ -174,7 +174,7 @@ public class EarthLordBuff : MonoBehaviour {
                 if (!fadeEnded)
                 {
                     float matEffectIntensity = render.materials[1].GetFloat("_Intns");
-                    float matEffectIntensity2 = render.materials[2].GetFloat("_RimPower");
+                    float rimPower = render.materials[2].GetFloat("_RimPower");
                     if (FadeInStart)
                     {
                         if (matEffectIntensity < fadeInPoint)
@@ -183,12 +183,12 @@ public class EarthLordBuff : MonoBehaviour {
                             render.materials[1].SetFloat("_Intns", matEffectIntensity);
                         }
                         // fadeInPoint2 is never set and stays 0, so rim power falls toward 0.
-                        if (matEffectIntensity2 > fadeInPoint2)
+                        if (rimPower > fadeInPoint2)
                         {
                             // The mesh step is ten times the skinned step: with fadeInSpeed 1, 0.1
                             // versus 0.01 per frame.
-                            matEffectIntensity2 -= fadeInSpeed * .1f;
-                            render.materials[2].SetFloat("_RimPower", matEffectIntensity2);
+                            rimPower -= fadeInSpeed * .1f;
+                            render.materials[2].SetFloat("_RimPower", rimPower);
                         }
                     }
                     if (FadeOutStart)
@@ -198,13 +198,13 @@ public class EarthLordBuff : MonoBehaviour {
                             matEffectIntensity -= fadeOutSpeed * .01f;
                             render.materials[1].SetFloat("_Intns", matEffectIntensity);
                         }
-                        if (matEffectIntensity2 < 1)
+                        if (rimPower < 1)
                         {
-                            matEffectIntensity2 += fadeOutSpeed * .01f;
-                            render.materials[2].SetFloat("_RimPower", matEffectIntensity2);
+                            rimPower += fadeOutSpeed * .01f;
+                            render.materials[2].SetFloat("_RimPower", rimPower);
                         }
 
-                        if (matEffectIntensity2 >= 1 && matEffectIntensity <= 0)
+                        if (rimPower >= 1 && matEffectIntensity <= 0)
                         {
                             // fadeEnded is shared by all renderers and both heroes, so the first
                             // renderer to finish stops the fade for all of them.
@@ -220,7 +220,7 @@ public class EarthLordBuff : MonoBehaviour {
                 if (!fadeEnded)
                 {
                     float matEffectIntensity = render.materials[1].GetFloat("_Intns");
-                    float matEffectIntensity2 = render.materials[2].GetFloat("_RimPower");
+                    float rimPower = render.materials[2].GetFloat("_RimPower");
                     if (FadeInStart)
                     {
                         if (matEffectIntensity < fadeInPoint)
@@ -228,10 +228,10 @@ public class EarthLordBuff : MonoBehaviour {
                             matEffectIntensity += fadeInSpeed * .01f;
                             render.materials[1].SetFloat("_Intns", matEffectIntensity);
                         }
-                        if (matEffectIntensity2 > fadeInPoint2)
+                        if (rimPower > fadeInPoint2)
                         {
-                            matEffectIntensity2 -= fadeInSpeed * .01f;
-                            render.materials[2].SetFloat("_RimPower", matEffectIntensity2);
+                            rimPower -= fadeInSpeed * .01f;
+                            render.materials[2].SetFloat("_RimPower", rimPower);
                         }
                     }
                     if (FadeOutStart)
@@ -241,13 +241,13 @@ public class EarthLordBuff : MonoBehaviour {
                             matEffectIntensity -= fadeOutSpeed * .01f;
                             render.materials[1].SetFloat("_Intns", matEffectIntensity);
                         }
-                        if (matEffectIntensity2 < 1)
+                        if (rimPower < 1)
                         {
-                            matEffectIntensity2 += fadeOutSpeed * .01f;
-                            render.materials[2].SetFloat("_RimPower", matEffectIntensity2);
+                            rimPower += fadeOutSpeed * .01f;
+                            render.materials[2].SetFloat("_RimPower", rimPower);
                         }
 
-                        if (matEffectIntensity2 >= 1 && matEffectIntensity <= 0)
+                        if (rimPower >= 1 && matEffectIntensity <= 0)
                         {
                             fadeEnded = true;
                         }
