@@ -164,14 +164,14 @@ public class EnemyController : MonoBehaviour, ICorrupted
         {
             if (_aggroCircleNormalMaterials == null)
             {
-                Material h = (Material)Resources.Load("Art/Effects/AggroCircles/AggroCircle_Normal_Demons01");
+                Material circleMaterial = (Material)Resources.Load("Art/Effects/AggroCircles/AggroCircle_Normal_Demons01");
 
                 List<DifficultyData.DifficultyLevel> difficultyLevels = DifficultyData.data.difficultyLevels;
 
                 _aggroCircleNormalMaterials = new List<Material>(difficultyLevels.Count);
                 for (int i = 0; i < difficultyLevels.Count; i++)
                 {
-                    Material material = new Material(h);
+                    Material material = new Material(circleMaterial);
                     material.SetColor("_TintColor", difficultyLevels[i].color);
                     _aggroCircleNormalMaterials.Add(material);
                 }
@@ -190,14 +190,14 @@ public class EnemyController : MonoBehaviour, ICorrupted
         {
             if (_aggroCircleBossMaterials == null)
             {
-                Material h = (Material)Resources.Load("Art/Effects/AggroCircles/AggroCircle_Boss_Demons01");
+                Material circleMaterial = (Material)Resources.Load("Art/Effects/AggroCircles/AggroCircle_Boss_Demons01");
 
                 List<DifficultyData.DifficultyLevel> difficultyLevels = DifficultyData.data.difficultyLevels;
 
                 _aggroCircleBossMaterials = new List<Material>(difficultyLevels.Count);
                 for (int i = 0; i < difficultyLevels.Count; i++)
                 {
-                    Material material = new Material(h);
+                    Material material = new Material(circleMaterial);
                     material.SetColor("_TintColor", difficultyLevels[i].color);
                     _aggroCircleBossMaterials.Add(material);
                 }
