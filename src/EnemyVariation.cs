@@ -302,14 +302,14 @@ public class EnemyVariation : MonoBehaviour
 
 			// Group 0 is always used; the clamped armorToUse does not change which group is
 			// chosen.
-			int nr = 0;
+			int groupIndex = 0;
 
 			armorToUse = RandomClamp(0, armors.Length, armorToUse);
-			ArmorGroup g = armors[nr];
-			activeArmor = nr;
+			ArmorGroup armorGroup = armors[groupIndex];
+			activeArmor = groupIndex;
 
-			if(g != null){
-				armorVaiationId = g.avalableGear.SetUpGear(maxHp, armorCoverage, specificArmor);
+			if(armorGroup != null){
+				armorVaiationId = armorGroup.avalableGear.SetUpGear(maxHp, armorCoverage, specificArmor);
 			}
 		}
 
@@ -356,14 +356,14 @@ public class EnemyVariation : MonoBehaviour
 
 		if(armors.Length > 0){
 			
-			int nr = 0;
+			int groupIndex = 0;
 			
 			armorToUse = RandomClamp(0, armors.Length, armorToUse);
-			ArmorGroup g = armors[nr];
-			activeArmor = nr;
+			ArmorGroup armorGroup = armors[groupIndex];
+			activeArmor = groupIndex;
 			
-			if(g != null){
-				armorVaiationId = g.avalableGear.SetUpGear(maxHp, armorToUse, armorCompletion, specificArmor);
+			if(armorGroup != null){
+				armorVaiationId = armorGroup.avalableGear.SetUpGear(maxHp, armorToUse, armorCompletion, specificArmor);
 			}
 		}
 
