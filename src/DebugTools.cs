@@ -282,19 +282,19 @@ public class DebugTools : MonoBehaviour
     /// </summary>
     float GuiButtonTweakValue(int aX, int aY, float aTweakValue, float aValue, string aLabel)
     {
-        float val = aValue;
+        float tweakedValue = aValue;
         if (GUI.Button(new Rect(aX, aY, 100, 100), "-"))
         {
-            val -= aTweakValue;
+            tweakedValue -= aTweakValue;
         }
 
         if (GUI.Button(new Rect(aX + 100, aY, 100, 100), "+"))
         {
-            val += aTweakValue;
+            tweakedValue += aTweakValue;
         }
 
-        GUI.Label(new Rect(aX + 210, aY + 50, 300, 100), aLabel + " " + val);
-        return val;
+        GUI.Label(new Rect(aX + 210, aY + 50, 300, 100), aLabel + " " + tweakedValue);
+        return tweakedValue;
     }
 
     /// <summary>
@@ -304,12 +304,11 @@ public class DebugTools : MonoBehaviour
     /// </summary>
     Vector3 ConvertStringToVector(string aVectorString)
     {
-        string[] temp = aVectorString.Substring(1, aVectorString.Length - 2).Split(',');
-        float x = float.Parse(temp[0]);
-        float y = float.Parse(temp[1]);
-        float z = float.Parse(temp[2]);
-        Vector3 rValue = new Vector3(x, y, z);
-        return rValue;
+        string[] components = aVectorString.Substring(1, aVectorString.Length - 2).Split(',');
+        float x = float.Parse(components[0]);
+        float y = float.Parse(components[1]);
+        float z = float.Parse(components[2]);
+        return new Vector3(x, y, z);
     }
 
     /// <summary>
@@ -317,13 +316,12 @@ public class DebugTools : MonoBehaviour
     /// </summary>
     Quaternion ConvertStringToQuaternion(string aQuaternionString)
     {
-        string[] temp = aQuaternionString.Substring(1, aQuaternionString.Length - 2).Split(',');
-        float x = float.Parse(temp[0]);
-        float y = float.Parse(temp[1]);
-        float z = float.Parse(temp[2]);
-        float w = float.Parse(temp[3]);
-        Quaternion rValue = new Quaternion(x, y, z, w);
-        return rValue;
+        string[] components = aQuaternionString.Substring(1, aQuaternionString.Length - 2).Split(',');
+        float x = float.Parse(components[0]);
+        float y = float.Parse(components[1]);
+        float z = float.Parse(components[2]);
+        float w = float.Parse(components[3]);
+        return new Quaternion(x, y, z, w);
 
     }
 }
