@@ -59,12 +59,12 @@ public class DebugBalanceModule : Seltalio.UI.UIModule
 			_helmetSection.Refresh ();
 		};
 
-		TestDemons td = TestDemons.instance;
+		TestDemons testDemons = TestDemons.instance;
 		// Enemy buttons step the global demon level by one in each direction.
-		_enemySection.Init ("Enemy", () => td.SetLevel (td.demonGlobalLevel - 1), () => td.SetLevel (td.demonGlobalLevel + 1), () => {
+		_enemySection.Init ("Enemy", () => testDemons.SetLevel (testDemons.demonGlobalLevel - 1), () => testDemons.SetLevel (testDemons.demonGlobalLevel + 1), () => {
 			_enemySection.levelLabel.text = TestDemons.instance.demonGlobalLevel.ToString();
 		});
-		td.onLevelChanged += _enemySection.Refresh;
+		testDemons.onLevelChanged += _enemySection.Refresh;
 
 		_heroSection.Refresh ();
 		_swordSection.Refresh ();
