@@ -38,9 +38,9 @@ public class GameCoreComponents : SingletonMono<GameCoreComponents>
             // created again.
             if (prefabs[i] != null && !parentPrefabs.Contains(prefabs[i].name))
             {
-                GameObject temp = Instantiate(prefabs[i]);
-                temp.transform.parent = transform;
-                temp.name = prefabs[i].name;
+                GameObject copy = Instantiate(prefabs[i]);
+                copy.transform.parent = transform;
+                copy.name = prefabs[i].name;
             }
         }
 	}
