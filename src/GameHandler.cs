@@ -18,12 +18,12 @@ public class GameHandler : MonoBehaviour
 		{
 			if(_instance == null) 
 			{
-                GameObject temp = Resources.Load(SOURCE_PATH) as GameObject;
-                if (temp == null) 
+                GameObject handlerPrefab = Resources.Load(SOURCE_PATH) as GameObject;
+                if (handlerPrefab == null) 
 				{
 					return null;
 				}
-                _instance = temp.GetComponent<GameHandler>();
+                _instance = handlerPrefab.GetComponent<GameHandler>();
 			}
 			return _instance;
 		}
@@ -180,11 +180,11 @@ public class GameHandler : MonoBehaviour
 
         if (SingletonMono<CombatController>.GetInstance() == null)
         {
-            GameObject go = (GameObject)Instantiate(Resources.Load("DorteVan/Prefabs/Combat/CombatController"), new Vector3(0, 0, 0), Quaternion.identity);
+            GameObject combatController = (GameObject)Instantiate(Resources.Load("DorteVan/Prefabs/Combat/CombatController"), new Vector3(0, 0, 0), Quaternion.identity);
             // The name is cleaned so later lookups by the prefab's name still find it.
-            go.name = go.name.Replace("(Clone)", string.Empty);
+            combatController.name = combatController.name.Replace("(Clone)", string.Empty);
             // Made once, so it lives as long as this handler, through scene loads.
-            go.transform.parent = transform;
+            combatController.transform.parent = transform;
         }
 
         CombatAction.GetInstance().PreInit();
