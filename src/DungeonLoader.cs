@@ -54,12 +54,12 @@ public class DungeonLoader : MonoBehaviour {
   }
 
   public void LoadLevel(DungeonData.DungeonTheme theme, DorteVan.DungeonStructure dungeonStructure) {
-    GameObject obj = LoadDungeon(theme, dungeonStructure);
+    GameObject dungeonRoot = LoadDungeon(theme, dungeonStructure);
 
     // The tile list is only recorded when a zone and a dungeon are active.
     if(GameController.world.currentZone != null
       && GameController.world.currentZone.currentDungeon != null) {
-      GameController.world.currentZone.currentDungeon.dungeonTiles = new List<DungeonTileController>(obj.GetComponentsInChildren<DungeonTileController>());
+      GameController.world.currentZone.currentDungeon.dungeonTiles = new List<DungeonTileController>(dungeonRoot.GetComponentsInChildren<DungeonTileController>());
     }
   }
 
