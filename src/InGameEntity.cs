@@ -49,9 +49,7 @@ public class InGameEntity : IDeserializationCallback, IComparable<InGameEntity>
 
     public int CompareTo(InGameEntity other)
     {
-        int compareTo = CompareToValues(other);
-
-        return compareTo;
+        return CompareToValues(other);
     }
 
     public void OnDeserialization(object sender)
