@@ -75,7 +75,7 @@ public class DungeonQuestEventArgs : QuestEventArgs
 	{
 		get
 		{
-			return corruptionState == 1;
+			return corruptionState == InGameEntity.CORRUPTED;
 		}
 	}
 
