@@ -168,7 +168,7 @@ namespace ZoneSystem.Spawn
 
 					if (!chestPoint.inUse)
 					{
-						if (distanceFromHero > 400f || Hero.isInsideDungeon)
+						if (distanceFromHero > PLAYER_SPAWN_RANGE_SQUARE || Hero.isInsideDungeon)
 						{
 							if (spawningState && FeatureUnlockSystem.IsGameFeatureUnlocked("58dd7670-6a59-408f-96ee-36fb28ced65e"))
 							{

@@ -137,7 +137,7 @@ namespace ZoneSystem.Spawn {
                     // Points within 20 units of the hero (compared as squared distance, 400) are
                     // skipped so objects do not appear in view; spawningState is rechecked because
                     // Spawn can raise events that stop spawning.
-                    if(!p.inUse && spawnDistance > 20 * 20 && spawningState) {
+                    if(!p.inUse && spawnDistance > PLAYER_SPAWN_RANGE_SQUARE && spawningState) {
                         p.destructibleSpawnManager = this;
                         p.Spawn();
                         spawnsAdded++;

@@ -531,7 +531,7 @@ namespace ZoneSystem.Spawn
 			return EnemyFactory.CreateDebugEnemy (position, enemyType, tribe, level, difficulty, uniqueId);
 		}
 
-		bool IsSpawnRangeClear(EnemySpawnPoint spawnPoint, int range = 400)
+		bool IsSpawnRangeClear(EnemySpawnPoint spawnPoint, int range = PLAYER_SPAWN_RANGE_SQUARE)
 		{
 			Vector3 playerPosition;
 

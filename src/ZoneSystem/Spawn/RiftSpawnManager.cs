@@ -132,7 +132,7 @@ namespace ZoneSystem.Spawn
 					float distSqr = Vector3.SqrMagnitude(point.spawnPosition - Hero.ingameModel.transform.localPosition);
 					// Points within 20 units of the hero are skipped so a rift never pops up
 					// beside the player.
-					bool canSpawn = !point.inUse && distSqr > 20f * 20f && spawningState;
+					bool canSpawn = !point.inUse && distSqr > PLAYER_SPAWN_RANGE_SQUARE && spawningState;
 
 					if(canSpawn && FeatureUnlockSystem.IsGameFeatureUnlocked("d4ef6e35-0e76-4465-bb14-3d4dbe82ba1e") && area.IsSpawnPositionClear(point))
 					{
