@@ -47,10 +47,10 @@ namespace ZoneSystem.Spawn
 					}
 				}
 
-				SpawnData.ZoneSpawnInfo zsi = SpawnData.GetZoneInfo (_zoneId);
+				SpawnData.ZoneSpawnInfo zoneSpawnInfo = SpawnData.GetZoneInfo (_zoneId);
 
-				if (zsi != null) {
-					spawnInfo = zsi.enemiesInfo;
+				if (zoneSpawnInfo != null) {
+					spawnInfo = zoneSpawnInfo.enemiesInfo;
 				}
 
 				// Without a positive interval there is no timer, and respawning then depends only
@@ -448,9 +448,9 @@ namespace ZoneSystem.Spawn
 				// Iterates backwards so that removing entries does not skip the next one.
 				for (var i=randomSpawns.Count-1; i>=0; i--)
 				{
-					var p = randomSpawns[i];
-					if (p.potentialTypes.Contains(EnemyData.EnemyType.ShardKeeper))
-						randomSpawns.Remove(p);
+					var spawnPoint = randomSpawns[i];
+					if (spawnPoint.potentialTypes.Contains(EnemyData.EnemyType.ShardKeeper))
+						randomSpawns.Remove(spawnPoint);
 
 				}
 				var spawn = randomSpawns.GetRandomElement();
