@@ -48,9 +48,9 @@ namespace ZoneSystem.Spawn
 					// every point.
 					var zone = _enemySpawnManager.area as Zone;
 					if (zone != null) {
-						var d = zone.GetDifficultyForTribe (tribe);
-						if (d != EnemyData.Difficulty.None)
-							return d;
+						var tribeDifficulty = zone.GetDifficultyForTribe (tribe);
+						if (tribeDifficulty != EnemyData.Difficulty.None)
+							return tribeDifficulty;
 						if (location.regionId == RegionId.Anywhere)
 							return EnemyData.Difficulty.Easy;
 						else {
