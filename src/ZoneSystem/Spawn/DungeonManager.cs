@@ -37,16 +37,16 @@ namespace ZoneSystem.Spawn {
         void SetDungeonEnabled(DungeonPOI dPOI,bool enable) {
             // Enabling depends on a PortalToggleScript in the children; without one the call does
             // nothing.
-            PortalToggleScript ptc = dPOI.gameObject.GetComponentInChildren<PortalToggleScript>();
-            if(ptc != null) {
-                ptc.PortalIsOn = enable; 
+            PortalToggleScript portalToggle = dPOI.gameObject.GetComponentInChildren<PortalToggleScript>();
+            if(portalToggle != null) {
+                portalToggle.PortalIsOn = enable; 
             }
         }
 
         bool IsDungeonEnabled(DungeonPOI dPOI) {
-            PortalToggleScript ptc = dPOI.gameObject.GetComponentInChildren<PortalToggleScript>();
+            PortalToggleScript portalToggle = dPOI.gameObject.GetComponentInChildren<PortalToggleScript>();
             // A dungeon with no toggle script is reported as disabled.
-            return ptc != null && ptc.PortalIsOn;
+            return portalToggle != null && portalToggle.PortalIsOn;
         }
     }
 
