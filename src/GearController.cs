@@ -4,7 +4,7 @@ using Seltalio.Common.Extensions;
 
 public class GearController : MonoBehaviour
 {
-	private Renderer _r = null;
+	private Renderer _renderer = null;
 
     [SerializeField]
     private Transform _ingamePivot;	
@@ -29,13 +29,13 @@ public class GearController : MonoBehaviour
 	{
 		// The first MeshRenderer found, inactive children included, is cached, so later calls skip
 		// the search.
-		if (_r == null)
+		if (_renderer == null)
 		{
-			MeshRenderer[] r = this.GetComponentsInChildren<MeshRenderer>(true);
-			if(r.Length > 0)
-				_r = r[0];
+			MeshRenderer[] renderers = this.GetComponentsInChildren<MeshRenderer>(true);
+			if(renderers.Length > 0)
+				_renderer = renderers[0];
 			
-			if(_r == null)
+			if(_renderer == null)
 			{
 				Log.Error("{0}'s material wasn't updated because no mesh renderers were found on it".Populate(this.gameObject.name), null);
 				return;
@@ -43,6 +43,6 @@ public class GearController : MonoBehaviour
 		}
 			
 		// Assigning Renderer.material gives this renderer its own material instance.
-		_r.material = mat;
+		_renderer.material = mat;
 	}
 }
