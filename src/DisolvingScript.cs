@@ -134,14 +134,14 @@ public class DisolvingScript : MonoBehaviour {
         }
         else
         {
-            SkinnedMeshRenderer dis = GetComponent<SkinnedMeshRenderer>();
-            if (dis != null)
+            SkinnedMeshRenderer skinnedRenderer = GetComponent<SkinnedMeshRenderer>();
+            if (skinnedRenderer != null)
             {
-                dis.material.SetFloat("_DissolveValue", 1);
+                skinnedRenderer.material.SetFloat("_DissolveValue", 1);
             }
             if (enableRenderers)
             {
-                dis.enabled = true;
+                skinnedRenderer.enabled = true;
             }
         }
         // A non-null oldMaterial means DestroyThis has not run yet, so the swap back and the
