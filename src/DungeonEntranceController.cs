@@ -184,16 +184,16 @@ public class DungeonEntranceController : MonoBehaviour, ICorrupted
 
             // An invisible 2-unit sphere at the door acts as the collider the tap-to-run cubes
             // test against; its Renderer is disabled so it is never seen.
-            GameObject aux = GameObject.CreatePrimitive(UnityEngine.PrimitiveType.Sphere);
-            aux.GetComponent<Renderer>().enabled = false;
-            aux.transform.localScale = new Vector3(2f, 2f, 2f);
-            aux.transform.parent = _dungeonTrigger.transform;
-            aux.transform.position = DoorForward.transform.position;
+            GameObject doorSphere = GameObject.CreatePrimitive(UnityEngine.PrimitiveType.Sphere);
+            doorSphere.GetComponent<Renderer>().enabled = false;
+            doorSphere.transform.localScale = new Vector3(2f, 2f, 2f);
+            doorSphere.transform.parent = _dungeonTrigger.transform;
+            doorSphere.transform.position = DoorForward.transform.position;
             Transform tapCubeInTrigger = _dungeonTrigger.transform.FindChild("TapToRunHandler").FindChild("Cube");
             Transform tapSphereInTrigger = _dungeonTrigger.transform.FindChild("TapToRunHandler").FindChild("Sphere");
-            tapCubeInTrigger.GetComponent<DorteVan.Trigger2>().triggerColliders.Add(aux);
+            tapCubeInTrigger.GetComponent<DorteVan.Trigger2>().triggerColliders.Add(doorSphere);
             tapCubeInTrigger.transform.position = DoorForward.transform.position;
-            tapSphereInTrigger.GetComponent<DorteVan.Trigger2>().triggerColliders.Add(aux);
+            tapSphereInTrigger.GetComponent<DorteVan.Trigger2>().triggerColliders.Add(doorSphere);
             tapSphereInTrigger.transform.position = DoorForward.transform.position;
         }
 
