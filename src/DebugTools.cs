@@ -64,14 +64,14 @@ public class DebugTools : MonoBehaviour
                 // Resources.FindObjectsOfTypeAll also returns inactive objects, so the chosen
                 // entrance may be one that is not in the scene. An empty result makes
                 // Random.Range(0, 0) return 0, and indexing an empty array throws.
-                System.Object[] objs = Resources.FindObjectsOfTypeAll(typeof(DungeonEntranceController));
-                DungeonEntranceController scr = objs[UnityEngine.Random.Range(0, objs.Length)] as DungeonEntranceController;
-                // The conditions are evaluated left to right, so onEnterDungeon is read before scr
+                System.Object[] entrances = Resources.FindObjectsOfTypeAll(typeof(DungeonEntranceController));
+                DungeonEntranceController entranceController = entrances[UnityEngine.Random.Range(0, entrances.Length)] as DungeonEntranceController;
+                // The conditions are evaluated left to right, so onEnterDungeon is read before entranceController
                 // is checked for null.
-                if (scr.onEnterDungeon != null && scr != null && scr.entrance != null)
+                if (entranceController.onEnterDungeon != null && entranceController != null && entranceController.entrance != null)
                 {
-                    scr.entrance.theme = Seltalio.data.DungeonData.DungeonTheme.Ruin; ;
-                    scr.onEnterDungeon();
+                    entranceController.entrance.theme = Seltalio.data.DungeonData.DungeonTheme.Ruin; ;
+                    entranceController.onEnterDungeon();
                 }
             }
             else if (Input.GetKeyDown(KeyCode.E))
