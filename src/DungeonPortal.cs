@@ -23,12 +23,12 @@ public class DungeonPortal : MonoBehaviour
         {
             UIController.instance.CreateDungeonExitPopup(null);
 
-            Seltalio.UI.UIPopupI t = UIController.instance.GetTopmostPopup();
-            if (t != null)
+            Seltalio.UI.UIPopupI topPopup = UIController.instance.GetTopmostPopup();
+            if (topPopup != null)
             {
                 // This subscription is removed in FailedExit, so each popup handles its close only
                 // once.
-                t.onClose += FailedExit;
+                topPopup.onClose += FailedExit;
             }
         }
         else
@@ -67,10 +67,10 @@ public class DungeonPortal : MonoBehaviour
             {
                 bossRoomRoot = GameObject.Find("RandomDungeon");
 
-                BossRoom br = bossRoomRoot.GetComponentInChildren<BossRoom>();
-                if (br != null)
+                BossRoom bossRoom = bossRoomRoot.GetComponentInChildren<BossRoom>();
+                if (bossRoom != null)
                 {
-                    bossRoomRoot = br.gameObject;
+                    bossRoomRoot = bossRoom.gameObject;
                 }
             }
             if (startRoom == null)
