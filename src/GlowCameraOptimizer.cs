@@ -3,13 +3,13 @@ using UnityEngine;
 public class GlowCameraOptimizer : MonoBehaviour
 {
     public static int ActiveGlows;
-    private CameraGlowEffect _ge;
+    private CameraGlowEffect _glowEffect;
     public bool ShowGUI = true;
 
     // Use this for initialization
     void Start()
     {
-        _ge = GetComponent<CameraGlowEffect>();
+        _glowEffect = GetComponent<CameraGlowEffect>();
 
     }
 
@@ -25,16 +25,16 @@ public class GlowCameraOptimizer : MonoBehaviour
         }
         if (ActiveGlows > 0)
         {
-            if (!_ge.enabled)
+            if (!_glowEffect.enabled)
             {
-                _ge.enabled = true;
+                _glowEffect.enabled = true;
             }
         }
         else
         {
-            if (_ge.enabled)
+            if (_glowEffect.enabled)
             {
-                _ge.enabled = false;
+                _glowEffect.enabled = false;
             }
         }
         if (UIInterface.debugUI)
