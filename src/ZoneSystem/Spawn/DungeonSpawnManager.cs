@@ -206,8 +206,8 @@ namespace ZoneSystem.Spawn
 
 			// Entrances of different tribes are interleaved so that consecutive openings mix
 			// tribes.
-			var list = AlternatingSortByTribe(dungeonTribeDict);
-			list.ForEach(obj => dungeonEntrances.Add((DungeonEntrance)obj));
+			var interleavedEntrances = AlternatingSortByTribe(dungeonTribeDict);
+			interleavedEntrances.ForEach(entrance => dungeonEntrances.Add((DungeonEntrance)entrance));
 		}
 
 
