@@ -439,17 +439,17 @@ public class DestructibleController : MonoBehaviour, ICorrupted, IVisualCue
                 _tutorialHandUI.transform.parent.gameObject.SetLayerRecursively(0);
             }
             UIWidget visualCueWidget = _visualCueController.visualCueWidget;
-            _visualCueTweener = DOTween.To(delegate(float a)
+            _visualCueTweener = DOTween.To(delegate(float alpha)
             {
-                visualCueWidget.alpha = a;
+                visualCueWidget.alpha = alpha;
             }, 0f, 1f, 0.5f);
         }
         else
         {
             UIWidget visualCueWidget = _visualCueController.visualCueWidget;
-            _visualCueTweener = DOTween.To(delegate(float a)
+            _visualCueTweener = DOTween.To(delegate(float alpha)
             {
-                visualCueWidget.alpha = a;
+                visualCueWidget.alpha = alpha;
             }, visualCueWidget.alpha, 0f, 0.5f).OnComplete(delegate
             {
                 _tutorialHandUI.SetActive(false);
