@@ -134,7 +134,7 @@ namespace ZoneSystem.Spawn
 
 				// assisted randomization for chest spawning
 				Dictionary<object, EnemyData.Tribe> chestTribeDict = new Dictionary<object, EnemyData.Tribe>(_chestSpawnData.spawnPoints.Count);
-				_chestSpawnData.spawnPoints.ForEach(obj => chestTribeDict[obj] = obj.tribe);
+				_chestSpawnData.spawnPoints.ForEach(chest => chestTribeDict[chest] = chest.tribe);
 				// The list is emptied and refilled in the alternated order, so the same point
 				// objects remain, only reordered.
 				_chestSpawnData.spawnPoints.Clear();
@@ -225,7 +225,7 @@ namespace ZoneSystem.Spawn
 
 					// assisted randomization for chest spawning
 					Dictionary<object, EnemyData.Tribe> availableChestTribeDict = new Dictionary<object, EnemyData.Tribe>(availablePointsList.Count);
-					availablePointsList.ForEach(obj => availableChestTribeDict[obj] = obj.tribe);
+					availablePointsList.ForEach(chest => availableChestTribeDict[chest] = chest.tribe);
 					availablePointsList.Clear();
 					List<object> alternativeSortedChests = AlternatingSortByTribe(availableChestTribeDict);
 					alternativeSortedChests.ForEach(chest => availablePointsList.Add((ChestSpawnPoint)chest));

@@ -136,7 +136,7 @@ namespace ZoneSystem.Spawn
 				//create a dictionary to be able to access the properties of enemies after the sorting
 				var enemyTribeDict = new Dictionary<object, EnemyData.Tribe>(_enemySpawnData.spawnPoints.Count);
 				var enemySpawnPoints = new List<EnemySpawnPoint>(_enemySpawnData.spawnPoints);
-				enemySpawnPoints.ForEach(obj => enemyTribeDict[obj] = obj.tribe);
+				enemySpawnPoints.ForEach(spawnPoint => enemyTribeDict[spawnPoint] = spawnPoint.tribe);
 				enemySpawnPoints.Clear();
 				// The map from point to tribe is built from the shuffled list, so the tribe sort
 				// works on randomised input. Points with tribe None or Any are dropped afterwards,
