@@ -244,19 +244,19 @@ namespace ZoneSystem.Spawn
 			}
 		}
 
-		void HandleQuestObjectiveProgress (QuestObjectiveAbs obj)
+		void HandleQuestObjectiveProgress (QuestObjectiveAbs objective)
 		{
-			if (obj is EnemyObjective) {
-				obj.MakeObjectiveTargetsAvailable ();
+			if (objective is EnemyObjective) {
+				objective.MakeObjectiveTargetsAvailable ();
 			}
 		}
 
 		public void MakeSpawnsAvailable (List<EnemyQuestEventArgs> questEventArgs)
 		{
-			foreach (EnemyQuestEventArgs enemyQuestEventArgse in questEventArgs) {
+			foreach (EnemyQuestEventArgs enemyQuestEventArgs in questEventArgs) {
 				EnemySpawnPoint spawnPoint = spawnPoints.Find (
 					delegate(EnemySpawnPoint point) {
-						return point.id.Equals (enemyQuestEventArgse.questEventLocation.spawnPointId);
+						return point.id.Equals (enemyQuestEventArgs.questEventLocation.spawnPointId);
 					});
 
 				if(spawnPoint != null)
@@ -264,7 +264,7 @@ namespace ZoneSystem.Spawn
 					bool isCorrectSpawn = false;
 					if(spawnPoint.enemy != null)
 					{
-						isCorrectSpawn = enemyQuestEventArgse.enemy.Equals(spawnPoint.enemy) && spawnPoint.enemy.currentLife > 0;
+						isCorrectSpawn = enemyQuestEventArgs.enemy.Equals(spawnPoint.enemy) && spawnPoint.enemy.currentLife > 0;
 					}
 						
 					if(!isCorrectSpawn)
@@ -276,9 +276,9 @@ namespace ZoneSystem.Spawn
 						{
 							spawnPoint.Despawn ();
 							spawnPoint.SetEnemySpawnManager (this);
-							spawnPoint.Spawn (enemyQuestEventArgse.enemy);
+							spawnPoint.Spawn (enemyQuestEventArgs.enemy);
 
-							enemyQuestEventArgse.RegisterTargetSpawnPoint (spawnPoint);
+							enemyQuestEventArgs.RegisterTargetSpawnPoint (spawnPoint);
 						}
 						else
 						{
