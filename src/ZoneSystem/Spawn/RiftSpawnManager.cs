@@ -235,11 +235,11 @@ namespace ZoneSystem.Spawn
 			base.DestroyVisuals();
 		}
 
-		void HandleObjectiveProgress(QuestObjectiveAbs obj)
+		void HandleObjectiveProgress(QuestObjectiveAbs objective)
 		{
-			if (obj is RiftObjective)
+			if (objective is RiftObjective)
 			{
-				obj.MakeObjectiveTargetsAvailable();
+				objective.MakeObjectiveTargetsAvailable();
 			}
 		}
 
