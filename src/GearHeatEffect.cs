@@ -51,20 +51,20 @@ public class GearHeatEffect : MonoBehaviour
             {
                 continue;
             }
-            GearHeatEffect ghe = allRenderers[i].GetComponent<GearHeatEffect>();
-            if (ghe == null)
+            GearHeatEffect heatEffect = allRenderers[i].GetComponent<GearHeatEffect>();
+            if (heatEffect == null)
             {
-                ghe = allRenderers[i].gameObject.AddComponent<GearHeatEffect>();
+                heatEffect = allRenderers[i].gameObject.AddComponent<GearHeatEffect>();
             }
 
-            ghe.color = color;
-            ghe.fadeSpeed = fadeSpeed;
-            ghe.heatStrength += strength;
-            ghe.maxValue = maxHeat;
+            heatEffect.color = color;
+            heatEffect.fadeSpeed = fadeSpeed;
+            heatEffect.heatStrength += strength;
+            heatEffect.maxValue = maxHeat;
 
             // Sets the color right away, so the glow is correct before the next Update. Reading
             // heatMaterial here creates the copy.
-            ghe.MiniUpdate();
+            heatEffect.MiniUpdate();
         }
     }
 
@@ -85,18 +85,18 @@ public class GearHeatEffect : MonoBehaviour
             {
                 continue;
             }
-            GearHeatEffect ghe = allRenderers[i].GetComponent<GearHeatEffect>();
-            if (ghe == null)
+            GearHeatEffect heatEffect = allRenderers[i].GetComponent<GearHeatEffect>();
+            if (heatEffect == null)
             {
-                ghe = allRenderers[i].gameObject.AddComponent<GearHeatEffect>();
+                heatEffect = allRenderers[i].gameObject.AddComponent<GearHeatEffect>();
             }
 
-            ghe.color = color;
-            ghe.fadeSpeed = fadeSpeed;
-            ghe.heatStrength = strength;
-            ghe.maxValue = maxHeat;
+            heatEffect.color = color;
+            heatEffect.fadeSpeed = fadeSpeed;
+            heatEffect.heatStrength = strength;
+            heatEffect.maxValue = maxHeat;
 
-            ghe.MiniUpdate();
+            heatEffect.MiniUpdate();
         }
     }
 
@@ -114,25 +114,25 @@ public class GearHeatEffect : MonoBehaviour
             {
                 continue;
             }
-            GearHeatEffect ghe = allRenderers[i].GetComponent<GearHeatEffect>();
-            if (ghe == null)
+            GearHeatEffect heatEffect = allRenderers[i].GetComponent<GearHeatEffect>();
+            if (heatEffect == null)
             {
-                ghe = allRenderers[i].gameObject.AddComponent<GearHeatEffect>();
+                heatEffect = allRenderers[i].gameObject.AddComponent<GearHeatEffect>();
             }
 
-            ghe.color = color;
-            ghe.fadeSpeed = fadeSpeed;
-            ghe.heatStrength = strength;
-            ghe.maxValue = maxHeat;
+            heatEffect.color = color;
+            heatEffect.fadeSpeed = fadeSpeed;
+            heatEffect.heatStrength = strength;
+            heatEffect.maxValue = maxHeat;
 
-            ghe.MiniUpdate();
+            heatEffect.MiniUpdate();
 
 			// For a newly added component, Start runs later and appends this supplied material
 			// instead of the copy MiniUpdate made. The held material is destroyed when heat runs
 			// out, including a supplied one.
-			if(materialToUse != null && System.Array.IndexOf(allRenderers[i].sharedMaterials, ghe.myHeatMaterial) < 0)
+			if(materialToUse != null && System.Array.IndexOf(allRenderers[i].sharedMaterials, heatEffect.myHeatMaterial) < 0)
 			{
-				ghe.myHeatMaterial = materialToUse;
+				heatEffect.myHeatMaterial = materialToUse;
 			}
         }
 
@@ -151,22 +151,22 @@ public class GearHeatEffect : MonoBehaviour
                 continue;
             }
 
-			GearHeatEffect ghe = allSkins[i].GetComponent<GearHeatEffect>();
-			if (ghe == null)
+			GearHeatEffect heatEffect = allSkins[i].GetComponent<GearHeatEffect>();
+			if (heatEffect == null)
 			{
-				ghe = allSkins[i].gameObject.AddComponent<GearHeatEffect>();
+				heatEffect = allSkins[i].gameObject.AddComponent<GearHeatEffect>();
 			}
 			
-			ghe.color = color;
-			ghe.fadeSpeed = fadeSpeed;
-			ghe.heatStrength = strength;
-			ghe.maxValue = maxHeat;
+			heatEffect.color = color;
+			heatEffect.fadeSpeed = fadeSpeed;
+			heatEffect.heatStrength = strength;
+			heatEffect.maxValue = maxHeat;
 			
-			ghe.MiniUpdate();
+			heatEffect.MiniUpdate();
 			
-			if(materialToUse != null && System.Array.IndexOf(allSkins[i].sharedMaterials, ghe.myHeatMaterial) < 0)
+			if(materialToUse != null && System.Array.IndexOf(allSkins[i].sharedMaterials, heatEffect.myHeatMaterial) < 0)
 			{
-				ghe.myHeatMaterial = materialToUse;
+				heatEffect.myHeatMaterial = materialToUse;
 			}
 		}
 	}
