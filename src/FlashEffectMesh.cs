@@ -62,15 +62,15 @@ public class FlashEffectMesh : MonoBehaviour
             }
             // An existing component is reused and its timer restarted, so a second flash slot is
             // not stacked on the same renderer.
-            FlashEffectMesh efm = allRenderers[i].GetComponent<FlashEffectMesh>();
-            if (efm == null)
+            FlashEffectMesh flashEffect = allRenderers[i].GetComponent<FlashEffectMesh>();
+            if (flashEffect == null)
             {
-                efm = allRenderers[i].gameObject.AddComponent<FlashEffectMesh>();
+                flashEffect = allRenderers[i].gameObject.AddComponent<FlashEffectMesh>();
             }
-            efm.color = color;
-            efm.speed = speed;
-            efm.startValue = startValue;
-            efm.Reset();
+            flashEffect.color = color;
+            flashEffect.speed = speed;
+            flashEffect.startValue = startValue;
+            flashEffect.Reset();
         }
     }
 
@@ -78,10 +78,10 @@ public class FlashEffectMesh : MonoBehaviour
     {
         // Looks only at the given object, not its children. A timer of 1 ends the flash on the
         // next Update.
-        FlashEffectMesh efm = gameObject.GetComponent<FlashEffectMesh>();
-        if (efm != null)
+        FlashEffectMesh flashEffect = gameObject.GetComponent<FlashEffectMesh>();
+        if (flashEffect != null)
         {
-            efm._timer = 1;
+            flashEffect._timer = 1;
         }
     }
 
