@@ -27,10 +27,10 @@ public class DungeonLocation : Location
 
 		if (value == 0 && other is DungeonLocation)
 		{
-			DungeonLocation dl = (DungeonLocation) other;
+			DungeonLocation otherLocation = (DungeonLocation) other;
 			// Any on either side matches every size, but the unique identifier must match exactly.
-			bool sizeOk = dungeonSize == dl.dungeonSize || dungeonSize == DungeonData.DungeonSize.Any || dl.dungeonSize == DungeonData.DungeonSize.Any;
-			bool uidOk = uniqueDungeonIdentifier == dl.uniqueDungeonIdentifier;
+			bool sizeOk = dungeonSize == otherLocation.dungeonSize || dungeonSize == DungeonData.DungeonSize.Any || otherLocation.dungeonSize == DungeonData.DungeonSize.Any;
+			bool uidOk = uniqueDungeonIdentifier == otherLocation.uniqueDungeonIdentifier;
 			
 			// Any failed check, including a non-dungeon other or a non-zero base result, yields
 			// -1, so this is a match test rather than an ordering.
