@@ -686,51 +686,51 @@ public class EffectManager : Singleton<EffectManager> {
     {
         // The trail spawn point is looked up on every call; a missing node throws. An unmatched
         // attack string spawns nothing.
-        Transform rt = Hero.ingameModel.transform.GetChild(0).transform.FindChild("Angel_rig_grp").FindChild("TrailSpawn");
+        Transform trailSpawn = Hero.ingameModel.transform.GetChild(0).transform.FindChild("Angel_rig_grp").FindChild("TrailSpawn");
 
         if (attackString == HeroController.STATE_ATTACK_UP)
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Up", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Up", trailSpawn.position, trailSpawn.rotation );
         }
         else if (attackString == HeroController.STATE_ATTACK_DOWN)
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Down", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Down", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_RIGHT )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Right", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Right", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_RIGHT_UP )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_RightUp", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_RightUp", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_RIGHT_DOWN )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_RightDown", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_RightDown", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_RIGHT_COMBO || attackString == HeroController.STATE_ATTACK_RIGHT_PIVOT )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Right", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Right", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_LEFT )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Left", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Left", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_LEFT_UP )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_LeftUp", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_LeftUp", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_LEFT_DOWN )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_LeftDown", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_LeftDown", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_LEFT_COMBO || attackString == HeroController.STATE_ATTACK_LEFT_PIVOT )
         {
-            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Left", rt.position, rt.rotation );
+            InstantiatePrefab( "DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_Left", trailSpawn.position, trailSpawn.rotation );
         }
         else if ( attackString == HeroController.STATE_ATTACK_HARD_HIT_UP_COMBO )
         {
-            InstantiatePrefab("DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_DownCombo", rt.position, rt.rotation);
+            InstantiatePrefab("DorteVan/Prefabs/Combat/CombatEffects/RageAttackTrails/FX_HeroAttackRage_DownCombo", trailSpawn.position, trailSpawn.rotation);
         }
     }
 
