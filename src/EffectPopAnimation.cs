@@ -21,7 +21,6 @@ public class EffectPopAnimation : MonoBehaviour {
 		// full turn every 72 seconds.
 		float theAngle = Time.time * scrollSpeed;
 
-		Quaternion qTo = Quaternion.Euler(new Vector3(0,0,theAngle));
-		transform.localRotation = qTo;
+		transform.localRotation = Quaternion.Euler(new Vector3(0,0,theAngle));
 	}
 }
