@@ -480,8 +480,8 @@ public class EnemyController : MonoBehaviour, ICorrupted
     {
         // Nemesis enemies never take part in the dissolve fade-in or fade-out. TryFadeInDissolve
         // has the same guard.
-        NemesisController _ncontroller = gameObject.GetComponent <NemesisController>();
-        if (_ncontroller != null)
+        NemesisController nemesisController = gameObject.GetComponent <NemesisController>();
+        if (nemesisController != null)
             return;
 
         if (_addedFadeInEffect)
@@ -566,8 +566,8 @@ public class EnemyController : MonoBehaviour, ICorrupted
             TrailEffect.SetActive(false);
         }
 
-        PlayCutsceneWithFeature[] pcwf = gameObject.GetComponents<PlayCutsceneWithFeature>();
-        foreach (PlayCutsceneWithFeature cutscene in pcwf)
+        PlayCutsceneWithFeature[] cutscenePlayers = gameObject.GetComponents<PlayCutsceneWithFeature>();
+        foreach (PlayCutsceneWithFeature cutscene in cutscenePlayers)
         {
             Destroy(cutscene);
         }
@@ -754,8 +754,8 @@ public class EnemyController : MonoBehaviour, ICorrupted
         // components so they can be attached again on the next enable.
         _aggroRange.enabled = true;
 
-        PlayCutsceneWithFeature[] pcwf = gameObject.GetComponents<PlayCutsceneWithFeature>();
-        foreach (PlayCutsceneWithFeature cutscene in pcwf)
+        PlayCutsceneWithFeature[] cutscenePlayers = gameObject.GetComponents<PlayCutsceneWithFeature>();
+        foreach (PlayCutsceneWithFeature cutscene in cutscenePlayers)
         {
             Destroy(cutscene);
         }
@@ -1060,8 +1060,8 @@ public class EnemyController : MonoBehaviour, ICorrupted
         // Daily enemies drop every attached tutorial cutscene component.
         if (enemy.isDaily)
         {
-            PlayCutsceneWithFeature[] pcwf = gameObject.GetComponents<PlayCutsceneWithFeature>();
-            foreach (PlayCutsceneWithFeature cutscene in pcwf)
+            PlayCutsceneWithFeature[] cutscenePlayers = gameObject.GetComponents<PlayCutsceneWithFeature>();
+            foreach (PlayCutsceneWithFeature cutscene in cutscenePlayers)
             {
                 Destroy(cutscene);
             }
