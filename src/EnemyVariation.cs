@@ -516,8 +516,8 @@ public class EnemyVariation : MonoBehaviour
 
 		// The dissolve material is loaded from Resources; the corrupt version also copies the
 		// "_MainTex2" texture from the body.
-		string shaderName = isCorrupt ? "DorteVan/Materials/DissolveForBlockerCorrupt" : "DorteVan/Materials/DissolveForBlocker";
-		Material disolveMaterial = Resources.Load(shaderName) as Material;
+		string materialPath = isCorrupt ? "DorteVan/Materials/DissolveForBlockerCorrupt" : "DorteVan/Materials/DissolveForBlocker";
+		Material disolveMaterial = Resources.Load(materialPath) as Material;
 
 		GameObject enemy = gameObject;	
 		var currentMaterial = BodyRenderer.sharedMaterial;
@@ -577,8 +577,8 @@ public class EnemyVariation : MonoBehaviour
 		    SetupOriginalWeaponMaterials();
 	    }
 
-		string shaderName = "DorteVan/Materials/FadeInDissolver";
-		Material disolveMaterial = Resources.Load(shaderName) as Material;
+		string materialPath = "DorteVan/Materials/FadeInDissolver";
+		Material disolveMaterial = Resources.Load(materialPath) as Material;
 
 		GameObject enemy = gameObject;	
 		var currentMaterial = BodyRenderer.sharedMaterial;
