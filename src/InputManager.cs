@@ -540,10 +540,10 @@ public class InputManager : Singleton<InputManager>
             return;
         
         //Scales from screen pixels to the 1024x768 reference resolution
-        float factor = 1024f/DorteVan.GameCamera.instance.renderScreenWidth;
-        aDeltaPosition.x = aDeltaPosition.x * factor;
-        float factor2 = 768f/DorteVan.GameCamera.instance.renderScreenHeight;
-        aDeltaPosition.y = aDeltaPosition.y * factor2;
+        float widthFactor = 1024f/DorteVan.GameCamera.instance.renderScreenWidth;
+        aDeltaPosition.x = aDeltaPosition.x * widthFactor;
+        float heightFactor = 768f/DorteVan.GameCamera.instance.renderScreenHeight;
+        aDeltaPosition.y = aDeltaPosition.y * heightFactor;
         Messenger<Vector2, Vector2>.Invoke(Messenger.MessageType.DELTA_POSITION, aDeltaPosition, aPosition);
   
     }
