@@ -51,8 +51,8 @@ _renderersToggles[j].SetStateAll(false);
 }
 }
 // This gives a cosine threshold. A fieldOfView of 60 gives cos(30°), which is about 0.87.
-float fov = Mathf.Cos(GetComponent<Camera>().fieldOfView / 2 * Mathf.Deg2Rad);
-MeshRenderersToggle[] spawnPointsSortedMrt = FovSorted(fov);
+float cosineThreshold = Mathf.Cos(GetComponent<Camera>().fieldOfView / 2 * Mathf.Deg2Rad);
+MeshRenderersToggle[] spawnPointsSortedMrt = FovSorted(cosineThreshold);
 IComparer myComparer = new ComparerMrt();
 System.Array.Sort(spawnPointsSortedMrt, myComparer);
 // Only the nearest maxEnemyRender enemies in view are shown, and the rest stay hidden.
@@ -73,7 +73,7 @@ foreach(var i in _renderersToggles)
 i.Value.SetStateAll(true);
 }
 }
-public MeshRenderersToggle[] FovSorted(float focalLength)
+public MeshRenderersToggle[] FovSorted(float cosineThreshold)
 {
 Matrix4x4 myMatrix = Matrix4x4.identity;
 myMatrix.SetTRS(this.transform.position, this.transform.rotation, Vector3.one);
@@ -92,7 +92,7 @@ Vector3 vectorDistance = mrt.gameObject.transform.position - this.transform.posi
 vectorDistance[1] = 0;
 float dotProduct = Vector3.Dot(this.transform.forward, vectorDistance.normalized);
 // viewDistance is updated only for enemies that pass the cone test.
-if(dotProduct > focalLength)
+if(dotProduct > cosineThreshold)
 {
 mrt.viewDistance = vectorDistance.magnitude;
 ret.Add(mrt);
