@@ -130,18 +130,18 @@ public class NemesisController : MonoBehaviour
 		}
 		// With a SceneLoader scene the zone type is used; without one, the active Unity scene name
 		// is compared with the Inner Sanctum's internal name.
-		bool flag = (!(SceneLoader.currentScene == null)) ? SceneLoader.currentScene.type.Equals(ZoneType.INNER_SANCTUM) : (SceneManager.GetActiveScene().name == Zone.GetZoneInternalName(Zone.ZoneId.InnerSanctum));
-		if (FeatureUnlockSystem.IsGameFeatureUnlocked("c4a80fbb-545c-4124-98ac-893939593e96") && flag)
+		bool isInnerSanctum = (!(SceneLoader.currentScene == null)) ? SceneLoader.currentScene.type.Equals(ZoneType.INNER_SANCTUM) : (SceneManager.GetActiveScene().name == Zone.GetZoneInternalName(Zone.ZoneId.InnerSanctum));
+		if (FeatureUnlockSystem.IsGameFeatureUnlocked("c4a80fbb-545c-4124-98ac-893939593e96") && isInnerSanctum)
 		{
-			EnemyController component = GetComponent<EnemyController>();
-			AggroRange aggroRange = component.GetAggroRange();
+			EnemyController enemyController = GetComponent<EnemyController>();
+			AggroRange aggroRange = enemyController.GetAggroRange();
 			if (aggroRange != null)
 			{
 				// Keeps the enemy's normal proximity handler so it can run after the cutscene, and
 				// removes it so the first close approach plays the cutscene instead of starting
 				// combat.
-				LastCombatCall = component.OnVeryNearProximity;
-				aggroRange.OnVeryNearProximity -= component.OnVeryNearProximity;
+				LastCombatCall = enemyController.OnVeryNearProximity;
+				aggroRange.OnVeryNearProximity -= enemyController.OnVeryNearProximity;
 				aggroRange.OnVeryNearProximity += TriggerAct1IntoFight;
 			}
 			if (!FeatureUnlockSystem.IsGameFeatureUsed("c4a80fbb-545c-4124-98ac-893939593e96"))
@@ -167,13 +167,13 @@ public class NemesisController : MonoBehaviour
 		this.alowEarlyStart = alowEarlyStart;
 		minDistanceBeforeStart = playerMinDistance;
 		maxDistanceBeforeStop = playerMaxDistance;
-		GameObject gameObject = GameObject.Find("NemesisPath01");
-		if (gameObject != null)
+		GameObject pathObject = GameObject.Find("NemesisPath01");
+		if (pathObject != null)
 		{
-			PatrolPath component = gameObject.GetComponent<PatrolPath>();
-			if (component != null)
+			PatrolPath path = pathObject.GetComponent<PatrolPath>();
+			if (path != null)
 			{
-				ExecPathRun(component, 6.4f);
+				ExecPathRun(path, MaxRunningSpeed);
 			}
 		}
 		if (sword != null)
@@ -192,28 +192,28 @@ public class NemesisController : MonoBehaviour
 		// being iterated.
 		if (MobileDeviceManager.CurrentPresetType == MobileDeviceManager.PresetType.SUPER_LOW && SystemInfo.systemMemorySize <= 1024)
 		{
-			Animation component = GetComponent<Animation>();
-			List<string> list = new List<string>();
-			foreach (AnimationState item in component)
+			Animation animation = GetComponent<Animation>();
+			List<string> clipsToRemove = new List<string>();
+			foreach (AnimationState item in animation)
 			{
 				if (item.clip.name.Contains("attack") || item.clip.name.Contains("parried") || item.clip.name.Contains("stun"))
 				{
-					list.Add(item.clip.name);
+					clipsToRemove.Add(item.clip.name);
 				}
 			}
-			for (int i = 0; i < list.Count; i++)
+			for (int i = 0; i < clipsToRemove.Count; i++)
 			{
-				component.RemoveClip(list[i]);
+				animation.RemoveClip(clipsToRemove[i]);
 			}
 			RZExtensions.UnloadUnusedAssetsOnLowEnd();
 		}
-		GameObject gameObject = GameObject.Find("NemesisPath01");
-		if (gameObject != null)
+		GameObject pathObject = GameObject.Find("NemesisPath01");
+		if (pathObject != null)
 		{
-			PatrolPath component2 = gameObject.GetComponent<PatrolPath>();
-			if (component2 != null)
+			PatrolPath path = pathObject.GetComponent<PatrolPath>();
+			if (path != null)
 			{
-				ExecPathRun(component2, 6.4f);
+				ExecPathRun(path, MaxRunningSpeed);
 			}
 		}
 		if (sword != null)
@@ -224,13 +224,13 @@ public class NemesisController : MonoBehaviour
 
 	public void ExecTutorialPathRun02()
 	{
-		GameObject gameObject = GameObject.Find("NemesisPath02");
-		if (gameObject != null)
+		GameObject pathObject = GameObject.Find("NemesisPath02");
+		if (pathObject != null)
 		{
-			PatrolPath component = gameObject.GetComponent<PatrolPath>();
-			if (component != null)
+			PatrolPath path = pathObject.GetComponent<PatrolPath>();
+			if (path != null)
 			{
-				ExecPathRun(component, 6.4f);
+				ExecPathRun(path, MaxRunningSpeed);
 			}
 		}
 	}
@@ -273,13 +273,13 @@ public class NemesisController : MonoBehaviour
 
 	public void ExecTutorialPathRun03()
 	{
-		GameObject gameObject = GameObject.Find("NemesisPath03");
-		if (gameObject != null)
+		GameObject pathObject = GameObject.Find("NemesisPath03");
+		if (pathObject != null)
 		{
-			PatrolPath component = gameObject.GetComponent<PatrolPath>();
-			if (component != null)
+			PatrolPath path = pathObject.GetComponent<PatrolPath>();
+			if (path != null)
 			{
-				ExecPathRun(component, 6.4f);
+				ExecPathRun(path, MaxRunningSpeed);
 				// Assigned after ExecPathRun because ExecPathRun replaces _train. Plain assignment
 				// here drops any other handlers, and OnDestroy removes this one.
 				_train.completedCallback = SetIdle;
@@ -289,31 +289,31 @@ public class NemesisController : MonoBehaviour
 
 	public void ExecTutorialPathRun04()
 	{
-		GameObject gameObject = GameObject.Find("NemesisPath04");
-		if (gameObject != null)
+		GameObject pathObject = GameObject.Find("NemesisPath04");
+		if (pathObject != null)
 		{
-			PatrolPath component = gameObject.GetComponent<PatrolPath>();
-			if (component != null)
+			PatrolPath path = pathObject.GetComponent<PatrolPath>();
+			if (path != null)
 			{
-				ExecPathRun(component, 6.4f);
+				ExecPathRun(path, MaxRunningSpeed);
 			}
 		}
 	}
 
 	public void ExecTutorialPathRunToTower()
 	{
-		GameObject gameObject = GameObject.Find("NemesisPath05");
-		if (gameObject != null)
+		GameObject pathObject = GameObject.Find("NemesisPath05");
+		if (pathObject != null)
 		{
-			PatrolPath component = gameObject.GetComponent<PatrolPath>();
-			if (component != null)
+			PatrolPath path = pathObject.GetComponent<PatrolPath>();
+			if (path != null)
 			{
-				ExecPathRun(component, 6.4f);
+				ExecPathRun(path, MaxRunningSpeed);
 			}
 		}
 	}
 
-	private void ExecPathRun(PatrolPath path, float speed = 6.4f)
+	private void ExecPathRun(PatrolPath path, float speed = MaxRunningSpeed)
 	{
 		// Teleports to the first patrol point, then targets the last one. The path needs at least
 		// one point, or the index fails.
@@ -380,11 +380,11 @@ public class NemesisController : MonoBehaviour
 				}
 				if (state == GameState.Explore)
 				{
-					foreach (Trigger2 trigger2 in _triggers)
+					foreach (Trigger2 trigger in _triggers)
 					{
-						if ((bool)trigger2)
+						if ((bool)trigger)
 						{
-							trigger2.enabled = true;
+							trigger.enabled = true;
 						}
 					}
 				}
@@ -430,11 +430,11 @@ public class NemesisController : MonoBehaviour
 				{
 					for (int j = 0; j < base.transform.childCount; j++)
 					{
-						Transform child2 = base.transform.GetChild(j);
+						Transform child = base.transform.GetChild(j);
 						// Indexes beforeCinematicState by child position. This needs the child
 						// count and order to stay the same through the cinematic, or the saved
 						// flags land on the wrong children or the index runs out of range.
-						child2.gameObject.SetActive(beforeCinematicState[j]);
+						child.gameObject.SetActive(beforeCinematicState[j]);
 					}
 					beforeCinematicState.Clear();
 				}
@@ -467,8 +467,8 @@ public class NemesisController : MonoBehaviour
 			{
 				break;
 			}
-			int num = UnityEngine.Random.Range(0, fightAnimations.Length);
-			animationPlyr.Play(fightAnimations[num]);
+			int animationIndex = UnityEngine.Random.Range(0, fightAnimations.Length);
+			animationPlyr.Play(fightAnimations[animationIndex]);
 			break;
 		}
 		case State.FOLLOWING_PATH:
@@ -516,15 +516,15 @@ public class NemesisController : MonoBehaviour
 		FollowPath(path, path.patrolPoints.Count - 1);
 	}
 
-	public void FollowPath(PatrolPath path, int targetPoint, float speed = 6.4f)
+	public void FollowPath(PatrolPath path, int targetPoint, float speed = MaxRunningSpeed)
 	{
 		_state = NemesisController.State.FOLLOWING_PATH;
 		// Each call makes a new train object and does not remove the previous one.
-		GameObject gameObject = new GameObject("NemesisTrain");
+		GameObject trainObject = new GameObject("NemesisTrain");
 		// The train starts one unit ahead of the body, so the first frame already has a direction
 		// to face.
-		gameObject.transform.position = base.transform.position + base.transform.transform.forward;
-		_train = gameObject.AddComponent<PathTrain>();
+		trainObject.transform.position = base.transform.position + base.transform.transform.forward;
+		_train = trainObject.AddComponent<PathTrain>();
 		_train.path = path;
 		_train.targetPoint = targetPoint;
 		_train.speed = speed;
@@ -538,12 +538,12 @@ public class NemesisController : MonoBehaviour
 			_state = NemesisController.State.IDLE_STANDING;
 			return;
 		}
-		float magnitude = (base.transform.position - Hero.ingameModel.transform.position).magnitude;
+		float playerDistance = (base.transform.position - Hero.ingameModel.transform.position).magnitude;
 		// Beyond maxDistanceBeforeStop the train stops and the idle cross-fades in, unless the
 		// idle is already playing. If the run animation is still playing, the fade waits until it
 		// ends. Inside minDistanceBeforeStart it walks at the player's maximum walking speed, so
 		// it stays just ahead of the player.
-		if (magnitude > maxDistanceBeforeStop)
+		if (playerDistance > maxDistanceBeforeStop)
 		{
 			_train.speed = 0f;
 			isWalkingToTower = false;
@@ -552,7 +552,7 @@ public class NemesisController : MonoBehaviour
 				animationPlyr.CrossFade(tutorialIdle, 0.3f);
 			}
 		}
-		else if (magnitude < minDistanceBeforeStart)
+		else if (playerDistance < minDistanceBeforeStart)
 		{
 			isWalkingToTower = true;
 			_train.speed = PlayerStatus.GetInstance().MaxWalkingSpeed;
@@ -560,7 +560,7 @@ public class NemesisController : MonoBehaviour
 		}
 		else if (!isWalkingToTower && !animationPlyr.isPlaying)
 		{
-			if (alowEarlyStart && magnitude < maxDistanceBeforeStop)
+			if (alowEarlyStart && playerDistance < maxDistanceBeforeStop)
 			{
 				isWalkingToTower = true;
 				_train.speed = PlayerStatus.GetInstance().MaxWalkingSpeed;
