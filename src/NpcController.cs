@@ -282,7 +282,7 @@ public class NpcController : MonoBehaviour
 
     void Awake()
     {
-		VisualCueController guideArrow = ((GameObject)Instantiate(_visualCuePrefab)).GetComponent<VisualCueController>();
+		VisualCueController guideArrow = Instantiate(_visualCuePrefab).GetComponent<VisualCueController>();
 
 		guideArrow.transform.parent = _visualCueRoot.transform;
 		guideArrow.transform.localPosition = Vector3.zero;
