@@ -8,31 +8,31 @@ public static class PhysicsTools
 	/// </summary>
 	public static PhysicMaterial GetPhysicMaterial(Transform transform, Vector3 direction, float distance)
 	{
-		RaycastHit[] array = Physics.RaycastAll(transform.position, direction, distance);
-		float num = 1E+08f;
-		int num2 = -1;
-		for (int i = 0; i < array.Length; i++)
+		RaycastHit[] hits = Physics.RaycastAll(transform.position, direction, distance);
+		float closestSqrDistance = 1E+08f;
+		int closestIndex = -1;
+		for (int i = 0; i < hits.Length; i++)
 		{
 			// Hits on the caller's own transform are skipped.
-			if (array[i].transform != transform)
+			if (hits[i].transform != transform)
 			{
-				if (!(array[i].collider.sharedMaterial == null))
+				if (!(hits[i].collider.sharedMaterial == null))
 				{
 					// Squared distance avoids a square root; the start value 1E+08 only works for
 					// hits closer than 10000 units.
-					float sqrMagnitude = (array[i].point - transform.position).sqrMagnitude;
-					if (sqrMagnitude < num)
+					float sqrMagnitude = (hits[i].point - transform.position).sqrMagnitude;
+					if (sqrMagnitude < closestSqrDistance)
 					{
-						num = sqrMagnitude;
-						num2 = i;
+						closestSqrDistance = sqrMagnitude;
+						closestIndex = i;
 					}
 				}
 			}
 		}
 		PhysicMaterial result;
-		if (num2 != -1)
+		if (closestIndex != -1)
 		{
-			result = array[num2].collider.sharedMaterial;
+			result = hits[closestIndex].collider.sharedMaterial;
 		}
 		else
 		{
@@ -43,30 +43,30 @@ public static class PhysicsTools
 
 	public static PhysicMaterial GetPhysicMaterial(Transform transform, Vector3 offset, Vector3 direction, float distance)
 	{
-		RaycastHit[] array = Physics.RaycastAll(transform.position + offset, direction, distance);
-		float num = 1E+08f;
-		int num2 = -1;
-		for (int i = 0; i < array.Length; i++)
+		RaycastHit[] hits = Physics.RaycastAll(transform.position + offset, direction, distance);
+		float closestSqrDistance = 1E+08f;
+		int closestIndex = -1;
+		for (int i = 0; i < hits.Length; i++)
 		{
-			if (array[i].transform != transform)
+			if (hits[i].transform != transform)
 			{
-				if (!(array[i].collider.sharedMaterial == null))
+				if (!(hits[i].collider.sharedMaterial == null))
 				{
 					// Distance is measured from the transform, not from the offset ray origin, so
 					// with a large offset the nearest hit may not be the first along the ray.
-					float sqrMagnitude = (array[i].point - transform.position).sqrMagnitude;
-					if (sqrMagnitude < num)
+					float sqrMagnitude = (hits[i].point - transform.position).sqrMagnitude;
+					if (sqrMagnitude < closestSqrDistance)
 					{
-						num = sqrMagnitude;
-						num2 = i;
+						closestSqrDistance = sqrMagnitude;
+						closestIndex = i;
 					}
 				}
 			}
 		}
 		PhysicMaterial result;
-		if (num2 != -1)
+		if (closestIndex != -1)
 		{
-			result = array[num2].collider.sharedMaterial;
+			result = hits[closestIndex].collider.sharedMaterial;
 		}
 		else
 		{
@@ -78,30 +78,30 @@ public static class PhysicsTools
 	public static PhysicMaterial GetPhysicMaterial(Transform transform, Vector3 offset, Vector3 direction, float distance, out Transform stepedOn)
 	{
 		stepedOn = null;
-		RaycastHit[] array = Physics.RaycastAll(transform.position + offset, direction, distance);
-		float num = 1E+08f;
-		int num2 = -1;
-		for (int i = 0; i < array.Length; i++)
+		RaycastHit[] hits = Physics.RaycastAll(transform.position + offset, direction, distance);
+		float closestSqrDistance = 1E+08f;
+		int closestIndex = -1;
+		for (int i = 0; i < hits.Length; i++)
 		{
-			if (array[i].transform != transform)
+			if (hits[i].transform != transform)
 			{
-				if (!(array[i].collider.sharedMaterial == null))
+				if (!(hits[i].collider.sharedMaterial == null))
 				{
-					float sqrMagnitude = (array[i].point - transform.position).sqrMagnitude;
-					if (sqrMagnitude < num)
+					float sqrMagnitude = (hits[i].point - transform.position).sqrMagnitude;
+					if (sqrMagnitude < closestSqrDistance)
 					{
-						num = sqrMagnitude;
-						num2 = i;
+						closestSqrDistance = sqrMagnitude;
+						closestIndex = i;
 					}
 				}
 			}
 		}
 		PhysicMaterial result;
-		if (num2 != -1)
+		if (closestIndex != -1)
 		{
 			// stepedOn stays null when no hit qualifies.
-			stepedOn = array[num2].transform;
-			result = array[num2].collider.sharedMaterial;
+			stepedOn = hits[closestIndex].transform;
+			result = hits[closestIndex].collider.sharedMaterial;
 		}
 		else
 		{
