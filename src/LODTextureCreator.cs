@@ -279,22 +279,22 @@ public class LODTextureCreator : MonoBehaviour {
 		            {
 		                for (int subMeshIndex = 0; subMeshIndex < sc.materialIndex.Length; subMeshIndex++)
 		                {
-	                        Material[] m = objectsToGetTextureFrom[gettext].GetComponent<MeshRenderer>().sharedMaterials;
+	                        Material[] sharedMaterials = objectsToGetTextureFrom[gettext].GetComponent<MeshRenderer>().sharedMaterials;
 	                        
 	                        ShaderChangesDone sCD = new ShaderChangesDone();
 	                        
 	                        sCD.changedObject = objectsToGetTextureFrom[gettext];
 	                        sCD.materialIndex = sc.materialIndex[subMeshIndex];
-	                        sCD.originalMaterial = m[sc.materialIndex[subMeshIndex]];
+	                        sCD.originalMaterial = sharedMaterials[sc.materialIndex[subMeshIndex]];
 	                        
 	                        shaderChangesDone.Add(sCD);
 	                        
 	                        // A copy is edited so the shared original material asset is left
 	                        // unchanged. It is put back, and the copy destroyed, after baking.
-	                        Material replaceShader = (Material)Instantiate(m[sc.materialIndex[subMeshIndex]]);
+	                        Material replaceShader = Instantiate(sharedMaterials[sc.materialIndex[subMeshIndex]]);
 	                        replaceShader.shader = sc.replaceWith;
-		                    m[sc.materialIndex[subMeshIndex]] = replaceShader;
-		                    objectsToGetTextureFrom[gettext].GetComponent<MeshRenderer>().sharedMaterials = m;
+		                    sharedMaterials[sc.materialIndex[subMeshIndex]] = replaceShader;
+		                    objectsToGetTextureFrom[gettext].GetComponent<MeshRenderer>().sharedMaterials = sharedMaterials;
 		                }
 		            }
 		        }
@@ -748,8 +748,8 @@ public class LODTextureCreator : MonoBehaviour {
                                         // Sub-sample spacing in UV units. For a 1024-wide texture
                                         // with 3 samples per pixel, the step is 1/3072, which
                                         // gives a 3x3 grid inside each texel.
-                                        float stepWidth = 1.0f / (float)finalTextureWidth / (float)renderSamplesPerTargetPixel;
-                                        float stepHeight = 1.0f / (float)finalTextureHeight / (float)renderSamplesPerTargetPixel;
+                                        float stepWidth = 1.0f / finalTextureWidth / renderSamplesPerTargetPixel;
+                                        float stepHeight = 1.0f / finalTextureHeight / renderSamplesPerTargetPixel;
                                         
                                         
                                         // Loops up to the maximum stored in height and width,
@@ -767,7 +767,7 @@ public class LODTextureCreator : MonoBehaviour {
                                                 {
                                                 
                                                 Vector2 currentPixel;
-                                                    currentPixel = new Vector2((1.0f / (float)finalTextureWidth) * ir + stepWidth * lerpTwo, (1.0f / (float)finalTextureHeight) * jr + stepHeight * lerpOne);
+                                                    currentPixel = new Vector2((1.0f / finalTextureWidth) * ir + stepWidth * lerpTwo, (1.0f / finalTextureHeight) * jr + stepHeight * lerpOne);
                                                 
                                                 // A sample counts if it lies inside the UV triangle
                                                 // or within the padding distance of it. With 2
@@ -775,7 +775,7 @@ public class LODTextureCreator : MonoBehaviour {
                                                 // 2/1024 in UV units. The width is used for both
                                                 // axes. Padding lets neighbouring texels bleed over
                                                 // seams.
-                                                if ((pointInsideTriangle(currentUVTriangle, currentPixel) || ShortestDistanceToTriangle(currentPixel, currentUVTriangle) < 1.0f / (float)finalTextureWidth * pixelPaddingAroundTriangles) )
+                                                if ((pointInsideTriangle(currentUVTriangle, currentPixel) || ShortestDistanceToTriangle(currentPixel, currentUVTriangle) < 1.0f / finalTextureWidth * pixelPaddingAroundTriangles) )
                                                 {
                                                     Vector2 transformedCurrentPixel = TransformCoord(mcoeffs, currentPixel);
                                                     Color calculatedColor = capturedImage.GetPixel((int)System.Math.Round(transformedCurrentPixel.x), (int)System.Math.Round(transformedCurrentPixel.y));
@@ -816,7 +816,7 @@ public class LODTextureCreator : MonoBehaviour {
                                             {
                                                 if (calculateTwo)
                                                 {
-                                                    Color calculatedColor = (fraction / (float)fractionIndex);
+                                                    Color calculatedColor = (fraction / fractionIndex);
                                                     // If at least one sample was opaque in both renders,
                                                     // the averaged pixel is forced fully opaque.
                                                     if (pixelChanged)
@@ -840,7 +840,7 @@ public class LODTextureCreator : MonoBehaviour {
                                                 {
                                                     // This divides by width-1 and height-1, unlike the
                                                     // sampling above, which divides by width and height.
-                                                    Vector2 newCurrentpixel = new Vector2((1.0f / (float)(finalTextureWidth - 1)) * ir, (1.0f / (float)(finalTextureHeight - 1)) * jr);
+                                                    Vector2 newCurrentpixel = new Vector2((1.0f / (finalTextureWidth - 1)) * ir, (1.0f / (finalTextureHeight - 1)) * jr);
                                                     
                                                     Vector3[] coordinateTriangleMesh = new Vector3[3];
                                                     coordinateTriangleMesh[0] = objectsToRenderTextureTo[objetim].transform.localToWorldMatrix.MultiplyPoint(currentVertices[recalculatedTriangles.ToArray()[t]]);
@@ -918,10 +918,10 @@ public class LODTextureCreator : MonoBehaviour {
                                                     toTangentSpace = det * toTangentSpace;
                                                     
                                                     
-                                                    Color tempDifferentiateMe = (fraction / (float)fractionIndex);
+                                                    Color tempDifferentiateMe = (fraction / fractionIndex);
                                                     // The rendered colour is unpacked from 0-1 to -1..1,
                                                     // and green is flipped first.
-                                                    Vector3 anEx = new Vector3(tempDifferentiateMe.r * 2 - 1, (1 - (fraction / (float)fractionIndex).g) * 2 - 1, ((fraction / (float)fractionIndex).b) * 2 - 1);
+                                                    Vector3 anEx = new Vector3(tempDifferentiateMe.r * 2 - 1, (1 - (fraction / fractionIndex).g) * 2 - 1, ((fraction / fractionIndex).b) * 2 - 1);
                                                     anEx.Normalize();
                                                     
                                                     MatrixLibrary.Matrix normalTangentSpace = new MatrixLibrary.Matrix(1, 3);
@@ -950,7 +950,7 @@ public class LODTextureCreator : MonoBehaviour {
                                                 }
                                                 if (calculateFour)
                                                 {
-                                                    cTexture.SetPixel(ir, jr, fraction / (float)fractionIndex);
+                                                    cTexture.SetPixel(ir, jr, fraction / fractionIndex);
                                                 }
                                             }
                                         }
@@ -985,23 +985,23 @@ public class LODTextureCreator : MonoBehaviour {
                     if (calculateTwo)
                     {
                         calculateDiffuseMap = false; calculateTwo = false;
-                        calculatedDiffuseMap = (Texture2D)Instantiate(cTexture);
+                        calculatedDiffuseMap = Instantiate(cTexture);
                         
                         if (sharpenResults)
                         {
-                            calculatedDiffuseMap = (Texture2D)Instantiate(cTexture);
+                            calculatedDiffuseMap = Instantiate(cTexture);
                         }
                     }
                     else if (calculateThree)
                     {
                         calculateNormalMap = false;
                         calculateThree = false;
-                        calculatedNormalMap = (Texture2D)Instantiate(cTexture);
+                        calculatedNormalMap = Instantiate(cTexture);
                     }
                     else if (calculateFour)
                     {
                         calculateHeightMap = false; calculateFour = false;
-                        calculatedHeightMap = (Texture2D)Instantiate(cTexture);
+                        calculatedHeightMap = Instantiate(cTexture);
                     }
                     
                     DestroyImmediate(cTexture);
