@@ -1222,7 +1222,7 @@ public class LiMov2 : MonoBehaviour
 			}
 		}
 
-		if (playerColliderMarch.VisibilityFlags((int)move.columnChecks))
+		if (playerColliderMarch.VisibilityFlags(move.columnChecks))
 		{
 			move.SetNextAnimation(Footing());
 			if (heroAnimation != null)
