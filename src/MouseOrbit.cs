@@ -36,7 +36,7 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 			return;
 		}
 		
-		Quaternion quaternion = Quaternion.Euler(y, x, 0);
+		Quaternion orbitRotation = Quaternion.Euler(y, x, 0);
 		
 		_CurrentDistance = IdleDistance;
 		OriginalDistance = IdleDistance;
@@ -47,7 +47,7 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 		OffsetCenter = OffsetCenterIdle;
 		
 		
-		transform.rotation = quaternion;
+		transform.rotation = orbitRotation;
 		Vector3 cameraOriginalPos = 
 			transform.rotation * new Vector3(
 				0.0f,
@@ -69,20 +69,20 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 
 	public void InstantCameraReset()
 	{
-		if (Target == null || ((GameObject)Target.gameObject) == null) {
+		if (Target == null || Target.gameObject == null) {
 			return;
 		}
 
-		GameObject characterDefinition = (GameObject)Target.gameObject;
+		GameObject characterDefinition = Target.gameObject;
 
 		Quaternion rotation = characterDefinition.transform.rotation;
 		rotation.eulerAngles = new Vector3(DefaultY, rotation.eulerAngles.y, rotation.eulerAngles.z);
 
-		Quaternion quaternion = rotation;
+		Quaternion orbitRotation = rotation;
 		
-		x = quaternion.eulerAngles.y;
+		x = orbitRotation.eulerAngles.y;
 		_TargetX = x;
-		y = quaternion.eulerAngles.x;
+		y = orbitRotation.eulerAngles.x;
 		_TargetY = y;
 	}
 
@@ -99,7 +99,7 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 			return;
 		}
 
-		Quaternion quaternion = Quaternion.Euler(y, x, 0);
+		Quaternion orbitRotation = Quaternion.Euler(y, x, 0);
 
 		// Distance is measured from LiMov2's position, not from Target, and becomes both current
 		// and base orbit distance.
@@ -113,7 +113,7 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 		OffsetCenter = OffsetCenterIdle;
 
 
-		transform.rotation = quaternion;
+		transform.rotation = orbitRotation;
 		Vector3 cameraOriginalPos = newPosition;
 			
 		transform.position = cameraOriginalPos;
@@ -122,35 +122,35 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 	{
 		_overrideCamera = true;
 
-		Quaternion quaternion;
+		Quaternion orbitRotation;
 
 		if(isEulerAngles){
 
 
 		// Euler mode needs Target set; the null check below only runs after this line.
-		GameObject characterDefinition = (GameObject)Target.gameObject;
+		GameObject characterDefinition = Target.gameObject;
 
 		Quaternion rotation = characterDefinition.transform.rotation;
 		rotation.eulerAngles = newRotation;
 
-		quaternion = rotation;
+		orbitRotation = rotation;
 
 		} else {
 		transform.LookAt(newRotation);
-			quaternion = transform.rotation;
+			orbitRotation = transform.rotation;
 
 			}
-		if (Target == null || ((GameObject)Target.gameObject) == null) {
+		if (Target == null || Target.gameObject == null) {
 			return;
 		}
 
 
-		x = quaternion.eulerAngles.y;
+		x = orbitRotation.eulerAngles.y;
 		_TargetX = x;
-		y = quaternion.eulerAngles.x;
+		y = orbitRotation.eulerAngles.x;
 		_TargetY = y;
 
-		transform.rotation = quaternion;
+		transform.rotation = orbitRotation;
 	}
 	public void RemoveCameraOverride(){
 		_overrideCamera = false;
@@ -282,10 +282,8 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 				else
 			{
 				
-				Quaternion quaternion = Quaternion.Euler(y, x, 0);
-				Quaternion rotation = transform.rotation;
-				Vector3 prePos = transform.position;
-				transform.rotation = quaternion;
+				Quaternion orbitRotation = Quaternion.Euler(y, x, 0);
+				transform.rotation = orbitRotation;
 				Vector3 targetCameraPos =
 					transform.rotation * new Vector3(
 						0.0f,
@@ -319,8 +317,6 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 			transform.LookAt(_lookAtPosition);
 			}
 			
-			
-			float dis = Vector3.Distance(Target.position, _PrePos);
 			
 			if (PlayerStatus.GetInstance().Status == StatusEnum.Idle)
 			{
@@ -432,7 +428,7 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 	
 	public void HandleCameraReset()
 	{
-		Quaternion quaternion = Quaternion.Euler(y, x, 0);
+		Quaternion orbitRotation = Quaternion.Euler(y, x, 0);
 		// Both counters are set back to zero by drag input, so auto-reset starts only after
 		// TimeToResetCamera seconds with no drag while moving.
 		_CounterToRestore += TimeHandler.GetInstance().DeltaTime;
@@ -441,25 +437,25 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 		// && binds tighter than ||, so a RESET_CAMERA request (_ResetCamera) resets the camera in
 		// any status, not only while moving.
 		if (PlayerStatus.GetInstance().Status == StatusEnum.Moving && _CounterToRestore > TimeToResetCamera || _ResetCamera) {
-			Quaternion rotation = ((GameObject)Target.gameObject).transform.rotation;
+			Quaternion rotation = Target.gameObject.transform.rotation;
 			rotation.eulerAngles = new Vector3(DefaultY, rotation.eulerAngles.y, rotation.eulerAngles.z);
 			
 			// Reset speed ramps from zero toward MaxResetSpeed, so the swing behind the hero
 			// starts gently and then gets faster.
 			_CameraResetSpeed = Mathf.Lerp(_CameraResetSpeed, MaxResetSpeed, TimeHandler.GetInstance().DeltaTime * ResetSpeed);
 			
-			quaternion = Quaternion.Slerp(quaternion, rotation, TimeHandler.GetInstance().DeltaTime * _CameraResetSpeed);
+			orbitRotation = Quaternion.Slerp(orbitRotation, rotation, TimeHandler.GetInstance().DeltaTime * _CameraResetSpeed);
 			
 			
 			
-			x = quaternion.eulerAngles.y;
+			x = orbitRotation.eulerAngles.y;
 			_TargetX = x;
 
 			
 			// While dashing, pitch is left alone for one second after a vertical drag so the
 			// player's tilt is kept; yaw is still reset.
 			if (PlayerStatus.GetInstance().WalkingMode != WalkingMode.DASH || _CounterToRestoreY > 1.0f) {
-				y = quaternion.eulerAngles.x;
+				y = orbitRotation.eulerAngles.x;
 				_TargetY = y;
 			}
 			
@@ -483,15 +479,15 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 	public void CopyValuesFromCombatCamera()
 	{
 		//Copy values for combat to here
-		CombatCameraAction comat = SingletonMono<CombatController>.GetInstance().GetComponent<CombatCameraAction>() as CombatCameraAction;
+		CombatCameraAction combatCamera = SingletonMono<CombatController>.GetInstance().GetComponent<CombatCameraAction>();
 
 
 
-		_TargetX = comat._x;
-		_TargetY = comat._y;
+		_TargetX = combatCamera._x;
+		_TargetY = combatCamera._y;
 
-		x = comat._x;
-		y = comat._y;
+		x = combatCamera._x;
+		y = combatCamera._y;
 		
 		
 		ResetingFromCombat = true;
@@ -501,12 +497,12 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 
 		 OffsetCenter = OffsetCenterIdle;
 		
-		Quaternion quaternion = Quaternion.Euler(y, x, 0);
+		Quaternion orbitRotation = Quaternion.Euler(y, x, 0);
 		
 		
 		
 		Vector3 targetCameraPos =
-			quaternion * new Vector3(
+			orbitRotation * new Vector3(
 				0.0f,
 				0.0f,
 				-_CurrentDistance) +
@@ -525,7 +521,7 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 
 		// The pose is applied for a moment only to let LookAt produce the target rotation; start
 		// position and rotation are restored below so the blend begins from the combat view.
-		transform.rotation = quaternion;
+		transform.rotation = orbitRotation;
 				transform.position = targetCameraPos;
 				
 				
