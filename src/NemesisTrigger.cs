@@ -108,21 +108,21 @@ public class NemesisTrigger : MonoBehaviour
 			nemesis.transform.rotation = obj.transform.rotation;
 			// The combat controller is read from obj, the placement marker, not from the Nemesis
 			// object that was just moved onto it.
-			NemesisCombatController component = obj.GetComponent<NemesisCombatController>();
-			if (component != null)
+			NemesisCombatController combatController = obj.GetComponent<NemesisCombatController>();
+			if (combatController != null)
 			{
-				component.StartTutorialCombat();
+				combatController.StartTutorialCombat();
 			}
 		}
 		// COMMAND_END_FIGHTING does nothing here; only the no-dissolve variant sends the Nemesis
 		// along path 02.
 		if (command == NemesisCommand.COMMAND_END_FIGHTING_NO_DISOLVE)
 		{
-			GameObject nemesis2 = NemesisData.GetNemesis(true);
-			NemesisController component2 = nemesis2.GetComponent<NemesisController>();
-			if (component2 != null)
+			GameObject nemesis = NemesisData.GetNemesis(true);
+			NemesisController nemesisController = nemesis.GetComponent<NemesisController>();
+			if (nemesisController != null)
 			{
-				component2.ExecTutorialPathRun02();
+				nemesisController.ExecTutorialPathRun02();
 			}
 		}
 	}
