@@ -9,8 +9,7 @@ public class RiftObjectiveMissionPresentation : MissionQuestObjectivePresentatio
 	protected override string GetComputedTitle()
 	{
 		RiftQuestEventArgs riftQuestEventArgs = (RiftQuestEventArgs)questObjective.questEventArgs[0];
-		// The cast is to the same enum type the field is compared against.
-		if ((RiftQuestEventArgs.RiftQuestEventAction)riftQuestEventArgs.riftQuestEventAction == RiftQuestEventArgs.RiftQuestEventAction.Close)
+		if (riftQuestEventArgs.riftQuestEventAction == RiftQuestEventArgs.RiftQuestEventAction.Close)
 		{
 			return Translate( StringKeys.QuestObjective.RiftObjective_DestroyRift_mission, riftQuestEventArgs.rift.corruptionState, questObjective.targetCount, questObjective.targetCount );
 		}
