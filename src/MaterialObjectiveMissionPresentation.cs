@@ -8,48 +8,48 @@ public class MaterialObjectiveMissionPresentation : MissionQuestObjectivePresent
 {
 	protected override string GetComputedTitle()
 	{
-		MaterialQuestEventArgs obj = (MaterialQuestEventArgs)questObjective.questEventArgs[0];
-		switch (obj.materialType)
+		MaterialQuestEventArgs eventArgs = (MaterialQuestEventArgs)questObjective.questEventArgs[0];
+		switch (eventArgs.materialType)
 		{
 			case Seltalio.data.MaterialReward.MaterialType.Titanite:
 				// A titanite action or spend source with no case here breaks out and ends at the
 				// debug-style fallback below.
-				switch (obj.materialQuestEventAction)
+				switch (eventArgs.materialQuestEventAction)
 				{
 					case MaterialQuestEventArgs.MaterialQuestEventAction.Collect:
-						return Strings.QuestObjective.LootObjective_CollectTitanite.Populate(obj.amount);
+						return Strings.QuestObjective.LootObjective_CollectTitanite.Populate(eventArgs.amount);
 					case MaterialQuestEventArgs.MaterialQuestEventAction.Spend:
-						switch (obj.materialQuestEventActionSource)
+						switch (eventArgs.materialQuestEventActionSource)
 						{
 							case MaterialQuestEventArgs.MaterialQuestEventActionSource.Any:
-								return Strings.QuestObjective.LootObjective_SpendTitanite.Populate(obj.amount);
+								return Strings.QuestObjective.LootObjective_SpendTitanite.Populate(eventArgs.amount);
 							case MaterialQuestEventArgs.MaterialQuestEventActionSource.ShardEvolving:
-								return Strings.QuestObjective.LootObjective_SpendTitaniteShardEvolving.Populate(obj.amount);
+								return Strings.QuestObjective.LootObjective_SpendTitaniteShardEvolving.Populate(eventArgs.amount);
 							case MaterialQuestEventArgs.MaterialQuestEventActionSource.PotionBrewing:
-								return Strings.QuestObjective.LootObjective_SpendTitanitePotion.Populate(obj.amount);
+								return Strings.QuestObjective.LootObjective_SpendTitanitePotion.Populate(eventArgs.amount);
 						}
 						break;
 				}
 				break;
 			case Seltalio.data.MaterialReward.MaterialType.BlackIron:
-				switch (obj.materialQuestEventAction)
+				switch (eventArgs.materialQuestEventAction)
 				{
 					case MaterialQuestEventArgs.MaterialQuestEventAction.Collect:
-						return Strings.QuestObjective.LootObjective_CollectBlackIron.Populate(obj.amount);
+						return Strings.QuestObjective.LootObjective_CollectBlackIron.Populate(eventArgs.amount);
 					case MaterialQuestEventArgs.MaterialQuestEventAction.Spend:
-						return Strings.QuestObjective.LootObjective_SpendBlackIron.Populate(obj.amount);
+						return Strings.QuestObjective.LootObjective_SpendBlackIron.Populate(eventArgs.amount);
 					// Black iron and dragon scale throw on an unlisted action, while titanite
 					// falls through to the fallback text.
 					default:
 						throw new ArgumentOutOfRangeException();
 				}
 			case Seltalio.data.MaterialReward.MaterialType.DragonScale:
-				switch (obj.materialQuestEventAction)
+				switch (eventArgs.materialQuestEventAction)
 				{
 					case MaterialQuestEventArgs.MaterialQuestEventAction.Collect:
-						return Strings.QuestObjective.LootObjective_DragonScale.Populate(obj.amount);
+						return Strings.QuestObjective.LootObjective_DragonScale.Populate(eventArgs.amount);
 					case MaterialQuestEventArgs.MaterialQuestEventAction.Spend:
-						return Strings.QuestObjective.LootObjective_SpendDragonScale.Populate(obj.amount);
+						return Strings.QuestObjective.LootObjective_SpendDragonScale.Populate(eventArgs.amount);
 					default:
 						throw new ArgumentOutOfRangeException();
 				}
