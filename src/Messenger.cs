@@ -50,21 +50,21 @@ public static class Messenger
 		{
 			return;
 		}
-		List<Delegate> list;
-		if (!_listeners.TryGetValue(messageType, out list))
+		List<Delegate> handlers;
+		if (!_listeners.TryGetValue(messageType, out handlers))
 		{
-			list = new List<Delegate>();
-			_listeners.Add(messageType, list);
+			handlers = new List<Delegate>();
+			_listeners.Add(messageType, handlers);
 		}
-		list.Add(handler);
+		handlers.Add(handler);
 	}
 
 	internal static void Remove(MessageType messageType, Delegate handler)
 	{
-		List<Delegate> list;
-		if (handler != null && _listeners.TryGetValue(messageType, out list))
+		List<Delegate> handlers;
+		if (handler != null && _listeners.TryGetValue(messageType, out handlers))
 		{
-			list.Remove(handler);
+			handlers.Remove(handler);
 		}
 	}
 
@@ -74,10 +74,10 @@ public static class Messenger
 	internal static List<D> Listeners<D>(MessageType messageType) where D : Delegate
 	{
 		var result = new List<D>();
-		List<Delegate> list;
-		if (_listeners.TryGetValue(messageType, out list))
+		List<Delegate> handlers;
+		if (_listeners.TryGetValue(messageType, out handlers))
 		{
-			foreach (Delegate d in list)
+			foreach (Delegate d in handlers)
 			{
 				D typed = d as D;
 				if (typed != null)

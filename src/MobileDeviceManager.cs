@@ -195,12 +195,12 @@ public class MobileDeviceManager : ScriptableObject
 	private static bool TryFindDevicePreset(string model, out PresetType type)
 	{
 		type = PresetType.HIGH;
-		DevicePreset[] list = presets.presets;
-		if (list == null || string.IsNullOrEmpty(model))
+		DevicePreset[] presetList = presets.presets;
+		if (presetList == null || string.IsNullOrEmpty(model))
 		{
 			return false;
 		}
-		foreach (DevicePreset entry in list)
+		foreach (DevicePreset entry in presetList)
 		{
 			if (entry != null && string.Equals(entry.deviceModel, model, StringComparison.OrdinalIgnoreCase))
 			{
