@@ -146,7 +146,7 @@ public class LodSystem : MonoBehaviour
                     // has changed since it was last built.
                     if (LodData[i].DebugMesh == null || LodData[i].LastBoundsSize != LodData[i].LodBounds.size || LodData[i].LastDistance != LodData[i].Distance || currentSettings != lastCurrentSettings)
                     {
-                        LodData[i].DebugMesh = (Mesh)Instantiate(distanceDebugMesh);
+                        LodData[i].DebugMesh = Instantiate(distanceDebugMesh);
                         Vector3[] verts = LodData[i].DebugMesh.vertices;
                         List<int> modVerts = new List<int>();
                         // The debug mesh needs 26 submeshes: 0-5 are faces pushed out along each

@@ -25,7 +25,7 @@ public class LoadingTime : MonoBehaviour
 
         // The timing covers both Resources.Load and Instantiate, in real unscaled time. The enemy
         // is measured first, so one-time load costs fall on it.
-        _temp3 = (GameObject)Instantiate((GameObject)UnityEngine.Resources.Load("DorteVan/Prefabs/Minions/EnemyBlocker"), Vector3.zero, Quaternion.identity);
+        _temp3 = Instantiate((GameObject)UnityEngine.Resources.Load("DorteVan/Prefabs/Minions/EnemyBlocker"), Vector3.zero, Quaternion.identity);
 
         _FinishedLoadingTime3 = Time.realtimeSinceStartup;
 
@@ -35,7 +35,7 @@ public class LoadingTime : MonoBehaviour
 
         _StartupTime2 = Time.realtimeSinceStartup;
 
-        _temp2 = (GameObject)Instantiate((GameObject)UnityEngine.Resources.Load("Scenes/LevelPrefabs/ZoneLiveTest01a"), Vector3.zero, Quaternion.identity);
+        _temp2 = Instantiate((GameObject)UnityEngine.Resources.Load("Scenes/LevelPrefabs/ZoneLiveTest01a"), Vector3.zero, Quaternion.identity);
 
         _FinishedLoadingTime2 = Time.realtimeSinceStartup;
 
