@@ -26,7 +26,7 @@ public class ParticlesToLocal : MonoBehaviour
         {
             // In play mode each renderer gets its own copy so the per-object matrix does not leak
             // to others.
-            runtimeMaterial = (Material) Instantiate(material);
+            runtimeMaterial = Instantiate(material);
             GetComponent<Renderer>().material = runtimeMaterial;
         }
 

@@ -114,27 +114,27 @@ public class PossibleSpawnPoint : MonoBehaviour
 
             if (DestructibleType == PossibleSpawnType.Urn)
             {
-                _CurrentObject = (GameObject) Instantiate(UrnObject, transform.position, transform.rotation);
+                _CurrentObject = Instantiate(UrnObject, transform.position, transform.rotation);
                 _CurrentObject.transform.parent = transform;
             }
             else if (DestructibleType == PossibleSpawnType.Crate)
             {
-                _CurrentObject = (GameObject) Instantiate(CrateObject, transform.position, transform.rotation);
+                _CurrentObject = Instantiate(CrateObject, transform.position, transform.rotation);
                 _CurrentObject.transform.parent = transform;
             }
             else if (DestructibleType == PossibleSpawnType.Barrel)
             {
-                _CurrentObject = (GameObject) Instantiate(BarrelObject, transform.position, transform.rotation);
+                _CurrentObject = Instantiate(BarrelObject, transform.position, transform.rotation);
                 _CurrentObject.transform.parent = transform;
             }
             else if(DestructibleType == PossibleSpawnType.Corpse)
             {
-                _CurrentObject = (GameObject) Instantiate(CorpseObject, transform.position, transform.rotation);
+                _CurrentObject = Instantiate(CorpseObject, transform.position, transform.rotation);
                 _CurrentObject.transform.parent = transform;
             }
             else if(DestructibleType == PossibleSpawnType.Chest)
             {
-                _CurrentObject = (GameObject)Instantiate(ChestObject, transform.position, transform.rotation);
+                _CurrentObject = Instantiate(ChestObject, transform.position, transform.rotation);
                 _CurrentObject.transform.parent = transform;
             }
 

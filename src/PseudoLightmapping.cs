@@ -61,7 +61,7 @@ public class PseudoLightmapping : MonoBehaviour
 			// An existing clone is reused, so repeated calls create no duplicates.
 			if ( materialInstantiationDatas[i].clone == null )
 			{
-				materialInstantiationDatas[i].clone = Instantiate( materialInstantiationDatas[i].source ) as Material;
+				materialInstantiationDatas[i].clone = Instantiate( materialInstantiationDatas[i].source );
 			}
 
 			for ( int j = 0; j < materialInstantiationDatas[i].meshRenderers.Count; ++j )
