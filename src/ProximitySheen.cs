@@ -151,14 +151,14 @@ public class ProximitySheen : MonoBehaviour {
 		}
 	}
 	
-	public void SetSheenActive(bool b)
+	public void SetSheenActive(bool active)
 	{
 		for(int i = 0; i < childRenderers.Length; i++)
 		{
 			int numExtraMaterials = (extraSheenMaterials != null) ? extraSheenMaterials.Length : 0;
 			Material[] oldMaterials = childRenderers[i].sharedMaterials;
 			Material[] newMaterials = null;
-			if (b)
+			if (active)
 			{
 				// Old materials come first, then the sheen, then the extras. For example, 2
 				// materials and 2 extras give 5.
