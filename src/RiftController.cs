@@ -411,7 +411,7 @@ public class RiftController : MonoBehaviour, ICorrupted
             {
                 riftEnemyType = EnemyData.EnemyType.ShardKeeper;
             }
-            else if ((rift.enemyType == EnemyData.EnemyType.Any || (int)rift.enemyType == 0 || rift.enemyType == EnemyData.EnemyType.DungeonBoss || rift.enemyType == EnemyData.EnemyType.Primordial))
+            else if ((rift.enemyType == EnemyData.EnemyType.Any || rift.enemyType == EnemyData.EnemyType.None || rift.enemyType == EnemyData.EnemyType.DungeonBoss || rift.enemyType == EnemyData.EnemyType.Primordial))
             {
                 List<EnemyData.EnemyType> types = Enum.GetValues(typeof(EnemyData.EnemyType)).Cast<EnemyData.EnemyType>().ToList();
                 types.Remove(EnemyData.EnemyType.None);
@@ -424,7 +424,7 @@ public class RiftController : MonoBehaviour, ICorrupted
                 riftEnemyType = typesRand;
             }
 
-            if (rift.tribe == EnemyData.Tribe.Any || (int)rift.tribe == 0)
+            if (rift.tribe == EnemyData.Tribe.Any || rift.tribe == EnemyData.Tribe.None)
             {
                 List<EnemyData.Tribe> tribes = Enum.GetValues(typeof(EnemyData.Tribe)).Cast<EnemyData.Tribe>().ToList();
                 tribes.Remove(EnemyData.Tribe.None);
