@@ -1084,8 +1084,7 @@ public class LODTextureCreator : MonoBehaviour {
 		
 		// Textures and materials released during the bake are unloaded. The caller can wait on the
 		// returned operation.
-		AsyncOperation op = Resources.UnloadUnusedAssets();
-	    return op;
+	    return Resources.UnloadUnusedAssets();
 	    
 	    #endregion
 	}
