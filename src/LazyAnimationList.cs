@@ -152,22 +152,22 @@ public class LazyAnimationList : MonoBehaviour
       {
         float tempSlowDownHalfTime = doubleHalfTime - addedHalfTime;
         float timer = (_SlowDownResetTimer - addedHalfTime) / tempSlowDownHalfTime;
-        float temp = _CurrentAnimationOriginalSpeed * timer;
-        if (temp < 0.05)
+        float clampedSpeed = _CurrentAnimationOriginalSpeed * timer;
+        if (clampedSpeed < 0.05)
         {
-          temp = 0.05f;
+          clampedSpeed = 0.05f;
         }
-        targetAnim[_CurrentAnimationName].speed = temp;
+        targetAnim[_CurrentAnimationName].speed = clampedSpeed;
       }
       else
       {
         float timer = _SlowDownResetTimer / (addedHalfTime);
-        float temp = _CurrentAnimationOriginalSpeed * (1.0f - timer);
-        if (temp < 0.05)
+        float clampedSpeed = _CurrentAnimationOriginalSpeed * (1.0f - timer);
+        if (clampedSpeed < 0.05)
         {
-          temp = 0.05f;
+          clampedSpeed = 0.05f;
         }
-        targetAnim[_CurrentAnimationName].speed = temp;
+        targetAnim[_CurrentAnimationName].speed = clampedSpeed;
       }
 
       // The original speed is restored once the timer passes zero.
@@ -429,7 +429,7 @@ public class LazyAnimationList : MonoBehaviour
     }
   }
 
-  public void CrossFade(string id, float f, bool keepAnimationTimers = false)
+  public void CrossFade(string id, float fadeLength, bool keepAnimationTimers = false)
   {
     if (!keepAnimationTimers)
     {
@@ -437,7 +437,7 @@ public class LazyAnimationList : MonoBehaviour
     }
     if (this.AssertClip(id))
     {
-      targetAnim.CrossFade(id, f);
+      targetAnim.CrossFade(id, fadeLength);
       if (!keepAnimationTimers)
       {
         AddToAnimationTimer(id);

@@ -382,13 +382,13 @@ public class LazyAnimationListCinematic : MonoBehaviour {
 	/// <summary>
 	/// With keepAnimationTimers set, current timers keep running and no new timer is added.
 	/// </summary>
-	public void CrossFade(string id, float f, bool keepAnimationTimers = false) {
+	public void CrossFade(string id, float fadeLength, bool keepAnimationTimers = false) {
 		
 		if (!keepAnimationTimers) {
 			_AnimationTimers.Clear();
 		}
 		if (AssertClip(id)) {
-			_TargetGameObject.GetComponent<Animation>().CrossFade(id, f);
+			_TargetGameObject.GetComponent<Animation>().CrossFade(id, fadeLength);
 			if (!keepAnimationTimers) {
 				AddToAnimationTimer(id);
 			}
