@@ -7,18 +7,18 @@ public class PolyPri : MonoBehaviour
 	void Start () 
 	{
 		// Lists active mesh filters in ascending vertex count, so the heaviest meshes print last.
-		MeshFilter[] _ray = (MeshFilter[])GameObject.FindObjectsOfType(typeof(MeshFilter));			
-		System.Collections.Generic.List<MeshFilter> _myray = new System.Collections.Generic.List<MeshFilter>();
-		for(int i=0;i<_ray.Length;i++)
+		MeshFilter[] meshFilters = (MeshFilter[])GameObject.FindObjectsOfType(typeof(MeshFilter));			
+		System.Collections.Generic.List<MeshFilter> meshFilterList = new System.Collections.Generic.List<MeshFilter>();
+		for(int i=0;i<meshFilters.Length;i++)
 		{
-			_myray.Add(_ray[i]);
+			meshFilterList.Add(meshFilters[i]);
 		}
 		// Reading mesh rather than sharedMesh gives each filter its own mesh instance.
-		var t = from element in _myray orderby element.mesh.vertexCount select element;
+		var sortedFilters = from element in meshFilterList orderby element.mesh.vertexCount select element;
 		
-		foreach(MeshFilter m in t)
+		foreach(MeshFilter meshFilter in sortedFilters)
 		{
-			print (m.gameObject.name + " " +m.mesh.vertexCount);
+			print (meshFilter.gameObject.name + " " +meshFilter.mesh.vertexCount);
 		}
 	}
 }
