@@ -201,10 +201,10 @@ public class NPCCampNodes : MonoBehaviour
             }
             if (pathToCamp.patrolPoints.Count > 0)
             {
-                Trigger2[] t = { pathCompleteTrigger };
+                Trigger2[] completeTriggers = { pathCompleteTrigger };
                 // Only the final point fires the completion trigger, which calls
                 // NPCHasWalkedToCamp.
-                pathToCamp.patrolPoints[pathToCamp.patrolPoints.Count - 1].onPointReachedTriggers = t;
+                pathToCamp.patrolPoints[pathToCamp.patrolPoints.Count - 1].onPointReachedTriggers = completeTriggers;
             }
 
             return pathToCamp;
@@ -295,8 +295,8 @@ public class NPCCampNodes : MonoBehaviour
             }
             if (pathToCamp.patrolPoints.Count > 0)
             {
-                Trigger2[] t = { pathCompleteTrigger };
-                pathToCamp.patrolPoints[pathToCamp.patrolPoints.Count - 1].onPointReachedTriggers = t;
+                Trigger2[] completeTriggers = { pathCompleteTrigger };
+                pathToCamp.patrolPoints[pathToCamp.patrolPoints.Count - 1].onPointReachedTriggers = completeTriggers;
             }
 
             return pathToCamp;

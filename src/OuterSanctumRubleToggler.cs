@@ -145,12 +145,12 @@ public class OuterSanctumRubleToggler : MonoBehaviour
     /// Plays the animation on the object and on every child. setAnimationToEnd moves each clip to
     /// its final frame.
     /// </summary>
-    private void PlayAnimation(GameObject obj)
+    private void PlayAnimation(GameObject target)
     {
-        var animation = obj.GetComponent<Animation>();
+        var animation = target.GetComponent<Animation>();
         // GetComponentsInChildren includes the object itself, so its own Animation is played a
         // second time in this loop.
-        var animations = obj.GetComponentsInChildren<Animation>();
+        var animations = target.GetComponentsInChildren<Animation>();
 
         if (animation != null) {
             animation.Play();

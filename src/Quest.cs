@@ -170,9 +170,9 @@ public abstract class Quest
 
     #region Private Methods
 
-    private void HandleObjectiveProgress(QuestObjectiveAbs obj)
+    private void HandleObjectiveProgress(QuestObjectiveAbs objective)
     {
-        _onObjectiveProgressedHandler.SafeInvoke(obj);
+        _onObjectiveProgressedHandler.SafeInvoke(objective);
     }
 
     /// <summary>
