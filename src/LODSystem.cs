@@ -288,10 +288,10 @@ public class LodSystem : MonoBehaviour
                                     // than once.
                                     if (!modVerts.Contains(triangles[k + z]))
                                     {
-                                        Vector3 temp = verts[triangles[k + z]];
-                                        temp = new Vector3(temp.x * scale.x, temp.y * scale.y, temp.z * scale.z);
-                                        temp += offset;
-                                        verts[triangles[k + z]] = temp;
+                                        Vector3 vertex = verts[triangles[k + z]];
+                                        vertex = new Vector3(vertex.x * scale.x, vertex.y * scale.y, vertex.z * scale.z);
+                                        vertex += offset;
+                                        verts[triangles[k + z]] = vertex;
                                         modVerts.Add(triangles[k + z]);
                                     }
                                 }

@@ -1049,11 +1049,11 @@ public class LODTextureCreator : MonoBehaviour {
 		    // slot.
 		    foreach (ShaderChangesDone sC in shaderChangesDone.ToArray())
 		    {
-                Material[] m = sC.changedObject.GetComponent<MeshRenderer>().sharedMaterials;
+                Material[] sharedMaterials = sC.changedObject.GetComponent<MeshRenderer>().sharedMaterials;
                 
-                DestroyImmediate(m[sC.materialIndex]);
-                m[sC.materialIndex] = sC.originalMaterial;
-                sC.changedObject.GetComponent<MeshRenderer>().sharedMaterials = m;
+                DestroyImmediate(sharedMaterials[sC.materialIndex]);
+                sharedMaterials[sC.materialIndex] = sC.originalMaterial;
+                sC.changedObject.GetComponent<MeshRenderer>().sharedMaterials = sharedMaterials;
 		    }
 		    shaderChangesDone.Clear();
 		}
