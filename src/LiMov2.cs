@@ -602,10 +602,10 @@ public class LiMov2 : MonoBehaviour
 	{
 		if(npc == null)
 		{
-			GameObject go = Seltalio.data.NPCData.npc;
-			if(go != null)
+			GameObject npcObject = Seltalio.data.NPCData.npc;
+			if(npcObject != null)
 			{
-				npc = go.GetComponent<NpcController>();
+				npc = npcObject.GetComponent<NpcController>();
 			}
 		}
 		if(npc != null && npc.gameObject.activeSelf && npc.gameObject.activeInHierarchy)
@@ -778,17 +778,17 @@ public class LiMov2 : MonoBehaviour
 	{
 		Vector3 dirBackFront = (pcm.collisionPoints[0] - pcm.collisionPoints[1]).normalized;
 		float dot = Vector3.Dot(dirBackFront, Vector3.up);
-		float s = dot;
-		if (s < -0.5f)
+		float slope = dot;
+		if (slope < -0.5f)
 		{
-			s = -0.5f;
+			slope = -0.5f;
 		}
-		if (s > 0.5f)
+		if (slope > 0.5f)
 		{
-			s = 0.5f;
+			slope = 0.5f;
 		}
 
-		float speedMod = slopeSpeedMod.Evaluate(s * 0.5f + 0.5f);
+		float speedMod = slopeSpeedMod.Evaluate(slope * 0.5f + 0.5f);
 
 		return runSpeed * speedMod;
 	}
@@ -1732,8 +1732,8 @@ public class LiMov2 : MonoBehaviour
 
 			if (Physics.Raycast(ray, out hit, distance, cullingMask) || Physics.Raycast(rayRight, out hit, distance, cullingMask) || Physics.Raycast(rayLeft, out hit, distance, cullingMask))
 			{
-				float val = Vector3.Dot(Vector3.up, hit.normal);
-				if (val > -dirDiff && val < dirDiff)
+				float normalUpDot = Vector3.Dot(Vector3.up, hit.normal);
+				if (normalUpDot > -dirDiff && normalUpDot < dirDiff)
 				{
 					hits = new RaycastHit[] { hit };
 				}
@@ -1749,8 +1749,8 @@ public class LiMov2 : MonoBehaviour
 			
 			if (Physics.Raycast(topRay, out hit, distance, cullingMask) || Physics.Raycast(rayRightTop, out hit, distance, cullingMask) || Physics.Raycast(rayLeftTop, out hit, distance, cullingMask))
 			{
-				float val = Vector3.Dot(Vector3.up, hit.normal);
-				if (val > -dirDiff && val < dirDiff)
+				float normalUpDot = Vector3.Dot(Vector3.up, hit.normal);
+				if (normalUpDot > -dirDiff && normalUpDot < dirDiff)
 				{
 					hits = new RaycastHit[] { hit };
 				}
