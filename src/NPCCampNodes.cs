@@ -171,22 +171,22 @@ public class NPCCampNodes : MonoBehaviour
     {
         isWalkingToCamp = true;
 
-        int max = -1;
-        // Nodes 10000000 or more squared units away are never picked; if none is nearer, max stays
-        // -1 and GetPath fails on it.
-        float max2 = 10000000f;
+        int nearestNode = -1;
+        // Nodes 10000000 or more squared units away are never picked; if none is nearer,
+        // nearestNode stays -1 and GetPath fails on it.
+        float nearestSqrDistance = 10000000f;
 
         for (var i = 0; i < nodesToCamp.Count; i++)
         {
             float d2 = (nodesToCamp[i].Position - targetPos).sqrMagnitude;
-            if (max2 > d2)
+            if (nearestSqrDistance > d2)
             {
-                max2 = d2;
-                max = i;
+                nearestSqrDistance = d2;
+                nearestNode = i;
             }
         }
 
-        List<int> path = GetPath(targetNode, max);
+        List<int> path = GetPath(targetNode, nearestNode);
         if (path != null)
         {
             if (clearList)
@@ -223,24 +223,24 @@ public class NPCCampNodes : MonoBehaviour
     /// </summary>
     public PatrolPath GetPathTo(Vector3 targetPosition, Vector3 startPos, bool clearList = true)
     {
-        int max = -1;
-        float max2 = 10000000f;
+        int nearestNode = -1;
+        float nearestSqrDistance = 10000000f;
 
         for (var i = 0; i < nodesToCamp.Count; i++)
         {
-            Vector3 v = nodesToCamp[i].Position;
-            v -= targetPosition;
+            Vector3 targetToNode = nodesToCamp[i].Position;
+            targetToNode -= targetPosition;
 
-            float d2 = v.sqrMagnitude;
-            if (max2 > d2)
+            float d2 = targetToNode.sqrMagnitude;
+            if (nearestSqrDistance > d2)
             {
-                max2 = d2;
-                max = i;
+                nearestSqrDistance = d2;
+                nearestNode = i;
             }
         }
 
-        // max is the node nearest the target and is passed as the destination node.
-        PatrolPath pathTo = GetPathTo(max, startPos, clearList);
+        // nearestNode is the node nearest the target and is passed as the destination node.
+        PatrolPath pathTo = GetPathTo(nearestNode, startPos, clearList);
 
         if (pathTo != null)
         {
@@ -248,19 +248,19 @@ public class NPCCampNodes : MonoBehaviour
             {
                 if ((pathTo.patrolPoints[pathTo.patrolPoints.Count - 1].position - targetPosition).sqrMagnitude > 1f)
                 {
-                    var p = new PatrolPoint();
-                    p.position = targetPosition;
+                    var targetPoint = new PatrolPoint();
+                    targetPoint.position = targetPosition;
                     PatrolPoint previousLast = pathTo.patrolPoints[pathTo.patrolPoints.Count - 1];
-                    p.onPointReachedTriggers = previousLast.onPointReachedTriggers;
+                    targetPoint.onPointReachedTriggers = previousLast.onPointReachedTriggers;
                     previousLast.onPointReachedTriggers = new Trigger2[0];
-                    pathTo.patrolPoints.Add(p);
+                    pathTo.patrolPoints.Add(targetPoint);
                 }
             }
             else
             {
-                var p = new PatrolPoint();
-                p.position = targetPosition;
-                pathTo.patrolPoints.Add(p);
+                var targetPoint = new PatrolPoint();
+                targetPoint.position = targetPosition;
+                pathTo.patrolPoints.Add(targetPoint);
             }
         }
 
@@ -271,20 +271,20 @@ public class NPCCampNodes : MonoBehaviour
     {
         isWalkingToCamp = false;
 
-        int max = -1;
-        float max2 = 10000000f;
+        int nearestNode = -1;
+        float nearestSqrDistance = 10000000f;
 
         for (var i = 0; i < campNodes.Count; i++)
         {
             float d2 = (campNodes[i].Position - npc.transform.position).sqrMagnitude;
-            if (max2 > d2)
+            if (nearestSqrDistance > d2)
             {
-                max2 = d2;
-                max = i;
+                nearestSqrDistance = d2;
+                nearestNode = i;
             }
         }
 
-        List<int> path = GetCampPath(targetNode, max);
+        List<int> path = GetCampPath(targetNode, nearestNode);
         if (path != null)
         {
             pathToCamp.patrolPoints.Clear();
@@ -349,12 +349,12 @@ public class NPCCampNodes : MonoBehaviour
         }
 
         // An unreachable nodeToFind still has previus -1, so the path is just that node.
-        NodeLinker l = nodeLinker[nodeToFind];
+        NodeLinker linker = nodeLinker[nodeToFind];
         path.Add(nodeToFind);
-        while (l.previus != -1)
+        while (linker.previus != -1)
         {
-            path.Add(l.previus);
-            l = nodeLinker[l.previus];
+            path.Add(linker.previus);
+            linker = nodeLinker[linker.previus];
         }
 
         List<int> returnPath = new List<int>();
@@ -410,12 +410,12 @@ public class NPCCampNodes : MonoBehaviour
             }
         }
 
-        NodeLinker l = nodeLinker[nodeToFind];
+        NodeLinker linker = nodeLinker[nodeToFind];
         path.Add(nodeToFind);
-        while (l.previus != -1)
+        while (linker.previus != -1)
         {
-            path.Add(l.previus);
-            l = nodeLinker[l.previus];
+            path.Add(linker.previus);
+            linker = nodeLinker[linker.previus];
         }
 
         List<int> returnPath = new List<int>();
