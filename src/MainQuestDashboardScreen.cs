@@ -100,16 +100,16 @@ public class MainQuestDashboardScreen : UIDebugScreen
 						{
 							if (reward is RelicReward)
 							{
-								var tmp = reward as RelicReward;
-								relic = new Relic(tmp.relicSkeletonId, tmp.relicPiece);
+								var relicReward = reward as RelicReward;
+								relic = new Relic(relicReward.relicSkeletonId, relicReward.relicPiece);
 							}
 						}
 					}
 					else if (objective is RelicObjective)
 					{
-						var tmp = ((RelicObjective) objective).questEventArgs[0] as RelicQuestEventArgs;
-						var guardian = GuardianData.datasource.Find(tmp.relic.skeletonId);
-						guardian.skeletonPieces.Add(tmp.relic.piece);
+						var relicEventArgs = ((RelicObjective) objective).questEventArgs[0] as RelicQuestEventArgs;
+						var guardian = GuardianData.datasource.Find(relicEventArgs.relic.skeletonId);
+						guardian.skeletonPieces.Add(relicEventArgs.relic.piece);
 						relic = null;
 					}
 				}
