@@ -882,18 +882,18 @@ public class MouseOrbit : SingletonMono<MouseOrbit>
 	public GameObject GetClosestGameObject(Transform aParent)
 	{
 		Vector3 location = transform.position;
-		int n = 0;
+		int closestIndex = 0;
 		float dist = 99999f;
 		for (int i = 0; i < aParent.childCount; i++) {
-			float temp = Vector3.Distance(aParent.GetChild(i).position, location);
-			if (temp < dist) {
-				dist = temp;
-				n = i;
+			float childDistance = Vector3.Distance(aParent.GetChild(i).position, location);
+			if (childDistance < dist) {
+				dist = childDistance;
+				closestIndex = i;
 			}
 		}
 		// With no children, GetChild(0) throws; with children, returns the nearest one to the
 		// camera.
-		return aParent.GetChild(n).gameObject;
+		return aParent.GetChild(closestIndex).gameObject;
 	}
 	
 	public bool IsResetingFromCombat(){
