@@ -364,30 +364,30 @@ public class NemesisCombatController : MonoBehaviour {
             if (startingTutorial.tutorialId == TutorialManager.TutorialId.DailyDemon)
             {
 
-                GameObject n = Seltalio.data.NemesisData.GetNemesis();
-                if (n != null)
+                GameObject nemesis = Seltalio.data.NemesisData.GetNemesis();
+                if (nemesis != null)
                 {
-                    NemesisController nC = n.GetComponent<NemesisController>();
-                    if (nC != null)
+                    NemesisController nemesisController = nemesis.GetComponent<NemesisController>();
+                    if (nemesisController != null)
                     {
 
-                        nC.ExecTutorialPathRun03();
+                        nemesisController.ExecTutorialPathRun03();
 
                         // Runs the third tutorial path, then sends the nemesis to train stop 3.
-                        nC.MoveTrainTo(3);
+                        nemesisController.MoveTrainTo(3);
                     }
                 }
             }
 
             if (startingTutorial.tutorialId == TutorialManager.TutorialId.Running)
             {
-                GameObject n = Seltalio.data.NemesisData.GetNemesis();
-                if (n != null)
+                GameObject nemesis = Seltalio.data.NemesisData.GetNemesis();
+                if (nemesis != null)
                 {
-                    NemesisController nC = n.GetComponent<NemesisController>();
-                    if (nC != null)
+                    NemesisController nemesisController = nemesis.GetComponent<NemesisController>();
+                    if (nemesisController != null)
                     {
-                        nC.ExecTutorialPathRun01();
+                        nemesisController.ExecTutorialPathRun01();
                     }
                 }
             }
@@ -501,15 +501,15 @@ public class NemesisCombatController : MonoBehaviour {
 
     public void CutsceneDone()
     {
-        GameObject n = Seltalio.data.NemesisData.GetNemesis();
-        if (n != null && !n.activeSelf)
+        GameObject nemesis = Seltalio.data.NemesisData.GetNemesis();
+        if (nemesis != null && !nemesis.activeSelf)
         {
-            n.SetActive(true);
-            NemesisController c = n.GetComponent<NemesisController>();
+            nemesis.SetActive(true);
+            NemesisController nemesisController = nemesis.GetComponent<NemesisController>();
 
-            if (c != null)
+            if (nemesisController != null)
             {
-                c.enabled = true;
+                nemesisController.enabled = true;
             }
         }
 
@@ -564,8 +564,8 @@ public class NemesisCombatController : MonoBehaviour {
                         // combat enemy, so the combat enemy's checks are skipped.
                         ec.DissolveEnemy(delegate { cutsceneObj.EndCutscene(); destroyCutsceneObjects = true; }, true, true);
 
-                        Transform e = ec.gameObject.transform.FindInChildren("charName_spine_low_jnt");
-                        GameObject effectBile = (e != null) ? e.gameObject : null;
+                        Transform spineJoint = ec.gameObject.transform.FindInChildren("charName_spine_low_jnt");
+                        GameObject effectBile = (spineJoint != null) ? spineJoint.gameObject : null;
 
                         // Plays the blood effect at the enemy's spine joint when it is found,
                         // otherwise with no joint given.
