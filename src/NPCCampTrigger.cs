@@ -24,9 +24,9 @@ public class NPCCampTrigger : MonoBehaviour
     {
         if (camp.npc != null)
         {
-            var v = camp.npc.transform.position - transform.position;
+            var toNpc = camp.npc.transform.position - transform.position;
             
-            if (v.sqrMagnitude < radius * radius)
+            if (toNpc.sqrMagnitude < radius * radius)
             {
                 // Fires only on a change, so NPCHasEntered and NPCHasLeft are not repeated each
                 // frame.

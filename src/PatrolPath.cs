@@ -44,18 +44,18 @@ public class PatrolPath : MonoBehaviour
 		if (pPoints.Count < 1)
 			return 0;
 		
-		float d = Mathf.Infinity;
-		int ret = 0;
+		float closestSqrDistance = Mathf.Infinity;
+		int closestIndex = 0;
 		for (int i = 0; i < pPoints.Count; i++)
 		{
-			float newD = (pPoints[i].position - position).sqrMagnitude;
-			if (newD < d)
+			float sqrDistance = (pPoints[i].position - position).sqrMagnitude;
+			if (sqrDistance < closestSqrDistance)
 			{
-				d = newD;
-				ret = i;
+				closestSqrDistance = sqrDistance;
+				closestIndex = i;
 			}
 		}
-		return ret;
+		return closestIndex;
 	}
 
 	void DrawGizmos (Color color)

@@ -119,9 +119,9 @@ public class ProximitySheen : MonoBehaviour {
 		if (player != null) {
 			Vector2 playerPos;
 			{
-				Vector3 v = player.transform.position;
+				Vector3 playerPosition = player.transform.position;
 				// Height is dropped, so only distance across the ground counts.
-				playerPos = new Vector2(v.x, player.transform.position.z);
+				playerPos = new Vector2(playerPosition.x, player.transform.position.z);
 			}
 			
 			{
