@@ -21,14 +21,14 @@ public class ParticlesPause : MonoBehaviour {
 		
 		if (state != _pauseState) {
 			_pauseState = state;
-			SetPaused (_pauseState != 0);
+			SetPlaying (_pauseState != 0);
 		}
 	}
 
-	void SetPaused (bool b) {
+	void SetPlaying (bool playing) {
 		if(particlesSystem != null) {
 			// A speed of 0 freezes the particles in place.
-			particlesSystem.playbackSpeed = (b? 1f : 0f);	
+			particlesSystem.playbackSpeed = (playing? 1f : 0f);	
 		}
 	}
 }
