@@ -21,7 +21,7 @@ public class Mission : Quest
     Epic
   }
 
-  public Mission(QuestObjectiveAbs obj) : base(new List<QuestObjectiveAbs> { obj })
+  public Mission(QuestObjectiveAbs objective) : base(new List<QuestObjectiveAbs> { objective })
   {
   }
 
