@@ -274,8 +274,8 @@ public class MainQuestPopup : UIPopupI
         var weaponFade = DOTween.Sequence();
         for (var i = 0; i < widgetToFade.Count; i++)
         {
-            var w = widgetToFade[i];
-            weaponFade.Insert(0, DOTween.To(()=> w.alpha, a => w.alpha = a, targetAlpha, 0.5f));
+            var widget = widgetToFade[i];
+            weaponFade.Insert(0, DOTween.To(()=> widget.alpha, a => widget.alpha = a, targetAlpha, 0.5f));
         }
 
         return weaponFade;
