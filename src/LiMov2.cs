@@ -156,8 +156,7 @@ public class LiMov2 : MonoBehaviour
 	/// </summary>
 	public static LiMov2 GetInstance()
 	{
-		LiMov2 limov2Instance = Seltalio.data.Hero.ingameModel.GetComponent<LiMov2>();
-		return limov2Instance;
+		return Seltalio.data.Hero.ingameModel.GetComponent<LiMov2>();
 	}
 	
 	void Start()
