@@ -154,11 +154,11 @@ public class AggroRange : MonoBehaviour
 	{
 		if (rangeModel != null)
 		{
-			float num = this.veryNearProximity;
+			float modelScale = this.veryNearProximity;
 			// Dividing by the parent's x scale makes the model's world size match the very-near
 			// radius, assuming the model is a direct child with uniform scale.
-			num /= base.transform.localScale.x;
-			this.rangeModel.localScale = Vector3.one * num;
+			modelScale /= base.transform.localScale.x;
+			this.rangeModel.localScale = Vector3.one * modelScale;
 		}
 	}
 
@@ -195,7 +195,7 @@ public class AggroRange : MonoBehaviour
 		}
 	}
 
-	public void ShowModel(bool b, bool overrideFuture = false, bool overrideValue = false)
+	public void ShowModel(bool show, bool overrideFuture = false, bool overrideValue = false)
 	{
 		if (this.rangeModel != null)
 		{
@@ -204,7 +204,7 @@ public class AggroRange : MonoBehaviour
 			if (overrideFuture || !this.isOverriden)
 			{
 				this.isOverriden = overrideValue;
-				this.rangeModel.gameObject.SetActive(b);
+				this.rangeModel.gameObject.SetActive(show);
 
 				RaycastHit raycastHit;
 				if (Hero.isInsideDungeon && Physics.Raycast(this.rangeModel.position + Vector3.up, Vector3.down, out raycastHit, 2.0f))
