@@ -58,7 +58,7 @@ public class Act1Blockers : MonoBehaviour
 			// long.
 			for(int i= 0; i < objsToLoad.Count; ++i)
 			{
-				var instance = (GameObject)Instantiate(objsToLoad[i]);
+				var instance = Instantiate(objsToLoad[i]);
 				instance.transform.parent = gameObject.transform;
 				instance.transform.position = positions[i];
 				instance.transform.rotation = Quaternion.Euler(rotations[i]);

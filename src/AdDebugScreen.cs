@@ -19,7 +19,7 @@ public class AdDebugScreen : UIDebugScreen
 		{
 			var loc = AdLocations.allAdLocations[i];
 			// Object here is UnityEngine.Object, whose Instantiate clones the prefab.
-			var adButton = Object.Instantiate(_adPrefab) as GameObject;
+			var adButton = Object.Instantiate(_adPrefab);
 			adButton.transform.parent = _adGrid.transform;
 			// Reparenting can change the clone's scale, so it is set back to one.
 			adButton.transform.localScale = Vector3.one;
