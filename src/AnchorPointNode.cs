@@ -121,13 +121,13 @@ public class AnchorPointNode : MonoBehaviour
 			{
 				this.currentVolume = null;
 			}
-			Vector3 vector;
+			Vector3 volumeLocalAnchorPosition;
 			if (this.currentVolume != null)
 			{
 				// Uses the stored rest position, not the current one, which may already be
 				// displaced by a volume.
-				vector = this.currentVolume.transform.InverseTransformPoint(this.transform.parent.localToWorldMatrix.MultiplyPoint(this.anchorLocalPosition));
-				if (!this.currentVolume.localVolumeBounds.Contains(vector) || !this.currentVolume.isActive)
+				volumeLocalAnchorPosition = this.currentVolume.transform.InverseTransformPoint(this.transform.parent.localToWorldMatrix.MultiplyPoint(this.anchorLocalPosition));
+				if (!this.currentVolume.localVolumeBounds.Contains(volumeLocalAnchorPosition) || !this.currentVolume.isActive)
 				{
 					this.currentVolume = null;
 					this.UpdateCurrentVolume();
@@ -154,13 +154,13 @@ public class AnchorPointNode : MonoBehaviour
 					this.anchorIsReset = false;
 				}
 				// Recomputed because the current volume may have just changed.
-				vector = this.currentVolume.transform.InverseTransformPoint(this.transform.parent.localToWorldMatrix.MultiplyPoint(this.anchorLocalPosition));
+				volumeLocalAnchorPosition = this.currentVolume.transform.InverseTransformPoint(this.transform.parent.localToWorldMatrix.MultiplyPoint(this.anchorLocalPosition));
 				Matrix4x4 storedVolumeLocalToWorld = this.currentVolume.storedVolumeLocalToWorld;
 				// The stored matrix, not the volume's live transform, places the anchor.
-				this.OffsetAnchor(vector, storedVolumeLocalToWorld);
+				this.OffsetAnchor(volumeLocalAnchorPosition, storedVolumeLocalToWorld);
 				if (this.currentVolume.setFakeLights)
 				{
-					this.UpdateFakeLight(vector);
+					this.UpdateFakeLight(volumeLocalAnchorPosition);
 				}
 			}
 		}
@@ -195,21 +195,21 @@ public class AnchorPointNode : MonoBehaviour
 	{
 		if (this.fakeLightReceivers != null)
 		{
-			float num = 1f;
+			float lightFade = 1f;
 			// Fade distance in volume-local units per axis. The 0.5 terms treat the local bounds
 			// as a unit box. With distance 2 and scale 10, the width is 0.2, and |x| = 0.4 gives 1
 			// - 0.1/0.2 = 0.5. Assumes non-zero distance and scale.
-			Vector3 vector = new Vector3(this.currentVolume.fakeLightFadeDistance / this.currentVolume.transform.localScale.x, this.currentVolume.fakeLightFadeDistance / this.currentVolume.transform.localScale.y, this.currentVolume.fakeLightFadeDistance / this.currentVolume.transform.localScale.z);
-			num = Mathf.Clamp(1f - (Mathf.Abs(volumeLocalAnchorPosition.x) - (0.5f - vector.x)) / vector.x, 0f, 1f);
-			num *= Mathf.Clamp(1f - (Mathf.Abs(volumeLocalAnchorPosition.y) - (0.5f - vector.y)) / vector.y, 0f, 1f);
-			num *= Mathf.Clamp(1f - (Mathf.Abs(volumeLocalAnchorPosition.z) - (0.5f - vector.z)) / vector.z, 0f, 1f);
+			Vector3 fadeWidth = new Vector3(this.currentVolume.fakeLightFadeDistance / this.currentVolume.transform.localScale.x, this.currentVolume.fakeLightFadeDistance / this.currentVolume.transform.localScale.y, this.currentVolume.fakeLightFadeDistance / this.currentVolume.transform.localScale.z);
+			lightFade = Mathf.Clamp(1f - (Mathf.Abs(volumeLocalAnchorPosition.x) - (0.5f - fadeWidth.x)) / fadeWidth.x, 0f, 1f);
+			lightFade *= Mathf.Clamp(1f - (Mathf.Abs(volumeLocalAnchorPosition.y) - (0.5f - fadeWidth.y)) / fadeWidth.y, 0f, 1f);
+			lightFade *= Mathf.Clamp(1f - (Mathf.Abs(volumeLocalAnchorPosition.z) - (0.5f - fadeWidth.z)) / fadeWidth.z, 0f, 1f);
 			for (int i = 0; i < this.fakeLightReceivers.Count; i++)
 			{
 				if (this.fakeLightReceivers[i] != null)
 				{
 					this.fakeLightReceivers[i].SetColor("_FakeLightColor", this.currentVolume.fakeLightColor);
 					// Colour stays full; only the direction fades towards the edges.
-					this.fakeLightReceivers[i].SetVector("_FakeLightDir", this.currentVolume.fakeLightDirection * num);
+					this.fakeLightReceivers[i].SetVector("_FakeLightDir", this.currentVolume.fakeLightDirection * lightFade);
 				}
 			}
 		}
@@ -220,8 +220,8 @@ public class AnchorPointNode : MonoBehaviour
 		// Overlapping volumes resolve to the first active one in list order.
 		for (int i = 0; i < AnchorPointVolume.anchorPointVolumes.Count; i++)
 		{
-			Vector3 vector = AnchorPointVolume.anchorPointVolumes[i].transform.InverseTransformPoint(this.transform.parent.localToWorldMatrix.MultiplyPoint(this.anchorLocalPosition));
-			if (AnchorPointVolume.anchorPointVolumes[i].localVolumeBounds.Contains(vector) && AnchorPointVolume.anchorPointVolumes[i].isActive)
+			Vector3 volumeLocalAnchorPosition = AnchorPointVolume.anchorPointVolumes[i].transform.InverseTransformPoint(this.transform.parent.localToWorldMatrix.MultiplyPoint(this.anchorLocalPosition));
+			if (AnchorPointVolume.anchorPointVolumes[i].localVolumeBounds.Contains(volumeLocalAnchorPosition) && AnchorPointVolume.anchorPointVolumes[i].isActive)
 			{
 				this.currentVolume = AnchorPointVolume.anchorPointVolumes[i];
 				this.ResetFakeLight();
