@@ -338,21 +338,21 @@ public class AnimEventDispatcher : BaseAction
 	{
 		// extraValue must be a List<object> holding, in this order: AnimNode, int frame count,
 		// float slow-down time, float curve offset, int extra frames.
-		List<object> list = (List<object>)aObject;
-		string destinationClip = ((AnimNode)list[0]).AttackClip.itemName;
+		List<object> kickbackArgs = (List<object>)aObject;
+		string destinationClip = ((AnimNode)kickbackArgs[0]).AttackClip.itemName;
 
 		if (CombatAction.GetInstance() == null)
 		{
 			LazyAnimationList lazyAnims = gameObject.GetComponent<LazyAnimationList>();
 			// The frame count is turned into seconds at 24 fps (0.041666668 = 1/24). For example,
 			// 12 frames gives 0.5 seconds.
-			lazyAnims[destinationClip].time = (0.041666668f * (int)list[1]);
+			lazyAnims[destinationClip].time = (0.041666668f * (int)kickbackArgs[1]);
 			lazyAnims.CrossFade(destinationClip, 0.3f, false);
-			lazyAnims.SlowDownAnimationForTime(destinationClip, 0.1f, (float)list[2], (float)list[3]);
+			lazyAnims.SlowDownAnimationForTime(destinationClip, 0.1f, (float)kickbackArgs[2], (float)kickbackArgs[3]);
 		}
 		else
 		{
-			int extraFrames = (int)list[4];
+			int extraFrames = (int)kickbackArgs[4];
 			// When there are extra frames, the opponent blends into idle first. For example, 6
 			// extra frames give a 0.25 second wait before the state check.
 			if (extraFrames > 0)
@@ -368,9 +368,9 @@ public class AnimEventDispatcher : BaseAction
 				CombatAction.GetInstance()._CurOpponent.SetNextState();
 				// The next attack does not blend now; it stores the frame offset as seconds
 				// together with the slow-down settings.
-				CombatAction.GetInstance()._CurOpponent.TimeToBlendIntoNextAttack = (0.041666668f * (int)list[1]);
-				CombatAction.GetInstance()._CurOpponent.TimeToSlowDownNextAttack  = (float)list[2];
-				CombatAction.GetInstance()._CurOpponent.TimeToOffsetSlowdownCurve = (float)list[3];
+				CombatAction.GetInstance()._CurOpponent.TimeToBlendIntoNextAttack = (0.041666668f * (int)kickbackArgs[1]);
+				CombatAction.GetInstance()._CurOpponent.TimeToSlowDownNextAttack  = (float)kickbackArgs[2];
+				CombatAction.GetInstance()._CurOpponent.TimeToOffsetSlowdownCurve = (float)kickbackArgs[3];
 			}
 		}
 	}
@@ -411,7 +411,7 @@ public class AnimEventDispatcher : BaseAction
 
 		GameObject riftGO					= (GameObject) Resources.Load("DorteVan/Prefabs/Minions/Rift");
 		// The rift appears 4.5 units in front of the hero and faces the same way.
-		GameObject newRift					= (GameObject) GameObject.Instantiate(riftGO, Seltalio.data.Hero.ingameModel.transform.position + (Seltalio.data.Hero.ingameModel.transform.forward * 4.5f), Quaternion.identity);
+		GameObject newRift					= GameObject.Instantiate(riftGO, Seltalio.data.Hero.ingameModel.transform.position + (Seltalio.data.Hero.ingameModel.transform.forward * 4.5f), Quaternion.identity);
 					newRift.transform.forward = Seltalio.data.Hero.ingameModel.transform.forward;
 
 		RiftController riftController		= newRift.GetComponent<RiftController>();
