@@ -182,7 +182,7 @@ public class AnimationTimer
             string currentValue = tempEvent.ComandAndValue[i + 1];
             if (!_AnimEventDispatcher.HandleFunctionCall(currentValue, tempEvent.otherValues))
             {
-              _AnimEventDispatcher.SendMessage(currentValue, (object)tempEvent.otherValues);
+              _AnimEventDispatcher.SendMessage(currentValue, tempEvent.otherValues);
             }
             Events.Pop();
             return;
@@ -190,22 +190,22 @@ public class AnimationTimer
           else if (currentCommand == "Sound")
           {
             string currentValue = tempEvent.ComandAndValue[i+1];
-            GameObject mObj = null;
+            GameObject soundSource = null;
             // The "|3d" suffix ties the sound to this object; it is stripped before lookup.
             if (currentValue.Contains("|3d"))
             {
-              mObj = _GameObject;
+              soundSource = _GameObject;
               currentValue = currentValue.Replace("|3d", string.Empty);
             }
-            Singleton<SoundManager>.GetInstance.PlaySoundEvent(currentValue, true, false, mObj);
+            Singleton<SoundManager>.GetInstance.PlaySoundEvent(currentValue, true, false, soundSource);
             Events.Pop();
             return;
           }
           else if (tempEvent.ComandAndValue[0] == "Particle")
           {
-            string otherval = (string)tempEvent.otherValues[0];
-            Transform transform = Seltalio.Common.Utility.TransformUtility.FindChild(_GameObject.transform, otherval);
-            Singleton<EffectManager>.GetInstance.PlayPooledEffect(tempEvent.ComandAndValue[1], transform);
+            string childName = (string)tempEvent.otherValues[0];
+            Transform effectParent = Seltalio.Common.Utility.TransformUtility.FindChild(_GameObject.transform, childName);
+            Singleton<EffectManager>.GetInstance.PlayPooledEffect(tempEvent.ComandAndValue[1], effectParent);
             Events.Pop();
             return;
           }
