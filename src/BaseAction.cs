@@ -189,7 +189,7 @@ public class BaseAction : MonoBehaviour
     
     public static bool PlayAnim(GameObject gameObject, ActionType aType)
     {
-        LazyAnimationList laneAnimator = (LazyAnimationList)gameObject.GetComponent<LazyAnimationList>();
+        LazyAnimationList laneAnimator = gameObject.GetComponent<LazyAnimationList>();
 
         // The hero's sequence loader is looked up once and cached in a static field, shared by
         // every object that calls this overload. Until a combat instance with a hero exists it
