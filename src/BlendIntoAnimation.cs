@@ -207,13 +207,13 @@ public class BlendIntoAnimation : MonoBehaviour
         }
 
 
-        var c = GUI.color;
+        var previousColor = GUI.color;
         GUI.color = new Color(0f, 1f, 0f, 1f);
         GUI.skin = Slider;
         // The return value is ignored; this slider only displays.
         GUI.HorizontalSlider(new Rect(offsetX, Screen.height - 80,  Screen.width - offsetX, 1f), currentFrame, 0, (totalclip * 10));
 
-        GUI.color = c;
+        GUI.color = previousColor;
     }
 
     private void KickbackSliderBreak()
@@ -243,16 +243,16 @@ public class BlendIntoAnimation : MonoBehaviour
             // Updated after the comparison, so the next pass reacts only to new edits.
             FrameToStartBlendingLastFrame = FrameToStartBlending;
 
-            float normalized = (float)FrameToStartBlending / totalFrames;
+            float normalized = FrameToStartBlending / totalFrames;
             // With offsetX 200 and width 1000, the bar spans 400px from x=200. Frame 18 of 36
             // gives startX=400. The red block runs to x=600, marking the part of the from clip
             // after the cut.
             float startX = offsetX + ((Screen.width / 2) - (offsetX / 2)) * normalized;
 
-            var c = GUI.color;
+            var previousColor = GUI.color;
             GUI.color = new Color(1f, 0f, 0f, 1f);
             GUI.Button(new Rect(startX, Screen.height - 60,  (Screen.width /2) + (offsetX / 2) - startX, 40f), string.Empty);
-            GUI.color = c;
+            GUI.color = previousColor;
         }
     }
 
@@ -303,14 +303,14 @@ public class BlendIntoAnimation : MonoBehaviour
         GUILayout.EndHorizontal();
 
 
-        float normalized2 = (float)FrameToBlendInto / totalFramesTo;
-        float widthOfPart = ((Screen.width / 2) - (offsetX / 2)) * normalized2;
-        var c = GUI.color;
+        float normalizedTo = FrameToBlendInto / totalFramesTo;
+        float widthOfPart = ((Screen.width / 2) - (offsetX / 2)) * normalizedTo;
+        var previousColor = GUI.color;
         GUI.color = new Color(1f, 0f, 0f, 1f);
         // Red block spans the start of the to clip up to FrameToBlendInto, the part the blend
         // skips.
         GUI.Button(new Rect((offsetX / 2) + Screen.width / 2, Screen.height - 60, widthOfPart, 40f), string.Empty);
-        GUI.color = c;
+        GUI.color = previousColor;
     }
     
     private void ToNodeHandling()
