@@ -10,17 +10,17 @@ public class BlockBasher : MonoBehaviour {
       PRNG prng = new PRNG(seed);
       Color[] sats = new Color[3];
       for(i = 0; i < sats.Length; i++) {
-        Color c = new Color();
-        c.r = prng.Next01() * 0.8f + 0.1f;
-        c.g = prng.Next01() * 0.8f + 0.1f;
-        c.b = prng.Next01() * 0.8f + 0.1f;
-        sats[i] = c;
+        Color saturated = new Color();
+        saturated.r = prng.Next01() * 0.8f + 0.1f;
+        saturated.g = prng.Next01() * 0.8f + 0.1f;
+        saturated.b = prng.Next01() * 0.8f + 0.1f;
+        sats[i] = saturated;
       }
 
       if(_materials == null || _materials.Length == 0) {
         // One material per grid cell, 5*5*5 = 125. CreateFromGrid3 indexes it as x + 5y + 25z, so
         // the size must match GRID_SIZE cubed.
-        _materials = new Material[5 * 5 * 5];
+        _materials = new Material[GRID_SIZE * GRID_SIZE * GRID_SIZE];
         for(i = 0; i < _materials.Length; i++) {
           _materials[i] = new Material(material);
           _materials[i].CopyPropertiesFromMaterial(material);
@@ -135,16 +135,16 @@ public class BlockBasher : MonoBehaviour {
 
   
 
-  void GenerateBlocks(Vector3 position, float f, Material mat) {
-    // f scaled by density and truncated: density 3 and f 0.7 give 2 blocks.
-    int num = (int)(f * density);
+  void GenerateBlocks(Vector3 position, float gridValue, Material mat) {
+    // gridValue scaled by density and truncated: density 3 and gridValue 0.7 give 2 blocks.
+    int blockCount = (int)(gridValue * density);
     Vector3 pos = position;
     Vector3 scale = new Vector3();
     Vector3 rot = new Vector3();
     var dir = Vector3.forward;
-    // Seeded from f, so equal grid values give identical chains.
-    PRNG rnd = new PRNG(((long) (f * 548732)));
-    for(int i = 0; i < num; i++) {
+    // Seeded from gridValue, so equal grid values give identical chains.
+    PRNG rnd = new PRNG(((long) (gridValue * 548732)));
+    for(int i = 0; i < blockCount; i++) {
       scale[0] = (float)(rnd.Next01() * 8) + 0.2f;
       scale[1] = (float)(rnd.Next01() * maxHeight) + 0.2f;
       scale[2] = (float)(rnd.Next01() * 8) + 0.2f;
@@ -167,18 +167,18 @@ public class BlockBasher : MonoBehaviour {
       
 
       // finally, make it happen
-      GameObject o = GameObject.CreatePrimitive(PrimitiveType.Cube);
-      o.transform.position = pos;
-      o.transform.rotation = Quaternion.Euler(rot);
-      o.transform.localScale = scale;
-      o.tag = "ParkourEnabled";
-      o.GetComponent<Renderer>().sharedMaterial = mat;
-      o.transform.parent = this.parentObject.transform;
-      dir = o.transform.forward;
+      GameObject block = GameObject.CreatePrimitive(PrimitiveType.Cube);
+      block.transform.position = pos;
+      block.transform.rotation = Quaternion.Euler(rot);
+      block.transform.localScale = scale;
+      block.tag = "ParkourEnabled";
+      block.GetComponent<Renderer>().sharedMaterial = mat;
+      block.transform.parent = this.parentObject.transform;
+      dir = block.transform.forward;
 
       if(rnd.Next01() < 0.4f) {
-        BlockMotion m = o.AddComponent<BlockMotion>();
-        m.Randomize(rnd.Next());
+        BlockMotion motion = block.AddComponent<BlockMotion>();
+        motion.Randomize(rnd.Next());
       }
     }
   }
@@ -219,11 +219,11 @@ public class BlockBasher : MonoBehaviour {
         return _v[(int)(x * width), (int)(y * height)];
       }
 
-      public void SetPixel(int x, int y, float f) {
-        _v[x, y] = f;
+      public void SetPixel(int x, int y, float value) {
+        _v[x, y] = value;
       }
 
-      public void SetPixel01(float x, float y, float f) {
+      public void SetPixel01(float x, float y, float value) {
         while(x < 0) {
           x -= (int)x;
           x++;
@@ -235,7 +235,7 @@ public class BlockBasher : MonoBehaviour {
         x %= 1;  // could be def simplified
         y %= 1;
 
-        _v[(int)(x * width), (int)(y * height)] = f;
+        _v[(int)(x * width), (int)(y * height)] = value;
       }
     }
 
