@@ -51,14 +51,14 @@ public class BlockMotion : MonoBehaviour {
       }
     }
 
-    public float WaveAt(float f) {
+    public float WaveAt(float phase) {
       switch(waveType) {
-        case WaveType.SINE: return Mathf.Sin(f);
-        // Triangle wave of period 4: 1 at f=0, -1 at f=2.
-        case WaveType.SAW: return Mathf.Abs((f % 4)-2) - 1;
+        case WaveType.SINE: return Mathf.Sin(phase);
+        // Triangle wave of period 4: 1 at phase=0, -1 at phase=2.
+        case WaveType.SAW: return Mathf.Abs((phase % 4)-2) - 1;
         default:
         // Gives only 0 or 1, with period 2. Any other waveType also lands here.
-        case WaveType.SQUARE: return Mathf.RoundToInt(Mathf.Abs(((f * 0.5f) % 1) * 2 - 1));
+        case WaveType.SQUARE: return Mathf.RoundToInt(Mathf.Abs(((phase * 0.5f) % 1) * 2 - 1));
       }
     }
   }
