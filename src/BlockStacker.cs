@@ -19,11 +19,11 @@ public class BlockStacker : MonoBehaviour {
     for(int z = 0; z < length; z++) {
       for(int x = 0; x < width; x++) {
         for(int y = 0; y < height; y++) {
-          var obj = GameObject.CreatePrimitive(PrimitiveType.Cube);
-          obj.transform.parent = blockParent.transform;
+          var block = GameObject.CreatePrimitive(PrimitiveType.Cube);
+          block.transform.parent = blockParent.transform;
           // Cubes sit one unit apart, so a blockSize of 0.8 leaves 0.2 gaps.
-          obj.transform.position = new Vector3(x, y, z);
-          obj.transform.localScale = new Vector3(blockSize, blockSize, blockSize);
+          block.transform.position = new Vector3(x, y, z);
+          block.transform.localScale = new Vector3(blockSize, blockSize, blockSize);
         }
       }
     }
