@@ -199,10 +199,10 @@ public class BlockerOpponent : CombatOpponent
              // With the barrier up, damage goes to the barrier instead of health. Breaking it
              // clears the flag, queues the wrath effect and barrier dissolve for the next stun
              // end, and starts the hero's final blow.
-             bool value = _GameObject.GetComponent<NemesisController>().HealthBarrier.Hit(CombatAction.GetInstance()._Hero.NextHit);
+             bool barrierBroken = _GameObject.GetComponent<NemesisController>().HealthBarrier.Hit(CombatAction.GetInstance()._Hero.NextHit);
 
             //If the barrier is broken or dissolves by the players damage
-            if(value)
+            if(barrierBroken)
             {
                 isBarrierAcitve = false;
                 PlayWrathEffectAfterWrath = true;
@@ -302,7 +302,7 @@ public class BlockerOpponent : CombatOpponent
         Data.CombatManager.GetCombatData().Set("FrameBetweenFinishedAttacksGlobal", (float)CombatSequenceNodePack.GetFrameBetweenFinishedAttacksGlobal(GameHandler.GetInstance.Difficulty));
         FrameBetweenFinishedAttacksGlobal = CombatSequenceNodePack.GetFrameBetweenFinishedAttacksGlobal(GameHandler.GetInstance.Difficulty);
         Tutorial_NemesisSpeedCurve = CombatSequenceNodePack.GetNemesisTutorialSpeedCurve();
-        Data.CombatManager.GetCombatData().Set("_NemesisValueToTriggerHealthBarrier", (float)CombatSequenceNodePack.GetNemesisTriggerHealthBarrierValue());
+        Data.CombatManager.GetCombatData().Set("_NemesisValueToTriggerHealthBarrier", CombatSequenceNodePack.GetNemesisTriggerHealthBarrierValue());
         _NemesisValueToTriggerHealthBarrier = CombatSequenceNodePack.GetNemesisTriggerHealthBarrierValue();
     }
     void TutorialAI()
@@ -975,13 +975,13 @@ public class BlockerOpponent : CombatOpponent
                     // The next attack starts this many frames into its clip, moved by the same gap
                     // that was taken off the hand-over frame; it is floored at 0 so it never
                     // starts before the clip.
-                    int tmp = transition.ToCuteFrame + FrameBetweenAttackGlobal;
+                    int nextAttackStartFrame = transition.ToCuteFrame + FrameBetweenAttackGlobal;
 
-                    if (tmp < 0)
+                    if (nextAttackStartFrame < 0)
                     {
-                        tmp = 0;
+                        nextAttackStartFrame = 0;
                     }
-                    objectList.Add(tmp);
+                    objectList.Add(nextAttackStartFrame);
                     objectList.Add(transition.BlendSpeed);
                     objectList.Add(-transition.BlendMidPointOffset);
 
@@ -991,7 +991,7 @@ public class BlockerOpponent : CombatOpponent
                     }
                     else
                     {
-                        objectList.Add((int)(0));
+                        objectList.Add(0);
                     }
 
                     ev.otherValues = objectList;
@@ -1041,22 +1041,22 @@ public class BlockerOpponent : CombatOpponent
 
                     // The start frame of the next sequence's first attack is moved by both gaps,
                     // floored at 0.
-                    int tmp = transition.ToCuteFrame + FrameBetweenAttackGlobal + FrameBetweenSequenceGlobal;
-                    if (tmp < 0)
+                    int nextAttackStartFrame = transition.ToCuteFrame + FrameBetweenAttackGlobal + FrameBetweenSequenceGlobal;
+                    if (nextAttackStartFrame < 0)
                     {
-                        tmp = 0;
+                        nextAttackStartFrame = 0;
                     }
-                    objectList.Add(tmp);
+                    objectList.Add(nextAttackStartFrame);
                     objectList.Add(transition.BlendSpeed);
                     objectList.Add(-transition.BlendMidPointOffset);
 
                     if (shouldStartAtDifferentFrame)
                     {
-                        objectList.Add((int)differentFrameAmount);
+                        objectList.Add(differentFrameAmount);
                     }
                     else
                     {
-                        objectList.Add((int)(0));
+                        objectList.Add(0);
                     }
                     ev.otherValues = objectList;
                     node.KeyFrameEvents.Add(ev);
