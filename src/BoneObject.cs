@@ -64,11 +64,11 @@ public class BoneObject : MonoBehaviour
 
 	public void StartAssemble(BonesAssemble bonesAssembleSystem, Transform newParent, float localTimeStart)
 	{
-		GameObject go = new GameObject("AnimationParent: " + gameObject.name);
-		helixParent = go.transform;
+		GameObject helixParentObject = new GameObject("AnimationParent: " + gameObject.name);
+		helixParent = helixParentObject.transform;
 
-		GameObject go2 = new GameObject("PathParent: " + gameObject.name);
-		pathParent = go2.transform;
+		GameObject pathParentObject = new GameObject("PathParent: " + gameObject.name);
+		pathParent = pathParentObject.transform;
 		pathParent.parent = newParent;
 		pathParent.localPosition = Vector3.zero;
 		pathParent.localRotation = Quaternion.identity;
@@ -187,7 +187,6 @@ public class BoneObject : MonoBehaviour
 
 			pathParent.position = currentPathOrigin + currentPathDirection * pathPosition;
 
-			Vector3 sideDirection = Vector3.Cross(currentPathDirection, Vector3.up);
             Vector3 bonePositionInHelixSpace = helixParent.TransformPoint(startPosition); // position without additional circle
 
             // helix
