@@ -132,46 +132,46 @@ public class CinematicActionScript
 		{
 		case ASTokens.ENABLE_RENDERER:
 		{
-			GameObject go = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
-			if (go != null && go.GetComponent<Renderer>() != null)
+			GameObject target = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
+			if (target != null && target.GetComponent<Renderer>() != null)
 			{
-				go.GetComponent<Renderer>().enabled = true;
+				target.GetComponent<Renderer>().enabled = true;
 			}
 			break;
 		}
 		case ASTokens.DISABLE_RENDERER:
 		{
-			GameObject go = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
-			if (go != null && go.GetComponent<Renderer>() != null)
+			GameObject target = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
+			if (target != null && target.GetComponent<Renderer>() != null)
 			{
-				go.GetComponent<Renderer>().enabled = false;
+				target.GetComponent<Renderer>().enabled = false;
 			}
 			break;
 		}
 		case ASTokens.ENABLE_GAMEOBJECT:
 		{
-			GameObject go = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
-			if (go != null)
+			GameObject target = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
+			if (target != null)
 			{
-				go.SetActive(true);
+				target.SetActive(true);
 			}
 			break;
 		}
 		case ASTokens.DISABLE_GAMEOBJECT:
 		{
-			GameObject go = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
-			if (go != null)
+			GameObject target = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
+			if (target != null)
 			{
-				go.SetActive(false);
+				target.SetActive(false);
 			}
 			break;
 		}
 		case ASTokens.DESTROY_GAMEOBJECT:
 		{
-			GameObject go = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
-			if (go != null)
+			GameObject target = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, arg);
+			if (target != null)
 			{
-				UnityEngine.Object.Destroy(go);
+				UnityEngine.Object.Destroy(target);
 			}
 			break;
 		}
@@ -232,21 +232,21 @@ public class CinematicActionScript
 		{
 			// The argument has the form "target&Method". The method goes both to matching
 			// listeners, by case-insensitive substring, and to the resolved scene object.
-			string[] s = arg.Split('&');
-			if (s.Length == 2)
+			string[] targetAndMethod = arg.Split('&');
+			if (targetAndMethod.Length == 2)
 			{
-				var gameObj = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, s[0]);
+				var gameObj = _cutscene.sceneData.GetGameObject(_cutscene, _cutscene.cutsceneObject, targetAndMethod[0]);
 				for (int i = 0; i < _cutscene.messageListeners.Count; ++i)
 				{
-					if (_cutscene.messageListeners[i].name.ToLower().Contains (s[0].ToLower()))
+					if (_cutscene.messageListeners[i].name.ToLower().Contains (targetAndMethod[0].ToLower()))
 					{
-						_cutscene.messageListeners[i].SendMessage(s[1], SendMessageOptions.DontRequireReceiver);
+						_cutscene.messageListeners[i].SendMessage(targetAndMethod[1], SendMessageOptions.DontRequireReceiver);
 					}
 				}
 				
 				if (gameObj != null)
 				{
-					gameObj.SendMessage(s[1], SendMessageOptions.DontRequireReceiver);
+					gameObj.SendMessage(targetAndMethod[1], SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			break;
@@ -254,47 +254,47 @@ public class CinematicActionScript
 		case ASTokens.FADE_TO_COLOR:
 			if (Application.isPlaying)
 			{
-				Color c;
-				float d;
-				StringToColorAndDuration(arg, out c, out d);
-				UIInterface.FadeToColor(c, d);
+				Color color;
+				float duration;
+				StringToColorAndDuration(arg, out color, out duration);
+				UIInterface.FadeToColor(color, duration);
 			}
 			break;
 			
 		case ASTokens.FADE_FROM_COLOR:
 			if (Application.isPlaying)
 			{
-				Color c;
-				float d;
-				StringToColorAndDuration(arg, out c, out d);
-				UIInterface.FadeFromColor(c, d);
+				Color color;
+				float duration;
+				StringToColorAndDuration(arg, out color, out duration);
+				UIInterface.FadeFromColor(color, duration);
 			}
 			break;
 			
 		case ASTokens.FADE_TO_FROM_COLOR:
 			if (Application.isPlaying)
 			{
-				Color c;
-				float d;
-				StringToColorAndDuration(arg, out c, out d);
+				Color color;
+				float duration;
+				StringToColorAndDuration(arg, out color, out duration);
 				// The fade-from starts once, only after the fade-to has finished, using the same
 				// colour and duration.
 				EventDelegate fadeFromDelegate = new EventDelegate(() =>
 				{
-					UIInterface.FadeFromColor(c, d);
+					UIInterface.FadeFromColor(color, duration);
 				});
 				fadeFromDelegate.oneShot = true;
-				UIInterface.FadeToColor(c, d, true, fadeFromDelegate);
+				UIInterface.FadeToColor(color, duration, true, fadeFromDelegate);
 			}
 			break;
 
 		case ASTokens.BLEND_TO_COLOR:
 			if (Application.isPlaying)
 			{
-				Color c;
-				float d;
-				StringToColorAndDuration(arg, out c, out d);
-				GameCutscenes.FadeFromCurrentColor(c, d);
+				Color color;
+				float duration;
+				StringToColorAndDuration(arg, out color, out duration);
+				GameCutscenes.FadeFromCurrentColor(color, duration);
 			}
 			break;
 			
@@ -330,15 +330,15 @@ public class CinematicActionScript
 	{
 		// The argument has the form "(r,g,b[,a])&seconds". By default it is opaque black for 1 s.
 		// A duration that is not a number throws.
-		string[] s = arg.Split('&');
+		string[] colorAndDuration = arg.Split('&');
 		color = Color.black;
 		duration = 1;
-		if (s.Length > 0)
+		if (colorAndDuration.Length > 0)
 		{
-			StringToColor(ref color, s[0]);
-			if (s.Length > 1)
+			StringToColor(ref color, colorAndDuration[0]);
+			if (colorAndDuration.Length > 1)
 			{
-				duration = float.Parse(s[1]);
+				duration = float.Parse(colorAndDuration[1]);
 			}
 		}
 	}
@@ -347,19 +347,19 @@ public class CinematicActionScript
 	{
 		arg = arg.Replace("(", string.Empty);
 		arg = arg.Replace(")", string.Empty);
-		string[] s = arg.Split(',');
+		string[] channels = arg.Split(',');
 		
 		// Fewer than three parts leaves the colour unchanged. With no alpha given, the colour is
 		// opaque.
-		if (s.Length > 2)
+		if (channels.Length > 2)
 		{
-			color.r = float.Parse(s[0]);
-			color.g = float.Parse(s[1]);
-			color.b = float.Parse(s[2]);
+			color.r = float.Parse(channels[0]);
+			color.g = float.Parse(channels[1]);
+			color.b = float.Parse(channels[2]);
 			
-			if (s.Length > 3)
+			if (channels.Length > 3)
 			{
-				color.a = float.Parse(s[3]);
+				color.a = float.Parse(channels[3]);
 			}
 			else
 			{
