@@ -59,7 +59,7 @@ namespace Cinematics {
 							gameObjects[i].isPrefab = false;
 							
 							// Instating prefab
-							gameObjects[i].value = (GameObject) GameObject.Instantiate (gameObjects[i].value);
+							gameObjects[i].value = GameObject.Instantiate (gameObjects[i].value);
 							gameObjects[i].value.tag="CinematicObject";
 
 							Seltalio.Common.Extensions.GameObjectExtensions.SetLayerRecursively(gameObjects[i].value, LayerMask.NameToLayer("Default"));
@@ -88,10 +88,10 @@ namespace Cinematics {
 				}
 			}
 
-            GameObjectSlot go = new GameObjectSlot();
-			go.name = name;
-			go.value = gameObject;
-			gameObjects.Add (go);
+            GameObjectSlot slot = new GameObjectSlot();
+			slot.name = name;
+			slot.value = gameObject;
+			gameObjects.Add (slot);
 		}
 
 
@@ -133,21 +133,21 @@ namespace Cinematics {
 							GameWrapper.FindGameReference (cutscene, cutscene.cutsceneObject, i, gameObjects[i].name, gameObjects[i].isStatic,
 							
 							// Refrence could not be found (go object is absolutely required, so the method has to wait for it to load)
-							(index, obj) => {
+							(index, loadedObject) => {
                                 // Invoked later when the object loads; it writes into the slot
                                 // index given by the lookup.
-                                gameObjects[index].value = obj as GameObject;
+                                gameObjects[index].value = loadedObject as GameObject;
                             });
 					}
 				} else {
-					string s = "Not enough tracks available for game objects: ";
+					string message = "Not enough tracks available for game objects: ";
 					for (int x = 0; x < cutscene.tracks.Count; x++) {
-						s += "  Track: " + cutscene.tracks[x].name;
+						message += "  Track: " + cutscene.tracks[x].name;
 					}
 					for (int x = 0; x < gameObjects.Count; x++) {
-						s += "  GameObjects: " + gameObjects[x].name;
+						message += "  GameObjects: " + gameObjects[x].name;
 					}
-					Debug.LogError (s);
+					Debug.LogError (message);
 					break;
 				}
 			}
@@ -176,12 +176,12 @@ namespace Cinematics {
 		public void AddSceneData(SceneData sceneData) {
 			// Merge all scene object references
 			for (int i = 0; i < sceneData.gameObjects.Count; i++) {
-				GameObjectSlot s = sceneData.gameObjects[i];
+				GameObjectSlot slot = sceneData.gameObjects[i];
 				// For an existing name, this instance's slot takes the incoming value.
-				if (HasGameObjectName(s.name)) {
-					SetGameObject(s.name, s.value);
+				if (HasGameObjectName(slot.name)) {
+					SetGameObject(slot.name, slot.value);
 				} else {
-					this.gameObjects.Add (s);
+					this.gameObjects.Add (slot);
 				}
 			}
 
