@@ -270,13 +270,13 @@ namespace Cinematics {
 			
 		}
 		
-		public void SetTime (float f) {
+		public void SetTime (float time) {
 			// Seeking backwards re-arms fired events so they can fire again. Moving forward leaves
 			// them fired.
-			if (f < currentTime) {
+			if (time < currentTime) {
 				ResetFiredFrameEvents();
 			}
-			currentTime = f;
+			currentTime = time;
 		}
 		
 		public void SetPlayMode (bool state, bool resetCamera = true) {
@@ -380,23 +380,23 @@ namespace Cinematics {
 		/// </summary>
 		/// <returns>The last frame time.</returns>
 		public float FindLastFrameTime () {
-			Track t;
+			Track track;
 			float lastTime = 0;
 			float curFrame = 0;
 			for (int i = 0; i < tracks.Count; i++) {
-				t = tracks[i];
+				track = tracks[i];
 				// Takes the last element of each track's frame list, so this is the maximum only
 				// if the frames are sorted by time (KeyFrameSorter orders them).
-				if (t.frames != null && t.frames.Count > 0) {
-					curFrame = t.frames[t.frames.Count-1].frameNumber;
+				if (track.frames != null && track.frames.Count > 0) {
+					curFrame = track.frames[track.frames.Count-1].frameNumber;
 					if (curFrame > lastTime) {
 						lastTime = curFrame;
 					}
 				}
 				// Compare 
-				if (t.frameEvents != null) {
-					for (int e = 0; e < t.frameEvents.Count; e++) {
-						curFrame = t.frameEvents[e].frameNumber;
+				if (track.frameEvents != null) {
+					for (int e = 0; e < track.frameEvents.Count; e++) {
+						curFrame = track.frameEvents[e].frameNumber;
 						if (curFrame > lastTime) {
 							lastTime = curFrame;
 						}
@@ -512,12 +512,12 @@ namespace Cinematics {
             if (usingDialog == true)
             {
                 NpcDialogData.Category category = dialogCategory;
-                List<NpcDialog> temp = NpcDialogData.datasource.GetListForCategory(category);
+                List<NpcDialog> categoryDialogs = NpcDialogData.datasource.GetListForCategory(category);
                 // The OTHER category never yields an id; it returns an empty string.
                 if (category != NpcDialogData.Category.OTHER &&
-                    dialogOffset > -1 && dialogOffset < temp.Count)
+                    dialogOffset > -1 && dialogOffset < categoryDialogs.Count)
                 {
-                    NpcDialog dialog = temp[dialogOffset];
+                    NpcDialog dialog = categoryDialogs[dialogOffset];
                     return dialog.key;
                 }
             }
