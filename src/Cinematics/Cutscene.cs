@@ -194,48 +194,48 @@ namespace Cinematics {
 			float curEndFrameNumber = FindLastFrameTime();
 			
 			for (int i = 0; i < cutscene.tracks.Count; i++) {
-				Track t = cutscene.tracks[i];
-				Track tOut = null;
+				Track track = cutscene.tracks[i];
+				Track targetTrack = null;
 				for (int x = 0; x < this.tracks.Count; x++) {
-					if (this.tracks[x].targetType != t.targetType) continue;
+					if (this.tracks[x].targetType != track.targetType) continue;
 					// Scene-object tracks are matched by the scene object they reference; other
 					// tracks are matched by name.
-					if (t.targetType == TargetType.SCENE_OBJECT) {
-						if (t.sceneDataRef == this.tracks[x].sceneDataRef) {
-							tOut = this.tracks[x];
+					if (track.targetType == TargetType.SCENE_OBJECT) {
+						if (track.sceneDataRef == this.tracks[x].sceneDataRef) {
+							targetTrack = this.tracks[x];
 							break;
 						}
 					} else {
-						if (t.name == this.tracks[x].name) {
-							tOut = this.tracks[x];
+						if (track.name == this.tracks[x].name) {
+							targetTrack = this.tracks[x];
 							break;
 						}
 					}
 				}
 				
 				// If not found, create one
-				if (tOut == null) {
+				if (targetTrack == null) {
 					// The new track takes the target type, name, scene reference and motion type of
 					// the track being merged in.
-					tOut = new Track(this);
-					tOut.targetType = t.targetType;
-					tOut.name = t.name;
-					tOut.sceneDataRef = t.sceneDataRef;
-					tOut.motionType = t.motionType;
-					this.tracks.Add(tOut);
+					targetTrack = new Track(this);
+					targetTrack.targetType = track.targetType;
+					targetTrack.name = track.name;
+					targetTrack.sceneDataRef = track.sceneDataRef;
+					targetTrack.motionType = track.motionType;
+					this.tracks.Add(targetTrack);
 				}
 				
 				// Now, merge all frames
-				for (int frame = 0; frame < t.frames.Count; frame++) {
-					KeyFrame tf = new KeyFrame(t.frames[frame]);
-					tf.frameNumber += curEndFrameNumber;
-					tOut.frames.Add(tf);
+				for (int frame = 0; frame < track.frames.Count; frame++) {
+					KeyFrame frameCopy = new KeyFrame(track.frames[frame]);
+					frameCopy.frameNumber += curEndFrameNumber;
+					targetTrack.frames.Add(frameCopy);
 				}
 				// again for events
-				for (int frame = 0; frame < t.frameEvents.Count; frame++) {
-					KeyFrame tf = new KeyFrame(t.frameEvents[frame]);
-					tf.frameNumber += curEndFrameNumber;
-					tOut.frameEvents.Add(tf);
+				for (int frame = 0; frame < track.frameEvents.Count; frame++) {
+					KeyFrame frameCopy = new KeyFrame(track.frameEvents[frame]);
+					frameCopy.frameNumber += curEndFrameNumber;
+					targetTrack.frameEvents.Add(frameCopy);
 				}
 				
 				
@@ -323,7 +323,7 @@ namespace Cinematics {
 		/// another track on the current frame or not.
 		/// </summary>
 		public void ExecTracks(bool isEditMode = false) {
-			Track t; 
+			Track track; 
 			if (sceneData == null) {
 				return;
 			}
@@ -338,13 +338,13 @@ namespace Cinematics {
 			// Preprocessing has to be done before any tracks are executed, because Serial numbers could conflitct otherwise
 			if (!hasPreprocessedSerials) {
 				for (int i = 0; i < tracks.Count; i++) {
-					t = tracks[i];
-					if (t.targetType != TargetType.SCENE_OBJECT) {
+					track = tracks[i];
+					if (track.targetType != TargetType.SCENE_OBJECT) {
 						continue;
 					}
 					// Called inside the loop, so the end time is recalculated for each track.
 					// ForcePreprocessing computes it once.
-					t.PreprocessSerials(this.FindLastFrameTime());
+					track.PreprocessSerials(this.FindLastFrameTime());
 				}
 				hasPreprocessedSerials = true;
 			}
@@ -419,8 +419,8 @@ namespace Cinematics {
 		/// </summary>
 		public void ResetFiredFrameEvents() {
 			for (int i = 0; i < tracks.Count; i++) {
-				Track t = tracks[i];
-				t.ResetFiredEvents();
+				Track track = tracks[i];
+				track.ResetFiredEvents();
 			}
 		}
 		
@@ -451,11 +451,11 @@ namespace Cinematics {
 			if (!hasPreprocessedSerials) {
 				float lastFrame = this.FindLastFrameTime();
 				for (int i = 0; i < tracks.Count; i++) {
-					Track t = tracks[i];
-					if (t.targetType != TargetType.SCENE_OBJECT) {
+					Track track = tracks[i];
+					if (track.targetType != TargetType.SCENE_OBJECT) {
 						continue;
 					}
-					t.PreprocessSerials(lastFrame);
+					track.PreprocessSerials(lastFrame);
 				}
 				hasPreprocessedSerials = true;
 			}
@@ -465,9 +465,9 @@ namespace Cinematics {
 		public void AddNewTrack (object data) {
 			// data must box a TargetType, or the cast throws.
 			TargetType type = (TargetType) data;
-			Track t = new Track(this);
-			t.targetType = type;
-			tracks.Add(t);
+			Track track = new Track(this);
+			track.targetType = type;
+			tracks.Add(track);
 		}
 
         public void ParseDialog(Cutscene src)
