@@ -198,38 +198,38 @@ namespace Cinematics
 		/// Objects whose name contains "Nemesis" dissolve skinned meshes first (0.7s delay) and
 		/// hide plain meshes at once; any other object dissolves only its first MeshRenderer.
 		/// </summary>
-		public static void Dissolve(GameObject obj)
+		public static void Dissolve(GameObject target)
 		{
-			if (obj.name.Contains("Nemesis"))
+			if (target.name.Contains("Nemesis"))
 			{
-				var smr = obj.GetComponentsInChildren<SkinnedMeshRenderer>();
-				foreach (var s in smr)
+				var skinnedRenderers = target.GetComponentsInChildren<SkinnedMeshRenderer>();
+				foreach (var skinnedRenderer in skinnedRenderers)
 				{
-                    var ds = s.AddComponent<DisolvingScript>();
-					ds._TimeUntilStartDisolving = .7f;
-					ds._DisolveSpeed = .2f;
+                    var dissolver = skinnedRenderer.AddComponent<DisolvingScript>();
+					dissolver._TimeUntilStartDisolving = .7f;
+					dissolver._DisolveSpeed = .2f;
 				}
 
-				var mr = obj.GetComponentsInChildren<MeshRenderer>();
-				foreach (var m in mr)
+				var meshRenderers = target.GetComponentsInChildren<MeshRenderer>();
+				foreach (var meshRenderer in meshRenderers)
 				{
-                    var ds = m.AddComponent<DisolvingScript>();
-					ds._TimeUntilStartDisolving = 1.3f;
-					ds._DisolveSpeed = .3f;
-					m.gameObject.SetActive(false);
+                    var dissolver = meshRenderer.AddComponent<DisolvingScript>();
+					dissolver._TimeUntilStartDisolving = 1.3f;
+					dissolver._DisolveSpeed = .3f;
+					meshRenderer.gameObject.SetActive(false);
 				}
 			}
 			else
 			{
                 // Does nothing if the object has no MeshRenderer among its children.
-                var meshRenderer = obj.GetComponentInChildren<MeshRenderer>();
+                var meshRenderer = target.GetComponentInChildren<MeshRenderer>();
                 if (meshRenderer == null)
                 {
                     return;
                 }
-                var ds = meshRenderer.AddComponent<DisolvingScript>();
-				ds._TimeUntilStartDisolving = 0;
-				ds._DisolveSpeed = .35f;
+                var dissolver = meshRenderer.AddComponent<DisolvingScript>();
+				dissolver._TimeUntilStartDisolving = 0;
+				dissolver._DisolveSpeed = .35f;
 			}
 
 		}
