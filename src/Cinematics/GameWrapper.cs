@@ -360,14 +360,14 @@ namespace Cinematics {
 						});
 						return null;
 					}
-					GameObject go = CinematicPrefabList.GetPrefab(loader, name, null);
-					if (go != null) {
+					GameObject instance = CinematicPrefabList.GetPrefab(loader, name, null);
+					if (instance != null) {
 						if (loader != null) {
-							loader.GetPlayer().cutscene.disposables.Add(go);
+							loader.GetPlayer().cutscene.disposables.Add(instance);
 						} else if (Application.isPlaying && name != "Hero") {
 							Debug.LogError("player has not been created for current cutscene. " + loadingCutscene.name);
 						}
-						Animation[] anims = go.GetComponents<Animation>();
+						Animation[] anims = instance.GetComponents<Animation>();
 						
 						if (anims != null) {
 							for (int i = 0, endi = anims.Length; i < endi; i++) {
@@ -375,7 +375,7 @@ namespace Cinematics {
 							}
 						}
 						
-						anims = go.GetComponentsInChildren<Animation>();
+						anims = instance.GetComponentsInChildren<Animation>();
 						
 						if (anims != null) {
 							for (int i = 0, endi = anims.Length; i < endi; i++) {
@@ -384,7 +384,7 @@ namespace Cinematics {
 						}
 					}
 					
-					return go;
+					return instance;
 				}
 			}
 		}
@@ -405,18 +405,18 @@ namespace Cinematics {
 			// parse becomes 0.
 			string[] split = args.Split(',');
 			if (split.Length == 4) {
-				float halfGridSizeX;
-				float.TryParse(split[0], out halfGridSizeX);
+				float amplitudeX;
+				float.TryParse(split[0], out amplitudeX);
 				
-				float halfGridSizeY;
-				float.TryParse(split[1], out halfGridSizeY);
+				float amplitudeY;
+				float.TryParse(split[1], out amplitudeY);
 				
-				float halfGridSizeZ;
-				float.TryParse(split[2], out halfGridSizeZ);
+				float amplitudeZ;
+				float.TryParse(split[2], out amplitudeZ);
 				
 				float shakeTime;
 				float.TryParse(split[3], out shakeTime);
-				DorteVan.GameCamera.ShakeCamera(halfGridSizeX, halfGridSizeY, halfGridSizeZ, shakeTime);
+				DorteVan.GameCamera.ShakeCamera(amplitudeX, amplitudeY, amplitudeZ, shakeTime);
 			}
 		}
 		
@@ -480,11 +480,11 @@ namespace Cinematics {
 		
 		public static GameObject PlayEffect(string fxName, Vector3 position, Quaternion rotation) {
 			if (Application.isPlaying) {
-				GameObject gameObject = Singleton<EffectManager>.GetInstance.PlayEffect(fxName, position, true);
-				if (gameObject != null) {
-					gameObject.transform.rotation = rotation;
+				GameObject effect = Singleton<EffectManager>.GetInstance.PlayEffect(fxName, position, true);
+				if (effect != null) {
+					effect.transform.rotation = rotation;
 				}
-				return gameObject;
+				return effect;
 			}
 			return null;
 		}
@@ -561,10 +561,10 @@ namespace Cinematics {
 			}
 			
 			if (placeCameraBehindHero) {
-				MouseOrbit mo = DorteVan.GameCamera.gameObject.GetComponent<MouseOrbit>();
-				if (mo != null) {
-					mo.InstantCameraReset ();
-					mo.InstantCameraPositionReset ();
+				MouseOrbit mouseOrbit = DorteVan.GameCamera.gameObject.GetComponent<MouseOrbit>();
+				if (mouseOrbit != null) {
+					mouseOrbit.InstantCameraReset ();
+					mouseOrbit.InstantCameraPositionReset ();
 				}
 			} else {
 				// When the camera is not placed behind the hero, the game camera takes the
@@ -586,19 +586,19 @@ namespace Cinematics {
 			// Both ankle joints on the source and both foot bones on the target must be found for
 			// their part of the offset to apply. If either pair is missing, that part falls back
 			// to the target's own position or to zero.
-			GameObject kk = src.GetChildGameObjectWithName("Angel_rt_ankleWeight_jnt", true);
-			GameObject uu = src.GetChildGameObjectWithName("Angel_lf_ankleWeight_jnt", true);
-			GameObject k2 = Seltalio.data.Hero.boneList.GetBone(dst, "RightFoot");
-			GameObject u2 = Seltalio.data.Hero.boneList.GetBone(dst, "LeftFoot");
+			GameObject rightAnkle = src.GetChildGameObjectWithName("Angel_rt_ankleWeight_jnt", true);
+			GameObject leftAnkle = src.GetChildGameObjectWithName("Angel_lf_ankleWeight_jnt", true);
+			GameObject rightFoot = Seltalio.data.Hero.boneList.GetBone(dst, "RightFoot");
+			GameObject leftFoot = Seltalio.data.Hero.boneList.GetBone(dst, "LeftFoot");
 			
 			Vector3 newPos = dst.transform.position;
 			Vector3 posOffset = Vector3.zero;
 			
-			if (kk != null && uu != null) {
-				newPos = kk.transform.position + (kk.transform.position - uu.transform.position) / 2f;
+			if (rightAnkle != null && leftAnkle != null) {
+				newPos = rightAnkle.transform.position + (rightAnkle.transform.position - leftAnkle.transform.position) / 2f;
 			} 
-			if (k2 != null && u2 != null) {
-				posOffset = k2.transform.position + (k2.transform.position - u2.transform.position) / 2f;
+			if (rightFoot != null && leftFoot != null) {
+				posOffset = rightFoot.transform.position + (rightFoot.transform.position - leftFoot.transform.position) / 2f;
 				posOffset -= dst.transform.position;
 			}
 			dst.transform.position = newPos - posOffset;
@@ -617,12 +617,12 @@ namespace Cinematics {
 			}
 		}
 		
-		public static void SetHeroSwordInHand(bool b) {
-			GameObject go = FindGameReference(null, null, 0, "Hero");
-			if (go != null) {
-				HeroGearCinematicController temp = go.GetComponent<HeroGearCinematicController>();
-				if (temp != null) {
-					temp.SetSwordPositionHand(b);
+		public static void SetHeroSwordInHand(bool inHand) {
+			GameObject hero = FindGameReference(null, null, 0, "Hero");
+			if (hero != null) {
+				HeroGearCinematicController gearController = hero.GetComponent<HeroGearCinematicController>();
+				if (gearController != null) {
+					gearController.SetSwordPositionHand(inHand);
 				}
 			}
 		}
