@@ -83,16 +83,13 @@ namespace Cinematics
         /// </summary>
         protected float PointOnCurve(float p0, float p1, float p2, float p3, float t)
         {
-            float retVal = 0f;
             float t2 = t * t;
             float t3 = t2 * t;
 
-            retVal = 0.5f * ((2 * p1) +
+            return 0.5f * ((2 * p1) +
                             (-p0 + p2) * t +
                             (2 * p0 - 5 * p1 + 4 * p2 - p3) * t2 +
                             (-p0 + 3 * p1 - 3 * p2 + p3) * t3);
-
-            return retVal;
         }
     }
 
