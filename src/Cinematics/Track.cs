@@ -893,11 +893,9 @@ namespace Cinematics
                                     float tween3 = cutscene.currentTime - frame.frameNumber;
                                     tween3 /= (nextFrame.frameNumber - frame.frameNumber);
 
-                                    Vector3 q = _splineForwards.Evaluate(frameNumber);
-                                    Vector3 pro = q;
-                                    Vector3 z = pro.normalized;
-                                    Vector3 y = _splineUps.Evaluate(frameNumber).normalized;
-                                    GetTargetObject().transform.rotation = Quaternion.LookRotation(z, y);
+                                    Vector3 forward = _splineForwards.Evaluate(frameNumber).normalized;
+                                    Vector3 up = _splineUps.Evaluate(frameNumber).normalized;
+                                    GetTargetObject().transform.rotation = Quaternion.LookRotation(forward, up);
 
                                     AnchorTransform(GetTargetObject(), cutscene.sceneData.anchor);
                                 }
