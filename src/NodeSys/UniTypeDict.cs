@@ -237,11 +237,11 @@ public class UniTypeDict {
     private void FeedMemoryStream(string key) {
         // The stored type tag is not checked, so asking for a key with the wrong Get method throws
         // an InvalidCastException on the cast.
-        byte[] byteWrapper = FromByteWrapper(values[keys.IndexOf(key)]);
+        byte[] storedBytes = FromByteWrapper(values[keys.IndexOf(key)]);
         // Each read closes the old stream and wraps a fresh one around a copy of the stored bytes,
         // so every read starts at position 0.
         stream.Close();
-        stream = new MemoryStream(byteWrapper);
+        stream = new MemoryStream(storedBytes);
     }
 
     private byte[] ToBytes(bool value) {
