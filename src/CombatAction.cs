@@ -952,7 +952,6 @@ public class CombatAction : BaseAction
 		
 		bool wasRegularParry = false;
 		bool wasFoundInList = false;
-		bool wasToLatOrToEarly = false;
 		
 		ComboManager.GetInstance().SwipePerformed(newSwipe);
 		
@@ -999,12 +998,6 @@ public class CombatAction : BaseAction
 							{
 								_SwipeDirWhenParry = _CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry();
 							}
-							
-							wasToLatOrToEarly = false;
-						}
-						else
-						{
-							wasToLatOrToEarly = true;
 						}
 					}
 					
@@ -1056,7 +1049,6 @@ public class CombatAction : BaseAction
 				}
 	
 				_CurrentParryTextBeenHandled = true;
-				wasToLatOrToEarly = false;
 			}
 		}
 
@@ -1065,8 +1057,6 @@ public class CombatAction : BaseAction
 		// attack.
 		if (allowedToDoAnewAttack || wasRegularParry || wasFoundInList)
 		{
-			float tempDamage = 0;
-				
 			if (wasRegularParry || wasFoundInList)
 			{
 				_Hero.DoParryAgainstSide(_CurOpponent.GetCurrentAttack().GetSwipeToPerfectParry());
@@ -1123,7 +1113,7 @@ public class CombatAction : BaseAction
 	public void DoNormalParryAfterTime(float aTime)
 	{
 		// The damage value of 1 is marked as a freebie damage effect that is not used for now.
-		ActionStateParms parms = new ActionStateParms(HeroController.EVENT_DAMAGE_VALUE, (Int32)1);			// 1 is freebie damage effect that we just don't want to use for now
+		ActionStateParms parms = new ActionStateParms(HeroController.EVENT_DAMAGE_VALUE, 1);			// 1 is freebie damage effect that we just don't want to use for now
 		parms.SetParm(HeroController.EVENT_WAS_PARRY, true);
 		
 		
@@ -1534,46 +1524,37 @@ public class CombatAction : BaseAction
 			CombatSequenceLoader combatSequenceLoader = GetInstance()._Hero.GetCombatSequenceLoader();
 			if (combatSequenceLoader != null)
 			{
-				string animName = string.Empty;
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.Down)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackDown);
-					animName = "attackDown";
 				}
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.DownLeft)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackLeftDown);
-					animName = "attackLeftDown";
 				}
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.DownRight)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackRightDown);
-					animName = "attackRightDown";
 				}
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.Left)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackLeft);
-					animName = "attackLeft";
 				}
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.Right)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackRight);
-					animName = "attackRight";
 				}
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.Up)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackUp);
-					animName = "attackUp";
 				}
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.UpLeft)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackLeftUp);
-					animName = "attackLeftUp";
 				}
 				if (_Hero.NextHit.direction == CombatManager.DirectionEnum.UpRight)
 				{
 					selectedNodeForTest = combatSequenceLoader.GetNodeForBaseAction(BaseAction.ActionType.AngelAttackRightUp);
-					animName = "attackRightUp";
 				}
 			
 			
