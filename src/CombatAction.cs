@@ -1265,7 +1265,7 @@ public class CombatAction : BaseAction
 	public void PlayParryEffect()
 	{
 		// Spawn parry effects
-		Vector3 pos = Seltalio.data.Hero.ingameModel.transform.position;
+		Vector3 parryEffectPosition = Seltalio.data.Hero.ingameModel.transform.position;
 		GameObject parryPosObj = OftenUsedObjectsCache.GetInstance.RecursiveFindChildNotCache(Enemy, "ParryPosition");
 
 	
@@ -1293,14 +1293,14 @@ public class CombatAction : BaseAction
 		// Later checks win. SWIPE_NONE (0) and down use the up offset.
 		if(_SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_LEFT)
 		{
-			pos = Hero.transform.position 
+			parryEffectPosition = Hero.transform.position 
 				  + Hero.transform.forward * LeftParry.z
 				  + Hero.transform.right * LeftParry.x
 				  + Vector3.up * LeftParry.y;
 		}
 		if(_SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_RIGHT)
 		{
-			pos = Hero.transform.position 
+			parryEffectPosition = Hero.transform.position 
 				  + Hero.transform.forward * RightParry.z
 				  + Hero.transform.right * RightParry.x
 				  + Vector3.up * RightParry.y ;
@@ -1308,21 +1308,21 @@ public class CombatAction : BaseAction
 		//Default
 		if(_SwipeDirWhenParry == 0 || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_DOWN)
 		{
-			pos = Hero.transform.position 
+			parryEffectPosition = Hero.transform.position 
 				  + Hero.transform.forward * UpParry.z
 				  + Hero.transform.right * UpParry.x
 				  + Vector3.up * UpParry.y;
 		}
 		if(_SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_LEFT_DOWN || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_LEFT_UP)
 		{
-			pos = Hero.transform.position 
+			parryEffectPosition = Hero.transform.position 
 				  + Hero.transform.forward * UpLeftParry.z
 				  + Hero.transform.right * UpLeftParry.x
 				  + Vector3.up * UpLeftParry.y;
 		}
 		if(_SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_RIGHT_DOWN || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_RIGHT_UP)
 		{
-			pos = Hero.transform.position 
+			parryEffectPosition = Hero.transform.position 
 				  + Hero.transform.forward * UpRightParry.z
 				  + Hero.transform.right * UpRightParry.x
 				  + Vector3.up * UpRightParry.y;
@@ -1330,14 +1330,14 @@ public class CombatAction : BaseAction
 
 		if(_WasPerfectParry)
 		{
-			EffectManager.GetInstance.PlayEffect(EffectEnum.ParryPerfect, pos, 0.0f);
+			EffectManager.GetInstance.PlayEffect(EffectEnum.ParryPerfect, parryEffectPosition, 0.0f);
 		}
 		else if(Mathf.Abs(Seltalio.data.Hero.level - CombatManager.currentEnemy.level) > 1) //levels are different
 		{
-			EffectManager.GetInstance.PlayEffect(EffectEnum.ParryDamage, pos, 0.0f);
+			EffectManager.GetInstance.PlayEffect(EffectEnum.ParryDamage, parryEffectPosition, 0.0f);
 		}else
 		{
-			EffectManager.GetInstance.PlayEffect(EffectEnum.Parry, pos, 0.0f);	
+			EffectManager.GetInstance.PlayEffect(EffectEnum.Parry, parryEffectPosition, 0.0f);	
 		}
 		
 		
@@ -1359,20 +1359,20 @@ public class CombatAction : BaseAction
 		}	
 		
 		
-		Vector3 pos2 = Enemy.transform.position;
+		Vector3 sliceEffectPosition = Enemy.transform.position;
 		if (_SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_LEFT || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_LEFT_DOWN || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_LEFT_UP)
 		{
-			pos2 += new Vector3(0, 1.7f, 0) + Enemy.transform.forward * 1.5f + Enemy.transform.right * 0.3f;
+			sliceEffectPosition += new Vector3(0, 1.7f, 0) + Enemy.transform.forward * 1.5f + Enemy.transform.right * 0.3f;
 		}
 		if (_SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_RIGHT || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_RIGHT_DOWN || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_RIGHT_UP)
 		{
-			pos2 += new Vector3(0, 1.7f, 0) + Enemy.transform.forward * 1.5f - Enemy.transform.right * 0.7f;
+			sliceEffectPosition += new Vector3(0, 1.7f, 0) + Enemy.transform.forward * 1.5f - Enemy.transform.right * 0.7f;
 		}
 		if (_SwipeDirWhenParry == 0 || _SwipeDirWhenParry == GlobalSwipeDirHelper.SwipeDir.SWIPE_DOWN)
 		{
-			pos2 += new Vector3(0, 1.7f, 0) + Enemy.transform.forward * 1.5f - Enemy.transform.right * 0.0f;
+			sliceEffectPosition += new Vector3(0, 1.7f, 0) + Enemy.transform.forward * 1.5f - Enemy.transform.right * 0.0f;
 		}
-		EffectManager.GetInstance.PlayEffect(EffectEnum.SliceParry, pos2, angle);
+		EffectManager.GetInstance.PlayEffect(EffectEnum.SliceParry, sliceEffectPosition, angle);
 	
 		// Repel Hero
 		Vector3 screenSpaceOffset = new Vector3(0, 0, 0);
