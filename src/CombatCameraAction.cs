@@ -128,14 +128,11 @@ public class CombatCameraAction : BaseAction
 		_LookAtPosition = LookAtTarget.transform.position + new Vector3(0, LookAtTarget.transform.localScale.y / 4 * 3, 0);
 
 
-		GameObject objsword = null;
-		objsword = Singleton<DorteVan.Utility.OftenUsedObjectsCache>.GetInstance.RecursiveFindChildNotCache(LookAtTarget, "SwordFollow");
-		if (objsword != null)
+		GameObject swordObject = null;
+		swordObject = Singleton<DorteVan.Utility.OftenUsedObjectsCache>.GetInstance.RecursiveFindChildNotCache(LookAtTarget, "SwordFollow");
+		if (swordObject != null)
 		{
-			_SwordObject = objsword;
-		    Vector3 SwordPos = objsword.transform.position + test;  
-		    Vector3 Result = (SwordPos - _LookAtPosition).normalized * 0.9f;
-		    Vector3 NewLookAtTarget = _LookAtPosition + Result;
+			_SwordObject = swordObject;
 		}
 		
 		_LastFrameLookAt = new Vector3(0, 0, 0);
@@ -184,7 +181,6 @@ public class CombatCameraAction : BaseAction
 
 		CameraOffset = originalCameraOffset;
 
-		CombatAction aa = GetComponent<CombatAction>();
 		OriginalDistance = Distance;
 		// When combat has ended or the orbit camera is resetting, the camera stops. The FOV is
 		// capped back to 60.
@@ -451,14 +447,14 @@ public class CombatCameraAction : BaseAction
 		GameObject player = Target;
 
 		Quaternion playerRotation = Seltalio.data.Hero.ingameModel.transform.rotation;
-		GameObject eny = ((CombatController)GetComponent(typeof(CombatController))).Enemy;
-		if (eny == null)
+		GameObject enemy = ((CombatController)GetComponent(typeof(CombatController))).Enemy;
+		if (enemy == null)
 		{
 			return;
 		}
-		Vector3 lookatv = eny.transform.position - player.transform.position;
+		Vector3 toEnemy = enemy.transform.position - player.transform.position;
 
-		playerRotation = Quaternion.LookRotation(lookatv.normalized);
+		playerRotation = Quaternion.LookRotation(toEnemy.normalized);
 		// The pitch is forced to _DefaultY while the yaw faces from the hero toward the enemy.
 		playerRotation.eulerAngles = new Vector3(_DefaultY, playerRotation.eulerAngles.y, playerRotation.eulerAngles.z);
 
@@ -482,10 +478,6 @@ public class CombatCameraAction : BaseAction
         Vector3 position = UnityEngine.Camera.main.transform.rotation * new Vector3(0.0f, 0.0f, -_CurrentDistance) + Target.transform.position + new Vector3(0, 1, 0) * CameraOffset.y + UnityEngine.Camera.main.transform.right * CameraOffset.x;
         UnityEngine.Camera.main.transform.rotation = rotation;
 
-
-        int layerMask = 1 << 8;
-
-		Ray ray = new Ray(Target.transform.position, (position - Target.transform.position).normalized);
 
         _CurrentDistance = OriginalDistance;
 
