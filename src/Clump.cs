@@ -130,7 +130,7 @@ public class Clump
 	
 	private SubdestructibleController CreateSubdestructible(GameObject prefab, Transform pivot, string subdName)
 	{
-		GameObject subd = GameObject.Instantiate(prefab) as GameObject;
+		GameObject subd = GameObject.Instantiate(prefab);
         subd.transform.parent = pivot;
         subd.transform.Reset();
         subd.name = subdName;

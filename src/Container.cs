@@ -43,7 +43,7 @@ public class Container
 
 	public Container(GameObject prefab)
 	{
-		model = (GameObject) UnityEngine.Object.Instantiate(prefab);
+		model = UnityEngine.Object.Instantiate(prefab);
 		modelTransform = model.transform;
 	}
 
