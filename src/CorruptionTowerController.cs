@@ -30,11 +30,11 @@ public class CorruptionTowerController : MonoBehaviour, ICorrupted
         set
         {
             _clumpSpawns = value;
-            foreach(ClumpSpawn cs in clumpSpawns) {
-                ClumpController c = Instantiate(clumpPrefab, cs.position, cs.rotation) as ClumpController;
-                c.transform.parent = transform;
-                c.clump.Populate(cs.population);
-                _clumps.Add(c.clump);
+            foreach(ClumpSpawn spawn in clumpSpawns) {
+                ClumpController clumpController = Instantiate(clumpPrefab, spawn.position, spawn.rotation);
+                clumpController.transform.parent = transform;
+                clumpController.clump.Populate(spawn.population);
+                _clumps.Add(clumpController.clump);
                 _remainingClumps++;
             }
         }
