@@ -81,7 +81,7 @@ public class CombatDof : ScriptableObject
 
 	static DofSettings FindEnemyDofSettings(Seltalio.data.Enemy enemy)
 	{
-		var list = _instance.settingsList;
+		var settings = _instance.settingsList;
 		var type = DofEnemyType.None;
 		// Every Nemesis variant shares one entry; other enemies map straight from their type
 		// value, so the two enums must keep matching numbers.
@@ -105,11 +105,11 @@ public class CombatDof : ScriptableObject
 
 		// The first entry whose type matches wins, so a duplicate type later in the list is never
 		// used. Returns null when nothing matches.
-		for (int i = 0; i < list.Count; i++)
+		for (int i = 0; i < settings.Count; i++)
 		{
-			if (type == list[i].type)
+			if (type == settings[i].type)
 			{
-				return list[i];
+				return settings[i];
 			}
 		}
 		return null;
