@@ -326,11 +326,11 @@ public class AggroRange : MonoBehaviour
 			// Within 1.5 units of height the state follows distance in both directions.
 			if (Mathf.Abs(base.transform.position.y - Hero.ingameModel.transform.position.y) < MAX_Y_DIFFERENCE)
 			{
-				float sqrMagnitude = Vector3.SqrMagnitude(Hero.ingameModel.transform.position - base.transform.position);
-				ProximityState aProximityState = this.GetPlayerProximityState(sqrMagnitude);
-				if (this._state != aProximityState)
+				float sqrDistance = Vector3.SqrMagnitude(Hero.ingameModel.transform.position - base.transform.position);
+				ProximityState proximityState = this.GetPlayerProximityState(sqrDistance);
+				if (this._state != proximityState)
 				{
-					this._state = aProximityState;
+					this._state = proximityState;
 					this.SetState();
 				}
 			}
@@ -343,15 +343,15 @@ public class AggroRange : MonoBehaviour
 			{
 				// With a larger height gap the enemy can only leave proximity, never enter or move
 				// to a nearer state.
-				float sqrMagnitude2 = Vector3.SqrMagnitude(Hero.ingameModel.transform.position - base.transform.position);
-				ProximityState aProximityState = this.GetPlayerProximityState(sqrMagnitude2);
-				if (this._state != aProximityState)
+				float sqrDistance = Vector3.SqrMagnitude(Hero.ingameModel.transform.position - base.transform.position);
+				ProximityState proximityState = this.GetPlayerProximityState(sqrDistance);
+				if (this._state != proximityState)
 				{
 					//if we leave proximity
-					if (aProximityState == ProximityState.OutOfRange)
+					if (proximityState == ProximityState.OutOfRange)
 					{
 						//positivt y skall bara processas om den inte redan är i proximity range.
-						this._state = aProximityState;
+						this._state = proximityState;
 						this.SetState();
 					}
 				}
@@ -359,11 +359,11 @@ public class AggroRange : MonoBehaviour
 		}
 		else
 		{
-			float sqrMagnitude2 = Vector3.SqrMagnitude(Hero.ingameModel.transform.position - base.transform.position);
-			ProximityState aProximityState = this.GetPlayerProximityState(sqrMagnitude2);
-			if (this._state != aProximityState)
+			float sqrDistance = Vector3.SqrMagnitude(Hero.ingameModel.transform.position - base.transform.position);
+			ProximityState proximityState = this.GetPlayerProximityState(sqrDistance);
+			if (this._state != proximityState)
 			{
-				this._state = aProximityState;
+				this._state = proximityState;
 				this.SetState();
 			}
 		}
