@@ -234,9 +234,9 @@ public class ArenaController : MonoBehaviour
             tempSpawnedDemonAnimation["combat_idle_v005"].wrapMode = WrapMode.Loop;
             tempSpawnedDemonAnimation["taunt_v030"].wrapMode = WrapMode.Loop;
 
-            EnemyVariation var = tempSpawnedDemon.GetComponent<EnemyVariation>();
-            if (var != null)
-                var.SetNoArmor();
+            EnemyVariation variation = tempSpawnedDemon.GetComponent<EnemyVariation>();
+            if (variation != null)
+                variation.SetNoArmor();
         }
     }
 
@@ -250,10 +250,10 @@ public class ArenaController : MonoBehaviour
     /// Adds this object as a listener so cutscene messages can call SpawnJumperDemon and similar
     /// methods on it.
     /// </summary>
-    public void LinkUp(Cinematics.CutsceneObject obj)
+    public void LinkUp(Cinematics.CutsceneObject cutsceneObject)
     {
-        if (obj.GetPlayer().cutscene != null)
-            obj.GetPlayer().cutscene.messageListeners.Add(gameObject);
+        if (cutsceneObject.GetPlayer().cutscene != null)
+            cutsceneObject.GetPlayer().cutscene.messageListeners.Add(gameObject);
     }
 
     private void UpdateSpawns()
