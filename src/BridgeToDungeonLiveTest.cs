@@ -41,7 +41,7 @@ public class BridgeToDungeonLiveTest : MonoBehaviour {
     public List<Texture2D> dungeonRuinLightMaps = new List<Texture2D>();
 
 	void Start () {
-		Dungeon d = null;
+		Dungeon dungeon = null;
 
 		GameController.Initialize();
 
@@ -56,19 +56,19 @@ public class BridgeToDungeonLiveTest : MonoBehaviour {
 
 
 		if (selecteDungeonStructure != null) {
-            d = new Dungeon(selecteDungeonStructure.dungeonName, string.Empty, tribe, dungeonSize, dungeonTheme, null);
+            dungeon = new Dungeon(selecteDungeonStructure.dungeonName, string.Empty, tribe, dungeonSize, dungeonTheme, null);
 			// The shared structure takes the chosen size, so the same object passed to LoadLevel
 			// after the scene load matches this dungeon.
 			selecteDungeonStructure.dungeonSize = dungeonSize;
         }
 
 
-        if (d != null) {
-            d.isCorrupted = setCorrupted;
+        if (dungeon != null) {
+            dungeon.isCorrupted = setCorrupted;
         }
 		
 		// Dungeon manually set after hack above
-		GameController.world.currentZone.currentDungeon = d;
+		GameController.world.currentZone.currentDungeon = dungeon;
 		GameController.world.currentZone.EnterDungeon(null);
 
 		// Spell out loading to control load order
