@@ -99,18 +99,18 @@ public class CCDebugScreen : UIDebugScreen
 	{
 		// Works as a toggle: an existing "Stress Tester" object is destroyed instead of a second
 		// one being made.
-		GameObject go = GameObject.Find("Stress Tester");
-		if (go != null)
+		GameObject stressTesterObject = GameObject.Find("Stress Tester");
+		if (stressTesterObject != null)
 		{
-			Destroy(go);
+			Destroy(stressTesterObject);
 			return;
 		}
 
-		go = new GameObject("Stress Tester");
-		var st = go.AddComponent<StressTester>();
+		stressTesterObject = new GameObject("Stress Tester");
+		var stressTester = stressTesterObject.AddComponent<StressTester>();
 		// Survives scene loads, so pressing this again is how the tester goes away.
-		DontDestroyOnLoad(go);
-		st.showUI = true;
+		DontDestroyOnLoad(stressTesterObject);
+		stressTester.showUI = true;
 	}
 
 	private void Refresh()
