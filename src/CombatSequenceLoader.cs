@@ -64,25 +64,25 @@ public class CombatSequenceLoader
 		{
 			if (readnodes[i].nodeName == "Sequence")
 			{
-				var tmpSeq = (AnimSequence)readnodes[i];
-				if (tmpSeq.SequenceType == AnimSequence.SequenceTypeEnmu.ANIMATION_SEQUENCE)
+				var sequence = (AnimSequence)readnodes[i];
+				if (sequence.SequenceType == AnimSequence.SequenceTypeEnmu.ANIMATION_SEQUENCE)
 				{
-					AnimSeq.Add(tmpSeq);
+					AnimSeq.Add(sequence);
 				}
 			}
 
 			if (readnodes[i].nodeName == "Behaviour")
 			{
-				var tempvar = (AnimNode)readnodes[i];
+				var node = (AnimNode)readnodes[i];
 
-				if (tempvar.Transitions == null)
+				if (node.Transitions == null)
 				{
 					// Missing transition lists are replaced with empty ones so later code can loop
 					// over them without null checks.
-					tempvar.Transitions = new List<Transition>();
+					node.Transitions = new List<Transition>();
 				}
 
-				AnimNodes.Add(tempvar);
+				AnimNodes.Add(node);
 			}
 		}
 
@@ -111,13 +111,13 @@ public class CombatSequenceLoader
 		var curve = new AnimationCurve();
 		for (var i = 0; i < nemStartCurveKeys.Length; i++)
 		{
-			var kfm = new Keyframe();
-			kfm.value = nemStartCurveKeys[i].value;
-			kfm.time = nemStartCurveKeys[i].time;
-			kfm.inTangent = nemStartCurveKeys[i].inTangent;
-			kfm.outTangent = nemStartCurveKeys[i].outTangent;
-			kfm.tangentMode = nemStartCurveKeys[i].tangentMode;
-			curve.AddKey(kfm);
+			var key = new Keyframe();
+			key.value = nemStartCurveKeys[i].value;
+			key.time = nemStartCurveKeys[i].time;
+			key.inTangent = nemStartCurveKeys[i].inTangent;
+			key.outTangent = nemStartCurveKeys[i].outTangent;
+			key.tangentMode = nemStartCurveKeys[i].tangentMode;
+			curve.AddKey(key);
 		}
 		Tutorial_NemesisSpeedCurve = curve;
 	}
@@ -149,7 +149,7 @@ public class CombatSequenceLoader
 			isLoaded = true;
 		}
 
-		List<AnimSequence> tmpList = new List<AnimSequence>();
+		List<AnimSequence> sequences = new List<AnimSequence>();
 		for (int i = 0; i < AnimSeq.Count; i++)
 		{
 			// A sequence is added once per entry in its LevelList. More entries make it more
@@ -160,14 +160,14 @@ public class CombatSequenceLoader
 				// are included.
 				if (demonLevel >= AnimSeq[i].UnlockAtLevel)
 				{
-					tmpList.Add(AnimSeq[i]);
+					sequences.Add(AnimSeq[i]);
 				}
 			}
 		}
 
-		tmpList.Shuffle();
+		sequences.Shuffle();
 
-		return tmpList;
+		return sequences;
 	}
 
 	public int GetHowManySeqUntilStun()
@@ -249,22 +249,22 @@ public class CombatSequenceLoader
 
 	public AnimNode GetNodeForBaseAction(BaseAction.ActionType aType)
 	{
-		List<AnimNode> aux = new List<AnimNode>();
+		List<AnimNode> matchingNodes = new List<AnimNode>();
 		for (int i = 0; i < AnimNodes.Count; i++)
 		{
 			if (AnimNodes[i].AnimationType == aType)
 			{
-				aux.Add(AnimNodes[i]);
+				matchingNodes.Add(AnimNodes[i]);
 			}
 		}
 
-		if (aux.Count == 0)
+		if (matchingNodes.Count == 0)
 		{
 			return null;
 		}
 
 		// When several nodes share a type, one is picked at random on each call.
-		return aux[Random.Range(0, aux.Count)];
+		return matchingNodes[Random.Range(0, matchingNodes.Count)];
 	}
 
 	public AnimNode GetNodeForAnimationClipName(string aClipName)
