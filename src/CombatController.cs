@@ -134,18 +134,18 @@ public class CombatController : SingletonMono<CombatController>
             return;
         }
         Vector3 closestPoint = GetClosestCombatPoint(Enemy.transform.position);
-        Vector3 camdirelarge = (DorteVan.GameCamera.gameObject.transform.position - Hero.transform.position);
+        Vector3 heroToCamera = (DorteVan.GameCamera.gameObject.transform.position - Hero.transform.position);
 
         // Both fighters are first leveled to the point's height so the direction between them is
         // horizontal.
         Hero.transform.position = new Vector3(Hero.transform.position.x, closestPoint.y, Hero.transform.position.z);
         Enemy.transform.position = new Vector3(Enemy.transform.position.x, closestPoint.y, Enemy.transform.position.z);
-        Vector3 dir1 = (Hero.transform.position - Enemy.transform.position);
+        Vector3 enemyToHero = (Hero.transform.position - Enemy.transform.position);
         // The enemy is placed half the distance back from the point, so the pair is centred on it.
         // For example, with 4.2 each stands 2.1 away.
-        Enemy.transform.position = closestPoint - dir1.normalized * combatDistance / 2;
-        Hero.transform.position = Enemy.transform.position + dir1.normalized * combatDistance;
-        DorteVan.GameCamera.gameObject.transform.position = Hero.transform.position + camdirelarge.normalized * combatDistance;
+        Enemy.transform.position = closestPoint - enemyToHero.normalized * combatDistance / 2;
+        Hero.transform.position = Enemy.transform.position + enemyToHero.normalized * combatDistance;
+        DorteVan.GameCamera.gameObject.transform.position = Hero.transform.position + heroToCamera.normalized * combatDistance;
         Enemy.transform.LookAt(Hero.transform.position);
         Hero.transform.LookAt(Enemy.transform.position);
     }
@@ -156,18 +156,18 @@ public class CombatController : SingletonMono<CombatController>
     Vector3 GetClosestCombatPoint(Vector3 aPosition)
     {
         Transform combatPoints = GameObject.Find("CombatPoints").transform;
-        float dist = Vector3.Distance(combatPoints.GetChild(0).transform.position, aPosition);
-        int iref = 0;
+        float closestDistance = Vector3.Distance(combatPoints.GetChild(0).transform.position, aPosition);
+        int closestIndex = 0;
         for (int i = 0; i < combatPoints.childCount; i++)
         {
-            float d = Vector3.Distance(combatPoints.GetChild(i).transform.position, aPosition);
-            if (d < dist)
+            float distance = Vector3.Distance(combatPoints.GetChild(i).transform.position, aPosition);
+            if (distance < closestDistance)
             {
-                dist = d;
-                iref = i;
+                closestDistance = distance;
+                closestIndex = i;
             }
         }
-        return combatPoints.GetChild(iref).transform.position;
+        return combatPoints.GetChild(closestIndex).transform.position;
     }
     
     private void ChangeState(CombatState aNewState)
