@@ -392,10 +392,10 @@ public class ChestController : MonoBehaviour, ICorrupted, IVisualCue
         }
         if (OldMat.HasProperty("_MainTex2"))
         {
-            Texture newMask2 = OldMat.GetTexture("_MainTex2");
-            if (newMask2 != null)
+            Texture newMainTex2 = OldMat.GetTexture("_MainTex2");
+            if (newMainTex2 != null)
             {
-                NewMat.SetTexture("_MainTex2", newMask2);
+                NewMat.SetTexture("_MainTex2", newMainTex2);
             }
         }
         DisMesh.sharedMaterial = NewMat;
