@@ -231,10 +231,10 @@ public class ChestTrigger : MonoBehaviour
 
                 bool backUpRay = false;
                 // The ray length is areaRadius plus 5.
-                bool result = (Physics.Raycast(ray, out hit, areaRadius + 5.0f, layerMask));
+                bool rayHit = (Physics.Raycast(ray, out hit, areaRadius + 5.0f, layerMask));
 
 
-                if (result || backUpRay)
+                if (rayHit || backUpRay)
                 {
                     bool accepted = false;
 
@@ -272,16 +272,16 @@ public class ChestTrigger : MonoBehaviour
 
 
                             Vector3 ChestVector = this.transform.position;
-                            Vector3 ChestVector2 =
+                            Vector3 flatChestPosition =
                                 new Vector3(ChestVector.x, 0, this.transform.position.z);
                             float playerX = PlayerObject.transform.position.x, playerZ = PlayerObject.transform.position.z;
-                            PlayerObject.transform.forward = -(ChestVector2 - new Vector3(playerX, 0, playerZ)).normalized;
+                            PlayerObject.transform.forward = -(flatChestPosition - new Vector3(playerX, 0, playerZ)).normalized;
                             Vector3 HeroForward = PlayerObject.transform.forward;
                             ChestVector.y = HeroForward.y;
-                            Vector3 v3temp = (this.transform.position - PlayerObject.transform.position).normalized;
-                            v3temp.y = 0;
-                            PlayerObject.transform.forward = v3temp;
-                            PlayerObject.GetComponent<LiMov2>().SetForward(v3temp);
+                            Vector3 toChest = (this.transform.position - PlayerObject.transform.position).normalized;
+                            toChest.y = 0;
+                            PlayerObject.transform.forward = toChest;
+                            PlayerObject.GetComponent<LiMov2>().SetForward(toChest);
                             PlayerObject.GetComponent<LiMov2>().ResetTargetForward();
 
                         }
