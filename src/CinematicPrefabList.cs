@@ -67,29 +67,29 @@ public class CinematicPrefabList : ScriptableObject
 						// The asset is deactivated while instancing so the copy starts inactive,
 						// then reactivated; async results are not cached.
 						AsyncAsset.Load(loader, package.list[i].path, 
-							(innerLoader, value) => {GameObject go = value as GameObject; go.SetActive(false); asyncLoad(innerLoader, Object.Instantiate(value)); go.SetActive(true);  Cinematics.GameWrapper.RemoveAsyncLoading(loader as Cinematics.CutsceneObject); },
+							(innerLoader, value) => {GameObject prefab = value as GameObject; prefab.SetActive(false); asyncLoad(innerLoader, Object.Instantiate(value)); prefab.SetActive(true);  Cinematics.GameWrapper.RemoveAsyncLoading(loader as Cinematics.CutsceneObject); },
 							(innerLoader) => { asyncLoad(innerLoader, GameObject.CreatePrimitive(PrimitiveType.Capsule)); Cinematics.GameWrapper.RemoveAsyncLoading(loader as Cinematics.CutsceneObject);});
 					}
 					else
 					{
-						GameObject go = Object.Instantiate(Resources.Load(package.list[i].path)) as GameObject;
-						if(go != null)
+						GameObject instance = Object.Instantiate(Resources.Load(package.list[i].path)) as GameObject;
+						if(instance != null)
 						{
-							go.name = name;
-	                        go.tag = "CinematicObject";
-	                        go.SetUpdateOffscreen(true);
-	                        go.SetLayerRecursively(LayerMask.NameToLayer("Default"), LayerMask.NameToLayer("Ignore Raycast"), LayerMask.NameToLayer("ShadowKastor"));
+							instance.name = name;
+	                        instance.tag = "CinematicObject";
+	                        instance.SetUpdateOffscreen(true);
+	                        instance.SetLayerRecursively(LayerMask.NameToLayer("Default"), LayerMask.NameToLayer("Ignore Raycast"), LayerMask.NameToLayer("ShadowKastor"));
 
-	                        go.SetActive(true);
+	                        instance.SetActive(true);
 
-	                        Animation animation = go.GetComponent<Animation>();
+	                        Animation animation = instance.GetComponent<Animation>();
 							if(animation != null)
 							{
 								animation.cullingType = AnimationCullingType.AlwaysAnimate;
 							}
 
-	                        package._sceneObjects.Add(name, go);
-	                        return go;
+	                        package._sceneObjects.Add(name, instance);
+	                        return instance;
 						}
 					}
 				}
