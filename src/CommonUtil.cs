@@ -36,9 +36,9 @@ public class CommonUtil
 		    // child order wins, so duplicate names resolve to the earliest branch.
 		    for (int i = 0; i < original.transform.childCount; i++)
             {
-                GameObject temp = GetChildGameObjectWithName(original.transform.GetChild(i).gameObject, lokingFor, caseSencitive);
-                if (temp != null)
-			        return temp;
+                GameObject match = GetChildGameObjectWithName(original.transform.GetChild(i).gameObject, lokingFor, caseSencitive);
+                if (match != null)
+			        return match;
 		    }
 	    }
 
