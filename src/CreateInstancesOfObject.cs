@@ -12,9 +12,9 @@ public class CreateInstancesOfObject : MonoBehaviour
 	{
 		if (Tag.Length > 0)
 		{
-			GameObject[] list = GameObject.FindGameObjectsWithTag(Tag);
+			GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag(Tag);
 			
-			foreach (GameObject item in list)
+			foreach (GameObject item in taggedObjects)
 			{
 				// A spot gets a copy only if no coordinate is exactly zero; copies take its
 				// position and rotation.
