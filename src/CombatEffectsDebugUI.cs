@@ -37,7 +37,7 @@ public class CombatEffectsDebugUI : MonoBehaviour
 
     public CombatAction _CombatAction;
 
-    private Enemy level1;
+    private Enemy testEnemy;
 
     private bool showAngelGUI = false;
     private bool showAngelCutFramesGUI = false;
@@ -87,11 +87,11 @@ public class CombatEffectsDebugUI : MonoBehaviour
         OftenUsedObjectsCache.GetInstance.IsUpperWorld = true;
 
         // Only these scenes get an automatic test enemy. OnGUI checks the same three names before
-        // it respawns one, so level1 is only read in these scenes.
+        // it respawns one, so testEnemy is only read in these scenes.
         if (SceneManager.GetActiveScene().name == "DungeonLiveTestNewAngel" || SceneManager.GetActiveScene().name == "CombatEffectsTestScene" 
             || SceneManager.GetActiveScene().name == "CombatTestScene")
         {
-            level1 = EnemySpawnManager.SpawnEnemyAtPos(new Vector3(10f, 1.15f, 30f), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, 1, EnemyData.Difficulty.Normal);
+            testEnemy = EnemySpawnManager.SpawnEnemyAtPos(new Vector3(10f, 1.15f, 30f), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, 1, EnemyData.Difficulty.Normal);
         }
 
 
@@ -269,9 +269,9 @@ public class CombatEffectsDebugUI : MonoBehaviour
             // Respawns only when the last enemy's object is gone and the hero is more than 10
             // units from (10, 1, 30). This keeps a new enemy from appearing while the hero is
             // still standing at the old fight. The new enemy appears at a different, fixed point.
-            if (level1.enemyGo == null && Vector3.Distance(Hero.ingameModel.transform.position, new Vector3(10f, 1f, 30f)) > 10f)
+            if (testEnemy.enemyGo == null && Vector3.Distance(Hero.ingameModel.transform.position, new Vector3(10f, 1f, 30f)) > 10f)
             {
-                level1 = EnemySpawnManager.SpawnEnemyAtPos(new Vector3(-25.323807f, 1f, -19.39295f), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, 1, EnemyData.Difficulty.Normal);
+                testEnemy = EnemySpawnManager.SpawnEnemyAtPos(new Vector3(-25.323807f, 1f, -19.39295f), EnemyData.EnemyType.Blocker, EnemyData.Tribe.Fury, 1, EnemyData.Difficulty.Normal);
             }
         }
 
