@@ -129,8 +129,7 @@ dst.Apply();
 }
 public string GetScenePath()
 {
-string pathstring = string.Empty;
-return pathstring;
+return string.Empty;
 }
 private string ProbeName()
 {
