@@ -62,31 +62,31 @@ if(mergeCubemapMaterial == null)
 {
 return;
 }
-Matrix4x4[] mrs = new Matrix4x4[6];
-mrs[0] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,90,0), Vector3.one);
-mrs[1] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,-90,0), Vector3.one);
-mrs[2] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(90,0,0), Vector3.one);
-mrs[3] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(-90,0,0), Vector3.one);
-mrs[4] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,0,0), Vector3.one);
-mrs[5] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,180,0), Vector3.one);
+Matrix4x4[] faceRotations = new Matrix4x4[6];
+faceRotations[0] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,90,0), Vector3.one);
+faceRotations[1] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,-90,0), Vector3.one);
+faceRotations[2] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(90,0,0), Vector3.one);
+faceRotations[3] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(-90,0,0), Vector3.one);
+faceRotations[4] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,0,0), Vector3.one);
+faceRotations[5] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0,180,0), Vector3.one);
 // The temporary textures match the target's face size.
 int size = cubemap1.width;
 RenderTexture rt = RenderTexture.GetTemporary(size, size, 0);
-Texture2D t = new Texture2D(size, size);
+Texture2D faceTexture = new Texture2D(size, size);
 Cubemap tempC = new Cubemap(size,cubemap1.format,false);
 int iterations = (int)(gaussianBlur);
 for(int iterationIdx = 0; iterationIdx < iterations; ++iterationIdx)
 {
 for(int axis = 0; axis < 6; ++axis)
 {
-mergeCubemapMaterial.SetMatrix("rotationMatrix", mrs[axis]);
+mergeCubemapMaterial.SetMatrix("rotationMatrix", faceRotations[axis]);
 mergeCubemapMaterial.SetTexture("_Cubemap", cubemap1);
 Graphics.Blit(null, rt, mergeCubemapMaterial, 0);
 RenderTexture.active = rt;
-t.ReadPixels(new Rect(0,0,size,size),0,0);
-t.Apply(false);
+faceTexture.ReadPixels(new Rect(0,0,size,size),0,0);
+faceTexture.Apply(false);
 // Faces go into tempC first, so every face of a pass samples the same unblurred source.
-tempC.SetPixels(t.GetPixels(0), (CubemapFace) axis );
+tempC.SetPixels(faceTexture.GetPixels(0), (CubemapFace) axis );
 }
 tempC.Apply(false);
 for(int axis = 0; axis < 6; ++axis)
@@ -96,7 +96,7 @@ cubemap1.SetPixels(tempC.GetPixels((CubemapFace) axis, 0), (CubemapFace) axis, 0
 cubemap1.Apply(false);
 }
 tempC.Destroy();
-t.Destroy();
+faceTexture.Destroy();
 RenderTexture.ReleaseTemporary(rt);
 }
 private void MergeCubemap(Cubemap c0, Cubemap c1, ref Cubemap dst)
