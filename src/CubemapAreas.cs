@@ -99,23 +99,23 @@ return Seltalio.data.Hero.ingameModel.transform.position;
 }
 private int GetClosestProbe(Vector3 position)
 {
-int ret = 0;
-float length = float.PositiveInfinity;
+int closestIndex = 0;
+float bestScore = float.PositiveInfinity;
 for(int i = 0; i < _probes.Length; ++i)
 {
 // The score is distance plus radius, and the lowest wins. At distance 5, radius 2 scores 7 and
 // radius 10 scores 15. On a tie the earlier probe wins.
-float diff = (position - _probes[i].transform.position).magnitude + _probes[i].radius;
-if(diff < 0)
+float score = (position - _probes[i].transform.position).magnitude + _probes[i].radius;
+if(score < 0)
 {
-diff = -diff;
+score = -score;
 }
-if(diff < length)
+if(score < bestScore)
 {
-length = diff;
-ret = i;
+bestScore = score;
+closestIndex = i;
 }
 }
-return ret;
+return closestIndex;
 }
 }
