@@ -119,14 +119,14 @@ public class BlockBasher : MonoBehaviour {
       for(int y = 0; y < GRID_SIZE; y++) {
         for(int x = 0; x < GRID_SIZE; x++) {
           // make a position
-          Vector3 p = transform.position;
-          p[0] += x * 20;
+          Vector3 cellPosition = transform.position;
+          cellPosition[0] += x * 20;
           // The y index does not move the position, so each (x, z) column, 20 units apart, gets
           // five block chains.
-          p[1] = 0;
-          p[2] += z * 20;
+          cellPosition[1] = 0;
+          cellPosition[2] += z * 20;
 
-          GenerateBlocks(p, grid[x, y, z], materials[materialIndex]);
+          GenerateBlocks(cellPosition, grid[x, y, z], materials[materialIndex]);
           materialIndex++;
         }
       }
