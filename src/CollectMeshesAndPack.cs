@@ -155,7 +155,7 @@ public class CollectMeshesAndPack : MonoBehaviour
         List<int> triangles = new List<int>();
 
         int triangleCountSource = 0;
-        Matrix4x4 m;
+        Matrix4x4 sourceToTarget;
 
         // Play areas must be initialized before NormalIsVisible is asked.
         PlayableAreaDefine[] playAreas = FindObjectsOfType<PlayableAreaDefine>();
@@ -168,7 +168,7 @@ public class CollectMeshesAndPack : MonoBehaviour
         {
             // This maps source-local vertices into target-local space. The visibility test below
             // uses world space instead.
-            m = target.worldToLocalMatrix * packingEnvelope.meshSourceDatas[i].localToWorld;
+            sourceToTarget = target.worldToLocalMatrix * packingEnvelope.meshSourceDatas[i].localToWorld;
 
             Mesh cMesh = packingEnvelope.meshSourceDatas[i].mesh;
             List<int> cTriangles = new List<int>();
@@ -236,7 +236,7 @@ public class CollectMeshesAndPack : MonoBehaviour
                 {
                     for (int k = 0; k < 3; k++)
                     {
-                        Vector3 np = m.MultiplyPoint3x4(cVertices[orignalTriangles[j + k]]);
+                        Vector3 targetVertex = sourceToTarget.MultiplyPoint3x4(cVertices[orignalTriangles[j + k]]);
 
                         // Reuses an existing vertex only at distance 0, since newDist has to be 0
                         // or less. Only exact duplicates are welded.
@@ -244,7 +244,7 @@ public class CollectMeshesAndPack : MonoBehaviour
                         float dist = 10000;
                         for (int ii = 0; ii < vertices.Count; ii++)
                         {
-                            float newDist = Vector3.Distance(np, vertices[ii]);
+                            float newDist = Vector3.Distance(targetVertex, vertices[ii]);
                             if (newDist <= 0 && newDist < dist)
                             {
                                 dist = newDist;
@@ -258,7 +258,7 @@ public class CollectMeshesAndPack : MonoBehaviour
                         }
                         else
                         {
-                            vertices.Add(np);
+                            vertices.Add(targetVertex);
                             triangles.Add(vertices.Count - 1);
                         }
                     }
