@@ -58,23 +58,23 @@ public class ClumpController : MonoBehaviour
     {
         if (_cameraFocus)
         {
-            MouseOrbit mo = MouseOrbit.GetInstance();
-            mo.DefaultY = FOCUS_Y_ANGLE;
+            MouseOrbit mouseOrbit = MouseOrbit.GetInstance();
+            mouseOrbit.DefaultY = FOCUS_Y_ANGLE;
             // Moves the camera pitch at most 25 degrees per second toward the focus angle, keeping
             // its yaw.
-            mo.SetTargetRotation(Mathf.MoveTowardsAngle(mo.GetY(), FOCUS_Y_ANGLE, DEGREES_PER_SECOND * Time.deltaTime), mo._TargetX);
+            mouseOrbit.SetTargetRotation(Mathf.MoveTowardsAngle(mouseOrbit.GetY(), FOCUS_Y_ANGLE, DEGREES_PER_SECOND * Time.deltaTime), mouseOrbit._TargetX);
         }
     }
 
     IEnumerator AnimateCameraDown()
     {
-        var mo = MouseOrbit.GetInstance();
-        float start = mo.GetY();
+        var mouseOrbit = MouseOrbit.GetInstance();
+        float start = mouseOrbit.GetY();
         float end = NORMAL_Y_ANGLE;
         // Two-second eased return; the last frame may stop just short of the normal angle.
         for (float t = 0; t < CAMERA_ANIMATION_DURAITON; t += Time.deltaTime)
         {
-            mo.SetTargetRotation(Mathf.SmoothStep(start, end, t / CAMERA_ANIMATION_DURAITON), mo._TargetX);
+            mouseOrbit.SetTargetRotation(Mathf.SmoothStep(start, end, t / CAMERA_ANIMATION_DURAITON), mouseOrbit._TargetX);
             yield return null;
         }
     }
