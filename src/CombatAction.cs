@@ -1158,21 +1158,21 @@ public class CombatAction : BaseAction
 		//Has set this through inspector log
 		if (CombatIdleOveride)
 		{
-			BlockerOpponent tempOpponent =  (BlockerOpponent)GetInstance()._CurOpponent;
-			NodeSys.AnimNode node = tempOpponent.CombatSequenceNodePack.GetNodeForBaseAction(BaseAction.ActionType.IdleAgressiveAnim);
-			if (tempOpponent.lzAnim.IsPlaying(node.AttackClip.itemName) == false)
+			BlockerOpponent blockerOpponent =  (BlockerOpponent)GetInstance()._CurOpponent;
+			NodeSys.AnimNode node = blockerOpponent.CombatSequenceNodePack.GetNodeForBaseAction(BaseAction.ActionType.IdleAgressiveAnim);
+			if (blockerOpponent.lzAnim.IsPlaying(node.AttackClip.itemName) == false)
 			{
-				tempOpponent.lzAnim.CrossFade(node.AttackClip.itemName);
+				blockerOpponent.lzAnim.CrossFade(node.AttackClip.itemName);
 			}
 			return;
 		}
 		//Last of a three battle
 		if (GameInterface.ActiveRift != null && EnemyControllerScript.enemy.uniqueID == EnemyData.UniqueEnemyIdentifier.NemesisCorruptedState3)
 		{
-			BlockerOpponent tempOpponent =  (BlockerOpponent)GetInstance()._CurOpponent;
-			if (tempOpponent.lzAnim.IsPlaying("combatidle_airborne_v037") == false)
+			BlockerOpponent blockerOpponent =  (BlockerOpponent)GetInstance()._CurOpponent;
+			if (blockerOpponent.lzAnim.IsPlaying("combatidle_airborne_v037") == false)
 			{
-				tempOpponent.lzAnim.CrossFade("combatidle_airborne_v037");
+				blockerOpponent.lzAnim.CrossFade("combatidle_airborne_v037");
 			}
 			return;
 		}
