@@ -147,18 +147,18 @@ namespace Cinematics
 		{
 			// This only destroys the objects. The lists still hold the destroyed entries, and
 			// later passes skip them through Unity's null check.
-			List<GameObject> tempSounds = GetAudioPlayer()._audioPlayers;
-			if (tempSounds != null && tempSounds.Count > 0)
+			List<GameObject> audioPlayers = GetAudioPlayer()._audioPlayers;
+			if (audioPlayers != null && audioPlayers.Count > 0)
 			{
-				for (int i = 0; i < tempSounds.Count; ++i)
+				for (int i = 0; i < audioPlayers.Count; ++i)
 				{
 					if (Application.isPlaying)
 					{
-						Destroy(tempSounds[i]);
+						Destroy(audioPlayers[i]);
 					}
 					else
 					{
-						DestroyImmediate(tempSounds[i]);
+						DestroyImmediate(audioPlayers[i]);
 					}
 				}
 			}
@@ -395,8 +395,8 @@ namespace Cinematics
 				{
 					continue;
 				}
-				AudioSource tempSource = _audioSources[i];
-				if (tempSource.gameObject == sound)
+				AudioSource candidate = _audioSources[i];
+				if (candidate.gameObject == sound)
 				{
 					AudioPlayerFader fader = new AudioPlayerFader();
 					fader.audio = GetAudioPlayer()._audioSources[i];
@@ -413,12 +413,12 @@ namespace Cinematics
 			bool foundPopup = false;
 			if (UIController.instance != null)
 			{
-				CelebrationPopup[] temppopups = UIController.instance.transform.GetComponentsInChildren<CelebrationPopup>(true);
-				if (temppopups != null)
+				CelebrationPopup[] popups = UIController.instance.transform.GetComponentsInChildren<CelebrationPopup>(true);
+				if (popups != null)
 				{
-					for (int index = 0; index < temppopups.Length; index++)
+					for (int index = 0; index < popups.Length; index++)
 					{
-						if (temppopups[index] != null && temppopups[index].gameObject.activeSelf)
+						if (popups[index] != null && popups[index].gameObject.activeSelf)
 						{
 							foundPopup = true;
 							break;
