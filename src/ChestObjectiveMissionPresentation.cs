@@ -42,9 +42,9 @@ public class ChestObjectiveMissionPresentation : MissionQuestObjectivePresentati
 			//check for a relic key reward
 			if (this.questObjective.rewards.Exists(reward => reward.GetType() == typeof(Seltalio.data.RelicKeyReward)))
 			{
-				string template1 = GetProgressTemplate(template);
+				string progressTemplate = GetProgressTemplate(template);
 				// Fixed 0 of 1, whatever the real count.
-				return string.Format(template1, 0, 1);
+				return string.Format(progressTemplate, 0, 1);
 			}
 		}
 		return base.GetProgressText(template);
