@@ -18,20 +18,20 @@ public class AnimationTimer
 
   public AnimationTimer(string aAnimationName, List<LzAnimationEvent> someEvents, GameObject aGameObject)
   {
-    List<LzAnimationEvent> tempEvents = new List<LzAnimationEvent>(someEvents);
+    List<LzAnimationEvent> pendingEvents = new List<LzAnimationEvent>(someEvents);
     AnimationName = aAnimationName;
     // Clip length in frames at a fixed 24 fps, e.g. a 1.5 s clip gives 36 frames.
     float animationFrames = aGameObject.GetComponent<Animation>()[AnimationName].length / FRAME_TIME;
     // Pushes from the highest frame down, so the earliest event ends up on top. Events at or past
     // the clip's last frame are dropped.
-    while (tempEvents.Count > 0)
+    while (pendingEvents.Count > 0)
     {
-      int biggestIndex = GetBiggestIndex(tempEvents);
-      if (tempEvents[biggestIndex].Frame < animationFrames)
+      int biggestIndex = GetBiggestIndex(pendingEvents);
+      if (pendingEvents[biggestIndex].Frame < animationFrames)
       {
-        Events.Push(tempEvents[biggestIndex]);
+        Events.Push(pendingEvents[biggestIndex]);
       }
-      tempEvents.RemoveAt(biggestIndex);
+      pendingEvents.RemoveAt(biggestIndex);
     }
 
     // Runs after the stack is built from the copy, so the removed event still fires in this timer.
@@ -145,15 +145,15 @@ public class AnimationTimer
   {
     if (Events != null && Events.Count > 0)
     {
-      LzAnimationEvent tempEvent = Events.Peek();
-      if (tempEvent.Frame <= aCurrentFram)
+      LzAnimationEvent nextEvent = Events.Peek();
+      if (nextEvent.Frame <= aCurrentFram)
       {
-        for (int i = 0; i < tempEvent.ComandAndValue.Count; i+=2)
+        for (int i = 0; i < nextEvent.ComandAndValue.Count; i+=2)
         {
-          string currentCommand = tempEvent.ComandAndValue[i];
+          string currentCommand = nextEvent.ComandAndValue[i];
           if (currentCommand == "Function")
           {
-            string currentValue = tempEvent.ComandAndValue[i+1];
+            string currentValue = nextEvent.ComandAndValue[i+1];
             // A name already in the recent list is not called again, but its event is still
             // popped.
             if (!someRecentCalls.Contains(currentValue))
@@ -179,17 +179,17 @@ public class AnimationTimer
           }
           else if (currentCommand == "FunctionWithArguments")
           {
-            string currentValue = tempEvent.ComandAndValue[i + 1];
-            if (!_AnimEventDispatcher.HandleFunctionCall(currentValue, tempEvent.otherValues))
+            string currentValue = nextEvent.ComandAndValue[i + 1];
+            if (!_AnimEventDispatcher.HandleFunctionCall(currentValue, nextEvent.otherValues))
             {
-              _AnimEventDispatcher.SendMessage(currentValue, tempEvent.otherValues);
+              _AnimEventDispatcher.SendMessage(currentValue, nextEvent.otherValues);
             }
             Events.Pop();
             return;
           }
           else if (currentCommand == "Sound")
           {
-            string currentValue = tempEvent.ComandAndValue[i+1];
+            string currentValue = nextEvent.ComandAndValue[i+1];
             GameObject soundSource = null;
             // The "|3d" suffix ties the sound to this object; it is stripped before lookup.
             if (currentValue.Contains("|3d"))
@@ -201,11 +201,11 @@ public class AnimationTimer
             Events.Pop();
             return;
           }
-          else if (tempEvent.ComandAndValue[0] == "Particle")
+          else if (nextEvent.ComandAndValue[0] == "Particle")
           {
-            string childName = (string)tempEvent.otherValues[0];
+            string childName = (string)nextEvent.otherValues[0];
             Transform effectParent = Seltalio.Common.Utility.TransformUtility.FindChild(_GameObject.transform, childName);
-            Singleton<EffectManager>.GetInstance.PlayPooledEffect(tempEvent.ComandAndValue[1], effectParent);
+            Singleton<EffectManager>.GetInstance.PlayPooledEffect(nextEvent.ComandAndValue[1], effectParent);
             Events.Pop();
             return;
           }
@@ -233,9 +233,9 @@ public class AnimationTimer
     {
       while (Events.Count > 0 )
       {
-        LzAnimationEvent tempEvent = Events.Peek();
+        LzAnimationEvent nextEvent = Events.Peek();
         // Gives three frames of slack: only events more than three frames behind are discarded.
-        if (tempEvent.Frame + 3 < CurrentAnimationFrame)
+        if (nextEvent.Frame + 3 < CurrentAnimationFrame)
         {
           Events.Pop();
         }
