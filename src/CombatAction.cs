@@ -1492,15 +1492,15 @@ public class CombatAction : BaseAction
 			
 						if (SelectPlayerTarget().GetCurrentAttack() != null)
 						{	
-							CombatAttack tempAttack = SelectPlayerTarget().GetCurrentAttack();
+							CombatAttack currentAttack = SelectPlayerTarget().GetCurrentAttack();
 							
-							for (int k = 0; k < tempAttack.AnimNode.KeyFrameEvents.Count; k++)
+							for (int k = 0; k < currentAttack.AnimNode.KeyFrameEvents.Count; k++)
 							{
-								for (int j = 0; j < tempAttack.AnimNode.KeyFrameEvents[k].ComandAndValue.Count; j++)
+								for (int j = 0; j < currentAttack.AnimNode.KeyFrameEvents[k].ComandAndValue.Count; j++)
 								{
-									if (tempAttack.AnimNode.KeyFrameEvents[k].ComandAndValue[j] == "OnHit")
+									if (currentAttack.AnimNode.KeyFrameEvents[k].ComandAndValue[j] == "OnHit")
 									{
-										FrameWhereOnHitEventFiredInHeroResult = tempAttack.AnimNode.KeyFrameEvents[k].Frame;
+										FrameWhereOnHitEventFiredInHeroResult = currentAttack.AnimNode.KeyFrameEvents[k].Frame;
 										if (_enemyLazyAnim != null && _enemyLazyAnim[_enemyLazyAnim.LastPlayedAnimation] != null)
 										{
 											// Converts the enemy's OnHit key frame to seconds at
