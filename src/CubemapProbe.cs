@@ -24,16 +24,16 @@ bool backgroundCubemap = background != null;
 if(backgroundCubemap)
 {
 float scale = 0.1f;
-float fogStartTemp = RenderSettingsGameProxy.fogStartDistance;
-float fogEndTemp = RenderSettingsGameProxy.fogEndDistance;
-RenderSettingsGameProxy.fogStartDistance = fogStartTemp * scale;
-RenderSettingsGameProxy.fogEndDistance = fogEndTemp * scale;
+float savedFogStart = RenderSettingsGameProxy.fogStartDistance;
+float savedFogEnd = RenderSettingsGameProxy.fogEndDistance;
+RenderSettingsGameProxy.fogStartDistance = savedFogStart * scale;
+RenderSettingsGameProxy.fogEndDistance = savedFogEnd * scale;
 cam.transform.position = background.transform.position;
 cam.clearFlags = CameraClearFlags.Skybox;
 cam.cullingMask = 1 << 18;
 cam.RenderToCubemap(cubemap0);
-RenderSettingsGameProxy.fogStartDistance = fogStartTemp;
-RenderSettingsGameProxy.fogEndDistance = fogEndTemp;
+RenderSettingsGameProxy.fogStartDistance = savedFogStart;
+RenderSettingsGameProxy.fogEndDistance = savedFogEnd;
 }
 // Foreground pass from the probe position: layers 0 and 14 to 17 over the solid background colour.
 cam.clearFlags = CameraClearFlags.SolidColor;
