@@ -112,19 +112,19 @@ public class CutsceneTesting : MonoBehaviour
             {
                 for (int i = 0; i < manager.GetSpawnPoints().Count; ++i)
                 {
-                    EnemySpawnPoint tempPoint = manager.GetSpawnPoints()[i];
+                    EnemySpawnPoint candidatePoint = manager.GetSpawnPoints()[i];
                     // Later matching points overwrite earlier ones, so the last free point is
                     // used.
-                    if (!tempPoint.isGateKeeper && !tempPoint.inUse &&  tempPoint.tribe == tribe)
+                    if (!candidatePoint.isGateKeeper && !candidatePoint.inUse &&  candidatePoint.tribe == tribe)
                     {
                         availible = true;
-                        point = tempPoint;
+                        point = candidatePoint;
                     }
                     else
                     {
-                        if (tempPoint.inUse && tempPoint.enemy.tribe == tribe && tempPoint.enemy.type == type)
+                        if (candidatePoint.inUse && candidatePoint.enemy.tribe == tribe && candidatePoint.enemy.type == type)
                         {
-                            return tempPoint;
+                            return candidatePoint;
                         }
                     }
                 }
