@@ -53,10 +53,10 @@ namespace NodeSys
 
 			// The handle is a 20 px square in the panel's bottom-right corner, in the panel's
 			// local coordinates.
-			Rect tmpRect = new Rect(sizeX - SCALE_BOX_SIZE, sizeY - SCALE_BOX_SIZE , SCALE_BOX_SIZE, SCALE_BOX_SIZE);
-			GUI.Box(tmpRect, string.Empty);
+			Rect scaleHandleRect = new Rect(sizeX - SCALE_BOX_SIZE, sizeY - SCALE_BOX_SIZE , SCALE_BOX_SIZE, SCALE_BOX_SIZE);
+			GUI.Box(scaleHandleRect, string.Empty);
 			
-			if(tmpRect.Contains(Event.current.mousePosition) && Event.current.type == EventType.MouseDown){
+			if(scaleHandleRect.Contains(Event.current.mousePosition) && Event.current.type == EventType.MouseDown){
 				_isDragging = true;
 			}
 
