@@ -18,58 +18,58 @@ public class CombatStatObjectiveMissionPresentation : MissionQuestObjectivePrese
 			case CombatStatQuestEventArgs.CombatStatQuestEventAction.Damage:
 				// Damage action types 0 and 3 share the plain damage text; 1 is critical and 2 is
 				// chaos damage, and any other value gets the placeholder.
-				if (combatStatQuestEventArguments.actionType == 0 || combatStatQuestEventArguments.actionType == 3)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.DAMAGE_NORMAL || combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.DAMAGE_ANY)
 				{
 					// Damage titles are filled with amount, while the block, wrath and kill titles
 					// below are filled with eventFireCount.
 					return Strings.QuestObjective.CombatObjective_DealDamage.Populate(combatStatQuestEventArguments.amount);
 				}
 
-				if (combatStatQuestEventArguments.actionType == 1)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.DAMAGE_CRITICAL)
 				{
 					return Strings.QuestObjective.CombatObjective_DealCriticalDamage.Populate(combatStatQuestEventArguments.amount);
 				}
 
-				if (combatStatQuestEventArguments.actionType == 2)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.DAMAGE_BONUS_CHAOSSHARD)
 				{
 					return Strings.QuestObjective.CombatObjective_DealChaosDamage.Populate(combatStatQuestEventArguments.amount);
 				}
 
 				return "[No string defined]";
 			case CombatStatQuestEventArgs.CombatStatQuestEventAction.Block:
-				if (combatStatQuestEventArguments.actionType == 0)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.BLOCK_TYPE1)
 				{
 					return Strings.QuestObjective.CombatObjective_Parry.Populate(combatStatQuestEventArguments.eventFireCount);
 				}
 
-				if (combatStatQuestEventArguments.actionType == 1)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.BLOCK_TYPE2)
 				{
 					return Strings.QuestObjective.CombatObjective_PerfectParry.Populate(combatStatQuestEventArguments.eventFireCount);
 				}
 
 				return "[No string defined]";
 			case CombatStatQuestEventArgs.CombatStatQuestEventAction.Wrath:
-				if (combatStatQuestEventArguments.actionType == 0)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.WRATH_STATE1)
 				{
 					return Strings.QuestObjective.CombatStatObjective_TriggerWrath.Populate(combatStatQuestEventArguments.eventFireCount);
 				}
 
-				if (combatStatQuestEventArguments.actionType == 1)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.WRATH_STATE2)
 				{
 					return Strings.QuestObjective.CombatStatObjective_WrathGood.Populate(combatStatQuestEventArguments.eventFireCount);
 				}
 
-				if (combatStatQuestEventArguments.actionType == 2)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.WRATH_STATE3)
 				{
 					return Strings.QuestObjective.CombatStatObjective_WrathGreat.Populate(combatStatQuestEventArguments.eventFireCount);
 				}
 
-				if (combatStatQuestEventArguments.actionType == 3)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.WRATH_STATE4)
 				{
 					return Strings.QuestObjective.CombatStatObjective_WrathGlorious.Populate(combatStatQuestEventArguments.eventFireCount);
 				}
 
-				if (combatStatQuestEventArguments.actionType == 4)
+				if (combatStatQuestEventArguments.actionType == CombatStatQuestEventArgs.WRATH_STATE5)
 				{
 					return Strings.QuestObjective.CombatStatObjective_WrathGodlike.Populate(combatStatQuestEventArguments.eventFireCount);
 				}
