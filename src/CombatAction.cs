@@ -260,7 +260,7 @@ public class CombatAction : BaseAction
 		GetInstance()._CurOpponent.PushEvent(new ActionState(CombatOpponent.STATE_DIE, true));
 		GetInstance()._CurOpponent.PushEvent(new ActionState(CombatOpponent.STATE_STUN_END, false));
 	
-		if (GetInstance().EnemyControllerScript.EnemyType != EnemyData.EnemyType.Any && GetInstance().EnemyControllerScript.EnemyType != 0)
+		if (GetInstance().EnemyControllerScript.EnemyType != EnemyData.EnemyType.Any && GetInstance().EnemyControllerScript.EnemyType != EnemyData.EnemyType.None)
 		{
 			EffectManager.GetInstance.StartBloodEffectOnEnemy(GetInstance()._Hero.GetLastAttackState(), null, null, "KillingEffect");
 		}	
