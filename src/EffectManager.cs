@@ -173,8 +173,6 @@ public class EffectManager : Singleton<EffectManager> {
 
             case EffectEnum.SliceEndWrath:
 
-                // This pool is fetched but not used in this case.
-                GameObjectPool.GetPool("Slash_Rage");                
                 SlashEffectScript.DoSlice(aRotation);
                 SlashEffectMeshScript.DoSlice(aRotation, true);
 
