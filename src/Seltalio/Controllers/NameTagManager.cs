@@ -158,7 +158,7 @@ namespace Seltalio.Controllers
             }
 
             // Instantiate the cached prefab.
-            go = (GameObject) UnityEngine.Object.Instantiate(_nameTagCache[kind]);
+            go = UnityEngine.Object.Instantiate(_nameTagCache[kind]);
             go.transform.parent = _anchor;
 #if UNITY_WP8
 

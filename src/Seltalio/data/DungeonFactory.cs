@@ -59,7 +59,7 @@ namespace Seltalio.data
 
 		private static GameObject CreateTile(DungeonTile tile, DungeonData.DungeonTheme theme)
 		{
-			return (GameObject)Object.Instantiate(Resources.Load<GameObject>(GetThemedPath(tile.tilePrefabPath, theme)), tile.tilePosition, Quaternion.Euler(tile.tileRotation));
+			return Object.Instantiate(Resources.Load<GameObject>(GetThemedPath(tile.tilePrefabPath, theme)), tile.tilePosition, Quaternion.Euler(tile.tileRotation));
 		}
 
 		/// <summary>

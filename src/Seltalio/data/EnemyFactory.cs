@@ -177,7 +177,7 @@ namespace Seltalio.data
 			Vector3 position = spawnPoint != null ? spawnPoint.spawnPosition : Vector3.zero;
 			Quaternion rotation = spawnPoint != null ? spawnPoint.spawnRotation : Quaternion.identity;
 
-			GameObject go = (GameObject)Object.Instantiate(Resources.Load<GameObject>(path), position, rotation);
+			GameObject go = Object.Instantiate(Resources.Load<GameObject>(path), position, rotation);
 			go.transform.parent = parent;
 			if (spawnPoint != null && spawnPoint.spawnScale != Vector3.zero)
 			{

@@ -19,7 +19,7 @@ namespace Seltalio.Common.Extensions
 		public static GameObject Duplicate(this GameObject gameObject)
 		{
 			Transform original = gameObject.transform;
-			GameObject copy = Object.Instantiate(gameObject) as GameObject;
+			GameObject copy = Object.Instantiate(gameObject);
 			Transform transform = copy.transform;
 			transform.parent = original.parent;
 			transform.localPosition = original.localPosition;
