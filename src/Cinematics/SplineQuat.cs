@@ -14,17 +14,17 @@ public class SplineQuat : SplineLib {
 		int toIndex = Mathf.Min (this.frameNumbers.Length-1, fromIndex + 1);
 			
 		// A negative index is shifted up one so both indices stay in range; when they coincide,
-		// num is 0 and the nearest point is returned unblended.
+		// frameSpan is 0 and the nearest point is returned unblended.
 		if (fromIndex < 0) {
 			fromIndex += 1;
 			toIndex += 1;
 		}
 			
-		float num = frameNumbers [toIndex] - frameNumbers [fromIndex];
+		float frameSpan = frameNumbers [toIndex] - frameNumbers [fromIndex];
 		float t = 0.0f;	
-		// Equal frame numbers give num 0, and this guard keeps t at 0 instead of dividing by zero.
-		if (num > 0) {
-			t = (frameNumber - frameNumbers [fromIndex]) / num;
+		// Equal frame numbers give frameSpan 0, and this guard keeps t at 0 instead of dividing by zero.
+		if (frameSpan > 0) {
+			t = (frameNumber - frameNumbers [fromIndex]) / frameSpan;
 		}
 		return Quaternion.Lerp(points[fromIndex], points[toIndex], t);
 	}
