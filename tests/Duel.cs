@@ -151,6 +151,6 @@ public static class Duel
 
 	public static UISlider Bar(string path)
 	{
-		return ((Component)UIController.instance.GetTopScreen()).transform.Find(path).GetComponent<UISlider>();
+		return UIController.instance.GetTopScreen().transform.Find(path).GetComponent<UISlider>();
 	}
 }

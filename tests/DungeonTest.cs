@@ -112,7 +112,7 @@ public class DungeonTest
 		Assert.Equal("Fury Lair", GameObject.Find("Banner/Name").GetComponent<UILabel>().text);
 		UICamera.SimulateClick(GameObject.Find("GlobeButton"));
 		EngineHost.Run(5);
-		Transform popup = ((Component)UIController.instance.GetTopmostPopup()).transform;
+		Transform popup = UIController.instance.GetTopmostPopup().transform;
 		Assert.Equal("Leave the Lair", popup.Find("Title").GetComponent<UILabel>().text);
 		Assert.Equal("You can come back later.", popup.Find("Info/LeaveMessage").GetComponent<UILabel>().text);
 		UICamera.SimulateClick(popup.Find("AcceptButton").gameObject);

@@ -20,7 +20,7 @@ public static class NGUITools
 			Debug.LogWarning("NGUITools.AddChild: no prefab given, adding an empty child");
 			return AddChild(parent);
 		}
-		GameObject go = Object.Instantiate(prefab) as GameObject;
+		GameObject go = Object.Instantiate(prefab);
 		Attach(go, parent);
 		return go;
 	}
