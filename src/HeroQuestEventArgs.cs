@@ -9,7 +9,7 @@ public class HeroQuestEventArgs : QuestEventArgs
 	public enum HeroQuestEventAction {LevelUp, ReachLevel, GainLevel}
 
 	/// <summary>
-	/// LevelUp is the only action, so amount is always compared exactly.
+	/// Only LevelUp compares amount, and exactly; ReachLevel and GainLevel match on the action alone.
 	/// </summary>
 	public HeroQuestEventAction heroQuestEventAction;
 	public int  amount;
