@@ -24,7 +24,7 @@ public class VolFogSettings : MonoBehaviour
         
         UpdateMap();
         
-        Shader.SetGlobalColor("_VolFogColor", color);
+        Shader.SetGlobalColor("_VolFog_Color", color);
         // The texture is filled by UpdateMap before it is bound, so shaders see this frame's map.
         Shader.SetGlobalTexture("_VolFog_Tex", _rt.Read);
         Shader.SetGlobalVector("_VolFog_Pos", transform.position);

@@ -250,6 +250,22 @@ public class RenderingTest
 	}
 
 	[Fact]
+	public void FogVolumeSettingsSetTheColourTheFogShadersRead()
+	{
+		Isolated.Run(typeof(RenderingTest), nameof(FogVolumeColour));
+	}
+
+	static void FogVolumeColour()
+	{
+		Game.Boot();
+		var settings = new GameObject("VolFog").AddComponent<VolFogSettings>();
+		settings.color = Color.red;
+		EngineHost.Run(1);
+		// The same global that VolumeFog writes for the fog shaders.
+		Assert.Equal((Vector4)Color.red, Shader.GetGlobalVector("_VolFog_Color"));
+	}
+
+	[Fact]
 	public void LowMemoryDeviceGetsSuperLowAndKeepsOnlyDetailedLodObjects()
 	{
 		Isolated.Run(typeof(RenderingTest), nameof(LowMemoryDevice));
