@@ -104,6 +104,7 @@ public class BlurPostFx : PostFx {
                 break;
                 
             case Quality.LOW:                
+                Graphics.Blit(dst, buffer);
                 break;
         }    
 	}

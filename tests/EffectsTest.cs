@@ -266,6 +266,38 @@ public class RenderingTest
 	}
 
 	[Fact]
+	public void LowQualityBlurKeepsTheFrameForTheNextFramesGhosting()
+	{
+		Isolated.Run(typeof(RenderingTest), nameof(LowQualityGhosting));
+	}
+
+	static void LowQualityGhosting()
+	{
+		Game.Boot();
+		var src = new RenderTexture(100, 75, 0);
+		var dst = new RenderTexture(100, 75, 0);
+		var cam = new GameObject("Shot").AddComponent<Camera>();
+		cam.targetTexture = dst;
+		cam.clearFlags = CameraClearFlags.SolidColor;
+		cam.backgroundColor = Color.green;
+		cam.Render();
+
+		var effect = new GameObject("Blur");
+		effect.SetActive(false);
+		var blur = effect.AddComponent<BlurPostFx>();
+		blur.material = new Material(Shader.Find("Hidden/Blur"));
+		effect.SetActive(true);
+		blur.quality = PostFx.Quality.LOW;
+		blur.OnRenderPostFx(src, dst);
+		// Switching it off hands its ghost buffer back to the pool: it holds this frame.
+		blur.enabled = false;
+		RenderTexture.active = RenderTexture.GetTemporary(100, 75);
+		var read = new Texture2D(1, 1);
+		read.ReadPixels(new Rect(0, 0, 1, 1), 0, 0);
+		Assert.Equal(Color.green, read.GetPixel(0, 0));
+	}
+
+	[Fact]
 	public void LowMemoryDeviceGetsSuperLowAndKeepsOnlyDetailedLodObjects()
 	{
 		Isolated.Run(typeof(RenderingTest), nameof(LowMemoryDevice));
