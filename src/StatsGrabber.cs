@@ -139,7 +139,7 @@ public class StatsGrabber : MonoBehaviour {
             List<StatsGrabberData.PosRotData> storedPath = _StatsGrabberData.GetPath(Seltalio.data.GameController.world.currentZone.zoneId);
 
             _currentPath.Clear();
-            for (int i = 0; i < storedPath.Count; i++)
+            for (int i = 0; storedPath != null && i < storedPath.Count; i++)
                 _currentPath.Add(storedPath[i]);
         }
         GUILayout.EndHorizontal();
