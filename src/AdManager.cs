@@ -164,11 +164,8 @@ public static class AdManager
             return;
         }
 
-        // A null callback leaves any callback stored by an earlier Show in place.
-        if (onFinishedWatching != null)
-        {
-            _adEventHandler.onFinishedWatching = onFinishedWatching;
-        }
+        // Replaces any callback left by an earlier Show whose ad never came up, also with null.
+        _adEventHandler.onFinishedWatching = onFinishedWatching;
         _adController.Show(adLocation.id);
     }
 

@@ -10,7 +10,7 @@ using Xunit;
 public class AdsTest
 {
 	const string MapFeature = "49806987-7efc-4a00-ad8a-02b9f809dd2d";
-	const string OnlineSettings = "{\"adSettings\": {\"interstitialAllowed\": true, \"interstitialInstallGraceHours\": 24, \"interstitialCooldownMinutes\": 10}}";
+	const string OnlineSettings = "{\"adSettings\": {\"interstitialAllowed\": true, \"interstitialInstallGraceHours\": 24, \"interstitialCooldownMinutes\": 10, \"minimumShowInterval\": 60}}";
 
 	[Fact]
 	public void VideosMuteTheGameAndRewardAndInterstitialsWaitForTheInstallGraceAndTheirCooldown()
@@ -57,6 +57,13 @@ public class AdsTest
 			Assert.Equal(new[] { false }, watcher.soundDuringVideos);
 			Assert.True(Settings.soundEnabled);
 
+			// A second video within the minimum interval does not show, and its callback is not kept
+			// for the next ad.
+			bool stale = false;
+			AdManager.Show(AdLocations.afterDeathVideo, () => stale = true);
+			EngineHost.Run(2);
+			Assert.Single(watcher.soundDuringVideos);
+
 			// Within a day of the install no interstitial shows.
 			Assert.False(AdManager.MayShowInterstitial());
 			Hero.playerProfile.dataStore.SetValue(DataKey.FirstStartGameDateTime, DateTime.UtcNow.AddDays(-2));
@@ -66,6 +73,7 @@ public class AdsTest
 			UICamera.SimulateClick(GameObject.Find("MapButton"));
 			EngineHost.Run(2);
 			Assert.Equal(1, watcher.interstitials);
+			Assert.False(stale);
 			Assert.Equal(0, Hero.playerProfile.minutesSinceLastInterstitial);
 			Assert.False(AdManager.MayShowInterstitial());
 			Assert.False(UIController.instance.FadeTextureActive());
