@@ -47,6 +47,31 @@ public class StatisticsStorage
         }
     }
 
+    /// <summary>
+    /// Admits only the types that GetJsonData writes: the storage data, its dictionaries and lists,
+    /// strings and primitives.
+    /// </summary>
+    private sealed class StorageTypeBinder : Newtonsoft.Json.Serialization.DefaultSerializationBinder
+    {
+        public override Type BindToType(string assemblyName, string typeName)
+        {
+            Type type = base.BindToType(assemblyName, typeName);
+            if (!IsAllowed(type))
+                throw new JsonSerializationException("Unexpected type in statistics data: " + typeName);
+            return type;
+        }
+
+        private static bool IsAllowed(Type type)
+        {
+            if (type.IsGenericType)
+            {
+                Type definition = type.GetGenericTypeDefinition();
+                return (definition == typeof(Dictionary<,>) || definition == typeof(List<>)) && type.GetGenericArguments().All(IsAllowed);
+            }
+            return type == typeof(StorageData) || type == typeof(object) || type == typeof(string) || type.IsPrimitive;
+        }
+    }
+
     private static StatisticsStorage _instance;
     private Dictionary<string, Dictionary<string,object>> _data = new Dictionary<string, Dictionary<string, object>>();
 
@@ -191,7 +216,7 @@ public class StatisticsStorage
         {
             JsonSerializerSettings settings = new JsonSerializerSettings();
             settings.TypeNameHandling = TypeNameHandling.All;
-
+            settings.SerializationBinder = new StorageTypeBinder();
 
             StorageData d = JsonConvert.DeserializeObject<StorageData>(jsonData, settings);
             _data = d.currentEventData;

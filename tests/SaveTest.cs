@@ -1,5 +1,6 @@
 using System.IO;
 using Seltalio.data;
+using Statistics = Seltalio.data.StatisticsDataPoints.Statistics;
 using UnityEngine;
 using Xunit;
 
@@ -32,8 +33,11 @@ public class SaveTest
 		Hero.playerProfile.currentTutorialId = TutorialManager.TutorialId.Running;
 		int level = Hero.level;
 		int xp = Hero.xp;
+		Statistics.Battle.stat_countPlayerHits = 3;
+		StatisticsStorage.instance.StoreEvent("Battle", StatisticsStorage.instance.GetPropertiesForEvent("Battle"));
 
 		Hero.UpdateProfile();
+		Statistics.Battle.stat_countPlayerHits = 0;
 		Hero.LoadProfile(PlayerProfile.LOCAL_SAVE_NAME, false, false);
 
 		Assert.True(File.Exists(Path.Combine(Application.persistentDataPath, "saved_game")));
@@ -46,6 +50,8 @@ public class SaveTest
 		Assert.Equal(1, Hero.sword.level);
 		Assert.Equal(TutorialManager.TutorialId.Running, Hero.playerProfile.currentTutorialId);
 		Assert.Equal(GameController.world.currentZone.zoneId, Hero.playerProfile.dataStore.GetValue<Zone.ZoneId>(DataKey.HeroZone));
+		Assert.Equal(3, Statistics.Battle.stat_countPlayerHits);
+		Assert.Equal(3, StatisticsStorage.instance.aggregateData["Battle"][0]["stat_countPlayerHits"]);
 	}
 
 	static void AutosaveAfterTutorial()
