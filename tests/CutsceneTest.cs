@@ -41,6 +41,9 @@ public class CutsceneTest
 		Assert.Equal(4f + 10f * time, GameCamera.gameObject.transform.position.y, 2);
 		Assert.Equal(50f - 10f / 3f * time, GameCamera.camera.fieldOfView, 2);
 		Assert.NotNull(AudioPlayer.FindById("TowerMusic"));
+		// A second request for the playing music that does not ask to play over it starts no copy.
+		Assert.Null(AudioPlayer.Play(cutscene, "TowerMusic", "MUSIC_OUTERSANCTUM_0", false, 0.8f, 0f, 1f, false, 1, 1, true));
+		Assert.Single(AudioPlayer.GetAudioPlayerParent().GetComponentsInChildren<AudioSource>(true), source => source.name == "TowerMusic");
 		Assert.Equal(typeof(NpcDialogScreen), UIController.instance.GetTopScreenType());
 
 		// The dope sheet's dialog events type the guide's lines, one section each.

@@ -75,7 +75,8 @@ namespace Cinematics
 		
 		/// <summary>
 		/// Static entry point. It returns null when the sound name is empty, when the sound is
-		/// unknown to the SoundManager, or while sounds are held back for a popup.
+		/// unknown to the SoundManager, while sounds are held back for a popup, or when the sound
+		/// already plays and playIfPlaying is false.
 		/// </summary>
 		public static GameObject Play(Cutscene cutscene, string id, string soundName, bool playIfPlaying = true, float volume = 1f, float stereo = 0f, float pitch = 1f,
                                      bool fadeOtherSounds = false, float musicFadeVal = 1, float soundFadeVal = 1, bool loopSound = false, float fadeInDuration = -1)
@@ -320,7 +321,14 @@ namespace Cinematics
 			
 			// The object's name is how FindById and the static FadeOutSound find the clip later.
 			// Unnamed sounds are called "__" plus the sound name.
-			GameObject soundContainer = new GameObject((string.IsNullOrEmpty(id) == false) ? id : ("__" + soundData.soundName));
+			string containerName = (string.IsNullOrEmpty(id) == false) ? id : ("__" + soundData.soundName);
+			// Without playIfPlaying, a sound whose object still plays is not started a second time.
+			GameObject playing = FindById(containerName);
+			if (!playIfPlaying && playing != null && playing.GetComponent<AudioSource>().isPlaying)
+			{
+				return null;
+			}
+			GameObject soundContainer = new GameObject(containerName);
 			soundContainer.hideFlags = HideFlags.HideInHierarchy;
 			soundContainer.transform.parent = GetAudioPlayerParent().transform;
 			
