@@ -523,8 +523,7 @@ namespace Cinematics
 
 		public static void ExecFrame_Effects(Track track, KeyFrame k0)
 		{
-			// With time and step fixed at 0, this fires only for frames within 0.1 of zero.
-			if (!CanFireEvent(track, k0, 0.0f, 0.0f))
+			if (!CanFireEvent(track, k0, track.cutscene.currentTime, track.cutscene.timeStep))
 			{
 				return;
 			}
