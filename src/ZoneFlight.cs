@@ -364,9 +364,7 @@ public class ZoneFlight : MonoBehaviour
             return;
         }
 
-        // Only override-zone calls mark the first scene as loaded here, and startup calls rely on
-        // BeginZoneFlight to do it.
-        hasLoadedFirstScene     = (overrideZone != string.Empty);
+        hasLoadedFirstScene     = true;
 
         // Kickoff if not playing
         Zone.ZoneId   id        = GameController.world.currentZone.zoneId;
