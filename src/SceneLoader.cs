@@ -89,7 +89,8 @@ public class SceneLoader : MonoBehaviour
 			return;
 		}
 
-		// A request made while a load is in progress is dropped, not queued.
+		// ClearStack has set the state to IDLE, so a request made while a load is in progress
+		// replaces it.
 		if (instance._state == State.IDLE)
 		{
 			if (instance._emptySceneData == null)
