@@ -65,9 +65,10 @@ public class CombatController : SingletonMono<CombatController>
 
         UIInterface.FadeFromColor(Color.white, 2.0f, false);
 
-        // The state must be set to Combat before the fighters are moved. This method still sets
-        // the status even if the check below fails, because that check happens afterwards.
-        DelayCombatStart();
+        // The state must be set to Combat before the fighters are moved. Without hero, enemy or
+        // camera nothing is set and the start stops here.
+        if (!DelayCombatStart())
+            return;
 		MovePlayerAndEnemyToCombatZone();
 
 		RenderingSettings settings = gameObject.GetComponent<RenderingSettings>();
@@ -82,9 +83,14 @@ public class CombatController : SingletonMono<CombatController>
 
 
     private float combatDistance = 4.2f;
-    private void DelayCombatStart()
+    private bool DelayCombatStart()
     {
         CombatCamera = DorteVan.GameCamera.camera;
+        if (!Hero || !Enemy || !CombatCamera)
+        {
+            Log.Error("CombatController: Need Hero, Enemy and CombatCamera to run!");
+            return false;
+        }
         GetComponent<CombatAction>().Enemy = Enemy;
         
         CharacterController playerController = (CharacterController)Hero.GetComponent(typeof(CharacterController));
@@ -96,13 +102,8 @@ public class CombatController : SingletonMono<CombatController>
 		PlayerStatus.GetInstance().CurrentSpeed = 0;
 		PlayerStatus.GetInstance().Status = StatusEnum.Combat;
         
-        if (!Hero || !Enemy || !CombatCamera)
-        {
-            Log.Error("CombatController: Need Hero, Enemy and CombatCamera to run!");
-            return;
-        }
-
         ChangeState(CombatState.Combat);
+        return true;
     }
 
     private void MovePlayerAndEnemyToCombatZone()

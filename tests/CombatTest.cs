@@ -55,6 +55,12 @@ public class CombatTest
 		Isolated.Run(typeof(CombatTest), nameof(CloseAScreenAfterAFight));
 	}
 
+	[Fact]
+	public void ACombatStartWithNoEnemyLeavesTheHeroFreeToFightTheNextDemon()
+	{
+		Isolated.Run(typeof(CombatTest), nameof(StartWithNoEnemy));
+	}
+
 	static void WinByAttacking()
 	{
 		Duel.EnterWorld();
@@ -262,6 +268,20 @@ public class CombatTest
 		{
 			Assert.Equal(0, blow.FailedAngle);
 		}
+	}
+
+	static void StartWithNoEnemy()
+	{
+		Duel.EnterWorld();
+		List<string> exceptions = Duel.CollectCombatExceptions();
+		// A start with no enemy is turned down and leaves the hero out of combat.
+		SingletonMono<CombatController>.GetInstance().StartCombat(null);
+		Assert.NotEqual(StatusEnum.Combat, PlayerStatus.GetInstance().Status);
+
+		Enemy enemy = Duel.MeetBlocker();
+		Assert.Equal(GameState.Combat, GameController.gameStateManager.currentState);
+		Assert.Same(enemy.enemyGo, SingletonMono<CombatController>.GetInstance().Enemy);
+		Assert.Empty(exceptions);
 	}
 
 	/// <summary>
