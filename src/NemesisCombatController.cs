@@ -114,8 +114,8 @@ public class NemesisCombatController : MonoBehaviour {
                 {
                 if (TutorialManager.currentTutorial.tutorialId != TutorialManager.TutorialId.RunToTheTower)
                 {
-                    // With preloading or async loading the cutscene is created and loaded now, and
-                    // the StartCombat methods then skip creating it.
+                    // With preloading or async loading the tutorial fight's cutscene is created and
+                    // loaded now, and StartTutorialCombat then skips creating it.
                     if (MobileDeviceManager.CurrentSettings.useCutscenePreloading || Cinematics.CutsceneObject.useAsyncLoading)
                     {
                         this.cutsceneObj = Cinematics.Cutscene.CreateCutscenePlayer("Cutscenes/XarielDemonFight");
@@ -214,18 +214,21 @@ public class NemesisCombatController : MonoBehaviour {
     #region Methods
     public void StartCombat() {
         if (!hasStartedCombat) {
-                // Adds this object as a message listener on the loaded player if one exists,
-                // otherwise on the cutscene itself.
+                // Adds this object as a message listener on the loaded player if one exists and
+                // does not list it yet, otherwise on the cutscene itself.
                 if (cutsceneObj != null && cutsceneObj.GetPlayer() != null)
                 {
-                    cutsceneObj.GetPlayer().cutscene.messageListeners.Add(gameObject);
+                    if (!cutsceneObj.GetPlayer().cutscene.messageListeners.Contains(gameObject))
+                        cutsceneObj.GetPlayer().cutscene.messageListeners.Add(gameObject);
                 }
                 else if (cutsceneObj != null)
                 {
                     cutsceneObj.cutscene.messageListeners.Add(gameObject);
                 }
 
-            if (!MobileDeviceManager.CurrentSettings.useCutscenePreloading && !Cinematics.CutsceneObject.useAsyncLoading)
+            // Preloading only ever holds the tutorial fight, so the duel cutscene is made here
+            // unless it is held already.
+            if (cutsceneObj == null || cutsceneObj.cutscene.name != "XarielVsDemon")
             {
                 cutsceneObj = Cinematics.Cutscene.CreateCutscenePlayer("Cutscenes/XarielVsDemon");
 
