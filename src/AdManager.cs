@@ -164,7 +164,6 @@ public static class AdManager
             return;
         }
 
-        // Replaces any callback left by an earlier Show whose ad never came up, also with null.
         _adEventHandler.onFinishedWatching = onFinishedWatching;
         _adController.Show(adLocation.id);
     }
